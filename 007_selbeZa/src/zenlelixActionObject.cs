@@ -1,0 +1,25 @@
+namespace selbeZa
+{
+    /*Classe per memorizzare azioni sugli oggetti*/
+    public class zenlelixActionObject
+    {
+        public string typename = "";
+        public int action;
+        public int param1;
+        public int param2;
+        public string param3 = "";
+
+        public void run(zenlelixComponent component)
+        {
+            if (component != null)
+            {
+                // Nothing happens when there is no component or no object with this typename.
+                zenlelixObject obj = component.getZenlelixObjectByName(this.typename);
+                if (obj != null)
+                {
+                    obj.ExecuteAction(component, this.action, this.param1, this.param2, this.param3);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing.Design;
+using System.ComponentModel;
+using zenlelixInterface;
+
+namespace selbeZa {
+	/// <summary>
+	/// Lookup record for element categories, holding only a description.
+	/// </summary>
+	public class zenlelixCategoriaElemento : zenlelixObject {
+		public zenlelixCategoriaElemento(zenlelixComponent component) : base(component, 0) {}
+		
+		public zenlelixCategoriaElemento(zenlelixComponent component, int index) : base(component, index) {}
+
+        public override String objectName() {
+            return "CategoriaElemento";
+        }
+        public override String objectListName() {
+            return "Categorie Elemento";
+		}
+		
+		public override int zenlelixType() {
+            return zenlelixConstants.object_OT_CATEGORIA_ELEMENTO;
+		}
+		
+		[Description("Descrizione")]
+		public string Descrizione {
+			get { return getVarS("Descrizione"); }
+			set { setVar("Descrizione",value); }
+		}
+	}
+}

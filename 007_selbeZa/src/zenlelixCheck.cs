@@ -1,0 +1,57 @@
+namespace selbeZa
+{
+    /// <summary>
+    /// The result of a validation: bResult says whether it passed, status holds the message, and
+    /// bQuery marks a result that needs a question put to the user and not a plain rejection.
+    /// </summary>
+    public class zenlelixCheck
+    {
+        #region variables
+        public string status;
+        public bool bResult = false;
+        public bool bQuery = false;
+        #endregion
+
+        #region functions
+        public zenlelixCheck(string status, bool bResult)
+        {
+            this.status = status;
+            this.bResult = bResult;
+        }
+
+        public void setFalse(string status)
+        {
+            this.status = status;
+            this.bResult = false;
+        }
+
+        /// <summary>
+        /// A query result always counts as a failure as well, so a caller that looks only at
+        /// bResult treats it as not passed.
+        /// </summary>
+        public void setQuery(string status)
+        {
+            this.status = status;
+            this.bQuery = true;
+            this.bResult = false;
+        }
+
+        public static zenlelixCheck getFalse(string status)
+        {
+            return new zenlelixCheck(status, false);
+        }
+
+        public static zenlelixCheck getTrue(string status)
+        {
+            return new zenlelixCheck(status, true);
+        }
+
+
+        public static zenlelixCheck getTrue()
+        {
+            return new zenlelixCheck("", true);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace selbeZa
+{
+    /// <summary>
+    /// The field-measurement book. It draws stations with their observations and alignments with
+    /// their offsets, and lists them as Pregeo data lines.
+    /// </summary>
+    public class zenlelixLibrettoMisure : zenlelixObject
+    {
+        private const string catDatiStatistici = "0) Dati statistici";
+        private const string catPrecisioni = "9) Quote,Precisioni,Est Media";
+        private zenlelixTerritorio territorio;
+        /// <summary>
+        /// Uses index 0 and never calls init.
+        /// </summary>
+        public zenlelixLibrettoMisure(zenlelixComponent component):base(component,0)
+        {
+
+        }
+        public zenlelixLibrettoMisure(zenlelixComponent component, int index)
+            : base(component, index)
+        {
+            init();
+        }
+        public zenlelixLibrettoMisure(zenlelixComponent component, int index, bool bInit)
+            : base(component, index)
+        {
+            if (bInit)
+            {
+                init();
+            }
+        }
+ 
+        public override void setDefault()
+        {
+            base.setDefault();
+           
+        }
+
+        public override void init()
+        {
+            base.init();
+        }
+ 
+
+        public override string objectName()
+        {
+            return "LibrettoMisure";
+        }
+
+        public override int zenlelixType()
+        {
+            return 513;
+        }
+
+        public override int zenlelixParent()
+        {
+            return zenlelixTerritorio.zenlelixClass;
+        }
+
+        public override string[] zenlelixParentRelation()
+        {
+            return new string[] { "$ID", "1" };
+        }
+    
+        public override int getIcon(int mode)
+        {
+            return zenlelixSystemIcons.LibrettoMisure;
+        }
+       
+        public override zenlelixCheck getCheck(checkMode mode)
+        {
+            // Always passes, for every mode, delete included. None of the book's data is
+            // validated.
+            return zenlelixCheck.getTrue();
+        }
+
+        public override bool isSingle()
+        {
+            return true;
+        }
+
+        public override string find(object sender, string varname, string value)
+        {
+            if (varname.Equals("Tecnico"))
+            {
+                // Tecnico is chosen from the anagrafica list and stored as that entry's
+                // Nominativo. Cancelling returns an empty string rather than the current value.
+                zenlelixAnagrafica a = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", zenlelixAnagrafica.zenlelixClass);
+                if (!Equals(a, null))
+                    return a.Nominativo;
+                return "";
+            }
+            return value;
+        }
+
+        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        {
+            // Built from scratch, not from base.getCommands, so the book offers only these
+            // commands.
+            Dictionary<string, zenlelixActionCommand> lstac = new Dictionary<string, zenlelixActionCommand>();
+            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            ac.cmd = zenlelixActionCommand.commandType.ObjInfo;
+            ac.ot_type = zenlelixType();
+            ac.objID = ID;
+            ac.title = "Proprietà";
+            ac.icon = zenlelixSystemIcons.eval;
+            ac.bCADView = true;
+            ac.bDataListView = true;
+            lstac.Add(ac.title, ac);
+
+            // Ids follow insertion order. With Disegna: Proprietà 1, Disegna 2, Elabora 3, Dati
+            // Pregeo 4. With View2D.Disable set, Elabora becomes 2 and Dati Pregeo 3.
+            if (!zenlelixConfig.getValue("View2D.Disable", false))
+            {
+                ac = new zenlelixActionCommand(component, this);
+                ac.cmd = zenlelixActionCommand.commandType.DrawObject;
+                ac.ot_type = zenlelixType();
+                ac.objID = ID;
+                ac.title = "Disegna";
+                ac.icon = zenlelixSystemIcons.DTM;
+                lstac.Add(ac.title, ac);
+            }
+            ac = new zenlelixActionCommand(component, this);
+            ac.bSend2obj = true;
+            ac.cmd = lstac.Count + 1;
+            ac.bDataEditView = true;
+            ac.icon = zenlelixSystemIcons.Principale;
+            ac.ot_type = zenlelixType();
+            ac.objID = ID;
+            ac.title = "Elabora";
+            ac.bDataEditView = true;
+            ac.bDataListView = true;
+            lstac.Add(ac.title, ac);
+
+            ac = new zenlelixActionCommand(component, this);
+            ac.bSend2obj = true;
+            ac.cmd = lstac.Count + 1;
+            ac.bDataEditView = true;
+            ac.icon = zenlelixSystemIcons.Principale;
+            ac.ot_type = zenlelixType();
+            ac.objID = ID;
+            ac.title = "Dati Pregeo";
+            ac.bDataEditView = true;
+            ac.bDataListView = true;
+            lstac.Add(ac.title, ac);
+            return lstac;
+        }
+
+        public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
+        {
+            // The list is rebuilt here, so the id-to-title mapping matches the current View2D
+            // setting.
+            string skey = component.getCommandKey(getCommands(), action);
+            if (skey.Equals("Elabora"))
+            {
+                elabora();
+                return true;
+            }
+            else if (skey.Contains("Pregeo"))
+            {
+                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                ac.cmd = zenlelixActionCommand.commandType.ObjMsg;
+                ac.title = "Dati Pregeo";
+                ac.msglist = getPregeoList();
+                component.switchCommand(ac);
+                return true;
+            }
+            // Other titles, Proprietà and Disegna included, return false without reaching
+            // base.ExecuteAction.
+            return false;
+        }
+
+        public void elabora()
+        {
+            Libretto LibrettoPointer = new Libretto();
+            LibrettoPointer.elabora();
+        }
+        /// <summary>
+        /// Order: each station line "1|Punto", then its observations "2|Punto|Azimut|DistanzaH".
+        /// After the stations, each alignment "4|Origine|Riferimento|0", then its offsets
+        /// "5|Punto|Progressiva|Squadro". Every line carries the source object's type and ID.
+        /// </summary>
+        public zenlelixObjectMsgLink[] getPregeoList()
+        {
+            List<zenlelixObjectMsgLink> lst = new List<zenlelixObjectMsgLink>();
+            zenlelixObject[] objs = component.getObjects(zenlelixLMStazioneCelerimetrica.zenlelixClass);
+            if (!object.Equals(objs, null))
+            {
+                for (int n = 1; n <= objs.Length; n++)
+                {
+                    zenlelixLMStazioneCelerimetrica st = (zenlelixLMStazioneCelerimetrica)objs[n - 1];
+                    lst.Add(new zenlelixObjectMsgLink("1|" + st.Punto, st.zenlelixType(), st.ID));
+                    // Observations belong to a station by their Stazione value equalling the
+                    // station's Punto. Changing a station's point leaves its observations
+                    // unmatched.
+                    zenlelixObject[] obsvs = component.getObjects(zenlelixLMOsservazioneCelerimetrica.zenlelixClass, "Stazione", st.Punto);
+                    if (!object.Equals(obsvs, null))
+                    {
+                        for (int n2 = 1; n2 <= obsvs.Length; n2++)
+                        {
+                            zenlelixLMOsservazioneCelerimetrica obsv = (zenlelixLMOsservazioneCelerimetrica)obsvs[n2 - 1];
+                            // Numbers use the default ToString, so the decimal separator follows
+                            // the current culture: 12.5 is written "12,5" under an Italian
+                            // culture.
+                            lst.Add(new zenlelixObjectMsgLink("2|" + obsv.Punto + "|" + obsv.Azimut.ToString() + "|" + obsv.DistanzaH.ToString(), obsv.zenlelixType(), obsv.ID));
+                        }
+                    }
+                }
+            }
+            zenlelixObject[] objs1 = component.getObjects(zenlelixLMAllineamento.zenlelixClass);
+            if (!object.Equals(objs1, null))
+            {
+                for (int n = 1; n <= objs1.Length; n++)
+                {
+                    zenlelixLMAllineamento st = (zenlelixLMAllineamento)objs1[n - 1];
+                    // The third field of an alignment line is always "0".
+                    lst.Add(new zenlelixObjectMsgLink("4|" + st.Origine + "|" + st.Riferimento + "|" + "0", st.zenlelixType(), st.ID));
+                    // Offsets match the alignment by its Nome, not by a point.
+                    zenlelixObject[] obsvs = component.getObjects(zenlelixLMSquadro.zenlelixClass, "Allineamento", st.Nome);
+                    if (!object.Equals(obsvs, null))
+                    {
+                        for (int n2 = 1; n2 <= obsvs.Length; n2++)
+                        {
+                            zenlelixLMSquadro obsv = (zenlelixLMSquadro)obsvs[n2 - 1];
+                            lst.Add(new zenlelixObjectMsgLink("5|" + obsv.Punto + "|" + obsv.Progressiva.ToString() + "|" + obsv.Squadro.ToString(), obsv.zenlelixType(), obsv.ID));
+                        }
+                    }
+                }
+            }
+            return lst.ToArray();
+        }
+
+        [System.ComponentModel.Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Description("Data")]
+        [System.ComponentModel.Category(catDatiStatistici)]
+        public DateTime Data
+        {
+            get
+            {
+                return getVarDateTime("Data");
+            }
+            set
+            {
+                setVar("Data", value);
+            }
+        }
+
+        [System.ComponentModel.Description("Numero di protocollo")]
+        [System.ComponentModel.Category(catDatiStatistici)]
+        public string Protocollo
+        {
+            get
+            {
+                return getVarS("Protocollo");
+            }
+            set
+            {
+                setVar("Protocollo", value);
+            }
+        }
+
+        [System.ComponentModel.Editor(typeof(edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Description("Tecnico Redattore")]
+        [System.ComponentModel.Category(catDatiStatistici)]
+        public string Tecnico
+        {
+            get
+            {
+                return getVarS("Tecnico");
+            }
+            set
+            {
+                setVar("Tecnico", value);
+            }
+        }
+
+
+        [SdM(uSdM.mm, uSdM.mm)]
+        [System.ComponentModel.DisplayName("Precisione lineare")]
+        [System.ComponentModel.Description("Precisione lineare")]
+        [System.ComponentModel.Category(catPrecisioni)]
+        public double PrecisioneL
+        {
+            get
+            {
+                return getVarD("PrecisioneL");
+            }
+            set
+            {
+                setVar("PrecisioneL", value);
+            }
+        }
+
+        [SdM(uSdM.grado_c, uSdM.grado_c)]
+        [System.ComponentModel.DisplayName("Precisione angolare")]
+        [System.ComponentModel.Description("Precisione angolare")]
+        [System.ComponentModel.Category(catPrecisioni)]
+        public double PrecisioneA
+        {
+            get
+            {
+                return getVarD("PrecisioneA");
+            }
+            set
+            {
+                setVar("PrecisioneA", value);
+            }
+        }
+
+        [SdM(uSdM.m, uSdM.m)]
+        [System.ComponentModel.DisplayName("Est media")]
+        [System.ComponentModel.Description("Est media")]
+        [System.ComponentModel.Category(catPrecisioni)]
+        public double Est
+        {
+            get
+            {
+                return getVarD("Est");
+            }
+            set
+            {
+                setVar("Est", value);
+            }
+        }
+
+        [SdM(uSdM.m, uSdM.m)]
+        [System.ComponentModel.DisplayName("Quota media")]
+        [System.ComponentModel.Description("Quota sul livello medio del mare")]
+        [System.ComponentModel.Category(catPrecisioni)]
+        public double Quota
+        {
+            get
+            {
+                return getVarD("Quota");
+            }
+            set
+            {
+                setVar("Quota", value);
+            }
+        }
+
+
+
+
+        public override void draw(zenlelixDrawMode mode)
+        {
+            zenlelixObject o1 = component.getDrawObject(mode.view);
+            // The book's layer is made current and the previous one is restored at the end, so
+            // later objects keep drawing on their own layer.
+            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            string layer = mode.view.changeLayer(getLayerName(mode));
+            // In any other draw mode the layer is switched but nothing is drawn.
+            if (mode.drawmode == 0)
+            {
+                drawStazioni(mode);
+                drawAllineamenti(mode);
+            }
+            mode.view.changeLayer(layer);
+        }
+
+        public void drawStazioni(zenlelixDrawMode mode)
+        {
+            zenlelixObject[] o1 = component.getObjects(zenlelixLMStazioneCelerimetrica.zenlelixClass);
+            if (!object.Equals(o1, null))
+            {
+                for (int n = 1; n <= o1.Length; n++)
+                {
+                    zenlelixLMStazioneCelerimetrica stazione = (zenlelixLMStazioneCelerimetrica)o1[n - 1];
+                    stazione.draw(mode);
+                    // Each station's observations are drawn right after it, matched by Punto as in
+                    // getPregeoList.
+                    zenlelixObject[] o11 = component.getObjects(zenlelixLMOsservazioneCelerimetrica.zenlelixClass, "Stazione", stazione.Punto);
+                    if (!object.Equals(o11, null))
+                    {
+                        for (int n1 = 1; n1 <= o11.Length; n1++)
+                        {
+                            zenlelixLMOsservazioneCelerimetrica obsv = (zenlelixLMOsservazioneCelerimetrica)o11[n1 - 1];
+                            obsv.draw(mode);
+                        }
+                    }
+                }
+            }
+        }
+
+        public void drawAllineamenti(zenlelixDrawMode mode)
+        {
+            zenlelixObject[] o1 = component.getObjects(zenlelixLMAllineamento.zenlelixClass);
+            if (!object.Equals(o1, null))
+            {
+                for (int n = 1; n <= o1.Length; n++)
+                {
+                    zenlelixLMAllineamento stazione = (zenlelixLMAllineamento)o1[n - 1];
+                    stazione.draw(mode);
+                    // Offsets are matched to the alignment by Nome, as in getPregeoList.
+                    zenlelixObject[] o11 = component.getObjects(zenlelixLMSquadro.zenlelixClass, "Allineamento", stazione.Nome);
+                    if (!object.Equals(o11, null))
+                    {
+                        for (int n1 = 1; n1 <= o11.Length; n1++)
+                        {
+                            zenlelixLMSquadro obsv = (zenlelixLMSquadro)o11[n1 - 1];
+                            obsv.draw(mode);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+}

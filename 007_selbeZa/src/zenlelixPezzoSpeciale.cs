@@ -1,0 +1,121 @@
+using System;
+using System.ComponentModel;
+
+namespace selbeZa
+{
+  /// <summary>
+  /// Special pipe fitting (bend or tee) of type 153, listed as "PezziSpeciali".
+  /// </summary>
+  public class zenlelixPezzoSpeciale : zenlelixElementoInterno
+  {
+    #region Editor+GetStandardValuesProperties
+    private class objStringConverter : StringConverter
+    {
+      public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
+      {
+        return true;
+      }
+
+      public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
+      {
+        return true;
+      }
+
+      public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
+      {
+        if (context.PropertyDescriptor.Name.Equals("Tipo"))
+        {
+          return new StandardValuesCollection(zenlelixPezzoSpeciale._ListofTipo);
+        }
+        return null;
+      }
+    }
+
+    #endregion
+
+
+    /// <summary>
+    /// The first entry is the fallback that Tipo passes to getCheckString.
+    /// </summary>
+    public static string[] _ListofTipo = { "Curva", "PezzoT" };
+
+    #region Proprieta
+
+    [Description("Tipo")]
+    [Category("A) Generale")]
+    [TypeConverter(typeof(objStringConverter))]
+    public string Tipo { get { return getCheckString("Tipo", _ListofTipo[0]); } set { setVar("Tipo", value); } }
+
+    #endregion
+
+    public zenlelixPezzoSpeciale(zenlelixComponent component) : base(component)
+    {
+    }
+    /// <summary>
+    /// init() is called here whatever the value of bInit.
+    /// </summary>
+    public zenlelixPezzoSpeciale(zenlelixComponent component, int index, bool bInit) : base(component,index,bInit)
+    {
+      init();
+    }
+
+    public override void setDefault()
+    {
+      base.setDefault();
+    }
+    public override void init()
+    {
+      base.init();
+    }
+
+    public override string objectName()
+    {
+      return "PezzoSpeciale";
+    }
+    public override string objectListName()
+    {
+      return "PezziSpeciali";
+    }
+    public override int zenlelixType()
+    {
+      return 153;
+    }
+    public override int getIcon(int mode)
+    {
+      return 1129;
+    }
+    public override string getTooltip(zenlelixDrawMode drawmode)
+    {
+      return Tipo + " " + Nome;
+    }
+
+
+    public override string[] getHideProperties()
+    {
+      System.Collections.Generic.List<string> lst = new System.Collections.Generic.List<string>(base.getHideProperties());
+      // These fittings have no second point and no floor property in the grid.
+      lst.AddRange(new string[] { "X2", "Y2", "Piano" });
+      return lst.ToArray();
+    }
+    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    {
+      if (ac.cmd == 1)
+      {
+        if (ac.mode == 0) ac.columns = "Nome;Tipo;Posizione;Stile;Tipologia";
+      }
+      return ac;
+    }
+    public override bool canDraw(zenlelixDrawMode mode)
+    {
+      // In plan view, fittings are drawn only while the shared static flag on
+      // zenlelixCondottaPressione is set. In every other mode they are always drawn.
+      if (mode.drawmode == 0 && !zenlelixCondottaPressione.bVisualizzaPezziSpeciali)
+        return false;
+      else
+        return true;
+    }
+
+
+
+  }
+}

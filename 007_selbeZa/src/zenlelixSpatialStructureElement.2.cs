@@ -1,0 +1,35 @@
+namespace selbeZa
+{
+	/// <summary>
+	/// Structure variant of the spatial element; it only forwards to the base and adds no fields.
+	/// </summary>
+	public class zenlelixSpatialStructureElement:zenlelixSpatialElement
+	{
+		public zenlelixSpatialStructureElement(zenlelixComponent component):base(component,0)
+		{
+		}
+
+		public zenlelixSpatialStructureElement(zenlelixComponent component,int index) : base(component, index)
+		{
+		}
+		
+		/// <summary>
+		/// init runs only when bInit is true; otherwise the caller is responsible for it.
+		/// </summary>
+		public zenlelixSpatialStructureElement(zenlelixComponent component,int index,bool bInit) : base(component, index)
+		{
+			if(bInit) init();
+		}
+
+		public override void init()
+		{
+			base.init();
+		}
+
+		public override void setDefault()
+		{
+			base.setDefault();
+		}
+	}
+
+}
