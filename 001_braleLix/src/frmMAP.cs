@@ -15,7 +15,7 @@ namespace braleLix
     public class frmMAP : Form
     {
         public Form mainForm = null;
-        public pellelixGISView pellelixGIS;
+        public edsGISView edsGIS;
         public selbeZa.point2D center;
 
         public List<PointLatLng> currentLine = new List<PointLatLng>();
@@ -63,34 +63,34 @@ namespace braleLix
         void frmGIS_Load(object sender, EventArgs e)
         {
             // The shortcut table is recreated on every load, and makeToolBarChildreen refills it.
-            pellelixGIS.pellelixCommands = new Dictionary<string, string>();
+            edsGIS.edsCommands = new Dictionary<string, string>();
 
-            pellelixGIS.mainMap = map;
-            pellelixGIS.onPrompt = new pellelixGISView.prompt_delegate(prompt);
-            pellelixGIS.onStatus = new pellelixGISView.status_delegate(status);
-            pellelixGIS.form = this;
+            edsGIS.mainMap = map;
+            edsGIS.onPrompt = new edsGISView.prompt_delegate(prompt);
+            edsGIS.onStatus = new edsGISView.status_delegate(status);
+            edsGIS.form = this;
 
             // mode must be set before the form is shown. 0 regenerates the view and zooms to the
             // container. 1 and 2 only arm the double-click selection, whose result goes into point
             // or bbox.
             if (mode == 0)
             {
-                pellelixGIS.regen();
-                pellelixGIS.ZoomToContainer();
+                edsGIS.regen();
+                edsGIS.ZoomToContainer();
             }
             //Selezione di un punto
             else if (mode == 1)
             {
                 this.Text = "Selezionare una posizione su mappa";
-                pellelixGIS.bSelectPoint = true;
-                pellelixGIS.prompt("Effettuare un doppio click per selezionare una posizione");
+                edsGIS.bSelectPoint = true;
+                edsGIS.prompt("Effettuare un doppio click per selezionare una posizione");
             }
             //Selezione di un riquadro
             else if (mode == 2)
             {
                 this.Text = "Ridimensionare la finestra che definisce il riquadro";
-                pellelixGIS.bSelectRect = true;
-                pellelixGIS.prompt("Effettuare un doppio click per selezionare il riquadro");
+                edsGIS.bSelectRect = true;
+                edsGIS.prompt("Effettuare un doppio click per selezionare il riquadro");
             }
 
             // This runs last, so a supplied center replaces the position set by ZoomToContainer in
@@ -116,33 +116,33 @@ namespace braleLix
 
         void frmMAP_FormClosed(object sender, FormClosedEventArgs e)
         {
-            pellelixGIS.OnViewClose();
+            edsGIS.OnViewClose();
         }
 
         private void makeActionCommands()
         {
             // Nothing is built while the shared menu does not exist.
-            if (zenlelixTaskManager.menu == null) return;
+            if (csiTaskManager.menu == null) return;
             int ot_type = -1;
 
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-            if (pellelixGIS.zenlelixObjDraw != null) commands = pellelixGIS.zenlelixObjDraw.getCommands();
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+            if (edsGIS.csiObjDraw != null) commands = edsGIS.csiObjDraw.getCommands();
             // The map command menu is cleared only when the draw object supplies commands;
             // otherwise its previous entries stay.
             if (commands != null && commands.Count > 0)
             {
-                zenlelixTaskManager.menu.mnuMapCmd.items.Clear();
-                zenlelixDrawMode dm = pellelixGIS.getZenlelixDrawMode();
+                csiTaskManager.menu.mnuMapCmd.items.Clear();
+                csiDrawMode dm = edsGIS.getCsiDrawMode();
 
                 if (commands.Count > 0)
                 {
-                    List<zenlelixMenu> cs = new List<zenlelixMenu>();
-                    foreach (zenlelixActionCommand ac in commands.Values)
+                    List<csiMenu> cs = new List<csiMenu>();
+                    foreach (csiActionCommand ac in commands.Values)
                     {
                         // Only commands flagged for the GIS view and enabled in the current draw
                         // mode get an entry.
                         if ((ac.bGISView == false)) continue;
-                        if (pellelixGIS.zenlelixObjDraw.isEnabledCommand(ac.title, dm) == false) continue;
+                        if (edsGIS.csiObjDraw.isEnabledCommand(ac.title, dm) == false) continue;
 
                         // An empty menu_group puts the command at top level. Any other value puts
                         // it inside a group entry collected in cs, which is appended after all
@@ -157,44 +157,44 @@ namespace braleLix
                             // Icons are looked up as "_" + icon for the small image and "_" + icon
                             // + "l" for the large one. When no large image exists, the small one
                             // is used for both.
-                            Bitmap icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                            Bitmap icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                            Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                            Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
                             if (icon1 == null) icon1 = icon0;
                             tsi.Image = icon0;
-                            zenlelixTaskManager.menu.mnuMapCmd.items.Add(new zenlelixMenu(ac.title, "MapAction." + ac.title, icon0, icon1));
+                            csiTaskManager.menu.mnuMapCmd.items.Add(new csiMenu(ac.title, "MapAction." + ac.title, icon0, icon1));
                         }
                         else
                         {
                             ToolStripDropDownButton tsi = null;
                             // A group is matched by its text, so commands with equal menu_group
                             // strings are meant to share one entry.
-                            zenlelixMenu mg = cs.Find(g => g.text == ac.menu_group);
+                            csiMenu mg = cs.Find(g => g.text == ac.menu_group);
                             if ((tsi != null) && (mg != null))
                             {
-                                Bitmap icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                                Bitmap icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                                Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                                Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
                                 if (icon1 == null) icon1 = icon0;
-                                mg.items.Add(new zenlelixMenu(ac.title, "MapAction." + ac.title, icon0, icon1));
+                                mg.items.Add(new csiMenu(ac.title, "MapAction." + ac.title, icon0, icon1));
                             }
                             else
                             {
                                 tsi = new ToolStripDropDownButton(ac.menu_group, null, new EventHandler(DrawObjectCommand_Click));
                                 tsi.DisplayStyle = ToolStripItemDisplayStyle.Image;
                                 tsi.ToolTipText = ac.menu_group;
-                                Bitmap icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                                Bitmap icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                                Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                                Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
                                 if (icon1 == null) icon1 = icon0;
-                                mg = new zenlelixMenu(ac.menu_group, "0", icon0, icon1);
-                                mg.items.Add(new zenlelixMenu(ac.title, "MapAction." + ac.title, icon0, icon1));
+                                mg = new csiMenu(ac.menu_group, "0", icon0, icon1);
+                                mg.items.Add(new csiMenu(ac.title, "MapAction." + ac.title, icon0, icon1));
                                 cs.Add(mg);
                             }
                         }
                     }
 
-                    foreach (zenlelixMenu c in cs) zenlelixTaskManager.menu.mnuMapCmd.items.Add(c);
+                    foreach (csiMenu c in cs) csiTaskManager.menu.mnuMapCmd.items.Add(c);
                 }
 
-                (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.commands", pellelixGIS.component, pellelixGIS);
+                (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.commands", edsGIS.component, edsGIS);
             }
 
         }
@@ -206,17 +206,17 @@ namespace braleLix
         /// </summary>
         private void makeToolBarChildreen()
         {
-            zenlelixDrawMode dm = pellelixGIS.getZenlelixDrawMode();
+            csiDrawMode dm = edsGIS.getCsiDrawMode();
             if (dm == null) return;
 
-            zenlelixObject obj = pellelixGIS.zenlelixObjDraw;
+            csiObject obj = edsGIS.csiObjDraw;
             if (obj == null) return;
 
-            zenlelixMenu mgChild = null;
+            csiMenu mgChild = null;
             // The shortcut table and the create menu are cleared together, so neither keeps
             // entries from a previous draw object.
-            pellelixGIS.pellelixCommands.Clear();
-            zenlelixTaskManager.menu.mnuMapCreate.items.Clear();
+            edsGIS.edsCommands.Clear();
+            csiTaskManager.menu.mnuMapCreate.items.Clear();
 
 
             List<string> childs = getObjectChildreen(obj);
@@ -233,11 +233,11 @@ namespace braleLix
                 // Convert.ToInt16 throws if the type field is not numeric or does not fit in 16
                 // bits.
                 int ot_type = Convert.ToInt16(t[1]);
-                zenlelixObjectAccess acc = pellelixGIS.component.getAccessChildObject(pellelixGIS.ot_type, ot_type);
+                csiObjectAccess acc = edsGIS.component.getAccessChildObject(edsGIS.ot_type, ot_type);
                 // A missing access record does not block the child. Only a record with bDrawNew
                 // false hides it.
                 if (!Object.Equals(acc, null) && !acc.bDrawNew) continue;
-                zenlelixObject clobj = pellelixGIS.component.getObject(ot_type);
+                csiObject clobj = edsGIS.component.getObject(ot_type);
 
                 if (clobj == null) continue;
 
@@ -246,8 +246,8 @@ namespace braleLix
                 ToolStripDropDownButton tsi = new ToolStripDropDownButton();
                 tsi.Tag = t[0];
                 tsi.ToolTipText = t[0];
-                Bitmap icon0 = zenlelixComponent.getImage("_" + t[3]);
-                Bitmap icon1 = zenlelixComponent.getImage("_" + t[3] + "l");
+                Bitmap icon0 = csiComponent.getImage("_" + t[3]);
+                Bitmap icon1 = csiComponent.getImage("_" + t[3] + "l");
                 if (icon1 == null) icon1 = icon0;
                 tsi.Image = icon0;
 
@@ -269,12 +269,12 @@ namespace braleLix
                     // A non-empty fifth field registers the same tag under that key. Add throws if
                     // two children declare the same key.
                     if (!ecmd.Equals(""))
-                        pellelixGIS.pellelixCommands.Add(ecmd, tsi0.Tag.ToString());
+                        edsGIS.edsCommands.Add(ecmd, tsi0.Tag.ToString());
 
                     // The create group is built here, so the list and default entries below add to
                     // the group made for this child.
-                    mgChild = new zenlelixMenu(clobj.objectName(), "MapCreate", icon0, icon1);
-                    mgChild.items.Add(new zenlelixMenu(tsi0.Text, "MapCreate." + tsi0.Tag, icon0, icon1));
+                    mgChild = new csiMenu(clobj.objectName(), "MapCreate", icon0, icon1);
+                    mgChild.items.Add(new csiMenu(tsi0.Text, "MapCreate." + tsi0.Tag, icon0, icon1));
                 }
 
                 string[] o = clobj.getNewObjectList(dm.drawmode);
@@ -300,7 +300,7 @@ namespace braleLix
                     tsi0.Tag = t[1] + "." + t[2];
                     tsi0.Click += new EventHandler(ViewListToolBarButton_Click);
                     tsi.DropDownItems.Add(tsi0);
-                    mgChild.items.Add(new zenlelixMenu(tsi0.Text, "MapViewList." + tsi0.Tag, zenlelixComponent.getImage("list16"), zenlelixComponent.getImage("list32")));
+                    mgChild.items.Add(new csiMenu(tsi0.Text, "MapViewList." + tsi0.Tag, csiComponent.getImage("list16"), csiComponent.getImage("list32")));
                 }
                 if (clobj.isEnabledCommand("Cambia valori di default", dm))
                 {
@@ -311,32 +311,32 @@ namespace braleLix
                     tsi0.Tag = t[1];
                     tsi0.Click += new EventHandler(ChangeDefaultToolBarButton_Click);
                     tsi.DropDownItems.Add(tsi0);
-                    mgChild.items.Add(new zenlelixMenu(tsi0.Text, "MapChangeDefault." + tsi0.Tag, zenlelixComponent.getImage("_14"), zenlelixComponent.getImage("_14l")));
+                    mgChild.items.Add(new csiMenu(tsi0.Text, "MapChangeDefault." + tsi0.Tag, csiComponent.getImage("_14"), csiComponent.getImage("_14l")));
                 }
 
-                zenlelixTaskManager.menu.mnuMapCreate.items.Add(mgChild);
+                csiTaskManager.menu.mnuMapCreate.items.Add(mgChild);
             }
 
-            (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.create", pellelixGIS.component, pellelixGIS);
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.create", edsGIS.component, edsGIS);
         }
 
         /// <summary>
         /// Rebuilds the selection menu for obj. Edit and Remove are always appended last, even when
         /// obj has no commands.
         /// </summary>
-        private void makeChildreenActionCommands(zenlelixObject obj)
+        private void makeChildreenActionCommands(csiObject obj)
         {
             int ot_type = -1;
 
-            zenlelixTaskManager.menu.mnuMapSelection.items.Clear();
-            Dictionary<string, zenlelixActionCommand> commands = obj.getCommands();
+            csiTaskManager.menu.mnuMapSelection.items.Clear();
+            Dictionary<string, csiActionCommand> commands = obj.getCommands();
             if (commands != null)
             {
-                List<zenlelixMenu> cs = new List<zenlelixMenu>();
-                zenlelixDrawMode dm = pellelixGIS.getZenlelixDrawMode();
+                List<csiMenu> cs = new List<csiMenu>();
+                csiDrawMode dm = edsGIS.getCsiDrawMode();
                 if (commands.Count > 0)
                 {
-                    foreach (zenlelixActionCommand ac in commands.Values)
+                    foreach (csiActionCommand ac in commands.Values)
                     {
                         if ((ac.bGISView == false)) continue;
                         if (obj.isEnabledCommand(ac.title, dm) == false) continue;
@@ -348,89 +348,89 @@ namespace braleLix
                             tsi.DisplayStyle = ToolStripItemDisplayStyle.Image;
                             tsi.Tag = ac.title;
                             tsi.ToolTipText = ac.title;
-                            Bitmap icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                            Bitmap icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                            Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                            Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
                             if (icon1 == null) icon1 = icon0;
                             tsi.Image = icon0;
-                            zenlelixTaskManager.menu.mnuMapSelection.items.Add(new zenlelixMenu(tsi.ToolTipText, "MapSelectionAction." + tsi.ToolTipText, icon0, icon1));
+                            csiTaskManager.menu.mnuMapSelection.items.Add(new csiMenu(tsi.ToolTipText, "MapSelectionAction." + tsi.ToolTipText, icon0, icon1));
                         }
                         else
                         {
                             // findCat returns null when given a null list.
                             ToolStripDropDownButton tsi = (ToolStripDropDownButton)findCat(null, ac.menu_group);
-                            zenlelixMenu mg = cs.Find(g => g.text == ac.menu_group);
+                            csiMenu mg = cs.Find(g => g.text == ac.menu_group);
                             if ((tsi != null) && (mg != null))
                             {
-                                Bitmap icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                                Bitmap icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                                Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                                Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
                                 if (icon1 == null) icon1 = icon0;
                                 tsi.Image = icon0;
-                                mg.items.Add(new zenlelixMenu(ac.title, "MapSelectionAction." + ac.title, icon0, icon1));
+                                mg.items.Add(new csiMenu(ac.title, "MapSelectionAction." + ac.title, icon0, icon1));
                             }
                             else
                             {
                                 tsi = new ToolStripDropDownButton(ac.menu_group, null, new EventHandler(DrawChildObjectCommand_Click));
                                 tsi.DisplayStyle = ToolStripItemDisplayStyle.Image;
                                 tsi.ToolTipText = ac.title;
-                                Bitmap icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                                Bitmap icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                                Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                                Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
                                 if (icon1 == null) icon1 = icon0;
                                 tsi.Image = icon0;
                                 ToolStripMenuItem tsi0 = new ToolStripMenuItem(ac.title, null, new EventHandler(DrawChildObjectCommand_Click));
                                 tsi0.Tag = ac.title;
                                 tsi0.ToolTipText = ac.title;
-                                icon0 = zenlelixComponent.getImage("_" + ac.icon);
-                                icon1 = zenlelixComponent.getImage("_" + ac.icon + "l");
+                                icon0 = csiComponent.getImage("_" + ac.icon);
+                                icon1 = csiComponent.getImage("_" + ac.icon + "l");
                                 if (icon1 == null) icon1 = icon0;
                                 tsi.Image = icon0;
 
                                 tsi.DropDownItems.Add(tsi0);
-                                mg = new zenlelixMenu(ac.menu_group, ac.menu_group, icon0, icon1);
-                                mg.items.Add(new zenlelixMenu(ac.title, "MapSelectionAction." + ac.title, icon0, icon1));
+                                mg = new csiMenu(ac.menu_group, ac.menu_group, icon0, icon1);
+                                mg.items.Add(new csiMenu(ac.title, "MapSelectionAction." + ac.title, icon0, icon1));
                                 cs.Add(mg);
                             }
                         }
                     }
                 }
-                foreach (zenlelixMenu c in cs) zenlelixTaskManager.menu.mnuMapSelection.items.Add(c);
+                foreach (csiMenu c in cs) csiTaskManager.menu.mnuMapSelection.items.Add(c);
             }
             // These two fixed entries follow all command entries and groups.
-            zenlelixTaskManager.menu.mnuMapSelection.items.Add(new zenlelixMenu("Modifica", "MapSelectionAction.Edit", zenlelixComponent.getImage("_24"), zenlelixComponent.getImage("_24l")));
-            zenlelixTaskManager.menu.mnuMapSelection.items.Add(new zenlelixMenu("Elimina", "MapSelectionAction.Remove", zenlelixComponent.getImage("_13"), zenlelixComponent.getImage("_13l")));
+            csiTaskManager.menu.mnuMapSelection.items.Add(new csiMenu("Modifica", "MapSelectionAction.Edit", csiComponent.getImage("_24"), csiComponent.getImage("_24l")));
+            csiTaskManager.menu.mnuMapSelection.items.Add(new csiMenu("Elimina", "MapSelectionAction.Remove", csiComponent.getImage("_13"), csiComponent.getImage("_13l")));
         }
         void frmMAP_Activated(object sender, EventArgs e)
         {
             // Registers this view as the active one before the menus are rebuilt from its state.
-            zenlelixTaskManager.activeView = pellelixGIS;
+            csiTaskManager.activeView = edsGIS;
 
             //Carica i comandi del prodotto dipendenti dalla mappa
             makeToolBarChildreen();
             makeActionCommands();
-            if (zenlelixTaskManager.menu == null) return;
+            if (csiTaskManager.menu == null) return;
             // Without a selection, the selection menu is not rebuilt from an object.
-            if (pellelixGIS.zenlelixObjSel != null) makeChildreenActionCommands(pellelixGIS.zenlelixObjSel);
-            else zenlelixTaskManager.menu.mnuCadSelection.items.Clear();
+            if (edsGIS.csiObjSel != null) makeChildreenActionCommands(edsGIS.csiObjSel);
+            else csiTaskManager.menu.mnuCadSelection.items.Clear();
 
             //Updatemenu
-            (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.activate", pellelixGIS.zenlelixObjDraw, pellelixGIS);
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.activate", edsGIS.csiObjDraw, edsGIS);
             // The selection menu is announced only when it ended up with at least one entry.
-            if (zenlelixTaskManager.menu.mnuMapSelection.items.Count > 0) (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.selection", pellelixGIS.component, pellelixGIS);
+            if (csiTaskManager.menu.mnuMapSelection.items.Count > 0) (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.selection", edsGIS.component, edsGIS);
 
         }
 
         void map_Load(object sender, EventArgs e)
         {
-            pellelixGIS.OnViewLoad();
+            edsGIS.OnViewLoad();
 
             // The draw object must be assigned before the menus are built, because both builders
             // and the title read it.
-            pellelixGIS.zenlelixObjDraw = pellelixGIS.component.getObject(pellelixGIS.ot_type, 1);
+            edsGIS.csiObjDraw = edsGIS.component.getObject(edsGIS.ot_type, 1);
 
             if (mode == 0)
             {
                 makeActionCommands();
                 makeToolBarChildreen();
-                this.Text = pellelixGIS.component.getActiveFileName(2) + "." + pellelixGIS.zenlelixObjDraw.objectName(); ;
+                this.Text = edsGIS.component.getActiveFileName(2) + "." + edsGIS.csiObjDraw.objectName(); ;
             }
         }
 
@@ -448,43 +448,43 @@ namespace braleLix
         void Map_MouseClick(object sender, MouseEventArgs e)
         {
             // The position is updated on every click, before any branch, whatever the button.
-            pellelixGIS.currentPosition = map.FromLocalToLatLng(e.X, e.Y);
+            edsGIS.currentPosition = map.FromLocalToLatLng(e.X, e.Y);
 
             // Left button down?
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
 
                 // Start Point selected?
-                if (pellelixGIS.bStartPoint) pellelixGIS.endInsertNewObjectByPoint();
+                if (edsGIS.bStartPoint) edsGIS.endInsertNewObjectByPoint();
 
                 //Start Polyline selected?                                
-                else if (pellelixGIS.bStartPolyline)
-                    pellelixGIS.continueInsertNewObjectByPolyline();
+                else if (edsGIS.bStartPolyline)
+                    edsGIS.continueInsertNewObjectByPolyline();
 
                 //Start Area?                                
-                else if (pellelixGIS.bStartArea)
-                    pellelixGIS.continueInsertNewObjectByArea();
+                else if (edsGIS.bStartArea)
+                    edsGIS.continueInsertNewObjectByArea();
 
-                else if (pellelixGIS.bStartMove)
-                    pellelixGIS.moveObject();
+                else if (edsGIS.bStartMove)
+                    edsGIS.moveObject();
             }
 
             // Right button down?
             else if (e.Button == System.Windows.Forms.MouseButtons.Right)
             {
                 // Start Polyline selected?                                
-                if (pellelixGIS.bStartPolyline)
+                if (edsGIS.bStartPolyline)
                     try
                     {
-                        pellelixGIS.endInsertNewObjectByPolyline();
+                        edsGIS.endInsertNewObjectByPolyline();
                     }
                     catch (Exception xe) { }
 
                 //Start Area?                                
-                else if (pellelixGIS.bStartArea)
+                else if (edsGIS.bStartArea)
                     try
                     {
-                        pellelixGIS.endInsertNewObjectByArea();
+                        edsGIS.endInsertNewObjectByArea();
                     }
                     catch (Exception xe) { }
 
@@ -498,12 +498,12 @@ namespace braleLix
         /// </summary>
         void map_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            if (pellelixGIS.bSelectPoint)
+            if (edsGIS.bSelectPoint)
             {
                 getPoint(e.X, e.Y);
                 Close();
             }
-            else if (pellelixGIS.bSelectRect)
+            else if (edsGIS.bSelectRect)
             {
                 getBBox();
                 Close();
@@ -517,12 +517,12 @@ namespace braleLix
             if (e.KeyChar == 27)
             {
                 // Esc to cancel polyline
-                if (pellelixGIS.bStartPolyline) pellelixGIS.cancelInsertNewObjectByPolyline();
+                if (edsGIS.bStartPolyline) edsGIS.cancelInsertNewObjectByPolyline();
                 else
                 {
-                    pellelixGIS.OnEsc();
-                    zenlelixTaskManager.menu.mnuMapSelection.items.Clear();
-                    (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.selection", pellelixGIS.component, pellelixGIS);
+                    edsGIS.OnEsc();
+                    csiTaskManager.menu.mnuMapSelection.items.Clear();
+                    (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.selection", edsGIS.component, edsGIS);
                 }
             }
         }
@@ -549,24 +549,24 @@ namespace braleLix
 
             if (mode == 1)
             {
-                zenlelixObject obj = pellelixGIS.getTypeSelObject();
+                csiObject obj = edsGIS.getTypeSelObject();
 
                 if (obj == null) return;
 
                 //Clear message box
-                pellelixGIS.component.clearMessages();
+                edsGIS.component.clearMessages();
                               
                 string cmd = (string)((ToolStripItem)sender).Tag;               
                 // Items without a string tag do nothing.
                 if (cmd == null) return;
 
-                zenlelixActionCommand.ShowTutor(obj.component, this, "view.action." + obj.objectName() + "." + cmd, false);
-                pellelixGIS.executeObjectCommand(obj, cmd, ext_cmd);
+                csiActionCommand.ShowTutor(obj.component, this, "view.action." + obj.objectName() + "." + cmd, false);
+                edsGIS.executeObjectCommand(obj, cmd, ext_cmd);
                                 
                 // Called after the command to close the waiting message shown for it.
-                pellelixGIS.component.checkMessages(cmd); //chiude il messaggio della finetra di attesa
+                edsGIS.component.checkMessages(cmd); //chiude il messaggio della finetra di attesa
 
-                zenlelixActionCommand.HideTutor(obj.component, sender);
+                csiActionCommand.HideTutor(obj.component, sender);
             }
 
         }
@@ -582,7 +582,7 @@ namespace braleLix
             if (Object.Equals(t, null) || t.Length == 0) return;
 
             int ot_type = Convert.ToInt16(t[1]);
-            zenlelixTipologia tip = pellelixGIS.component.getTipologia(pellelixGIS.component.getObject(ot_type).getVarS("Tipologia"), true);
+            csiTipologia tip = edsGIS.component.getTipologia(edsGIS.component.getObject(ot_type).getVarS("Tipologia"), true);
 
             if (!Object.Equals(tip, null)) item1.ToolTipText = tip.Nome + "\r\n" + tip.Descrizione;
 
@@ -591,7 +591,7 @@ namespace braleLix
         private void DrawToolBarButton_Click(object sender, EventArgs e)
         {
             // bExecuteCommand guards against starting a second command while one is running.
-            if (pellelixGIS.bExecuteCommand) return;
+            if (edsGIS.bExecuteCommand) return;
 
             ToolStripMenuItem toolStripComboBox1 = (ToolStripMenuItem)sender;
 
@@ -599,16 +599,16 @@ namespace braleLix
             // something else clears bExecuteCommand, and this loop never clears it itself.
             if (!(Control.ModifierKeys == Keys.Shift))
             {
-                pellelixGIS.bExecuteCommand = true;
+                edsGIS.bExecuteCommand = true;
                 executeCommand(toolStripComboBox1.Text, toolStripComboBox1.Tag.ToString());
-                pellelixGIS.bExecuteCommand = false;
+                edsGIS.bExecuteCommand = false;
 
             }
             else
             {
-                pellelixGIS.bExecuteCommand = true;
-                zenlelixActionCommand.ShowMessage(pellelixGIS.component, this, "Inserimento multiplo di elementi. Premere ESC per interrompere");
-                while (pellelixGIS.bExecuteCommand)
+                edsGIS.bExecuteCommand = true;
+                csiActionCommand.ShowMessage(edsGIS.component, this, "Inserimento multiplo di elementi. Premere ESC per interrompere");
+                while (edsGIS.bExecuteCommand)
                     executeCommand(toolStripComboBox1.Text + " ESC per terminare", toolStripComboBox1.Tag.ToString());
             }
         }
@@ -623,10 +623,10 @@ namespace braleLix
 
         private void ChangeDefaultToolBarButton_Click(object sender, EventArgs e)
         {
-            zenlelixActionCommand ac = new zenlelixActionCommand(pellelixGIS.component, this);
+            csiActionCommand ac = new csiActionCommand(edsGIS.component, this);
             ac.cmd = (int)menu_command.CmdType.CHANGE_DEFAULT_VARIABLE;
             ac.ot_type = Convert.ToInt16(((ToolStripMenuItem)sender).Tag);
-            pellelixGIS.component.switchCommand(ac);
+            edsGIS.component.switchCommand(ac);
         }
         
         private void DrawObjectCommand_Click(object sender, EventArgs e)
@@ -635,8 +635,8 @@ namespace braleLix
 
         private void mnuRigenera_Click(object sender, EventArgs e)
         {
-            pellelixGIS.regen();
-            pellelixGIS.ToogleContainer();
+            edsGIS.regen();
+            edsGIS.ToogleContainer();
         }
 
         #region GMap events
@@ -645,53 +645,53 @@ namespace braleLix
         {
             // Marker clicks are ignored while a line or area is being drawn or edited, so vertices
             // can be placed over existing markers.
-            if ((pellelixGIS.bStartEditPolyline) || (pellelixGIS.bStartPolyline) || (pellelixGIS.bStartArea) || (pellelixGIS.bStartEditPolygon)) return;
-            pellelixGIS.UnselectPreviousItems();
-            pellelixGIS.SelectItem(item);
+            if ((edsGIS.bStartEditPolyline) || (edsGIS.bStartPolyline) || (edsGIS.bStartArea) || (edsGIS.bStartEditPolygon)) return;
+            edsGIS.UnselectPreviousItems();
+            edsGIS.SelectItem(item);
 
-            // Only markers whose tag is a string link to a zenlelix object. The tag is resolved
-            // through zenlelixObjectLink.
+            // Only markers whose tag is a string link to a csi object. The tag is resolved
+            // through csiObjectLink.
             if (((string)item.Tag) != null)
             {
 
-                pellelixGIS.zenlelixObjSel = zenlelixObjectLink.getZenlelixObject(pellelixGIS.component, (string)item.Tag);
-                if (pellelixGIS.zenlelixObjSel != null)
+                edsGIS.csiObjSel = csiObjectLink.getCsiObject(edsGIS.component, (string)item.Tag);
+                if (edsGIS.csiObjSel != null)
                 {
                     makeChildreenToolbars();
-                    prompt(pellelixGIS.zenlelixObjSel.getLinkName());
-                    (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.selection", pellelixGIS.zenlelixObjSel, pellelixGIS);
+                    prompt(edsGIS.csiObjSel.getLinkName());
+                    (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.selection", edsGIS.csiObjSel, edsGIS);
                 }
             }
         }
 
         private void map_OnRouteClick(GMapRoute item, MouseEventArgs e)
         {
-            if (pellelixGIS.bStartEditPolyline) return;
-            pellelixGIS.UnselectPreviousItems();
-            pellelixGIS.SelectItem(item);
+            if (edsGIS.bStartEditPolyline) return;
+            edsGIS.UnselectPreviousItems();
+            edsGIS.SelectItem(item);
 
             // Routes with a null or empty tag are not linked. Clicking one clears the tooltip and
             // the current route.
             if ((((string)((MapRoute)item).Tag) != null) && (!((string)((MapRoute)item).Tag).Equals("")))
             {
 
-                pellelixGIS.zenlelixObjSel = zenlelixObjectLink.getZenlelixObject(pellelixGIS.component, (string)((MapRoute)item).Tag);
-                if (pellelixGIS.zenlelixObjSel != null)
+                edsGIS.csiObjSel = csiObjectLink.getCsiObject(edsGIS.component, (string)((MapRoute)item).Tag);
+                if (edsGIS.csiObjSel != null)
                 {
                     makeChildreenToolbars();
-                    prompt(pellelixGIS.zenlelixObjSel.getLinkName());
+                    prompt(edsGIS.csiObjSel.getLinkName());
                     if (((MapRoute)item).Instructions != null)
                       if (((MapRoute)item).Instructions.Count > 0)
                         tooltip.SetToolTip(map, ((MapRoute)item).Instructions[0]);
                     
-                    (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.selection", pellelixGIS.zenlelixObjSel, pellelixGIS);
+                    (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.selection", edsGIS.csiObjSel, edsGIS);
                 }
 
             }
             else
             {
                 tooltip.SetToolTip(map, "");
-                pellelixGIS.currentRoute = null;
+                edsGIS.currentRoute = null;
             }
 
         }
@@ -699,22 +699,22 @@ namespace braleLix
 
         private void map_OnPolygonClick(GMapPolygon item, MouseEventArgs e)
         {
-            if (pellelixGIS.bStartEditPolyline) return;
-            pellelixGIS.UnselectPreviousItems();
-            pellelixGIS.SelectItem(item);
+            if (edsGIS.bStartEditPolyline) return;
+            edsGIS.UnselectPreviousItems();
+            edsGIS.SelectItem(item);
 
             if ((((string)((MapRoute)item).Tag) != null))
             {
-                pellelixGIS.zenlelixObjSel = zenlelixObjectLink.getZenlelixObject(pellelixGIS.component, (string)((MapRoute)item).Tag);
-                if (pellelixGIS.zenlelixObjSel != null)
+                edsGIS.csiObjSel = csiObjectLink.getCsiObject(edsGIS.component, (string)((MapRoute)item).Tag);
+                if (edsGIS.csiObjSel != null)
                 {
                     makeChildreenToolbars();
-                    prompt(pellelixGIS.zenlelixObjSel.getLinkName());
+                    prompt(edsGIS.csiObjSel.getLinkName());
                     if (((MapRoute)item).Instructions != null)
                         if (((MapRoute)item).Instructions.Count > 0)
                             tooltip.SetToolTip(map, ((MapRoute)item).Instructions[0]);
                   
-                    (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("map.selection", pellelixGIS.zenlelixObjSel, pellelixGIS);
+                    (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.selection", edsGIS.csiObjSel, edsGIS);
                 }
             }
             // This runs whether or not the tag resolved, so a polygon with instructions always
@@ -733,45 +733,45 @@ namespace braleLix
             // Reports every cursor move to the view as latitude/longitude, with both trailing
             // arguments set to 0.
             PointLatLng pos = map.FromLocalToLatLng(e.X, e.Y);
-            pellelixGIS.OnMouseMove(pos.Lat, pos.Lng, 0, 0);
+            edsGIS.OnMouseMove(pos.Lat, pos.Lng, 0, 0);
         }
 
 
         void btnZoomTerrain_Click(object sender, EventArgs e)
         {
-            pellelixGIS.ZoomToContainer();
+            edsGIS.ZoomToContainer();
         }
 
         void mnuSetTerrain_Click(object sender, EventArgs e)
         {
-            pellelixGIS.SetToContainer();
+            edsGIS.SetToContainer();
         }
 
         void mnuToogleTerritorio_Click(object sender, EventArgs e)
         {
-            pellelixGIS.ToogleContainer();
+            edsGIS.ToogleContainer();
 
         }
 
         void mnuZoomTerrain_Click(object sender, EventArgs e)
         {
-            pellelixGIS.ZoomToContainer();
+            edsGIS.ZoomToContainer();
 
         }
 
         void mnuVisualizzaInGoogleEarth_Click(object sender, EventArgs e)
         {
-            pellelixGIS.ExportToGE();
+            edsGIS.ExportToGE();
         }
 
         void btnMove_Click(object sender, EventArgs e)
         {
-            pellelixGIS.onModifyCurrentSelection();
+            edsGIS.onModifyCurrentSelection();
         }
 
         void btnErase_Click(object sender, EventArgs e)
         {
-            pellelixGIS.onEraseCurrentSelection();
+            edsGIS.onEraseCurrentSelection();
         }
 
         //Selezionare un punto su mappa
@@ -816,19 +816,19 @@ namespace braleLix
         /// bAsChild whose object exists. It returns an empty list when the type has no access
         /// records.
         /// </summary>
-        public List<string> getObjectChildreen(zenlelixObject obj)
+        public List<string> getObjectChildreen(csiObject obj)
         {
             List<string> childrenlist = new List<string>();
-            List<zenlelixObjectAccess> at = pellelixGIS.component.getAccessObject(obj.zenlelixType());
+            List<csiObjectAccess> at = edsGIS.component.getAccessObject(obj.csiType());
             if (!Object.Equals(at, null))
             {
                 for (int i = 1; i <= at.Count; i++)
                 {
-                    zenlelixObjectAccess acc = at[i - 1];
+                    csiObjectAccess acc = at[i - 1];
                     if (acc.bAsChild == false) continue;
-                    zenlelixObject clobj = pellelixGIS.component.getObject(acc.ot_type);
+                    csiObject clobj = edsGIS.component.getObject(acc.ot_type);
                     if (Object.Equals(clobj, null)) continue;
-                    childrenlist.Add(clobj.objectName() + ";" + clobj.zenlelixType() + ";" + clobj.objectListName() + ";" + clobj.getIcon(1) + ";" + clobj.getNewCommand());
+                    childrenlist.Add(clobj.objectName() + ";" + clobj.csiType() + ";" + clobj.objectListName() + ";" + clobj.getIcon(1) + ";" + clobj.getNewCommand());
                 }
             }
             return childrenlist;
@@ -839,7 +839,7 @@ namespace braleLix
 
         public void executeAction(int action, int param1, int param2, string param3)
         {
-            pellelixGIS.component.ExecuteAction(this, action, param1, param2, param3);
+            edsGIS.component.ExecuteAction(this, action, param1, param2, param3);
         }
 
         /// <summary>
@@ -848,7 +848,7 @@ namespace braleLix
         public void executeCommand(string title, string parameters)
         {
             // Marks the draw object as current before the command runs.
-            if (pellelixGIS.zenlelixObjDraw != null) pellelixGIS.zenlelixObjDraw.setCurrent();
+            if (edsGIS.csiObjDraw != null) edsGIS.csiObjDraw.setCurrent();
 
             // Missing fields default to 0, or to "" for the title. Non-numeric numeric fields
             // throw from Convert.ToInt32.
@@ -865,12 +865,12 @@ namespace braleLix
 
             // bCmdLoop stays true for the whole ExecuteAction call, and the prompt shows the title
             // only for that time. An exception from the action leaves bCmdLoop set.
-            pellelixGIS.bCmdLoop = true;
+            edsGIS.bCmdLoop = true;
             prompt(title);
-            pellelixGIS.component.ExecuteAction(pellelixGIS, cmd, param1, param2, param3);
+            edsGIS.component.ExecuteAction(edsGIS, cmd, param1, param2, param3);
             
             prompt("");
-            pellelixGIS.bCmdLoop = false;
+            edsGIS.bCmdLoop = false;
         }
 
         #endregion
@@ -879,20 +879,20 @@ namespace braleLix
 
         void makeChildreenToolbars()
         {
-            zenlelixObject currobj = pellelixGIS.getTypeSelObject();
+            csiObject currobj = edsGIS.getTypeSelObject();
             if (currobj != null)
             {
-                zenlelixObject objDraw = pellelixGIS.zenlelixObjDraw;
+                csiObject objDraw = edsGIS.csiObjDraw;
 
                 //un altro oggetto si può generare 1)una volta sola se la tipologia e l'id collimano obj e objDraw sono dendenti. 2) se la tipologi non collima e non sono dipendenti
-                if (((currobj.zenlelixType() != objDraw.zenlelixType()) || (currobj.ID != objDraw.ID)) || (!currobj.component.Equals(objDraw.component)))
+                if (((currobj.csiType() != objDraw.csiType()) || (currobj.ID != objDraw.ID)) || (!currobj.component.Equals(objDraw.component)))
                 {
                     makeChildreenActionCommands(currobj);
                 }
 
                 // Data edit views are refreshed for every selection, whether or not the menus were
                 // rebuilt.
-                pellelixGIS.component.UpdateDataEditViews(currobj);
+                edsGIS.component.UpdateDataEditViews(currobj);
             }
         }
 
@@ -903,30 +903,30 @@ namespace braleLix
         public void selectPoint(PointLatLng position)
         {
             // point in the world
-            pellelixGIS.currentPosition = position;
+            edsGIS.currentPosition = position;
 
-            pellelixGIS.bSelectPoint = false;
+            edsGIS.bSelectPoint = false;
 
-            MessageBox.Show(pellelixGIS.currentPosition.ToString());
+            MessageBox.Show(edsGIS.currentPosition.ToString());
 
 
             // Converts the position to pixel coordinates at the current zoom, truncated to an
             // integer level; the tile indices shown next are derived from this pixel point.
-            GMap.NET.GPoint p1 = pellelixGIS.mainMap.MapProvider.Projection.FromLatLngToPixel(pellelixGIS.currentPosition.Lat, pellelixGIS.currentPosition.Lng, (int)pellelixGIS.mainMap.Zoom);  
-            MessageBox.Show("PIXEL: "+p1.ToString()+" zoom="+pellelixGIS.mainMap.Zoom.ToString());
+            GMap.NET.GPoint p1 = edsGIS.mainMap.MapProvider.Projection.FromLatLngToPixel(edsGIS.currentPosition.Lat, edsGIS.currentPosition.Lng, (int)edsGIS.mainMap.Zoom);  
+            MessageBox.Show("PIXEL: "+p1.ToString()+" zoom="+edsGIS.mainMap.Zoom.ToString());
 
-            GMap.NET.GPoint p2 = pellelixGIS.mainMap.MapProvider.Projection.FromPixelToTileXY(p1);
-            MessageBox.Show("TILES: " + p2.ToString() + " zoom=" + pellelixGIS.mainMap.Zoom.ToString());
+            GMap.NET.GPoint p2 = edsGIS.mainMap.MapProvider.Projection.FromPixelToTileXY(p1);
+            MessageBox.Show("TILES: " + p2.ToString() + " zoom=" + edsGIS.mainMap.Zoom.ToString());
 
-            GIS.geoPoint3D g = GIS.LLtoUTM(new GIS.geoPoint3D(pellelixGIS.currentPosition.Lat, pellelixGIS.currentPosition.Lng));
+            GIS.geoPoint3D g = GIS.LLtoUTM(new GIS.geoPoint3D(edsGIS.currentPosition.Lat, edsGIS.currentPosition.Lng));
             MessageBox.Show("UTM E="+g.E.ToString()+" N="+g.N.ToString());
 
             double x = 0, y = 0, z = 0;
             // Height is passed as 0, so the geocentric X/Y/Z lie on the ellipsoid surface.
-            pellelixGIS.mainMap.MapProvider.Projection.FromGeodeticToCartesian(position.Lat, position.Lng, 0, ref x, ref y, ref z);
+            edsGIS.mainMap.MapProvider.Projection.FromGeodeticToCartesian(position.Lat, position.Lng, 0, ref x, ref y, ref z);
             MessageBox.Show("Geodetiche: X=" + x.ToString() + " Y=" + y.ToString() + " Z=" + z.ToString());
             
-            point2D g2 = GIS.LatLonToMercator(pellelixGIS.currentPosition.Lat, pellelixGIS.currentPosition.Lng);
+            point2D g2 = GIS.LatLonToMercator(edsGIS.currentPosition.Lat, edsGIS.currentPosition.Lng);
             MessageBox.Show("Mercatore: X="+g2.x.ToString()+" Y="+g2.y.ToString());
         }
 

@@ -9,19 +9,19 @@ namespace melnoMex
 {
     public partial class frmCalculate : Form
     {
-        public zenlelixComponent component;
+        public csiComponent component;
         public executeProcess2DelegateI fCalc;
         public executeProcess2DelegateOI fCalcOI;
         public executeProcess2DelegateS fCalcS;
         public executeProcess2DelegateRefresh fCalcR;
-        public List<zenlelixObjectMsgLink> list;
+        public List<csiObjectMsgLink> list;
 
         public string Title = "Calcola";
         public string objLink = "";
         public string parameters = "";
-        public IPellelixCADView cadView = null;
+        public IEdsCADView cadView = null;
         public int parameterI = 0;
-        public zenlelixObject zenlelixObj = null;
+        public csiObject csiObj = null;
 
         private int nErrors = 0;
         private int nWarnings = 0;
@@ -61,7 +61,7 @@ namespace melnoMex
             
             if (list != null)
             {
-                foreach (zenlelixObjectMsgLink o in list)
+                foreach (csiObjectMsgLink o in list)
                     LinkListBox.Items.Add(o);
             }
             if (LinkListBox.Items.Count == 0)
@@ -75,7 +75,7 @@ namespace melnoMex
         string[] getList()
         {            
             List<string> messages = new List<string>();
-            foreach (zenlelixObjectMsgLink o in list)	messages.Add(o.msg);
+            foreach (csiObjectMsgLink o in list)	messages.Add(o.msg);
             if (LinkListBox.Items.Count == 0) messages.Add("Non ci sono messaggi da segnalare");
             return  messages.ToArray();
         }
@@ -90,11 +90,11 @@ namespace melnoMex
             {
                 List<string> links = new List<string>();
                 List<string> links2 = new List<string>();
-                // Every selected item is cast to zenlelixObjectMsgLink, so the placeholder string
+                // Every selected item is cast to csiObjectMsgLink, so the placeholder string
                 // must not be among several selected items.
                 for (int k = 1; k <= LinkListBox.SelectedItems.Count; k++)
                 {
-                    zenlelixObjectMsgLink obj = (zenlelixObjectMsgLink)LinkListBox.SelectedItems[k - 1];
+                    csiObjectMsgLink obj = (csiObjectMsgLink)LinkListBox.SelectedItems[k - 1];
                     links.Add(obj.getLink());
                 }                
                 // Distinct drops objects linked by more than one message, so each appears once in
@@ -110,16 +110,16 @@ namespace melnoMex
             {
                 // With a single selection, a link opens its object through action 199, and a doc
                 // opens in the internal text editor.
-                zenlelixObjectMsgLink obj = (zenlelixObjectMsgLink)LinkListBox.SelectedItem;
+                csiObjectMsgLink obj = (csiObjectMsgLink)LinkListBox.SelectedItem;
                 if (obj.isLink())
                 {
-                    zenlelixObject g = obj.getZenlelixObject(component);
+                    csiObject g = obj.getCsiObject(component);
                     if (!Object.Equals(g, null))
-                        component.ExecuteAction(this, 199, g.zenlelixType(), g.ID, "");
+                        component.ExecuteAction(this, 199, g.csiType(), g.ID, "");
                 }
                 else if (obj.isDoc())
                 {                    
-                    zenlelixActionCommand.ShowInternalTextEditor(component, this, obj.doc);
+                    csiActionCommand.ShowInternalTextEditor(component, this, obj.doc);
                 }
             }
         }
@@ -141,7 +141,7 @@ namespace melnoMex
             else if (fCalcS != null)
                 ar = fCalcS.BeginInvoke(parameters, null, null);
             else if (fCalcOI != null)
-                ar = fCalcOI.BeginInvoke(zenlelixObj, parameterI, null, null);
+                ar = fCalcOI.BeginInvoke(csiObj, parameterI, null, null);
 
             // Polls the asynchronous call while pumping messages, so the progress bar and label
             // repaint on the UI thread during the calculation.
@@ -174,9 +174,9 @@ namespace melnoMex
             InfoProcessLabel.Refresh();
 
             // Counts come from the component's messages, not from the returned list.
-            nChecks = component.getCountMessages(zenlelixObjectMsgLink.Tipo.CHECK);
-            nWarnings = component.getCountMessages(zenlelixObjectMsgLink.Tipo.WARNING);
-            nErrors = component.getCountMessages(zenlelixObjectMsgLink.Tipo.ERROR);
+            nChecks = component.getCountMessages(csiObjectMsgLink.Tipo.CHECK);
+            nWarnings = component.getCountMessages(csiObjectMsgLink.Tipo.WARNING);
+            nErrors = component.getCountMessages(csiObjectMsgLink.Tipo.ERROR);
 
             load_list();            
         }
@@ -221,7 +221,7 @@ namespace melnoMex
             tempFile = System.IO.Path.GetTempFileName();
             tempFile = System.IO.Path.ChangeExtension(tempFile, "txt");        
             System.IO.File.WriteAllLines(tempFile, getList());            
-            zenlelixActionCommand.ShellCommand(component, this, tempFile, "", false);
+            csiActionCommand.ShellCommand(component, this, tempFile, "", false);
         }
 
         private void contextMenuStrip1_Opening(object sender, CancelEventArgs e)

@@ -9,15 +9,15 @@ using System.Windows.Forms;
 using selbeZa;
 
 namespace melnoMex {
-    public partial class frmDataGridEditor : Form, IPellelixListView, IPellelixView
+    public partial class frmDataGridEditor : Form, IEdsListView, IEdsView
     {
-        public zenlelixComponent component;
+        public csiComponent component;
 
         public const int ot_main = 99;
         public int ot_type = 2;
         public bool newobject = false;
         public bool bRO = true;
-        public zenlelixObject zenlelixObj = null;
+        public csiObject csiObj = null;
         int indexChildField;
         int indexChildField2;
         public string title;
@@ -30,8 +30,8 @@ namespace melnoMex {
         public string baseColumns = "";
         public bool bHideParentCombo = false;
         List<object> ComboBoxItem2;
-        public zenlelixDataListInfo objDataListInfo = null;
-        public object zenlelixViewOptionObject = null;
+        public csiDataListInfo objDataListInfo = null;
+        public object csiViewOptionObject = null;
 
         private Rectangle dragBoxFromMouseDown;
         int rowIndexFromMouseDown;
@@ -59,10 +59,10 @@ namespace melnoMex {
 
         public int getTypeView()
         {
-            return (int)zenlelixViews.vt_DataList;
+            return (int)csiViews.vt_DataList;
         }
 
-        public void deleteZenlelixRef(zenlelixComponent component)
+        public void deleteCsiRef(csiComponent component)
         {
             this.Close();
         }
@@ -72,7 +72,7 @@ namespace melnoMex {
             return component;
         }
 
-        public void RefreshView(zenlelixObject obj) {
+        public void RefreshView(csiObject obj) {
             RefreshView();
         }
         /// <summary>
@@ -96,14 +96,14 @@ namespace melnoMex {
         public void ToogleMDI()
         {
             if (this.MdiParent == null)
-                this.MdiParent = zenlelixTaskManager.mainForm;
+                this.MdiParent = csiTaskManager.mainForm;
             else this.MdiParent = null;
         }
 
         public void ActivateView()
         {
             this.Focus();
-            ((zenlelixTaskManager.mainForm as IZenlelixMenu)).updateMenu("list.activate", zenlelixObj, this);
+            ((csiTaskManager.mainForm as ICsiMenu)).updateMenu("list.activate", csiObj, this);
         }
 
         public void OnSaveAsProject()
@@ -115,8 +115,8 @@ namespace melnoMex {
         /// Saves window bounds and the sorted column's property into the settings record. Without a
         /// sorted column, an empty order is stored.
         /// </summary>
-        public void getData(zenlelixObject obj) {
-            objDataListInfo = (zenlelixDataListInfo)obj;
+        public void getData(csiObject obj) {
+            objDataListInfo = (csiDataListInfo)obj;
             objDataListInfo.X = Location.X;
             objDataListInfo.Y = Location.Y;
             objDataListInfo.Width = Size.Width;
@@ -130,7 +130,7 @@ namespace melnoMex {
         /// Describes this window for reopening as a "DataList" view of ot_type, not tied to a
         /// single object.
         /// </summary>
-        public void getData(zenlelixOpenViewInfo obj)
+        public void getData(csiOpenViewInfo obj)
         {
             obj.editor = "DataList";
             obj.objType = ot_type;
@@ -141,9 +141,9 @@ namespace melnoMex {
             obj.Height = this.Size.Height;
         }
 
-        public void setData(zenlelixObject obj)
+        public void setData(csiObject obj)
         {
-            objDataListInfo = (zenlelixDataListInfo)obj;
+            objDataListInfo = (csiDataListInfo)obj;
             this.SetBounds(objDataListInfo.X, objDataListInfo.Y, objDataListInfo.Width, objDataListInfo.Height);
         }
 
@@ -163,7 +163,7 @@ namespace melnoMex {
             return ot_type;
         }
 
-        public IPellelixView getAssociateView() {
+        public IEdsView getAssociateView() {
             return null;
         }
 
@@ -270,13 +270,13 @@ namespace melnoMex {
             // current object, at index + 1, before the child list opens.
             string s = (sender as ToolStripMenuItem).Tag.ToString();
             string[] ss = s.Split('.');
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = 1;
             cmd.ot_type = Convert.ToInt32(ss[0]);
             cmd.title = ss[1];
             cmd.bRO = bRO;
-            zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-            component.setCurrentObject(zenlelixObj.zenlelixType(), zenlelixObj.index + 1);
+            csiObj = getObjectByDataView(dataGridView.CurrentRow);
+            component.setCurrentObject(csiObj.csiType(), csiObj.index + 1);
             component.switchCommand(cmd);
         }
 
@@ -287,8 +287,8 @@ namespace melnoMex {
             // runs on one row only.
             if (dataGridView.SelectedRows.Count > 1) {
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--) {
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
-                    if (goAction(zenlelixObj, key)) {
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
+                    if (goAction(csiObj, key)) {
                         break;
                     }
                 }
@@ -296,8 +296,8 @@ namespace melnoMex {
             else {
                 if (dataGridView.CurrentRow != null)
                 {
-                    zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-                    if (!object.Equals(zenlelixObj, null)) goAction(zenlelixObj, key);
+                    csiObj = getObjectByDataView(dataGridView.CurrentRow);
+                    if (!object.Equals(csiObj, null)) goAction(csiObj, key);
                 }
                 else goAction(component.getObject(ot_type), key);
             }
@@ -309,14 +309,14 @@ namespace melnoMex {
             {
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--)
                 {
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
                 }
             }
             else
             {
-                zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-                if (!object.Equals(zenlelixObj, null)) 
-                    component.executeTipoAssociatione(zenlelixObj, key);
+                csiObj = getObjectByDataView(dataGridView.CurrentRow);
+                if (!object.Equals(csiObj, null)) 
+                    component.executeTipoAssociatione(csiObj, key);
             }
         }
 
@@ -330,8 +330,8 @@ namespace melnoMex {
                 List<string> strs = new List<string>();
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--)
                 {
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
-                    strs.Add(zenlelixObj.zenlelixType().ToString() + "." + zenlelixObj.ID.ToString());
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
+                    strs.Add(csiObj.csiType().ToString() + "." + csiObj.ID.ToString());
                 }
                 component.addSelection("selected", strs);
             }
@@ -354,8 +354,8 @@ namespace melnoMex {
             List<string> strs = new List<string>();
             for (int i = dataGridView.SelectedRows.Count; i > 0; i--)
             {
-                zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
-                strs.Add(zenlelixObj.zenlelixType().ToString() + "." + zenlelixObj.ID.ToString());
+                csiObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
+                strs.Add(csiObj.csiType().ToString() + "." + csiObj.ID.ToString());
             }
             component.addSelection("selected", strs);
         }
@@ -365,25 +365,25 @@ namespace melnoMex {
         /// callers use this to stop iterating the selection. It returns false when the object is
         /// null or the key is unknown.
         /// </summary>
-        public bool goAction(zenlelixObject zenlelixObj, string key) {
-            if (object.Equals(zenlelixObj, null)) return false;
-            Dictionary<string, zenlelixActionCommand> cmds = zenlelixObj.getCommands();
-            zenlelixActionCommand cmd = null;            
+        public bool goAction(csiObject csiObj, string key) {
+            if (object.Equals(csiObj, null)) return false;
+            Dictionary<string, csiActionCommand> cmds = csiObj.getCommands();
+            csiActionCommand cmd = null;            
             if (cmds.TryGetValue(key, out cmd)) {
                 // List-level actions keep the objID already stored in the command. Only per-object
                 // actions are pointed at this row's ID.
-                if (!cmd.bListAction) cmd.objID = zenlelixObj.ID;
+                if (!cmd.bListAction) cmd.objID = csiObj.ID;
                 if (cmd.bSend2obj) {
-                    if (! object.Equals(zenlelixObj,null)) {
+                    if (! object.Equals(csiObj,null)) {
                         // The object's own check decides the outcome. bResult runs the action
                         // directly, bQuery asks the user with Yes/No first, and anything else only
                         // shows the status text.
-                        zenlelixCheck result = zenlelixObj.CheckAction(cmd.cmd);
+                        csiCheck result = csiObj.CheckAction(cmd.cmd);
                         if (result.bResult) {
                             // Messages are cleared before the action runs, and those it produces
                             // are collected afterwards under a "[file]->key" label.
                             component.clearMessages();
-                            zenlelixObj.ExecuteAction(this, cmd.cmd, cmd.param1, cmd.param2, cmd.param3);
+                            csiObj.ExecuteAction(this, cmd.cmd, cmd.param1, cmd.param2, cmd.param3);
                             component.checkMessages("[" + component.getActiveFileName(2) + "]->" + key);
                             if (cmd.bRefreshView) RefreshView();
                         }
@@ -392,7 +392,7 @@ namespace melnoMex {
                             if (MessageBox.Show(result.status, key, MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
                             {
                                 component.clearMessages();
-                                zenlelixObj.ExecuteAction(this, cmd.cmd, cmd.param1, cmd.param2, cmd.param3);
+                                csiObj.ExecuteAction(this, cmd.cmd, cmd.param1, cmd.param2, cmd.param3);
                                 component.checkMessages("[" + component.getActiveFileName(2) + "]->" + key);
                                 if (cmd.bRefreshView) RefreshView();
                             }
@@ -410,7 +410,7 @@ namespace melnoMex {
                     else {
                         // A named action_app redirects the action to that application object. When
                         // the component has no such app, nothing happens.
-                        zenlelixObject app_obj = component.getApp(cmd.action_app);
+                        csiObject app_obj = component.getApp(cmd.action_app);
                         if (!object.Equals(app_obj, null)) app_obj.ExecuteAction(this, cmd.cmd, cmd.param1, cmd.param2, cmd.param3);
                     }
                 }
@@ -433,14 +433,14 @@ namespace melnoMex {
             // properties without a column stay hidden.
             dataGridView.AutoGenerateColumns = false;
             DataGridViewTextBoxColumn dataGridViewTextBoxColumn = null;
-            if (component.getDataCount(ot_type) > 0) zenlelixObj = component.getObject(ot_type, 1);
-            else zenlelixObj = component.getObject(ot_type, 0);
-            if (zenlelixObj == null) return;
+            if (component.getDataCount(ot_type) > 0) csiObj = component.getObject(ot_type, 1);
+            else csiObj = component.getObject(ot_type, 0);
+            if (csiObj == null) return;
             DataGridViewComboBoxColumn dataGridViewComboBoxGridColumn;
-            string[] hprop = zenlelixObj.getHideProperties();
-            zenlelixObject o;
-            for (int i = 1; i <= zenlelixObj.getNProperties(); i++) {
-                propertyName = zenlelixObj.getPropertyName(i);
+            string[] hprop = csiObj.getHideProperties();
+            csiObject o;
+            for (int i = 1; i <= csiObj.getNProperties(); i++) {
+                propertyName = csiObj.getPropertyName(i);
                 // ID is always inserted hidden at index 0. getObjectByDataView and the column
                 // rules depend on an "ID" value in every bound row.
                 if (propertyName.Equals("ID")) {
@@ -460,19 +460,19 @@ namespace melnoMex {
                 }
                 else {
                     if (hprop != null && ExtStrings.existsString(propertyName, hprop)) continue;
-                    if (! zenlelixObj.getBrowsableAttribute(i) ) continue;
+                    if (! csiObj.getBrowsableAttribute(i) ) continue;
                     // The list position attribute is 1-based. Read-only and editable lists take it
                     // from different attributes. A value of 0 hides the property, and a negative
                     // value appends it at the end.
-                    if (bRO) pos = zenlelixObj.getListPositionAttribute(i);
-                    else pos = zenlelixObj.getListModifyPositionAttribute(i);
+                    if (bRO) pos = csiObj.getListPositionAttribute(i);
+                    else pos = csiObj.getListModifyPositionAttribute(i);
                     if (pos == 0) continue;
-                    sDisplayName = zenlelixObj.getDisplayNameAttribute(i);
-                    refType = zenlelixObj.getRefTypeAttribute(i);
-                    sRefValue = zenlelixObj.getRefValueAttribute(i);
-                    sRefDescription = zenlelixObj.getDescriptionAttribute(i);
-                    msdm = zenlelixObj.getSdM(i, 0);
-                    ro = zenlelixObj.isReadOnlyProperty(i);
+                    sDisplayName = csiObj.getDisplayNameAttribute(i);
+                    refType = csiObj.getRefTypeAttribute(i);
+                    sRefValue = csiObj.getRefValueAttribute(i);
+                    sRefDescription = csiObj.getDescriptionAttribute(i);
+                    msdm = csiObj.getSdM(i, 0);
+                    ro = csiObj.isReadOnlyProperty(i);
                     // A read-only list never shows combo boxes; every visible property becomes a
                     // plain text column.
                     if (bRO) refType = 0;
@@ -542,8 +542,8 @@ namespace melnoMex {
                         dataGridViewComboBoxGridColumn.ReadOnly = ro;
                         // init is called before getList so the object can build its lists. Adding
                         // items stops at the first null entry of the returned array.
-                        zenlelixObj.init();
-                        string[] rvs = zenlelixObj.getList(sRefValue);
+                        csiObj.init();
+                        string[] rvs = csiObj.getList(sRefValue);
                         for (int l=1;l-1<rvs.Length && !object.Equals(rvs[l-1], null);l++) {
                             dataGridViewComboBoxGridColumn.Items.Add(rvs[l-1]);
                         }
@@ -561,8 +561,8 @@ namespace melnoMex {
             // A type the component cannot instantiate stops grid creation. The Load handler
             // catches this and shows a generic message.
             if (object.Equals(o, null)) throw new Exception("Oggetto non registrato: " + ot_type.ToString());
-            parentType = o.zenlelixParent();
-            string[] sParentRelation = o.zenlelixParentRelation();
+            parentType = o.csiParent();
+            string[] sParentRelation = o.csiParentRelation();
             // The parent combo is offered only when the type has a parent type and a parent
             // relation, and the relation's first field does not start with "$".
             ParentToolStripComboBox.Visible = !bHideParentCombo && parentType > 0 && !object.Equals(sParentRelation, null) && !sParentRelation[0].StartsWith("$");
@@ -570,15 +570,15 @@ namespace melnoMex {
                 // The relation is [childField, parentField] or, with four entries, [childField,
                 // parentField, childField2, parentField2]. The second pair adds a second equality
                 // to the relationship filter.
-                string ChildField = o.zenlelixParentRelation()[0];
-                string ParentField = o.zenlelixParentRelation()[1];
+                string ChildField = o.csiParentRelation()[0];
+                string ParentField = o.csiParentRelation()[1];
                 string ParentField2 = "";
                 string ChildField2 = "";
                 ComboBoxItem2 = new List<object>();
-                if (o.zenlelixParentRelation().Length == 4) {
-                    ChildField2 = o.zenlelixParentRelation()[2];
-                    ParentField2 = o.zenlelixParentRelation()[3];
-                    indexChildField2 = zenlelixObj.getPropertyIndex(ChildField2);
+                if (o.csiParentRelation().Length == 4) {
+                    ChildField2 = o.csiParentRelation()[2];
+                    ParentField2 = o.csiParentRelation()[3];
+                    indexChildField2 = csiObj.getPropertyIndex(ChildField2);
                 }
                 // "_ALL" always sits at index 0. Parent values follow in parent-table order, so
                 // ComboBoxItem2[k] belongs to combo item k+1.
@@ -604,18 +604,18 @@ namespace melnoMex {
                         }
                         catch { }
                     }
-                    indexChildField = zenlelixObj.getPropertyIndex(ChildField);
+                    indexChildField = csiObj.getPropertyIndex(ChildField);
                     // Single quotes are doubled to form a valid filter literal. Example: parent
                     // O'Neil gives Field='O''Neil'.
-                    relationshipFilter = zenlelixObj.getProperties()[indexChildField].Name + "='" + ParentToolStripComboBox.Text.Replace("'", "''") + "'";
+                    relationshipFilter = csiObj.getProperties()[indexChildField].Name + "='" + ParentToolStripComboBox.Text.Replace("'", "''") + "'";
                     // When the parent index did not select anything, the combo falls back to
                     // "_ALL".
                     if (ParentToolStripComboBox.Items.Count > 0 && ParentToolStripComboBox.SelectedIndex == -1) ParentToolStripComboBox.SelectedIndex = 0;
                 }
                 // For Tipologie lists the last selection, saved statically when the form closes,
                 // is restored if it is still among the items.
-                if (ot_type == (int)zenlelixObjectType.Tipologie && ParentToolStripComboBox.Items.Count > 0) {
-                    int index = ParentToolStripComboBox.Items.IndexOf(zenlelixTipologia._defaultFilter);
+                if (ot_type == (int)csiObjectType.Tipologie && ParentToolStripComboBox.Items.Count > 0) {
+                    int index = ParentToolStripComboBox.Items.IndexOf(csiTipologia._defaultFilter);
                     if (index >= 0)
                         ParentToolStripComboBox.SelectedIndex = index;
                 }
@@ -625,7 +625,7 @@ namespace melnoMex {
             // The data source and member are set only after filter and sort have been computed, so
             // the first binding already shows the filtered rows.
             bindingSource.DataSource = component.getDataSet(ot_type);
-            bindingSource.DataMember = zenlelixObj.objectName();
+            bindingSource.DataMember = csiObj.objectName();
             dataGridView.DataSource = bindingSource;
             dataGridView.ReadOnly = bRO;
         }
@@ -639,22 +639,22 @@ namespace melnoMex {
         {
             elementiToolStripMenuItem.Enabled = false;
             elementiToolStripMenuItem.DropDownItems.Clear();
-            if (!object.Equals(zenlelixObj, null))
+            if (!object.Equals(csiObj, null))
             {
-                List<zenlelixObjectAccess> oaccs = component.getAccessObject(zenlelixObj.zenlelixType());
+                List<csiObjectAccess> oaccs = component.getAccessObject(csiObj.csiType());
                 if (!object.Equals(oaccs, null))
                 {
                     int n_commands = 1;
                     for (int i = 1; i <= oaccs.Count; i++)
                     {
-                        zenlelixObjectAccess oacc = oaccs[i - 1];
+                        csiObjectAccess oacc = oaccs[i - 1];
                         if (!oacc.bAsChild) continue;
-                        zenlelixObject obj = component.getObject(oacc.ot_type);
+                        csiObject obj = component.getObject(oacc.ot_type);
                         // A child type that cannot be instantiated aborts the menu build with an
                         // exception rather than leaving that entry out.
                         if (obj == null) throw new Exception("Impossibile creare l'oggetto: " + oacc.ot_type.ToString());
                         ToolStripMenuItem item = new ToolStripMenuItem(obj.objectListName(), null, ChildListComponent_Click);
-                        item.Tag = obj.zenlelixType().ToString() + "." + obj.objectListName();
+                        item.Tag = obj.csiType().ToString() + "." + obj.objectListName();
                         elementiToolStripMenuItem.DropDownItems.Add(item);
                         n_commands++;
                     }
@@ -672,12 +672,12 @@ namespace melnoMex {
         void createCommands() {
             azioniToolStripMenuItem.Enabled = false;
             azioniToolStripMenuItem.DropDownItems.Clear();
-            if (!object.Equals(zenlelixObj, null)) {
-                Dictionary<string, zenlelixActionCommand> cmds = zenlelixObj.getCommands();
+            if (!object.Equals(csiObj, null)) {
+                Dictionary<string, csiActionCommand> cmds = csiObj.getCommands();
                 if (cmds != null) {
                     if (cmds.Count > 0) {
                         foreach (string key in cmds.Keys) {
-                            zenlelixActionCommand cmd;
+                            csiActionCommand cmd;
                             if (!cmds.TryGetValue(key, out cmd)) continue;
                             // Command 17 is never offered in this menu.
                             if (cmd.cmd == 17) continue;
@@ -700,17 +700,17 @@ namespace melnoMex {
         {
             int nTA = 0;
             associaStripMenuItem.Visible = false;
-            if (!object.Equals(zenlelixObj, null))
+            if (!object.Equals(csiObj, null))
             {
                 // Association types are looked up by this object's name as "Classe1". Each entry
                 // is labelled "Descrizione Classe2" and tagged with its "Nome", which becomes the
                 // key passed to executeTipoAssociatione.
-                zenlelixObject[] tptas = component.getTipoAssociazioni(zenlelixObj.objectName(), "Classe1");
+                csiObject[] tptas = component.getTipoAssociazioni(csiObj.objectName(), "Classe1");
                 if (tptas != null)
                 {
                     if (tptas.Length > 0)
                     {
-                        foreach (zenlelixObject tpta in tptas)
+                        foreach (csiObject tpta in tptas)
                         {
                             string s = tpta.getVarS("Descrizione") + " " + tpta.getVarS("Classe2");
                             ToolStripMenuItem item = new ToolStripMenuItem(s, null, AssociationCommand_Click);
@@ -730,21 +730,21 @@ namespace melnoMex {
         /// </summary>
         void makeActionCommands()
         {
-            if (object.Equals(zenlelixObj, null) || dataGridView.SelectedRows.Count == 0) 
-                zenlelixObj = component.getObject(ot_type, 0);
-            else zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[0]);
+            if (object.Equals(csiObj, null) || dataGridView.SelectedRows.Count == 0) 
+                csiObj = component.getObject(ot_type, 0);
+            else csiObj = getObjectByDataView(dataGridView.SelectedRows[0]);
             ActionToolStrip.Items.Clear();
             ActionToolStrip.Visible = false;
-            if (! object.Equals(zenlelixObj, null) ) {
+            if (! object.Equals(csiObj, null) ) {
                 // The list-command menu belongs to the task manager and is shared by all list
                 // windows. It is cleared and refilled for the window whose selection changed, and
                 // updateMenu is notified at the end.
-                zenlelixTaskManager.menu.mnuListCmd.items.Clear();
-                Dictionary<string, zenlelixActionCommand> cmds = zenlelixObj.getCommands();
+                csiTaskManager.menu.mnuListCmd.items.Clear();
+                Dictionary<string, csiActionCommand> cmds = csiObj.getCommands();
                 if (cmds != null) {
                     if (cmds.Count > 0) {
-                        List<zenlelixMenu> mnuActs = new List<zenlelixMenu>();
-                        foreach (zenlelixActionCommand cmd in cmds.Values) {
+                        List<csiMenu> mnuActs = new List<csiMenu>();
+                        foreach (csiActionCommand cmd in cmds.Values) {
                             // Only commands flagged bDataListView appear here. The same selection
                             // rules as the context menu apply.
                             if (! cmd.bDataListView) continue;
@@ -756,37 +756,37 @@ namespace melnoMex {
                             item.ToolTipText = cmd.title;
                             // Icons are looked up as "_" + icon and "_" + icon + "l". The small
                             // image is used when the large one is missing.
-                            Bitmap b = zenlelixComponent.getImage("_" + cmd.icon.ToString());
+                            Bitmap b = csiComponent.getImage("_" + cmd.icon.ToString());
                             item.Image = b;
-                            Bitmap l = zenlelixComponent.getImage("_" + cmd.icon.ToString() + "l");
+                            Bitmap l = csiComponent.getImage("_" + cmd.icon.ToString() + "l");
                             if (l == null) l = b;
                             ActionToolStrip.Items.Add(item);
                             if (cmd.menu_group == "")
-                                zenlelixTaskManager.menu.mnuListCmd.items.Add(new zenlelixMenu(cmd.title, "ListAction." + cmd.title, b, l));
+                                csiTaskManager.menu.mnuListCmd.items.Add(new csiMenu(cmd.title, "ListAction." + cmd.title, b, l));
                             else
                             {
                                 // Grouped commands are gathered under one parent menu per
                                 // menu_group, created on first use with that command's images.
                                 // Groups are appended after all ungrouped commands.
-                                zenlelixMenu m = mnuActs.Find(g => g.text == cmd.menu_group);
+                                csiMenu m = mnuActs.Find(g => g.text == cmd.menu_group);
                                 if (m != null)
-                                    m.items.Add(new zenlelixMenu(cmd.title, "ListAction." + cmd.title, b, l));
+                                    m.items.Add(new csiMenu(cmd.title, "ListAction." + cmd.title, b, l));
                                 else
                                 {
-                                    m = new zenlelixMenu(cmd.menu_group, "0", b, l);
-                                    m.items.Add(new zenlelixMenu(cmd.title, "ListAction." + cmd.title, b, l));
+                                    m = new csiMenu(cmd.menu_group, "0", b, l);
+                                    m.items.Add(new csiMenu(cmd.title, "ListAction." + cmd.title, b, l));
                                     mnuActs.Add(m);
                                 }
                             }
                         }
-                        foreach (zenlelixMenu m in mnuActs) zenlelixTaskManager.menu.mnuListCmd.items.Add(m);
+                        foreach (csiMenu m in mnuActs) csiTaskManager.menu.mnuListCmd.items.Add(m);
                     }
                 }
             }
             // The strip is shown only when the static bMenu switch is on and at least one command
             // passed the filters.
             ActionToolStrip.Visible = bMenu & ActionToolStrip.Items.Count > 0;
-            (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("list.commands", component, this);
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("list.commands", component, this);
         }
 
         /// <summary>
@@ -796,11 +796,11 @@ namespace melnoMex {
         /// </summary>
         private void frmDataGridEditor_Load(object sender, EventArgs e) {
             component.addRefView(this);
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             // A missing settings record is created with defaults, takes the current window bounds
             // and is registered with the component, so later lookups by objType find it.
             if ( object.Equals(objDataListInfo, null) ) {
-                objDataListInfo = new zenlelixDataListInfo(component);
+                objDataListInfo = new csiDataListInfo(component);
                 objDataListInfo.createDataRow();
                 objDataListInfo.setDefault();
                 objDataListInfo.objType = ot_type;
@@ -818,36 +818,36 @@ namespace melnoMex {
                 createAssociations();
             }
             catch {
-                zenlelixActionCommand.ShowMessage(component, this, "Impossibile visualizzare la lista");
+                csiActionCommand.ShowMessage(component, this, "Impossibile visualizzare la lista");
                 return;
             }
 
-            if (zenlelixObj != null) {
+            if (csiObj != null) {
                 // Help is enabled when either a "list" or an "object" help page can be created for
                 // the type.
-                HelpToolStripButton.Enabled = !component.createHelpObject(zenlelixObj, "list").Equals("") ||
-                                              !component.createHelpObject(zenlelixObj, "object").Equals("");
-                PrintToolStripButton.Enabled = !(component.getDataListTemplateFilename(zenlelixObj, mode).Equals(""));
-                LoadToolStripButton.Visible = zenlelixObj.canLoadExternalData(0);
-                ExportToolStripButton.Visible = zenlelixObj.canSaveExternalData(0);
-                OpenFTPToolStripButton.Visible = zenlelixObj.canLoadExternalData(1);
+                HelpToolStripButton.Enabled = !component.createHelpObject(csiObj, "list").Equals("") ||
+                                              !component.createHelpObject(csiObj, "object").Equals("");
+                PrintToolStripButton.Enabled = !(component.getDataListTemplateFilename(csiObj, mode).Equals(""));
+                LoadToolStripButton.Visible = csiObj.canLoadExternalData(0);
+                ExportToolStripButton.Visible = csiObj.canSaveExternalData(0);
+                OpenFTPToolStripButton.Visible = csiObj.canLoadExternalData(1);
                 // The FTP import button is always hidden, whatever canLoadExternalData(1)
                 // returned.
                 OpenFTPToolStripButton.Visible = false;
-                zenlelixViewOptionObject = zenlelixObj.getViewOptionObject(this);
-                viewOptionToolStripButton.Visible = ! object.Equals(zenlelixViewOptionObject, null);
-                NewToolStripButton.Enabled = component.canInsertNewObject(ot_type) && zenlelixObj.canNew();
+                csiViewOptionObject = csiObj.getViewOptionObject(this);
+                viewOptionToolStripButton.Visible = ! object.Equals(csiViewOptionObject, null);
+                NewToolStripButton.Enabled = component.canInsertNewObject(ot_type) && csiObj.canNew();
                 RemoveToolStripButton.Enabled = component.canDeleteObject(ot_type);
-                UpToolStripButton.Visible = zenlelixObj.isLogicPos();
-                DownToolStripButton.Visible = zenlelixObj.isLogicPos();
+                UpToolStripButton.Visible = csiObj.isLogicPos();
+                DownToolStripButton.Visible = csiObj.isLogicPos();
                 btnExportExcel.Visible = false;
 
                 ReloadToolStripButton.Visible = component.IsExtDBTable(ot_type);
 
                 // Logical positions are initialised for the rows passing the current filter, which
                 // has already been computed by createGrid.
-                if (zenlelixObj.isLogicPos())
-					component.initLogicalPos(zenlelixObj.zenlelixType(), filter);
+                if (csiObj.isLogicPos())
+					component.initLogicalPos(csiObj.csiType(), filter);
             }
 
             makeActionCommands();                   
@@ -857,7 +857,7 @@ namespace melnoMex {
             // The toggle state starts as the negation of the first record's "Disabilitato" flag.
             // Each click passes the current state to disableList and then flips it.
             if (bDisabledMode && component.getDataCount(ot_type) > 0) {
-                zenlelixDataRow cdr = component.getZenlelixDataRow(ot_type, 1);
+                csiDataRow cdr = component.getCsiDataRow(ot_type, 1);
                 if (!object.Equals(cdr, null))
                     bDisabled = ! cdr.getB("Disabilitato");
             }
@@ -866,12 +866,12 @@ namespace melnoMex {
             bindingNavigator.Visible = bMenu;
             // The shared "List.Filter" menu is refilled with this window's combo items. Each
             // item's tag is "ListFilter." + value, and onChangeMainFilter receives the value.
-            zenlelixMenu m = zenlelixTaskManager.menu.mnuListFilters.items.Find(p => p.tag == "List.Filter");
+            csiMenu m = csiTaskManager.menu.mnuListFilters.items.Find(p => p.tag == "List.Filter");
             if (m != null) {
                 m.bEnabled = ParentToolStripComboBox.Items.Count > 0;
                 m.items.Clear();
                 foreach (object s in ParentToolStripComboBox.Items)
-                    m.items.Add(new zenlelixMenu(s.ToString(), "ListFilter." + s.ToString(), zenlelixComponent.getImage("filter16"), zenlelixComponent.getImage("filter32") ) );
+                    m.items.Add(new csiMenu(s.ToString(), "ListFilter." + s.ToString(), csiComponent.getImage("filter16"), csiComponent.getImage("filter32") ) );
                 if (ParentToolStripComboBox.Items.Count > 0) {
                     m.text = ParentToolStripComboBox.Items[0].ToString();
                 }
@@ -887,8 +887,8 @@ namespace melnoMex {
         private void frmDataGridEditor_Activated(object sender, EventArgs e) {
             if ( ! object.Equals(objDataListInfo, null) )
                 RefreshView();
-            zenlelixActionCommand.SetActiveDomain(component, this);
-            ((zenlelixTaskManager.mainForm as IZenlelixMenu)).updateMenu("list.activate", zenlelixObj, this);
+            csiActionCommand.SetActiveDomain(component, this);
+            ((csiTaskManager.mainForm as ICsiMenu)).updateMenu("list.activate", csiObj, this);
         }
 
         /// <summary>
@@ -908,8 +908,8 @@ namespace melnoMex {
         private void frmDataGridEditor_FormClosing(object sender, FormClosingEventArgs e) {
             // The selected parent is kept in a static field shared across windows and is restored
             // the next time a Tipologie list is created.
-            if (ot_type == (int)zenlelixObjectType.Tipologie && ParentToolStripComboBox.Items.Count > 0)
-                zenlelixTipologia._defaultFilter = (string) ParentToolStripComboBox.SelectedItem;
+            if (ot_type == (int)csiObjectType.Tipologie && ParentToolStripComboBox.Items.Count > 0)
+                csiTipologia._defaultFilter = (string) ParentToolStripComboBox.SelectedItem;
         }
 
         private void frmDataGridEditor_FormClosed(object sender, FormClosedEventArgs e) {
@@ -917,7 +917,7 @@ namespace melnoMex {
             // frmSearch is static and shared by every list window. Closing any list closes the
             // search window, but the field is not cleared here.
             if (frmSearch != null) frmSearch.Close();
-            (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("list.close", zenlelixObj, this);
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("list.close", csiObj, this);
         }
 
         private void impostaComeCorrenteToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -933,9 +933,9 @@ namespace melnoMex {
             // indexChildField is -1 when the child field was not found; the filter is then left
             // unchanged.
             if (indexChildField == -1) return;
-            if ( !object.Equals(zenlelixObj, null) )
+            if ( !object.Equals(csiObj, null) )
             {
-                string ChildField = zenlelixObj.getProperties()[indexChildField].Name;
+                string ChildField = csiObj.getProperties()[indexChildField].Name;
                 string FilterValue = ParentToolStripComboBox.Text;
                 // The parent type's current record follows the combo by name. "_ALL" is passed
                 // through unchanged like any other value.
@@ -946,7 +946,7 @@ namespace melnoMex {
                 // The second condition is added only for a real parent, never "_ALL" at index 0.
                 // SelectedIndex - 1 maps back into ComboBoxItem2, which has no "_ALL" entry.
                 if (ComboBoxItem2 != null && ComboBoxItem2.Count > 0 && ParentToolStripComboBox.SelectedIndex > 0) {
-                    string ChildField2 = zenlelixObj.getProperties()[indexChildField2].Name;
+                    string ChildField2 = csiObj.getProperties()[indexChildField2].Name;
                     string FilterValue2 = (string)ComboBoxItem2[ParentToolStripComboBox.SelectedIndex - 1];
                     relationshipFilter = ChildField + "='" + FilterValue.Replace("'", "''") + "' AND " + ChildField2 + "='" + FilterValue2?.Replace("'", "''") + "'";
                 }
@@ -980,21 +980,21 @@ namespace melnoMex {
             if (dataGridView.SelectedRows.Count > 1) {
                 List<string> strs = new List<string>();
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--) {
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
-                    strs.Add(zenlelixObj.zenlelixType().ToString() + "." + zenlelixObj.ID.ToString());
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
+                    strs.Add(csiObj.csiType().ToString() + "." + csiObj.ID.ToString());
                 }
                 component.addSelection("l1", strs);
                 component.ExecuteAction(this, 190, 0,0, "l1");
             }
             else {
-                zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-                if (! object.Equals(zenlelixObj, null) )
-                    component.ExecuteAction(this, 199, zenlelixObj.zenlelixType(), zenlelixObj.ID, filter);
+                csiObj = getObjectByDataView(dataGridView.CurrentRow);
+                if (! object.Equals(csiObj, null) )
+                    component.ExecuteAction(this, 199, csiObj.csiType(), csiObj.ID, filter);
             }
         }
 
         private void PrintToolStripButton_Click(object sender, EventArgs e) {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = 28;
             cmd.ot_type = ot_type;
             cmd.filter = filter;
@@ -1069,12 +1069,12 @@ namespace melnoMex {
         /// Returns null for a null row. The bound row must carry an "ID" convertible to int, and
         /// the object is fetched by that ID, not by grid position.
         /// </summary>
-        public zenlelixObject getObjectByDataView(System.Windows.Forms.DataGridViewRow gridviewrow) {
+        public csiObject getObjectByDataView(System.Windows.Forms.DataGridViewRow gridviewrow) {
             if (object.Equals(gridviewrow, null)) return null;
             DataRowView v = (DataRowView)gridviewrow.DataBoundItem;
             DataRow row = v.Row;
             int id = Convert.ToInt32(row["ID"]);
-            zenlelixObject o = component.getObject(ot_type, "ID", id.ToString(), false);
+            csiObject o = component.getObject(ot_type, "ID", id.ToString(), false);
             return o;
         }
 
@@ -1082,10 +1082,10 @@ namespace melnoMex {
         /// Returns null, not an empty array, when nothing is selected. Otherwise one object per
         /// selected row, in SelectedRows order.
         /// </summary>
-        public zenlelixObject[] getObjectsByDataView(System.Windows.Forms.DataGridView gridview)
+        public csiObject[] getObjectsByDataView(System.Windows.Forms.DataGridView gridview)
         {
             if (gridview.SelectedRows.Count == 0) return null;
-            zenlelixObject[] list = new zenlelixObject[gridview.SelectedRows.Count];
+            csiObject[] list = new csiObject[gridview.SelectedRows.Count];
             for (int i = 1; i <= gridview.SelectedRows.Count; i++) {
                 DataRowView v = (DataRowView)gridview.SelectedRows[i - 1].DataBoundItem;
                 DataRow row = v.Row;
@@ -1133,18 +1133,18 @@ namespace melnoMex {
         private void CopyToolStripMenuItem_Click_1(object sender, EventArgs e) {
             component.ExecuteAction(this, 181, 0, 0, "");
             for (int i = dataGridView.SelectedRows.Count; i > 0; i--) {
-                zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
-                component.ExecuteAction(this, 192, zenlelixObj.zenlelixType(), zenlelixObj.ID, "");
+                csiObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
+                component.ExecuteAction(this, 192, csiObj.csiType(), csiObj.ID, "");
             }
         }
 
         private void DuplicateElementsToolStripMenuItem_Click(object sender, EventArgs e) {
             frmDuplicateElements frm = new frmDuplicateElements();
-            frm.Text = "Duplica " + zenlelixObj.objectListName() + " in:";
+            frm.Text = "Duplica " + csiObj.objectListName() + " in:";
             frm.elements = new string[ParentToolStripComboBox.Items.Count];
             ParentToolStripComboBox.Items.CopyTo(frm.elements, 0);
             if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                string pr = component.getObject(ot_type).zenlelixParentRelation()[0];
+                string pr = component.getObject(ot_type).csiParentRelation()[0];
                 if (!object.Equals(pr, null) )
                     if (!pr.Equals("")) {
                         // Every selected row is cloned once per entry in the dialog's element
@@ -1152,8 +1152,8 @@ namespace melnoMex {
                         // added as a new object.
                         for (int i = 1; i <= frm.elements.Length; i++) {
                             for (int k = dataGridView.SelectedRows.Count; k > 0; k--) {
-                                zenlelixObject zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[k - 1]);
-                                zenlelixObject newcsiObj = zenlelixObj.clone();
+                                csiObject csiObj = getObjectByDataView(dataGridView.SelectedRows[k - 1]);
+                                csiObject newcsiObj = csiObj.clone();
                                 newcsiObj.setVar(pr, frm.elements[i - 1]);
                                 component.addNewObject(newcsiObj);
                             }
@@ -1167,8 +1167,8 @@ namespace melnoMex {
         {
             for (int i = dataGridView.SelectedRows.Count; i > 0; i--)
             {
-                zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
-                component.ExecuteAction(this, 170, zenlelixObj.zenlelixType(), zenlelixObj.ID, "");
+                csiObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
+                component.ExecuteAction(this, 170, csiObj.csiType(), csiObj.ID, "");
             }
         }
 
@@ -1188,15 +1188,15 @@ namespace melnoMex {
 
         public void newElement()
         {
-            zenlelixTaskManager.newElement(component, ot_type, baseFilter);
+            csiTaskManager.newElement(component, ot_type, baseFilter);
         }
 
         private void OptionToolStripButton_Click(object sender, EventArgs e) {
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null) ) {
                 getData(objDataListInfo);
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
-                cmd.EditObject((int)zenlelixObjectType.DataListInfo, objDataListInfo.ID, "", false);
+                csiActionCommand cmd = new csiActionCommand(component, this);
+                cmd.EditObject((int)csiObjectType.DataListInfo, objDataListInfo.ID, "", false);
             }
         }
 
@@ -1216,7 +1216,7 @@ namespace melnoMex {
 
         private void changeDefaultToolStripButton_Click(object sender, EventArgs e)
         {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = 36;
             cmd.ot_type = ot_type;
             component.switchCommand(cmd);
@@ -1233,11 +1233,11 @@ namespace melnoMex {
 
         private void ExportToolStripButton_Click(object sender, EventArgs e)
         {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
-            cmd.zenlelixObj = zenlelixObj;
+            csiActionCommand cmd = new csiActionCommand(component, this);
+            cmd.csiObj = csiObj;
             cmd.ot_type = ot_type;
             cmd.filter = filter;
-            pellelixCommandManager.exportData(cmd);
+            edsCommandManager.exportData(cmd);
         }
 
         private void UpToolStripButton_Click(object sender, EventArgs e)
@@ -1298,7 +1298,7 @@ namespace melnoMex {
 
         private void btnExportExcel_Click(object sender, EventArgs e)
         {
-            zenlelixActionCommand.exportExcel(component, this, ot_type);
+            csiActionCommand.exportExcel(component, this, ot_type);
         }
 
         private void propertyToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1394,7 +1394,7 @@ namespace melnoMex {
         private void disattivaFiltroToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Clearing the filter empties only the user part. Base and relationship filters stay.
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1470,7 +1470,7 @@ namespace melnoMex {
             // Each filter item re-reads the settings record, saves current bounds and sort into
             // it, replaces its whole filtro with the chosen expression and refreshes. Any earlier
             // user filter is dropped.
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (objDataListInfo != null)
             {
                 getData(objDataListInfo);
@@ -1481,7 +1481,7 @@ namespace melnoMex {
 
         private void FiltroUEToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1492,7 +1492,7 @@ namespace melnoMex {
 
         private void filtroLEToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1503,7 +1503,7 @@ namespace melnoMex {
 
         private void FiltroUToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1514,7 +1514,7 @@ namespace melnoMex {
 
         private void filtroLToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (zenlelixDataListInfo)component.getObject((int)zenlelixObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1534,14 +1534,14 @@ namespace melnoMex {
             {
                 // Clicking a row localises its object and makes it current. Failures while reading
                 // the row are swallowed so a click on headers or empty space does nothing.
-                zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-                if (zenlelixObj != null) zenlelixActionCommand.Localize(component, this, zenlelixObj.zenlelixType(), zenlelixObj.ID, false);
+                csiObj = getObjectByDataView(dataGridView.CurrentRow);
+                if (csiObj != null) csiActionCommand.Localize(component, this, csiObj.csiType(), csiObj.ID, false);
             }
             catch 
             {
                 return;
             }
-            if (zenlelixObj != null) component.setCurrentObject(zenlelixObj.zenlelixType(), zenlelixObj.index);
+            if (csiObj != null) component.setCurrentObject(csiObj.csiType(), csiObj.index);
         }
 
         private void dataGridView_CellEndEdit(object sender, DataGridViewCellEventArgs e)
@@ -1556,12 +1556,12 @@ namespace melnoMex {
         }
 
         private void dataGridView_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e) {
-            if (object.Equals(zenlelixObj, null)) return;
+            if (object.Equals(csiObj, null)) return;
             // Every cell is turned into display text. Null shows as "(null)" and dates use the
             // short date form. Properties with a double or boolean converter are formatted through
             // it. Columns that match no property keep their original value.
             string propertyName = dataGridView.Columns[e.ColumnIndex].DataPropertyName;
-            int index = zenlelixObj.getPropertyIndex(propertyName);
+            int index = csiObj.getPropertyIndex(propertyName);
             if (index == -1) return;
             string value = "(null)";
             if (e.Value != null) {
@@ -1569,32 +1569,32 @@ namespace melnoMex {
                     value = ((DateTime) e.Value).ToShortDateString();
                 else value = e.Value.ToString();
             }
-            string converter = zenlelixObj.getConverterAttribute(propertyName);
+            string converter = csiObj.getConverterAttribute(propertyName);
             if (converter != null) {
-                if (converter.Contains("pellelixLibraryDoubleConverter")) {
-                    int dec = zenlelixObj.getDec(propertyName);
-                    value = pellelixLibraryDoubleConverter.ConvertTo(propertyName, value, dec);
+                if (converter.Contains("edsLibraryDoubleConverter")) {
+                    int dec = csiObj.getDec(propertyName);
+                    value = edsLibraryDoubleConverter.ConvertTo(propertyName, value, dec);
                 }
-                else if (converter.Contains("pellelixBooleanConverter"))
-                    value = pellelixBooleanConverter.ConvertTo(propertyName, value);
+                else if (converter.Contains("edsBooleanConverter"))
+                    value = edsBooleanConverter.ConvertTo(propertyName, value);
             }
             e.Value = value;
         }
 
         private void dataGridView_CellValidating(object sender, System.Windows.Forms.DataGridViewCellValidatingEventArgs e) {
             if (bRO) return;
-            if (object.Equals(zenlelixObj, null)) return;
+            if (object.Equals(csiObj, null)) return;
             string propertyName = dataGridView.Columns[e.ColumnIndex].DataPropertyName;
-            int index = zenlelixObj.getPropertyIndex(propertyName);
+            int index = csiObj.getPropertyIndex(propertyName);
             if (index == -1) return;
             // getPropertyIndex is 0-based while the attribute getters count from 1, hence index +
             // 1.
-            if (zenlelixObj.isReadOnlyProperty(index + 1)) return;
+            if (csiObj.isReadOnlyProperty(index + 1)) return;
             // Only the primary key column is validated. A rejected key shows the object's key
             // message and keeps the cell in edit.
-            if (propertyName.Equals(zenlelixObj.primaryKey())) {
-                if (!zenlelixObj.checkPrimaryKey(propertyName, e.FormattedValue)) {
-                    zenlelixObj.showPrimaryKey(propertyName);
+            if (propertyName.Equals(csiObj.primaryKey())) {
+                if (!csiObj.checkPrimaryKey(propertyName, e.FormattedValue)) {
+                    csiObj.showPrimaryKey(propertyName);
                     e.Cancel = true;
                 }
             }
@@ -1602,13 +1602,13 @@ namespace melnoMex {
 
         private void dataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
             if (bRO) return;
-            if (object.Equals(zenlelixObj, null)) return;
+            if (object.Equals(csiObj, null)) return;
             string propertyName = dataGridView.Columns[e.ColumnIndex].DataPropertyName;
-            int index = zenlelixObj.getPropertyIndex(propertyName);
+            int index = csiObj.getPropertyIndex(propertyName);
             if (index == -1) return;
             // Each change tells the component to update the other views, with the property's
             // refresh attribute choosing which.
-            component.UpdateViews(zenlelixObj, zenlelixObj.getRefreshAttribute(propertyName), false);
+            component.UpdateViews(csiObj, csiObj.getRefreshAttribute(propertyName), false);
         }
 
         private void dataGridView_DoubleClick(object sender, EventArgs e) {
@@ -1618,8 +1618,8 @@ namespace melnoMex {
             else {
                 if (!object.Equals(dataGridView.CurrentRow, null))
                 {
-                    zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-                    component.setCurrentObject(zenlelixObj.zenlelixType(), zenlelixObj.index);
+                    csiObj = getObjectByDataView(dataGridView.CurrentRow);
+                    component.setCurrentObject(csiObj.csiType(), csiObj.index);
                     this.Close();
                 }
             }
@@ -1634,9 +1634,9 @@ namespace melnoMex {
                 List<string> strs = new List<string>();
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--)
                 {
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
-                    if (component.canModifyObject(zenlelixObj.zenlelixType())) 
-                        strs.Add(zenlelixObj.zenlelixType().ToString() + "." + zenlelixObj.ID.ToString());
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
+                    if (component.canModifyObject(csiObj.csiType())) 
+                        strs.Add(csiObj.csiType().ToString() + "." + csiObj.ID.ToString());
                 }
                 if ( strs.Count == 0 ) {
                     MessageBox.Show("Impossibile modificare gli oggetti selezionati", "Avvertenza");
@@ -1661,9 +1661,9 @@ namespace melnoMex {
                 // counted.
                 if ( MessageBox.Show("Sei sicuro di voler eliminare " + dataGridView.SelectedRows.Count.ToString() + " oggetti?", "Conferma eliminazione", MessageBoxButtons.YesNo) == DialogResult.No ) return;
                 int unCheck = 0;
-                zenlelixCheck checked_ret = null;
+                csiCheck checked_ret = null;
                 this.UseWaitCursor = true;
-                zenlelixObject[] cs = getObjectsByDataView(dataGridView);
+                csiObject[] cs = getObjectsByDataView(dataGridView);
                 for (int i = 1; i <= cs.Length; i++) {
                     checked_ret = cs[i-1].canRemove();
                         if (!checked_ret.bResult && !checked_ret.bQuery)
@@ -1680,7 +1680,7 @@ namespace melnoMex {
                             else
                             {
                                 cs[i - 1].removeFromDraw();
-                                component.removeObject(cs[i - 1].zenlelixType(), cs[i - 1].ID);
+                                component.removeObject(cs[i - 1].csiType(), cs[i - 1].ID);
                             }
                         }
                 }
@@ -1688,13 +1688,13 @@ namespace melnoMex {
             }
             else
             {
-                // A single delete goes through pellelixUtility.canRemove, which decides on its own
+                // A single delete goes through edsUtility.canRemove, which decides on its own
                 // whether to ask.
-                zenlelixObj = getObjectByDataView(dataGridView.CurrentRow);
-                if (!object.Equals(zenlelixObj, null)) {
-                    if (pellelixUtility.canRemove(component, zenlelixObj)) {
-                        zenlelixObj.removeFromDraw();
-                        component.removeObject(ot_type, zenlelixObj.ID);
+                csiObj = getObjectByDataView(dataGridView.CurrentRow);
+                if (!object.Equals(csiObj, null)) {
+                    if (edsUtility.canRemove(component, csiObj)) {
+                        csiObj.removeFromDraw();
+                        component.removeObject(ot_type, csiObj.ID);
                     }
                 }
             }
@@ -1712,12 +1712,12 @@ namespace melnoMex {
         public void onTags() {
             if (dataGridView.SelectedRows.Count > 0) {
                 string tags = "";
-                List<zenlelixObject> objs = new List<zenlelixObject>();
+                List<csiObject> objs = new List<csiObject>();
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--) {                  
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
-                    if (component.canModifyObject(zenlelixObj.zenlelixType())) {
-                        objs.Add(zenlelixObj);
-                        tags = zenlelixObj.getVarS("Tags");
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i-1]);
+                    if (component.canModifyObject(csiObj.csiType())) {
+                        objs.Add(csiObj);
+                        tags = csiObj.getVarS("Tags");
                     }
                 }
                 if ( objs.Count == 0 ) {
@@ -1743,7 +1743,7 @@ namespace melnoMex {
             // object this window resolved, which the click handler sets to the current row.
             if (dataGridView.SelectedCells.Count == 1)
             {
-                if (zenlelixObj != null)
+                if (csiObj != null)
                 {
                     DataGridViewCell cell = dataGridView.SelectedCells[0];
                     int colIndex = cell.ColumnIndex;
@@ -1751,7 +1751,7 @@ namespace melnoMex {
                     {
                         string propertyName = dataGridView.Columns[colIndex].DataPropertyName;
                         Clipboard.Clear();
-                        Clipboard.SetText(zenlelixObj.getLinkName() + "." + propertyName);
+                        Clipboard.SetText(csiObj.getLinkName() + "." + propertyName);
                     }
                 }
             }
@@ -1763,14 +1763,14 @@ namespace melnoMex {
 
         private void HelpToolStripButton_Click(object sender, EventArgs e)
         {
-            component.showListHelp(zenlelixObj);
+            component.showListHelp(csiObj);
         }
 
         void showHelp() {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             // Two help routes exist. F1 opens "app.datalist.htm" through the command object, while
             // the "?" button opens "app.datalist.html".
-            cmd.ShowHelp(component.pellelixPath + "\\help\\app.datalist.htm");
+            cmd.ShowHelp(component.edsPath + "\\help\\app.datalist.htm");
         }
 
         private void frmDataGridEditor_HelpRequested(object sender, HelpEventArgs hlpevent)
@@ -1780,7 +1780,7 @@ namespace melnoMex {
 
         private void CHelpToolStripButton_Click(object sender, EventArgs e)
         {
-            zenlelixActionCommand.ShowHelp(component, sender, component.pellelixPath + "\\help\\app.datalist.html");
+            csiActionCommand.ShowHelp(component, sender, component.edsPath + "\\help\\app.datalist.html");
         }
 
         private void dataGridView_DataError(object sender, DataGridViewDataErrorEventArgs e)
@@ -1805,10 +1805,10 @@ namespace melnoMex {
         private void LoadToolStripButton_Click(object sender, EventArgs e)
         {
             suspendData();
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.ot_type = ot_type;
-            cmd.zenlelixObj = zenlelixObj;
-            pellelixCommandManager.importData(cmd);
+            cmd.csiObj = csiObj;
+            edsCommandManager.importData(cmd);
             resumeData();
         }
 
@@ -1845,8 +1845,8 @@ namespace melnoMex {
                 component.ExecuteAction(this, 181, 0, 0, "");
                 for (int i = dataGridView.SelectedRows.Count; i > 0; i--)
                 {
-                    zenlelixObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
-                    component.ExecuteAction(this, 192, zenlelixObj.zenlelixType(), zenlelixObj.ID, "");
+                    csiObj = getObjectByDataView(dataGridView.SelectedRows[i - 1]);
+                    component.ExecuteAction(this, 192, csiObj.csiType(), csiObj.ID, "");
                 }
             }
             else dragBoxFromMouseDown = Rectangle.Empty;

@@ -26,7 +26,7 @@ namespace melnoMex
 
         private String[] linesIn = null;
 
-        selbeZa.zenlelixComponent component;
+        selbeZa.csiComponent component;
 
         public frmImportTipologie()
         {
@@ -119,7 +119,7 @@ namespace melnoMex
             OUTListBox.Items.Add("Diametro[cm]");
             OUTListBox.Items.Add("Spessore[cm]");
 
-            parameters = selbeZa.zenlelixComponent.getTipologiaParameters((String)CategoriaComboBox.SelectedItem);
+            parameters = selbeZa.csiComponent.getTipologiaParameters((String)CategoriaComboBox.SelectedItem);
 
             parameters_list = parameters.Split(new Char[] { ';' });
 
@@ -172,7 +172,7 @@ namespace melnoMex
             // Index 0 is the unassigned shape and is selected by default.
             ShapeComboBox.Items.Add("(non assegnato)");
 
-            String shapes = selbeZa.zenlelixComponent.getTipologiaShapes((String)CategoriaComboBox.SelectedItem);
+            String shapes = selbeZa.csiComponent.getTipologiaShapes((String)CategoriaComboBox.SelectedItem);
             if (shapes.Equals("") == false)
             {
                 shape_list = shapes.Split(new Char[] { ';' });
@@ -323,7 +323,7 @@ namespace melnoMex
             FileFormatComboBox.SelectedIndex = 0;
             // Setting SelectedIndex raises SelectedIndexChanged, which fills the output list and
             // shapes for the first category.
-            CategoriaComboBox.Items.AddRange(selbeZa.zenlelixComponent.getTipologiaCategorieStandard());
+            CategoriaComboBox.Items.AddRange(selbeZa.csiComponent.getTipologiaCategorieStandard());
             CategoriaComboBox.SelectedIndex = 0;
         }
 
@@ -405,7 +405,7 @@ namespace melnoMex
                 String s = (String)FattConvListBox.Items[FattConvListBox.SelectedIndex];
                 // The prompt shows the column's current INListBox text; the value is stored as
                 // typed and parsed only at export time.
-                if (pellelixUtility.InputBox("Modifica fattore di conversione", (String)INListBox.Items[FattConvListBox.SelectedIndex], ref s) == DialogResult.OK)
+                if (edsUtility.InputBox("Modifica fattore di conversione", (String)INListBox.Items[FattConvListBox.SelectedIndex], ref s) == DialogResult.OK)
                     FattConvListBox.Items[FattConvListBox.SelectedIndex] = s;
             }
         }

@@ -10,7 +10,7 @@ namespace melnoMex
     public class frmLicense6 : Form
     {
         public static string EdsDIR = "";
-        public static zenlelixApp app = null;
+        public static csiApp app = null;
         public static bool debug = false;
         private bool bCheckSWKey;
         static string _SoftKeyFilename;
@@ -18,7 +18,7 @@ namespace melnoMex
         private Button ActivationButton;
         private Button CloseButton;
         private MaskedTextBox ProductKeyTextBox;
-        public static zenlelixVersionInfo versionInfo;
+        public static csiVersionInfo versionInfo;
         private Label statusLabel;
         private TextBox EMailTextBox;
         private Label label3;
@@ -45,9 +45,9 @@ namespace melnoMex
                 ActivationStandard();
 
             //Memorizzo le eventuali API key delle mappe
-            zenlelixConfig.setValue("GKey.Map", GoogleApiKeyMap);
-            zenlelixConfig.setValue("GKey.Elevation", GoogleApiKeyMapElevation);
-            zenlelixConfig.setValue("GKey.Geocoding", GoogleApiKeyMapGeoCoding);
+            csiConfig.setValue("GKey.Map", GoogleApiKeyMap);
+            csiConfig.setValue("GKey.Elevation", GoogleApiKeyMapElevation);
+            csiConfig.setValue("GKey.Geocoding", GoogleApiKeyMapGeoCoding);
             maps.GoogleApiKeyMap = GoogleApiKeyMap;
             maps.GoogleApiKeyMapElevation = GoogleApiKeyMapElevation;
             maps.GoogleApiKeyMapGeoCoding = GoogleApiKeyMapGeoCoding;
@@ -173,7 +173,7 @@ namespace melnoMex
                                     }
                                     // The key is saved only after the local read-back succeeds, so
                                     // a failed activation leaves any earlier stored key in place.
-                                    zenlelixConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
+                                    csiConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
                                     MessageBox.Show("Attivazione effettuata con successo", "Attivazione");
                                     setStatus(true);
                                 }
@@ -208,7 +208,7 @@ namespace melnoMex
                                         app.configEx = Convert.ToInt64(objAuth.getExtendedFlag());
                                         app.scadenza = objAuth.scadenza.Value;
                                     }
-                                    zenlelixConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
+                                    csiConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
                                     MessageBox.Show("Attivazione effettuata con successo", "Attivazione");
                                     setStatus(true);
                                 }
@@ -224,12 +224,12 @@ namespace melnoMex
                             // failure branch above returns or skips this block. The wait cursor is
                             // cleared here on success.
                             Cursor = Cursors.Default;
-                            zenlelixTaskManager.UpdateUserWithEmail(EMailTextBox.Text);
+                            csiTaskManager.UpdateUserWithEmail(EMailTextBox.Text);
                             // These two mode flags must match the path taken: here both are false
                             // before the mode is registered.
-                            zenlelixTaskManager.free = false;
-                            zenlelixTaskManager.subscription = false;
-                            zenlelixTaskManager.registerLicenseMode();
+                            csiTaskManager.free = false;
+                            csiTaskManager.subscription = false;
+                            csiTaskManager.registerLicenseMode();
 
                             return;
                         }
@@ -346,10 +346,10 @@ namespace melnoMex
                                         // setStatus treats as having no date to show.
                                         app.scadenza = new DateTime(0);
                                     }
-                                    zenlelixConfig.setValue("Protection.ProductKey", productKeyFREE);
+                                    csiConfig.setValue("Protection.ProductKey", productKeyFREE);
                                     // Only this free path saves the settings right after storing
                                     // the key. The other paths only set the value.
-                                    zenlelixConfig.save();
+                                    csiConfig.save();
                                     MessageBox.Show("Attivazione effettuata con successo", "Attivazione");
                                     setStatus(true);
                                 }
@@ -379,7 +379,7 @@ namespace melnoMex
                                         app.configEx = Convert.ToInt64(objAuth.getExtendedFlag());
                                         app.scadenza = new DateTime(0);
                                     }
-                                    zenlelixConfig.setValue("Protection.ProductKey", productKeyFREE);
+                                    csiConfig.setValue("Protection.ProductKey", productKeyFREE);
                                     MessageBox.Show("Attivazione effettuata con successo", "Attivazione");
                                     setStatus(true);
                                 }
@@ -392,12 +392,12 @@ namespace melnoMex
                             }
 
                             Cursor = Cursors.Default;
-                            zenlelixTaskManager.UpdateUserWithEmail(EMailTextBox.Text);
+                            csiTaskManager.UpdateUserWithEmail(EMailTextBox.Text);
                             // Free mode sets free to true and subscription to false before the
                             // mode is registered.
-                            zenlelixTaskManager.free = true;
-                            zenlelixTaskManager.subscription = false;
-                            zenlelixTaskManager.registerLicenseMode();
+                            csiTaskManager.free = true;
+                            csiTaskManager.subscription = false;
+                            csiTaskManager.registerLicenseMode();
                             return;
                         }
                     }
@@ -502,7 +502,7 @@ namespace melnoMex
                                         app.configEx = Convert.ToInt64(obj.getExtendedFlag());
                                         app.scadenza = new DateTime(0);
                                     }
-                                    zenlelixConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
+                                    csiConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
                                     MessageBox.Show("Attivazione effettuata con successo", "Attivazione");
                                     setStatus(true);
                                 }
@@ -532,7 +532,7 @@ namespace melnoMex
                                         app.configEx = Convert.ToInt64(objAuth.getExtendedFlag());
                                         app.scadenza = new DateTime(0);
                                     }
-                                    zenlelixConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
+                                    csiConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
                                     MessageBox.Show("Attivazione effettuata con successo", "Attivazione");
                                     setStatus(true);
                                 }
@@ -545,12 +545,12 @@ namespace melnoMex
                             }
 
                             Cursor = Cursors.Default;
-                            zenlelixTaskManager.UpdateUserWithEmail(EMailTextBox.Text);
-                            zenlelixTaskManager.free = false;
+                            csiTaskManager.UpdateUserWithEmail(EMailTextBox.Text);
+                            csiTaskManager.free = false;
                             // Subscription mode sets subscription to true before the mode is
                             // registered.
-                            zenlelixTaskManager.subscription = true;
-                            zenlelixTaskManager.registerLicenseMode();
+                            csiTaskManager.subscription = true;
+                            csiTaskManager.registerLicenseMode();
 
                             return;
                         }
@@ -564,8 +564,8 @@ namespace melnoMex
             // Closing stores whatever is typed in the fields, even if activation was not done. In
             // free mode the key field is hidden, so the key is not stored from it.
             if (!appCode.Contains("free"))
-                zenlelixConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
-            zenlelixConfig.setValue("Protection.Email", EMailTextBox.Text);
+                csiConfig.setValue("Protection.ProductKey", ProductKeyTextBox.Text.Replace("-", ""));
+            csiConfig.setValue("Protection.Email", EMailTextBox.Text);
             Close();
         }
 
@@ -578,13 +578,13 @@ namespace melnoMex
 
             // Dashes are removed before the key is checked or shown, because the soft key calls
             // always receive the key without dashes.
-            string prodKey = zenlelixConfig.getValue("Protection.ProductKey", "").Replace("-", "");
+            string prodKey = csiConfig.getValue("Protection.ProductKey", "").Replace("-", "");
             // With no stored key the check is skipped, so bCheckSWKey keeps its default false and
             // the dialog shows the product as not active.
             if (!prodKey.Equals(""))
                 bCheckSWKey = checkKey(prodKey);
 
-            EMailTextBox.Text = zenlelixConfig.getValue("Protection.Email", "");
+            EMailTextBox.Text = csiConfig.getValue("Protection.Email", "");
             ProductKeyTextBox.Text = prodKey;
             setStatus(bCheckSWKey);
             ActivationButton.Visible = true;
@@ -638,7 +638,7 @@ namespace melnoMex
 
         /// <summary>
         /// This refreshes the label and button. When active it also tells the main menu to update,
-        /// so zenlelixTaskManager.mainForm must implement IZenlelixMenu.
+        /// so csiTaskManager.mainForm must implement ICsiMenu.
         /// </summary>
         void setStatus(bool active)
         {
@@ -656,7 +656,7 @@ namespace melnoMex
                 // Once active, the activate button stays visible only in debug mode.
                 ActivationButton.Visible = debug;
 
-                (zenlelixTaskManager.mainForm as IZenlelixMenu).updateMenu("activate");
+                (csiTaskManager.mainForm as ICsiMenu).updateMenu("activate");
             }
             else
             {

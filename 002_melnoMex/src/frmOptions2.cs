@@ -7,7 +7,7 @@ using System.IO;
 namespace melnoMex
 {
     /// <summary>
-    /// Options dialog. Values are read from zenlelixConfig on Load and written back only by OK.
+    /// Options dialog. Values are read from csiConfig on Load and written back only by OK.
     /// Cancel and closing the window discard edits.
     /// </summary>
     public class frmOptions2 : System.Windows.Forms.Form
@@ -90,39 +90,39 @@ namespace melnoMex
         {
             // The length includes the trailing backslash, so Substring drops it and "..\" is
             // followed directly by the subfolder.
-            int edsDirLength = (zenlelixTaskManager.EdsDIR + @"\").Length;
-            if (System.IO.Path.GetDirectoryName(path) == zenlelixTaskManager.EdsDIR + @"\bin")
+            int edsDirLength = (csiTaskManager.EdsDIR + @"\").Length;
+            if (System.IO.Path.GetDirectoryName(path) == csiTaskManager.EdsDIR + @"\bin")
                 return System.IO.Path.GetFileName(path);
-            else if (path.StartsWith(zenlelixTaskManager.EdsDIR + @"\"))
+            else if (path.StartsWith(csiTaskManager.EdsDIR + @"\"))
                 return @"..\" + path.Substring(edsDirLength);
             else
                 return ofd.FileName;
         }
         private void frmOptions2_Load(object sender, System.EventArgs e)
         {
-            WizardOnNewCheckBox.Checked = zenlelixConfig.getValue("Wizard.Visible", true);
+            WizardOnNewCheckBox.Checked = csiConfig.getValue("Wizard.Visible", true);
             // The combo is a DropDownList, so assigning Text selects an item only when one
             // matches. Otherwise the selection is left as it was.
-            ViewDocFormatComboBox.Text = zenlelixConfig.getValue("Document.ViewFormat", "Pdf");
+            ViewDocFormatComboBox.Text = csiConfig.getValue("Document.ViewFormat", "Pdf");
             // When no author is stored, the print header falls back to the license name, then to
             // an empty string.
-            IntestazioneTextBox.Text = zenlelixConfig.getValue("Document.Author", selbeZa.zenlelixConfig.getValue("LicenseName", ""));
+            IntestazioneTextBox.Text = csiConfig.getValue("Document.Author", selbeZa.csiConfig.getValue("LicenseName", ""));
             // A checked box means the feature is disabled, matching the ".Disable" key. The same
             // holds for the 3D box.
-            View2DcheckBox.Checked = zenlelixConfig.getValue("View2D.Disable", false);
-            View3DcheckBox.Checked = zenlelixConfig.getValue("View3D.Disable", false);
-            SaveViewsCheckBox.Checked = zenlelixConfig.getValue("SaveViews", false);
-            NotMdiCADViewCheckBox.Checked = zenlelixConfig.getValue("NotMdiCADView", false);
-            BackupCheckBox.Checked = zenlelixConfig.getValue("Backup.Enable", false);
+            View2DcheckBox.Checked = csiConfig.getValue("View2D.Disable", false);
+            View3DcheckBox.Checked = csiConfig.getValue("View3D.Disable", false);
+            SaveViewsCheckBox.Checked = csiConfig.getValue("SaveViews", false);
+            NotMdiCADViewCheckBox.Checked = csiConfig.getValue("NotMdiCADView", false);
+            BackupCheckBox.Checked = csiConfig.getValue("Backup.Enable", false);
             // NumericUpDown throws if the stored value lies outside the designer range of 5 to 60.
             // A hand-edited configuration value such as 0 or 90 therefore stops the load at this
             // line.
-            BakcupIntervalNumericUpDown.Value = zenlelixConfig.getValue("Backup.Interval", 5);
-            chkQuerySaveCADView.Checked = zenlelixConfig.getValue("QuerySaveCADView", true);
+            BakcupIntervalNumericUpDown.Value = csiConfig.getValue("Backup.Interval", 5);
+            chkQuerySaveCADView.Checked = csiConfig.getValue("QuerySaveCADView", true);
             // The designer creates this box disabled, and it becomes usable only here at load
             // time.
             EnglishSdMCheckBox.Enabled = true;
-            EnglishSdMCheckBox.Checked = zenlelixConfig.getValue("SDM.English", false);
+            EnglishSdMCheckBox.Checked = csiConfig.getValue("SDM.English", false);
 
 
             // The designer creates this box disabled, and it becomes usable only here at load
@@ -130,25 +130,25 @@ namespace melnoMex
             LanguageComboBox.Enabled = true;
             // IndexOf returns -1 when the stored language is not one of the two items, which
             // leaves the combo with no selection. OK then stores the null SelectedItem.
-            LanguageComboBox.SelectedIndex = LanguageComboBox.Items.IndexOf(zenlelixConfig.getValue("Language", "Italiano"));
+            LanguageComboBox.SelectedIndex = LanguageComboBox.Items.IndexOf(csiConfig.getValue("Language", "Italiano"));
 
-            EpanetExeTextBox.Text = zenlelixConfig.getValue("Epanet.Exe", "");
-            SWMMExeTextBox.Text = zenlelixConfig.getValue("SWMM.Exe", "");
-            txtIfc.Text = zenlelixConfig.getValue("zenlelixIfc.Exe", "");
-            txtGIS.Text = zenlelixConfig.getValue("zenlelixMap.Exe", "");
-            txtCAD.Text = zenlelixConfig.getValue("zenlelixCAD.Exe", "");
-            txtBridge.Text = zenlelixConfig.getValue("zenlelixBridge.exe", "");
+            EpanetExeTextBox.Text = csiConfig.getValue("Epanet.Exe", "");
+            SWMMExeTextBox.Text = csiConfig.getValue("SWMM.Exe", "");
+            txtIfc.Text = csiConfig.getValue("csiIfc.Exe", "");
+            txtGIS.Text = csiConfig.getValue("csiMap.Exe", "");
+            txtCAD.Text = csiConfig.getValue("csiCAD.Exe", "");
+            txtBridge.Text = csiConfig.getValue("csiBridge.exe", "");
 
-            checkBoxStudio.Checked = zenlelixConfig.getValue("Toolbox.Studio", true);
-            checkBoxIdraulica.Checked = zenlelixConfig.getValue("Toolbox.Idraulica", true);
-            checkBoxStrutture.Checked = zenlelixConfig.getValue("Toolbox.Strutture", true);
-            checkBoxGeotecnica.Checked = zenlelixConfig.getValue("Toolbox.Geotecnica", true);
-            checkBoxImpianti.Checked = zenlelixConfig.getValue("Toolbox.Impianti", true);
-            checkBoxTopografia.Checked = zenlelixConfig.getValue("Toolbox.Topografia", true);
+            checkBoxStudio.Checked = csiConfig.getValue("Toolbox.Studio", true);
+            checkBoxIdraulica.Checked = csiConfig.getValue("Toolbox.Idraulica", true);
+            checkBoxStrutture.Checked = csiConfig.getValue("Toolbox.Strutture", true);
+            checkBoxGeotecnica.Checked = csiConfig.getValue("Toolbox.Geotecnica", true);
+            checkBoxImpianti.Checked = csiConfig.getValue("Toolbox.Impianti", true);
+            checkBoxTopografia.Checked = csiConfig.getValue("Toolbox.Topografia", true);
 
             // Only the Epanet and SWMM rows are hidden. Their text boxes still hold the loaded
             // values, and OK writes those values back unchanged.
-            if (zenlelixTaskManager.isSS()) {
+            if (csiTaskManager.isSS()) {
                 SWMMExeTextBox.Visible = false;
                 SWMMlabel.Visible = false;
                 btnSWMM.Visible = false;
@@ -160,36 +160,36 @@ namespace melnoMex
 
         private void OKButton_Click(object sender, System.EventArgs e)
         {
-            zenlelixConfig.setValue("Wizard.Visible", WizardOnNewCheckBox.Checked);
-            zenlelixConfig.setValue("Document.ViewFormat", ViewDocFormatComboBox.Text);
-            zenlelixConfig.setValue("Document.Author", IntestazioneTextBox.Text);
-            zenlelixConfig.setValue("View2D.Disable", View2DcheckBox.Checked);
-            zenlelixConfig.setValue("View3D.Disable", View3DcheckBox.Checked);
-            zenlelixConfig.setValue("SaveViews", SaveViewsCheckBox.Checked);
-            zenlelixConfig.setValue("NotMdiCADView", NotMdiCADViewCheckBox.Checked);
-            zenlelixConfig.setValue("QuerySaveCADView", chkQuerySaveCADView.Checked);
-            zenlelixConfig.setValue("Backup.Enable", BackupCheckBox.Checked);
+            csiConfig.setValue("Wizard.Visible", WizardOnNewCheckBox.Checked);
+            csiConfig.setValue("Document.ViewFormat", ViewDocFormatComboBox.Text);
+            csiConfig.setValue("Document.Author", IntestazioneTextBox.Text);
+            csiConfig.setValue("View2D.Disable", View2DcheckBox.Checked);
+            csiConfig.setValue("View3D.Disable", View3DcheckBox.Checked);
+            csiConfig.setValue("SaveViews", SaveViewsCheckBox.Checked);
+            csiConfig.setValue("NotMdiCADView", NotMdiCADViewCheckBox.Checked);
+            csiConfig.setValue("QuerySaveCADView", chkQuerySaveCADView.Checked);
+            csiConfig.setValue("Backup.Enable", BackupCheckBox.Checked);
             // The increment is 5 and the bounds are whole numbers, so the decimal value is
             // integral and the cast loses nothing.
-            zenlelixConfig.setValue("Backup.Interval", (int)BakcupIntervalNumericUpDown.Value);
-            zenlelixConfig.setValue("SDM.English", EnglishSdMCheckBox.Checked);
+            csiConfig.setValue("Backup.Interval", (int)BakcupIntervalNumericUpDown.Value);
+            csiConfig.setValue("SDM.English", EnglishSdMCheckBox.Checked);
             // SelectedItem is null when nothing is selected, so the cast yields null rather than
             // throwing.
-            zenlelixConfig.setValue("Language", (string)LanguageComboBox.SelectedItem);
+            csiConfig.setValue("Language", (string)LanguageComboBox.SelectedItem);
 
-            zenlelixConfig.setValue("Epanet.Exe", EpanetExeTextBox.Text);
-            zenlelixConfig.setValue("SWMM.Exe", SWMMExeTextBox.Text);
-            zenlelixConfig.setValue("zenlelixIfc.exe", txtIfc.Text);
-            zenlelixConfig.setValue("zenlelixMap.exe", txtGIS.Text);
-            zenlelixConfig.setValue("zenlelixCAD.exe", txtCAD.Text);
-            zenlelixConfig.setValue("zenlelixBridge.exe", txtBridge.Text);
+            csiConfig.setValue("Epanet.Exe", EpanetExeTextBox.Text);
+            csiConfig.setValue("SWMM.Exe", SWMMExeTextBox.Text);
+            csiConfig.setValue("csiIfc.exe", txtIfc.Text);
+            csiConfig.setValue("csiMap.exe", txtGIS.Text);
+            csiConfig.setValue("csiCAD.exe", txtCAD.Text);
+            csiConfig.setValue("csiBridge.exe", txtBridge.Text);
 
-            zenlelixConfig.setValue("Toolbox.Studio", checkBoxStudio.Checked);
-            zenlelixConfig.setValue("Toolbox.Idraulica", checkBoxIdraulica.Checked);
-            zenlelixConfig.setValue("Toolbox.Strutture", checkBoxStrutture.Checked);
-            zenlelixConfig.setValue("Toolbox.Geotecnica", checkBoxGeotecnica.Checked);
-            zenlelixConfig.setValue("Toolbox.Impianti", checkBoxImpianti.Checked);
-            zenlelixConfig.setValue("Toolbox.Topografia", checkBoxTopografia.Checked);
+            csiConfig.setValue("Toolbox.Studio", checkBoxStudio.Checked);
+            csiConfig.setValue("Toolbox.Idraulica", checkBoxIdraulica.Checked);
+            csiConfig.setValue("Toolbox.Strutture", checkBoxStrutture.Checked);
+            csiConfig.setValue("Toolbox.Geotecnica", checkBoxGeotecnica.Checked);
+            csiConfig.setValue("Toolbox.Impianti", checkBoxImpianti.Checked);
+            csiConfig.setValue("Toolbox.Topografia", checkBoxTopografia.Checked);
 
             // The button's DialogResult is OK from the designer, so a modal caller sees OK after
             // these writes.
@@ -210,8 +210,8 @@ namespace melnoMex
             ofd.FileName = "";
             // Starting in the bin folder favours picks that getRelativePath reduces to a bare file
             // name.
-            ofd.InitialDirectory = zenlelixTaskManager.EdsDIR + @"\bin";
-            ofd.Title = "Seleziona eseguibile zenlelixBridge";
+            ofd.InitialDirectory = csiTaskManager.EdsDIR + @"\bin";
+            ofd.Title = "Seleziona eseguibile csiBridge";
             ofd.Filter = "Eseguibile|*.exe";
             if (ofd.ShowDialog() == DialogResult.OK)
                 txtBridge.Text = getRelativePath(ofd.FileName);
@@ -220,7 +220,7 @@ namespace melnoMex
         private void btnCAD_Click(object sender, EventArgs e)
         {
             ofd.FileName = "";
-            ofd.InitialDirectory = zenlelixTaskManager.EdsDIR + @"\bin";
+            ofd.InitialDirectory = csiTaskManager.EdsDIR + @"\bin";
             ofd.Title = "Seleziona eseguibile vdfCAD";
             ofd.Filter = "Eseguibile|*.exe";
             if (ofd.ShowDialog() == DialogResult.OK)
@@ -230,8 +230,8 @@ namespace melnoMex
         private void btnGIS_Click(object sender, EventArgs e)
         {
             ofd.FileName = "";
-            ofd.InitialDirectory = zenlelixTaskManager.EdsDIR + @"\bin";
-            ofd.Title = "Seleziona eseguibile zenlelixMAP";
+            ofd.InitialDirectory = csiTaskManager.EdsDIR + @"\bin";
+            ofd.Title = "Seleziona eseguibile csiMAP";
             ofd.Filter = "Eseguibile|*.exe";
             if (ofd.ShowDialog() == DialogResult.OK)
                 txtGIS.Text = getRelativePath(ofd.FileName);
@@ -240,8 +240,8 @@ namespace melnoMex
         private void btnIfc_Click(object sender, EventArgs e)
         {
             ofd.FileName = "";
-            ofd.InitialDirectory = zenlelixTaskManager.EdsDIR + @"\bin";
-            ofd.Title = "Seleziona eseguibile zenlelixIfc";
+            ofd.InitialDirectory = csiTaskManager.EdsDIR + @"\bin";
+            ofd.Title = "Seleziona eseguibile csiIfc";
             ofd.Filter = "Eseguibile|*.exe";
             if (ofd.ShowDialog() == DialogResult.OK)
                 txtIfc.Text = getRelativePath(ofd.FileName);
@@ -250,7 +250,7 @@ namespace melnoMex
         private void btnEpanet_Click(object sender, EventArgs e)
         {
             ofd.FileName = "";
-            ofd.InitialDirectory = zenlelixTaskManager.EdsDIR + @"\bin";
+            ofd.InitialDirectory = csiTaskManager.EdsDIR + @"\bin";
             ofd.Title = "Seleziona eseguibile Epanet";
             ofd.Filter = "Eseguibile|*.exe";
             if (ofd.ShowDialog() == DialogResult.OK)
@@ -260,7 +260,7 @@ namespace melnoMex
         private void btnSWMM_Click(object sender, EventArgs e)
         {
             ofd.FileName = "";
-            ofd.InitialDirectory = zenlelixTaskManager.EdsDIR + @"\bin"; ;
+            ofd.InitialDirectory = csiTaskManager.EdsDIR + @"\bin"; ;
             ofd.Title = "Seleziona eseguibile SWMM";
             ofd.Filter = "Eseguibile|*.exe";
             if (ofd.ShowDialog() == DialogResult.OK)

@@ -15,7 +15,7 @@ namespace melnoMex
     /// </summary>
     public class frmTags : System.Windows.Forms.Form
     {
-        public zenlelixObject[] objs;
+        public csiObject[] objs;
         /// <summary>
         /// Static, so it is shared by every instance. It holds the combo's items as they were when
         /// the last dialog closed.
@@ -60,8 +60,8 @@ namespace melnoMex
 
             try
             {
-                zenlelixComponent component = ((zenlelixObject[])objs)[0].component;
-                foreach (zenlelixObject zenlelixObject in objs)
+                csiComponent component = ((csiObject[])objs)[0].component;
+                foreach (csiObject csiObject in objs)
                     component.setTags(objs, str1);
             }
             catch

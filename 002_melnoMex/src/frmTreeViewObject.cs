@@ -9,16 +9,16 @@ using selbeZa;
 namespace melnoMex
 {
     /// <summary>
-    /// classe che gestisce il TreeView di ogni oggetto di zenlelix
+    /// classe che gestisce il TreeView di ogni oggetto di csi
     /// </summary>
-    public partial class frmTreeViewObject : System.Windows.Forms.Form, IPellelixView
+    public partial class frmTreeViewObject : System.Windows.Forms.Form, IEdsView
     {
-        public zenlelixComponent component;
+        public csiComponent component;
         public string[] livelli;
 
         public int ot_type = 0;
         public int objID = 0;
-        public zenlelixObject zenlelixObj = null;
+        public csiObject csiObj = null;
         internal TreeView dataTreeView;
         private Panel InfoPanel;
         private Label InfoLabel;
@@ -57,7 +57,7 @@ namespace melnoMex
         public void ToogleMDI()
         {
             if (this.MdiParent == null)
-                this.MdiParent = (Form)zenlelixTaskManager.mainForm;
+                this.MdiParent = (Form)csiTaskManager.mainForm;
             else
                 this.MdiParent = null;
         }
@@ -72,9 +72,9 @@ namespace melnoMex
         {
             // reperisce il primo oggetto di tipo ot_Type
             if (component.getDataCount(ot_type) > 0)
-                zenlelixObj = component.getObject(ot_type, 1); // il default può avere le variabili nulle
+                csiObj = component.getObject(ot_type, 1); // il default può avere le variabili nulle
             else
-                zenlelixObj = component.getObject(ot_type, 0);
+                csiObj = component.getObject(ot_type, 0);
             //===================================================================   
 
             // verifica se l'oggetto ha widget associati
@@ -84,9 +84,9 @@ namespace melnoMex
             string refValue, dName, dscript;
             uSdM sdm;
 
-            for (i = 1; i <= zenlelixObj.getNProperties(); i++)
+            for (i = 1; i <= csiObj.getNProperties(); i++)
             {
-                string PropName = zenlelixObj.getPropertyName(i);
+                string PropName = csiObj.getPropertyName(i);
                 
                 // non devo trattare il campo ID quando ho il treeview, si prende il nome campo dal layer
                 if (PropName.Equals("ID")) continue;
@@ -94,24 +94,24 @@ namespace melnoMex
                 // non devo trattare il campo Pos quando ho il treeview
                 if (PropName.Equals("Pos")) continue;
 
-                if (!zenlelixObj.getBrowsableAttribute(i)) continue;
+                if (!csiObj.getBrowsableAttribute(i)) continue;
 
-                dName = zenlelixObj.getDisplayNameAttribute(i);
-                refType = zenlelixObj.getRefTypeAttribute(i);
-                refValue = zenlelixObj.getRefValueAttribute(i);
-                dscript = zenlelixObj.getDescriptionAttribute(i);
-                sdm = zenlelixObj.getSdM(i, 0);
-                rdonly = zenlelixObj.isReadOnlyProperty(i);
+                dName = csiObj.getDisplayNameAttribute(i);
+                refType = csiObj.getRefTypeAttribute(i);
+                refValue = csiObj.getRefValueAttribute(i);
+                dscript = csiObj.getDescriptionAttribute(i);
+                sdm = csiObj.getSdM(i, 0);
+                rdonly = csiObj.isReadOnlyProperty(i);
             }//for
 
             this.dataTreeView.Nodes.Clear();
 
-            zenlelixObject[] objs = component.getObjectsFS(ot_type, "", ((IPellelixTreeObject)zenlelixObj).getVarPos());
+            csiObject[] objs = component.getObjectsFS(ot_type, "", ((IEdsTreeObject)csiObj).getVarPos());
             if (objs != null)
             {
                 // The level names come from the first returned object, so all objects of ot_type
                 // are expected to share them. Without levels the tree stays empty.
-                livelli = ((IPellelixTreeObject)objs[0]).getVarsLevel();
+                livelli = ((IEdsTreeObject)objs[0]).getVarsLevel();
                 if (livelli == null || livelli.Length == 0) return;
 
                 // Crea il menù di livello 0
@@ -119,7 +119,7 @@ namespace melnoMex
                 // per ogni oggetto crea un TreeNode
                 for (int j = 0; j < objs.Length; j++)
                 {
-                    IPellelixTreeObject pellelixObj = (IPellelixTreeObject)objs[j];
+                    IEdsTreeObject edsObj = (IEdsTreeObject)objs[j];
 
                     string Nodename = objs[j].getVarS(livelli[0]);
                     // Objects sharing a level-0 value collapse into one node keyed by that value.
@@ -131,9 +131,9 @@ namespace melnoMex
                         aNode.Tag = objs[j].getLink();
                         // Icons are cached in imageList under "_" plus the level icon, so each
                         // image is fetched from the component only once per form.
-                        string imageKey = "_" + pellelixObj.getIconsLevel()[0].ToString();
+                        string imageKey = "_" + edsObj.getIconsLevel()[0].ToString();
                         if (imageList.Images.IndexOfKey(imageKey) == -1)
-                            imageList.Images.Add(imageKey, (Image)zenlelixComponent.getImage(imageKey));
+                            imageList.Images.Add(imageKey, (Image)csiComponent.getImage(imageKey));
 
                         aNode.ImageIndex = imageList.Images.IndexOfKey(imageKey);
                         aNode.SelectedImageIndex = aNode.ImageIndex;
@@ -157,7 +157,7 @@ namespace melnoMex
             // Rebuilds the node's path from its own object. For a level-1 node with livelli
             // {"Zona","Via"}, Zona=A and Via=O'B, the result is "Via='O''B' AND Zona='A'", with
             // the deepest level first.
-            zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, (string)node.Tag);
+            csiObject obj = csiObjectLink.getCsiObject(component, (string)node.Tag);
             // A link that no longer resolves yields an empty filter.
             if (object.Equals(obj, null)) return "";
 
@@ -191,23 +191,23 @@ namespace melnoMex
                 if (aNode.Level >= (livelli.Length - 1)) break;
 
                 string filter = this.makeFilter(aNode);
-                zenlelixObject[] objs = component.getObjectsFS(ot_type, filter, ((IPellelixTreeObject)this.zenlelixObj).getVarPos());
+                csiObject[] objs = component.getObjectsFS(ot_type, filter, ((IEdsTreeObject)this.csiObj).getVarPos());
                 if (!object.Equals(objs, null))
                 {
-                    foreach (zenlelixObject zenlelixObj in objs)
+                    foreach (csiObject csiObj in objs)
                     {
-                        IPellelixTreeObject pellelixObj = (IPellelixTreeObject)zenlelixObj;
+                        IEdsTreeObject edsObj = (IEdsTreeObject)csiObj;
                         // Child names come from the next level variable. Duplicates merge as at
                         // the root, but only within the same parent.
-                        string Nodename = zenlelixObj.getVarS(livelli[aNode.Level + 1]);
+                        string Nodename = csiObj.getVarS(livelli[aNode.Level + 1]);
                         if (aNode.Nodes.IndexOfKey(Nodename) == -1)
                         {
                             TreeNode aNode2 = new TreeNode(Nodename);
                             aNode2.Name = Nodename;
-                            aNode2.Tag = zenlelixObj.getLink();
-                            string imageKey = "_" + pellelixObj.getIconsLevel()[aNode.Level + 1].ToString();
+                            aNode2.Tag = csiObj.getLink();
+                            string imageKey = "_" + edsObj.getIconsLevel()[aNode.Level + 1].ToString();
                             if (imageList.Images.IndexOfKey(imageKey) == -1)
-                                imageList.Images.Add(imageKey, (Image)zenlelixComponent.getImage(imageKey));
+                                imageList.Images.Add(imageKey, (Image)csiComponent.getImage(imageKey));
 
                             aNode2.ImageIndex = imageList.Images.IndexOfKey(imageKey);
                             aNode2.SelectedImageIndex = aNode2.ImageIndex;
@@ -242,11 +242,11 @@ namespace melnoMex
             if (this.dataTreeView.SelectedNode != null)
             {
                 string link = (string)dataTreeView.SelectedNode.Tag;
-                zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(this.component, link);
+                csiObject obj = csiObjectLink.getCsiObject(this.component, link);
                 if (object.Equals(obj, null) == false)
                 {
-                    IPellelixTreeObject objTree = (IPellelixTreeObject)obj;
-                    zenlelixActionCommand.ShowDataEdit(this.component, this, obj.zenlelixType(), obj.ID);
+                    IEdsTreeObject objTree = (IEdsTreeObject)obj;
+                    csiActionCommand.ShowDataEdit(this.component, this, obj.csiType(), obj.ID);
                 }
             }
         }
@@ -255,7 +255,7 @@ namespace melnoMex
         #endregion
 
 
-        #region Metodi Implements Interface PellelixMask
+        #region Metodi Implements Interface EdsMask
 
         /// <summary>
         /// metodo chiamato all'attivazione della view
@@ -286,12 +286,12 @@ namespace melnoMex
 
         #endregion
 
-        #region Metodi Implements Interface PellelixView
+        #region Metodi Implements Interface EdsView
 
         /// <summary>
         ///rimuove la maschera associata alla finestra
         /// </summary>
-        public void deleteZenlelixRef(zenlelixComponent component)
+        public void deleteCsiRef(csiComponent component)
         {
             this.Close();
         }
@@ -314,8 +314,8 @@ namespace melnoMex
         /// <summary>
         /// lancia il refresh del layer
         /// </summary>
-        /// <param name="obj">obj zenlelixObject</param>
-        public void RefreshView(zenlelixObject obj)
+        /// <param name="obj">obj csiObject</param>
+        public void RefreshView(csiObject obj)
         {
             this.RefreshView();
         }
@@ -327,19 +327,19 @@ namespace melnoMex
         {
         }
 
-        public void getData(zenlelixObject zenlelixObj)
+        public void getData(csiObject csiObj)
         {
         }
 
-        public void getData(zenlelixOpenViewInfo obj)
+        public void getData(csiOpenViewInfo obj)
         {
         }
 
-        public void setData(zenlelixObject zenlelixObj)
+        public void setData(csiObject csiObj)
         {
         }
 
-        public IPellelixView getAssociateView()
+        public IEdsView getAssociateView()
         {
             return null;
         }
@@ -350,7 +350,7 @@ namespace melnoMex
 
         private void ViewTableToolStripButton_Click(object sender, EventArgs e)
         {
-            zenlelixActionCommand cac = new zenlelixActionCommand(this.component, this);
+            csiActionCommand cac = new csiActionCommand(this.component, this);
             cac.cmd = 1;
             cac.ot_type = this.ot_type;
             this.component.handleCommand(cac);
@@ -371,7 +371,7 @@ namespace melnoMex
                 // data.
                 if (!link.Equals(""))
                 {
-                    this.component.removeObject(zenlelixObjectLink.getType(link), zenlelixObjectLink.getObjID(link));
+                    this.component.removeObject(csiObjectLink.getType(link), csiObjectLink.getObjID(link));
                     this.updateTree();
                 }
 
@@ -385,20 +385,20 @@ namespace melnoMex
 
         private void HelpToolStripButton_Click(object sender, EventArgs e)
         {
-            if (!object.Equals(zenlelixObj, null))
+            if (!object.Equals(csiObj, null))
             {
-                string helpURL = this.component.createHelpObject(zenlelixObj, "object");
+                string helpURL = this.component.createHelpObject(csiObj, "object");
                 if (!helpURL.Equals(""))
                 {
                     // Links starting with "http" go through the static ShowHelp, anything else
                     // through a command instance.
                     if (helpURL.StartsWith("http"))
                     {
-                        zenlelixActionCommand.ShowHelp(this.component, this, helpURL);
+                        csiActionCommand.ShowHelp(this.component, this, helpURL);
                     }
                     else
                     {
-                        zenlelixActionCommand cac = new zenlelixActionCommand(this.component, this);
+                        csiActionCommand cac = new csiActionCommand(this.component, this);
                         cac.ShowHelp(helpURL);
                     }
                     
@@ -417,18 +417,18 @@ namespace melnoMex
             if (link.Equals("")) return;
 
 
-            zenlelixObject obj = this.component.getObject(zenlelixObjectLink.getType(link), "ID", zenlelixObjectLink.getObjID(link).ToString());
+            csiObject obj = this.component.getObject(csiObjectLink.getType(link), "ID", csiObjectLink.getObjID(link).ToString());
             if (object.Equals(obj, null)) return;
 
-            IPellelixTreeObject objTree = (IPellelixTreeObject)obj;
+            IEdsTreeObject objTree = (IEdsTreeObject)obj;
 
             // The new position is one past the selected node's, so a selection at Pos 4 gives 5.
             int Pos=obj.getVarI(objTree.getVarPos())+1;
 
             //Aggiungi con il filtro
 
-            zenlelixObject newObj = component.getDefaultObject2(ot_type);
-            IPellelixTreeObject objTreeNuovo = (IPellelixTreeObject)newObj;
+            csiObject newObj = component.getDefaultObject2(ot_type);
+            IEdsTreeObject objTreeNuovo = (IEdsTreeObject)newObj;
 
             // Copying every level value places the new object under the same path as the selected
             // one.
@@ -443,14 +443,14 @@ namespace melnoMex
 
             // Counting before and after tells whether action 198 actually added an object. If the
             // count did not grow, nothing is reordered or rebuilt.
-            int npre = this.component.getDataCount(zenlelixObjectLink.getType(link));
+            int npre = this.component.getDataCount(csiObjectLink.getType(link));
             this.component.ExecuteAction(this, 198, ot_type, 0, "");
 
-            if (this.component.getDataCount(zenlelixObjectLink.getType(link)) > npre)
+            if (this.component.getDataCount(csiObjectLink.getType(link)) > npre)
             {
                 // The new object is taken to be the last one, at npre + 1, since data indexes
                 // start at 1.
-                IPellelixTreeObject objLast = (IPellelixTreeObject)this.component.getObject(zenlelixObjectLink.getType(link), (npre + 1));
+                IEdsTreeObject objLast = (IEdsTreeObject)this.component.getObject(csiObjectLink.getType(link), (npre + 1));
                 objLast.reOrder(Pos);
                 this.updateTree();
             }
@@ -471,13 +471,13 @@ namespace melnoMex
             {
                 TreeNode tn = (TreeNode)e.Data.GetData("System.Windows.Forms.TreeNode");
                 string link = (string)tn.Tag;
-                zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component,link);
+                csiObject obj = csiObjectLink.getCsiObject(component,link);
                 if (!object.Equals(obj, null))
                 {
                     // Only a dragged tree node that still resolves to an object triggers actions
                     // 181 and 192, in that order.
                     component.ExecuteAction(this, 181, 0, 0, "");
-                    component.ExecuteAction(this, 192, obj.zenlelixType(), obj.ID, "");
+                    component.ExecuteAction(this, 192, obj.csiType(), obj.ID, "");
                 }
             }
         }
@@ -680,15 +680,15 @@ namespace melnoMex
             //SALVO IL RIFERIMENTO DELLA MASCHERA NEL COMPONENT
             component.addRefView(this);
 
-            // createTree sets zenlelixObj, so the help and load checks must follow it.
+            // createTree sets csiObj, so the help and load checks must follow it.
             this.createTree();
 
-            if (!object.Equals(zenlelixObj, null))
+            if (!object.Equals(csiObj, null))
             {
                 // Help is enabled when either the list help or the object help resolves to a
                 // non-empty link.
-                HelpToolStripButton.Enabled = (!component.createHelpObject(zenlelixObj, "list").Equals("") || !component.createHelpObject(zenlelixObj, "object").Equals(""));
-                LoadToolStripButton.Visible = zenlelixObj.canLoadExternalData(0);
+                HelpToolStripButton.Enabled = (!component.createHelpObject(csiObj, "list").Equals("") || !component.createHelpObject(csiObj, "object").Equals(""));
+                LoadToolStripButton.Visible = csiObj.canLoadExternalData(0);
             }
 
 

@@ -11,7 +11,7 @@ namespace melnoMex
         /// Starts as the foreground colour. The load handler reads its RGB and Alpha, and OK
         /// replaces it with the colour built from the controls.
         /// </summary>
-        public zenlelixColor color = zenlelixColor.foreground;
+        public csiColor color = csiColor.foreground;
 
         /// <summary>
         /// Palette rows as {R, G, B}, indexed by the combo item value. The combo lists 0..254, so
@@ -98,7 +98,7 @@ namespace melnoMex
             for (int i = 0; i < 255; i++)
                 ColorComboBox.Items.Add(i);
             if (PaletteRadioButton.Checked)
-                ColorComboBox.SelectedIndex = ColorComboBox.Items.IndexOf(zenlelixColor.getIndexColorByRGB(color.Red, color.Green, color.Blue));
+                ColorComboBox.SelectedIndex = ColorComboBox.Items.IndexOf(csiColor.getIndexColorByRGB(color.Red, color.Green, color.Blue));
             // Transparency is taken from the incoming colour's Alpha. The control's range is
             // 0..255.
             this.numTrasparenza.Value = this.color.Alpha;
@@ -109,9 +109,9 @@ namespace melnoMex
         /// Builds a colour from whichever radio button is checked, then applies the transparency
         /// value.
         /// </summary>
-        private zenlelixColor getColorByComboBox()
+        private csiColor getColorByComboBox()
         {
-            zenlelixColor c = null;
+            csiColor c = null;
             // Falls back to the first palette entry when nothing is selected, so the palette
             // lookup below never reads row -1.
             if (ColorComboBox.SelectedIndex == -1)
@@ -123,12 +123,12 @@ namespace melnoMex
                 byte r = vdProColors[ColorComboBox.SelectedIndex, 0];
                 byte g = vdProColors[ColorComboBox.SelectedIndex, 1];
                 byte b = vdProColors[ColorComboBox.SelectedIndex, 2];
-                c = new zenlelixColor(r, g, b);
+                c = new csiColor(r, g, b);
             }
-            else if (ForegroundRadioButton.Checked) c = zenlelixColor.foreground;
-            else if (ByLayerRadioButton.Checked) c = zenlelixColor.byLayer;
-            else if (ByBlockRadioButton.Checked) c = zenlelixColor.byBlock;
-            else if (RGBRadioButton.Checked) c = new zenlelixColor(Convert.ToByte(RUpDown.Value), (byte)GUpDown.Value, (byte)BUpDown.Value);
+            else if (ForegroundRadioButton.Checked) c = csiColor.foreground;
+            else if (ByLayerRadioButton.Checked) c = csiColor.byLayer;
+            else if (ByBlockRadioButton.Checked) c = csiColor.byBlock;
+            else if (RGBRadioButton.Checked) c = new csiColor(Convert.ToByte(RUpDown.Value), (byte)GUpDown.Value, (byte)BUpDown.Value);
             // Alpha is applied to every choice, including foreground, by layer and by block.
             c.Alpha = Convert.ToByte(this.numTrasparenza.Value);
             return c;

@@ -13,22 +13,22 @@ namespace melnoMex
         /// <summary>
         /// Oggetto di riferimento per la creazione del wizard (che contiene i dati definiti dall'utente)
         /// </summary>
-        public zenlelixObject zenlelixObj = null;
+        public csiObject csiObj = null;
 
         /// <summary>
         /// Riferimento al componente di riferimento dell'oggetto
         /// </summary>
-        public zenlelixComponent component = null;
+        public csiComponent component = null;
 
         /// <summary>
         /// Dati del wizard del drenaggio di riferimento
         /// </summary>
-        public zenlelixWizardDataDefNet data = null;
+        public csiWizardDataDefNet data = null;
 
         /// <summary>
         /// Canale di default
         /// </summary>
-        public selbeZa.zenlelixCanale canaleDefault = null;
+        public selbeZa.csiCanale canaleDefault = null;
         #region VARIABILI DI WINDOWS
         private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Button SkypButton;
@@ -109,15 +109,15 @@ namespace melnoMex
 
 		private void frmWizardDefNet_Load(object sender, System.EventArgs e)
 		{
-			component = zenlelixObj.component;
-			data = zenlelixObj.getWizardData() as zenlelixWizardDataDefNet;
+			component = csiObj.component;
+			data = csiObj.getWizardData() as csiWizardDataDefNet;
 
 			NomeTextBox.Text = data.Nome;
 			TipoComboBox.Text = data.Tipo;
 
 			LegPioComboBox.SelectedIndex = 0;
 
-			canaleDefault = component.getObject(127) as selbeZa.zenlelixCanale;
+			canaleDefault = component.getObject(127) as selbeZa.csiCanale;
 			if (!Equals(canaleDefault, null))
 			{
 				canaleDefault.createDataRow(false);
@@ -127,11 +127,11 @@ namespace melnoMex
 			data.canale = canaleDefault;
 
 			TipoCanaleComboBox.Items.Clear();
-			zenlelixObject[] foc = component.getObjectsFS((int)pellelixObjList.ListTipologie, "Categoria LIKE 'Manufatti.canali%'", "");
+			csiObject[] foc = component.getObjectsFS((int)edsObjList.ListTipologie, "Categoria LIKE 'Manufatti.canali%'", "");
 			if (Equals(foc, null) && !Equals(component.cmpTipologie, null))
-				foc = (zenlelixObject[])component.cmpTipologie.getObjectsFS((int)pellelixObjList.ListTipologie, "Categoria LIKE 'Manufatti.canali%'", "");
+				foc = (csiObject[])component.cmpTipologie.getObjectsFS((int)edsObjList.ListTipologie, "Categoria LIKE 'Manufatti.canali%'", "");
 			if (!Equals(foc, null))
-				foreach (zenlelixObject oc in foc)
+				foreach (csiObject oc in foc)
 					TipoCanaleComboBox.Items.Add(oc);
 			if (TipoCanaleComboBox.Items.Count > 0)
 				TipoCanaleComboBox.SelectedIndex = 0;
@@ -193,7 +193,7 @@ namespace melnoMex
             try
             {
                 if (TipoCanaleComboBox.SelectedItem != null)
-                    data.canale.Tipologia = ((zenlelixTipologia)TipoCanaleComboBox.SelectedItem).Nome;
+                    data.canale.Tipologia = ((csiTipologia)TipoCanaleComboBox.SelectedItem).Nome;
 
                 if (data.bCalc)
                 {
@@ -288,11 +288,11 @@ namespace melnoMex
 			if ((!Equals(component, null)))
 			{
 				CategoriaComboBox.Items.Clear();
-				zenlelixObject[] fo = component.getObjectsFS((int)pellelixObjList.ListTipologieCanaleModello1, "Descrizione LIKE 'Manufatti.canali%'", "");
+				csiObject[] fo = component.getObjectsFS((int)edsObjList.ListTipologieCanaleModello1, "Descrizione LIKE 'Manufatti.canali%'", "");
 				if (Equals(fo, null) && !Equals(component.cmpTipologie, null))
-					fo = (zenlelixObject[])component.cmpTipologie.getObjectsFS((int)pellelixObjList.ListTipologieCanaleModello1, "Descrizione LIKE 'Manufatti.canali%'", "");
+					fo = (csiObject[])component.cmpTipologie.getObjectsFS((int)edsObjList.ListTipologieCanaleModello1, "Descrizione LIKE 'Manufatti.canali%'", "");
 				if (!Equals(fo, null))
-					foreach (zenlelixObject o in fo)
+					foreach (csiObject o in fo)
 						CategoriaComboBox.Items.Add(o);
 				if (CategoriaComboBox.Items.Count > 0)
 					CategoriaComboBox.SelectedIndex = 0;
@@ -305,7 +305,7 @@ namespace melnoMex
 			{
 				CategorieProgettoComboBox.Items.Clear();
 				string[] fo = new string[0];
-                fo = component.fillStringList(fo, (int)pellelixObjList.ListCategoriaTipologieModello1, "Descrizione", false);
+                fo = component.fillStringList(fo, (int)edsObjList.ListCategoriaTipologieModello1, "Descrizione", false);
                 List<string> fo1 = new List<string>(fo);
                 fo1.Remove("(non assegnato)");
 
@@ -313,7 +313,7 @@ namespace melnoMex
 				if (CategorieProgettoComboBox.Items.Count > 0)
 					CategorieProgettoComboBox.SelectedIndex = 0;
 				CategorieProgettoLabel.Text = "Categorie(" + fo.Length.ToString() + "):";
-				int tc = component.getDataCount((int)pellelixObjList.ListTipologie);
+				int tc = component.getDataCount((int)edsObjList.ListTipologie);
                 TipologieProgettoLabel.Text = "Tipologie(" + tc.ToString() + "):";
             }
 		}
@@ -343,7 +343,7 @@ namespace melnoMex
 
 		private void EndButton_Click(object sender, System.EventArgs e)
 		{
-			zenlelixObj.setWizardData(data);
+			csiObj.setWizardData(data);
 
 			// termina
 			Close();
@@ -370,16 +370,16 @@ namespace melnoMex
 			System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
 			ofd.FileName = "";
 			ofd.DefaultExt = "xml";
-			zenlelixObject o = component.getObject((int)pellelixObjList.ListTipologie);
+			csiObject o = component.getObject((int)edsObjList.ListTipologie);
 			if (Equals(o, null))
 				return;
-			ofd.Filter = o.getFilterImportData((int)pellelixMatrButt.MTDefault);
-			if (!o.getDefaultImportDataFolder((int)pellelixMatrButt.MTDefault).Equals(""))
-				ofd.InitialDirectory = o.getDefaultImportDataFolder((int)pellelixMatrButt.MTDefault);
+			ofd.Filter = o.getFilterImportData((int)edsMatrButt.MTDefault);
+			if (!o.getDefaultImportDataFolder((int)edsMatrButt.MTDefault).Equals(""))
+				ofd.InitialDirectory = o.getDefaultImportDataFolder((int)edsMatrButt.MTDefault);
 			ofd.Title = "Selezionare file da cui importare i dati";
 			if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+				csiActionCommand ac = new csiActionCommand(component, this);
 				try
 				{
 					if (!Equals(o, null))
@@ -404,11 +404,11 @@ namespace melnoMex
 		{
 			TipoCanaleComboBox.Items.Clear();
 			string categoria = CategoriaComboBox.Text.Replace("'", "''");
-			zenlelixObject[] foc = component.getObjectsFS((int)pellelixObjList.ListTipologie, "Categoria = '" + categoria + "'", "");
+			csiObject[] foc = component.getObjectsFS((int)edsObjList.ListTipologie, "Categoria = '" + categoria + "'", "");
             if (Equals(foc, null) && !Equals(component.cmpTipologie, null))
-				foc = (zenlelixObject[])component.cmpTipologie.getObjectsFS((int)pellelixObjList.ListTipologie, "Categoria = '" + categoria + "'", "");
+				foc = (csiObject[])component.cmpTipologie.getObjectsFS((int)edsObjList.ListTipologie, "Categoria = '" + categoria + "'", "");
 			if (!Equals(foc, null))
-			foreach (zenlelixObject oc in foc)
+			foreach (csiObject oc in foc)
 						TipoCanaleComboBox.Items.Add(oc);
 			if (TipoCanaleComboBox.Items.Count > 0)
 				TipoCanaleComboBox.SelectedIndex = 0;
@@ -421,31 +421,31 @@ namespace melnoMex
 			switch (PageName)
 			{
 				case "TipologieTabPage":
-                    selbeZa.zenlelixActionCommand.ShowTutor(component,this, "wizard.retedeflusso.tipologie",false);
+                    selbeZa.csiActionCommand.ShowTutor(component,this, "wizard.retedeflusso.tipologie",false);
 					onTipologiePage();
                     break;
 				case "ReteTabPage":
-                    selbeZa.zenlelixActionCommand.ShowTutor(component,this, "wizard.retedeflusso.rete",false);
+                    selbeZa.csiActionCommand.ShowTutor(component,this, "wizard.retedeflusso.rete",false);
 					onRetePage();
                     break;
 				case "CalcoloTabPage":
-                    selbeZa.zenlelixActionCommand.ShowTutor(component, this, "wizard.retedeflusso.calcolo", false);
+                    selbeZa.csiActionCommand.ShowTutor(component, this, "wizard.retedeflusso.calcolo", false);
 					onCalcoloPage();
                     break;
 				case "CanaleTabPage":
-                    selbeZa.zenlelixActionCommand.ShowTutor(component, this, "wizard.retedeflusso.collettore", false);
+                    selbeZa.csiActionCommand.ShowTutor(component, this, "wizard.retedeflusso.collettore", false);
 					onCanalePage();
                     break;
                 case "SimulazioneTabPage":
-                    selbeZa.zenlelixActionCommand.HideTutor(component, this);
+                    selbeZa.csiActionCommand.HideTutor(component, this);
                     onSimulazionePage();
                     break;
                 case "ReadyTabPage":
-                    selbeZa.zenlelixActionCommand.HideTutor(component, this);
+                    selbeZa.csiActionCommand.HideTutor(component, this);
                     onReadyPage();
                     break;
                 case "StartTabPage":
-                    selbeZa.zenlelixActionCommand.HideTutor(component, this);
+                    selbeZa.csiActionCommand.HideTutor(component, this);
                     onStartPage();
 					break;
 			}

@@ -14,12 +14,12 @@ namespace melnoMex
         /// <summary>
         /// Oggetto al quale viene collegato il wizard.
         /// </summary>
-        public zenlelixObject zenlelixObj;
+        public csiObject csiObj;
 
         /// <summary>
         /// Dati del wizard.
         /// </summary>
-        public zenlelixWizardDataSezioneSolaio data;
+        public csiWizardDataSezioneSolaio data;
         private NumericUpDown numCampate;
         private Label label1;
         private CheckBox chkSbalzoSx;
@@ -38,9 +38,9 @@ namespace melnoMex
         private Button btnSolaio;
         private Button btnCancel;
         private Button btnOK;
-        private zenlelixTipologia tMuro = null;
-        private zenlelixTipologia tSolaio = null;
-        private zenlelixTipologia tTrave = null;
+        private csiTipologia tMuro = null;
+        private csiTipologia tSolaio = null;
+        private csiTipologia tTrave = null;
         private Label lblAppoggio;
         private Label lblSolaio;
 
@@ -61,8 +61,8 @@ namespace melnoMex
         {
             // Cancelling deletes the element that opened the wizard, so it is not left in the
             // model without settings.
-            if (zenlelixObj != null)
-                zenlelixObj.component.removeObject(zenlelixObj.zenlelixType(), zenlelixObj.ID);
+            if (csiObj != null)
+                csiObj.component.removeObject(csiObj.csiType(), csiObj.ID);
             Close();
         }
 
@@ -94,7 +94,7 @@ namespace melnoMex
             // update must run before setWizardData so the object receives the values currently
             // shown in the form.
             update();
-            zenlelixObj.setWizardData(data);
+            csiObj.setWizardData(data);
             Close();
         }
 
@@ -103,16 +103,16 @@ namespace melnoMex
             // The support catalogue depends on the element type: createSolaio picks a beam
             // typology, every other type picks a wall typology, and each choice is stored in its
             // own field.
-            if (zenlelixObj.zenlelixType() == commandType.createSolaio)
+            if (csiObj.csiType() == commandType.createSolaio)
             {
-                tTrave = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(zenlelixObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di trave",
-                                    208, "Categoria = 'Modelli.strutture.travi.ca'", false, zenlelixObj.component.getCmpArchivio("tipologie"), false);
+                tTrave = (csiTipologia)csiActionCommand.SelectByListEditor(csiObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di trave",
+                                    208, "Categoria = 'Modelli.strutture.travi.ca'", false, csiObj.component.getCmpArchivio("tipologie"), false);
                 if (tTrave != null) lblAppoggio.Text = tTrave.Nome;
             }
             else
             {
-                tMuro = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(zenlelixObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di muro",
-                                    208, "Categoria = 'Modelli.strutture.murature'", false, zenlelixObj.component.getCmpArchivio("tipologie"), false);
+                tMuro = (csiTipologia)csiActionCommand.SelectByListEditor(csiObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di muro",
+                                    208, "Categoria = 'Modelli.strutture.murature'", false, csiObj.component.getCmpArchivio("tipologie"), false);
               if (tMuro != null)   lblAppoggio.Text = tMuro.Nome;
             }
         }
@@ -121,23 +121,23 @@ namespace melnoMex
         {
             // The slab catalogue category follows the element type; for any type not listed here
             // the button does nothing and tSolaio stays as it was.
-            if (zenlelixObj.zenlelixType() == commandType.createSolaioLegno)
+            if (csiObj.csiType() == commandType.createSolaioLegno)
             {
-                tSolaio = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(zenlelixObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di solaio",
-                                    208, "Categoria = 'Modelli.strutture.solai.legno'", false, zenlelixObj.component.getCmpArchivio("tipologie"), false);
+                tSolaio = (csiTipologia)csiActionCommand.SelectByListEditor(csiObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di solaio",
+                                    208, "Categoria = 'Modelli.strutture.solai.legno'", false, csiObj.component.getCmpArchivio("tipologie"), false);
                 if (tSolaio != null) lblSolaio.Text = tSolaio.Nome;
             }
-            else if (zenlelixObj.zenlelixType() == commandType.createSolaioAcciaio)
+            else if (csiObj.csiType() == commandType.createSolaioAcciaio)
             {
-                tSolaio = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(zenlelixObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di solaio",
-                                    208, "Categoria = 'Modelli.strutture.solai.acciaio'", false, zenlelixObj.component.getCmpArchivio("tipologie"), false);
+                tSolaio = (csiTipologia)csiActionCommand.SelectByListEditor(csiObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di solaio",
+                                    208, "Categoria = 'Modelli.strutture.solai.acciaio'", false, csiObj.component.getCmpArchivio("tipologie"), false);
                 if (tSolaio != null) lblSolaio.Text = tSolaio.Nome;
             }
 
-            else if (zenlelixObj.zenlelixType() == commandType.createSolaio)
+            else if (csiObj.csiType() == commandType.createSolaio)
             {
-                tSolaio = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(zenlelixObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di solaio",
-                                    208, "Categoria = 'Modelli.strutture.solai.laterocemento'", false, zenlelixObj.component.getCmpArchivio("tipologie"), false);
+                tSolaio = (csiTipologia)csiActionCommand.SelectByListEditor(csiObj.component.getCmpBase("tipologie"), this, "Selezionare tipologia di solaio",
+                                    208, "Categoria = 'Modelli.strutture.solai.laterocemento'", false, csiObj.component.getCmpArchivio("tipologie"), false);
                 if (tSolaio != null) lblSolaio.Text = tSolaio.Nome;
             }
         }
@@ -170,19 +170,19 @@ namespace melnoMex
         {
             // The wizard data is read back from the object, so an existing element reopens with
             // its stored settings; a fresh instance is used only when nothing was stored yet.
-            data = (zenlelixWizardDataSezioneSolaio)zenlelixObj.getWizardData();
+            data = (csiWizardDataSezioneSolaio)csiObj.getWizardData();
             if (data == null)
-                data = new  zenlelixWizardDataSezioneSolaio();
-            if (zenlelixObj.zenlelixType() == selbeZa.commandType.createSolaioLegno)
+                data = new  csiWizardDataSezioneSolaio();
+            if (csiObj.csiType() == selbeZa.commandType.createSolaioLegno)
             {
             }
-            else if (zenlelixObj.zenlelixType() == commandType.createSolaioAcciaio)
+            else if (csiObj.csiType() == commandType.createSolaioAcciaio)
             {
                 // For steel slabs the saved typology names are not shown in the labels, which keep
                 // their designer text.
                 return;
             }
-            else if (zenlelixObj.zenlelixType() == selbeZa.commandType.createSolaio)
+            else if (csiObj.csiType() == selbeZa.commandType.createSolaio)
             {
                 // Only the concrete-beam case restores both labels, because only createSolaio
                 // selects a beam as support in btnAppoggi_Click.

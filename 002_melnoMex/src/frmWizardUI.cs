@@ -6,7 +6,7 @@ namespace melnoMex
 {
     public partial class frmWizardUI : Form
     {
-        public zenlelixObject zenlelixObj = null;
+        public csiObject csiObj = null;
 
         /// <summary>
         /// These are static, so the last confirmed room choices, areas, floor and staircase outlive
@@ -56,16 +56,16 @@ namespace melnoMex
         }
 
         /// <summary>
-        /// Needs zenlelixObj set by the caller before the form is shown. With null, every list stays
+        /// Needs csiObj set by the caller before the form is shown. With null, every list stays
         /// as the designer filled it.
         /// </summary>
         private void frmWizardUI_Load(object sender, EventArgs e)
         {
-            if (zenlelixObj != null)
+            if (csiObj != null)
             {
-                zenlelixObject[] objs = zenlelixObj.component.getObjects(408);
+                csiObject[] objs = csiObj.component.getObjects(408);
                 cmbEdifici.Items.Clear();
-                foreach (zenlelixObject o in objs) cmbEdifici.Items.Add(o.getVarS("Nome"));
+                foreach (csiObject o in objs) cmbEdifici.Items.Add(o.getVarS("Nome"));
                 // Selecting the first building fires SelectedIndexChanged, which fills the floor
                 // and staircase lists through changeEdificio.
                 if (cmbEdifici.Items.Count > 0) cmbEdifici.SelectedIndex = 0;
@@ -113,9 +113,9 @@ namespace melnoMex
 
                 // The price is shown and prefilled only for "stima" units, the only kind for which
                 // OK reads it.
-                lblPrezzo.Visible = zenlelixObj.getExt().Equals("stima");
-                numPrezzo.Visible = zenlelixObj.getExt().Equals("stima");
-                if (zenlelixObj.getExt().Equals("stima")) numPrezzo.Value = Convert.ToDecimal(Prezzo);
+                lblPrezzo.Visible = csiObj.getExt().Equals("stima");
+                numPrezzo.Visible = csiObj.getExt().Equals("stima");
+                if (csiObj.getExt().Equals("stima")) numPrezzo.Value = Convert.ToDecimal(Prezzo);
                 update();
             }
         }
@@ -124,16 +124,16 @@ namespace melnoMex
         {
             // The building is written to the unit first because both lookups below filter on the
             // unit's "Edificio" value.
-            if (zenlelixObj != null) zenlelixObj.setVar("Edificio", cmbEdifici.Text);
-            txtNome.Text = zenlelixObj.getVarS("Nome");
-            zenlelixObject[] pianos = zenlelixObj.component.getObjects(400, "Edificio", zenlelixObj.getVarS("Edificio"));
+            if (csiObj != null) csiObj.setVar("Edificio", cmbEdifici.Text);
+            txtNome.Text = csiObj.getVarS("Nome");
+            csiObject[] pianos = csiObj.component.getObjects(400, "Edificio", csiObj.getVarS("Edificio"));
             // Clear drops the designer-time items, so index 0 is always the "(non assegnato)"
             // entry.
             cmbPiani.Items.Clear();
             cmbPiani.Items.Add("(non assegnato)");
             if (pianos != null)
             {
-                foreach (zenlelixObject o in pianos) cmbPiani.Items.Add(o.getVarS("Nome"));
+                foreach (csiObject o in pianos) cmbPiani.Items.Add(o.getVarS("Nome"));
             }
 
             // A floor remembered from the last OK is selected by its text, including "(non
@@ -147,12 +147,12 @@ namespace melnoMex
                 else cmbPiani.SelectedIndex = 0;
             }
 
-            zenlelixObject[] scales = zenlelixObj.component.getObjects(544, "Edificio", zenlelixObj.getVarS("Edificio"));
+            csiObject[] scales = csiObj.component.getObjects(544, "Edificio", csiObj.getVarS("Edificio"));
             cmbScale.Items.Clear();
             cmbScale.Items.Add("(non assegnato)");
             if (scales != null)
             {
-                foreach (zenlelixObject o in scales) cmbScale.Items.Add(o.getVarS("Nome"));
+                foreach (csiObject o in scales) cmbScale.Items.Add(o.getVarS("Nome"));
             }
 
             if (!Scala.Equals("")) cmbScale.SelectedIndex = cmbScale.Items.IndexOf(Scala);
@@ -166,7 +166,7 @@ namespace melnoMex
         private void btnCancel_Click(object sender, EventArgs e)
         {
             // Cancel removes the unit this dialog was given.
-            if (zenlelixObj != null) zenlelixObj.component.removeObject(zenlelixObj.zenlelixType(), zenlelixObj.ID);
+            if (csiObj != null) csiObj.component.removeObject(csiObj.csiType(), csiObj.ID);
             Close();
         }
 
@@ -210,11 +210,11 @@ namespace melnoMex
             mqCorridoio = (float)numCorridoio.Value;
             mqBalconi = (float)numBalconi.Value;
 
-            zenlelixUnitaImmobiliare ui = (zenlelixUnitaImmobiliare)zenlelixObj;
+            csiUnitaImmobiliare ui = (csiUnitaImmobiliare)csiObj;
             ui.Nome = txtNome.Text;
             ui.Piano = cmbPiani.Text;
             ui.Scala = cmbScale.Text;
-            if (zenlelixObj.getExt().Equals("condo"))
+            if (csiObj.getExt().Equals("condo"))
             {
             }
             else
@@ -222,18 +222,18 @@ namespace melnoMex
                 // For units other than "condo", SupComm is read here from the rooms that exist
                 // before removeObjects below. This is the value passed to calc further down. It is
                 // read again after the new rooms are added.
-                ui.SupComm = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.SUPERFICIE_COMMERCIALE);
+                ui.SupComm = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.SUPERFICIE_COMMERCIALE);
             }
 
             // Rooms are tied to the unit by its name. Those already carrying this name are removed
             // before adding, so confirming again with the same name doesn't duplicate them.
-            zenlelixObj.component.removeObjects(407, "Unita", ui.Nome);
-            zenlelixVano vano;
+            csiObj.component.removeObjects(407, "Unita", ui.Nome);
+            csiVano vano;
             // A room is created whenever its box is checked, even with zero area, and that area
             // then goes to getCoords.
             if (bIngresso)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqIngresso), "Ingresso", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqIngresso), "Ingresso", "", ui.Nome);
                 vano.SupVano = mqIngresso;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -243,7 +243,7 @@ namespace melnoMex
             }
             if (bSoggiorno)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqSoggiorno), "Soggiorno", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqSoggiorno), "Soggiorno", "", ui.Nome);
                 vano.SupVano = mqSoggiorno;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -255,7 +255,7 @@ namespace melnoMex
             // plain living room; only its area differs.
             if (bSoggiornoAC)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqSoggiornoAC), "Soggiorno", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqSoggiornoAC), "Soggiorno", "", ui.Nome);
                 vano.SupVano = mqSoggiornoAC;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -265,7 +265,7 @@ namespace melnoMex
             }
             if (bCucina)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqCucina), "Cucina", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqCucina), "Cucina", "", ui.Nome);
                 vano.SupVano = mqCucina;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -275,7 +275,7 @@ namespace melnoMex
             }
             if (bBagno1)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqBagno1), "Bagno", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqBagno1), "Bagno", "", ui.Nome);
                 vano.SupVano = mqBagno1;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -285,7 +285,7 @@ namespace melnoMex
             }
             if (bBagno2)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqBagno2), "Bagno", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqBagno2), "Bagno", "", ui.Nome);
                 vano.SupVano = mqBagno2;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -295,7 +295,7 @@ namespace melnoMex
             }
             if (bLetto1)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqLetto1), "Camera", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqLetto1), "Camera", "", ui.Nome);
                 vano.SupVano = mqLetto1;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -305,7 +305,7 @@ namespace melnoMex
             }
             if (bLetto2)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqLetto2), "Camera", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqLetto2), "Camera", "", ui.Nome);
                 vano.SupVano = mqLetto2;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -315,7 +315,7 @@ namespace melnoMex
             }
             if (bLetto3)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqLetto3), "Camera", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqLetto3), "Camera", "", ui.Nome);
                 vano.SupVano = mqLetto3;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -325,7 +325,7 @@ namespace melnoMex
             }
             if (bDisimpegno)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqDisimpegno), "Disimpegno", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqDisimpegno), "Disimpegno", "", ui.Nome);
                 vano.SupVano = mqDisimpegno;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -335,7 +335,7 @@ namespace melnoMex
             }
             if (bRipostiglio)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqRipostiglio), "Ripostiglio", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqRipostiglio), "Ripostiglio", "", ui.Nome);
                 vano.SupVano = mqRipostiglio;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -345,7 +345,7 @@ namespace melnoMex
             }
             if (bCorridoio)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqCorridoio), "Corridoio", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqCorridoio), "Corridoio", "", ui.Nome);
                 vano.SupVano = mqCorridoio;
                 vano.AltezzaInterna = "da 270 a 300 cm";
                 vano.Orientamento = "W";  // orientamento del vano
@@ -355,7 +355,7 @@ namespace melnoMex
             }
             if (bBalconi)
             {
-                vano = zenlelixVano.add(zenlelixObj.component, "", ui.Piano, getCoords(mqBalconi), "Balcone", "", ui.Nome);
+                vano = csiVano.add(csiObj.component, "", ui.Piano, getCoords(mqBalconi), "Balcone", "", ui.Nome);
                 vano.SupVano = mqBalconi;
                 // Balconies are the only room given the below-200 cm height; every other room gets
                 // 270 to 300 cm.
@@ -370,13 +370,13 @@ namespace melnoMex
             // The gross area is read from its field on every OK and is not remembered between
             // dialogs.
             ui.SupUtileLorda = Convert.ToDouble(numSupLorda.Value);
-            ui.SupMuri = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.MQ_MURI);
-            ui.SupPrincipale = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.MQ_PRINCIPALE);
-            ui.SupSecondaria = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.MQ_SECONDARIA);
-            ui.SupOrnamento = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.MQ_ORNAMENTO);
-            ui.SupServizio = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.MQ_SERVIZIO);
-            ui.SupComm = ui.getSuperficie(zenlelixUnitaImmobiliare.TipoSuperficie.SUPERFICIE_COMMERCIALE);
-            if (zenlelixObj.getExt().Equals("stima"))
+            ui.SupMuri = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_MURI);
+            ui.SupPrincipale = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_PRINCIPALE);
+            ui.SupSecondaria = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_SECONDARIA);
+            ui.SupOrnamento = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_ORNAMENTO);
+            ui.SupServizio = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_SERVIZIO);
+            ui.SupComm = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.SUPERFICIE_COMMERCIALE);
+            if (csiObj.getExt().Equals("stima"))
             {
                 ui.Prezzo = Convert.ToDouble(numPrezzo.Value);
                 // Unit price per commercial mq: 180000 over a SupComm of 90 gives 2000. With
@@ -521,7 +521,7 @@ namespace melnoMex
         /// </summary>
         private void frmWizardUI_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (zenlelixObj != null && !bInsert) zenlelixObj.component.removeObject(zenlelixObj.zenlelixType(), zenlelixObj.ID);
+            if (csiObj != null && !bInsert) csiObj.component.removeObject(csiObj.csiType(), csiObj.ID);
         }
 
         private void cmbEdifici_SelectedIndexChanged(object sender, EventArgs e)

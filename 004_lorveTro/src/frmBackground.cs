@@ -7,9 +7,9 @@ namespace lorveTro
 {
 	public partial class frmBackground : Form
 	{
-		public zenlelixObject zenlelixObj;
+		public csiObject csiObj;
 
-		public zenlelixDrawMode mode;
+		public csiDrawMode mode;
 
 		public frmBackground()
 		{
@@ -22,10 +22,10 @@ namespace lorveTro
 		/// </summary>
 		private void frmBackground_Load(object sender, EventArgs e)
 		{
-			string s = zenlelixObj.component.getSharedCad(zenlelixObj, mode);
+			string s = csiObj.component.getSharedCad(csiObj, mode);
 			if (s.Equals(""))
 			{
-				lblDrawing.Text = zenlelixObj.getViewName(mode);
+				lblDrawing.Text = csiObj.getViewName(mode);
 
 				lblTemplate.Text = "";
 				radioLocal.Checked = true;
@@ -50,7 +50,7 @@ namespace lorveTro
 				lblDrawing.Visible = true;
 				lblTemplate.Visible = true;
 				lblTemplate.Text = "";
-				lblDrawing.Text = zenlelixObj.getViewName(mode);
+				lblDrawing.Text = csiObj.getViewName(mode);
 			}
 			else
 			{
@@ -112,7 +112,7 @@ namespace lorveTro
 				// shared mode it is both the drawing and the template.
 				if (radioLocal.Checked)
 				{
-					lblDrawing.Text = zenlelixObj.getViewName(mode);
+					lblDrawing.Text = csiObj.getViewName(mode);
 					lblTemplate.Text = f.FileName;
 				}
 				else
@@ -129,8 +129,8 @@ namespace lorveTro
 		/// </summary>
 		private void btnEmpty_Click(object sender, EventArgs e)
 		{
-			lblDrawing.Text = zenlelixObj.getViewName(mode);
-			lblTemplate.Text = zenlelixTaskManager.PellelixDIR + "\\modules\\" + zenlelixTaskManager.app.appClass + "\\models\\default.dwg";
+			lblDrawing.Text = csiObj.getViewName(mode);
+			lblTemplate.Text = csiTaskManager.EdsDIR + "\\modules\\" + csiTaskManager.app.appClass + "\\models\\default.dwg";
 		}
 	}
 }

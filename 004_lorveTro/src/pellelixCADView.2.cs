@@ -12,19 +12,19 @@ using VectorDraw.Professional.vdPrimaries;
 
 namespace lorveTro
 {
-    #region "pellelixCadView"
+    #region "edsCadView"
 
-    public partial class pellelixCADView : IPellelixCADView
+    public partial class edsCADView : IEdsCADView
     {
         #region public functions
         //oggetto puntuale: esegue un prompt e inoltra il disegno
-        public void insertNewObjectByPoint(zenlelixObject zenlelixObj, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public void insertNewObjectByPoint(csiObject csiObj, bool bComplete, csiObject.csiNewObjectRequest req)
         {
             this.bComplete = bComplete;
            
-            setMousePointer((int)(zenlelixMouseCursor.Dialog));
+            setMousePointer((int)(csiMouseCursor.Dialog));
             double[] point = getPoint();
-            setMousePointer((int)(zenlelixMouseCursor.Default));
+            setMousePointer((int)(csiMouseCursor.Default));
             prompt("");
 
             // The command loop is cancelled before the null and bCmdLoop checks, so it ends even
@@ -38,35 +38,35 @@ namespace lorveTro
                 // Scene refresh stays off while the location is set and the object is added, and
                 // is switched back on only when setLocation succeeds; on failure it is left off.
                 component.setRefreshViews(false);
-                zenlelixRifInfo rifCoord = getGlobal();
+                csiRifInfo rifCoord = getGlobal();
                 // Coordinates are stored relative to the global reference: the picked point minus
                 // its origin. Example: a pick at (1000, 2000) with origin (900, 1500, 10) gives
                 // (100, 500, -10).
-                bool bOk = zenlelixObj.setLocation(getZenlelixDrawMode(), point[0] - rifCoord.x, point[1] - rifCoord.y, 0 - rifCoord.z, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), point[0] - rifCoord.x, point[1] - rifCoord.y, 0 - rifCoord.z, ref req);
                 if (bOk)
                 {
-                    component.addNewObject(zenlelixObj);
-                    lastObject = zenlelixObj;
+                    component.addNewObject(csiObj);
+                    lastObject = csiObj;
                     component.setRefreshViews(true);
-                    selbeZa.zenlelixDrawMode drawMode = getZenlelixDrawMode();
-                    zenlelixObj.draw(drawMode);
+                    selbeZa.csiDrawMode drawMode = getCsiDrawMode();
+                    csiObj.draw(drawMode);
                     redraw();
                 }
             }
             else
             {
                 frmDataEditor frmEditor = new frmDataEditor();
-                frmEditor.config = new frmDataEditor.Config(component, zenlelixObj.zenlelixType());
+                frmEditor.config = new frmDataEditor.Config(component, csiObj.csiType());
                 frmEditor.objID = 0;
                 frmEditor.IsNew = true;
-                frmEditor.defaultZenlelixObject = zenlelixObj;
+                frmEditor.defaultCsiObject = csiObj;
 
                 // A fresh request receives the location output, so the caller's req is left
                 // untouched on this path.
-                zenlelixObject.zenlelixNewObjectRequest reqOut = new zenlelixObject.zenlelixNewObjectRequest();
+                csiObject.csiNewObjectRequest reqOut = new csiObject.csiNewObjectRequest();
                 // In the complete branch the location is set in absolute coordinates, without
                 // subtracting the global reference, so the editor opens on the raw picked point.
-                zenlelixObj.setLocation(getZenlelixDrawMode(), point[0], point[1], 0, ref reqOut);
+                csiObj.setLocation(getCsiDrawMode(), point[0], point[1], 0, ref reqOut);
 
 
                 // The object is added and drawn only when the editor closes with OK; any other
@@ -74,19 +74,19 @@ namespace lorveTro
                 DialogResult result = frmEditor.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    component.addNewObject(zenlelixObj);
-                    selbeZa.zenlelixDrawMode newDrawMode = new zenlelixDrawMode(this, drawmode, true, true);
-                    zenlelixObj.draw(newDrawMode);
+                    component.addNewObject(csiObj);
+                    selbeZa.csiDrawMode newDrawMode = new csiDrawMode(this, drawmode, true, true);
+                    csiObj.draw(newDrawMode);
                 }
             }
         }
 
         //oggetto lineare: esegue il prompt di un punto iniziale e finale
-        public void insertNewObjectByLine(zenlelixObject zenlelixObj, bool bComplete)
+        public void insertNewObjectByLine(csiObject csiObj, bool bComplete)
         {
-            this.zenlelixObj = zenlelixObj;
+            this.csiObj = csiObj;
             setFocus();
-            setMousePointer((int)(zenlelixMouseCursor.Dialog));
+            setMousePointer((int)(csiMouseCursor.Dialog));
             activeJobType = "CmdLine";
             if (currentPoint == null)
             {
@@ -95,7 +95,7 @@ namespace lorveTro
                 // check below returns with scene refresh still switched off.
                 if (point1 == null)
                 {
-                    setMousePointer((int)(zenlelixMouseCursor.Default));
+                    setMousePointer((int)(csiMouseCursor.Default));
                     return;
                 }
             } else {
@@ -106,35 +106,35 @@ namespace lorveTro
             }
             point2 = getLine(point1);
             activeJobType = "";
-            setMousePointer((int)(zenlelixMouseCursor.Default));
+            setMousePointer((int)(csiMouseCursor.Default));
             component.setRefreshViews(false);
             // A cancelled second pick returns after refresh has been switched off and leaves it
             // off.
             if (point1 == null || point2 == null) return;
-            bool bOk = zenlelixObj.setLocation(getZenlelixDrawMode(), point1[0], point1[1], 0, point2[0], point2[1], 0);
+            bool bOk = csiObj.setLocation(getCsiDrawMode(), point1[0], point1[1], 0, point2[0], point2[1], 0);
             if (!bOk) {
                 MessageBox.Show("Impossibile inserire l'elemento: posizione errata");
                 return;
             }
             component.setRefreshViews(true);
             //pannello controllo
-            zenlelixCheck check = zenlelixObj.getCheck(zenlelixObject.checkMode.onCreate);
+            csiCheck check = csiObj.getCheck(csiObject.checkMode.onCreate);
             // getCheck must return a result; a null result fails the assert, and the following
             // dereference would then throw.
-            System.Diagnostics.Trace.Assert(check != null, "l'oggetto " + zenlelixObj.objectName() + " non ha implementato la getCheck()!");
+            System.Diagnostics.Trace.Assert(check != null, "l'oggetto " + csiObj.objectName() + " non ha implementato la getCheck()!");
             if (!check.bResult)
             {
                 MessageBox.Show("Impossibile inserire l'elemento: " + check.status);
                 return;
             }
             //aggiunta songiacenza
-            component.addNewObject(zenlelixObj);
-            lastObject = zenlelixObj;
-            zenlelixObj.draw(new zenlelixDrawMode(this, drawmode, true, true));
+            component.addNewObject(csiObj);
+            lastObject = csiObj;
+            csiObj.draw(new csiDrawMode(this, drawmode, true, true));
             redraw();         
         }
         //oggetto poligonale: esegue il prompt multilinea
-        public bool insertNewObjectByMultiline(zenlelixObject zenlelixObj, double width, bool bClose, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public bool insertNewObjectByMultiline(csiObject csiObj, double width, bool bClose, bool bComplete, csiObject.csiNewObjectRequest req)
         {
             setFocus();
             this.bComplete = bComplete;
@@ -142,14 +142,14 @@ namespace lorveTro
             // then restored whatever the command returns.
             short fillmode = (short)getActiveFillMode();
             setActiveFillMode(0);
-            setMousePointer((int)(zenlelixMouseCursor.Dialog));
-            setOSSnap(zenlelixObj.osnapmode(getZenlelixDrawMode()));            
+            setMousePointer((int)(csiMouseCursor.Dialog));
+            setOSSnap(csiObj.osnapmode(getCsiDrawMode()));            
             activeJobType = "CmdMultiLine";
-            activeObjType = zenlelixObj.zenlelixType();
-            changeColorByStyle(zenlelixObj);
+            activeObjType = csiObj.csiType();
+            changeColorByStyle(csiObj);
             
-            bool result = ZenlelixDraw.ActiveDocument.CommandAction.CmdMultiLine("USER");
-            setMousePointer((int)(zenlelixMouseCursor.Default));
+            bool result = CsiDraw.ActiveDocument.CommandAction.CmdMultiLine("USER");
+            setMousePointer((int)(csiMouseCursor.Default));
             setActiveFillMode(fillmode);
             if (result) {
                 object lastObj = getLast();
@@ -157,7 +157,7 @@ namespace lorveTro
                 int num = (int) Entity.getMlineNumVertex(lastObj);
                 double[] x = new double[num];
                 double[] y = new double[num];
-                zenlelixRifInfo rifCoord = getGlobal();
+                csiRifInfo rifCoord = getGlobal();
                 for (int i = 1; i <= num; i++) {
                     x[i - 1] = (double)Entity.getMLineVertexX(lastObj, (long)(i));
                     y[i - 1] = (double)Entity.getMLineVertexY(lastObj, (long)(i));
@@ -165,12 +165,12 @@ namespace lorveTro
                     x[i - 1] -= rifCoord.x;
                     y[i - 1] -= rifCoord.y;
                 }
-                bool bOk = zenlelixObj.setLocation(getZenlelixDrawMode(), x, y, null, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
                 if (bOk) {
-                    component.addNewObject(zenlelixObj);
-                    lastObject = zenlelixObj;
-                    zenlelixObj.draw(new zenlelixDrawMode(this, drawmode, true, true));
-                    // The temporary CAD entity is erased on both outcomes; only the zenlelix object
+                    component.addNewObject(csiObj);
+                    lastObject = csiObj;
+                    csiObj.draw(new csiDrawMode(this, drawmode, true, true));
+                    // The temporary CAD entity is erased on both outcomes; only the csi object
                     // remains as its drawn replacement.
                     Entity.erase(lastObj);
                     lastObj = null;
@@ -193,42 +193,42 @@ namespace lorveTro
             return false;   //selezione nulla
         }
         //polilinea: esegue il prompt multi-linea e acquisisce tutti i vertici della polilinea
-        public bool insertNewObjectByPolyline(zenlelixObject zenlelixObj, bool bClose, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public bool insertNewObjectByPolyline(csiObject csiObj, bool bClose, bool bComplete, csiObject.csiNewObjectRequest req)
         {
             setFocus();
             this.bComplete = bComplete;
             short fillmode = (short)getActiveFillMode();
             setActiveFillMode(0);
-            setMousePointer((int)(zenlelixMouseCursor.Dialog));
+            setMousePointer((int)(csiMouseCursor.Dialog));
             // Object snap is set from the object only outside map mode; in map mode the current
             // snap setting stays in effect.
             if (!bMap) {
-                setOSSnap(zenlelixObj.osnapmode(getZenlelixDrawMode()));                
+                setOSSnap(csiObj.osnapmode(getCsiDrawMode()));                
             }
             activeJobType = "CmdPolyLine";
-            activeObjType = zenlelixObj.zenlelixType();
-            changeColorByStyle(zenlelixObj);
+            activeObjType = csiObj.csiType();
+            changeColorByStyle(csiObj);
             
-            bool result = ZenlelixDraw.ActiveDocument.CommandAction.CmdPolyLine("USER");
-            setMousePointer((int)(zenlelixMouseCursor.Default));
+            bool result = CsiDraw.ActiveDocument.CommandAction.CmdPolyLine("USER");
+            setMousePointer((int)(csiMouseCursor.Default));
             setActiveFillMode(fillmode);
             if (result) {
                 object lastObj = getLast();
                 int num = (int)Entity.getPlineNumVertex(lastObj);
                 double[] x = new double[num];
                 double[] y = new double[num];
-                zenlelixRifInfo rifCoord = getGlobal();
+                csiRifInfo rifCoord = getGlobal();
                 for (int i = 1; i <= num; i++) {
                     x[i - 1] = Entity.getPLineVertexX(lastObj, (long)(i));
                     y[i - 1] = Entity.getPLineVertexY(lastObj, (long)(i));
                     x[i - 1] -= rifCoord.x;
                     y[i - 1] -= rifCoord.y;
                 }
-                bool bOk = zenlelixObj.setLocation(getZenlelixDrawMode(), x, y, null, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
                 if (bOk) {
-                    component.addNewObject(zenlelixObj);
-                    lastObject = zenlelixObj;
-                    zenlelixObj.draw(new zenlelixDrawMode(this, drawmode, true, true));
+                    component.addNewObject(csiObj);
+                    lastObject = csiObj;
+                    csiObj.draw(new csiDrawMode(this, drawmode, true, true));
                     Entity.erase(lastObj);
                     lastObj = null;
                 }
@@ -246,25 +246,25 @@ namespace lorveTro
             return false;   //selezione nulla
         }
         //polilinee: esegue la selezione di una o più polilinee e le memorizza
-        public bool insertNewObjectsFromPolylines(int ot_type, bool bClose, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public bool insertNewObjectsFromPolylines(int ot_type, bool bClose, bool bComplete, csiObject.csiNewObjectRequest req)
         {
             prompt("Seleziona le polilinee:");
-            vdSelection sel = ZenlelixDraw.ActiveDocument.ActionUtility.getUserSelection();
+            vdSelection sel = CsiDraw.ActiveDocument.ActionUtility.getUserSelection();
             prompt("");
             if (sel != null)
             {
-                selbeZa.zenlelixDrawMode selDrawMode = new zenlelixDrawMode(this, drawmode, true, true);
+                selbeZa.csiDrawMode selDrawMode = new csiDrawMode(this, drawmode, true, true);
                 for (int i = 1; i <= sel.Count; i++) {
                     vdFigure figure = sel[i - 1];
                     // The first non-polyline stops the loop with false. Objects created for
                     // earlier items stay added, and the final redraw is skipped.
                     if (!Entity.getType(figure).Equals(typePolyline)) {
-                        selbeZa.zenlelixActionCommand.ShowMessage(component, this, "L'elemento selezionato non è una polilinea");
+                        selbeZa.csiActionCommand.ShowMessage(component, this, "L'elemento selezionato non è una polilinea");
                         return false;
                     }
-                    zenlelixObject zenlelixObj = component.getObject(ot_type);
-                    zenlelixObj.createDataRow();
-                    zenlelixObj.setDefault();
+                    csiObject csiObj = component.getObject(ot_type);
+                    csiObj.createDataRow();
+                    csiObj.setDefault();
                     vdPolyline pLine = figure as vdPolyline;
                     double[] x = new double[pLine.VertexList.Count];
                     double[] y = new double[pLine.VertexList.Count];
@@ -277,33 +277,33 @@ namespace lorveTro
                     }
                     // The 1-based selection index is passed with the location, tying each object
                     // to its source item.
-                    bool bOk = zenlelixObj.setLocation(selDrawMode, x, y, z, ref req, i);
+                    bool bOk = csiObj.setLocation(selDrawMode, x, y, z, ref req, i);
                     // A rejected polyline is skipped silently and the loop goes on.
                     if (bOk)
                     {
-                        component.addNewObject(zenlelixObj);
-                        lastObject = zenlelixObj;
-                        zenlelixObj.draw(selDrawMode);
+                        component.addNewObject(csiObj);
+                        lastObject = csiObj;
+                        csiObj.draw(selDrawMode);
                     }
                 }
-                ZenlelixDraw.ActiveDocument.Redraw(true);
+                CsiDraw.ActiveDocument.Redraw(true);
             }
             // True is returned even when the selection was cancelled and nothing was imported.
             return true;
         }
         //punti multipli: estrae i punti da una selezione multipla di entità
-        public bool insertNewObjectsPointsByEntities(int ot_type, bool bClose, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public bool insertNewObjectsPointsByEntities(int ot_type, bool bClose, bool bComplete, csiObject.csiNewObjectRequest req)
         {
             prompt("Seleziona le entità:");
             // The selection is kept in _selset because importBySel reads it there instead of
             // taking it as a parameter.
-            _selset = ZenlelixDraw.ActiveDocument.ActionUtility.getUserSelection();
+            _selset = CsiDraw.ActiveDocument.ActionUtility.getUserSelection();
             prompt("");
 
             if (_selset != null)
             {
 
-                if (!selbeZa.zenlelixActionCommand.ShowQueryYesNo(component, this, "Importare " + _selset.Count.ToString() + " elementi?"))
+                if (!selbeZa.csiActionCommand.ShowQueryYesNo(component, this, "Importare " + _selset.Count.ToString() + " elementi?"))
                 {
                     return false;
                 }
@@ -316,12 +316,12 @@ namespace lorveTro
                 import_req = req;
                 this.importBySel();
 
-                if (selbeZa.zenlelixActionCommand.ShowQueryYesNo(component, this, "Vuoi eliminare gli elementi originari?"))
+                if (selbeZa.csiActionCommand.ShowQueryYesNo(component, this, "Vuoi eliminare gli elementi originari?"))
                 {
                     // Removal covers every selected item, including items that produced no object.
                     foreach (VectorDraw.Professional.vdPrimaries.vdFigure figure in _selset)
                     {
-                        ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(figure);
+                        CsiDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(figure);
                     }
 
                 }
@@ -334,11 +334,11 @@ namespace lorveTro
         public bool importBySel()
         {
             int ot_type = import_ot_type;
-            zenlelixObject.zenlelixNewObjectRequest req = import_req;
+            csiObject.csiNewObjectRequest req = import_req;
 
 
             int n_imported_objs = 0;
-            zenlelixDrawMode selDrawMode = new zenlelixDrawMode(this, drawmode, true, true);
+            csiDrawMode selDrawMode = new csiDrawMode(this, drawmode, true, true);
             for (int i = 1; i <= _selset.Count; i ++)
             {
                 VectorDraw.Professional.vdPrimaries.vdFigure figure = _selset[i - 1];
@@ -415,7 +415,7 @@ namespace lorveTro
                     // A bounding box flat at exactly z = 0 counts as 2D, and every vertex then
                     // takes its z from the terrain instead.
                     bool isBbox2D = (pline.BoundingBox.ZMin == 0.0 && pline.BoundingBox.ZMax == 0.0);
-                    zenlelixTerritorio zenlelixTer = (zenlelixTerritorio)component.getTerritorio();
+                    csiTerritorio csiTer = (csiTerritorio)component.getTerritorio();
 
                     //acquisizione di tutti i vertici della polilinea
                     try
@@ -424,21 +424,21 @@ namespace lorveTro
                         // vertices, but those already added stay.
                         foreach (Vertex vert in pline.VertexList)
                         {
-                            zenlelixObject zenlelixObj = component.getObject(ot_type);
-                            zenlelixObj.createDataRow();
-                            zenlelixObj.setDefault();
+                            csiObject csiObj = component.getObject(ot_type);
+                            csiObj.createDataRow();
+                            csiObj.setDefault();
                             double z = vert.z;
                             if (isBbox2D)  //se la bbox della polilinea appartiene a X-Y, acquisisco la Z dal territorio
                             {
-                                z = zenlelixTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
+                                z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
                             }
                             // The setLocation result is ignored on this path, so the object is
                             // added even when placement was refused.
-                            zenlelixObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
+                            csiObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
 
-                            component.addNewObject(zenlelixObj);
-                            lastObject = zenlelixObj;
-                            zenlelixObj.draw(selDrawMode);
+                            component.addNewObject(csiObj);
+                            lastObject = csiObj;
+                            csiObj.draw(selDrawMode);
                             n_imported_objs++;
                         }
                     }
@@ -451,23 +451,23 @@ namespace lorveTro
                 
                     try
                     {
-                        zenlelixObject zenlelixObj = component.getObject(ot_type);
-                        zenlelixObj.createDataRow();
-                        zenlelixObj.setDefault();
+                        csiObject csiObj = component.getObject(ot_type);
+                        csiObj.createDataRow();
+                        csiObj.setDefault();
                         // A line yields two objects, one at each end. If the second one fails, the
                         // first stays.
-                        zenlelixObj.setLocation(selDrawMode, line.StartPoint.x, line.StartPoint.y, line.StartPoint.z, ref req, i);
-                        component.addNewObject(zenlelixObj);
-                        lastObject = zenlelixObj;
-                        zenlelixObj.draw(selDrawMode);
+                        csiObj.setLocation(selDrawMode, line.StartPoint.x, line.StartPoint.y, line.StartPoint.z, ref req, i);
+                        component.addNewObject(csiObj);
+                        lastObject = csiObj;
+                        csiObj.draw(selDrawMode);
                         n_imported_objs++;
-                        zenlelixObj = component.getObject(ot_type);
-                        zenlelixObj.createDataRow();
-                        zenlelixObj.setDefault();
-                        zenlelixObj.setLocation(selDrawMode, line.EndPoint.x, line.EndPoint.y, line.EndPoint.z, ref req, i);
-                        component.addNewObject(zenlelixObj);
-                        lastObject = zenlelixObj;
-                        zenlelixObj.draw(selDrawMode);
+                        csiObj = component.getObject(ot_type);
+                        csiObj.createDataRow();
+                        csiObj.setDefault();
+                        csiObj.setLocation(selDrawMode, line.EndPoint.x, line.EndPoint.y, line.EndPoint.z, ref req, i);
+                        component.addNewObject(csiObj);
+                        lastObject = csiObj;
+                        csiObj.draw(selDrawMode);
                         n_imported_objs++;
                     }
                     catch { }
@@ -480,13 +480,13 @@ namespace lorveTro
                 if (point != null)
                 {
 
-                    zenlelixObject zenlelixObj = component.getObject(ot_type);
-                    zenlelixObj.createDataRow();
-                    zenlelixObj.setDefault();
-                    zenlelixObj.setLocation(selDrawMode, point.x, point.y, point.z, ref req, i);
-                    component.addNewObject(zenlelixObj);
-                    lastObject = zenlelixObj;
-                    zenlelixObj.draw(selDrawMode);
+                    csiObject csiObj = component.getObject(ot_type);
+                    csiObj.createDataRow();
+                    csiObj.setDefault();
+                    csiObj.setLocation(selDrawMode, point.x, point.y, point.z, ref req, i);
+                    component.addNewObject(csiObj);
+                    lastObject = csiObj;
+                    csiObj.draw(selDrawMode);
                     n_imported_objs++;
                 }
 
@@ -496,18 +496,18 @@ namespace lorveTro
             }
 
             if (n_imported_objs > 0)
-                ZenlelixDraw.ActiveDocument.Redraw(true);
+                CsiDraw.ActiveDocument.Redraw(true);
             
 
             return true;
         }
 
         //punti multipli: estrae i punti da un layer
-        public bool insertNewObjectsPointsByLayer(int ot_type, bool bClose, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public bool insertNewObjectsPointsByLayer(int ot_type, bool bClose, bool bComplete, csiObject.csiNewObjectRequest req)
         {
 
             List<string> table_layers = new List<string>();
-            foreach (vdLayer layer in ZenlelixDraw.ActiveDocument.Layers)
+            foreach (vdLayer layer in CsiDraw.ActiveDocument.Layers)
             {
                 table_layers.Add(layer.Name);
             }
@@ -515,7 +515,7 @@ namespace lorveTro
             if (table_layers.Count == 0) return false;
 
             // The first layer is offered as the default. An empty answer cancels.
-            string sel_layer = zenlelixActionCommand.getInputList(component, this, "Seleziona layer", table_layers.ToArray(), table_layers[0]);
+            string sel_layer = csiActionCommand.getInputList(component, this, "Seleziona layer", table_layers.ToArray(), table_layers[0]);
 
             if (sel_layer.Equals("")) return false;
 
@@ -523,7 +523,7 @@ namespace lorveTro
             vdSelection sel = new vdSelection("entities_bylayer");
             // The selection is not registered in the document, so it serves only as a temporary
             // filter result.
-            sel.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            sel.SetUnRegisterDocument(CsiDraw.ActiveDocument);
 
             VectorDraw.Professional.vdObjects.vdFilterObject FO = new VectorDraw.Professional.vdObjects.vdFilterObject();
             FO.Layers.Add(sel_layer);
@@ -534,7 +534,7 @@ namespace lorveTro
             int n_imported_objs = 0;
             if (sel != null)
             {
-                zenlelixDrawMode selDrawMode = new zenlelixDrawMode(this, drawmode, true, true);
+                csiDrawMode selDrawMode = new csiDrawMode(this, drawmode, true, true);
                 for (int i = 1; i <= sel.Count; i++)
                 {
                     // Only the first 5000 items on the layer are processed; any beyond that are
@@ -580,26 +580,26 @@ namespace lorveTro
                     {
                         VectorDraw.Professional.vdFigures.vdPolyline pline = figure as vdPolyline;
                         bool isBbox2D = (pline.BoundingBox.ZMin == 0.0 && pline.BoundingBox.ZMax == 0.0);
-                        zenlelixTerritorio zenlelixTer = (zenlelixTerritorio)component.getTerritorio();
+                        csiTerritorio csiTer = (csiTerritorio)component.getTerritorio();
 
                         //acquisizione di tutti i vertici della polilinea
                         try
                         {
                             foreach (Vertex vert in pline.VertexList)
                             {
-                                zenlelixObject zenlelixObj = component.getObject(ot_type);
-                                zenlelixObj.createDataRow();
-                                zenlelixObj.setDefault();
+                                csiObject csiObj = component.getObject(ot_type);
+                                csiObj.createDataRow();
+                                csiObj.setDefault();
                                 double z = vert.z;
                                 if (isBbox2D)  //se la bbox della polilinea appartiene a X-Y, acquisisco la Z dal territorio
                                 {
-                                    z = zenlelixTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
+                                    z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
                                 }
-                                zenlelixObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
+                                csiObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
 
-                                component.addNewObject(zenlelixObj);
-                                lastObject = zenlelixObj;
-                                zenlelixObj.draw(selDrawMode);
+                                component.addNewObject(csiObj);
+                                lastObject = csiObj;
+                                csiObj.draw(selDrawMode);
                                 n_imported_objs++;
                             }
                         }
@@ -612,21 +612,21 @@ namespace lorveTro
 
                         try
                         {
-                            zenlelixObject zenlelixObj = component.getObject(ot_type);
-                            zenlelixObj.createDataRow();
-                            zenlelixObj.setDefault();
-                            zenlelixObj.setLocation(selDrawMode, line.StartPoint.x, line.StartPoint.y, line.StartPoint.z, ref req, i);
-                            component.addNewObject(zenlelixObj);
-                            lastObject = zenlelixObj;
-                            zenlelixObj.draw(selDrawMode);
+                            csiObject csiObj = component.getObject(ot_type);
+                            csiObj.createDataRow();
+                            csiObj.setDefault();
+                            csiObj.setLocation(selDrawMode, line.StartPoint.x, line.StartPoint.y, line.StartPoint.z, ref req, i);
+                            component.addNewObject(csiObj);
+                            lastObject = csiObj;
+                            csiObj.draw(selDrawMode);
                             n_imported_objs++;
-                            zenlelixObj = component.getObject(ot_type);
-                            zenlelixObj.createDataRow();
-                            zenlelixObj.setDefault();
-                            zenlelixObj.setLocation(selDrawMode, line.EndPoint.x, line.EndPoint.y, line.EndPoint.z, ref req, i);
-                            component.addNewObject(zenlelixObj);
-                            lastObject = zenlelixObj;                                     
-                            zenlelixObj.draw(selDrawMode);
+                            csiObj = component.getObject(ot_type);
+                            csiObj.createDataRow();
+                            csiObj.setDefault();
+                            csiObj.setLocation(selDrawMode, line.EndPoint.x, line.EndPoint.y, line.EndPoint.z, ref req, i);
+                            component.addNewObject(csiObj);
+                            lastObject = csiObj;                                     
+                            csiObj.draw(selDrawMode);
                             n_imported_objs++;
                         }
                         catch { }
@@ -638,19 +638,19 @@ namespace lorveTro
 
                         // This path adds the point object without drawing it; it appears only
                         // through the final document redraw.
-                        zenlelixObject zenlelixObj = component.getObject(ot_type);
-                        zenlelixObj.createDataRow();
-                        zenlelixObj.setDefault();
-                        zenlelixObj.setLocation(selDrawMode, point.x, point.y, point.z, ref req, i);
-                        component.addNewObject(zenlelixObj);
-                        lastObject = zenlelixObj;
+                        csiObject csiObj = component.getObject(ot_type);
+                        csiObj.createDataRow();
+                        csiObj.setDefault();
+                        csiObj.setLocation(selDrawMode, point.x, point.y, point.z, ref req, i);
+                        component.addNewObject(csiObj);
+                        lastObject = csiObj;
                         n_imported_objs++;
                     }
 
                 }
 
                 if (n_imported_objs > 0)
-                    ZenlelixDraw.ActiveDocument.Redraw(true);
+                    CsiDraw.ActiveDocument.Redraw(true);
 
             }
             return true;    //no error
@@ -659,15 +659,15 @@ namespace lorveTro
 
 
         //polilinee: fa l'epslosione di una entità
-        public bool insertNewObjectsPolylinesByEntities(int ot_type, bool bClose, bool bComplete, zenlelixObject.zenlelixNewObjectRequest req)
+        public bool insertNewObjectsPolylinesByEntities(int ot_type, bool bClose, bool bComplete, csiObject.csiNewObjectRequest req)
         {
             prompt("Seleziona le entità:");
-            vdSelection sel = ZenlelixDraw.ActiveDocument.ActionUtility.getUserSelection();
+            vdSelection sel = CsiDraw.ActiveDocument.ActionUtility.getUserSelection();
             prompt("");
             int n_imported_objs = 0;
             if (sel != null)
             {
-                zenlelixDrawMode selDrawMode = new zenlelixDrawMode(this, drawmode, true, true);
+                csiDrawMode selDrawMode = new csiDrawMode(this, drawmode, true, true);
                 for (int i = 1; i <= sel.Count; i++)
                 {
                     VectorDraw.Professional.vdPrimaries.vdFigure figure = sel[i - 1];
@@ -706,26 +706,26 @@ namespace lorveTro
                     {
                         VectorDraw.Professional.vdFigures.vdPolyline pline = figure as vdPolyline;
                         bool isBbox2D = (pline.BoundingBox.ZMin == 0.0 && pline.BoundingBox.ZMax == 0.0);
-                        zenlelixTerritorio zenlelixTer = (zenlelixTerritorio)component.getTerritorio();
+                        csiTerritorio csiTer = (csiTerritorio)component.getTerritorio();
 
                         //acquisizione di tutti i vertici della polilinea
                         try
                         {
                             foreach (Vertex vert in pline.VertexList)
                             {
-                                zenlelixObject zenlelixObj = component.getObject(ot_type);
-                                zenlelixObj.createDataRow();
-                                zenlelixObj.setDefault();
+                                csiObject csiObj = component.getObject(ot_type);
+                                csiObj.createDataRow();
+                                csiObj.setDefault();
                                 double z = vert.z;
                                 if (isBbox2D)  //se la bbox della polilinea appartiene a X-Y, acquisisco la Z dal territorio
                                 {
-                                    z = zenlelixTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
+                                    z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
                                 }
-                                zenlelixObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
+                                csiObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
 
-                                component.addNewObject(zenlelixObj);
-                                lastObject = zenlelixObj;
-                                zenlelixObj.draw(selDrawMode);
+                                component.addNewObject(csiObj);
+                                lastObject = csiObj;
+                                csiObj.draw(selDrawMode);
                                 n_imported_objs++;
                             }
                         }
@@ -735,13 +735,13 @@ namespace lorveTro
                     else if (this.getTipoEntita(figure).Equals("rectangle")) 
                     {
                         VectorDraw.Professional.vdFigures.vdRect rect = figure as vdRect;
-                        zenlelixTerritorio zenlelixTer = (zenlelixTerritorio)component.getTerritorio();
+                        csiTerritorio csiTer = (csiTerritorio)component.getTerritorio();
                         
                         try
                         {
-                            zenlelixObject zenlelixObj = component.getObject(ot_type);
-                            zenlelixObj.createDataRow();
-                            zenlelixObj.setDefault();
+                            csiObject csiObj = component.getObject(ot_type);
+                            csiObj.createDataRow();
+                            csiObj.setDefault();
                             System.Collections.Generic.List < point3D > pts = new List<point3D>();
                             // The corners go counterclockwise from the insertion point. The
                             // two-argument point3D leaves z to its own default, and the terrain
@@ -750,13 +750,13 @@ namespace lorveTro
                             pts.Add(new point3D(rect.InsertionPoint.x + rect.Width, rect.InsertionPoint.y));
                             pts.Add(new point3D(rect.InsertionPoint.x + rect.Width, rect.InsertionPoint.y + rect.Height));
                             pts.Add(new point3D(rect.InsertionPoint.x, rect.InsertionPoint.y + rect.Height));
-                            zenlelixObj.setLocation(selDrawMode, point3D.getX3D(pts.ToArray()), point3D.getY3D(pts.ToArray()), point3D.getZ3D(pts.ToArray()), ref req, i);
+                            csiObj.setLocation(selDrawMode, point3D.getX3D(pts.ToArray()), point3D.getY3D(pts.ToArray()), point3D.getZ3D(pts.ToArray()), ref req, i);
 
                             // A rectangle does not increase n_imported_objs, so a selection of
                             // rectangles alone never triggers the redraw.
-                            component.addNewObject(zenlelixObj);
-                            lastObject = zenlelixObj;
-                            zenlelixObj.draw(selDrawMode);
+                            component.addNewObject(csiObj);
+                            lastObject = csiObj;
+                            csiObj.draw(selDrawMode);
                             
                         }
                         catch { }
@@ -769,21 +769,21 @@ namespace lorveTro
 
                         try
                         {
-                            zenlelixObject zenlelixObj = component.getObject(ot_type);
-                            zenlelixObj.createDataRow();
-                            zenlelixObj.setDefault();
-                            zenlelixObj.setLocation(selDrawMode, line.StartPoint.x, line.StartPoint.y, line.StartPoint.z, ref req, i);
-                            component.addNewObject(zenlelixObj);
-                            lastObject = zenlelixObj;
-                            zenlelixObj.draw(selDrawMode);
+                            csiObject csiObj = component.getObject(ot_type);
+                            csiObj.createDataRow();
+                            csiObj.setDefault();
+                            csiObj.setLocation(selDrawMode, line.StartPoint.x, line.StartPoint.y, line.StartPoint.z, ref req, i);
+                            component.addNewObject(csiObj);
+                            lastObject = csiObj;
+                            csiObj.draw(selDrawMode);
                             n_imported_objs++;
-                            zenlelixObj = component.getObject(ot_type);
-                            zenlelixObj.createDataRow();
-                            zenlelixObj.setDefault();
-                            zenlelixObj.setLocation(selDrawMode, line.EndPoint.x, line.EndPoint.y, line.EndPoint.z, ref req, i);
-                            component.addNewObject(zenlelixObj);
-                            lastObject = zenlelixObj;                    
-                            zenlelixObj.draw(selDrawMode);
+                            csiObj = component.getObject(ot_type);
+                            csiObj.createDataRow();
+                            csiObj.setDefault();
+                            csiObj.setLocation(selDrawMode, line.EndPoint.x, line.EndPoint.y, line.EndPoint.z, ref req, i);
+                            component.addNewObject(csiObj);
+                            lastObject = csiObj;                    
+                            csiObj.draw(selDrawMode);
                             n_imported_objs++;
                         }
                         catch { }
@@ -793,32 +793,32 @@ namespace lorveTro
                     if (point != null)
                     {
 
-                        zenlelixObject zenlelixObj = component.getObject(ot_type);
-                        zenlelixObj.createDataRow();
-                        zenlelixObj.setDefault();
-                        zenlelixObj.setLocation(selDrawMode, point.x, point.y, point.z, ref req, i);
-                        component.addNewObject(zenlelixObj);
-                        lastObject = zenlelixObj;
-                        zenlelixObj.draw(selDrawMode);
+                        csiObject csiObj = component.getObject(ot_type);
+                        csiObj.createDataRow();
+                        csiObj.setDefault();
+                        csiObj.setLocation(selDrawMode, point.x, point.y, point.z, ref req, i);
+                        component.addNewObject(csiObj);
+                        lastObject = csiObj;
+                        csiObj.draw(selDrawMode);
                         n_imported_objs++;
                     }
 
                 }
 
                 if (n_imported_objs > 0)
-                    ZenlelixDraw.ActiveDocument.Redraw(true);
+                    CsiDraw.ActiveDocument.Redraw(true);
 
             }
             return true;    //no error
         }
 
         // rettangolo: esegue il prompt dell'angolo
-        public bool insertNewObjectByRectangle(zenlelixObject zenlelixObj, bool bComplete)
+        public bool insertNewObjectByRectangle(csiObject csiObj, bool bComplete)
         {
             setFocus();
             this.bComplete = bComplete;
-            setMousePointer((int)(zenlelixMouseCursor.Dialog));
-            setOSSnap(zenlelixObj.osnapmode(getZenlelixDrawMode()));
+            setMousePointer((int)(csiMouseCursor.Dialog));
+            setOSSnap(csiObj.osnapmode(getCsiDrawMode()));
             activeJobType = "CmdRect";
             setActiveFillMode(0);
             bool result = false;
@@ -836,7 +836,7 @@ namespace lorveTro
                     point1);
             }
             activeJobType = "";
-            setMousePointer((int)(zenlelixMouseCursor.Default));
+            setMousePointer((int)(csiMouseCursor.Default));
             if (result)
             {
                 object lastObj = getLast();
@@ -852,15 +852,15 @@ namespace lorveTro
                 y[2] = y[0] + Entity.getRectHeight(lastObj);
                 x[3] = x[0];
                 y[3] = y[0] + Entity.getRectHeight(lastObj);
-                zenlelixObject.zenlelixNewObjectRequest req = new zenlelixObject.zenlelixNewObjectRequest();
+                csiObject.csiNewObjectRequest req = new csiObject.csiNewObjectRequest();
                 // The rectangle is stored in raw drawing coordinates, without subtracting the
                 // global reference.
-                bool bOk = zenlelixObj.setLocation(getZenlelixDrawMode(), x, y, null, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
                 if (bOk)
                 {
-                    component.addNewObject(zenlelixObj);
-                    lastObject = zenlelixObj;
-                    zenlelixObj.draw(new zenlelixDrawMode(this, drawmode, true, true));
+                    component.addNewObject(csiObj);
+                    lastObject = csiObj;
+                    csiObj.draw(new csiDrawMode(this, drawmode, true, true));
                     Entity.erase(lastObj);
                     lastObj = null;
                 }
@@ -878,17 +878,17 @@ namespace lorveTro
             return false;   //selezione nulla
         }
         // cerchio: esegue il prompt del centro e del raggio
-        public bool insertNewObjectByCircle(zenlelixObject zenlelixObj, bool bComplete)
+        public bool insertNewObjectByCircle(csiObject csiObj, bool bComplete)
         {
             setFocus();
             this.bComplete = bComplete;
-            setMousePointer((int)(zenlelixMouseCursor.Dialog));
-            setOSSnap(zenlelixObj.osnapmode(getZenlelixDrawMode()));
+            setMousePointer((int)(csiMouseCursor.Dialog));
+            setOSSnap(csiObj.osnapmode(getCsiDrawMode()));
             activeJobType = "CmdCircle";
             setActiveFillMode(0);
             bool result = commandAction("CIRCLE");
             activeJobType = "";
-            setMousePointer((int)(zenlelixMouseCursor.Default));
+            setMousePointer((int)(csiMouseCursor.Default));
             if (result)
             {
                 object lastObj = getLast();
@@ -905,13 +905,13 @@ namespace lorveTro
                     y[l - 1] = point3D[l-1].y;
                 }
 
-                zenlelixObject.zenlelixNewObjectRequest req = new zenlelixObject.zenlelixNewObjectRequest();
+                csiObject.csiNewObjectRequest req = new csiObject.csiNewObjectRequest();
                 // The setLocation result is ignored, and the temporary circle entity is never
                 // erased on this path.
-                zenlelixObj.setLocation(getZenlelixDrawMode(), x, y, null, ref req);
-                component.addNewObject(zenlelixObj);
-                lastObject = zenlelixObj;
-                zenlelixObj.draw(new zenlelixDrawMode(this, drawmode, true, true));
+                csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
+                component.addNewObject(csiObj);
+                lastObject = csiObj;
+                csiObj.draw(new csiDrawMode(this, drawmode, true, true));
                 return true;
             }
             return false;   //selezione nulla
@@ -926,5 +926,5 @@ namespace lorveTro
         #endregion public functions
     }
 
-    #endregion "pellelixCADView"
+    #endregion "edsCADView"
 }

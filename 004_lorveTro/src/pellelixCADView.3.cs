@@ -29,18 +29,18 @@ namespace lorveTro
     // mentre con i vettori è garantita la dimensionalità delle matrici 
     // questa può eccedere anche le dimensioni effettive utilizzate
     // quindi bisogna garantarsi solo di avere il numero esatto di elementi
-    public partial class pellelixCADView : IPellelixCADView
+    public partial class edsCADView : IEdsCADView
     {
-        public void insertNewObjectByBlock(zenlelixObject zenlelixObj, bool bComplete)
+        public void insertNewObjectByBlock(csiObject csiObj, bool bComplete)
         {
-            this.zenlelixObj = zenlelixObj;
+            this.csiObj = csiObj;
             this.bComplete = bComplete;
 
             // simula un clic del tasto sinistro del mouse
-            mouse_event(6, ZenlelixDraw.Left + ZenlelixDraw.Width / 2, ZenlelixDraw.Top + ZenlelixDraw.Height / 2, 0, 0);
+            mouse_event(6, CsiDraw.Left + CsiDraw.Width / 2, CsiDraw.Top + CsiDraw.Height / 2, 0, 0);
 
             // messaggio sulla riga di comando
-            prompt(zenlelixObj.objectName() + ": Selezionare punto base");
+            prompt(csiObj.objectName() + ": Selezionare punto base");
 
             // attende la scelta di un punto
             point1 = this.getPoint();
@@ -50,17 +50,17 @@ namespace lorveTro
 
             // The block reference depends on the current draw mode; the second value of
             // getBlockInsert(0) is passed as the Y scale with X scale fixed at 1 and angle 0.
-            eBlkIns = insertBlock(point1, zenlelixObj.getBlockRef(drawmode), 1, zenlelixObj.getBlockInsert(0)[1], 0);
+            eBlkIns = insertBlock(point1, csiObj.getBlockRef(drawmode), 1, csiObj.getBlockInsert(0)[1], 0);
             changeOrder(eBlkIns, 1);
             bDrawing = true;
         }
 
-        public void insertNewSection(zenlelixObject zenlelixObj)
+        public void insertNewSection(csiObject csiObj)
         {
-            this.zenlelixObj = zenlelixObj;
+            this.csiObj = csiObj;
             this.setFocus();
             setMousePointer(0);
-            setOSSnap(zenlelixObj.osnapmode(this.getZenlelixDrawMode()));
+            setOSSnap(csiObj.osnapmode(this.getCsiDrawMode()));
             // The job type marks that a command-line pick is running, and is cleared once both
             // points are taken.
             activeJobType = "CmdLine"; //16/05/2002 aggiunto CmdLine
@@ -77,14 +77,14 @@ namespace lorveTro
             setMousePointer(1);
 
             // Z is forced to 0 for both ends of the section.
-            zenlelixObj.setLocation(this.getZenlelixDrawMode(), point1[0], point1[1], 0, point2[0], point2[1], 0);
+            csiObj.setLocation(this.getCsiDrawMode(), point1[0], point1[1], 0, point2[0], point2[1], 0);
 
             // inserisce la sezione
-            zenlelixCheck ck = zenlelixObj.getCheck(zenlelixObject.checkMode.TYPE_INSERT);
+            csiCheck ck = csiObj.getCheck(csiObject.checkMode.TYPE_INSERT);
 
             // Every object used as a section must return a check for insert; a null check stops
             // here in debug traces.
-            Trace.Assert(ck != null, "l'oggetto " + zenlelixObj.objectName() + " non ha implementato la getCheck()!");
+            Trace.Assert(ck != null, "l'oggetto " + csiObj.objectName() + " non ha implementato la getCheck()!");
 
             if (!ck.bResult)
             {
@@ -93,10 +93,10 @@ namespace lorveTro
                 return;
             }
 
-            // Past this point the object must be a zenlelixSection; any other type throws on the
+            // Past this point the object must be a csiSection; any other type throws on the
             // cast.
-            zenlelixSection zenlelixSec = (zenlelixSection)zenlelixObj;
-            component.addNewObject(zenlelixObj);
+            csiSection csiSec = (csiSection)csiObj;
+            component.addNewObject(csiObj);
 
             // aggiorna il vettore delle selezioni
             double[] oBox = new double[6];
@@ -110,9 +110,9 @@ namespace lorveTro
             object oSel = addSelection("Sezione");
             selectSelection(oSel, "C", point1, point2);
 
-            List<int> filter = zenlelixSec.getFilter();
+            List<int> filter = csiSec.getFilter();
 
-            List<selbeZa.zenlelixObjectInSelection> oSelez = new List<zenlelixObjectInSelection>();
+            List<selbeZa.csiObjectInSelection> oSelez = new List<csiObjectInSelection>();
 
             // Selection items are counted from 1.
             for (int nCount = 1; nCount <= getSelectionCount(oSel); nCount++)
@@ -120,31 +120,31 @@ namespace lorveTro
                 object objSel = getSelection(oSel, nCount);
                 // Only figures whose label has the form "type.index" belong to project objects;
                 // any other label is ignored.
-                string[] zenlelixName = pellelixCADView.Entity.getLabel(objSel).Split('.');
-                if (zenlelixName.Length == 2)
+                string[] csiName = edsCADView.Entity.getLabel(objSel).Split('.');
+                if (csiName.Length == 2)
                 {
                     // Both parts are parsed as 16-bit integers, so a label part outside that range
                     // throws.
-                    int indOT = Convert.ToInt16(zenlelixName[0]);
+                    int indOT = Convert.ToInt16(csiName[0]);
 
                     if (filter.Contains(indOT))
                     {
                         bool bInserisce = true;
 
-                        int indObj = Convert.ToInt16(zenlelixName[1]);
+                        int indObj = Convert.ToInt16(csiName[1]);
                         double distance = 0;
 
-                        oBox = pellelixCADView.Entity.getBoundingBox(objSel);
+                        oBox = edsCADView.Entity.getBoundingBox(objSel);
                         double xm = (oBox[2] + oBox[0]) / 2;
                         double ym = (oBox[3] + oBox[1]) / 2;
                         // Distance from the centre of the figure's bounding box to the section
                         // origin; it is the value the list is sorted by below.
-                        distance = Math.Sqrt(Math.Pow(xm - zenlelixSec.X, 2) + Math.Pow(ym - zenlelixSec.Y, 2));
-                        selbeZa.zenlelixObjectInSelection os = new zenlelixObjectInSelection(component.getObject(indOT).objectName(), indOT, indObj, distance);
+                        distance = Math.Sqrt(Math.Pow(xm - csiSec.X, 2) + Math.Pow(ym - csiSec.Y, 2));
+                        selbeZa.csiObjectInSelection os = new csiObjectInSelection(component.getObject(indOT).objectName(), indOT, indObj, distance);
 
                         // One object can be drawn by several figures; the pair type and ID keeps
                         // it in the list only once.
-                        foreach (zenlelixObjectInSelection o in oSelez)
+                        foreach (csiObjectInSelection o in oSelez)
                         {
                             if (os.ot_type == o.ot_type && os.objID == o.objID)
                             {
@@ -157,9 +157,9 @@ namespace lorveTro
                 }
             }
             oSelez.Sort();
-            zenlelixSec.saveElements(oSelez.ToArray());
+            csiSec.saveElements(oSelez.ToArray());
             removeSelection(oSel);
-            zenlelixObj.draw(new selbeZa.zenlelixDrawMode(this, drawmode, true, true));
+            csiObj.draw(new selbeZa.csiDrawMode(this, drawmode, true, true));
             redraw();
         }
 
@@ -191,16 +191,16 @@ namespace lorveTro
                     point[1] = y;
                 }
 
-                zenlelixObject zenlelixObj = frmIns.zenlelixObj;
-                if (zenlelixObj != null)
+                csiObject csiObj = frmIns.csiObj;
+                if (csiObj != null)
                 {
                     string dm = frmIns.drawmode.ToString();
                     string vm = frmIns.viewmode.ToString();
                     // creo l'oggetto vista
-                    zenlelixVista zenlelixVis = zenlelixVista.add(component, zenlelixObjDraw.getLink(), zenlelixObj.objectName(), zenlelixObj.ID, zenlelixObj.getVarS("Nome"), dm, vm, point[0],
+                    csiVista csiVis = csiVista.add(component, csiObjDraw.getLink(), csiObj.objectName(), csiObj.ID, csiObj.getVarS("Nome"), dm, vm, point[0],
                         point[1], frmIns.scalaX, frmIns.scalaY, frmIns.rotation);
 
-                    if (zenlelixVis != null) zenlelixVis.draw(this.getZenlelixDrawMode());
+                    if (csiVis != null) csiVis.draw(this.getCsiDrawMode());
                 }
             }
         }
@@ -210,15 +210,15 @@ namespace lorveTro
             // A null title throws here; callers pass an empty string to skip the prompt.
             if (!title.Equals("")) prompt(title);
 
-            vdSelection selection = ZenlelixDraw.ActiveDocument.ActionUtility.getUserSelection();
+            vdSelection selection = CsiDraw.ActiveDocument.ActionUtility.getUserSelection();
 
             prompt("");
 
             if (selection == null) return;
             // restituisce il terreno
-            zenlelixTerritorio zenlelixTer = (zenlelixTerritorio)component.getTerritorio();
+            csiTerritorio csiTer = (csiTerritorio)component.getTerritorio();
             // se non c'è il terreno
-            if (zenlelixTer == null) return;
+            if (csiTer == null) return;
 
             int oCount = 0;
             foreach (VectorDraw.Professional.vdPrimaries.vdFigure fig in selection)
@@ -226,36 +226,36 @@ namespace lorveTro
                 double x;
                 double y;
 
-                zenlelixObjectLink zenlelixObj = getObjectLink(fig);
+                csiObjectLink csiObj = getObjectLink(fig);
 
                 // se sono oggetti di progetto (e sono sicuro che l'hanno caricato)
-                if (zenlelixObj != null)
+                if (csiObj != null)
                 {
-                    zenlelixObject zenlelixOT = zenlelixObj.getZenlelixObject(component);
-                    zenlelixProduct zenlelixPro = null;
+                    csiObject csiOT = csiObj.getCsiObject(component);
+                    csiProduct csiPro = null;
                     try
                     {
-                        zenlelixPro = zenlelixOT as zenlelixProduct;
+                        csiPro = csiOT as csiProduct;
                     }
                     catch
                     {
                     }
 
-                    if (zenlelixPro != null)
+                    if (csiPro != null)
                     {
-                        zenlelixPro.coords = zenlelixPro.loadCoords(0);
+                        csiPro.coords = csiPro.loadCoords(0);
                         // A product with no stored coordinates gives no points; the loop moves on
                         // to the next figure.
-                        if (zenlelixPro.coords == null || zenlelixPro.coords.Length == 0) continue;
-                        foreach (point3D pt in zenlelixPro.coords)
+                        if (csiPro.coords == null || csiPro.coords.Length == 0) continue;
+                        foreach (point3D pt in csiPro.coords)
                         {
                             x = pt.x;
                             y = pt.y;
 
                             // Each point keeps the X and Y of the source and takes its height from
                             // the terrain at that spot, in metres.
-                            object oPunto = zenlelixPuntoTopografico.add(component, "", new point3D(pt.x, pt.y, zenlelixTer.getZ(x, y, uSdM.m, true)));
-                            if (oPunto != null) (oPunto as zenlelixObject).redraw();
+                            object oPunto = csiPuntoTopografico.add(component, "", new point3D(pt.x, pt.y, csiTer.getZ(x, y, uSdM.m, true)));
+                            if (oPunto != null) (oPunto as csiObject).redraw();
                             oCount++;
                         }
                     }
@@ -270,17 +270,17 @@ namespace lorveTro
                         x = gPt.x;
                         y = gPt.y;
 
-                        object oPunto = zenlelixPuntoTopografico.add(component, "", new point3D(x, y, zenlelixTer.getZ(x, y, uSdM.m, true)));
-                        if (oPunto != null) (oPunto as zenlelixObject).redraw();
+                        object oPunto = csiPuntoTopografico.add(component, "", new point3D(x, y, csiTer.getZ(x, y, uSdM.m, true)));
+                        if (oPunto != null) (oPunto as csiObject).redraw();
                         oCount++;
                     }
                 }
             }
             // One redraw at the end, and only if at least one point was attempted.
-            if (oCount > 0) ZenlelixDraw.ActiveDocument.Redraw(true);
+            if (oCount > 0) CsiDraw.ActiveDocument.Redraw(true);
         }
 
-        public void multiline3DStart(zenlelixColor brushColor, string brushHatch, int max)
+        public void multiline3DStart(csiColor brushColor, string brushHatch, int max)
         {
             nPoints = 0;
             // The array is sized once from max; nPoints counts how many rows are really used.
@@ -301,7 +301,7 @@ namespace lorveTro
             return this.multiline3DEnd(bClose, 0);
         }
 
-        public void polyline3DStart(zenlelixColor brushColor, string brushHatch, int max)
+        public void polyline3DStart(csiColor brushColor, string brushHatch, int max)
         {
             nPoints = 0;
             Points = new double[max, 3];
@@ -364,31 +364,31 @@ namespace lorveTro
 
             //Bottom
             w1.set(o1, o2, o3, o4);
-            this.ZenlelixDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
+            this.CsiDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
 
             //Back
             w1.set(o1, o2, t2, t1);
-            this.ZenlelixDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
+            this.CsiDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
 
             //Right
             w1.set(o2, o3, t3, t2);
-            this.ZenlelixDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
+            this.CsiDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
 
             //Front
             w1.set(o4, o3, t3, t4);
-            this.ZenlelixDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
+            this.CsiDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
 
             //Left
             w1.set(o1, o4, t4, t1);
-            this.ZenlelixDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
+            this.CsiDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
 
             //Up
             w1.set(t1, t4, t3, t2);
-            this.ZenlelixDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
+            this.CsiDraw.ActiveDocument.CommandAction.Cmd3dFace(w1.get());
 
             // Only the last entity gets the tooltip and link, so of the six faces just added only
             // the top one is labelled.
-            vdFigure fg = ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities[ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Count - 1];
+            vdFigure fg = CsiDraw.ActiveDocument.ActiveLayOut.Entities[CsiDraw.ActiveDocument.ActiveLayOut.Entities.Count - 1];
             if (!Object.Equals(fg, null))
             {
                 fg.ToolTip = tooltip;
@@ -403,14 +403,14 @@ namespace lorveTro
             int s = 30;//Lati 
             // X and Y go through the view conversion but Z is passed unchanged, unlike the 3D
             // faces which call convZ.
-            ZenlelixDraw.ActiveDocument.CommandAction.CmdCone(new gPoint(convX(x, y), convY(x, y), z), raggio, raggio, h, s);
+            CsiDraw.ActiveDocument.CommandAction.CmdCone(new gPoint(convX(x, y), convY(x, y), z), raggio, raggio, h, s);
 
-            object zenlelixObj = getLast();
-            if (zenlelixObj != null)
+            object csiObj = getLast();
+            if (csiObj != null)
             {
-                pellelixCADView.Entity.setTooltip(zenlelixObj, tooltip);
+                edsCADView.Entity.setTooltip(csiObj, tooltip);
                 tooltip = "";
-                pellelixCADView.Entity.setLabel(zenlelixObj, this.getLink());
+                edsCADView.Entity.setLabel(csiObj, this.getLink());
             }
         }
 
@@ -418,20 +418,20 @@ namespace lorveTro
         {
             // Only the base point is converted; length, width, height and angle go to the box as
             // given.
-            ZenlelixDraw.ActiveDocument.CommandAction.CmdBox3d(new gPoint(convX(x, y), convY(x, y), z), l, w, h, a);
+            CsiDraw.ActiveDocument.CommandAction.CmdBox3d(new gPoint(convX(x, y), convY(x, y), z), l, w, h, a);
 
-            object zenlelixObj = getLast();
-            if (zenlelixObj != null)
+            object csiObj = getLast();
+            if (csiObj != null)
             {
-                pellelixCADView.Entity.setTooltip(zenlelixObj, tooltip);
+                edsCADView.Entity.setTooltip(csiObj, tooltip);
                 tooltip = "";
-                pellelixCADView.Entity.setLabel(zenlelixObj, this.getLink());
+                edsCADView.Entity.setLabel(csiObj, this.getLink());
             }
         }
 
         public void add3DPipe(double[,] points, double radius)
         {
-            vdPolyline pl = new vdPolyline(ZenlelixDraw.ActiveDocument);
+            vdPolyline pl = new vdPolyline(CsiDraw.ActiveDocument);
             // Row count is points.Length / 3 because a [n,3] array's Length counts every element;
             // a 4x3 array gives 12 / 3 = 4 vertices. Extra rows beyond the used ones still become
             // vertices, so the caller must size the array exactly.
@@ -440,49 +440,49 @@ namespace lorveTro
 
             // The circle is the swept section: its radius becomes the pipe radius along the
             // polyline path built above.
-            vdCircle sec = new vdCircle(ZenlelixDraw.ActiveDocument);
+            vdCircle sec = new vdCircle(CsiDraw.ActiveDocument);
             sec.Radius = radius;
 
             vdPolyface pf = new vdPolyface();
             if (pf.Generate3dPathSection(pl, sec, new gPoint(0, 0, 0), 0, 1))
             {
-                pf.Layer = ZenlelixDraw.ActiveDocument.ActiveLayer;
+                pf.Layer = CsiDraw.ActiveDocument.ActiveLayer;
                 pf.ToolTip = tooltip;
                 tooltip = "";
                 pf.Label = this.getLink();
-                pf.PenColor = ZenlelixDraw.ActiveDocument.ActivePenColor;
-                ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
+                pf.PenColor = CsiDraw.ActiveDocument.ActivePenColor;
+                CsiDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
             }
         }
 
         public void add3DWall(double[,] points, double width, double height)
         {
-            vdPolyline pl = new vdPolyline(ZenlelixDraw.ActiveDocument);
+            vdPolyline pl = new vdPolyline(CsiDraw.ActiveDocument);
             for (int s = 1; s <= points.Length / 3; s++)
                 pl.AppendVertex(new Vertex(new gPoint(points[s - 1, 0], points[s - 1, 1], points[s - 1, 2])));
 
-            vdRect rct = new vdRect(ZenlelixDraw.ActiveDocument);
+            vdRect rct = new vdRect(CsiDraw.ActiveDocument);
             rct.Width = width;
             rct.Height = height;
             vdPolyface pf = new vdPolyface();
             if (pf.Generate3dPathSection(pl, rct, new gPoint(0, 0, 0), 0, 1))
             {
-                pf.Layer = ZenlelixDraw.ActiveDocument.ActiveLayer;
+                pf.Layer = CsiDraw.ActiveDocument.ActiveLayer;
                 pf.ToolTip = tooltip;
                 tooltip = "";
                 pf.Label = this.getLink();
-                pf.PenColor = ZenlelixDraw.ActiveDocument.ActivePenColor;
-                ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
+                pf.PenColor = CsiDraw.ActiveDocument.ActivePenColor;
+                CsiDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
             }
         }
 
         public void add3DVolume(double[,] points, double height)
         {
-            vdPolyline pl = new vdPolyline(ZenlelixDraw.ActiveDocument);
+            vdPolyline pl = new vdPolyline(CsiDraw.ActiveDocument);
             for (int s = 1; s <= points.Length / 3; s++)
                 pl.AppendVertex(new Vertex(new gPoint(points[s - 1, 0], points[s - 1, 1], points[s - 1, 2])));
 
-            vdLine sec = new vdLine(ZenlelixDraw.ActiveDocument);
+            vdLine sec = new vdLine(CsiDraw.ActiveDocument);
             // The extrusion axis starts at the first point and rises by height along Z; with zero
             // height the line has no length.
             sec.StartPoint = new gPoint(points[0, 0], points[0, 1], points[0, 2]);
@@ -494,12 +494,12 @@ namespace lorveTro
             // upward from the height of its first point.
             if (pf.Generate3dPathSection(sec, pl, new gPoint(0, 0, 0), 0, 1))
             {
-                pf.Layer = ZenlelixDraw.ActiveDocument.ActiveLayer;
+                pf.Layer = CsiDraw.ActiveDocument.ActiveLayer;
                 pf.ToolTip = tooltip;
                 tooltip = "";
                 pf.Label = this.getLink();
-                pf.PenColor = ZenlelixDraw.ActiveDocument.ActivePenColor;
-                ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
+                pf.PenColor = CsiDraw.ActiveDocument.ActivePenColor;
+                CsiDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
             }
         }
 
@@ -508,7 +508,7 @@ namespace lorveTro
             add3DPolyface(points, faces, ops, null);
         }
 
-        public void add3DPolyface(selbeZa.point3D[] points, int[,] faces, string[] ops, zenlelixColor trueColor)
+        public void add3DPolyface(selbeZa.point3D[] points, int[,] faces, string[] ops, csiColor trueColor)
         {
             int nPoints = points.Length;
             // Each face row holds five integers, so faces.Length / 5 is the face count; a [3,5]
@@ -516,7 +516,7 @@ namespace lorveTro
             int nFaces = faces.Length / 5;
 
             vdPolyface pf = new vdPolyface();
-            pf.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            pf.SetUnRegisterDocument(CsiDraw.ActiveDocument);
 
             pf.setDocumentDefaults();
 
@@ -526,8 +526,8 @@ namespace lorveTro
             for (int i = 1; i <= nFaces; i++)
                 pf.AddFaceItem(faces[i - 1, 0], faces[i - 1, 1], faces[i - 1, 2], faces[i - 1, 3], faces[i - 1, 4]);
 
-            pf.PenColor = ZenlelixDraw.ActiveDocument.ActivePenColor;
-            ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
+            pf.PenColor = CsiDraw.ActiveDocument.ActivePenColor;
+            CsiDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
             if (pf != null)
             {
                 if (ops != null && ops.Length > 0)
@@ -599,11 +599,11 @@ namespace lorveTro
         public string polylineMesh(double elev, bool border)
         {
             if (border)
-                ZenlelixDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, elev, true);
+                CsiDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, elev, true);
             else
-                ZenlelixDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, elev, false);
+                CsiDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, elev, false);
 
-            vdFigure fg = ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities[ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Count - 1];
+            vdFigure fg = CsiDraw.ActiveDocument.ActiveLayOut.Entities[CsiDraw.ActiveDocument.ActiveLayOut.Entities.Count - 1];
             if (!Object.Equals(fg, null))
             {
                 fg.ToolTip = tooltip;
@@ -616,34 +616,34 @@ namespace lorveTro
         public string cmdPlineToMesh(double spessore, bool bordo)
         {
             if (bordo)
-                ZenlelixDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, spessore, true);
+                CsiDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, spessore, true);
             else
-                ZenlelixDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, spessore, false);
+                CsiDraw.ActiveDocument.CommandAction.CmdPlineToMesh(ePolyline, spessore, false);
 
-            object oZenlelix = getLast();
-            if (oZenlelix != null)
+            object oCsi = getLast();
+            if (oCsi != null)
             {
-                pellelixCADView.Entity.setTooltip(oZenlelix, tooltip);
+                edsCADView.Entity.setTooltip(oCsi, tooltip);
                 tooltip = "";
-                return pellelixCADView.Entity.getHandle(oZenlelix);
+                return edsCADView.Entity.getHandle(oCsi);
             }
             return "";
         }
 
         public void addSolidoEstruso(double[,] points, double tickness)
         {
-            vdPolyline pl = new vdPolyline(ZenlelixDraw.ActiveDocument);
+            vdPolyline pl = new vdPolyline(CsiDraw.ActiveDocument);
             // Only X and Y of each row are read, so the outline is flat and any Z in the array is
             // ignored; PushPull then gives it thickness.
             for (int s = 1; s <= points.Length / 3; s++)
                 pl.AppendVertex(new Vertex(new gPoint(points[s - 1, 0], points[s - 1, 1])));
             vdPolyface pf = new vdPolyface();
-            pf.PenColor = ZenlelixDraw.ActiveDocument.ActivePenColor;
+            pf.PenColor = CsiDraw.ActiveDocument.ActivePenColor;
             pf.PushPull(pl, tickness);
-            pf.Layer = ZenlelixDraw.ActiveDocument.ActiveLayer;
+            pf.Layer = CsiDraw.ActiveDocument.ActiveLayer;
             pf.Label = this.getLink();
             pf.ToolTip = tooltip;
-            ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
+            CsiDraw.ActiveDocument.ActiveLayOut.Entities.Add(pf);
 
             // Tooltip and link are reset here through their setters rather than by clearing the
             // field, so the next figure does not inherit them.
@@ -660,7 +660,7 @@ namespace lorveTro
                 vert.Add(new gPoint(points[s - 1, 0], points[s - 1, 1], points[s - 1, 2]));
             f.VertexList = vert;
 
-            ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.AddItem(f);
+            CsiDraw.ActiveDocument.ActiveLayOut.Entities.AddItem(f);
 
             return f;
         }
@@ -668,7 +668,7 @@ namespace lorveTro
         object addPolyFace(double[,] vertexList, double[,] faceList)
         {
             vdPolyface pf = new vdPolyface();
-            ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.AddItem(pf);
+            CsiDraw.ActiveDocument.ActiveLayOut.Entities.AddItem(pf);
 
             return pf;
         }
@@ -682,12 +682,12 @@ namespace lorveTro
             Points[2, 0] = this.convX(x3, y3); Points[2, 1] = this.convY(x3, y3); Points[2, 2] = this.convZ(x3, y3, z3);
             Points[3, 0] = this.convX(x4, y4); Points[3, 1] = this.convY(x4, y4); Points[3, 2] = this.convZ(x4, y4, z4);
 
-            object zenlelixObj = add3DFace(Points);
-            if (!Object.Equals(zenlelixObj, null))
+            object csiObj = add3DFace(Points);
+            if (!Object.Equals(csiObj, null))
             {
-                pellelixCADView.Entity.setTooltip(zenlelixObj, this.tooltip);
+                edsCADView.Entity.setTooltip(csiObj, this.tooltip);
                 tooltip = "";
-                pellelixCADView.Entity.setLabel(zenlelixObj, this.getLink());
+                edsCADView.Entity.setLabel(csiObj, this.getLink());
             }
         }
 
@@ -723,12 +723,12 @@ namespace lorveTro
                 faces[i - 1, 4] = 1;
             }
 
-            object zenlelixObj = addPolyFace(vertex, faces);
-            if (!Object.Equals(zenlelixObj, null))
+            object csiObj = addPolyFace(vertex, faces);
+            if (!Object.Equals(csiObj, null))
             {
-                pellelixCADView.Entity.setTooltip(zenlelixObj, tooltip);
+                edsCADView.Entity.setTooltip(csiObj, tooltip);
                 tooltip = "";
-                pellelixCADView.Entity.setLabel(zenlelixObj, this.getLink());
+                edsCADView.Entity.setLabel(csiObj, this.getLink());
             }
         }
 
@@ -756,25 +756,25 @@ namespace lorveTro
                 if (blk == null) return "";
             }
 
-            pellelixCADView.Entity.setBlockName(blk, onlyNameBlock);
+            edsCADView.Entity.setBlockName(blk, onlyNameBlock);
 
-            double[] box = pellelixCADView.Entity.getBlockBoundingBox(blk);
+            double[] box = edsCADView.Entity.getBlockBoundingBox(blk);
 
             // The origin is moved only if the block's box does not already start at X or Y zero
             // and the caller asked for it.
             if (box[0] != 0 || box[1] != 0)
-                if (bSetOrigin) pellelixCADView.Entity.setBlockOrigin(blk, box);
+                if (bSetOrigin) edsCADView.Entity.setBlockOrigin(blk, box);
 
             // The global scale multiplies both the X and the Y scale.
             eBlkIns = insertBlock(p1_3D, onlyNameBlock, xscale * GlobalScala, yscale * GlobalScala, angle);
             if (eBlkIns == null) return "";
 
-            pellelixCADView.Entity.setTooltip(eBlkIns, tooltip); tooltip = "";
-            pellelixCADView.Entity.setLabel(eBlkIns, this.getLink());
+            edsCADView.Entity.setTooltip(eBlkIns, tooltip); tooltip = "";
+            edsCADView.Entity.setLabel(eBlkIns, this.getLink());
             
             if (bSfondo) changeOrder(eBlkIns, 1);
 
-            pellelixCADView.Entity.createInsertDefaultAttribute(eBlkIns);
+            edsCADView.Entity.createInsertDefaultAttribute(eBlkIns);
 
             // Attributes are filled only when both link type and index are set; otherwise the
             // block keeps its default values.
@@ -790,7 +790,7 @@ namespace lorveTro
                 // viene impostato su un altro edificio
                 component.setCurrentObject(link_ot_type, IndOT);
 
-                object[] obj = pellelixCADView.Entity.getInsertAttributes(eBlkIns);
+                object[] obj = edsCADView.Entity.getInsertAttributes(eBlkIns);
                 for (int i = 1; i <= obj.Length; i++)
                 {
                     string tag = Entity.getAttribTag(obj[i - 1]);
@@ -798,19 +798,19 @@ namespace lorveTro
                     int index = component.getIndexObject(link_ot_type, link_index);
                     string TagValue = "";
 
-                    zenlelixParser parser = new zenlelixParser(component);
+                    csiParser parser = new csiParser(component);
 
                     if (!objLink.Equals(""))
                     {
-                        zenlelixObjectLink oLink = new zenlelixObjectLink(objLink);
+                        csiObjectLink oLink = new csiObjectLink(objLink);
                         if (oLink != null)
                         {
-                            zenlelixObject linkObj = oLink.getZenlelixObject(component);
+                            csiObject linkObj = oLink.getCsiObject(component);
                             if (linkObj != null)
                             {
                                 if (attributes == null)
                                 {
-                                    parser.setTypeObj(linkObj.zenlelixType());
+                                    parser.setTypeObj(linkObj.csiType());
                                     parser.setCurrent(linkObj.objectName(), linkObj.index);
                                     try
                                     {
@@ -821,7 +821,7 @@ namespace lorveTro
                                         // again on the alternate object.
                                         if (TagValue.Equals(s1))
                                         {
-                                            zenlelixObject alt = linkObj.getAlternateObjectProperties();
+                                            csiObject alt = linkObj.getAlternateObjectProperties();
                                             if (alt != null)
                                             {
                                                 s1 = alt.objectName() + "." + tag;
@@ -872,11 +872,11 @@ namespace lorveTro
                     {
                         if (attributes == null)
                         {
-                            parser.setTypeObj(zenlelixObjDraw.zenlelixType());
-                            parser.setCurrent(zenlelixObjDraw.objectName(), zenlelixObjDraw.index);
+                            parser.setTypeObj(csiObjDraw.csiType());
+                            parser.setCurrent(csiObjDraw.objectName(), csiObjDraw.index);
                             try
                             {
-                                TagValue = parser.parse_var2(zenlelixObjDraw.objectName() + "." + tag);
+                                TagValue = parser.parse_var2(csiObjDraw.objectName() + "." + tag);
                             }
                             catch
                             {
@@ -889,13 +889,13 @@ namespace lorveTro
                             attributes.TryGetValue(tag, out TagValue);
                         }
                     }
-                    pellelixCADView.Entity.setInsertAttribTagValue(eBlkIns, tag, TagValue);
+                    edsCADView.Entity.setInsertAttribTagValue(eBlkIns, tag, TagValue);
                 }
             }
 
-            pellelixCADView.Entity.invalidate(eBlkIns);
+            edsCADView.Entity.invalidate(eBlkIns);
 
-            return pellelixCADView.Entity.getHandle(eBlkIns);
+            return edsCADView.Entity.getHandle(eBlkIns);
         }
 
     }

@@ -17,7 +17,7 @@ using melnoMex;
 
 namespace lorveTro
 {
-    public partial class pellelixCADView : IPellelixCADView, IPellelixDrawView, IPellelixView, IDisposable
+    public partial class edsCADView : IEdsCADView, IEdsDrawView, IEdsView, IDisposable
     {
         #region public functions
 
@@ -639,7 +639,7 @@ namespace lorveTro
                         if (product != null)
                             area += product.getSuperficie();
                     }
-                    else if (entity.GetType().Name.Equals(pellelixCADView.typePolyline))
+                    else if (entity.GetType().Name.Equals(edsCADView.typePolyline))
                         area += Math.Abs(((vdPolyline)entity).Area());
                 }
             }

@@ -25,35 +25,35 @@ namespace lorveTro
    using VectorDraw.Professional.ActionDialogs;
    using melnoMex;
 
-   public partial class pellelixCADView : IPellelixCADView
+   public partial class edsCADView : IEdsCADView
    {
-      #region Implementation of IPellelixCADView
+      #region Implementation of IEdsCADView
       public Boolean isEnabledChildreen(string title)
       {
          // A zero type means the title names no known type, and that counts as enabled, as does a
          // type with no object at index 0.
-         int t = component.getZenlelixTypeByName(title);
+         int t = component.getCsiTypeByName(title);
          if (t == 0)
             return true;
-         zenlelixObject obj = component.getObject(t, 0);
+         csiObject obj = component.getObject(t, 0);
          if (obj == null)
             return true;
-         return obj.isEnabledCommand("Insert", this.getZenlelixDrawMode());
+         return obj.isEnabledCommand("Insert", this.getCsiDrawMode());
       }
 
       public void onCadCommand(string cmd)
       {
          this.setFocus();
-         (this.form as frmCAD).getZenlelixDraw().CommandLine.ExecuteCommand(cmd);
+         (this.form as frmCAD).getCsiDraw().CommandLine.ExecuteCommand(cmd);
       }
 
-      public List<string> getObjectCommands(zenlelixObject obj, Boolean bMultiple)
+      public List<string> getObjectCommands(csiObject obj, Boolean bMultiple)
       {
-         selbeZa.zenlelixDrawMode drawmode = getZenlelixDrawMode();
+         selbeZa.csiDrawMode drawmode = getCsiDrawMode();
          List<string> cmds = new List<string>();
          if (obj != null)
          {
-            Dictionary<string, zenlelixActionCommand> commands = obj.getCommands();
+            Dictionary<string, csiActionCommand> commands = obj.getCommands();
             // A missing or empty command table gives an empty list, never null.
             if (commands == null || commands.Count <= 0)
                  return cmds;
@@ -61,7 +61,7 @@ namespace lorveTro
             {
                if (!obj.isEnabledCommand(key, drawmode))
                   continue;
-               zenlelixActionCommand action = null;
+               csiActionCommand action = null;
                commands.TryGetValue(key, out action);
                if (action == null)
                   continue;
@@ -86,8 +86,8 @@ namespace lorveTro
 
       public void executeCommand(string title, string parameters)
       {
-          if (!Object.Equals(zenlelixObjDraw, null))
-              zenlelixObjDraw.setCurrent();
+          if (!Object.Equals(csiObjDraw, null))
+              csiObjDraw.setCurrent();
          // Parameters are read as "a;b;c;text". Missing trailing parts default to 0 or empty, and
          // a non-numeric or empty first part throws FormatException.
          string[] pars = parameters.Split(';');
@@ -110,7 +110,7 @@ namespace lorveTro
          bCmdLoop = false;
       }
 
-      public void executeObjectCommand(zenlelixObject obj, string key, string keys)
+      public void executeObjectCommand(csiObject obj, string key, string keys)
       {
          if (obj == null)
          {
@@ -119,10 +119,10 @@ namespace lorveTro
          // A Ctrl click shows help for the command instead of running it.
          if (keys.Equals("Ctrl"))
          {
-            zenlelixActionCommand.ShowHelpCommand(component, this, obj, key);
+            csiActionCommand.ShowHelpCommand(component, this, obj, key);
             return;
          }
-         zenlelixActionCommand action;
+         csiActionCommand action;
          if (!obj.getCommands().TryGetValue(key, out action))
          {
              return;
@@ -135,7 +135,7 @@ namespace lorveTro
          {
             // The check runs on the view's own object, not on obj, though obj is the one that runs
             // the action.
-            zenlelixCheck check = zenlelixObj.CheckAction(action.cmd);
+            csiCheck check = csiObj.CheckAction(action.cmd);
             if (check.bResult)
             {
                bCmdLoop = true;
@@ -199,7 +199,7 @@ namespace lorveTro
          }
          else
          {//comandi associati ad un'altra applicazione
-            zenlelixObject app = component.getApp(action.action_app);
+            csiObject app = component.getApp(action.action_app);
             if (app != null)
                app.ExecuteAction(this, action.action, action.param1, action.param2, action.param3);
          }
@@ -228,14 +228,14 @@ namespace lorveTro
 
       public void setLayouts()
       {
-         zenlelixActionCommand action = new zenlelixActionCommand(component, this);
+         csiActionCommand action = new csiActionCommand(component, this);
          action.ShowListEditor("Layouts", 919, false);
       }
 
       public void activateBackground(bool bSfondo)
       {
          this.bSfondo = bSfondo;
-         foreach (vdLayer layer in ZenlelixDraw.ActiveDocument.Layers)
+         foreach (vdLayer layer in CsiDraw.ActiveDocument.Layers)
          {
             // Layers with the component prefix are never touched; every other layer counts as
             // background and follows bSfondo.
@@ -251,20 +251,20 @@ namespace lorveTro
          this.bMap = bMap;
          // TILES is created, made current and emptied before anything else, so switching the map
          // off only leaves an empty layer and switching it on never stacks tiles twice.
-         addLayer("TILES", zenlelixColor.foreground, 0, true);
+         addLayer("TILES", csiColor.foreground, 0, true);
          changeLayer("TILES");
          eraseLayers(new string[] { "TILES" });
          if (bMap)
          {
-            zenlelixGeoreferenziazione geo = (zenlelixGeoreferenziazione)component.getObject(257, 1);
+            csiGeoreferenziazione geo = (csiGeoreferenziazione)component.getObject(257, 1);
             if (geo != null)
             {
                // Tiles are laid only when the georeference system string contains 3857, since the
                // placement uses Web Mercator coordinates.
                if (geo.SR.Contains("3857"))
                {
-                  zenlelixGeoControlPoint p1 = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P1");
-                  zenlelixGeoControlPoint p3 = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P3");
+                  csiGeoControlPoint p1 = (csiGeoControlPoint)component.getObject(569, "Nome", "P1");
+                  csiGeoControlPoint p3 = (csiGeoControlPoint)component.getObject(569, "Nome", "P3");
                   if (p1 != null && p3 != null)
                   {
                      updateMap();
@@ -279,17 +279,17 @@ namespace lorveTro
       private void updateMap()
       {
          int level = 18;
-         zenlelixGeoreferenziazione geo = (zenlelixGeoreferenziazione)component.getObject(257, 1);
-         zenlelixGeoControlPoint p1 = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P1");
-         zenlelixGeoControlPoint p3 = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P3");
+         csiGeoreferenziazione geo = (csiGeoreferenziazione)component.getObject(257, 1);
+         csiGeoControlPoint p1 = (csiGeoControlPoint)component.getObject(569, "Nome", "P1");
+         csiGeoControlPoint p3 = (csiGeoControlPoint)component.getObject(569, "Nome", "P3");
          if (geo != null && p1 != null & p3 != null)
          {
             double dE = p3.E - p1.E;
             double dN = p3.N - p1.N;
             // The easting and northing spans are turned into pixels using the layout pixel size; a
             // negative span from P3 lying below or left of P1 also passes the size test.
-            double dWidth = dE / ZenlelixDraw.ActiveDocument.ActiveLayOut.PixelSize;
-            double dheigth = dN / ZenlelixDraw.ActiveDocument.ActiveLayOut.PixelSize;
+            double dWidth = dE / CsiDraw.ActiveDocument.ActiveLayOut.PixelSize;
+            double dheigth = dN / CsiDraw.ActiveDocument.ActiveLayOut.PixelSize;
             // If both spans are no wider than 100 pixels, the control points are treated as too
             // close to bound a map, and no tiles are loaded.
             if (dWidth <= 100 && dheigth <= 100)//sono sicuramente 2 punti
@@ -376,38 +376,38 @@ namespace lorveTro
          }
       }
 
-      public void getData(zenlelixObject obj)
+      public void getData(csiObject obj)
       {
-         objCadInfo = (zenlelixCadInfo)obj;
-         zenlelixCadInfo.cadView = this;
+         objCadInfo = (csiCadInfo)obj;
+         csiCadInfo.cadView = this;
       }
 
-      public void setData(zenlelixObject obj)
+      public void setData(csiObject obj)
       {
-         objCadInfo = (zenlelixCadInfo)obj;
+         objCadInfo = (csiCadInfo)obj;
       }
 
       public void print()
       {
-          ZenlelixDraw.ActiveDocument.CommandAction.CmdPrintDialog(null, null);
+          CsiDraw.ActiveDocument.CommandAction.CmdPrintDialog(null, null);
       }
 
       public void prompt(string info)
       {
          // An empty string never reaches the document, so prompt("") leaves the last prompt on
          // screen.
-         if (!info.Equals("")&& ZenlelixDraw.ActiveDocument!=null)
-             ZenlelixDraw.ActiveDocument.Prompt(info);
+         if (!info.Equals("")&& CsiDraw.ActiveDocument!=null)
+             CsiDraw.ActiveDocument.Prompt(info);
       }
       
       public void CommandLine(string cmd)
       {
-            ZenlelixDraw.ActiveDocument.PostCommandActionString(ZenlelixDraw,cmd);
+            CsiDraw.ActiveDocument.PostCommandActionString(CsiDraw,cmd);
       }
 
       public bool isOpenLoops()
       {
-          if (ZenlelixDraw.ActiveDocument.CommandAction.OpenLoops > 0)
+          if (CsiDraw.ActiveDocument.CommandAction.OpenLoops > 0)
               return true;
           return false;
       }
@@ -415,9 +415,9 @@ namespace lorveTro
       public void cancelLoop(int c)
       {
           if(c==0)
-            ZenlelixDraw.ActiveDocument.CommandAction.Cancel();
+            CsiDraw.ActiveDocument.CommandAction.Cancel();
           else
-              ZenlelixDraw.ActiveDocument.CommandAction.Cancel1();
+              CsiDraw.ActiveDocument.CommandAction.Cancel1();
       }
 
       #region commandAction
@@ -425,39 +425,39 @@ namespace lorveTro
       {
           if (action.Equals("SELECT"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdSelect("USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdSelect("USER");
           }
           else if (action.Equals("LINE"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdLine("USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdLine("USER");
           }
           else if (action.Equals("CIRCLE"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdCircle("USER","USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdCircle("USER","USER");
           }
           else if (action.Equals("RECT"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdRect("USER", "USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdRect("USER", "USER");
           }
           else if (action.Equals("ROTATE"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdRotate("USER", "USER", "USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdRotate("USER", "USER", "USER");
           }
           else if (action.Equals("POLYLINE"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdPolyLine("USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdPolyLine("USER");
           }
           else if (action.Equals("COPY"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdCopy ("USER","USER", "USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdCopy ("USER","USER", "USER");
           }
           else if (action.Equals("TEXT"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdText("USER", "USER", "USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdText("USER", "USER", "USER");
           }
           else if (action.Equals("INSERT"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdInsert("USER", "USER", "USER", "USER", "USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdInsert("USER", "USER", "USER", "USER", "USER");
           }
           return false;
       }
@@ -466,7 +466,7 @@ namespace lorveTro
       {
           if (action.Equals("TEXT"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdText(text, "USER", "USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdText(text, "USER", "USER");
           }
           return false;
       }
@@ -475,7 +475,7 @@ namespace lorveTro
       {
           if (action.Equals("RECT"))
           {
-              return ZenlelixDraw.ActiveDocument.CommandAction.CmdRect(point,"USER");
+              return CsiDraw.ActiveDocument.CommandAction.CmdRect(point,"USER");
           }
           return false;
       }
@@ -521,7 +521,7 @@ namespace lorveTro
          bShowChildreen = bShow;
       }
 
-      public void setZenlelixObject(string parameters)
+      public void setCsiObject(string parameters)
       {
          string[] pars = parameters.Split(';');
          // Anything other than exactly two parts is ignored; values outside the Int16 range throw.
@@ -531,14 +531,14 @@ namespace lorveTro
             objID = Convert.ToInt16(pars[1]);
          }
       }
-      public void setObjectSel(zenlelixObject obj)
+      public void setObjectSel(csiObject obj)
       {
-         zenlelixObjSel = obj;
+         csiObjSel = obj;
       }
       /// <summary>
       /// Setta la modalità di visualizzazione di una porzione del modello da Codice
       /// </summary>
-      /// <param name="ot_type">Tipologia zenlelixOggetto</param>
+      /// <param name="ot_type">Tipologia csiOggetto</param>
       /// <param name="mode">Modalità di visualizzazione</param>
       public void setViewMode(int ot_type, int mode)
       {
@@ -554,7 +554,7 @@ namespace lorveTro
       /// <summary>
       /// Ritorna la modalità di visualizzazione attuale
       /// </summary>
-      /// <param name="ot_type">Tipologia zenlelixOggetto</param>
+      /// <param name="ot_type">Tipologia csiOggetto</param>
       public int getViewMode(int ot_type)
       {
          int viewMode;
@@ -585,9 +585,9 @@ namespace lorveTro
       }
 
 
-      public zenlelixDrawMode getZenlelixDrawMode()
+      public csiDrawMode getCsiDrawMode()
       {
-         zenlelixDrawMode drawmode = new zenlelixDrawMode(this, this.drawmode, bShowChildreen, bShowContainer, viewmode, viewmodeName, zenlelixViewOptionObject, qualitymode);
+         csiDrawMode drawmode = new csiDrawMode(this, this.drawmode, bShowChildreen, bShowContainer, viewmode, viewmodeName, csiViewOptionObject, qualitymode);
          drawmode.curLayOut = curLayOut;
          // This throws when no CAD info object has been set yet.
          drawmode.bReference = objCadInfo.Riferimenti;
@@ -681,10 +681,10 @@ namespace lorveTro
          int iCount = 0;
          // Layout layers not marked Attivo are switched off; the count of those layers is
          // returned.
-         zenlelixObject[] objLayers = component.getObjects(916, "LayOut", curLayOut.ToString());
+         csiObject[] objLayers = component.getObjects(916, "LayOut", curLayOut.ToString());
          if (!Object.Equals(objLayers, null))
          {
-            foreach (zenlelixObject layer in objLayers)
+            foreach (csiObject layer in objLayers)
             {
                if (!layer.getVarB("Attivo"))
                {
@@ -700,9 +700,9 @@ namespace lorveTro
       {
          frmObjectViewOptions form = new frmObjectViewOptions();
          form.component = component;
-         form.zenlelixObj = zenlelixObjDraw;
+         form.csiObj = csiObjDraw;
          form.bDraw3D = drawmode == 1;
-         form.Text = "Visualizzazione di " + zenlelixObj.objectName();
+         form.Text = "Visualizzazione di " + csiObj.objectName();
          form.bShowContainer = bShowContainer;
          form.ShowDialog();
          if (form.bModified)
@@ -716,23 +716,23 @@ namespace lorveTro
       {
          if (mode == 0)
          {
-            objCadInfo = (zenlelixCadInfo)component.getObject(301, "objType", ot_type.ToString());
+            objCadInfo = (csiCadInfo)component.getObject(301, "objType", ot_type.ToString());
             if (!Object.Equals(objCadInfo, null))
             {//trovato opzioni
                getData(objCadInfo);
 
-               zenlelixActionCommand action = new zenlelixActionCommand(component, this);
+               csiActionCommand action = new csiActionCommand(component, this);
                action.EditObject(301, objCadInfo.ID, "", false);
             }
          }
          else if (mode == 1)
          {
             frmEntityProperties f = new frmEntityProperties();
-            f.SelectedObject = ZenlelixDraw.ActiveDocument;
+            f.SelectedObject = CsiDraw.ActiveDocument;
             f.ShowDialog();
          }
       }
-      public void getData(zenlelixOpenViewInfo obj)
+      public void getData(csiOpenViewInfo obj)
       {
          obj.editor = "CadView";
          obj.objType = ot_type;
@@ -743,23 +743,23 @@ namespace lorveTro
          obj.Height = form.Size.Height;
       }
 
-      public List<string> getObjectChildreen(zenlelixObject obj)
+      public List<string> getObjectChildreen(csiObject obj)
       {
          List<string> childreen = new List<string>();
-         List<zenlelixObjectAccess> access = component.getAccessObject(obj.zenlelixType());
+         List<csiObjectAccess> access = component.getAccessObject(obj.csiType());
          if (!Object.Equals(access, null))
          {
             // Only access entries marked as a child are listed. Each entry comes out as
             // "name;type;listName;icon;newCommand".
             for (int i = 1; i <= access.Count; i++)
             {
-               zenlelixObjectAccess oa = access[i - 1];
+               csiObjectAccess oa = access[i - 1];
                if (oa.bAsChild)
                {
-                  zenlelixObject objChildreen = component.getObject(oa.ot_type);
+                  csiObject objChildreen = component.getObject(oa.ot_type);
                   if (!Object.Equals(objChildreen, null))
                   {
-                     childreen.Add(objChildreen.objectName() + ";" + objChildreen.zenlelixType() + ";" + objChildreen.objectListName() + ";" + objChildreen.getIcon(1) + ";" + objChildreen.getNewCommand());
+                     childreen.Add(objChildreen.objectName() + ";" + objChildreen.csiType() + ";" + objChildreen.objectListName() + ";" + objChildreen.getIcon(1) + ";" + objChildreen.getNewCommand());
                   }
                }
             }
@@ -771,14 +771,14 @@ namespace lorveTro
       {
          if (!bFilterColor)
          {
-            if (Object.Equals(zenlelixObjDraw, null))
+            if (Object.Equals(csiObjDraw, null))
                return title;
             string modeTitle = "";
             if (drawmode == 1) modeTitle = "3D";
-            if (!zenlelixObjDraw.getName().Equals(""))
-               title = component.getActiveFileName(2) + "." + zenlelixObjDraw.objectGoodName() + modeTitle + " <" + zenlelixObjDraw.getName() + ">";
+            if (!csiObjDraw.getName().Equals(""))
+               title = component.getActiveFileName(2) + "." + csiObjDraw.objectGoodName() + modeTitle + " <" + csiObjDraw.getName() + ">";
             else
-               title = component.getActiveFileName(2) + "." + zenlelixObjDraw.objectGoodName() + modeTitle;
+               title = component.getActiveFileName(2) + "." + csiObjDraw.objectGoodName() + modeTitle;
             return title;
          }
          else
@@ -786,9 +786,9 @@ namespace lorveTro
       }
 
       //restituisce l'oggetto seeelezionato già convertito nel suo tipo
-      public zenlelixObject getModelObject(string[] link_params)
+      public csiObject getModelObject(string[] link_params)
       {
-         zenlelixObject obj = null;
+         csiObject obj = null;
          // A two-part link looks up the object in this component; a three-part link first finds
          // model 149 by the first part, and then looks inside that model's component.
          if (link_params.Length == 2)
@@ -797,10 +797,10 @@ namespace lorveTro
          }
          else if (link_params.Length == 3)
          {
-            zenlelixModel model = (zenlelixModel)component.getObject(149, Convert.ToInt16(link_params[0]));
+            csiModel model = (csiModel)component.getObject(149, Convert.ToInt16(link_params[0]));
             if (!Object.Equals(model, null))
             {
-               zenlelixComponent comp = model.getComponent();
+               csiComponent comp = model.getComponent();
                if (!Object.Equals(comp, null))
                {
                   obj = comp.getObject(Convert.ToInt16(link_params[1]), "ID", link_params[2],true);
@@ -809,28 +809,28 @@ namespace lorveTro
          }
          return obj;
       }
-      public zenlelixObject getSelObject()
+      public csiObject getSelObject()
       {
 
          if (objSel == null)
             return null;
          if (Entity.getLabel(objSel).Equals(""))
             return null;
-         zenlelixObjSel = getModelObject(Entity.getLabel(objSel).Split('.'));
-         return zenlelixObjSel;
+         csiObjSel = getModelObject(Entity.getLabel(objSel).Split('.'));
+         return csiObjSel;
 
 
       }
-      public zenlelixObjectLink getLastObject()
+      public csiObjectLink getLastObject()
       {
          if (!Object.Equals(lastObject, null))
-            return new zenlelixObjectLink(lastObject.zenlelixType(), lastObject.ID);
+            return new csiObjectLink(lastObject.csiType(), lastObject.ID);
          return null;
       }
 
       public void import()
       {
-         zenlelixActionCommand action = new zenlelixActionCommand(component, this);
+         csiActionCommand action = new csiActionCommand(component, this);
          action.cmd = 5;
          action.ot_type = 159;
          action.objID = 1;
@@ -915,19 +915,19 @@ namespace lorveTro
          return "";
       }
 
-      public void updateSection(zenlelixObject zenlelixObj)
+      public void updateSection(csiObject csiObj)
       {
-         if (Object.Equals(zenlelixObj, null) || Object.Equals(objSel, null))
+         if (Object.Equals(csiObj, null) || Object.Equals(objSel, null))
             return;
       }
-      #endregion Implementation of IPellelixCADView
+      #endregion Implementation of IEdsCADView
 
       #region Implementation delete & remove
       public int checkSelectionOmogenea()
       {
          int type=0;
          Boolean Success = true;
-         zenlelixObject obj = null;
+         csiObject obj = null;
          int selIndex = getCurrentSelectionIndex();
          // Index 0 means there is no current selection. The result is the shared type, or 0 for a
          // mixed selection; items with no object are skipped.
@@ -936,13 +936,13 @@ namespace lorveTro
          for (int i = 1; i <= getSelectionCount(selIndex); i++)
          {
             object ent = getSelection(selIndex, i);
-            obj = getZenlelixObject2(ent);
+            obj = getCsiObject2(ent);
             if (!Object.Equals(obj, null))
             {
                if (i == 1)
-                  type = obj.zenlelixType();
+                  type = obj.csiType();
                else
-                  if (obj.zenlelixType() != type)
+                  if (obj.csiType() != type)
                      Success = false;
             }
          }
@@ -955,20 +955,20 @@ namespace lorveTro
       {
          int type = 0;
          Boolean Success = true;
-         zenlelixObject obj = null;
+         csiObject obj = null;
          int selIndex = getCurrentSelectionIndex();
          if (selIndex == 0)
             return false;
          for (int i = 1; i <= getSelectionCount(selIndex); i++)
          {
             object ent = getSelection(selIndex, i);
-            obj = getZenlelixObject2(ent);
+            obj = getCsiObject2(ent);
             if (!Object.Equals(obj, null))
             {
                if (i == 1)
-                  type = obj.zenlelixType();
+                  type = obj.csiType();
                else
-                  if (obj.zenlelixType() != type)
+                  if (obj.csiType() != type)
                      Success = false;
             }
          }
@@ -987,7 +987,7 @@ namespace lorveTro
       private Boolean checkDeleteOnSelection()
       {
          int type = 0;
-         zenlelixObject obj = null;
+         csiObject obj = null;
          string tipo_oggetti = "omogenei";
          int selIndex = getCurrentSelectionIndex();
          if (selIndex == 0)
@@ -995,15 +995,15 @@ namespace lorveTro
          for (int i = 1; i <= getSelectionCount(selIndex); i++)
          {
             object ent = getSelection(selIndex, i);
-            obj = getZenlelixObject2(ent);
+            obj = getCsiObject2(ent);
             if (!Object.Equals(obj, null))
             {
                if (i == 1)
                {
-                  type = obj.zenlelixType();
+                  type = obj.csiType();
                   tipo_oggetti = "tipo " + obj.objectName();
                }
-               else if (obj.zenlelixType() != type)
+               else if (obj.csiType() != type)
                {
                   tipo_oggetti = "non omogenei";
                }
@@ -1029,18 +1029,18 @@ namespace lorveTro
          if (commandAction("SELECT"))
          {
             int iNoDelete = 0;
-            zenlelixCheck check = null;
+            csiCheck check = null;
             if (!checkDeleteOnSelection())
                return;
             int selIndex = getCurrentSelectionIndex();
             for (int i = 1; i <= getSelectionCount(selIndex); i++)
             {
                object ent = getSelection(selIndex, i);
-               zenlelixObject obj = getZenlelixObject2(ent);
+               csiObject obj = getCsiObject2(ent);
                if (!Object.Equals(obj, null))
                {
                   // The object this view is drawing is never deleted.
-                  if (obj.zenlelixType() == ot_type && obj.ID == objID)
+                  if (obj.csiType() == ot_type && obj.ID == objID)
                   {
                      MessageBox.Show("Impossibile eliminare l'oggetto principale!");
                   }
@@ -1062,18 +1062,18 @@ namespace lorveTro
                      }
                      // The undo entry is pushed before the object is removed, while its name and
                      // data can still be read.
-                     undoList.push(new zenlelixUndoCommand(component, "Ripristina " + obj.objectName() + "(" + obj.getName() + ")",
-                                                                "Elimina " + obj.objectName() + "(" + obj.getName() + ")", typeUndoCommand.zenlelixUndoRemove, obj));
-                     zenlelixObject parent = obj.getParent();
+                     undoList.push(new csiUndoCommand(component, "Ripristina " + obj.objectName() + "(" + obj.getName() + ")",
+                                                                "Elimina " + obj.objectName() + "(" + obj.getName() + ")", typeUndoCommand.csiUndoRemove, obj));
+                     csiObject parent = obj.getParent();
                      // A removal count above 1 means dependent objects went too, so a full regen
                      // runs at the end instead of only erasing this entity.
-                     if (component.removeObject(obj.zenlelixType(), obj.ID) > 1)
+                     if (component.removeObject(obj.csiType(), obj.ID) > 1)
                         bRegen = true;
                      
                      string label = Entity.getLabel(ent);
                      eraseByLabel(label);
                      if (!Object.Equals(parent, null) && getSelectionCount(selIndex) == 1)
-                        zenlelixObj.redraw(getZenlelixDrawMode());
+                        csiObj.redraw(getCsiDrawMode());
                   }
                }
             }
@@ -1087,17 +1087,17 @@ namespace lorveTro
 
       public void addRiferimento(string Tipo)
       {
-         zenlelixObject Oggetto = null;
-         zenlelixDrawMode drawmode= getZenlelixDrawMode() ;
+         csiObject Oggetto = null;
+         csiDrawMode drawmode= getCsiDrawMode() ;
          if (getSelectionCount(1) == 1 && Object.Equals(objSel, null) == false)
          {
-            Oggetto = getZenlelixObject2(objSel);
+            Oggetto = getCsiObject2(objSel);
          }
 
          if (Object.Equals(Oggetto, null))
-            Oggetto = zenlelixObjDraw;
-         string Associa = Oggetto.getTooltip(getZenlelixDrawMode());
-         zenlelixReference Rif = null;
+            Oggetto = csiObjDraw;
+         string Associa = Oggetto.getTooltip(getCsiDrawMode());
+         csiReference Rif = null;
 
          if (Tipo.Equals("Foto"))
          {
@@ -1114,7 +1114,7 @@ namespace lorveTro
                Insert.x -= BasePoint.x;
                Insert.y -= BasePoint.y;
                Insert.z -= BasePoint.z;
-               Rif = zenlelixReference.add(component, Oggetto, drawmode.getLinkView(), Insert, Tipo, Tipo, (teta * 180 / Math.PI)-90);
+               Rif = csiReference.add(component, Oggetto, drawmode.getLinkView(), Insert, Tipo, Tipo, (teta * 180 / Math.PI)-90);
             }
          }
          else
@@ -1128,13 +1128,13 @@ namespace lorveTro
                Insert.x -= BasePoint.x;
                Insert.y -= BasePoint.y;
                Insert.z -= BasePoint.z;
-                    Rif = zenlelixReference.add(component, Oggetto, drawmode.getLinkView(), Insert, Tipo, Tipo, 0);
+                    Rif = csiReference.add(component, Oggetto, drawmode.getLinkView(), Insert, Tipo, Tipo, 0);
             }
          }
          if (Rif != null)
          {
             Rif.draw(drawmode);
-            zenlelixActionCommand.ShowDataEdit(component, this, Rif.zenlelixType(), Rif.ID,true);
+            csiActionCommand.ShowDataEdit(component, this, Rif.csiType(), Rif.ID,true);
             Rif.redraw(drawmode);
          }
       }
@@ -1142,7 +1142,7 @@ namespace lorveTro
       public void clearHighLight()
       {
          vdSelection sel = new vdSelection("all");
-         sel.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+         sel.SetUnRegisterDocument(CsiDraw.ActiveDocument);
          sel.FilterSelect(new vdFilterObject());
          foreach (vdFigure ent in sel)
          {

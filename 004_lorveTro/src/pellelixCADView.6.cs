@@ -12,7 +12,7 @@ using System.Windows.Forms;
 
 namespace lorveTro
 {
-    public partial class pellelixCADView : IPellelixCADView
+    public partial class edsCADView : IEdsCADView
     {
         private partial class Entity
         {

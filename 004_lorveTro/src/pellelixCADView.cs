@@ -20,25 +20,25 @@ using VectorDraw.Professional.vdEvents;
 
 namespace lorveTro
 {
-    public partial class pellelixCADView : IPellelixCADView
+    public partial class edsCADView : IEdsCADView
     {
         //Funzioni di interresse generale
         public bool isOnLayer(string Name)
         {
-            VectorDraw.Professional.vdPrimaries.vdLayer lay = ZenlelixDraw.ActiveDocument.Layers.FindName(Name);
+            VectorDraw.Professional.vdPrimaries.vdLayer lay = CsiDraw.ActiveDocument.Layers.FindName(Name);
             if (lay == null) return false;
             return lay.On;
         }
 
         public string changeLayer(string Name)
         {
-            VectorDraw.Professional.vdPrimaries.vdLayer lay = ZenlelixDraw.ActiveDocument.Layers.FindName(Name);
+            VectorDraw.Professional.vdPrimaries.vdLayer lay = CsiDraw.ActiveDocument.Layers.FindName(Name);
             if (!object.Equals(lay, null))
             {
                 if (!lay.Frozen)
                 {
-                    VectorDraw.Professional.vdPrimaries.vdLayer loldlayer = ZenlelixDraw.ActiveDocument.ActiveLayer;
-                    ZenlelixDraw.ActiveDocument.ActiveLayer = lay;
+                    VectorDraw.Professional.vdPrimaries.vdLayer loldlayer = CsiDraw.ActiveDocument.ActiveLayer;
+                    CsiDraw.ActiveDocument.ActiveLayer = lay;
                     return loldlayer.Name;
                 }
             }
@@ -47,7 +47,7 @@ namespace lorveTro
 
         public bool existsLayer(string Name)
         {
-            VectorDraw.Professional.vdPrimaries.vdLayer lay = ZenlelixDraw.ActiveDocument.Layers.FindName(Name);
+            VectorDraw.Professional.vdPrimaries.vdLayer lay = CsiDraw.ActiveDocument.Layers.FindName(Name);
             if (lay == null) return false;
             return true;
         }
@@ -55,7 +55,7 @@ namespace lorveTro
 
         public void setLayers()
         {
-            VectorDraw.Professional.Dialogs.LayersDialog.Show(ZenlelixDraw.ActiveDocument);
+            VectorDraw.Professional.Dialogs.LayersDialog.Show(CsiDraw.ActiveDocument);
             redraw();
         }
         
@@ -66,7 +66,7 @@ namespace lorveTro
 
         public string[] getLayers()
         {
-            VectorDraw.Professional.vdPrimaries.vdLayers layers = ZenlelixDraw.ActiveDocument.Layers;
+            VectorDraw.Professional.vdPrimaries.vdLayers layers = CsiDraw.ActiveDocument.Layers;
             List<string> listlayers = new List<string>();
             foreach (VectorDraw.Professional.vdPrimaries.vdLayer layer in layers)
             {
@@ -81,12 +81,12 @@ namespace lorveTro
         {
             VectorDraw.Professional.vdPrimaries.vdLayer layer;
             vdSelection selection = new vdSelection("generated");
-            selection.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            selection.SetUnRegisterDocument(CsiDraw.ActiveDocument);
             vdFilterObject filter = new vdFilterObject();
 
-            for (int i = 1; i <= ZenlelixDraw.ActiveDocument.Layers.Count; i++)
+            for (int i = 1; i <= CsiDraw.ActiveDocument.Layers.Count; i++)
             {
-                layer = ZenlelixDraw.ActiveDocument.Layers[i - 1];
+                layer = CsiDraw.ActiveDocument.Layers[i - 1];
                 if (layer.Name.StartsWith(component.getPrefixLayer()))
                 {
                     filter.Layers.AddItem(layer.Name);
@@ -96,7 +96,7 @@ namespace lorveTro
 
             foreach (object o in selection)
             {
-                ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(o);
+                CsiDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(o);
             }
         }
 
@@ -106,7 +106,7 @@ namespace lorveTro
         public void eraseLayers(string[] names)
         {
             vdSelection selection = new vdSelection("filter");
-            selection.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            selection.SetUnRegisterDocument(CsiDraw.ActiveDocument);
             vdFilterObject filter = new vdFilterObject();
 
             for (int i = 0; i < names.Length; i++)
@@ -117,38 +117,38 @@ namespace lorveTro
 
             foreach (object o in selection)
             {
-                ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(o);
+                CsiDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(o);
             }
 
-            ZenlelixDraw.ActiveDocument.Redraw(true);
+            CsiDraw.ActiveDocument.Redraw(true);
         }
 
 
         public void createStandardLayers(bool bRecreate)
         {
-            if (zenlelixObjDraw == null) return;
+            if (csiObjDraw == null) return;
 
-            selbeZa.zenlelixDrawMode mode = getZenlelixDrawMode();
+            selbeZa.csiDrawMode mode = getCsiDrawMode();
             if (mode.bShowChildreen)
             {
-                List<zenlelixObjectAccess> accessList = component.getAccessObject(zenlelixObjDraw.zenlelixType());
+                List<csiObjectAccess> accessList = component.getAccessObject(csiObjDraw.csiType());
                 if (!object.Equals(accessList, null))
                 {
                     for (int i = 1; i <= accessList.Count; i++)
                     {
-                        zenlelixObjectAccess access = accessList[i - 1];
+                        csiObjectAccess access = accessList[i - 1];
                         if (access.bDrawShow || mode.drawmode != 0)
                         {
                             if (access.bDraw3DShow || mode.drawmode != 1)
                             {
-                                zenlelixObject child = component.getObject(access.ot_type, 0);
+                                csiObject child = component.getObject(access.ot_type, 0);
                                 if (child != null)
                                 {
                                     string layername = child.getLayerName(mode);
                                     if (!layername.Equals(""))
                                     {
                                         if (bRecreate || (!existsLayer(layername)))
-                                            addLayer(layername, zenlelixColor.foreground, 0, true);
+                                            addLayer(layername, csiColor.foreground, 0, true);
                                     }
                                 }
                             }
@@ -157,11 +157,11 @@ namespace lorveTro
                 }
                 else
                 {
-                    string layername = zenlelixObjDraw.getLayerName(mode);
+                    string layername = csiObjDraw.getLayerName(mode);
                     if (!layername.Equals(""))
                     {
                         if (bRecreate ||(!existsLayer(layername)))
-                            addLayer(layername, zenlelixColor.foreground, 0,true);
+                            addLayer(layername, csiColor.foreground, 0,true);
                     }
                 }
 
@@ -190,7 +190,7 @@ namespace lorveTro
         public void ToogleMDI()
         {
             if (form.MdiParent == null)
-                form.MdiParent = zenlelixTaskManager.mainForm as Form;
+                form.MdiParent = csiTaskManager.mainForm as Form;
             else
                 form.MdiParent = null;
 
@@ -198,28 +198,28 @@ namespace lorveTro
 
         public void setOSNAP()
         {
-            VectorDraw.Professional.Dialogs.OSnapDialog.Show(ZenlelixDraw.ActiveDocument, ZenlelixDraw);
-            zenlelixObject.OSnapMode = getOSSnapMode();
+            VectorDraw.Professional.Dialogs.OSnapDialog.Show(CsiDraw.ActiveDocument, CsiDraw);
+            csiObject.OSnapMode = getOSSnapMode();
         }
 
         public void setTextStyles()
         {
-            VectorDraw.Professional.Dialogs.frmTextStyle.Show(ZenlelixDraw.ActiveDocument);
+            VectorDraw.Professional.Dialogs.frmTextStyle.Show(CsiDraw.ActiveDocument);
         }
 
         public void setPointStyles()
         {
-            VectorDraw.Professional.Dialogs.frmPointStyleDialog.Show(ZenlelixDraw.ActiveDocument);
+            VectorDraw.Professional.Dialogs.frmPointStyleDialog.Show(CsiDraw.ActiveDocument);
         }
 
         public void setDimStyles()
         {
-            VectorDraw.Professional.Dialogs.frmDimStyle.Show(ZenlelixDraw.ActiveDocument);
+            VectorDraw.Professional.Dialogs.frmDimStyle.Show(CsiDraw.ActiveDocument);
         }
 
         public void setMLineStyles()
         {
-            VectorDraw.Professional.Dialogs.frmMultilineStyles.Show(ZenlelixDraw.ActiveDocument);
+            VectorDraw.Professional.Dialogs.frmMultilineStyles.Show(CsiDraw.ActiveDocument);
         }
 
 
@@ -231,8 +231,8 @@ namespace lorveTro
 
         public void onTema()
         {
-            zenlelixElementoTema.cadview = this;
-            zenlelixActionCommand.ShowListEditor(component, this, 261, "Tema", false);
+            csiElementoTema.cadview = this;
+            csiActionCommand.ShowListEditor(component, this, 261, "Tema", false);
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace lorveTro
         /// </summary>
         public string getCurrentTheme()
         {
-            return component.getModelsPath() + "themes\\" + zenlelixObjDraw.objectName() + "." + viewmodeName + ".tema";
+            return component.getModelsPath() + "themes\\" + csiObjDraw.objectName() + "." + viewmodeName + ".tema";
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace lorveTro
             if (File.Exists(file))
             {
                 component.clearData(261);
-                if (zenlelixComponent.loadExternalData(component, 261, file))
+                if (csiComponent.loadExternalData(component, 261, file))
                     activateTheme(true);
             }
         }
@@ -262,17 +262,17 @@ namespace lorveTro
             double min = 0;
             double max = 0;
 
-            zenlelixObject[] objects = component.getObjects(261);
+            csiObject[] objects = component.getObjects(261);
             if (objects == null || objects.Length == 0) return;
 
             vdSelection selection = new vdSelection("theme");
-            selection.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            selection.SetUnRegisterDocument(CsiDraw.ActiveDocument);
             vdFilterObject filter = new vdFilterObject();
             filter.FilterProperty += new vdFilterObject.FilterPropertyEventHandler(_themefilter_FilterProperty);
 
-            foreach (zenlelixObject zenlelixObj in objects)
+            foreach (csiObject csiObj in objects)
             {
-                zenlelixElementoTema elementotema = zenlelixObj as zenlelixElementoTema;
+                csiElementoTema elementotema = csiObj as csiElementoTema;
                 int ot_type = elementotema.getTypeElemento();
                 labelFilter = ot_type.ToString();
                 elementFilter = elementotema.Filtro;
@@ -312,15 +312,15 @@ namespace lorveTro
                     }
                     else if (elementotema.Operazione.Equals("Cambia colore") && active)
                     {
-                        fig.PenColor = ZenlelixColor2VdColor(elementotema.Colore);
+                        fig.PenColor = CsiColor2VdColor(elementotema.Colore);
                         fig.Update();
                     }
                     else if (elementotema.Operazione.Equals("Mappa colore") && active)
                     {
-                        zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, fig.Label);
+                        csiObject obj = csiObjectLink.getCsiObject(component, fig.Label);
                         if (obj != null)
                         {
-                            zenlelixColor color = null;
+                            csiColor color = null;
                             if (elementotema.Proprieta.Equals("ID"))
                             {
                                 color = getEpaMappaColoreID(Convert.ToInt32(min), Convert.ToInt32(max), obj.index);
@@ -332,7 +332,7 @@ namespace lorveTro
                             }
                             if (color != null)
                             {
-                                fig.PenColor = ZenlelixColor2VdColor(color);
+                                fig.PenColor = CsiColor2VdColor(color);
                                 fig.Update();
                             }
                         }
@@ -343,13 +343,13 @@ namespace lorveTro
                         {
                             try
                             {
-                                zenlelixProduct prod = zenlelixObjectLink.getZenlelixObject(component, fig.Label) as zenlelixProduct;
+                                csiProduct prod = csiObjectLink.getCsiObject(component, fig.Label) as csiProduct;
                                 if (prod != null)
                                 {
-                                    zenlelixStile stile = component.getStile(prod.Stile);
+                                    csiStile stile = component.getStile(prod.Stile);
                                     if (stile != null)
                                     {
-                                        fig.PenColor = ZenlelixColor2VdColor(stile.ColoreLineaPianta);
+                                        fig.PenColor = CsiColor2VdColor(stile.ColoreLineaPianta);
                                         fig.Update();
                                     }
                                 }
@@ -361,7 +361,7 @@ namespace lorveTro
 
             }
 
-            ZenlelixDraw.ActiveDocument.Redraw(true);
+            CsiDraw.ActiveDocument.Redraw(true);
             return;
         }
 
@@ -379,11 +379,11 @@ namespace lorveTro
         public void applyFilterColor(object oform)
         {
             frmFilterColor _frmFilterColor = oform as frmFilterColor;
-            if (_frmFilterColor.zenlelixChildObj == null) return;
+            if (_frmFilterColor.csiChildObj == null) return;
             if (_frmFilterColor.parameter.Equals("")) return;
-            fcFilter = _frmFilterColor.zenlelixChildObj.zenlelixType().ToString()+".";
+            fcFilter = _frmFilterColor.csiChildObj.csiType().ToString()+".";
             vdSelection selection = new vdSelection("filterColor");
-            selection.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            selection.SetUnRegisterDocument(CsiDraw.ActiveDocument);
 
             vdFilterObject filter = new vdFilterObject();
             filter.FilterProperty += new vdFilterObject.FilterPropertyEventHandler(_filterColor_FilterProperty);
@@ -392,11 +392,11 @@ namespace lorveTro
             foreach (object o in selection)
             {
                 vdFigure fig = o as vdFigure;
-                zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, fig.Label);
+                csiObject obj = csiObjectLink.getCsiObject(component, fig.Label);
                 if (obj!=null)
                 {
-                    zenlelixColor color = null;
-                    int ot_type = _frmFilterColor.zenlelixChildObj.zenlelixType();
+                    csiColor color = null;
+                    int ot_type = _frmFilterColor.csiChildObj.csiType();
                     string field = _frmFilterColor.parameter;
                     double min = 0;
                     double max = 0;
@@ -419,7 +419,7 @@ namespace lorveTro
                     }
                     if (color != null)
                     {
-                        VectorDraw.Professional.vdObjects.vdColor vcolor = ZenlelixColor2VdColor(color);
+                        VectorDraw.Professional.vdObjects.vdColor vcolor = CsiColor2VdColor(color);
                         fig.PenColor = vcolor;
                         if (fig is VectorDraw.Professional.vdFigures.vdPolyline)
                         {
@@ -453,13 +453,13 @@ namespace lorveTro
             AddTo = fig.Label.StartsWith(fcFilter);
             if(AddTo && !elementFilter.Equals(""))
             {
-                zenlelixProduct prod = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, fig.Label);
+                csiProduct prod = (csiProduct)csiObjectLink.getCsiObject(component, fig.Label);
                 if (prod != null)
                 {
-                    zenlelixParser _zenlelixParser = new zenlelixParser(prod);
-                    string ee = _zenlelixParser.parse_text(elementFilter);
-                    _zenlelixParser.setObject(prod);
-                    AddTo = _zenlelixParser.parse_condition(ee);
+                    csiParser _csiParser = new csiParser(prod);
+                    string ee = _csiParser.parse_text(elementFilter);
+                    _csiParser.setObject(prod);
+                    AddTo = _csiParser.parse_condition(ee);
                 }
             }
 
@@ -474,13 +474,13 @@ namespace lorveTro
 
             if (AddTo && !elementFilter.Equals(""))
             {
-                zenlelixProduct prod = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, fig.Label);
+                csiProduct prod = (csiProduct)csiObjectLink.getCsiObject(component, fig.Label);
                 if (prod != null)
                 {
-                    zenlelixParser _zenlelixParser = new zenlelixParser(prod);
-                    string ee = _zenlelixParser.parse_text(elementFilter);
-                    _zenlelixParser.setObject(prod);
-                    AddTo=_zenlelixParser.parse_condition(ee);
+                    csiParser _csiParser = new csiParser(prod);
+                    string ee = _csiParser.parse_text(elementFilter);
+                    _csiParser.setObject(prod);
+                    AddTo=_csiParser.parse_condition(ee);
                 }
             }
 
@@ -494,7 +494,7 @@ namespace lorveTro
         {
             VectorDraw.Professional.vdFigures.vdGroundSurface surface;
             surface = new VectorDraw.Professional.vdFigures.vdGroundSurface();
-            surface.SetUnRegisterDocument(this.ZenlelixDraw.ActiveDocument);
+            surface.SetUnRegisterDocument(this.CsiDraw.ActiveDocument);
             surface.setDocumentDefaults();
             gPoints _gPoints = new gPoints();
             for (int i = 1; i <= npoints; i++)
@@ -540,8 +540,8 @@ namespace lorveTro
             if (bFillGradient == true)
             {
                 surface.GradientFill = true;
-                surface.GradientMinimunColor = ZenlelixColor2VdColor(zenlelixColor.acqua);
-                surface.GradientMaximunColor = ZenlelixColor2VdColor(zenlelixColor.blue);
+                surface.GradientMinimunColor = CsiColor2VdColor(csiColor.acqua);
+                surface.GradientMaximunColor = CsiColor2VdColor(csiColor.blue);
             }
 
             if ((bCdL == true) && (passoCdL > 0.0d))
@@ -560,19 +560,19 @@ namespace lorveTro
                     {
                         foreach (vdCurve curve in (vdCurves)li)
                         {
-                            curve.SetUnRegisterDocument(this.ZenlelixDraw.ActiveDocument);
+                            curve.SetUnRegisterDocument(this.CsiDraw.ActiveDocument);
                             curve.setDocumentDefaults();
                             curve.PenColor.ColorIndex = k;
                             curve.PenWidth = 0.3;
-                            this.ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.AddItem((vdPrimary)curve.Clone(this.ZenlelixDraw.ActiveDocument));
+                            this.CsiDraw.ActiveDocument.ActiveLayOut.Entities.AddItem((vdPrimary)curve.Clone(this.CsiDraw.ActiveDocument));
                         }
                         k += 1;
                     }
                 }
             }
 
-            this.ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.InsertAt(0, surface);
-            this.ZenlelixDraw.ActiveDocument.Redraw(true);
+            this.CsiDraw.ActiveDocument.ActiveLayOut.Entities.InsertAt(0, surface);
+            this.CsiDraw.ActiveDocument.Redraw(true);
 
             surfaceId = surface.Id;
             return surface.Id;
@@ -585,10 +585,10 @@ namespace lorveTro
         {
             if (surfaceId != 0)
             {
-                VectorDraw.Professional.vdPrimaries.vdFigure fig = ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.FindFromId(surfaceId);
+                VectorDraw.Professional.vdPrimaries.vdFigure fig = CsiDraw.ActiveDocument.ActiveLayOut.Entities.FindFromId(surfaceId);
                 if (fig != null)
                 {
-                    ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(fig);
+                    CsiDraw.ActiveDocument.ActiveLayOut.Entities.RemoveItem(fig);
                 }
                 surfaceId = 0;
             }
@@ -602,9 +602,9 @@ namespace lorveTro
         public double getZSurface( double x, double y)
         {
             if (surfaceId == 0) return double.NaN;
-            if (ZenlelixDraw.ActiveDocument == null) return double.NaN;
+            if (CsiDraw.ActiveDocument == null) return double.NaN;
             gPoint p = new gPoint(x, y);
-            vdGroundSurface surface = (vdGroundSurface)ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.FindFromId(surfaceId);
+            vdGroundSurface surface = (vdGroundSurface)CsiDraw.ActiveDocument.ActiveLayOut.Entities.FindFromId(surfaceId);
             if (surface != null)
             {
                 if (surface.Triangles.IsInsideInterpolation(p))
@@ -620,14 +620,14 @@ namespace lorveTro
         public bool addGroundSurface(string Name, string layerName)
         {
             int idRet = 0;
-            if (!pellelixSurface.surfaces.TryGetValue(Name, out idRet))
+            if (!edsSurface.surfaces.TryGetValue(Name, out idRet))
             {
                 // no surface found
-                vdGroundSurface surface = new vdGroundSurface(pellelixSurface.dc.Document);
+                vdGroundSurface surface = new vdGroundSurface(edsSurface.dc.Document);
                 surface.setDocumentDefaults();
                 surface.Points = new gPoints();
                 vdSelection selection = new vdSelection("dtmset");
-                selection.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+                selection.SetUnRegisterDocument(CsiDraw.ActiveDocument);
                 vdFilterObject filter = new vdFilterObject();
                 filter.Layers.AddItem(layerName);
                 selection.FilterSelect(filter);
@@ -649,19 +649,19 @@ namespace lorveTro
 
                 }
                 surface.Update();
-                pellelixSurface.dc.Document.ActiveLayOut.Entities.Add(surface);
+                edsSurface.dc.Document.ActiveLayOut.Entities.Add(surface);
 
-                pellelixSurface.surfaces.Add(Name, surface.Id);
+                edsSurface.surfaces.Add(Name, surface.Id);
             }
             else
             {
                 // surface found
-                vdGroundSurface surface = (vdGroundSurface)pellelixSurface.dc.Document.ActiveLayOut.Entities.FindFromId(idRet);
+                vdGroundSurface surface = (vdGroundSurface)edsSurface.dc.Document.ActiveLayOut.Entities.FindFromId(idRet);
                 if (surface != null)
                 {
                     surface.Points.RemoveAll();
                     vdSelection selection = new vdSelection("dtmset");
-                    selection.SetUnRegisterDocument(this.ZenlelixDraw.ActiveDocument);
+                    selection.SetUnRegisterDocument(this.CsiDraw.ActiveDocument);
                     vdFilterObject filter = new vdFilterObject();
                     filter.Layers.AddItem(layerName);
                     selection.FilterSelect(filter);
@@ -694,7 +694,7 @@ namespace lorveTro
         {
             List<point3D> points = new List<point3D>();
             vdSelection selection = new vdSelection("dtmset");
-            selection.SetUnRegisterDocument(ZenlelixDraw.ActiveDocument);
+            selection.SetUnRegisterDocument(CsiDraw.ActiveDocument);
             vdFilterObject filter = new vdFilterObject();
             filter.Layers.AddItem(layerName);
             selection.FilterSelect(filter);
@@ -737,7 +737,7 @@ namespace lorveTro
         /// </summary>
         public void regenAll()
         {
-            ZenlelixDraw.ActiveDocument.CommandAction.RegenAll();
+            CsiDraw.ActiveDocument.CommandAction.RegenAll();
         }
 
         /// <summary>
@@ -745,8 +745,8 @@ namespace lorveTro
         /// </summary>
         public void regenModel()
         {
-            zenlelixDrawMode _zenlelixDraeMode = getZenlelixDrawMode();
-            zenlelixObjDraw.draw(_zenlelixDraeMode);
+            csiDrawMode _csiDraeMode = getCsiDrawMode();
+            csiObjDraw.draw(_csiDraeMode);
         }
 
         /// <summary>
@@ -759,10 +759,10 @@ namespace lorveTro
                 if (ot_type == 0 || objID == 0) return;
                 clearSelection(false);
 
-                zenlelixObjDraw = component.getObject(ot_type, "ID", objID.ToString(), false);
-                if (zenlelixObjDraw == null) return;
+                csiObjDraw = component.getObject(ot_type, "ID", objID.ToString(), false);
+                if (csiObjDraw == null) return;
 
-                string localFilename = zenlelixObjDraw.getViewName(getZenlelixDrawMode());
+                string localFilename = csiObjDraw.getViewName(getCsiDrawMode());
                 filename = localFilename;
                 if ((!bLoaded) || (!File.Exists(filename)))
                 {
@@ -810,7 +810,7 @@ namespace lorveTro
                 {
                     if (File.GetLastWriteTime(filename) > LastDateFilename)
                     {
-                        bool bReload = zenlelixActionCommand.ShowQueryYesNo(component, this, "Il disegno è stato modificato dall'esterno. Lo ricarico?");
+                        bool bReload = csiActionCommand.ShowQueryYesNo(component, this, "Il disegno è stato modificato dall'esterno. Lo ricarico?");
                         if (bReload == true)
                             bLoaded = loadExistentFile();
                     }
@@ -819,7 +819,7 @@ namespace lorveTro
                     regenModel();
                     loadAndActivateTheme();
                 }
-                zenlelixEtichetta.cadView = this;
+                csiEtichetta.cadView = this;
 
                 
             }
@@ -836,25 +836,25 @@ namespace lorveTro
             if (!filename.Equals(""))
             {
                 LastDateFilename = File.GetLastWriteTime(filename);
-                ZenlelixDraw.ActiveDocument.IsModified = false;
+                CsiDraw.ActiveDocument.IsModified = false;
             }
         }
 
         public void redraw()
         {
-            ZenlelixDraw.ActiveDocument.Redraw(true);
+            CsiDraw.ActiveDocument.Redraw(true);
         }
 
         public void addDimensionStyle(string style, string textStyle, double texthCar, short textVJ, short textOrient, string format, double dimFreccia)
         {
-            VectorDraw.Professional.vdPrimaries.vdDimstyle dimstyle = ZenlelixDraw.ActiveDocument.DimStyles.FindName(style);
+            VectorDraw.Professional.vdPrimaries.vdDimstyle dimstyle = CsiDraw.ActiveDocument.DimStyles.FindName(style);
             if (object.Equals(dimstyle, null))
             {
-                dimstyle = ZenlelixDraw.ActiveDocument.DimStyles.Add(style);
+                dimstyle = CsiDraw.ActiveDocument.DimStyles.Add(style);
             }
             if (object.Equals(dimstyle, null))
                 return;
-            dimstyle.TextStyle = ZenlelixDraw.ActiveDocument.TextStyles.FindName(textStyle);
+            dimstyle.TextStyle = CsiDraw.ActiveDocument.TextStyles.FindName(textStyle);
             dimstyle.TextHeight = texthCar;
             dimstyle.TextVerJust = VdConstDimTextVerJust.VdDimTxtV_Center;
             dimstyle.TextHorRotation = VdConstDimTextHorRot.VdDimTxtH_Fix;
@@ -874,19 +874,19 @@ namespace lorveTro
             p2[1] = convY(x2, y2);
             p3[0] = convX(x3, y3);
             p3[1] = convY(x3, y3);
-            VectorDraw.Professional.vdFigures.vdDimension dim = new VectorDraw.Professional.vdFigures.vdDimension(ZenlelixDraw.ActiveDocument);
+            VectorDraw.Professional.vdFigures.vdDimension dim = new VectorDraw.Professional.vdFigures.vdDimension(CsiDraw.ActiveDocument);
             if (object.Equals(dim, null))
                 return;
-            VectorDraw.Professional.vdPrimaries.vdDimstyle dimstyle = ZenlelixDraw.ActiveDocument.DimStyles.FindName("STANDARD");
+            VectorDraw.Professional.vdPrimaries.vdDimstyle dimstyle = CsiDraw.ActiveDocument.DimStyles.FindName("STANDARD");
             if (!object.Equals(dimstyle, null))
             {
                 if (cUnitsConvert == 1.0) dimstyle.DecimalPrecision = 0;
                 else dimstyle.DecimalPrecision = 2;
                 dimstyle.DimLunit = VectorDraw.Geometry.LUnits.LUnitType.Decimal;
                 dimstyle.LinearScaleFactor = 1.0 / cUnitsConvert;
-                dim.TextStyle = ZenlelixDraw.ActiveDocument.TextStyles.FindName("STANDARD");
+                dim.TextStyle = CsiDraw.ActiveDocument.TextStyles.FindName("STANDARD");
                 dim.Label =link_ot_type.ToString() + "." + link_index.ToString();
-                ZenlelixDraw.ActiveDocument.ActiveLayOut.Entities.Add(dim);
+                CsiDraw.ActiveDocument.ActiveLayOut.Entities.Add(dim);
             }
         }
 

@@ -16,7 +16,7 @@ namespace lorveTro
     /// Surfaces are keyed by name and hold entity ids in one shared document, so init must run
     /// before any other member.
     /// </summary>
-    public static class pellelixSurface
+    public static class edsSurface
     {
         public static vdDocumentComponent dc;
         public static Dictionary<string, int> surfaces;
@@ -125,7 +125,7 @@ namespace lorveTro
         /// <summary>
         /// Returns 0 for a null area, fewer than three points, an unknown name or a missing entity.
         /// </summary>
-        public static double calcVolumeSurfaceByPrismiRetti(zenlelixComponent component, string Name, point3D[] points_area, string link)
+        public static double calcVolumeSurfaceByPrismiRetti(csiComponent component, string Name, point3D[] points_area, string link)
         {
             int id = 0;
             if (points_area == null)
@@ -178,7 +178,7 @@ namespace lorveTro
 						component.clearData(500);
 						foreach (gTriangle t in tri)
 						{
-							zenlelixTriangoloTopografico tTopo = zenlelixTriangoloTopografico.add(component, new point3D(t.P1.x, t.P1.y, t.P1.z), new point3D(t.P2.x, t.P2.y, t.P2.z), new point3D(t.P3.x, t.P3.y, t.P3.z), link);
+							csiTriangoloTopografico tTopo = csiTriangoloTopografico.add(component, new point3D(t.P1.x, t.P1.y, t.P1.z), new point3D(t.P2.x, t.P2.y, t.P2.z), new point3D(t.P3.x, t.P3.y, t.P3.z), link);
 							if (tTopo != null)
 							{
 								tTopo.setVar("Superficie", tTopo.getSuperficie());

@@ -51,7 +51,7 @@ namespace brineLix
         public static void export(csiComponent component, string filenameOut, string[] options)
         {
             //---------------------------------------------------
-            String application = csiTaskManager.PellelixDIR + "\\tools\\Net2Ifc.exe";
+            String application = csiTaskManager.EdsDIR + "\\tools\\Net2Ifc.exe";
             if (application.Equals(""))
                 return;
 
@@ -64,7 +64,7 @@ namespace brineLix
             
             Process process = new Process();
             process.StartInfo.FileName = application;
-            process.StartInfo.Arguments = "\"" +csiTaskManager.PellelixDIR + "\"";
+            process.StartInfo.Arguments = "\"" +csiTaskManager.EdsDIR + "\"";
             process.StartInfo.Arguments += " EI ";
             // Every path is quoted so that paths containing spaces reach the converter as single
             // arguments.

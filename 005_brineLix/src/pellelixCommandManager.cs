@@ -5,7 +5,7 @@ using selbeZa;
 
 namespace brineLix
 {
-    public class pellelixCommandManager
+    public class edsCommandManager
     {
         public static Form mainForm = null;
         public static Dictionary<string, string> results = null;

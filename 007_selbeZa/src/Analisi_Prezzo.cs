@@ -7,7 +7,7 @@ using System.Drawing.Imaging;
 
 namespace selbeZa
 {
-    public class zenlelixAnalisiPrezzo : zenlelixObject
+    public class csiAnalisiPrezzo : csiObject
     {
         private class objStringConverter : StringConverter
         {
@@ -24,15 +24,15 @@ namespace selbeZa
             }
         }
 
-        public zenlelixAnalisiPrezzo(zenlelixComponent component)
+        public csiAnalisiPrezzo(csiComponent component)
             : base(component, 0)
         { }
 
-        public zenlelixAnalisiPrezzo(zenlelixComponent component, int index)
+        public csiAnalisiPrezzo(csiComponent component, int index)
             : base(component, index)
         { }
 
-        public zenlelixAnalisiPrezzo(zenlelixComponent component, int index, Boolean bInit)
+        public csiAnalisiPrezzo(csiComponent component, int index, Boolean bInit)
             : base(component, index)
         {
             // Without bInit the object is built without update, so Costi and CostiManodopera keep
@@ -48,7 +48,7 @@ namespace selbeZa
             Sicurezza = 1.0;
             // Runs after the fixed percentages are set. copyFrom only takes Articolo from the
             // default object of this type, so those percentages survive.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
 
         public override void init()
@@ -60,21 +60,21 @@ namespace selbeZa
         // MODEL
         public override String objectName() { return "AnalisiPrezzo"; }
         public override String objectListName() { return "Analisi Prezzi"; }
-        public override int zenlelixType() { return (int)zenlelixComponent.zenlelixObjectType.OT_ANALISI_PREZZO; }
+        public override int csiType() { return (int)csiComponent.csiObjectType.OT_ANALISI_PREZZO; }
         public override int getIcon(int mode) { return 1120; }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
             // The cast expects an object of this type. Only Articolo is copied.
-            zenlelixAnalisiPrezzo x = (zenlelixAnalisiPrezzo)zenlelixObj;
+            csiAnalisiPrezzo x = (csiAnalisiPrezzo)csiObj;
             Articolo = x.Articolo;
         }
 
-        public override void setPrintObjectOption(int mode, zenlelixPrintDocument print)
+        public override void setPrintObjectOption(int mode, csiPrintDocument print)
         {
             // Single quotes are doubled so that an Articolo containing a quote does not break the
             // filter string. A null Articolo filters on the empty value.
-            print.AddBaseFilter((int)zenlelixComponent.zenlelixObjectType.OT_VOCE_ANALISI_PREZZO, "Articolo='" + (Articolo ?? "").Replace("'", "''") + "'");
+            print.AddBaseFilter((int)csiComponent.csiObjectType.OT_VOCE_ANALISI_PREZZO, "Articolo='" + (Articolo ?? "").Replace("'", "''") + "'");
         }
 
         // PROPERTIES
@@ -124,40 +124,40 @@ namespace selbeZa
         // UPDATE
         public void update()
         {
-            double[] x = component.getStatisticData((int)zenlelixComponent.zenlelixObjectType.OT_VOCE_ANALISI_PREZZO, "Importo", "Articolo", Articolo);
+            double[] x = component.getStatisticData((int)csiComponent.csiObjectType.OT_VOCE_ANALISI_PREZZO, "Importo", "Articolo", Articolo);
             // Costi is the sum of the Importo of every item whose Articolo matches this analysis.
             // If no statistic comes back, the previously stored value is kept.
-            if(x != null) setVar("Costi", x[(int)zenlelixComponent.zenlelixStatisticIndex.SUM]);
+            if(x != null) setVar("Costi", x[(int)csiComponent.csiStatisticIndex.SUM]);
             // The same sum restricted to items whose Categoria is "Manodopera". It feeds
             // CostiManodopera and the labour share.
-            x = component.getStatisticData((int)zenlelixComponent.zenlelixObjectType.OT_VOCE_ANALISI_PREZZO, "Importo", "Articolo", Articolo, "Categoria", "Manodopera");
-            if ( x != null) setVar("CostiManodopera", x[(int)zenlelixComponent.zenlelixStatisticIndex.SUM]);
+            x = component.getStatisticData((int)csiComponent.csiObjectType.OT_VOCE_ANALISI_PREZZO, "Importo", "Articolo", Articolo, "Categoria", "Manodopera");
+            if ( x != null) setVar("CostiManodopera", x[(int)csiComponent.csiStatisticIndex.SUM]);
         }
 
         // EVENTS
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
-            Dictionary<String, zenlelixActionCommand> commands = new Dictionary<String, zenlelixActionCommand>();
+            Dictionary<String, csiActionCommand> commands = new Dictionary<String, csiActionCommand>();
 
-            zenlelixActionCommand cmd;
-            cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd;
+            cmd = new csiActionCommand(component, this);
             cmd.bSend2obj = true;
-            cmd.cmd = (int)zenlelixAnalisiPrezzoCommand.PROP_ANALISI;
-            cmd.ot_type = zenlelixType();
+            cmd.cmd = (int)csiAnalisiPrezzoCommand.PROP_ANALISI;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.bDataListView = true;
-            cmd.icon = (int)zenlelixIcons.zenlelixCommandIcon.GENERALFORM;
+            cmd.icon = (int)csiIcons.csiCommandIcon.GENERALFORM;
             cmd.title = "Proprietà";
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.bSend2obj = true;
-            cmd.cmd = (int)zenlelixAnalisiPrezzoCommand.SHOW_ANALISI;
-            cmd.ot_type = zenlelixType();
+            cmd.cmd = (int)csiAnalisiPrezzoCommand.SHOW_ANALISI;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.bDataEditView = true;
             cmd.bDataListView = true;
-            cmd.icon = (int)zenlelixIcons.zenlelixCommandIcon.ANALISI_PREZZO;
+            cmd.icon = (int)csiIcons.csiCommandIcon.ANALISI_PREZZO;
             cmd.title = "Visualizza analisi";
             commands.Add(cmd.title, cmd);
            
@@ -169,11 +169,11 @@ namespace selbeZa
             switch (action)
             {
                 // visualizzazione delle voci della analisi di prezzo
-                case (int)zenlelixAnalisiPrezzoCommand.SHOW_ANALISI:
+                case (int)csiAnalisiPrezzoCommand.SHOW_ANALISI:
                     // Index 0 is the object built without a record index, as in the
                     // single-argument constructor. No items are shown for it.
                     if (index == 0) return true;
-                    zenlelixVoceAnalisiPrezzo x = (zenlelixVoceAnalisiPrezzo)component.getObject((int)zenlelixComponent.zenlelixObjectType.OT_VOCE_ANALISI_PREZZO);
+                    csiVoceAnalisiPrezzo x = (csiVoceAnalisiPrezzo)component.getObject((int)csiComponent.csiObjectType.OT_VOCE_ANALISI_PREZZO);
                     if (!Object.Equals(x, null))
                     {
                         // The default item object is rebuilt and tied to this Articolo. Items
@@ -187,23 +187,23 @@ namespace selbeZa
                     }
                     // The current analysis is set before the view switch, so the related-item list
                     // opens on this record.
-                    component.setCurrentObject((int)zenlelixComponent.zenlelixObjectType.OT_ANALISI_PREZZO, index); 
-                    zenlelixActionCommand cmd1 = new zenlelixActionCommand(component, this);
-                    cmd1.cmd = (int)zenlelixComponent.zenlelixCommandCode.DATALIST_EDIT_REL_VIEW;
+                    component.setCurrentObject((int)csiComponent.csiObjectType.OT_ANALISI_PREZZO, index); 
+                    csiActionCommand cmd1 = new csiActionCommand(component, this);
+                    cmd1.cmd = (int)csiComponent.csiCommandCode.DATALIST_EDIT_REL_VIEW;
                     cmd1.title = "Voci analisi";
-                    cmd1.ot_type = (int)zenlelixComponent.zenlelixObjectType.OT_VOCE_ANALISI_PREZZO;
+                    cmd1.ot_type = (int)csiComponent.csiObjectType.OT_VOCE_ANALISI_PREZZO;
                     component.switchCommand(cmd1);
                     return true;
                 // mostra tutte le proprietà
-                case (int)zenlelixAnalisiPrezzoCommand.PROP_ANALISI:
+                case (int)csiAnalisiPrezzoCommand.PROP_ANALISI:
                     // As with SHOW_ANALISI, the index-0 object has no properties form.
                     if (index == 0) return true;
-                    zenlelixActionCommand cmd2 = new zenlelixActionCommand(component, this);
-                    cmd2.cmd = (int)zenlelixComponent.zenlelixCommandCode.EDIT_OBJECT; 
-                    cmd2.ot_type = zenlelixType();
+                    csiActionCommand cmd2 = new csiActionCommand(component, this);
+                    cmd2.cmd = (int)csiComponent.csiCommandCode.EDIT_OBJECT; 
+                    cmd2.ot_type = csiType();
                     cmd2.objID = ID;
                     cmd2.title = "Proprietà";
-                    cmd2.icon = (int)zenlelixIcons.zenlelixCommandIcon.GENERALFORM;
+                    cmd2.icon = (int)csiIcons.csiCommandIcon.GENERALFORM;
                     component.switchCommand(cmd2);
                     return true;
                 default:
@@ -213,23 +213,23 @@ namespace selbeZa
         }
 
         // VALIDATE
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // The duplicate-name check applies only on insert. Editing an existing analysis skips
             // it, so its own Articolo does not count as a clash.
-            if (mode.Equals(checkMode.insert) && component.getDataCount(zenlelixType(), "Articolo", Articolo) > 0)
-                return zenlelixCheck.getFalse("Nome articolo già utilizzato"); 
+            if (mode.Equals(checkMode.insert) && component.getDataCount(csiType(), "Articolo", Articolo) > 0)
+                return csiCheck.getFalse("Nome articolo già utilizzato"); 
             else if ( Articolo.Equals(""))
-                return zenlelixCheck.getFalse("Articolo non assegnato");
+                return csiCheck.getFalse("Articolo non assegnato");
             else
-                return zenlelixCheck.getTrue();
+                return csiCheck.getTrue();
         }
     }
 
 
 
 
-    public class zenlelixVoceAnalisiPrezzo : zenlelixObject
+    public class csiVoceAnalisiPrezzo : csiObject
     {
         public static String[] _ListofPrezzi;
         public static String[] _ListofAnalisi;
@@ -241,20 +241,20 @@ namespace selbeZa
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Articolo"))
-                    return new StandardValuesCollection(zenlelixVoceAnalisiPrezzo._ListofAnalisi);
+                    return new StandardValuesCollection(csiVoceAnalisiPrezzo._ListofAnalisi);
                 else if (context.PropertyDescriptor.Name.Equals("PrezzoElementare"))
-                    return new StandardValuesCollection(zenlelixVoceAnalisiPrezzo._ListofPrezzi);
+                    return new StandardValuesCollection(csiVoceAnalisiPrezzo._ListofPrezzi);
                 else
                     return null;
             }
         }
 
 
-        public zenlelixVoceAnalisiPrezzo(zenlelixComponent component)
+        public csiVoceAnalisiPrezzo(csiComponent component)
             : base(component, 0)
         { }
 
-        public zenlelixVoceAnalisiPrezzo(zenlelixComponent component, int index)
+        public csiVoceAnalisiPrezzo(csiComponent component, int index)
             : base(component, index)
         { 
             // Unlike the analysis, this constructor always runs init, so the static lists are
@@ -262,7 +262,7 @@ namespace selbeZa
             init();
         }
 
-        public zenlelixVoceAnalisiPrezzo(zenlelixComponent component, int index, Boolean bInit)
+        public csiVoceAnalisiPrezzo(csiComponent component, int index, Boolean bInit)
             : base(component, index)
         {
             if (bInit)  init();
@@ -271,7 +271,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
 
         public override void init()
@@ -279,22 +279,22 @@ namespace selbeZa
             base.init();
             // The lists are static, so every item instance shares them. Each init refills them
             // from the current analyses and basic prices, and the last call wins.
-            _ListofAnalisi = component.fillStringList(_ListofAnalisi, (int)zenlelixComponent.zenlelixObjectType.OT_ANALISI_PREZZO, "Articolo", false);
-            _ListofPrezzi = component.fillStringList(_ListofPrezzi, (int)zenlelixComponent.zenlelixObjectType.OT_PREZZO_ELEMENTARE, "Descrizione", false);
+            _ListofAnalisi = component.fillStringList(_ListofAnalisi, (int)csiComponent.csiObjectType.OT_ANALISI_PREZZO, "Articolo", false);
+            _ListofPrezzi = component.fillStringList(_ListofPrezzi, (int)csiComponent.csiObjectType.OT_PREZZO_ELEMENTARE, "Descrizione", false);
         }
 
         // MODEL
         public override String objectName() { return "VoceAnalisiPrezzo"; }
         public override String objectListName() { return "VociAnalisiPrezzo"; }
-        public override int zenlelixType() { return (int)zenlelixComponent.zenlelixObjectType.OT_VOCE_ANALISI_PREZZO; }
-        public override int zenlelixParent() { return (int)zenlelixComponent.zenlelixObjectType.OT_ANALISI_PREZZO; }
+        public override int csiType() { return (int)csiComponent.csiObjectType.OT_VOCE_ANALISI_PREZZO; }
+        public override int csiParent() { return (int)csiComponent.csiObjectType.OT_ANALISI_PREZZO; }
         /// <summary>
         /// Items hang off their analysis by matching Articolo on both sides. Renaming an analysis's
         /// Articolo therefore changes which items the sums in update pick up.
         /// </summary>
-        public override String[] zenlelixParentRelation() { return new String[]{"Articolo", "Articolo"}; }
-        public override int getIcon(int mode) { return (int)zenlelixIcons.zenlelixCommandIcon.ANALISI_PREZZO; }
-        public override zenlelixCheck getCheck(checkMode mode) { return zenlelixCheck.getTrue(); }
+        public override String[] csiParentRelation() { return new String[]{"Articolo", "Articolo"}; }
+        public override int getIcon(int mode) { return (int)csiIcons.csiCommandIcon.ANALISI_PREZZO; }
+        public override csiCheck getCheck(checkMode mode) { return csiCheck.getTrue(); }
         public override int getArchivioMode(String key)
         {
             // Keys starting with "PrezzoElementare" are resolved through the component's
@@ -302,12 +302,12 @@ namespace selbeZa
             if (key.StartsWith("PrezzoElementare"))
                 return component.dbmPrezzi;
             else
-                return (int)zenlelixDBManager.zenlelixDatabaseManagedMode.ALL;
+                return (int)csiDBManager.csiDatabaseManagedMode.ALL;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixVoceAnalisiPrezzo x = (zenlelixVoceAnalisiPrezzo)zenlelixObj;
+            csiVoceAnalisiPrezzo x = (csiVoceAnalisiPrezzo)csiObj;
             Articolo = x.Articolo;
             Quantità = x.Quantità;
             // The raw stored name is copied instead of going through the PrezzoElementare getter.
@@ -329,17 +329,17 @@ namespace selbeZa
         } }
         [Editor(typeof(edsSelectObjectEditor), typeof(UITypeEditor)), TypeConverter(typeof(ExpandableObjectConverter))]
         [DisplayName("Prezzo elementare"), Description("Prezzo elementare"), Category("A) Generale")]
-        public zenlelixPrezzoElementare PrezzoElementare {
+        public csiPrezzoElementare PrezzoElementare {
             get
             { 
-                zenlelixPrezzoElementare x;
+                csiPrezzoElementare x;
                 String sValue = getVarS("PrezzoElementare");
                 // An empty value, "0" or "(non assegnato)" all fall back to the basic price at
                 // index 1. Any other value is looked up by Descrizione.
                 if (sValue.Equals("") || sValue.Equals("0") || sValue.Equals("(non assegnato)"))
-                    x = (zenlelixPrezzoElementare)component.getObject((int)zenlelixComponent.zenlelixObjectType.OT_PREZZO_ELEMENTARE, 1);
+                    x = (csiPrezzoElementare)component.getObject((int)csiComponent.csiObjectType.OT_PREZZO_ELEMENTARE, 1);
                 else
-                    x = (zenlelixPrezzoElementare)component.getObject((int)zenlelixComponent.zenlelixObjectType.OT_PREZZO_ELEMENTARE, "Descrizione", sValue);
+                    x = (csiPrezzoElementare)component.getObject((int)csiComponent.csiObjectType.OT_PREZZO_ELEMENTARE, "Descrizione", sValue);
                 // The resolved name is written back, so a placeholder value is replaced by the
                 // name of the record actually used.
                 setVar("PrezzoElementare",  x.getName());

@@ -6,17 +6,17 @@ using System.ComponentModel;
 namespace selbeZa
 {
     //Verifica
-    public class zenlelixVerIdrPermanentePeloLiberoRett : zenlelixVerIdrPermanentePeloLibero
+    public class csiVerIdrPermanentePeloLiberoRett : csiVerIdrPermanentePeloLibero
     {
-        public zenlelixVerIdrPermanentePeloLiberoRett(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixVerIdrPermanentePeloLiberoRett(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixVerIdrPermanentePeloLiberoRett(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiVerIdrPermanentePeloLiberoRett(csiComponent component) : base(component, 0) { }
+        public csiVerIdrPermanentePeloLiberoRett(csiComponent component, int index) : base(component, index) { }
+        public csiVerIdrPermanentePeloLiberoRett(csiComponent component, int index, bool bInit) : base(component, index) { }
 
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(this.component.getObject(this.zenlelixType()));
-            this.Nome = component.getNextName(this.zenlelixType(), "");
+            copyFrom(this.component.getObject(this.csiType()));
+            this.Nome = component.getNextName(this.csiType(), "");
             // Zero dimensions are replaced with 1 m, so that the section built in getSez is never
             // degenerate.
             if (this.B == 0) this.B = 1;
@@ -33,7 +33,7 @@ namespace selbeZa
             return "VerIdrPermanentePeloLiberoRett";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3267;
         }
@@ -51,7 +51,7 @@ namespace selbeZa
             return sez;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -78,16 +78,16 @@ namespace selbeZa
             {
                 string s = DefNet.checkScabrezza(this.Formula, value);
                 if (!s.Equals(""))
-                    zenlelixActionCommand.ShowMessage(this.component, this, s);
+                    csiActionCommand.ShowMessage(this.component, this, s);
                 else
                     this.setVar("K", value);
             }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixShape2D sh1 = new zenlelixShape2D();
-            sh1.setLink(zenlelixType(), ID);
+            csiShape2D sh1 = new csiShape2D();
+            sh1.setLink(csiType(), ID);
             sh1.setTooltip("Sezione");
 
             this.getSez();
@@ -98,16 +98,16 @@ namespace selbeZa
     }
 
     //Sollevamento fogna
-    public class zenlelixCalcSollevamentoFogna : zenlelixCalcObject
+    public class csiCalcSollevamentoFogna : csiCalcObject
     {
         const string catGenerale = "A) Generale";
         const string catAdduzione = "B) Adduzione";
         const string catVasca = "C) Vasca di accumulo";
         const string catPompa = "D) Pompa";
         const string catMandata = "E) Condotta di mandata";
-        public zenlelixCalcSollevamentoFogna(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCalcSollevamentoFogna(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixCalcSollevamentoFogna(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSollevamentoFogna(csiComponent component) : base(component, 0) { }
+        public csiCalcSollevamentoFogna(csiComponent component, int index) : base(component, index) { }
+        public csiCalcSollevamentoFogna(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -122,8 +122,8 @@ namespace selbeZa
         {
             base.init();
 
-            copyFrom(component.getObject(this.zenlelixType()));
-            this.Nome = component.getNextName(this.zenlelixType(), "");
+            copyFrom(component.getObject(this.csiType()));
+            this.Nome = component.getNextName(this.csiType(), "");
             // A zero is treated as unset and replaced with a default. An explicit zero entered by
             // the user therefore cannot survive init.
             if (this.Dotazione == 0) this.setVar("Dotazione", 350);
@@ -150,7 +150,7 @@ namespace selbeZa
             return "CalcSollevamentoFogna";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3271;
         }
@@ -160,24 +160,24 @@ namespace selbeZa
             return 300;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
                 // On insert the name must not already exist among objects of this type, and it
                 // must not be empty.
-                if (this.component.getDataCount(this.zenlelixType(), "Nome", Nome) > 0)
+                if (this.component.getDataCount(this.csiType(), "Nome", Nome) > 0)
                 {
-                    return zenlelixCheck.getFalse("Nome già utilizzato");
+                    return csiCheck.getFalse("Nome già utilizzato");
                 }
                 if (Nome.Equals(""))
                 {
-                    return zenlelixCheck.getFalse("Nome non assegnato");
+                    return csiCheck.getFalse("Nome non assegnato");
                 }
                 else
-                    zenlelixCheck.getTrue();
+                    csiCheck.getTrue();
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
@@ -188,7 +188,7 @@ namespace selbeZa
             return false;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -345,7 +345,7 @@ namespace selbeZa
     }
 
     //Verifica
-    public class zenlelixVerIdrPermanentePressioneCirc : zenlelixObject
+    public class csiVerIdrPermanentePressioneCirc : csiObject
     {
         public const string catGenerale = "A) Generale";
         public const string catSezione = "B) Sezione";
@@ -354,16 +354,16 @@ namespace selbeZa
 
         private sezCirc sez = null;
 
-        public zenlelixVerIdrPermanentePressioneCirc(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixVerIdrPermanentePressioneCirc(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixVerIdrPermanentePressioneCirc(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiVerIdrPermanentePressioneCirc(csiComponent component) : base(component, 0) { }
+        public csiVerIdrPermanentePressioneCirc(csiComponent component, int index) : base(component, index) { }
+        public csiVerIdrPermanentePressioneCirc(csiComponent component, int index, bool bInit) : base(component, index) { }
 
         public override void setDefault()
         {
             base.setDefault();
 
-            copyFrom(this.component.getObject(this.zenlelixType()));
-            this.Nome = component.getNextName(this.zenlelixType(), "");
+            copyFrom(this.component.getObject(this.csiType()));
+            this.Nome = component.getNextName(this.csiType(), "");
             this.D = 0.3;
             this.Formula = AcqNet._ListofFormulaEx[0];
             this.L = 100;
@@ -375,7 +375,7 @@ namespace selbeZa
             return "VerIdrPermanentePressioneCirc";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3268;
         }
@@ -391,20 +391,20 @@ namespace selbeZa
             return 1330;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // The diameter is checked only on insert and the flow only on verify. Each check runs
             // in just one of the two modes.
-            if (mode == checkMode.insert && D == 0) return zenlelixCheck.getFalse("Diametro nulla");
-            else if (mode == checkMode.verify && Q == 0) return zenlelixCheck.getFalse("Portata nulla");
-            else return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && D == 0) return csiCheck.getFalse("Diametro nulla");
+            else if (mode == checkMode.verify && Q == 0) return csiCheck.getFalse("Portata nulla");
+            else return csiCheck.getTrue();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
             // This is a hard cast, so the source must be of this same class or the cast throws.
-            zenlelixVerIdrPermanentePressioneCirc obj = (zenlelixVerIdrPermanentePressioneCirc)zenlelixObj;
+            csiVerIdrPermanentePressioneCirc obj = (csiVerIdrPermanentePressioneCirc)csiObj;
             this.Link = obj.Link;
             this.Nome = obj.Nome;
             this.Formula = obj.Formula;
@@ -412,18 +412,18 @@ namespace selbeZa
             this.Q = obj.Q;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> _commands = base.getCommands();
+            Dictionary<string, csiActionCommand> _commands = base.getCommands();
             if (_commands == null)
-                _commands = new Dictionary<string, zenlelixActionCommand>();
+                _commands = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand ac = new zenlelixActionCommand(this.component, this);
+            csiActionCommand ac = new csiActionCommand(this.component, this);
             // The command number follows the commands of the base class, so it does not collide
             // with them.
             ac.cmd = _commands.Count + 1;
             ac.bSend2obj = true;
-            ac.ot_type = this.zenlelixType();
+            ac.ot_type = this.csiType();
             ac.objID = this.ID;
             ac.title = "Aggiorna";
             ac.icon = 1087;
@@ -447,7 +447,7 @@ namespace selbeZa
                 return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -515,7 +515,7 @@ namespace selbeZa
                 // message is shown and the old K is kept.
                 string s = AcqNet.checkScabrezza(this.Formula, value);
                 if (!s.Equals(""))
-                    zenlelixActionCommand.ShowMessage(this.component, this, s);
+                    csiActionCommand.ShowMessage(this.component, this, s);
                 else
                     this.setVar("K", value);
             }

@@ -681,7 +681,7 @@ namespace selbeZa
 
             // An unknown formula has no range and always passes. The empty string means the value
             // is valid.
-            if (range != null && !range.Equals("") && !zenlelixRange.inRange(range, K))
+            if (range != null && !range.Equals("") && !csiRange.inRange(range, K))
             {
                 return "Range non valido: " + K.ToString() + " non è incluso in: " + range;
             }

@@ -12,10 +12,10 @@ namespace selbeZa
     /// Stormwater drainage network. Its view modes and commands depend on whether the task manager
     /// reports SS or EI and on application flags.
     /// </summary>
-    public class zenlelixReteDeflusso : zenlelixReteTrasporto
+    public class csiReteDeflusso : csiReteTrasporto
     {
-        public zenlelixReteDeflusso(zenlelixComponent component) : base(component) { }
-        public zenlelixReteDeflusso(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiReteDeflusso(csiComponent component) : base(component) { }
+        public csiReteDeflusso(csiComponent component, int index) : base(component, index) { init(); }
     
         //################################
         //Per istanziare classi dinamicamente ###
@@ -34,7 +34,7 @@ namespace selbeZa
         {
             return "ReteDeflusso";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)EPY_Type.RETE_DEFLUSSO;
         }
@@ -43,7 +43,7 @@ namespace selbeZa
             return (int)EPY_Icons.net_deflusso;
         }
 
-        public override List<zenlelixObjectMsgLink> check()
+        public override List<csiObjectMsgLink> check()
         {
             return null;
         }
@@ -61,26 +61,26 @@ namespace selbeZa
             {
                 viewmode.Add("Modello");
 
-                if (zenlelixTaskManager.isSS())
+                if (csiTaskManager.isSS())
                 {
                     if (getExt().Equals("def")) viewmode.Add("Verifica idraulica");
                 }
-                else if (zenlelixTaskManager.isEI())
+                else if (csiTaskManager.isEI())
                 {
-                    if (zenlelixTaskManager.app.getFlag("FGN.6"))
+                    if (csiTaskManager.app.getFlag("FGN.6"))
                         viewmode.Add("Definizione profili");
 
-                    if (zenlelixTaskManager.app.getFlag("FGN.2"))
+                    if (csiTaskManager.app.getFlag("FGN.2"))
                         viewmode.Add("Verifica idraulica");
 
                     viewmode.Add("Analisi");
 
                     viewmode.Add("Progetto");
 
-                    if (zenlelixTaskManager.app.getFlag("ACQ.12"))
+                    if (csiTaskManager.app.getFlag("ACQ.12"))
                         viewmode.Add("GIS");
 
-                    if (zenlelixTaskManager.app.getFlag("ACQ.9") && zenlelixComponent.bAmbienteSimulazione)
+                    if (csiTaskManager.app.getFlag("ACQ.9") && csiComponent.bAmbienteSimulazione)
                         viewmode.Add("Simulazione");
                 }
             }
@@ -89,8 +89,8 @@ namespace selbeZa
 
         public override object getWizardData()
         {
-            zenlelixWizardDataDefNet data = new zenlelixWizardDataDefNet(component);
-            data.Nome = component.getNextName(zenlelixType(), "");
+            csiWizardDataDefNet data = new csiWizardDataDefNet(component);
+            data.Nome = component.getNextName(csiType(), "");
             // Subcomponent wizard fields are added only when there is exactly one subcomponent.
             if (component.subComponents.Count == 1 && !object.Equals(component.subComponents[0], null))
                 component.subComponents[0].initWizardData(data);
@@ -98,17 +98,17 @@ namespace selbeZa
         }
         public override void setWizardData(object data)
         {
-            zenlelixWizardDataDefNet wdata = (zenlelixWizardDataDefNet)data;
+            csiWizardDataDefNet wdata = (csiWizardDataDefNet)data;
 
             // The wizard writes to the network with index 1, which need not be this instance.
-            zenlelixReteDeflusso rd = (zenlelixReteDeflusso)component.getObject((int)EPY_Type.RETE_DEFLUSSO, 1);
+            csiReteDeflusso rd = (csiReteDeflusso)component.getObject((int)EPY_Type.RETE_DEFLUSSO, 1);
             rd.Nome = wdata.Nome;
             rd.Tipo = wdata.Tipo as string;
 
             if (!object.Equals(wdata.canale, null))
                 component.setDefaultObject(wdata.canale);
 
-            zenlelixLeggePioggia lp = (zenlelixLeggePioggia)component.getObject((int)EPY_Type.LEGGE_PIOGGIA, 1);
+            csiLeggePioggia lp = (csiLeggePioggia)component.getObject((int)EPY_Type.LEGGE_PIOGGIA, 1);
             if (!object.Equals(lp, null))
             {
                 // legpio indexes the rainfall law list directly, so it must be a valid position.
@@ -182,25 +182,25 @@ namespace selbeZa
         /// Children can be edited only in Modello, Default or the unnamed view mode; every other
         /// mode locks them.
         /// </summary>
-        public override bool isEnabledChild(string child, zenlelixDrawMode mode)
+        public override bool isEnabledChild(string child, csiDrawMode mode)
         {
             //in modello si possono modificare tutti gli elementi
             if (!mode.viewmodeName.Equals("Modello") && !mode.viewmodeName.Equals("") && !mode.viewmodeName.Equals("Default"))
                 return false;
             return true;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            if (object.Equals(cmds, null)) cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            if (object.Equals(cmds, null)) cmds = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd;
-            if (zenlelixActionCommand.CheckFlag(this.component, (object)this, "profili", false))
+            csiActionCommand cmd;
+            if (csiActionCommand.CheckFlag(this.component, (object)this, "profili", false))
             {
-                cmd = new zenlelixActionCommand(this.component, (object)this);
+                cmd = new csiActionCommand(this.component, (object)this);
                 cmd.cmd = (int)ECmd.OBJECT;
                 cmd.cmd_cad = (int)ECmd.EDSRV;
-                cmd.ot_type = zenlelixType();
+                cmd.ot_type = csiType();
                 cmd.objID = ID;
                 cmd.icon = (int)EPY_Icons.net_profilo;
                 // The action number is one past the commands already present, so 3 base commands
@@ -216,9 +216,9 @@ namespace selbeZa
             // && binds tighter than ||, so the command appears for SS with a "def" model or for EI
             // with flag FGN.2. This is the same rule that offers the "Verifica idraulica" view
             // mode.
-            if (zenlelixTaskManager.isSS() && getExt().Equals("def") || zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("FGN.2"))
+            if (csiTaskManager.isSS() && getExt().Equals("def") || csiTaskManager.isEI() && csiTaskManager.app.getFlag("FGN.2"))
             {
-                cmd = new zenlelixActionCommand(component, (object)this);
+                cmd = new csiActionCommand(component, (object)this);
                 cmd.cmd = (int)ECmd.DIALOG;
                 cmd.ot_type = (int)EPY_Type.CALCOLO_IDRAULICO_RETE;
                 cmd.objID = 1;
@@ -228,9 +228,9 @@ namespace selbeZa
                 cmd.bCADView = true;
                 cmds.Add(cmd.title, cmd);
             }
-            if (zenlelixTaskManager.isEI())
+            if (csiTaskManager.isEI())
             {
-                cmd = new zenlelixActionCommand(component, (object)this);
+                cmd = new csiActionCommand(component, (object)this);
                 cmd.cmd = (int)ECmd.DIALOG;
                 cmd.ot_type = (int)EPY_Type.FGN_PROGETTO_RETE;
                 cmd.objID = 1;
@@ -241,7 +241,7 @@ namespace selbeZa
                 cmd.bDataTreeView = true;
                 cmds.Add(cmd.title, cmd);
                 
-                cmd = new zenlelixActionCommand(component, (object)this);
+                cmd = new csiActionCommand(component, (object)this);
                 cmd.cmd = (int)ECmd.DIALOG;
                 cmd.ot_type = (int)EPY_Type.COMPUTO_FOGNARIA;
                 cmd.objID = 1;
@@ -253,7 +253,7 @@ namespace selbeZa
             }
             return cmds;
         }
-        public override bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        public override bool isEnabledCommand(string title, csiDrawMode mode)
         {
             //Modello
             if (mode.viewmodeName.Equals("Modello") || mode.viewmodeName.Equals("") || mode.viewmodeName.Equals("Default"))
@@ -263,7 +263,7 @@ namespace selbeZa
                 if (title.Contains("Proprietà")) return true;
                 else if (title.Contains("Check")) return true;
                 else if (title.Contains("schema")) return true;
-                else if (title.Equals("Crea Profilo semplificato")) return (zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("FGN.6"));
+                else if (title.Equals("Crea Profilo semplificato")) return (csiTaskManager.isEI() && csiTaskManager.app.getFlag("FGN.6"));
                 return false;
             }
             //Definizione profili
@@ -271,7 +271,7 @@ namespace selbeZa
             {
                 if (title.Contains("Proprietà")) return true;
                 else if (title.Contains("Check")) return true;
-                else if (title.Equals("Definisci Profilo")) return component.getDataCount((int)EPY_Type.CANALE) > 0 && (zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("FGN.6"));
+                else if (title.Equals("Definisci Profilo")) return component.getDataCount((int)EPY_Type.CANALE) > 0 && (csiTaskManager.isEI() && csiTaskManager.app.getFlag("FGN.6"));
                 return false;
             }
             //verifica idraulica
@@ -280,7 +280,7 @@ namespace selbeZa
                 if (title.Contains("Proprietà")) return true;
                 else if (title.Contains("Check")) return true;
                 else if (title.Contains("Vertici")) return true;
-                else if (title.Contains("Calcolo")) return (zenlelixTaskManager.isSS() && getExt().Equals("def") || zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("FGN.2"));
+                else if (title.Contains("Calcolo")) return (csiTaskManager.isSS() && getExt().Equals("def") || csiTaskManager.isEI() && csiTaskManager.app.getFlag("FGN.2"));
                 return false;
             }
             //verifica statica
@@ -311,7 +311,7 @@ namespace selbeZa
             // View modes not listed above enable every command.
             return true;
         }
-        public override bool isEnabledViewMode(string title, zenlelixDrawMode mode)
+        public override bool isEnabledViewMode(string title, csiDrawMode mode)
         {
             return true;
         }
@@ -327,8 +327,8 @@ namespace selbeZa
             {
                 // Returns true even when no profile is created; the success message appears only
                 // when one is.
-                zenlelixProfilo p = zenlelixProfilo.add(component,3,"", param3);
-                if (p!=null) zenlelixActionCommand.ShowMessage(component, (object)this, "Profilo <" + p.Nome+"> creato con successo");
+                csiProfilo p = csiProfilo.add(component,3,"", param3);
+                if (p!=null) csiActionCommand.ShowMessage(component, (object)this, "Profilo <" + p.Nome+"> creato con successo");
                 return true;
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);
@@ -343,7 +343,7 @@ namespace selbeZa
             // Copies each channel's geometric length and slope into its calculation variables.
             foreach (object obj in component.getObjects((int)EPY_Type.CANALE))
             {
-                zenlelixCanale canale = (zenlelixCanale)obj;
+                csiCanale canale = (csiCanale)obj;
                 if (LungCalcAutom)
                     canale.setVar("lunghezza_calc", canale.Lunghezza);
                 if (PendCalcAutom)
@@ -385,12 +385,12 @@ namespace selbeZa
             }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // These fields are static and shared across objects, so they are cleared before every
             // draw of this network.
-            zenlelixEMTrasporto.territorio = null;
-            zenlelixEMTrasporto.rif = null;
+            csiEMTrasporto.territorio = null;
+            csiEMTrasporto.rif = null;
             base.draw(mode);
         }
 
@@ -400,7 +400,7 @@ namespace selbeZa
             // The model extension loses its first character, so ".def" with index 1 gives the
             // output path followed by def\object.Template.1.docx.
             string template = path + component.getModelExt().Substring(1) + "\\object.Template." + index.ToString() + ".docx";
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, (object)this);
+            csiActionCommand cmd = new csiActionCommand(component, (object)this);
             // Only indexes 1 and 5 print; any other index does nothing. The method always returns
             // an empty string.
             switch (index)
@@ -409,7 +409,7 @@ namespace selbeZa
                     // An uncalculated network can still be printed once the user confirms.
                     if (component.bCalculate == false)
                     {
-                        if (!zenlelixActionCommand.ShowQueryYesNo(this.component, (object)this, "La rete non è calcolata. Continuare?")) return "";
+                        if (!csiActionCommand.ShowQueryYesNo(this.component, (object)this, "La rete non è calcolata. Continuare?")) return "";
                     }
                     cmd.PrintProcess(title, printRelazioneCalcolo, template, mode);
                     break;
@@ -421,17 +421,17 @@ namespace selbeZa
         }
         public string printRelazioneCalcolo(string template, int mode)
         {
-            if(zenlelixTaskManager.isEI())
+            if(csiTaskManager.isEI())
             {
                 // The design object is refreshed for printing only in EI, and only if it exists.
-                zenlelixObject object_FGN_Progetto = component.getObject((int)EPY_Type.FGN_PROGETTO, 1);
+                csiObject object_FGN_Progetto = component.getObject((int)EPY_Type.FGN_PROGETTO, 1);
                 if(object_FGN_Progetto!=null)
                     object_FGN_Progetto.recalc("@print");
             }
 
             string path;
-            zenlelixObject mod;
-            zenlelixLeggePioggia pioggia;
+            csiObject mod;
+            csiLeggePioggia pioggia;
 
             component.printProcess = 0; component.printProcessLabel = "Check tipologie...";
             // Runs after recalc("@print") so that the copied lengths and slopes come from the
@@ -446,7 +446,7 @@ namespace selbeZa
             // Without the hydraulic calculation object or a rainfall law, nothing is printed and
             // an empty string is returned.
             if (object.Equals(mod, null)) return "";
-            pioggia = (zenlelixLeggePioggia)component.getObject((int)EPY_Type.LEGGE_PIOGGIA, 1);
+            pioggia = (csiLeggePioggia)component.getObject((int)EPY_Type.LEGGE_PIOGGIA, 1);
             if (object.Equals(pioggia, null)) return "";
 
             int i = ExtStrings.indexOf(pioggia.Descrizione, LegPio._ListofTipoLeggePioggia);
@@ -466,15 +466,15 @@ namespace selbeZa
                 // entry gives -1 and is reported as unknown. A compartment at position 3 selects
                 // LeggePioggia4_2.docx.
                 int k = ExtStrings.indexOf(pioggia.Compartimento, LegPio._ListofCompartimenti) - 1;
-                if (k == -1) { zenlelixActionCommand.ShowMessage(component, (object)this, "Compartimento sconosciuto: " + pioggia.Compartimento); return ""; }
+                if (k == -1) { csiActionCommand.ShowMessage(component, (object)this, "Compartimento sconosciuto: " + pioggia.Compartimento); return ""; }
                 template_LP = path + "LeggePioggia4_" + k.ToString() + ".docx";              
             }
 
-            if (!File.Exists(template_LP)) { zenlelixActionCommand.ShowMessage(component, (object)this, "Impossibile trovare il template: " + template_LP); return ""; }
+            if (!File.Exists(template_LP)) { csiActionCommand.ShowMessage(component, (object)this, "Impossibile trovare il template: " + template_LP); return ""; }
 
             component.printProcess = 15;
 
-            zenlelixPrintDocument printLP = new zenlelixPrintDocument(component, "LeggePioggia", pioggia.index); printLP.setFormatExt("docx");
+            csiPrintDocument printLP = new csiPrintDocument(component, "LeggePioggia", pioggia.index); printLP.setFormatExt("docx");
             printLP.open(template_LP); 
             printLP.expandTables(true);
             printLP.convertText();
@@ -525,7 +525,7 @@ namespace selbeZa
                 {
                     component.UpdateUtilizzoTipologie(filter, "Canale");
 
-                    zenlelixPrintDocument printTipologia = new zenlelixPrintDocument(component, "Tipologia", 1); printTipologia.setFormatExt("docx");
+                    csiPrintDocument printTipologia = new csiPrintDocument(component, "Tipologia", 1); printTipologia.setFormatExt("docx");
                     printTipologia.addFilter((int)EPY_Type.TIPOLOGIA, "Utilizzata=true");
 
                     printTipologia.open(t);
@@ -537,13 +537,13 @@ namespace selbeZa
             }
 
             component.printProcess = 20;
-            zenlelixPrintDocument print = new zenlelixPrintDocument(component, "ReteDeflusso", index);
-            print.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+            csiPrintDocument print = new csiPrintDocument(component, "ReteDeflusso", index);
+            print.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
 
             // Mode 1 switches to the edit format (default docx); any other mode keeps the view
             // format (default pdf).
             if (mode == 1)
-                print.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                print.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
             // The output name is active file parts 3 and 2 joined, then ".Relazione di calcolo."
             // and the format extension.
@@ -593,23 +593,23 @@ namespace selbeZa
         }
         public string printRelazioneLeggePioggia(string template, int mode)
         {
-            zenlelixLeggePioggia pioggia = (zenlelixLeggePioggia)component.getObject((int)EPY_Type.LEGGE_PIOGGIA, 1);
+            csiLeggePioggia pioggia = (csiLeggePioggia)component.getObject((int)EPY_Type.LEGGE_PIOGGIA, 1);
             if (object.Equals(pioggia, null)) return "";
 
-            zenlelixStazionePioggia staz = (zenlelixStazionePioggia)component.getObject((int)EPY_Type.STAZIONE_PIOGGIA, "Nome", pioggia.Stazione);
+            csiStazionePioggia staz = (csiStazionePioggia)component.getObject((int)EPY_Type.STAZIONE_PIOGGIA, "Nome", pioggia.Stazione);
             // The station named by the rainfall law becomes current; if no station matches, the
             // current one is left as it was.
             if (!object.Equals(staz, null))
                 component.setCurrentObject((int)EPY_Type.STAZIONE_PIOGGIA, staz.index);
 
-            zenlelixPrintDocument print = new zenlelixPrintDocument(component, "LeggePioggia", 1);
+            csiPrintDocument print = new csiPrintDocument(component, "LeggePioggia", 1);
 
             // Mode 0 selects the view format and every other mode selects the edit format, whereas
             // printRelazioneCalcolo switches only on mode 1.
             if (mode == 0) //lancio viewer
-                print.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+                print.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
             else //lancio editor
-                print.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                print.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
             string fileout = component.getActiveFileName(3) + component.getActiveFileName(2) + @".Relazione legge di pioggia." + print.formatExt;
             
@@ -648,14 +648,14 @@ namespace selbeZa
     /// Road network. Its check compares each road's alignment elements with limits derived from
     /// speed, road type and setting.
     /// </summary>
-    public class zenlelixReteStradale : zenlelixReteTrasporto
+    public class csiReteStradale : csiReteTrasporto
     {
-        public zenlelixReteStradale(zenlelixComponent component) : base(component) { }
-        public zenlelixReteStradale(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiReteStradale(csiComponent component) : base(component) { }
+        public csiReteStradale(csiComponent component, int index) : base(component, index) { init(); }
         /// <summary>
         /// With bInit false, init is skipped, so _ListofTipo is not replaced by the road list.
         /// </summary>
-        public zenlelixReteStradale(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiReteStradale(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         //################################
         //Per istanziare classi dinamicamente ###
@@ -674,7 +674,7 @@ namespace selbeZa
         {
             return "ReteStradale";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)EPY_Type.RETE_STRADALE;
         }
@@ -698,19 +698,19 @@ namespace selbeZa
         /// <summary>
         /// Clears the component messages on every call and returns the rebuilt list.
         /// </summary>
-        public override List<zenlelixObjectMsgLink> check()
+        public override List<csiObjectMsgLink> check()
         {
             component.clearMessages();
             component.addMessage("CHECK NORMATIVA");
 
             component.addMessage("-check elementi di tracciato");
             
-            zenlelixObject[] strs = component.getObjects((int)EPY_Type.STRADA);
+            csiObject[] strs = component.getObjects((int)EPY_Type.STRADA);
             if (!object.Equals(strs, null))
             {
-                foreach (zenlelixObject tmp in strs)
+                foreach (csiObject tmp in strs)
                 {
-                    zenlelixStrada strada = tmp as zenlelixStrada;
+                    csiStrada strada = tmp as csiStrada;
                     component.addMessage("STRADA: " + strada.Nome);
                     component.addMessage("Vp max: "+strada.Vmax.ToString());
                     component.addMessage("Vp min: " + strada.Vmin.ToString());
@@ -730,26 +730,26 @@ namespace selbeZa
                     component.addMessage("R25: " + ExtConvert.ToString(R25));
 
                     // An element belongs to a road when its Elemento value equals the road name.
-                    zenlelixObject[] p_s = component.getObjects((int)EPY_Type.ELEMENTO_TRACCIATO, "Elemento", strada.Nome);
+                    csiObject[] p_s = component.getObjects((int)EPY_Type.ELEMENTO_TRACCIATO, "Elemento", strada.Nome);
                     if (!object.Equals(p_s, null))
                     {
-                        foreach (zenlelixObject p_tmp in p_s)
+                        foreach (csiObject p_tmp in p_s)
                         {
-                            zenlelixElementoTracciato el = p_tmp as zenlelixElementoTracciato;
+                            csiElementoTracciato el = p_tmp as csiElementoTracciato;
                             // Types are compared exactly and case-sensitively, and elements of any
                             // other type are not checked. The limits are strict, so a length equal
                             // to Lmin or Lmax passes.
                             if (el.Tipo.Equals("rettifilo"))
                             {
                                 if (el.Lunghezza < Lmin)
-                                   component.addWarning(new zenlelixObjectMsgLink("il rettifilo ha una lunghezza inferiore a quella minima: " + ExtConvert.ToString(el.Lunghezza), el.zenlelixType(), el.ID));
+                                   component.addWarning(new csiObjectMsgLink("il rettifilo ha una lunghezza inferiore a quella minima: " + ExtConvert.ToString(el.Lunghezza), el.csiType(), el.ID));
                                 if (el.Lunghezza > Lmax)
-                                    component.addWarning(new zenlelixObjectMsgLink("il rettifilo ha una lunghezza superiore a quella massima: " + ExtConvert.ToString(el.Lunghezza), el.zenlelixType(), el.ID));
+                                    component.addWarning(new csiObjectMsgLink("il rettifilo ha una lunghezza superiore a quella massima: " + ExtConvert.ToString(el.Lunghezza), el.csiType(), el.ID));
                             }
                             else if (el.Tipo.Equals("curva circolare"))
                             {
                                 if (el.Raggio < Rmin)
-                                    component.addWarning(new zenlelixObjectMsgLink("la curva circolare ha un raggio inferiore a quello minimo: " + ExtConvert.ToString(el.Raggio), el.zenlelixType(), el.ID));
+                                    component.addWarning(new csiObjectMsgLink("la curva circolare ha un raggio inferiore a quello minimo: " + ExtConvert.ToString(el.Raggio), el.csiType(), el.ID));
                             }
                         }
                     }
@@ -777,16 +777,16 @@ namespace selbeZa
             Hide.Remove("NPuntiSezione");
             return Hide.ToArray();
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            if (object.Equals(cmds, null)) cmds = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand cmd;
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            if (object.Equals(cmds, null)) cmds = new Dictionary<string, csiActionCommand>();
+            csiActionCommand cmd;
             
-            cmd = new zenlelixActionCommand(component, (object)this);
+            cmd = new csiActionCommand(component, (object)this);
             // Here cmds.Count + 1 is stored as the command code itself, not as an action number.
             cmd.cmd = cmds.Count + 1; cmd.bSend2obj = true;
-            cmd.ot_type = zenlelixType(); cmd.objID = ID;
+            cmd.ot_type = csiType(); cmd.objID = ID;
             cmd.icon = (int)EPY_Icons.verifica_tracciato;
             cmd.title = "Analizza"; cmd.tooltip = "Analizza tracciati";
             cmd.bCADView = true; cmd.bDataEditView = true; cmd.bDataListView = true;
@@ -799,10 +799,10 @@ namespace selbeZa
             string title = component.getCommandKey(getCommands(),action);
             if(title.StartsWith("Analizza"))
             {
-                  zenlelixActionCommand cmd = new zenlelixActionCommand(this.component, sender);
-                  // The component must be a zenlelixRoadNet; the cast throws InvalidCastException
+                  csiActionCommand cmd = new csiActionCommand(this.component, sender);
+                  // The component must be a csiRoadNet; the cast throws InvalidCastException
                   // otherwise.
-                  cmd.CalculateProcess("Calcola", ((zenlelixRoadNet)((zenlelixObject)this).component).AnalisiTracciati, 0);
+                  cmd.CalculateProcess("Calcola", ((csiRoadNet)((csiObject)this).component).AnalisiTracciati, 0);
                 return true;
             }
             return base.ExecuteAction(sender,action,param1,param2,param3);
@@ -841,14 +841,14 @@ namespace selbeZa
             }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (getViewModeLabel(mode).Equals("Definizione profili"))
             {
                 // Section traces are read with 1-based indexes, up to and including the count.
                 for (int i = 1; i <= component.getDataCount((int)EPY_Type.TRACCIATO_SEZIONE); i++)
                 {
-                    zenlelixProfilo traccia = (zenlelixProfilo)component.getObject((int)EPY_Type.TRACCIATO_SEZIONE, i);
+                    csiProfilo traccia = (csiProfilo)component.getObject((int)EPY_Type.TRACCIATO_SEZIONE, i);
                     // Only traces with at least two elements get a layer change, and this view
                     // mode never reaches base.draw.
                     if (!object.Equals(traccia.Elementi, null) && traccia.Elementi.Length > 1)

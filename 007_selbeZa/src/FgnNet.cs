@@ -674,7 +674,7 @@ namespace selbeZa
                 range = "[0.01;3]";
             // An empty result means the value is in range or the formula has no range.
             if (!Equals(range, null) && !range.Equals(""))
-                if (selbeZa.zenlelixRange.inRange(range, K) == false)
+                if (selbeZa.csiRange.inRange(range, K) == false)
                     return "Range non valido: " + K.ToString() + " non è incluso in: " + range;
             return "";
         }

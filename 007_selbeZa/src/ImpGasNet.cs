@@ -65,7 +65,7 @@ namespace selbeZa
             public int num;
             public int num1;
             public int num2;
-            public zenlelixColor color;
+            public csiColor color;
             public double di;
             public double Qv;
             public double L;

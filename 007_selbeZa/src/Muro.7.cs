@@ -1,5 +1,5 @@
-using zenlelixIO;
-using zenlelixParameter;
+using csiIO;
+using csiParameter;
 using System;
 using System.Collections.Generic;
 
@@ -517,8 +517,8 @@ namespace selbeZa
 
         public void setOpzioniFessurazione(string ambiente, string armatura)
         {
-            AmbFess = zenlelixParameter.ExtStrings.indexOf(ambiente, selbeZa.NTC08._ListofTipoAmbiente);
-            ArmFess = zenlelixParameter.ExtStrings.indexOf(armatura, selbeZa.NTC08._ListofTipoArmatura);
+            AmbFess = csiParameter.ExtStrings.indexOf(ambiente, selbeZa.NTC08._ListofTipoAmbiente);
+            ArmFess = csiParameter.ExtStrings.indexOf(armatura, selbeZa.NTC08._ListofTipoArmatura);
         }
 
         //GET

@@ -1,8 +1,8 @@
 using System;
-using zenlelixMath;
-using zenlelixOut;
-using zenlelixParameter;
-using zenlelixUtil;
+using csiMath;
+using csiOut;
+using csiParameter;
+using csiUtil;
 
 /// <summary>
 /// Descrizione di riepilogo per Plinto.

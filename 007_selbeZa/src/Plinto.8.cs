@@ -1,4 +1,4 @@
-using zenlelixParameter;
+using csiParameter;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using selbeZa;

@@ -9,19 +9,19 @@ namespace selbeZa
 	/// Holds only the Selezione choice, as a single object of its type. calc hands every value back
 	/// unchanged, and the command list is always empty.
 	/// </summary>
-	public class zenlelixProgettoReteDeflusso : zenlelixObject
+	public class csiProgettoReteDeflusso : csiObject
 	{
 		public const string catGenerale = "A) Generale";
-		private zenlelixDefNet _component;
-		public zenlelixProgettoReteDeflusso(zenlelixComponent component)
+		private csiDefNet _component;
+		public csiProgettoReteDeflusso(csiComponent component)
 		: base(component, 0)
 		{
-			_component = (zenlelixDefNet)component;
+			_component = (csiDefNet)component;
 		}
-		public zenlelixProgettoReteDeflusso(zenlelixComponent component, int index)
+		public csiProgettoReteDeflusso(csiComponent component, int index)
 		: base(component, index)
 		{
-			_component = (zenlelixDefNet)component;
+			_component = (csiDefNet)component;
 		}
 		public override void setDefault()
 		{
@@ -31,7 +31,7 @@ namespace selbeZa
 		{
 			return "ProgettoReteDeflusso";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return objectType.otwater_ReteDeflusso;
 		}
@@ -43,9 +43,9 @@ namespace selbeZa
 		{
 			return (int)iconsys.iwater_network;
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			return new Dictionary<string, zenlelixActionCommand>();
+			return new Dictionary<string, csiActionCommand>();
 		}
 		[Description("Seleziona tutta la rete o una parte di essa")]
 		[Category("A) Generale"), TypeConverter(typeof(ProgettoReteDeflussoStringConverter))]
@@ -91,9 +91,9 @@ namespace selbeZa
 		{
 			// The list is offered only for Selezione on this class; any other property gets null.
 			// Exclusive values limit the property grid to these entries.
-			if (context.PropertyDescriptor.ComponentType.Name == "zenlelixProgettoReteDeflusso" && context.PropertyDescriptor.Name == "Selezione")
+			if (context.PropertyDescriptor.ComponentType.Name == "csiProgettoReteDeflusso" && context.PropertyDescriptor.Name == "Selezione")
 			{
-				return new StandardValuesCollection(zenlelixProgettoReteDeflusso._ListofSelezione);
+				return new StandardValuesCollection(csiProgettoReteDeflusso._ListofSelezione);
 			}
 			return null;
 		}

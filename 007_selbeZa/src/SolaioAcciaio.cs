@@ -1,6 +1,6 @@
 using System;
-using zenlelixParameter;
-using zenlelixUtil;
+using csiParameter;
+using csiUtil;
 
 namespace selbeZa
 {

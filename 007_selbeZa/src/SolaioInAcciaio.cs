@@ -1,6 +1,6 @@
 namespace selbeZa {
   public class SolaioInAcciaio: Solaio {
-    public zenlelixParameter.ParametersList Acciaio;
+    public csiParameter.ParametersList Acciaio;
     public SolaioInAcciaio(bool bLog) : base(bLog) {
     }
     /// <summary>

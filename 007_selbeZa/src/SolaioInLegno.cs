@@ -1,6 +1,6 @@
 namespace selbeZa {
   public class SolaioInLegno: Solaio {
-    public zenlelixParameter.ParametersList Legno;
+    public csiParameter.ParametersList Legno;
     public SolaioInLegno(bool bLog) : base(bLog) {
     }
     /// <summary>

@@ -1,8 +1,8 @@
-using zenlelixStruct;
-using zenlelixParameter;
-using zenlelixProfili;
-using zenlelixVerCA;
-using zenlelixVerLegno;
+using csiStruct;
+using csiParameter;
+using csiProfili;
+using csiVerCA;
+using csiVerLegno;
 
 using System;
 using System.Runtime.ConstrainedExecution;

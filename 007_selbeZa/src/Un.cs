@@ -7,13 +7,13 @@ namespace selbeZa
     /// <summary>
     /// Element category, object type 105. It carries only a description.
     /// </summary>
-    public class zenlelixCategoriaElemento : zenlelixObject
+    public class csiCategoriaElemento : csiObject
     {
-        public zenlelixCategoriaElemento(zenlelixComponent component) : base(component, 0)
+        public csiCategoriaElemento(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixCategoriaElemento(zenlelixComponent component, int index) : base(component, index)
+        public csiCategoriaElemento(csiComponent component, int index) : base(component, index)
         {
         }
 
@@ -30,7 +30,7 @@ namespace selbeZa
             return "Categorie Elemento";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 105;
         }
@@ -45,19 +45,19 @@ namespace selbeZa
     }
 
     /// <summary>
-    /// Chamber element. It adds nothing to zenlelixDistributionFlowElement.
+    /// Chamber element. It adds nothing to csiDistributionFlowElement.
     /// </summary>
-    public class zenlelixDistributionChamberElement : zenlelixDistributionFlowElement
+    public class csiDistributionChamberElement : csiDistributionFlowElement
     {
-        public zenlelixDistributionChamberElement(zenlelixComponent component) : base(component, 0)
+        public csiDistributionChamberElement(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixDistributionChamberElement(zenlelixComponent component, int index) : base(component, index)
+        public csiDistributionChamberElement(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixDistributionChamberElement(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDistributionChamberElement(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -74,20 +74,20 @@ namespace selbeZa
     }
 
     /// <summary>
-    /// Plant element tied to a floor by name. It implements IZenlelixElementoImpianto with neutral
+    /// Plant element tied to a floor by name. It implements ICsiElementoImpianto with neutral
     /// defaults: every property is 0, and there is no next or previous element.
     /// </summary>
-    public class zenlelixDistributionElement : zenlelixElement, IZenlelixElementoImpianto
+    public class csiDistributionElement : csiElement, ICsiElementoImpianto
     {
-        public zenlelixDistributionElement(zenlelixComponent component) : base(component, 0)
+        public csiDistributionElement(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixDistributionElement(zenlelixComponent component, int index) : base(component, index)
+        public csiDistributionElement(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixDistributionElement(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDistributionElement(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -119,7 +119,7 @@ namespace selbeZa
         {
             if (varname.Equals("Piano"))
             {
-                zenlelixObject obj = zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona elemento", 400, "", true);
+                csiObject obj = csiActionCommand.SelectByListEditor(component, this, "Seleziona elemento", 400, "", true);
                 return !object.Equals(obj, null) ? obj.getVarS("Nome") : "";
             }
             else
@@ -127,30 +127,30 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// The source must be a zenlelixDistributionElement. Any other type throws
+        /// The source must be a csiDistributionElement. Any other type throws
         /// InvalidCastException after base.copyFrom has run.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            zenlelixDistributionElement obj = (zenlelixDistributionElement)zenlelixObj;
+            csiDistributionElement obj = (csiDistributionElement)csiObj;
             Piano = obj.Piano;
         }
 
         /// <summary>
         /// Membership is an ordinal, case-sensitive match of the floor's Nome with Piano.
         /// </summary>
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
             return piano.getVarS("Nome").Equals(Piano);
         }
 
-        public zenlelixObject getObjPiano()
+        public csiObject getObjPiano()
         {
             return component.getObject(400, "Nome", Piano);
         }
-        public zenlelixObject getObjVano()
+        public csiObject getObjVano()
         {
             return null;
         }
@@ -163,7 +163,7 @@ namespace selbeZa
         /// <summary>
         /// The base value is 0, whatever name, direction or end is asked for.
         /// </summary>
-        public virtual double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public virtual double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             return 0;
         }
@@ -175,7 +175,7 @@ namespace selbeZa
         public virtual point3D getImpiantoPoint(int drawmode)
         {
             point3D p = getPoint(drawmode);
-            zenlelixObject _piano = getObjPiano();
+            csiObject _piano = getObjPiano();
             if (_piano != null) p.z += _piano.getVarD("quota_pc");
 
             return p;
@@ -184,12 +184,12 @@ namespace selbeZa
         /// <summary>
         /// null means there is no connected element in that direction.
         /// </summary>
-        public virtual IZenlelixElementoImpianto getImpiantoNext()
+        public virtual ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
 
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious()
+        public virtual ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
@@ -198,31 +198,31 @@ namespace selbeZa
         /// Stores X and Y for the current mode. In plan, only a type 400 view object sets Piano; in
         /// a plant schematic, Y is matched against Z. Always returns true.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixObject drawobject = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = getRif(drawobject);
+            csiObject drawobject = component.getDrawObject(mode.view);
+            csiRifInfo rif = getRif(drawobject);
 
             setX(mode.drawmode, X);
             setY(mode.drawmode, Y);
 
-            if (mode.drawmode == zenlelixDrawMode.DRAW_PIANTA)
+            if (mode.drawmode == csiDrawMode.DRAW_PIANTA)
             {
-                if (drawobject.zenlelixType() == 400) Piano = drawobject.getVarS("Nome");
+                if (drawobject.csiType() == 400) Piano = drawobject.getVarS("Nome");
             }
-            else if (mode.drawmode == zenlelixDrawMode.DRAW_SCHEMA)
+            else if (mode.drawmode == csiDrawMode.DRAW_SCHEMA)
             {
 
-                if (drawobject.isSubClassOf("selbeZa.zenlelixImpianto"))
+                if (drawobject.isSubClassOf("selbeZa.csiImpianto"))
                 {
-                    zenlelixObject _impianti = component.getObject(400);
+                    csiObject _impianti = component.getObject(400);
                     if (_impianti != null)
                     {
-                        zenlelixObject obj = _impianti.selectObject("Z", Y);
+                        csiObject obj = _impianti.selectObject("Z", Y);
                         if (obj != null) Piano = obj.getVarS("Nome");
                     }
                 }
-                else if (drawobject.zenlelixType() == 400)
+                else if (drawobject.csiType() == 400)
                 {
                     Piano = drawobject.getVarS("Nome");
                 }
@@ -237,10 +237,10 @@ namespace selbeZa
         /// Points are made relative to the view object's base point and always stored as an area.
         /// Piano changes only when that succeeds.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixObjectLink olink = new zenlelixObjectLink(mode.view.getZenlelixObject());
-            zenlelixObject drawobject = olink.getZenlelixObject(component);
+            csiObjectLink olink = new csiObjectLink(mode.view.getCsiObject());
+            csiObject drawobject = olink.getCsiObject(component);
             if (drawobject != null)
             {
                 point3D basep = drawobject.getBasePoint();
@@ -250,27 +250,27 @@ namespace selbeZa
                     Y[i] -= basep.y;
                 }
 
-                bool b = zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+                bool b = csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
                 if (b)
                 {
-                    zenlelixObject obj = component.getDrawObject(mode.view);
-                    if (mode.drawmode == zenlelixDrawMode.DRAW_PIANTA)
+                    csiObject obj = component.getDrawObject(mode.view);
+                    if (mode.drawmode == csiDrawMode.DRAW_PIANTA)
                     {
-                        if (obj.zenlelixType() == 400) Piano = obj.getVarS("Nome");
+                        if (obj.csiType() == 400) Piano = obj.getVarS("Nome");
                     }
-                    else if (mode.drawmode == zenlelixDrawMode.DRAW_SCHEMA)
+                    else if (mode.drawmode == csiDrawMode.DRAW_SCHEMA)
                     {
                         //posiziona elemento su piano
-                        if (obj.isSubClassOf("selbeZa.zenlelixImpianto"))
+                        if (obj.isSubClassOf("selbeZa.csiImpianto"))
                         {
-                            zenlelixObject _impianti = component.getObject(400);
+                            csiObject _impianti = component.getObject(400);
                             if (_impianti != null)
                             {
-                                zenlelixObject _piano = _impianti.selectObject("Z", Y[0]);
+                                csiObject _piano = _impianti.selectObject("Z", Y[0]);
                                 if (_piano != null) Piano = _piano.getVarS("Nome");
                             }
                         }
-                        else if (obj.zenlelixType() == 400)
+                        else if (obj.csiType() == 400)
                         {
                             Piano = obj.getVarS("Nome");
                         }
@@ -283,7 +283,7 @@ namespace selbeZa
         }
     }
 
-    public class zenlelixDistributionFlowElement : zenlelixDistributionElement
+    public class csiDistributionFlowElement : csiDistributionElement
     {
         /// <summary>
         /// Static, so every flow element in the process shares one counter for automatic schematic
@@ -297,15 +297,15 @@ namespace selbeZa
         /// </summary>
         public static string[] _ListofTipo = { "(non assegnato)" };
 
-        public zenlelixDistributionFlowElement(zenlelixComponent component) : base(component, 0)
+        public csiDistributionFlowElement(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixDistributionFlowElement(zenlelixComponent component, int index) : base(component, index)
+        public csiDistributionFlowElement(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixDistributionFlowElement(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDistributionFlowElement(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -372,10 +372,10 @@ namespace selbeZa
         /// Hooks for subclasses that do nothing here. draw calls createConnessioni with bForce
         /// false.
         /// </summary>
-        public virtual void updateConnessioni(zenlelixDrawMode mode)
+        public virtual void updateConnessioni(csiDrawMode mode)
         {
         }
-        public virtual void createConnessioni(zenlelixDrawMode mode, bool bForce)
+        public virtual void createConnessioni(csiDrawMode mode, bool bForce)
         {
         }
 
@@ -383,84 +383,84 @@ namespace selbeZa
         /// Every view moves the element as a point. In the schematic, the floor is then derived
         /// again from the new position.
         /// </summary>
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             //Move point
-            zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+            csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
 
-            if (mode.drawmode == zenlelixDrawMode.DRAW_SCHEMA)
+            if (mode.drawmode == csiDrawMode.DRAW_SCHEMA)
             {
                 //posiziona elemento su piano
-                zenlelixObject drawobject = component.getDrawObject(mode.view);
-                if (drawobject.isSubClassOf("selbeZa.zenlelixImpianto"))
+                csiObject drawobject = component.getDrawObject(mode.view);
+                if (drawobject.isSubClassOf("selbeZa.csiImpianto"))
                 {
-                    zenlelixObject impianti = component.getObject(400);
+                    csiObject impianti = component.getObject(400);
                     if (impianti != null)
                     {
                         // Uses Y after the move, so a vertical drag in a plant schematic can
                         // change the floor.
-                        zenlelixObject piano = impianti.selectObject("Z", getY(mode.drawmode));
+                        csiObject piano = impianti.selectObject("Z", getY(mode.drawmode));
                         if (piano != null)
                         {
                             Piano = piano.getVarS("Nome");
                         }
                     }
                 }
-                else if (drawobject.zenlelixType() == 400)
+                else if (drawobject.csiType() == 400)
                 {
                     Piano = drawobject.getVarS("Nome");
                 }
             }
         }
 
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
             string graphType = "pianta";
             IEdsCADView view = req.view as IEdsCADView;
-            if (view.getDrawMode() == zenlelixDrawMode.DRAW_SCHEMA)
+            if (view.getDrawMode() == csiDrawMode.DRAW_SCHEMA)
                 graphType = "schema";
 
             if (getGeometryType(graphType).Equals("puntuale"))
             {
-                return zenlelixRappresentazionePunto.newGraphObject(this, req);
+                return csiRappresentazionePunto.newGraphObject(this, req);
             }
             else if (getGeometryType(graphType).Equals("lineare"))
             {
-                return zenlelixRappresentazioneMultiLinea.newGraphObject(this, req);
+                return csiRappresentazioneMultiLinea.newGraphObject(this, req);
             }
             else if (getGeometryType(graphType).Equals("areale"))
             {
-                return zenlelixRappresentazioneArea.newGraphObject(this, req);
+                return csiRappresentazioneArea.newGraphObject(this, req);
             }
             return false;
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixObject drawobject = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = getRif(drawobject);
+            csiObject drawobject = component.getDrawObject(mode.view);
+            csiRifInfo rif = getRif(drawobject);
 
             setX(mode.drawmode, X);
             setY(mode.drawmode, Y);
 
-            if (mode.drawmode == zenlelixDrawMode.DRAW_SCHEMA)
+            if (mode.drawmode == csiDrawMode.DRAW_SCHEMA)
 
             {
                 //posiziona elemento su piano
-                drawobject.isSubClassOf("selbeZa.zenlelixImpianto");
+                drawobject.isSubClassOf("selbeZa.csiImpianto");
                 // In the schematic, the floor is looked up from Y whatever object is drawn. In
                 // plan, only a type 400 view object sets it.
-                zenlelixObject _impianti = component.getObject(400);
+                csiObject _impianti = component.getObject(400);
                 if (_impianti != null)
                 {
-                    zenlelixObject _piano = _impianti.selectObject("Z", Y);
+                    csiObject _piano = _impianti.selectObject("Z", Y);
                     if (_piano != null) Piano = _piano.getVarS("Nome");
                 }
 
             }
-            else if (mode.drawmode == zenlelixDrawMode.DRAW_PIANTA)
+            else if (mode.drawmode == csiDrawMode.DRAW_PIANTA)
             {
-                if (drawobject.zenlelixType() == 400) Piano = drawobject.getVarS("Nome");
+                if (drawobject.csiType() == 400) Piano = drawobject.getVarS("Nome");
             }
 
             return true;
@@ -469,64 +469,64 @@ namespace selbeZa
         /// <summary>
         /// Always a point shape in 3D, whatever the geometry type.
         /// </summary>
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
-            return zenlelixRappresentazionePunto.getShape3D(this, mode, rif);
+            return csiRappresentazionePunto.getShape3D(this, mode, rif);
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            string graphType = zenlelixObject.getGraphType(mode.drawmode);
+            string graphType = csiObject.getGraphType(mode.drawmode);
 
             if (getGeometryType(graphType).Equals("puntuale"))
             {
-                return zenlelixRappresentazionePunto.getShape2D(this, mode, rif);
+                return csiRappresentazionePunto.getShape2D(this, mode, rif);
             }
             else if (getGeometryType(graphType).Equals("lineare"))
             {
-                return zenlelixRappresentazioneMultiLinea.getShape2D(this, mode, rif);
+                return csiRappresentazioneMultiLinea.getShape2D(this, mode, rif);
             }
             else if (getGeometryType(graphType).Equals("areale"))
             {
-                return zenlelixRappresentazioneArea.getShape2D(this, mode, rif);
+                return csiRappresentazioneArea.getShape2D(this, mode, rif);
             }
             return null;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject drawobject = component.getDrawObject(mode.view);
+            csiObject drawobject = component.getDrawObject(mode.view);
             string Name = getLayerName(mode);
 
-            mode.view.addLayer(Name, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(Name, csiColor.foreground, 0, true);
             string savelayer = mode.view.changeLayer(Name);
 
-            if (mode.drawmode == zenlelixDrawMode.DRAW_PIANTA)
+            if (mode.drawmode == csiDrawMode.DRAW_PIANTA)
             {
-                zenlelixRifInfo rif = getRif(drawobject);
-                zenlelixShape2D shape = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(drawobject);
+                csiShape2D shape = getShape2D(mode, rif);
                 if (shape != null) shape.draw(mode.cadView());
             }
-            else if (mode.drawmode == zenlelixDrawMode.DRAW_3D_VIEW)
+            else if (mode.drawmode == csiDrawMode.DRAW_3D_VIEW)
             {
-                zenlelixRifInfo rif = getRif(drawobject);
+                csiRifInfo rif = getRif(drawobject);
                 // The height is raised by the floor's quota_pc. With no floor found, the shape
                 // stays at the reference height.
-                zenlelixObject _piano = getObjPiano();
+                csiObject _piano = getObjPiano();
                 if (_piano != null)
                     rif.z += _piano.getVarD("quota_pc");
 
-                zenlelixShape3D shape = getShape3D(mode, rif);
+                csiShape3D shape = getShape3D(mode, rif);
                 if (shape != null) shape.drawSolid(mode.cadView());
             }
-            else if (mode.drawmode == zenlelixDrawMode.DRAW_VERTICAL_SECTION_VIEW)
+            else if (mode.drawmode == csiDrawMode.DRAW_VERTICAL_SECTION_VIEW)
             {
-                zenlelixRifInfo rif = getRif(drawobject);
+                csiRifInfo rif = getRif(drawobject);
 
-                zenlelixShape2D shape = getShape2D(mode, rif);
+                csiShape2D shape = getShape2D(mode, rif);
                 if (shape != null) shape.draw(mode.cadView());
             }
-            else if (mode.drawmode == zenlelixDrawMode.DRAW_SCHEMA)
+            else if (mode.drawmode == csiDrawMode.DRAW_SCHEMA)
             {
                 if (getGeometryType("schema").Equals("puntuale"))
                 {
@@ -539,7 +539,7 @@ namespace selbeZa
                         setX(mode.drawmode, ++posLogX);
                         if (!Piano.Equals(""))
                         {
-                            zenlelixObject _piano = getObjPiano();
+                            csiObject _piano = getObjPiano();
                             if (_piano != null)
                             {
                                 double quota = _piano.getVarD("quota_pc") + 1;
@@ -559,8 +559,8 @@ namespace selbeZa
                     }
                 }
 
-                zenlelixRifInfo rif = getRif(drawobject);
-                zenlelixShape2D shape = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(drawobject);
+                csiShape2D shape = getShape2D(mode, rif);
 
                 if (shape != null) shape.draw(mode.cadView());
             }
@@ -569,19 +569,19 @@ namespace selbeZa
     }
 
     /// <summary>
-    /// Distribution system. It adds nothing to zenlelixSystem.
+    /// Distribution system. It adds nothing to csiSystem.
     /// </summary>
-    public class zenlelixDistributionSystem : zenlelixSystem
+    public class csiDistributionSystem : csiSystem
     {
-        public zenlelixDistributionSystem(zenlelixComponent component) : base(component, 0)
+        public csiDistributionSystem(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixDistributionSystem(zenlelixComponent component, int index) : base(component, index)
+        public csiDistributionSystem(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixDistributionSystem(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDistributionSystem(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }

@@ -1,16 +1,16 @@
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
-using zenlelixSql;
+using csiSql;
 
 namespace selbeZa
 {
 	/// <summary>
-	/// Definizione della classe zenlelixVascaLaminazione.
+	/// Definizione della classe csiVascaLaminazione.
 	/// </summary>
 	/// <remarks>
 	/// </remarks>
-	public class zenlelixVascaLaminazione : zenlelixVasca
+	public class csiVascaLaminazione : csiVasca
 	{
 		/// <summary>
 		/// Categoria <c>Scarico</c>
@@ -30,25 +30,25 @@ namespace selbeZa
 		public const string catCalcolo = "K) Calcolo";
 
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixVascaLaminazione.
+		/// Inizializzazione di un oggetto di tipo csiVascaLaminazione.
 		/// </summary>
-		public zenlelixVascaLaminazione(zenlelixComponent component)
+		public csiVascaLaminazione(csiComponent component)
 			: base(component)
 		{
 		}
 
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixVascaLaminazione.
+		/// Inizializzazione di un oggetto di tipo csiVascaLaminazione.
 		/// </summary>
-		public zenlelixVascaLaminazione(zenlelixComponent component, int index)
+		public csiVascaLaminazione(csiComponent component, int index)
 			: base(component, index)
 		{
 		}
 
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixVascaLaminazione.
+		/// Inizializzazione di un oggetto di tipo csiVascaLaminazione.
 		/// </summary>
-		public zenlelixVascaLaminazione(zenlelixComponent component, int index, bool bInit)
+		public csiVascaLaminazione(csiComponent component, int index, bool bInit)
 			: base(component, index, bInit)
 		{
 			// The flag is also passed to the base constructor, so init may run at both levels.
@@ -94,7 +94,7 @@ namespace selbeZa
 		/// <summary>
 		/// Ritorna il tipo dell'oggetto
 		/// </summary>
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 649;
 		}
@@ -110,7 +110,7 @@ namespace selbeZa
 		/// <summary>
 		/// Ritorna la stringa (tooltip) che rappresenta il nodo
 		/// </summary>
-		public override string getTooltip(zenlelixDraw.zenlelixDrawMode mode)
+		public override string getTooltip(csiDraw.csiDrawMode mode)
 		{
 			string stringa = "Vasca " + Nome;
 			// Volume is printed with up to 2 decimals, e.g. 12.5 → "12.5".
@@ -133,27 +133,27 @@ namespace selbeZa
 		/// <summary>
 		/// Determina se l'oggetto è visibile o meno nella vista graoa
 		/// </summary>
-		public override bool isEnabledInView(zenlelixObject view)
+		public override bool isEnabledInView(csiObject view)
 		{
 			// In view type 400, the tank is shown only on a plan marked as external. Every other
 			// view shows it.
-			if (view.zenlelixType() == 400) return ((zenlelixPiano)view).bEsterno;
+			if (view.csiType() == 400) return ((csiPiano)view).bEsterno;
 			else return true;
 		}
 
 		/// <summary>
 		/// Aggiunge i comandi allo scenario.
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> comm = base.getCommands();
+			Dictionary<string, csiActionCommand> comm = base.getCommands();
 
-			zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+			csiActionCommand ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			// The command number is one past the inherited commands, so it does not clash with
 			// base numbering.
 			ac.cmd = comm.Count + 1;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.icon = (int)Icone.Icone.CalcolaStrutture;
 			ac.bDataEditView = true;
 			ac.bDataListView = true;
@@ -166,7 +166,7 @@ namespace selbeZa
 		/// <summary>
 		/// Imposta le colonne della lista.
 		/// </summary>
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1)
 			{
@@ -187,8 +187,8 @@ namespace selbeZa
 			{
 				// The storage record is matched to the tank by name and created if missing.
 				// Renaming the tank breaks the link to an existing record.
-				zenlelixLaminazioneInvaso invaso = (zenlelixLaminazioneInvaso)component.getObject(620, "Nome", Nome);
-				if (invaso == null) invaso = zenlelixLaminazioneInvaso.add(component, Nome);
+				csiLaminazioneInvaso invaso = (csiLaminazioneInvaso)component.getObject(620, "Nome", Nome);
+				if (invaso == null) invaso = csiLaminazioneInvaso.add(component, Nome);
 				if (invaso != null)
 				{
 					// A zero value counts as unset and gets a default (Ts 60, passo 1, Tp 10).
@@ -196,7 +196,7 @@ namespace selbeZa
 					if (invaso.Ts == 0) invaso.Ts = 60;
 					if (invaso.passo == 0) invaso.passo = 1;
 					if (invaso.Tp == 0) invaso.Tp = 10;
-					zenlelixLeggePioggia legge = (zenlelixLeggePioggia)component.getObject(3122, 1);
+					csiLeggePioggia legge = (csiLeggePioggia)component.getObject(3122, 1);
 					// The rainfall law used is always the first object of its type. Without one,
 					// the storage is not filled.
 					if (legge != null) invaso.fill(legge);
@@ -209,8 +209,8 @@ namespace selbeZa
 					// receive the geometry.
 					if (getExt().Equals("fgn"))
 					{
-						zenlelixObject[] links = getLinks(115, 1, 1);
-						if (links.Length == 0) zenlelixActionCommand.ShowMessage(component, this, "La vasca non è collegata a nessun collettore");
+						csiObject[] links = getLinks(115, 1, 1);
+						if (links.Length == 0) csiActionCommand.ShowMessage(component, this, "La vasca non è collegata a nessun collettore");
 						else
 						{
 							// The totals restart from zero so repeated checks do not pile up.
@@ -219,9 +219,9 @@ namespace selbeZa
 							// Tc starts from the first link and keeps the smallest tc among the
 							// links.
 							invaso.Tc = links[0].getVarD("Tc");
-							foreach (zenlelixObject link in links)
+							foreach (csiObject link in links)
 							{
-								zenlelixCollettoreScarico coll = link as zenlelixCollettoreScarico;
+								csiCollettoreScarico coll = link as csiCollettoreScarico;
 								// SumAc is scaled by 10000 when added to Stot, but unscaled in the
 								// Phi sum.
 								invaso.Stot += coll.SumAc * 10000;
@@ -231,7 +231,7 @@ namespace selbeZa
 							// The division is skipped when the area is zero, to avoid dividing by
 							// zero.
 							if (invaso.Stot != 0) invaso.Phi /= invaso.Stot;
-							zenlelixActionCommand.ShowDataEdit(component, this, 620, invaso.ID);
+							csiActionCommand.ShowDataEdit(component, this, 620, invaso.ID);
 						}
 					}
 				}
@@ -240,11 +240,11 @@ namespace selbeZa
 			else return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
 
-		public new static zenlelixVascaLaminazione add(zenlelixComponent component, string Nome, double x, double y, double z)
+		public new static csiVascaLaminazione add(csiComponent component, string Nome, double x, double y, double z)
 		{
 			//This method is used to insert a row in a table
 
-			zenlelixVascaLaminazione vsc = new zenlelixVascaLaminazione(component, 0);
+			csiVascaLaminazione vsc = new csiVascaLaminazione(component, 0);
 			vsc.createDataRow();
 			vsc.setDefault();
 			// An empty name keeps the default name from setDefault.
@@ -275,7 +275,7 @@ namespace selbeZa
             double Qo = 0;
             if (getExt() == "fgn") // invaso
             {
-                zenlelixLaminazioneInvaso invaso = (zenlelixLaminazioneInvaso)component.getObject(620, "Nome", Nome);
+                csiLaminazioneInvaso invaso = (csiLaminazioneInvaso)component.getObject(620, "Nome", Nome);
                 if (invaso != null)
                 {
                     // The storage outflow at the current level is multiplied by 1000.
@@ -324,7 +324,7 @@ namespace selbeZa
 			public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 			{
 				// Only FormaLuce offers a fixed list. Other properties get no drop-down.
-				if (context.PropertyDescriptor.Name.Equals("FormaLuce")) return new TypeConverter.StandardValuesCollection(zenlelixVascaLaminazione._ListofFormaLuce);
+				if (context.PropertyDescriptor.Name.Equals("FormaLuce")) return new TypeConverter.StandardValuesCollection(csiVascaLaminazione._ListofFormaLuce);
 				else return null;
 			}
 		}
@@ -333,16 +333,16 @@ namespace selbeZa
 	/// <summary>
 	/// A cost centre is keyed by Nome and bills against the DARE and AVERE variables.
 	/// </summary>
-	public class zenlelixCentroCosto : zenlelixObject, IBill
+	public class csiCentroCosto : csiObject, IBill
 	{
 		/// <summary>
 		/// Categoria <c>Generale</c>
 		/// </summary>
 		private const string catGenerale = "A) Generale";
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixCentroCosto.
+		/// Inizializzazione di un oggetto di tipo csiCentroCosto.
 		/// </summary>
-		public zenlelixCentroCosto(zenlelixComponent component)
+		public csiCentroCosto(csiComponent component)
 			: base(component, 0)
 		{
 
@@ -354,7 +354,7 @@ namespace selbeZa
 		/// Se l'indice = 0 viene creato un nuovo oggetto puro.
 		/// Se l'indice > 0 le variabili vengono riempite avendo come riferimento la tabella con indice corrispondente.
 		/// </remarks>
-		public zenlelixCentroCosto(zenlelixComponent component, int index)
+		public csiCentroCosto(csiComponent component, int index)
 			: base(component, index)
 		{
 
@@ -366,7 +366,7 @@ namespace selbeZa
 		/// Se l'indice = 0 viene creato un nuovo oggetto puro.
 		/// Se l'indice > 0 le variabili vengono riempite avendo come riferimento la tabella con indice corrispondente.
 		/// </remarks>
-		public zenlelixCentroCosto(zenlelixComponent component, int index, bool bInit)
+		public csiCentroCosto(csiComponent component, int index, bool bInit)
 			: base(component, index)
 		{
 			
@@ -382,7 +382,7 @@ namespace selbeZa
 			return "CentriCosto";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 129;
 		}
@@ -400,10 +400,10 @@ namespace selbeZa
 		/// <summary> 
 		/// Effettua una copia dell'oggetto, però senza le liste di appaalto
 		/// </summary>
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
 			// The cast needs a cost centre. Only name and description are copied.
-			zenlelixCentroCosto pr = (zenlelixCentroCosto)zenlelixObj;
+			csiCentroCosto pr = (csiCentroCosto)csiObj;
 
 			this.Nome = pr.Nome;
 			this.Descrizione = pr.Descrizione;
@@ -412,15 +412,15 @@ namespace selbeZa
 		/// <summary>
 		/// Effettua il check dell'oggetto
 		/// </summary>
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			//new value
-			if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", this.Nome) > 0))
-				return zenlelixCheck.getFalse("Codice già esistente");
-			else if (Nome.Equals("")) return zenlelixCheck.getFalse("Codice non assegnato");
-			else if (Descrizione.Equals("")) return zenlelixCheck.getFalse("Descrizione non assegnata");
+			if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", this.Nome) > 0))
+				return csiCheck.getFalse("Codice già esistente");
+			else if (Nome.Equals("")) return csiCheck.getFalse("Codice non assegnato");
+			else if (Descrizione.Equals("")) return csiCheck.getFalse("Descrizione non assegnata");
 
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		public override string ToString()
@@ -443,15 +443,15 @@ namespace selbeZa
 			return true;
 		}
 
-		public static zenlelixCentroCosto add(zenlelixComponent component, string Nome, string Descrizione)
+		public static csiCentroCosto add(csiComponent component, string Nome, string Descrizione)
 		{
 			// Adding with an existing name returns the existing cost centre and leaves its
 			// description unchanged.
-			zenlelixCentroCosto prd = (zenlelixCentroCosto)component.getObject(129, "Nome", Nome);
+			csiCentroCosto prd = (csiCentroCosto)component.getObject(129, "Nome", Nome);
 
 			if (prd == null)
 			{
-				prd = new zenlelixCentroCosto(component, 0);
+				prd = new csiCentroCosto(component, 0);
 				prd.createDataRow();
 				prd.setDefault();
 				prd.Nome = Nome;
@@ -487,16 +487,16 @@ namespace selbeZa
 	/// A current account is keyed by Nome, and can refer to an official account through
 	/// Riferimento.
 	/// </summary>
-	public class zenlelixContoCorrente : zenlelixObject, IBill
+	public class csiContoCorrente : csiObject, IBill
 	{
 		/// <summary>
 		/// Categoria <c>Generale</c>
 		/// </summary>
 		private const string catGenerale = "A) Generale";
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixContoCorrente.
+		/// Inizializzazione di un oggetto di tipo csiContoCorrente.
 		/// </summary>
-		public zenlelixContoCorrente(zenlelixComponent component)
+		public csiContoCorrente(csiComponent component)
 			: base(component, 0)
 		{
 
@@ -508,7 +508,7 @@ namespace selbeZa
 		/// Se l'indice = 0 viene creato un nuovo oggetto puro.
 		/// Se l'indice > 0 le variabili vengono riempite avendo come riferimento la tabella con indice corrispondente.
 		/// </remarks>
-		public zenlelixContoCorrente(zenlelixComponent component, int index)
+		public csiContoCorrente(csiComponent component, int index)
 			: base(component, index)
 		{
 
@@ -520,7 +520,7 @@ namespace selbeZa
 		/// Se l'indice = 0 viene creato un nuovo oggetto puro.
 		/// Se l'indice > 0 le variabili vengono riempite avendo come riferimento la tabella con indice corrispondente.
 		/// </remarks>
-		public zenlelixContoCorrente(zenlelixComponent component, int index, bool bInit)
+		public csiContoCorrente(csiComponent component, int index, bool bInit)
 			: base(component, index)
 		{
 			
@@ -536,7 +536,7 @@ namespace selbeZa
 			return "ContiCorrenti";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 294;
 		}
@@ -554,9 +554,9 @@ namespace selbeZa
 		/// <summary> 
 		/// Effettua una copia dell'oggetto, però senza le liste di appaalto
 		/// </summary>
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			zenlelixContoCorrente pr = (zenlelixContoCorrente)zenlelixObj;
+			csiContoCorrente pr = (csiContoCorrente)csiObj;
 
 			this.Nome = pr.Nome;
 			this.Descrizione = pr.Descrizione;
@@ -566,15 +566,15 @@ namespace selbeZa
 		/// <summary>
 		/// Effettua il check dell'oggetto
 		/// </summary>
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			//new value
-			if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", this.Nome) > 0))
-				return zenlelixCheck.getFalse("Codice già esistente");
-			else if (Nome.Equals("")) return zenlelixCheck.getFalse("Codice non assegnato");
-			else if (Descrizione.Equals("")) return zenlelixCheck.getFalse("Descrizione non assegnata");
+			if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", this.Nome) > 0))
+				return csiCheck.getFalse("Codice già esistente");
+			else if (Nome.Equals("")) return csiCheck.getFalse("Codice non assegnato");
+			else if (Descrizione.Equals("")) return csiCheck.getFalse("Descrizione non assegnata");
 
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		public override string ToString()
@@ -597,15 +597,15 @@ namespace selbeZa
 			return true;
 		}
 
-		public static zenlelixContoCorrente add(zenlelixComponent component, string Nome, string Descrizione)
+		public static csiContoCorrente add(csiComponent component, string Nome, string Descrizione)
 		{
 			// Like the cost centre: an existing name returns the stored account without updating
 			// it.
-			zenlelixContoCorrente prd = (zenlelixContoCorrente)component.getObject(294, "Nome", Nome);
+			csiContoCorrente prd = (csiContoCorrente)component.getObject(294, "Nome", Nome);
 
 			if (prd == null)
 			{
-				prd = new zenlelixContoCorrente(component, 0);
+				prd = new csiContoCorrente(component, 0);
 				prd.createDataRow();
 				prd.setDefault();
 				prd.Nome = Nome;
@@ -618,10 +618,10 @@ namespace selbeZa
 		/// <summary>
 		/// Aggiunge i comandi allo scenario.
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
 			// No own commands, so every action goes to the base class.
-			Dictionary<string, zenlelixActionCommand> comm = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> comm = new Dictionary<string, csiActionCommand>();
 			return comm;
 		}
 

@@ -5,7 +5,7 @@ namespace selbeZa {
 	/// <summary>
 	/// Summary description for VerIdr.
 	/// </summary>
-	public class VerIdr: IZenlelixCalc {
+	public class VerIdr: ICsiCalc {
 		public double dh = 0.1;
 		private const double 
 			PREC = 0.000001;
@@ -96,11 +96,11 @@ namespace selbeZa {
 		}
 
 		#region Metodi di input-output
-		public void zenlelixSetData(string jsonData) {
+		public void csiSetData(string jsonData) {
 		}
-		public void zenlelixCalc(string jsonCmd) {
+		public void csiCalc(string jsonCmd) {
 		}
-		public string zenlelixGetResult() {
+		public string csiGetResult() {
 			return "";
 		}
 		#endregion

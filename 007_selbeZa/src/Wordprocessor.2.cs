@@ -15,7 +15,7 @@ namespace selbeZa
         /// <summary>
         /// Class model for maintaining parameter about Table cut
         /// </summary>
-        public class zenlelixInfoTable
+        public class csiInfoTable
         {
             public int len_header = 1;
             public int len_body = 1;
@@ -362,12 +362,12 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Generate and append a new row into table from infos of zenlelixInfoTable class
+        /// Generate and append a new row into table from infos of csiInfoTable class
         /// </summary>
         /// <param name="infotable"></param>
         /// <param name="i">Index on infotable</param>
         /// <returns></returns>
-        public TableRow makeRow(zenlelixInfoTable infotable, int i)
+        public TableRow makeRow(csiInfoTable infotable, int i)
         {
             TableRow tr = new TableRow();
 
@@ -383,18 +383,18 @@ namespace selbeZa
 
         /// <summary>
         /// Extract all table from body of document
-        /// and assign all properties into a explicit zenlelixInfoTable[] object
+        /// and assign all properties into a explicit csiInfoTable[] object
         /// </summary>
         /// <param name="fgt"></param>
         /// <returns></returns>
-        public zenlelixInfoTable[] extractZenlelixTables(FuncGetType fgt)
+        public csiInfoTable[] extractCsiTables(FuncGetType fgt)
         {
-            List<zenlelixInfoTable> infos = new List<zenlelixInfoTable>();
+            List<csiInfoTable> infos = new List<csiInfoTable>();
             var tables = body.Elements<Table>();
 
             foreach (var t in tables)
             {
-                zenlelixInfoTable infotable = new zenlelixInfoTable();
+                csiInfoTable infotable = new csiInfoTable();
 
                 infotable.table = t;
 
@@ -705,7 +705,7 @@ namespace selbeZa
         /// 
         /// </summary>
         /// <param name="infotables"></param>
-        public void expandZenlelixTables(zenlelixInfoTable[] infotables)
+        public void expandCsiTables(csiInfoTable[] infotables)
         {
             var tables = body.Elements<Table>();
 
@@ -713,7 +713,7 @@ namespace selbeZa
             {
                 Table t = tables.ElementAt(i - 1);
 
-                zenlelixInfoTable infotable = infotables[i - 1];
+                csiInfoTable infotable = infotables[i - 1];
 
                 int n = infotable.numR;
 

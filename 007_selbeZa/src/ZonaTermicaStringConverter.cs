@@ -20,28 +20,28 @@ namespace selbeZa
             // Nome del tipo di oggetto
             string otype = context.PropertyDescriptor.ComponentType.Name;
 
-            if (otype == "zenlelixElementoDisperdente")
+            if (otype == "csiElementoDisperdente")
             {
                 // Each case returns a list that is exclusive, because GetStandardValuesExclusive
                 // is always true.
                 switch (context.PropertyDescriptor.Name)
                 {
                     case "Componente":
-                        return new TypeConverter.StandardValuesCollection(zenlelixElementoDisperdente._ListofComponente);
+                        return new TypeConverter.StandardValuesCollection(csiElementoDisperdente._ListofComponente);
                     case "Confine":
-                        return new TypeConverter.StandardValuesCollection(zenlelixElementoDisperdente._ListofConfine);
+                        return new TypeConverter.StandardValuesCollection(csiElementoDisperdente._ListofConfine);
                     case "Orientamento":
-                        return new TypeConverter.StandardValuesCollection(zenlelixElementoDisperdente._ListofOrientamento);
+                        return new TypeConverter.StandardValuesCollection(csiElementoDisperdente._ListofOrientamento);
                     default:
                         return null;
                 }
             }
-            else if (otype == "zenlelixOmbreggiatura")
+            else if (otype == "csiOmbreggiatura")
             {
                 switch (context.PropertyDescriptor.Name)
                 {
                     case "Tipo":
-                        return new TypeConverter.StandardValuesCollection(zenlelixOmbreggiatura._ListofTipo);
+                        return new TypeConverter.StandardValuesCollection(csiOmbreggiatura._ListofTipo);
                     default:
                         return null;
                 }

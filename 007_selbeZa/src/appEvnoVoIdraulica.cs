@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using zenlelixUtility;
+using csiUtility;
 
 
 namespace selbeZa
@@ -10,7 +10,7 @@ namespace selbeZa
 	/// whether a domain is enabled, how it is grouped, whether it is test-only, and which imports,
 	/// exports and wizards it offers.
 	/// </summary>
-	public class appEvnoVoIdraulica : zenlelixApp
+	public class appEvnoVoIdraulica : csiApp
 	{
 		public override String getVersion() { return "8.0.12.1"; }
 
@@ -26,7 +26,7 @@ namespace selbeZa
 
 		public appEvnoVoIdraulica() : base("EvnoVo Idraulica")
 		{
-		config = (long)(zenlelixModuscriptFormMain.cfg.IDRAULICA);
+		config = (long)(csiModuscriptFormMain.cfg.IDRAULICA);
 
 
 		//Codice identificativo aPPLICAZIONE
@@ -217,7 +217,7 @@ namespace selbeZa
             if (ext.Contains("pozz"))
             {
                 // Follows the task manager's test switch, not a license flag.
-                return zenlelixTaskManager.test;
+                return csiTaskManager.test;
             }
 
             if (ext.Contains("dep"))
@@ -237,7 +237,7 @@ namespace selbeZa
 
             if (ext.Contains("hecras"))
             {
-                return zenlelixTaskManager.test;
+                return csiTaskManager.test;
             }
 
             if (ext.Contains("mapps"))

@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 namespace selbeZa
 {
     /*SofTCat Studio Applitation Class */
-    public class appSoftcatStudio : zenlelixApp
+    public class appSoftcatStudio : csiApp
     {
         
         /// <summary>

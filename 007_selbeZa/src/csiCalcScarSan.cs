@@ -182,7 +182,7 @@ namespace selbeZa
         [SdM(uSdM.litri_sec, uSdM.litri_sec),
         System.ComponentModel.DisplayName("Portata di progetto"),
         System.ComponentModel.Description("Portata di progetto"),
-        System.ComponentModel.Category(catDir), System.ComponentModel.TypeConverter(typeof(selneNorDoubleConverter))]
+        System.ComponentModel.Category(catDir), System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qww
         {
             get { return getVarD("Qww"); }
@@ -200,7 +200,7 @@ namespace selbeZa
         [SdM(uSdM.litri_sec, uSdM.litri_sec),
         System.ComponentModel.DisplayName("Portata massima"),
         System.ComponentModel.Description("Portata massima scaricabile"),
-        System.ComponentModel.Category(catDir), System.ComponentModel.TypeConverter(typeof(selneNorDoubleConverter))]
+        System.ComponentModel.Category(catDir), System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qmax
         {
             get { return getVarD("Qmax"); }

@@ -568,7 +568,7 @@ namespace selbeZa
         /// The discount coefficient is shown with four decimals and the discounted flow with two.
         /// </summary>
         [Description("Coefficiente di sconto"), Category("A) Generale")]
-        [TypeConverter(typeof(selneNor.selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
         [DecimalAttribute(4)]
         public double Sconto
         {
@@ -576,7 +576,7 @@ namespace selbeZa
         }
 
         [Description("Flusso scontato [euro]"), Category("A) Generale")]
-        [TypeConverter(typeof(selneNor.selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
         [DecimalAttribute(2)]
         public double FlussoScontato
         {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using selneNor.Extensions;
+using edsLibrary.Extensions;
 
 namespace selbeZa
 {
@@ -914,7 +914,7 @@ namespace selbeZa
         }
         [Description("Area dei ferri")]
         [Category("A) Generale")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
         public double Area
         {

@@ -157,7 +157,7 @@ namespace selbeZa
         /// </summary>
         [SdM(uSdM.MJ, uSdM.MJ)]
         [DisplayName("Carico di incendio"), Description("Carico di incendio"), Category(catGenerale)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         /// <summary> carico di incendio [MJ/(mq N2)] </summary>
         public double Qf { get { return this.getVarD("Qf"); } set { setVar("Qf", value); } }
         [TypeConverter(typeof(edsBooleanConverter))]

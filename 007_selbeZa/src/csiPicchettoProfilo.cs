@@ -344,7 +344,7 @@ namespace selbeZa
         [SdM(uSdM.m, uSdM.ft)]
         [Description("Progressiva")]
         [Category(catPosizione)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Progressiva
         {
             // Restituzione del valore
@@ -359,7 +359,7 @@ namespace selbeZa
         [SdM(uSdM.m, uSdM.ft)]
         [Description("Parziale")]
         [Category(catPosizione)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Parziale
         {
             // Restituzione del valore
@@ -375,7 +375,7 @@ namespace selbeZa
         [Description("Quota terreno")]
         [Category(catPosizione)]
         [DisplayName("Quota terreno")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qt
         {
             // Restituzione del valore
@@ -391,7 +391,7 @@ namespace selbeZa
         [Description("Quota fondo scavo")]
         [Category(catPosizione)]
         [DisplayName("Quota fondo scavo")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qfs
         {
             // Restituzione del valore
@@ -407,7 +407,7 @@ namespace selbeZa
         [Description("Quota fondo progetto")]
         [Category(catPosizione)]
         [DisplayName("Quota fondo progetto")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qfp
         {
             // Restituzione del valore
@@ -423,7 +423,7 @@ namespace selbeZa
         [Description("Quota asse progetto")]
         [Category(catPosizione)]
         [DisplayName("Quota asse progetto")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qap
         {
             // Restituzione del valore
@@ -439,7 +439,7 @@ namespace selbeZa
         [Description("Quota cielo progetto")]
         [Category(catPosizione)]
         [DisplayName("Quota cielo progetto")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qcp
         {
             // Restituzione del valore
@@ -455,7 +455,7 @@ namespace selbeZa
         [Description("Quota piezometrica")]
         [Category(catPosizione)]
         [DisplayName("Quota piezometrica")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qpz
         {
             // Restituzione del valore
@@ -471,7 +471,7 @@ namespace selbeZa
         [Description("Quota piezometrica (eventuale salto)")]
         [Category(catPosizione)]
         [DisplayName("Quota piezometrica salto")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qpz2
         {
             // Restituzione del valore
@@ -487,7 +487,7 @@ namespace selbeZa
         [Description("Altezza di moto uniforme")]
         [Category(catPosizione)]
         [DisplayName("Altezza di moto uniforme")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double hu
         {
             // Restituzione del valore
@@ -503,7 +503,7 @@ namespace selbeZa
         [Description("Altezza di stato critico")]
         [Category(catPosizione)]
         [DisplayName("Altezza di stato critico")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double hc
         {
             // Restituzione del valore
@@ -519,7 +519,7 @@ namespace selbeZa
         [Description("Tirante idrico")]
         [Category(catPosizione)]
         [DisplayName("Tirante idrico")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double h
         {
             // Restituzione del valore
@@ -535,7 +535,7 @@ namespace selbeZa
         [Description("Carico totale")]
         [Category(catPosizione)]
         [DisplayName("Carico totale")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Ht
         {
             // Restituzione del valore
@@ -550,7 +550,7 @@ namespace selbeZa
         [SdM(uSdM.m, uSdM.ft)]
         [Description("Coordinata X")]
         [Category(catPosizione)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double X
         {
             // Restituzione del valore
@@ -562,7 +562,7 @@ namespace selbeZa
         [SdM(uSdM.m, uSdM.ft)]
         [Description("Coordinata Y")]
         [Category(catPosizione)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Y
         {
             // Restituzione del valore

@@ -392,7 +392,7 @@ namespace selbeZa
         [DisplayName("Pressione sul terreno")]
         [Description("Pressione sul terreno")]
         [Category("D) " + "Calcolo")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Pt
         {
             // Each read recomputes Pt from H and qt and stores it, so the stored value follows H.
@@ -404,7 +404,7 @@ namespace selbeZa
         [DisplayName("Quota piezometrica")]
         [Description("Quota piezometrica")]
         [Category("D) " + "Calcolo")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double H
         {
             get { return getVarD("H"); }
@@ -419,7 +419,7 @@ namespace selbeZa
         [DisplayName("Portata")]
         [Description("Portata di erogazione/carico")]
         [Category("D) " + "Calcolo")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Q
         {
             get { return getVarD("Q"); }

@@ -92,51 +92,51 @@ namespace selbeZa
         [SdM(uSdM.m, uTypeOf.ft)]
         [Description("tirante idrico")]
         [Category("A) Generale")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double h { get { return (getVarD("h")); } }
 
         [SdM(uSdM.m, uTypeOf.ft)]
         [Description("carico totale")]
         [Category("A) Generale")]
         [Decimal(4)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double H { get { return getVarD("H"); } }
 
         [SdM(uSdM.m, uTypeOf.ft)]
         [Description("variazione del carico totale")]
         [Category("A) Generale")]
         [Decimal(4)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double DH { get { return getVarD("DH"); } }
 
         [Description("cadente")]
         [Category("A) Generale")]
         [Decimal(6)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double J { get { return getVarD("J"); } }
 
         [Description("cadente media")]
         [Category("A) Generale")]
         [Decimal(6)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Jm { get { return getVarD("Jm"); } }
 
         [SdM(uSdM.m, uTypeOf.ft)]
         [Description("variazione di ascissa")]
         [Category("A) Generale")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double DS { get { return getVarD("DS"); } }
 
         [SdM(uSdM.m, uTypeOf.ft)]
         [Description("ascissa")]
         [Category("A) Generale")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double S { get { return getVarD("S"); } }
 
         [SdM(uSdM.mc, uTypeOf.mc)]
         [Description("quantità di moto")]
         [Category("A) Generale")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double M { get { return getVarD("M"); } }
 
 

@@ -141,7 +141,7 @@ namespace selbeZa
         [DisplayName("Coefficiente di crescita")]
         [Description("Coefficiente di crescita con Tr")]
         [Category("B) Legge di pioggia")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double wT
         {
             get { return (getVarD("wT")); }
@@ -160,7 +160,7 @@ namespace selbeZa
         [DisplayName("Coefficiente pluviometrico a")]
         [Description("Coefficiente pluviometrico a")]
         [Category("B) Legge di pioggia")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double aT
         {
             get { return (getVarD("aT")); }
@@ -170,7 +170,7 @@ namespace selbeZa
         [DisplayName("Coefficiente pluviometrico a")]
         [Description("Coefficiente pluviometrico a")]
         [Category("B) Legge di pioggia")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double a
         {
             get { return (getVarD("a")); }

@@ -319,7 +319,7 @@ namespace selbeZa
         [DisplayName("Quantità da scaricare")]
         [Description("-Qnota->valore in [mc/s]\r\n-%Q->valore in % sulla portata di pioggia in arrivo\r\n-kQn->numero di volte Qn\n-Qp-kQn->numero di volte Qn")]
         [Category("D) " + "Calcolo")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Q
         {
             get { return getVarD("Q"); }
@@ -330,7 +330,7 @@ namespace selbeZa
         [DisplayName("Quantità scaricata")]
         [Description("")]
         [Category("D) " + "Calcolo")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qs
         {
             get { return getVarD("Qs"); }

@@ -198,7 +198,7 @@ namespace selbeZa
         [DisplayName("Portata massima")]
         [Description("Portata massima")]
         [Category(catVerifica)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qmax
         {
             // These getters compute from the current section, slope and flow, and store the result
@@ -210,7 +210,7 @@ namespace selbeZa
         [DisplayName("Altezza di moto uniforme")]
         [Description("Altezza di moto uniforme")]
         [Category(catVerifica)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double hu
         {
             get { return setVarD("hu",getSez().gethu(Q, Pendenza / 100)); }
@@ -220,7 +220,7 @@ namespace selbeZa
         [DisplayName("Altezza di stato critico")]
         [Description("Altezza di stato critico")]
         [Category(catVerifica)]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double hc
         {
             get { return setVarD("hc",getSez().gethc(Q)); }

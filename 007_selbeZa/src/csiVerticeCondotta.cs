@@ -165,7 +165,7 @@ namespace selbeZa
 
         [Description("Quota del terreno")]
         [Category("B) " + "Posizione")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double qt
         {
             get { return getVarD("qt"); }
@@ -175,7 +175,7 @@ namespace selbeZa
         [SdMAttribute(uSdM.m, uSdM.m)]
         [Description("Affondamento della condotta")]
         [Category("B) " + "Posizione")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         [Position(4,4,4)]
         public double zf
         {
@@ -187,7 +187,7 @@ namespace selbeZa
         [FilterColor(true)]
         [Description("Quota piezometrica")]
         [Category("B) " + "Posizione")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double H
         {
             get { return getVarD("H"); }
@@ -198,7 +198,7 @@ namespace selbeZa
         [FilterColor(true)]
         [Description("Pressione sul terreno")]
         [Category("B) " + "Posizione")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Pt
         {
             get { return getVarD("Pt"); }
@@ -209,7 +209,7 @@ namespace selbeZa
         [FilterColor(true)]
         [Description("Pressione sulla condotta")]
         [Category("B) " + "Posizione")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Pc
         {
             get { return getVarD("Pc"); }
@@ -220,7 +220,7 @@ namespace selbeZa
         [FilterColor(true)]
         [Description("Portata")]
         [Category("B) " + "Posizione")]
-        [TypeConverter(typeof(selneNorDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Q
         {
             get { return getVarD("Q"); }

@@ -13,192 +13,192 @@ namespace selbeZa
         /// <summary>
         /// Men principale
         /// </summary>
-        public zenlelixMenu mnuMain;
-        public zenlelixMenu mnuMainArchivi;
-        public zenlelixMenu mnuMainView;
-        public zenlelixMenu mnuMainService;
-        public zenlelixMenu mnuMainHelp;
+        public csiMenu mnuMain;
+        public csiMenu mnuMainArchivi;
+        public csiMenu mnuMainView;
+        public csiMenu mnuMainService;
+        public csiMenu mnuMainHelp;
         /// <summary>
         /// Men main per la barra principale
         /// </summary>
-        public zenlelixMenu mainBarra;
+        public csiMenu mainBarra;
         /// <summary>
         /// Men main per la barra risorse
         /// </summary>
-        public zenlelixMenu resourceBarra;
+        public csiMenu resourceBarra;
         /// <summary>
         /// Men studi
         /// </summary>
-        public zenlelixMenu mnuStudioTools;
+        public csiMenu mnuStudioTools;
         /// <summary>
         /// Men studi-aiuti
         /// </summary>
-        public zenlelixMenu mnuStudioToolsHelp;
+        public csiMenu mnuStudioToolsHelp;
         /// <summary>
         /// Men studi-comandi
         /// </summary>
-        public zenlelixMenu mnuStudioToolsApp;
+        public csiMenu mnuStudioToolsApp;
         /// <summary>
         /// Men structural
         /// </summary>
-        public zenlelixMenu mnuStruCalc;
+        public csiMenu mnuStruCalc;
         /// <summary>
         /// Men structural-aiuti
         /// </summary>
-        public zenlelixMenu mnuStruCalcHelp;
+        public csiMenu mnuStruCalcHelp;
         /// <summary>
         /// Men structural-comandi
         /// </summary>
-        public zenlelixMenu mnuStruCalcApp;
+        public csiMenu mnuStruCalcApp;
         /// <summary>
         /// Men hydraulic
         /// </summary>
-        public zenlelixMenu mnuHydroCalc;
+        public csiMenu mnuHydroCalc;
         /// <summary>
         /// Men hydraulic-aiuti
         /// </summary>
-        public zenlelixMenu mnuHydroCalcHelp;
+        public csiMenu mnuHydroCalcHelp;
         /// <summary>
         /// Men hydraulic-comandi
         /// </summary>
-        public zenlelixMenu mnuHydroCalcApp;
+        public csiMenu mnuHydroCalcApp;
         /// <summary>
         /// Men geotechnical
         /// </summary>
-        public zenlelixMenu mnuGeoCalc;
+        public csiMenu mnuGeoCalc;
         /// <summary>
         /// Men geotechnical-aiuti
         /// </summary>
-        public zenlelixMenu mnuGeoCalcHelp;
+        public csiMenu mnuGeoCalcHelp;
         /// <summary>
         /// Men geotechnical-comandi
         /// </summary>
-        public zenlelixMenu mnuGeoCalcApp;
+        public csiMenu mnuGeoCalcApp;
         /// <summary>
         /// Men impianti
         /// </summary>
-        public zenlelixMenu mnuImpCalc;
+        public csiMenu mnuImpCalc;
         /// <summary>
         /// Men impianti-aiuti
         /// </summary>
-        public zenlelixMenu mnuImpCalcHelp;
+        public csiMenu mnuImpCalcHelp;
         /// <summary>
         /// Men impianti-comandi
         /// </summary>
-        public zenlelixMenu mnuImpCalcApp;
+        public csiMenu mnuImpCalcApp;
         /// <summary>
         /// Men topographic
         /// </summary>
-        public zenlelixMenu mnuTopoCalc;
+        public csiMenu mnuTopoCalc;
         /// <summary>
         /// Men topographic-aiuti
         /// </summary>
-        public zenlelixMenu mnuTopoCalcHelp;
+        public csiMenu mnuTopoCalcHelp;
         /// <summary>
         /// Men topographic-comandi
         /// </summary>
-        public zenlelixMenu mnuTopoCalcApp;
+        public csiMenu mnuTopoCalcApp;
 
         /// <summary>
         /// Albero di men
         /// </summary>
-        public zenlelixMenu mnuTree;
+        public csiMenu mnuTree;
         /// <summary>
         /// men commands relativi all'albero
         /// </summary>
-        public zenlelixMenu mnuTreeCmd;
-        public zenlelixMenu mnuList;
-        public zenlelixMenu mnuListCmd;
-        public zenlelixMenu mnuListFilters;
+        public csiMenu mnuTreeCmd;
+        public csiMenu mnuList;
+        public csiMenu mnuListCmd;
+        public csiMenu mnuListFilters;
 
         /// <summary>
         /// Men grafico cad
         /// </summary>
-        public zenlelixMenu mnuCadGenerale;
+        public csiMenu mnuCadGenerale;
         /// <summary>
         /// Men grafico cad-modifica
         /// </summary>
-        public zenlelixMenu mnuCadModifica;
+        public csiMenu mnuCadModifica;
         /// <summary>
         /// Men grafico cad-strumenti
         /// </summary>
-        public zenlelixMenu mnuCadStrumenti;
+        public csiMenu mnuCadStrumenti;
         /// <summary>
         /// Men grafico cad-formato
         /// </summary>
-        public zenlelixMenu mnuCadFormato;
+        public csiMenu mnuCadFormato;
         /// <summary>
         /// Men grafico cad-disegna
         /// </summary>
-        public zenlelixMenu mnuCadDisegna;
+        public csiMenu mnuCadDisegna;
         /// <summary>
         /// Men grafico cad-trasforma
         /// </summary>
-        public zenlelixMenu mnuCadTrasforma;
+        public csiMenu mnuCadTrasforma;
         /// <summary>
         /// Men grafico cad-visualizza
         /// </summary>
-        public zenlelixMenu mnuCadVisualizza;
+        public csiMenu mnuCadVisualizza;
         /// <summary>
         /// Men commands grafico
         /// </summary>
-        public zenlelixMenu mnuCadCmd;
+        public csiMenu mnuCadCmd;
         /// <summary>
         /// Men grafico cad-create
         /// </summary>
-        public zenlelixMenu mnuCadCreate;
+        public csiMenu mnuCadCreate;
         /// <summary>
         /// Men grafico cad-selezione
         /// </summary>
-        public zenlelixMenu mnuCadSelection;
-        public zenlelixMenu mnuCadNavigator;
-        public zenlelixMenu mnuCadModel;
-        public zenlelixMenu mnuCad3D;
+        public csiMenu mnuCadSelection;
+        public csiMenu mnuCadNavigator;
+        public csiMenu mnuCadModel;
+        public csiMenu mnuCad3D;
         /// <summary>
         /// Men rappresentazione
         /// </summary>
-        public zenlelixMenu mnuEdit;
+        public csiMenu mnuEdit;
         /// <summary>
         /// Men commands rappresentazione
         /// </summary>
-        public zenlelixMenu mnuEditCmd;
-        public zenlelixMenu mnuEditNavigator;
+        public csiMenu mnuEditCmd;
+        public csiMenu mnuEditNavigator;
 
         /// <summary>
         /// Men map generale
         /// </summary>
-        public zenlelixMenu mnuMapGenerale;
+        public csiMenu mnuMapGenerale;
         /// <summary>
         /// Men map model
         /// </summary>
-        public zenlelixMenu mnuMapModel;
+        public csiMenu mnuMapModel;
         /// <summary>
         /// Men commands map
         /// </summary>
-        public zenlelixMenu mnuMapCmd;
-        public zenlelixMenu mnuMapCreate;
-        public zenlelixMenu mnuMapSelection;
+        public csiMenu mnuMapCmd;
+        public csiMenu mnuMapCreate;
+        public csiMenu mnuMapSelection;
 
         public edsMenu() { }
 
         /// <summary>
         /// Entry point for menu clicks. The argument is typed Object so any sender can be passed
-        /// in. Anything that is not a zenlelixMenu, including null, is ignored without error. The
+        /// in. Anything that is not a csiMenu, including null, is ignored without error. The
         /// edsMenu itself is passed along with the clicked item.
         /// </summary>
         public void OnClick(Object menu)
         {
             if (menu != null)
             {
-                if (menu is zenlelixMenu)
+                if (menu is csiMenu)
                 {
-                    // The active domain takes precedence, and zenlelixTaskManager.last is used only
+                    // The active domain takes precedence, and csiTaskManager.last is used only
                     // when no domain is active. When both are null the click does nothing and
                     // reports nothing.
-                    if (zenlelixTaskManager.activeDomain != null)
-                        zenlelixActionCommand.menuCommand(zenlelixTaskManager.activeDomain, this, menu as zenlelixMenu);
-                    else if (zenlelixTaskManager.last != null)
-                        zenlelixActionCommand.menuCommand(zenlelixTaskManager.last, this, menu as zenlelixMenu);
+                    if (csiTaskManager.activeDomain != null)
+                        csiActionCommand.menuCommand(csiTaskManager.activeDomain, this, menu as csiMenu);
+                    else if (csiTaskManager.last != null)
+                        csiActionCommand.menuCommand(csiTaskManager.last, this, menu as csiMenu);
                 }
             }
         } 

@@ -26,11 +26,11 @@ namespace selbeZa
             DescriptionValue = description;
         }
     }
-    public class zenlelixFlagsAttribute : Attribute
+    public class csiFlagsAttribute : Attribute
     {
         public bool bModify = true;
         public bool bCalculate = true;
-        public zenlelixFlagsAttribute(bool bModify, bool bCalculate)
+        public csiFlagsAttribute(bool bModify, bool bCalculate)
         {
             this.bModify = bModify;
             this.bCalculate = bCalculate;

@@ -16,7 +16,7 @@ namespace selbeZa
     /// walls, floors, roof and windows and from the design temperatures. It also gives Qti per unit
     /// of Superficie.
     /// </summary>
-    public class zenlelixCalcCarichiTermici : zenlelixCalcObject
+    public class csiCalcCarichiTermici : csiCalcObject
     {
         /// <summary>
         /// The property grid sorts categories alphabetically, so these letter and number prefixes
@@ -27,15 +27,15 @@ namespace selbeZa
         const string catSupTrasparenti = "C) Superfici trasparenti";
         const string catCarichiTermici = "R) Carichi termici";
 
-        public zenlelixCalcCarichiTermici(zenlelixComponent component) : base(component)
+        public csiCalcCarichiTermici(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixCalcCarichiTermici(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcCarichiTermici(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixCalcCarichiTermici(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcCarichiTermici(csiComponent component, int index, bool bInit) : base(component, index)
         {
 
         }
@@ -59,7 +59,7 @@ namespace selbeZa
             return "CalcCarichiTermici";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3286;
         }
@@ -107,7 +107,7 @@ namespace selbeZa
         }
 
         [DescriptionAttribute("Superficie"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catGenerale)]
+         CategoryAttribute(csiCalcCarichiTermici.catGenerale)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double Superficie
@@ -119,7 +119,7 @@ namespace selbeZa
         }
 
         [DescriptionAttribute("Volume"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catGenerale)]
+         CategoryAttribute(csiCalcCarichiTermici.catGenerale)]
         [SdM(uSdM.mc, uSdM.mc)]
         [RangeAttribute("[0;1000]")]
         public double Volume
@@ -130,7 +130,7 @@ namespace selbeZa
 
         [DisplayName("Temperatura interna"),
         Description("Temperatura interna di progetto"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catGenerale)]
+         CategoryAttribute(csiCalcCarichiTermici.catGenerale)]
         [SdM(uSdM.grado_c, uSdM.grado_c)]
         [RangeAttribute("[18;27]")]
         public double Ti
@@ -141,7 +141,7 @@ namespace selbeZa
 
         [DisplayName("Temperatura esterna"),
         Description("Temperatura esterna di progetto"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catGenerale)]
+         CategoryAttribute(csiCalcCarichiTermici.catGenerale)]
         [SdM(uSdM.grado_c, uSdM.grado_c)]
         [RangeAttribute("[-20;45]")]
         public double Te
@@ -153,7 +153,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie di pareti perimetrali"),
          DisplayName("Superficie pareti"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheV)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheV)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double ParetiPerimetrali
@@ -164,7 +164,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria delle pareti perimetrali"),
          DisplayName("Trasmittanza pareti"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheV)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheV)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;5]")]
         public double UParetiPerimetrali
@@ -176,7 +176,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie di pareti verso vano scala"),
          DisplayName("Superficie pareti vano scala"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheV)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheV)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double ParetiVanoScala
@@ -187,7 +187,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria delle pareti verso vani scale"),
          DisplayName("Trasmittanza pareti vano scala"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheV)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheV)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;5]")]
         public double UParetiVanoScala
@@ -198,7 +198,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie di solai verso cantina/garage"),
          DisplayName("Superficie solai cantina/garage"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double SolaiCantina
@@ -209,7 +209,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria di solai verso cantina/garage"),
          DisplayName("Trasmittanza solai cantina/garage"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;5]")]
         public double USolaiCantina
@@ -220,7 +220,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie di solai confinanti verso il sottotetto"),
         DisplayName("Superficie solai sottotetto"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double SolaiSottotetto
@@ -231,7 +231,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria di solai confinanti verso il sottotetto"),
         DisplayName("Trasmittanza solai sottotetto"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;5]")]
         public double USolaiSottotetto
@@ -242,7 +242,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie di solai verso terra o esterno"),
          DisplayName("Superficie solai verso terra"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double SolaiTerreno
@@ -253,7 +253,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria di solai confinanti verso terra o esterno"),
          DisplayName("Trasmittanza solai verso terra"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;5]")]
         public double USolaiTerreno
@@ -264,7 +264,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie di copertura"),
          DisplayName("Superficie copertura"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double Copertura
@@ -275,7 +275,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria della copertura"),
          DisplayName("Trasmittanza copertura"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupOpacheH)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupOpacheH)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;5]")]
         public double UCopertura
@@ -286,7 +286,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Superficie finestrate"),
          DisplayName("Superficie finestrate"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupTrasparenti)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupTrasparenti)]
         [SdM(uSdM.mq, uSdM.mq)]
         [RangeAttribute("[0;1000]")]
         public double Finestre
@@ -297,7 +297,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Trasmittanza unitaria delle finestrature"),
          DisplayName("Trasmittanza finestrature"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catSupTrasparenti)]
+         CategoryAttribute(csiCalcCarichiTermici.catSupTrasparenti)]
         [SdM(uSdM.W_mK, uSdM.W_mK)]
         [RangeAttribute("[0;10]")]
         public double UFinestre
@@ -308,7 +308,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Carico termico invernale"),
          DisplayName("Carico termico invernale"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catCarichiTermici)]
+         CategoryAttribute(csiCalcCarichiTermici.catCarichiTermici)]
         [SdM(uSdM.W, uSdM.W)]
         [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qti
@@ -319,7 +319,7 @@ namespace selbeZa
 
         [DescriptionAttribute("Carico termico specifica invernale"),
         DisplayName("Carico termico specifico invernale"),
-         CategoryAttribute(zenlelixCalcCarichiTermici.catCarichiTermici)]
+         CategoryAttribute(csiCalcCarichiTermici.catCarichiTermici)]
         [SdM(uSdM.W_mq, uSdM.W_mq)]
         [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Qtis
@@ -334,20 +334,20 @@ namespace selbeZa
     /// Computes the minimum conduit diameter Dmin, in whole millimetres, from the cable count, the
     /// cross-section and the allowance for bends or length.
     /// </summary>
-    public class zenlelixCalcCorrugato : zenlelixCalcObject
+    public class csiCalcCorrugato : csiCalcObject
     {
 
-        public zenlelixCalcCorrugato(zenlelixComponent component) : base(component)
+        public csiCalcCorrugato(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixCalcCorrugato(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcCorrugato(csiComponent component, int index) : base(component, index)
         {
 
             init();
         }
 
-        public zenlelixCalcCorrugato(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcCorrugato(csiComponent component, int index, bool bInit) : base(component, index)
         {
 
             if (bInit == true) init();
@@ -374,7 +374,7 @@ namespace selbeZa
             return "CalcCorrugato";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3290;
         }
@@ -448,7 +448,7 @@ namespace selbeZa
      DisplayName("Sezione cavo"),
      CategoryAttribute(catGenerale)]
         [SdM(uSdM.mmq, uSdM.mmq)]
-        [TypeConverter(typeof(zenlelixCalcCorrugato.objStringConverter))]
+        [TypeConverter(typeof(csiCalcCorrugato.objStringConverter))]
         public string Sezione
         {
             get
@@ -489,19 +489,19 @@ namespace selbeZa
     /// Fetches the yearly and monthly energy yield of a PV system from an online service. The
     /// request uses position, tilt, orientation, peak power and losses.
     /// </summary>
-    public class zenlelixCalcFotovoltaico : zenlelixCalcObject
+    public class csiCalcFotovoltaico : csiCalcObject
     {
-        public zenlelixCalcFotovoltaico(zenlelixComponent component) : base(component)
+        public csiCalcFotovoltaico(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixCalcFotovoltaico(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcFotovoltaico(csiComponent component, int index) : base(component, index)
         {
 
             init();
         }
 
-        public zenlelixCalcFotovoltaico(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcFotovoltaico(csiComponent component, int index, bool bInit) : base(component, index)
         {
 
             if (bInit == true) init();
@@ -528,7 +528,7 @@ namespace selbeZa
             return "CalcFotovoltaico";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3315;
         }
@@ -655,7 +655,7 @@ namespace selbeZa
                 }
                 catch
                 {
-                    zenlelixActionCommand.ShowMessage(this.component, this, "Impossibile contattare il server");
+                    csiActionCommand.ShowMessage(this.component, this, "Impossibile contattare il server");
                     return false;
                 }
 
@@ -748,7 +748,7 @@ namespace selbeZa
         [DescriptionAttribute("Orientamento" ),
         DisplayName("Orientamento"),
         CategoryAttribute(catGenerale)]
-        [TypeConverter(typeof(zenlelixCalcFotovoltaico.objStringConverter))]
+        [TypeConverter(typeof(csiCalcFotovoltaico.objStringConverter))]
         public string Orientamento
         {
             get

@@ -9,21 +9,21 @@ namespace selbeZa
         public static string GoogleApiKeyMap = "";
         public static string GoogleApiKeyMapElevation = "";
         public static string GoogleApiKeyMapGeoCoding = "";
-        public static string zenlelixMapPath = "";
+        public static string csiMapPath = "";
         public static double[] bboxLatLon = new double[4];
         public static double[] bboxOSM = new double[4];
         public static double[] pointLatLon = new double[2];
         public static double[] pointOSM = new double[2];
 
         /// <summary>
-        /// Runs the program at zenlelixMapPath with service as its argument. Returns its standard
+        /// Runs the program at csiMapPath with service as its argument. Returns its standard
         /// output split into non-empty CRLF lines, or null if it does not start.
         /// </summary>
         public static string[] ExecuteMap(string service)
         {
-            ProcessStartInfo processInfo = new ProcessStartInfo(zenlelixMapPath)
+            ProcessStartInfo processInfo = new ProcessStartInfo(csiMapPath)
             {
-                WorkingDirectory = System.IO.Path.GetDirectoryName(zenlelixMapPath),
+                WorkingDirectory = System.IO.Path.GetDirectoryName(csiMapPath),
                 Arguments = service,
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -8,7 +8,7 @@ namespace selbeZa
     /// <summary>
     /// Struttura che rappresenta il parametro del visionatore/NNS
     /// </summary>
-    public class zenlelixParameter
+    public class csiParameter
     {
         public string categoria;
         public string descrizione;
@@ -18,7 +18,7 @@ namespace selbeZa
         public string limiti;
         public string default_value;
 
-        public zenlelixParameter(string categoria, string descrizione, string Nome, string udm)
+        public csiParameter(string categoria, string descrizione, string Nome, string udm)
         {
             this.categoria = categoria;
             this.descrizione = descrizione;
@@ -43,13 +43,13 @@ namespace selbeZa
         }
 
         //utilizzato private
-        private int CompareByCategoria(zenlelixParameter parameter1, zenlelixParameter parameter2)
+        private int CompareByCategoria(csiParameter parameter1, csiParameter parameter2)
         {
             return (parameter1.categoria.CompareTo(parameter2.categoria));
         }
 
         //lista di parametri
-        public class ParameterList : List<zenlelixParameter>
+        public class ParameterList : List<csiParameter>
         {
             //assegna valore di tipo key=value
             public void Assign(string assignString)
@@ -63,7 +63,7 @@ namespace selbeZa
 
                 for (int i = 1; i <= this.Count; i++)
                 {
-                    zenlelixParameter param = this[i - 1];
+                    csiParameter param = this[i - 1];
                     // Names match case-sensitively and untrimmed; only the first match is updated,
                     // and an unknown name is ignored.
                     if (param.Nome.Equals(Name))
@@ -83,24 +83,24 @@ namespace selbeZa
             {
                 this.categoria = categoria;
             }
-            public bool FilterByCategoria(zenlelixParameter item)
+            public bool FilterByCategoria(csiParameter item)
             {
                 return (item.categoria.Equals(categoria));
             }
-            public bool FilterByAssigned(zenlelixParameter item)
+            public bool FilterByAssigned(csiParameter item)
             {
-                // The filter methods fit Predicate<zenlelixParameter>, for example with
+                // The filter methods fit Predicate<csiParameter>, for example with
                 // List.FindAll.
                 return (!object.Equals(item.value, null));
             }
-            public bool FilterByCategoriaAndAssigned(zenlelixParameter item)
+            public bool FilterByCategoriaAndAssigned(csiParameter item)
             {
                 return (item.categoria.Equals(categoria) && !object.Equals(item.value, null));
             }
         }
 
         // Assign the value of a parameter Name=Value string
-        public static void Assign(List<zenlelixParameter> list, string assignString)
+        public static void Assign(List<csiParameter> list, string assignString)
         {
             var v = assignString.Split('=');
 
@@ -109,7 +109,7 @@ namespace selbeZa
 
             for (int i = 1; i <= list.Count; i++)
             {
-                zenlelixParameter param = list[i - 1];
+                csiParameter param = list[i - 1];
                 if (param.Nome.Equals(Name))
                 {
                     param.value = value;
@@ -119,9 +119,9 @@ namespace selbeZa
         }
 
         //restituisce true se la chiave è presente nella lista
-        public static bool Exist(List<zenlelixParameter> list, string key)
+        public static bool Exist(List<csiParameter> list, string key)
         {
-            foreach (zenlelixParameter p in list)
+            foreach (csiParameter p in list)
             {
                 if (p.Nome.Equals(key)) return true;
             }
@@ -129,9 +129,9 @@ namespace selbeZa
         }
 
         //restituisce il valore associato alla chiave
-        public static string Value(List<zenlelixParameter> list, string key)
+        public static string Value(List<csiParameter> list, string key)
         {
-            foreach (zenlelixParameter p in list)
+            foreach (csiParameter p in list)
             {
                 // Null means either a missing key or an unassigned parameter; Exist tells them
                 // apart.

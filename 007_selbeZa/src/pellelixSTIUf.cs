@@ -3,10 +3,10 @@ using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using text = DocumentFormat.OpenXml.Drawing;
 using DocumentFormat.OpenXml.Spreadsheet;
-using pellelixLibrary.Files;
-using pellelixLibrary.Crittografia;
+using edsLibrary.Files;
+using edsLibrary.Crittografia;
 using System.Runtime.Remoting.Contexts;
-using pellelixLibrary.Provvigioni.Xml;
+using edsLibrary.Provvigioni.Xml;
 using System.Drawing.Drawing2D;
 using selbeZa;
 using System.Windows.Forms;
@@ -18,31 +18,31 @@ namespace selbeZa
 	/// One unit's row in a thousandths table, holding its share together with areas, distance,
 	/// volume and average height.
 	/// </summary>
-	public class zenlelixUnitaTabMil : zenlelixObject
+	public class csiUnitaTabMil : csiObject
 	{
-        public zenlelixUnitaTabMil(zenlelixComponent component) : base(component) { }
-        public zenlelixUnitaTabMil(zenlelixComponent component, int index) : base(component, index) { }
+        public csiUnitaTabMil(csiComponent component) : base(component) { }
+        public csiUnitaTabMil(csiComponent component, int index) : base(component, index) { }
         /// <summary>
         /// bInit is accepted but ignored, so this overload behaves as the two-argument one.
         /// </summary>
-        public zenlelixUnitaTabMil(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiUnitaTabMil(csiComponent component, int index, bool bInit) : base(component, index) { }
 
         override public string objectName() { return "UnitaMillesimi"; }
 
         override public string objectListName() { return "Unita"; }
 
-        override public int zenlelixType() { return 3011; }
-        override public int zenlelixParent() { return 3009; }
+        override public int csiType() { return 3011; }
+        override public int csiParent() { return 3009; }
         /// <summary>
         /// Linked to parent type 3009 through Tabella and Nome. The room row uses the same parent
         /// and relation.
         /// </summary>
-        override public string[] zenlelixParentRelation() { return new string[] { "Tabella", "Nome" }; }
+        override public string[] csiParentRelation() { return new string[] { "Tabella", "Nome" }; }
 
         /// <summary>
         /// Copies only the name. Tabella, Millesimi and the measures keep their current values.
         /// </summary>
-        public void importFrom(zenlelixUnitaImmobiliare unita)
+        public void importFrom(csiUnitaImmobiliare unita)
         {
             Nome = unita.Nome;
         }
@@ -65,7 +65,7 @@ namespace selbeZa
 		
 		[System.ComponentModel.Description("Millesimi")]
 		[System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Millesimi
 		{
 			get { return getVarD("Millesimi"); }
@@ -76,7 +76,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Sup.interna")]
         [System.ComponentModel.Description("Superficie interna")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double SupInterna
         {
             get { return getVarD("SupInterna"); }
@@ -87,7 +87,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Sup.virtuale")]
         [System.ComponentModel.Description("Superficie virtuale")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double SupVirtuale
         {
             get { return getVarD("SupVirtuale"); }
@@ -98,7 +98,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Sup.radiante")]
         [System.ComponentModel.Description("Superficie radiante")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double SupRadiante
         {
             get { return getVarD("SupRadiante"); }
@@ -109,7 +109,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Distanza impianto")]
         [System.ComponentModel.Description("Distanza dall'impianto di condizionamento")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double DistanzaImpianto
         {
             get { return getVarD("DistanzaImpianto"); }
@@ -120,7 +120,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Volume")]
         [System.ComponentModel.Description("Volume")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Volume
         {
             get { return getVarD("Volume"); }
@@ -131,7 +131,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Quota")]
         [System.ComponentModel.Description("Quota media dal piano campagna")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double quota_pc
         {
             get { return getVarD("quota_pc"); }
@@ -142,24 +142,24 @@ namespace selbeZa
     /// <summary>
     /// One room's row in a thousandths table. It can also be built from an external area.
     /// </summary>
-    public class zenlelixVanoTabMil : zenlelixObject
+    public class csiVanoTabMil : csiObject
     {
-        public zenlelixVanoTabMil(zenlelixComponent component) : base(component) { }
-        public zenlelixVanoTabMil(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixVanoTabMil(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiVanoTabMil(csiComponent component) : base(component) { }
+        public csiVanoTabMil(csiComponent component, int index) : base(component, index) { }
+        public csiVanoTabMil(csiComponent component, int index, bool bInit) : base(component, index) { }
 
         override public string objectName() { return "VanoMillesimi"; }
 
         override public string objectListName() { return "Vani"; }
 
-        override public int zenlelixType() { return 3010; }
-        override public int zenlelixParent() { return 3009; }
-        override public string[] zenlelixParentRelation() { return new string[] { "Tabella", "Nome" }; }
+        override public int csiType() { return 3010; }
+        override public int csiParent() { return 3009; }
+        override public string[] csiParentRelation() { return new string[] { "Tabella", "Nome" }; }
 
         /// <summary>
         /// Copies name, unit and type only. The share and the measures are not touched.
         /// </summary>
-        public void importFrom(zenlelixVano vano)
+        public void importFrom(csiVano vano)
         {
             Nome = vano.Nome;
             Unita = vano.Unita;
@@ -170,7 +170,7 @@ namespace selbeZa
         /// An external area belongs to no unit, so Unita is set to empty. getTipologia() must
         /// return an object, or reading Nome throws NullReferenceException.
         /// </summary>
-        public void importFrom(zenlelixAreaEsterna area)
+        public void importFrom(csiAreaEsterna area)
         {
             Nome = area.Nome;
             Unita = "";
@@ -211,7 +211,7 @@ namespace selbeZa
 
         [System.ComponentModel.Description("Millesimi")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Millesimi
 		{
 			get { return getVarD("Millesimi"); }
@@ -222,7 +222,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Superficie")]
         [System.ComponentModel.Description("Superficie")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Sup
         {
             get { return getVarD("Sup"); }
@@ -233,7 +233,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Superficie virtuale")]
         [System.ComponentModel.Description("Superficie virtuale")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double SupVirtuale
         {
             get { return getVarD("SupVirtuale"); }
@@ -244,7 +244,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Superficie radiante")]
         [System.ComponentModel.Description("Superficie radiante")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double SupRadiante
         {
             get { return getVarD("SupRadiante"); }
@@ -255,7 +255,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Volume")]
         [System.ComponentModel.Description("Volume")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Volume
         {
             get { return getVarD("Volume"); }
@@ -266,7 +266,7 @@ namespace selbeZa
         [System.ComponentModel.DisplayName("Quota")]
         [System.ComponentModel.Description("Quota dal piano campagna")]
         [System.ComponentModel.Category("M) Coefficienti Millesimi")]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double quota_pc
         {
             get { return getVarD("quota_pc"); }
@@ -279,7 +279,7 @@ namespace selbeZa
     /// <summary>
     /// A characteristic used in the market comparison. Codice must be present and unique on insert.
     /// </summary>
-    public class zenlelixCaratteristicaMCA : zenlelixObject
+    public class csiCaratteristicaMCA : csiObject
     {
         private class objStringConverter : System.ComponentModel.StringConverter
         {
@@ -291,31 +291,31 @@ namespace selbeZa
             {
                 // Offers the type list only for the Tipo property of this class and returns null
                 // elsewhere. Exclusive values restrict the grid to the listed entries.
-                if (context.PropertyDescriptor.ComponentType.Name == "zenlelixCaratteristicaMCA" &&
+                if (context.PropertyDescriptor.ComponentType.Name == "csiCaratteristicaMCA" &&
                     context.PropertyDescriptor.Name == "Tipo") return new System.ComponentModel.TypeConverter.StandardValuesCollection(StiImm._ListofMCATipoCar);
                 else return null;
             }
         }
         
-        public zenlelixCaratteristicaMCA(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCaratteristicaMCA(zenlelixComponent component, int index) : base(component, index) { }
+        public csiCaratteristicaMCA(csiComponent component) : base(component, 0) { }
+        public csiCaratteristicaMCA(csiComponent component, int index) : base(component, index) { }
         /// <summary>
         /// Only this overload calls init(). The other constructors leave the object uninitialised
         /// by this class.
         /// </summary>
-        public zenlelixCaratteristicaMCA(zenlelixComponent component, int index, bool bInit) : base(component, index) { init(); }
+        public csiCaratteristicaMCA(csiComponent component, int index, bool bInit) : base(component, index) { init(); }
 
         override public string objectName() { return "CaratteristicaMCA"; }
 
-        override public int zenlelixType() { return 3160; }
+        override public int csiType() { return 3160; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Duplicates are checked only on insert, so editing a record does not collide with its
             // own Codice. An empty Codice is refused in every mode.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Codice", this.Codice) > 0) return zenlelixCheck.getFalse("Codice già utilizzato");
-            if (this.Codice.Equals("")) return zenlelixCheck.getFalse("Codice non assegnato");
-            return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Codice", this.Codice) > 0) return csiCheck.getFalse("Codice già utilizzato");
+            if (this.Codice.Equals("")) return csiCheck.getFalse("Codice non assegnato");
+            return csiCheck.getTrue();
         }
 
         public override int getIcon(int mode)
@@ -324,22 +324,22 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// The cast throws InvalidCastException when the source is not a zenlelixCaratteristicaMCA.
+        /// The cast throws InvalidCastException when the source is not a csiCaratteristicaMCA.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            zenlelixCaratteristicaMCA zenlelixCaratteristicaMCA = (zenlelixCaratteristicaMCA)zenlelixObj;
+            csiCaratteristicaMCA csiCaratteristicaMCA = (csiCaratteristicaMCA)csiObj;
 
             // Codice is copied only from another component. Within the same component the copy
             // keeps its own Codice, because an insert with an existing Codice fails getCheck.
-            if (!zenlelixCaratteristicaMCA.component.Equals(this.component)) this.Codice = zenlelixCaratteristicaMCA.Codice;
-            this.Descrizione = zenlelixCaratteristicaMCA.Descrizione;
-            this.Criterio = zenlelixCaratteristicaMCA.Criterio;
-            this.Disabilitato = zenlelixCaratteristicaMCA.Disabilitato;
-            this.Tipo = zenlelixCaratteristicaMCA.Tipo;
-            this.Formula = zenlelixCaratteristicaMCA.Formula;
+            if (!csiCaratteristicaMCA.component.Equals(this.component)) this.Codice = csiCaratteristicaMCA.Codice;
+            this.Descrizione = csiCaratteristicaMCA.Descrizione;
+            this.Criterio = csiCaratteristicaMCA.Criterio;
+            this.Disabilitato = csiCaratteristicaMCA.Disabilitato;
+            this.Tipo = csiCaratteristicaMCA.Tipo;
+            this.Formula = csiCaratteristicaMCA.Formula;
         }
 
         public static String[] _ListofDominio = new String[] { "Unità immobiliare", "Edificio", "Territorio" };
@@ -360,8 +360,8 @@ namespace selbeZa
             set { setVar("Descrizione", value); }
         }
 
-        [System.ComponentModel.Editor(typeof(pellelixLibrary.pellelixTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibrary.pellelixMultilineStringConverter))]
+        [System.ComponentModel.Editor(typeof(edsLibrary.edsTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibrary.edsMultilineStringConverter))]
         [System.ComponentModel.Description("Criterio di valutazione del prezzo marginale")]
         [System.ComponentModel.Category("A) Generale")]
         public System.String Criterio
@@ -373,7 +373,7 @@ namespace selbeZa
         [System.ComponentModel.Description("Caratteristica disabilitata")]
         [System.ComponentModel.Category("A) Generale")]
         [Extended(true)]
-        [System.ComponentModel.TypeConverter(typeof(pellelixLibrary.pellelixBooleanConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsLibrary.edsBooleanConverter))]
         public bool Disabilitato
         {
             get { return getVarB("Disabilitato"); }
@@ -403,11 +403,11 @@ namespace selbeZa
     /// <summary>
     /// A building adjustment coefficient grouped by Tipo, with a Valore limited to ]0;2].
     /// </summary>
-    public class zenlelixCoefficienteEdificioStiImm : zenlelixObject
+    public class csiCoefficienteEdificioStiImm : csiObject
     {
-        public zenlelixCoefficienteEdificioStiImm(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCoefficienteEdificioStiImm(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixCoefficienteEdificioStiImm(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiCoefficienteEdificioStiImm(csiComponent component) : base(component, 0) { }
+        public csiCoefficienteEdificioStiImm(csiComponent component, int index) : base(component, index) { }
+        public csiCoefficienteEdificioStiImm(csiComponent component, int index, bool bInit) : base(component, index) { }
 
 
         private class objStringConverter : System.ComponentModel.StringConverter
@@ -428,12 +428,12 @@ namespace selbeZa
         /// Returns the Descrizione of a building coefficient with this Tipo and Valore. It falls
         /// back to "(non assegnato)" when there is no match.
         /// </summary>
-        public static String getCoeffLabel(zenlelixComponent component, String tipo, double value)
+        public static String getCoeffLabel(csiComponent component, String tipo, double value)
         {
             // The value is passed as text from ToString() in the current culture, so 1.02 becomes
             // "1,02" under an Italian culture. Only the first match is used when several rows
             // share Tipo and Valore.
-            zenlelixObject[] coeffs = component.getObjects(3053, "Tipo", tipo, "Valore", value.ToString(), false);
+            csiObject[] coeffs = component.getObjects(3053, "Tipo", tipo, "Valore", value.ToString(), false);
             // Both a null and an empty result give the placeholder label, never an empty string.
             if (coeffs != null && coeffs.Length > 0) return coeffs[0].getVarS("Descrizione");
             else return "(non assegnato)";
@@ -444,7 +444,7 @@ namespace selbeZa
         /// the defaults range from 0.90 (degradato) to 1.02 (ottimo, lusso), all inside the Valore
         /// range.
         /// </summary>
-        public static void checkCoeff(zenlelixComponent component)
+        public static void checkCoeff(csiComponent component)
         {
             checkCoefficienteEdificio(component, "ottimo", "Stato", 1.02);
             checkCoefficienteEdificio(component, "normale", "Stato", 1.00);
@@ -463,15 +463,15 @@ namespace selbeZa
 
         public override string objectName() { return "CoefficienteEdificioStiImm"; }
 
-        public override int zenlelixType() { return 3053; }
+        public override int csiType() { return 3053; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // On insert, uniqueness is checked on Descrizione alone, not on the Descrizione and
             // Tipo pair. An empty Descrizione is refused in every mode.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Descrizione", this.Descrizione) > 0) return zenlelixCheck.getFalse("Descrizione già utilizzata");
-            if (this.Descrizione.Equals("")) return zenlelixCheck.getFalse("Descrizione non assegnata");
-            return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Descrizione", this.Descrizione) > 0) return csiCheck.getFalse("Descrizione già utilizzata");
+            if (this.Descrizione.Equals("")) return csiCheck.getFalse("Descrizione non assegnata");
+            return csiCheck.getTrue();
         }
         
         /// <summary>
@@ -491,12 +491,12 @@ namespace selbeZa
         /// Creates the coefficient only when no row has this Descrizione and Tipo. An existing row
         /// keeps its Valore, so calling checkCoeff again never resets values the user has edited.
         /// </summary>
-        public static void checkCoefficienteEdificio(zenlelixComponent component, String Descrizione, String Tipo, double value)
+        public static void checkCoefficienteEdificio(csiComponent component, String Descrizione, String Tipo, double value)
         {
-            zenlelixCoefficienteEdificioStiImm cef = (zenlelixCoefficienteEdificioStiImm)component.getObject(3053, "Descrizione", Descrizione, "Tipo", Tipo);
+            csiCoefficienteEdificioStiImm cef = (csiCoefficienteEdificioStiImm)component.getObject(3053, "Descrizione", Descrizione, "Tipo", Tipo);
             if (object.Equals(cef, null))
             {
-                cef = new zenlelixCoefficienteEdificioStiImm(component);
+                cef = new csiCoefficienteEdificioStiImm(component);
                 cef.createDataRow();
                 // setDefault runs before the three assignments so the defaults cannot overwrite
                 // them. The row is handed to the component only after every field is set.
@@ -567,11 +567,11 @@ namespace selbeZa
     /// <summary>
     /// An area adjustment coefficient grouped by Tipo, with a Valore limited to ]0;2].
     /// </summary>
-    public class zenlelixCoefficienteTerritorioStiImm : zenlelixObject
+    public class csiCoefficienteTerritorioStiImm : csiObject
     {
-        public zenlelixCoefficienteTerritorioStiImm(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCoefficienteTerritorioStiImm(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixCoefficienteTerritorioStiImm(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiCoefficienteTerritorioStiImm(csiComponent component) : base(component, 0) { }
+        public csiCoefficienteTerritorioStiImm(csiComponent component, int index) : base(component, index) { }
+        public csiCoefficienteTerritorioStiImm(csiComponent component, int index, bool bInit) : base(component, index) { }
 
 
         private class objStringConverter : System.ComponentModel.StringConverter
@@ -591,7 +591,7 @@ namespace selbeZa
         /// Seeds the default area coefficients. The descriptions "ottimo", "medio" and "carente"
         /// are reused under Parcheggi, Verde and Servizi, and the lookup tells them apart by Tipo.
         /// </summary>
-        public static void checkCoeff(zenlelixComponent component)
+        public static void checkCoeff(csiComponent component)
         {
             checkCoefficienteTerritorio(component, "di pregio", "Ambiente", 1.02);
             checkCoefficienteTerritorio(component, "buono", "Ambiente", 1.01);
@@ -613,13 +613,13 @@ namespace selbeZa
         
         public override string objectName() { return "CoefficienteTerritorioStiImm"; }
 
-        public override int zenlelixType() { return 3054; }
+        public override int csiType() { return 3054; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Descrizione", this.Descrizione) > 0) return zenlelixCheck.getFalse("Descrizione già utilizzata");
-            if (this.Descrizione.Equals("")) return zenlelixCheck.getFalse("Descrizione non assegnata");
-            return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Descrizione", this.Descrizione) > 0) return csiCheck.getFalse("Descrizione già utilizzata");
+            if (this.Descrizione.Equals("")) return csiCheck.getFalse("Descrizione non assegnata");
+            return csiCheck.getTrue();
         }
         
         /// <summary>
@@ -639,9 +639,9 @@ namespace selbeZa
         /// Same lookup as the building version, against type 3054. The value again goes through a
         /// culture-dependent ToString().
         /// </summary>
-        public static String getCoeffLabel(zenlelixComponent component, String tipo, double value)
+        public static String getCoeffLabel(csiComponent component, String tipo, double value)
         {
-            zenlelixObject[] coeffs = component.getObjects(3054, "Tipo", tipo, "Valore", value.ToString(), false);
+            csiObject[] coeffs = component.getObjects(3054, "Tipo", tipo, "Valore", value.ToString(), false);
             if (coeffs != null && coeffs.Length > 0) return coeffs[0].getVarS("Descrizione");
             else return "(non assegnato)";
         }
@@ -650,12 +650,12 @@ namespace selbeZa
         /// Creates only a missing Descrizione and Tipo pair. An existing row, and any Valore the
         /// user has changed, is left untouched.
         /// </summary>
-        public static void checkCoefficienteTerritorio(zenlelixComponent component, String Descrizione, String Tipo, double value)
+        public static void checkCoefficienteTerritorio(csiComponent component, String Descrizione, String Tipo, double value)
         {
-            zenlelixCoefficienteTerritorioStiImm cef = (zenlelixCoefficienteTerritorioStiImm)component.getObject(3054, "Descrizione", Descrizione, "Tipo", Tipo);
+            csiCoefficienteTerritorioStiImm cef = (csiCoefficienteTerritorioStiImm)component.getObject(3054, "Descrizione", Descrizione, "Tipo", Tipo);
             if (object.Equals(cef, null))
             {
-                cef = new zenlelixCoefficienteTerritorioStiImm(component);
+                cef = new csiCoefficienteTerritorioStiImm(component);
                 cef.createDataRow();
                 // The defaults are applied first so the following assignments win.
                 cef.setDefault();

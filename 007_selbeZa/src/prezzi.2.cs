@@ -23,7 +23,7 @@ namespace selbeZa
     /// One price-list item. The header given to the constructor fixes the column order that every
     /// later row passed to readCSV must follow.
     /// </summary>
-    public class dataArticolo:IZenlelixConvert
+    public class dataArticolo:ICsiConvert
     {
         public string[] fields;
         private string[] values;

@@ -357,15 +357,15 @@ namespace selbeZa {
 		}
 
 		public virtual double getQu(double h,double IPend) {//Qu
-			double Rb,zenlelix,Ks,Chi,j;
+			double Rb,csi,Ks,Chi,j;
 			int i;
 
 			// A circular section with CW skips the zone loop and uses S[0] as roughness inside a
 			// log law.
 			if(tipo==tiposez.circ && formula_pl==TipoFormulaPL.CW) {
 				Rb=getRi(h);
-				zenlelix=0.25*Math.Pow(Math.Log10(7.42*Rb/(S[0])),-2);
-				return getSigma(h)*Math.Sqrt(4.0*IPend*9.81*Rb/zenlelix);
+				csi=0.25*Math.Pow(Math.Log10(7.42*Rb/(S[0])),-2);
+				return getSigma(h)*Math.Sqrt(4.0*IPend*9.81*Rb/csi);
 			}
 
 			j=0;Chi=0;double Sigma=0;

@@ -12,7 +12,7 @@ namespace selbeZa
     /// never reset the others. A reused instance therefore carries values from earlier calls into
     /// later ones.
     /// </summary>
-    public class zenlelixActionCommand
+    public class csiActionCommand
     {
         #region Private
         #endregion
@@ -90,12 +90,12 @@ namespace selbeZa
         public string title;
 		public string tooltip;
         public string[] list;
-        public zenlelixObjectMsgLink[] msglist;
-		public zenlelixComponent component;
+        public csiObjectMsgLink[] msglist;
+		public csiComponent component;
 		public object target;
         public object sender;
-        public zenlelixObject zenlelixObj;
-		public zenlelixObject zenlelixObjParent;
+        public csiObject csiObj;
+		public csiObject csiObjParent;
 		public int actionDraw;
         public bool bRO;
 		/// <summary>
@@ -110,7 +110,7 @@ namespace selbeZa
         public object drawobject;
         public IEdsCADView cadView;
 
-		public zenlelixPrintDocument.printDocDelegate pd;
+		public csiPrintDocument.printDocDelegate pd;
 		public int printmode;
 
 		public int paramI;
@@ -257,8 +257,8 @@ namespace selbeZa
 		public const int cmd_TEXT_EDITOR	= 97;
 		public const int cmd_COLOR_DIALOG	= 98;
 		public const int cmd_EDIT_LOCAL_COORDS_EDITOR = 99;
-		public zenlelixComponent cmpArchivio;
-		public const int cmd_ZENLELIX_COMPONENT	= 100;
+		public csiComponent cmpArchivio;
+		public const int cmd_CSI_COMPONENT	= 100;
 		public const int cmd_INCLUDE_OBJECT_EDITOR = 101;
 		public const int cmd_SELECT_OBJECT_EDITOR	= 102;
 		public const int	cmd_EDIT_NEWOBJECT_LINK	= 103;
@@ -336,9 +336,9 @@ namespace selbeZa
 		public double width;
 		public double height;
 		public bool bModal;
-		public zenlelixVersionInfo vinfo;
+		public csiVersionInfo vinfo;
 		public point3D[] points;
-		public zenlelixObject.zenlelixNewObjectRequest req;
+		public csiObject.csiNewObjectRequest req;
 		public bool bWait;
 		/// <summary>
 		/// Used as (lat, lon) for the lat/lon input and as the map centre for the map queries.
@@ -346,7 +346,7 @@ namespace selbeZa
 		public point2D pt;
 		public point3D pt3D;
 		public bool bForceNew = false;
-		public zenlelixMenu menu;
+		public csiMenu menu;
 		/// <summary>
 		/// drawcmd_ values go in cmd_cad, not cmd, so they may share numbers with cmd_ codes:
 		/// drawcmd_getPoint and cmd_PASTE_CLIPBOARD are both 21. Within drawcmd_, values must stay
@@ -392,16 +392,16 @@ namespace selbeZa
 		#region Contructors
 		
 		/// <summary>
-		/// Creates a new instance of zenlelixActionCommand
+		/// Creates a new instance of csiActionCommand
 		/// </summary>
-		public zenlelixActionCommand()
+		public csiActionCommand()
 		{
 			// component stays null with this constructor. Instance methods that dispatch without a
 			// null check need component assigned first.
 			cmd=cmd_NULL; 		    ot_type=0; index=0; title=""; filename = "";
 			component=null; 
 			target=null;  
-			list=null; sender=null;  zenlelixObj=null; actionDraw = 0;
+			list=null; sender=null;  csiObj=null; actionDraw = 0;
 			bRO = false;
 			name="";
 			bSend2obj = false;
@@ -409,15 +409,15 @@ namespace selbeZa
         }
 
 		/// <summary>
-		/// Creates a new instance of zenlelixActionCommand
+		/// Creates a new instance of csiActionCommand
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		public zenlelixActionCommand(zenlelixComponent component, object sender)
+		public csiActionCommand(csiComponent component, object sender)
 		{
 			// Every other field keeps its initializer or default, so bMultipleAction and
 			// bDataTreeView start true and both scale factors start at 1.0.
-			cmd=cmd_NULL; 		    ot_type=0; index=0; title=""; filename = ""; list=null; this.sender =sender; this.component = component; filter = ""; zenlelixObj=null;
+			cmd=cmd_NULL; 		    ot_type=0; index=0; title=""; filename = ""; list=null; this.sender =sender; this.component = component; filter = ""; csiObj=null;
 			actionDraw = 0;
             bRO = false;
             name="";
@@ -426,19 +426,19 @@ namespace selbeZa
         }
 
 		/// <summary>
-		/// Creates a new instance of zenlelixActionCommand
+		/// Creates a new instance of csiActionCommand
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="cmd">integer</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
-		public zenlelixActionCommand(zenlelixComponent component, object sender, int cmd, int ot_type, int objID)
+		public csiActionCommand(csiComponent component, object sender, int cmd, int ot_type, int objID)
 		{
 			// Same defaults as the other constructors, plus the command code, type and object ID
 			// given.
 			this.cmd=cmd; this.ot_type=ot_type; this.objID=objID;
-			this.index=0; title=""; filename = ""; list=null; this.sender =sender; this.component = component; filter = ""; zenlelixObj=null;
+			this.index=0; title=""; filename = ""; list=null; this.sender =sender; this.component = component; filter = ""; csiObj=null;
 			actionDraw = 0;
             bRO = false;
             name="";
@@ -610,7 +610,7 @@ namespace selbeZa
 			if (cmd == cmd_TEXT_EDITOR) s = "TEXT_EDITOR";
 			if (cmd == cmd_COLOR_DIALOG) s = "COLOR_DIALOG";
 			if (cmd == cmd_EDIT_LOCAL_COORDS_EDITOR) s = "EDIT_LOCAL_COORDS_EDITOR";
-			if (cmd == cmd_ZENLELIX_COMPONENT) s = "ZENLELIX_COMPONENT";
+			if (cmd == cmd_CSI_COMPONENT) s = "CSI_COMPONENT";
 			if (cmd == cmd_INCLUDE_OBJECT_EDITOR) s = "INCLUDE_OBJECT_EDITOR";
 			if (cmd == cmd_SELECT_OBJECT_EDITOR) s = "SELECT_OBJECT_EDITOR";
 			if (cmd == cmd_EDIT_NEWOBJECT_LINK) s = "EDIT_NEWOBJECT_LINK";
@@ -653,7 +653,7 @@ namespace selbeZa
 		}
 
 		/// <summary>
-		/// Converts zenlelixActionCommand to a string for logs
+		/// Converts csiActionCommand to a string for logs
 		/// </summary>
 		/// <returns>string</returns>
 		public string ToLog()
@@ -665,14 +665,14 @@ namespace selbeZa
 		/// <summary>
 		/// The setSimulation method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="bActive">boolean</param>
 		/// <param name="bPlayer">boolean</param>
 		/// <param name="bStatus">boolean</param>
-		public static void setSimulation(zenlelixComponent component, object sender, bool bActive, bool bPlayer, bool bStatus)
+		public static void setSimulation(csiComponent component, object sender, bool bActive, bool bPlayer, bool bStatus)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 
 			command.cmd = cmd_SIMUL_ENVIRONMENT;
 
@@ -702,11 +702,11 @@ namespace selbeZa
 		/// <summary>
 		/// The setSimulationRefresh method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		public static void setSimulationRefresh(zenlelixComponent component, object sender)
+		public static void setSimulationRefresh(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 
 			command.cmd = cmd_SIMUL_ENVIRONMENT_REFRESH;
 
@@ -718,11 +718,11 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowMessageList method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		public static void ShowMessageList(zenlelixComponent component, object sender)
+		public static void ShowMessageList(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_MESSAGE_LIST;
 
 
@@ -733,16 +733,16 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra di dialogo per la determinazione dei punti di dividione trasversale della strada
 		/// </summary>
-		/// <param name="component"></param> zenlelixComponent
+		/// <param name="component"></param> csiComponent
 		/// <param name="sender"></param> object
 		/// <param name="toProg"></param>  string
 		/// <param name="step"></param> string
 		/// <param name="width"></param> string
         /// <param name="points"></param> string
 		/// <returns></returns>
-		public static Dictionary<string, string> DlgMakeSections(zenlelixComponent component, object sender, string fromProg, string toProg, string step, string width, string points)
+		public static Dictionary<string, string> DlgMakeSections(csiComponent component, object sender, string fromProg, string toProg, string step, string width, string points)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			// The host reads these fixed key names. The reply dictionary is returned as is and may
 			// be null.
 			command.parameters = new Dictionary<string, string>();
@@ -759,12 +759,12 @@ namespace selbeZa
 		/// <summary>
 		/// The exportFattura method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="numero">string</param>
-		public static void exportFattura(zenlelixComponent component, object sender, string numero)
+		public static void exportFattura(csiComponent component, object sender, string numero)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXPORT_FATTURA;
 			// The document number travels in name.
 			command.name = numero;
@@ -775,12 +775,12 @@ namespace selbeZa
 		/// <summary>
 		/// The exportExcel method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
-		public static void exportExcel(zenlelixComponent component, object sender, int ot_type)
+		public static void exportExcel(csiComponent component, object sender, int ot_type)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXPORT_EXCEL;
 			command.ot_type = ot_type;
 
@@ -790,12 +790,12 @@ namespace selbeZa
 		/// <summary>
 		/// The exportIfc method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
-		public static void exportIfc(zenlelixComponent component, object sender, int ot_type)
+		public static void exportIfc(csiComponent component, object sender, int ot_type)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXPORT_IFC;
 			command.ot_type = ot_type;
 
@@ -806,12 +806,12 @@ namespace selbeZa
 		/// <summary>
 		/// The importExcel method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
-		public static void importExcel(zenlelixComponent component, object sender, int ot_type)
+		public static void importExcel(csiComponent component, object sender, int ot_type)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_IMPORT_EXCEL;
 			command.ot_type = ot_type;
 
@@ -820,12 +820,12 @@ namespace selbeZa
 		/// <summary>
 		/// The importKml method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
-		public static void importKml(zenlelixComponent component, object sender, int ot_type)
+		public static void importKml(csiComponent component, object sender, int ot_type)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_IMPORT_KML;
 			command.ot_type = ot_type;
 
@@ -834,13 +834,13 @@ namespace selbeZa
 		/// <summary>
 		/// The exportKml method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="mode">integer</param>
-		public static void exportKml(zenlelixComponent component, object sender, int ot_type, int mode)
+		public static void exportKml(csiComponent component, object sender, int ot_type, int mode)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXPORT_KML;
 			command.ot_type = ot_type;
 			command.mode = mode;
@@ -851,11 +851,11 @@ namespace selbeZa
 		/// <summary>
 		/// The exportSwmm method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		public static void exportSwmm(zenlelixComponent component, object sender)
+		public static void exportSwmm(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXPORT_SWMM;
 
 			component.switchCommand(command);
@@ -865,12 +865,12 @@ namespace selbeZa
 		/// <summary>
 		/// The menuCommand method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		/// <param name="menu">zenlelixMenu</param>
-		public static void menuCommand(zenlelixComponent component, object sender, zenlelixMenu menu)
+		/// <param name="menu">csiMenu</param>
+		public static void menuCommand(csiComponent component, object sender, csiMenu menu)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_MENU_COMMAND;
 			command.menu = menu;
 			component.switchCommand(command);
@@ -879,16 +879,16 @@ namespace selbeZa
 		/// <summary>
 		/// The createSurface method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="name">string</param>
 		/// <param name="points">point3D array</param>
 		/// <returns>boolean</returns>
-		public static bool createSurface(zenlelixComponent component, object sender, string name, point3D[] points)
+		public static bool createSurface(csiComponent component, object sender, string name, point3D[] points)
         {
 			string result = "NO";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CREATE_SURFACE;
 			command.name = name;
 			command.points = points;
@@ -913,22 +913,22 @@ namespace selbeZa
 		/// <summary>
 		/// The calcVolumeSurface method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="name">string</param>
 		/// <param name="points">point3D array</param>
 		/// <returns>dictionary</returns>
-		public static Dictionary<string, string> calcVolumeSurface(zenlelixComponent component, object sender, string name, point3D[] points)
+		public static Dictionary<string, string> calcVolumeSurface(csiComponent component, object sender, string name, point3D[] points)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CALC_VOLUME_SURFACE;
 			command.name = name;
 			command.points = points;
 			// sender must not be null here, because GetType is called on it. IsSubclassOf is false
-			// for zenlelixObject itself, so only instances of derived types send their link;
+			// for csiObject itself, so only instances of derived types send their link;
 			// otherwise link stays "".
-			if (sender.GetType().IsSubclassOf(typeof(zenlelixObject)))
-			{ command.link = ((zenlelixObject)sender).getLink(); }
+			if (sender.GetType().IsSubclassOf(typeof(csiObject)))
+			{ command.link = ((csiObject)sender).getLink(); }
 			return component.switchCommand(command);
 		}
 
@@ -936,20 +936,20 @@ namespace selbeZa
 		/// <summary>
 		/// The getSurfaceZ method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="name">string</param>
 		/// <param name="x">double</param>
 		/// <param name="y">double</param>
 		/// <returns>double</returns>
-		public static double getSurfaceZ(zenlelixComponent component, object sender, string name, double x, double y)
+		public static double getSurfaceZ(csiComponent component, object sender, string name, double x, double y)
         {
 			string result = "";
 			// Only x and y are supplied for the lookup, through point3D's two-argument
 			// constructor.
 			point3D pt = new point3D(x, y);
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GET_SURFACE_Z;
 			command.name = name;
 			command.pt3D = pt;
@@ -972,15 +972,15 @@ namespace selbeZa
 		/// <summary>
 		/// The existsSurface method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="name">string</param>
 		/// <returns>boolean</returns>
-		public static bool existsSurface(zenlelixComponent component, object sender, string name)
+		public static bool existsSurface(csiComponent component, object sender, string name)
         {
 			string result = "NO";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXISTS_SURFACE;
 			command.name = name;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1003,12 +1003,12 @@ namespace selbeZa
 		/// <summary>
 		/// The removeSurfaceZ method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="name">string</param>
-		public static void removeSurfaceZ(zenlelixComponent component, object sender, string name)
+		public static void removeSurfaceZ(csiComponent component, object sender, string name)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_REMOVE_SURFACE;
 			command.name = name;
 			component.switchCommand(command);
@@ -1017,14 +1017,14 @@ namespace selbeZa
 		/// <summary>
 		/// The Localize method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="ID">integer</param>
 		/// <param name="bZoom">boolean</param>
-		public static void Localize(zenlelixComponent component, object sender, int ot_type, int ID, bool bZoom)
+		public static void Localize(csiComponent component, object sender, int ot_type, int ID, bool bZoom)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CAD_COMMAND;
 			command.cmd_cad = drawcmd_localizeObject;
 			command.ot_type = ot_type;
@@ -1045,15 +1045,15 @@ namespace selbeZa
 		/// <summary>
 		/// The getRifInfo method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="mode">string</param>
-		/// <returns>zenlelixRifInfo</returns>
-		public static zenlelixRifInfo getRifInfo(zenlelixComponent component, object sender, string mode)
+		/// <returns>csiRifInfo</returns>
+		public static csiRifInfo getRifInfo(csiComponent component, object sender, string mode)
         {
-            zenlelixRifInfo rif = zenlelixRifInfo.rif0;
+            csiRifInfo rif = csiRifInfo.rif0;
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_RIFINFO;
 			Dictionary<string, string> pp = component.switchCommand(command);
 
@@ -1076,15 +1076,15 @@ namespace selbeZa
 		/// <summary>
 		/// The getAppVersion method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="mode">integer</param>
 		/// <returns>string</returns>
-		public static string getAppVersion(zenlelixComponent component, object sender, int mode)
+		public static string getAppVersion(csiComponent component, object sender, int mode)
         {
 			string version = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETAPP_VERSION;
 			command.mode = mode;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1102,13 +1102,13 @@ namespace selbeZa
 		/// <summary>
 		/// The getAppInfo method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <returns>Dictionary</returns>
-		public static Dictionary<string, string> getAppInfo(zenlelixComponent component, object sender)
+		public static Dictionary<string, string> getAppInfo(csiComponent component, object sender)
 		{
 			
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETAPP_INFO;
 			
 			return  component.switchCommand(command);
@@ -1118,14 +1118,14 @@ namespace selbeZa
 		/// <summary>
 		/// The getAppUrl method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <returns>string</returns>
-		public static string getAppUrl(zenlelixComponent component, object sender)
+		public static string getAppUrl(csiComponent component, object sender)
 		{
 			string url = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETAPP_URL;		
 			Dictionary<string, string> pp = component.switchCommand(command);
 
@@ -1145,11 +1145,11 @@ namespace selbeZa
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="filename">String</param>
 		/// <returns>array dim 2 di punti 3D con le coordinate degli estremi superiori sinistro e inferiore destro degli estremi</returns>
-		public static point3D[] getExtensFromFile(zenlelixComponent component, object sender, string filename)
+		public static point3D[] getExtensFromFile(csiComponent component, object sender, string filename)
 		{
 			point3D[] points = null;
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GET_EXTENDS;
 			command.filename = filename;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1188,11 +1188,11 @@ namespace selbeZa
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="filename">String</param>
 		/// <returns>string</returns>
-		public static string[] getLayers(zenlelixComponent component, object sender, string filename)
+		public static string[] getLayers(csiComponent component, object sender, string filename)
 		{
 			string NumLayers = "";
 			string[] layers = null;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GET_LAYERS;
 			command.filename = filename;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1216,9 +1216,9 @@ namespace selbeZa
 		/// </summary>
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		public static void SetActiveDomain(zenlelixComponent component, object sender)
+		public static void SetActiveDomain(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SET_ACTIVE_DOMAIN;
 			component.switchCommand(command);
 		}
@@ -1227,13 +1227,13 @@ namespace selbeZa
 		/// </summary>
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		/// <param name="obj">ZenlelixObject</param>
+		/// <param name="obj">CsiObject</param>
 		/// <param name="key">string - chiave del comando/key0 chiave x info aggiuntive</param>
-		public static void ShowHelpCommand(zenlelixComponent component, object sender, zenlelixObject obj, string key)
+		public static void ShowHelpCommand(csiComponent component, object sender, csiObject obj, string key)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_HELP_COMMAND;
-			command.zenlelixObj = obj;
+			command.csiObj = obj;
 			// The command key travels in text.
 			command.text = key;
 			component.switchCommand(command);
@@ -1246,9 +1246,9 @@ namespace selbeZa
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="ot_type">tipologia oggetto</param>
 		/// <param name="objID">id tipologia selezionata</param>
-		public static void ShowWizard(zenlelixComponent component, object sender, int ot_type, int objID)
+		public static void ShowWizard(csiComponent component, object sender, int ot_type, int objID)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_WIZARD;
 			command.ot_type = ot_type;
 			command.objID = objID;
@@ -1261,14 +1261,14 @@ namespace selbeZa
 		/// </summary>
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		/// <param name="obj">ZenlelixObject</param>
-		public static void ShowWizard(zenlelixComponent component, object sender, zenlelixObject obj)
+		/// <param name="obj">CsiObject</param>
+		public static void ShowWizard(csiComponent component, object sender, csiObject obj)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_WIZARD;
-			command.zenlelixObj = obj;
+			command.csiObj = obj;
 			// ot_type and objID are copied from obj, so obj must not be null.
-			command.ot_type = obj.zenlelixType();
+			command.ot_type = obj.csiType();
 			command.objID = obj.ID;
 			component.switchCommand(command);
 
@@ -1279,9 +1279,9 @@ namespace selbeZa
 		/// </summary>
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		public static void ShowSelectTemplate(zenlelixComponent component, object sender)
+		public static void ShowSelectTemplate(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_SELECT_TEMPLATE;
 			component.switchCommand(command);
 
@@ -1293,9 +1293,9 @@ namespace selbeZa
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="filename">nome del file di Model</param>
-		public static void ShowModel(zenlelixComponent component, object sender, string filename)
+		public static void ShowModel(csiComponent component, object sender, string filename)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_MODELEDITOR;
 			command.filename = filename;
 			component.switchCommand(command);
@@ -1308,9 +1308,9 @@ namespace selbeZa
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="u">uSdM_L</param>
-		public static void SetCoordsEdit(zenlelixComponent component, object sender, uSdM_L u)
+		public static void SetCoordsEdit(csiComponent component, object sender, uSdM_L u)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SET_EDIT_COORDS;
 			command.udml = u;
 			component.switchCommand(command);
@@ -1323,10 +1323,10 @@ namespace selbeZa
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="filename">nome del file del Component</param>
-		/// <returns>zenlelixComponent</returns>
-		public static zenlelixComponent createComponent(zenlelixComponent component, object sender, string filename)
+		/// <returns>csiComponent</returns>
+		public static csiComponent createComponent(csiComponent component, object sender, string filename)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CREATE_COMPONENT;
 			command.filename = filename;
 			component.switchCommand(command);
@@ -1341,10 +1341,10 @@ namespace selbeZa
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="bSistemaIntegrato">Consente l'import del componente corrente</param>
-		/// <returns>zenlelixComponent</returns>
-		public static zenlelixComponent createNewModel(zenlelixComponent component, object sender, bool bSistemaIntegrato)
+		/// <returns>csiComponent</returns>
+		public static csiComponent createNewModel(csiComponent component, object sender, bool bSistemaIntegrato)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			// The flag selects between two command codes, not a field value.
 			if (bSistemaIntegrato)
 			{
@@ -1366,10 +1366,10 @@ namespace selbeZa
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="title">nome del file del Component</param>
-		/// <returns>zenlelixComponent</returns>
-		public static zenlelixComponent createComponentArchivio(zenlelixComponent component, object sender, string title)
+		/// <returns>csiComponent</returns>
+		public static csiComponent createComponentArchivio(csiComponent component, object sender, string title)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CREATE_COMPONENT_ARCHIVIO;
 			command.title = title;
 			component.switchCommand(command);
@@ -1381,10 +1381,10 @@ namespace selbeZa
 		/// </summary>
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		/// <returns>zenlelixComponent</returns>
-		public static zenlelixComponent openComponentDefault(zenlelixComponent component, object sender)
+		/// <returns>csiComponent</returns>
+		public static csiComponent openComponentDefault(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_OPEN_COMPONENT_DEFAULT;
 			component.switchCommand(command);
 			return component.newComponent;
@@ -1395,9 +1395,9 @@ namespace selbeZa
 		/// </summary>
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		public static void saveComponentAsDefault(zenlelixComponent component, object sender)
+		public static void saveComponentAsDefault(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SAVE_COMPONENT_AS_DEFAULT;
 			component.switchCommand(command);
 		}
@@ -1409,10 +1409,10 @@ namespace selbeZa
 		/// <param name="component">CSIcomponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="filename">nome del file del Model</param>
-		/// <returns>zenlelixComponent</returns>
-		public static zenlelixComponent openComponent(zenlelixComponent component, object sender, string filename)
+		/// <returns>csiComponent</returns>
+		public static csiComponent openComponent(csiComponent component, object sender, string filename)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_OPEN_COMPONENT;
 			command.filename = filename;
 			component.switchCommand(command);
@@ -1423,12 +1423,12 @@ namespace selbeZa
 		/// <summary>
 		/// The getInputString method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="text">string</param>
 		/// <returns>string</returns>
-		public static string getInputString(zenlelixComponent component, object sender, string title, string text)
+		public static string getInputString(csiComponent component, object sender, string title, string text)
 		{
 			// A width of 0 is what the host receives when the caller gives none.
 			return getInputString(component, sender, title, text, 0);
@@ -1437,17 +1437,17 @@ namespace selbeZa
 		/// <summary>
 		/// The getInputString method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="text">string</param>
 		/// <param name="width">integer</param>
 		/// <returns>string</returns>
-		public static string getInputString(zenlelixComponent component, object sender, string title, string text, int width)
+		public static string getInputString(csiComponent component, object sender, string title, string text, int width)
 		{
 			string result = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_STRING;
 			command.title = title;
 			command.text = text;
@@ -1466,17 +1466,17 @@ namespace selbeZa
 		/// <summary>
 		/// The getInputLatLon method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="lat">double</param>
 		/// <param name="lon">double</param>
 		/// <returns>point2D</returns>
-		public static point2D getInputLatLon(zenlelixComponent component, object sender, double lat, double lon)
+		public static point2D getInputLatLon(csiComponent component, object sender, double lat, double lon)
         {
 			string slat = "";
 			string slon = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_LATLON;
 			// lat goes first in point2D, and the answer is returned in the same (Lat, Lon) order.
 			command.pt = new point2D(lat, lon);
@@ -1498,16 +1498,16 @@ namespace selbeZa
 		/// <summary>
 		/// The TextEditor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="text">string</param>
 		/// <returns>string</returns>
-		public static string TextEditor(zenlelixComponent component, object sender, string title, string text)
+		public static string TextEditor(csiComponent component, object sender, string title, string text)
 		{
 			// Starts as the incoming text, so a null or empty reply returns the text unchanged.
 			string result = text;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_TEXT_EDITOR;
 			command.title = title;
 			command.text = text;
@@ -1526,19 +1526,19 @@ namespace selbeZa
 		/// <summary>
 		/// Editor tabulare
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
-		/// <param name="obj">zenlelixObject</param>
+		/// <param name="obj">csiObject</param>
 		/// <returns>string</returns>
-		public static string SezIdrEditor(zenlelixComponent component, object sender, string title, zenlelixObject obj)
+		public static string SezIdrEditor(csiComponent component, object sender, string title, csiObject obj)
         {
 			string result = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SEZIDR_EDITOR;
 			command.title = title;
-			command.zenlelixObj = obj;
+			command.csiObj = obj;
 			Dictionary<string, string> pp = component.switchCommand(command);
 
 			if ((pp != null) && (pp.Count > 0))
@@ -1552,18 +1552,18 @@ namespace selbeZa
 		/// <summary>
 		/// The ColorDialog method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
-		/// <param name="color">zenlelixColor</param>
-		/// <returns>zenlelixColor</returns>
-		public static zenlelixColor ColorDialog(zenlelixComponent component, object sender, string title, zenlelixColor color)
+		/// <param name="color">csiColor</param>
+		/// <returns>csiColor</returns>
+		public static csiColor ColorDialog(csiComponent component, object sender, string title, csiColor color)
 		{
-			zenlelixColor result = color;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiColor result = color;
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_COLOR_DIALOG;
 			command.title = title;
-			// The colour travels as text. The reply is rebuilt through zenlelixColor's string
+			// The colour travels as text. The reply is rebuilt through csiColor's string
 			// constructor, so the host must answer in a form that constructor accepts.
 			command.text = color.ToString();
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1574,7 +1574,7 @@ namespace selbeZa
 				string s = "";
 				// If there is no "stringa", the caller gets back the colour it passed in.
 				if (pp.TryGetValue("stringa", out s))
-					result = new zenlelixColor(s);
+					result = new csiColor(s);
 			}
 
 			return result;
@@ -1583,13 +1583,13 @@ namespace selbeZa
 		/// <summary>
 		/// Apre editor per le espressioni
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <returns>string</returns>
-		public static string ExpressionEditor(zenlelixComponent component, object sender, string title)
+		public static string ExpressionEditor(csiComponent component, object sender, string title)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXPRESSION_EDITOR;
 			command.title = title;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1610,18 +1610,18 @@ namespace selbeZa
 		/// <summary>
 		/// The getInputList method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="list">string array</param>
 		/// <param name="current">string</param>
 		/// <param name="width">integer</param>
 		/// <returns>string</returns>
-		public static string getInputList(zenlelixComponent component, object sender, string title, string[] list, string current, int width)
+		public static string getInputList(csiComponent component, object sender, string title, string[] list, string current, int width)
 		{
 			string result = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_LIST;
 			command.title = title;
 			command.list = list;
@@ -1642,18 +1642,18 @@ namespace selbeZa
 		/// <summary>
 		/// The getInputNumber method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="range">string</param>
 		/// <param name="text">string</param>
 		/// <param name="width">integer</param>
 		/// <returns>string</returns>
-		public static string getInputNumber(zenlelixComponent component, object sender, string title, string range, string text, int width)
+		public static string getInputNumber(csiComponent component, object sender, string title, string range, string text, int width)
 		{
 			string result = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_NUMBER;
 			command.title = title;
 			command.text = text;
@@ -1676,16 +1676,16 @@ namespace selbeZa
 		/// <summary>
 		/// Seleziona punto sul disegno
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <returns>point3D</returns>
-		public static point3D getPoint(zenlelixComponent component, object sender, string title)
+		public static point3D getPoint(csiComponent component, object sender, string title)
         {
 			point3D pt = null;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CAD_COMMAND;
-			command.cmd_cad = zenlelixActionCommand.drawcmd_getPoint;
+			command.cmd_cad = csiActionCommand.drawcmd_getPoint;
 			command.title = title;
 			command.target = sender;
 
@@ -1715,16 +1715,16 @@ namespace selbeZa
 		/// <summary>
 		/// seleziona rettangolo sul disegno
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <returns>point3D array</returns>
-		public static point3D[] getRectangle(zenlelixComponent component, object sender, string title)
+		public static point3D[] getRectangle(csiComponent component, object sender, string title)
         {
 			point3D[] points = null;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CAD_COMMAND;
-			command.cmd_cad = zenlelixActionCommand.drawcmd_getRectangle;
+			command.cmd_cad = csiActionCommand.drawcmd_getRectangle;
 			command.title = title;
 			command.target = sender;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1759,16 +1759,16 @@ namespace selbeZa
 		/// <summary>
 		/// Seleziona polilinea sul disegno
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <returns>point3D array</returns>
-		public static point3D[] getPolyline(zenlelixComponent component, object sender, string title)
+		public static point3D[] getPolyline(csiComponent component, object sender, string title)
 		{
 			point3D[] points = null;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CAD_COMMAND;
-			command.cmd_cad = zenlelixActionCommand.drawcmd_getpolyline;
+			command.cmd_cad = csiActionCommand.drawcmd_getpolyline;
 			command.title = title;
 			command.target = sender;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1786,17 +1786,17 @@ namespace selbeZa
 		/// <summary>
 		/// Disegna una linea sul disegno corrente
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="x1">double</param>
 		/// <param name="y1">double</param>
 		/// <param name="x2">double</param>
 		/// <param name="y2">double</param>
-		public static void addLine(zenlelixComponent component, object sender, double x1, double y1, double x2, double y2)
+		public static void addLine(csiComponent component, object sender, double x1, double y1, double x2, double y2)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CAD_COMMAND;
-			command.cmd_cad = zenlelixActionCommand.drawcmd_addLine;
+			command.cmd_cad = csiActionCommand.drawcmd_addLine;
 			command.target = sender;
 			// The line travels as a two-element points array, start (x1, y1) then end (x2, y2).
 			command.points = new point3D[2];
@@ -1810,15 +1810,15 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra per la selezione delle data
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <returns>DateTime</returns>
-		public static DateTime getInputDate(zenlelixComponent component, object sender, string title)
+		public static DateTime getInputDate(csiComponent component, object sender, string title)
 		{
 			string result_string = "";
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_DATE;
 			command.title = title;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1840,15 +1840,15 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra per la selezione delle data intervallo
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <returns>DateTime array</returns>
-		public static DateTime[] getInputDateRange(zenlelixComponent component, object sender, string title)
+		public static DateTime[] getInputDateRange(csiComponent component, object sender, string title)
 		{
 			string result_string = "";
 			string result_string1 = "";
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETINPUT_DATE_RANGE;
 			command.title = title;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -1871,16 +1871,16 @@ namespace selbeZa
 		/// <summary>
 		/// Imposta definizione campo di un'oggetto di defaut
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="propertyName">string name</param>
 		/// <param name="propertyValue">string</param>
-		public static void SetDefaultObjectProperty(zenlelixComponent component, object sender, int ot_type, string propertyName, string propertyValue)
+		public static void SetDefaultObjectProperty(csiComponent component, object sender, int ot_type, string propertyName, string propertyValue)
 		{
 			// This never reaches the host. It writes straight onto the default object of ot_type,
 			// and does nothing if no default object exists.
-			zenlelixObject obj = component.getDefaultObject(ot_type);
+			csiObject obj = component.getDefaultObject(ot_type);
 			if (!object.Equals(obj, null))
 			{
 				obj.setVar(propertyName, propertyValue);
@@ -1891,13 +1891,13 @@ namespace selbeZa
 		/// <summary>
 		/// Mostra un multimedia
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="url">string</param>
-		public static void ShowMedia(zenlelixComponent component, object sender, string title, string url)
+		public static void ShowMedia(csiComponent component, object sender, string title, string url)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_MEDIA;
 			command.title = title;
 			command.url = url;
@@ -1909,19 +1909,19 @@ namespace selbeZa
 		/// <summary>
 		/// The OpenFileDialog method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="filter">string</param>
 		/// <param name="path">path</param>
         /// <param name="bMultiselect">boolean</param>
         /// <returns>String</returns>
-        public static string OpenFileDialog(zenlelixComponent component, object sender, string title, string filter, string path, bool bMultiselect)
+        public static string OpenFileDialog(csiComponent component, object sender, string title, string filter, string path, bool bMultiselect)
 		{
 			string result = "";
 
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_OPENDIALOG;
 			command.title = title;
 			command.filter = filter;
@@ -1956,13 +1956,13 @@ namespace selbeZa
         /// <summary>
         /// The OpenFileDialog method ...
         /// </summary>
-        /// <param name="component">zenlelixComponent</param>
+        /// <param name="component">csiComponent</param>
         /// <param name="sender">object</param>
         /// <param name="title">string</param>
         /// <param name="filter">string</param>
 		/// <param name="path">path</param>
 		/// <returns>String</returns>
-		public static string OpenFileDialog(zenlelixComponent component, object sender, string title, string filter, string path)
+		public static string OpenFileDialog(csiComponent component, object sender, string title, string filter, string path)
         {
             return OpenFileDialog(component, sender, title, filter, path, false);
         }
@@ -1972,17 +1972,17 @@ namespace selbeZa
         /// <summary>
         /// The SaveFileDialog method ...
         /// </summary>
-        /// <param name="component">zenlelixComponent</param>
+        /// <param name="component">csiComponent</param>
         /// <param name="sender">object</param>
         /// <param name="title">string</param>
         /// <param name="filter">string</param>
         /// <returns>string</returns>
-        public static string SaveFileDialog(zenlelixComponent component, object sender, string title, string filter)
+        public static string SaveFileDialog(csiComponent component, object sender, string title, string filter)
 		{
 			string result = "";
 
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_SAVEDIALOG;
 			command.title = title;
 			command.filter = filter;
@@ -2003,33 +2003,33 @@ namespace selbeZa
 		/// <summary>
 		/// The SelectByListEditor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="filter">string</param>
 		/// <param name="bRO">boolean</param>
-		/// <returns>zenlelixObject</returns>
-		public static zenlelixObject SelectByListEditor(zenlelixComponent component, object sender, string title, int ot_type, string filter, bool bRO)
+		/// <returns>csiObject</returns>
+		public static csiObject SelectByListEditor(csiComponent component, object sender, string title, int ot_type, string filter, bool bRO)
 		{
 			return SelectByListEditor(component, sender, title, ot_type, filter, bRO, null, false);
 		}
 		/// <summary>
 		/// Lista oggetti
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="filter">string</param>
 		/// <param name="bRO">boolean</param>
-		/// <param name="cmpArchivio">zenlelixComponent</param>
+		/// <param name="cmpArchivio">csiComponent</param>
 		/// <param name="bForceNew">boolean</param>
-		/// <returns>zenlelixObject</returns>
-		public static zenlelixObject SelectByListEditor(zenlelixComponent component, object sender, string title, int ot_type, string filter, bool bRO, zenlelixComponent cmpArchivio, bool bForceNew)
+		/// <returns>csiObject</returns>
+		public static csiObject SelectByListEditor(csiComponent component, object sender, string title, int ot_type, string filter, bool bRO, csiComponent cmpArchivio, bool bForceNew)
         {
             int ret_code;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 
 			ret_code = command.SelectByListEditor(title, ot_type, filter, true, cmpArchivio, bForceNew);
             // The host's answer decides where the picked object is read. -1 means nothing was
@@ -2052,13 +2052,13 @@ namespace selbeZa
 		/// <summary>
 		/// Processo esterno sviluppa con procedura in c#
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ep">executeProcessDelegate</param>
-        public static void ExecuteProcess(zenlelixComponent component, object sender, string title, executeProcessDelegate ep)
+        public static void ExecuteProcess(csiComponent component, object sender, string title, executeProcessDelegate ep)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXECUTE_PROCESS;
 			command.title = title;
 			command.ep = ep;
@@ -2067,15 +2067,15 @@ namespace selbeZa
 		/// <summary>
 		/// Processo esterno sviluppa con procedura in c#
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ep">executeProcessDelegateSI</param>
 		/// <param name="paramS"></param>
 		/// <param name="paramI"></param>
-        public static void ExecuteProcess(zenlelixComponent component, object sender, string title, executeProcessDelegateSI ep, string paramS, int paramI)
+        public static void ExecuteProcess(csiComponent component, object sender, string title, executeProcessDelegateSI ep, string paramS, int paramI)
         {
-            zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+            csiActionCommand command = new csiActionCommand(component, sender);
             command.cmd = cmd_EXECUTE_PROCESS;
             command.title = title;
 			// This overload shares cmd_EXECUTE_PROCESS with the plain one. Only processType "SI"
@@ -2091,14 +2091,14 @@ namespace selbeZa
         /// <summary>
         /// Apre un documento specifico del componente corrente
         /// </summary>
-        /// <param name="component">zenlelixComponent</param>
+        /// <param name="component">csiComponent</param>
         /// <param name="sender">object</param>
         /// <param name="title">string</param>
         /// <param name="lp">loadProcessDelegate</param>
         /// <param name="doc">object</param>
-        public static void LoadProcess(zenlelixComponent component, object sender, string title, loadProcessDelegate lp, object doc)
+        public static void LoadProcess(csiComponent component, object sender, string title, loadProcessDelegate lp, object doc)
         {
-            zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+            csiActionCommand command = new csiActionCommand(component, sender);
             command.cmd = cmd_LOAD_PROCESS;
             command.title = title;
             command.lp = lp;
@@ -2109,12 +2109,12 @@ namespace selbeZa
 		/// <summary>
 		/// Scheda di editazione del calco dell'opera
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
-		public static void ShowCalc(zenlelixComponent component, object sender, int ot_type)
+		public static void ShowCalc(csiComponent component, object sender, int ot_type)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			// Opens the editor for objID 1 of ot_type, non-modal.
 			command.EditObject(ot_type, 1, "", false);
 		}
@@ -2123,12 +2123,12 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowTreeView method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
-		public static void ShowTreeView(zenlelixComponent component, object sender, string title)
+		public static void ShowTreeView(csiComponent component, object sender, string title)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowTreeView(title);
 		}
 
@@ -2136,14 +2136,14 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra di dialogo x la visualizzazione etabulare delle tipologie oggetto
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="title">string</param>
 		/// <param name="bRO">boolean</param>
-		public static void ShowListEditor(zenlelixComponent component, object sender, int ot_type, string title, bool bRO)
+		public static void ShowListEditor(csiComponent component, object sender, int ot_type, string title, bool bRO)
         {
-            zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+            csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowListEditor(title, ot_type, bRO);
 
 		}
@@ -2151,14 +2151,14 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowListEditorMode method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="title">string</param>
 		/// <param name="mode">integer</param>
-		public static void ShowListEditorMode(zenlelixComponent component, object sender, int ot_type, string title, int mode)
+		public static void ShowListEditorMode(csiComponent component, object sender, int ot_type, string title, int mode)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.mode = mode;
 			// The list is always opened read-only here. Only mode differs from ShowListEditor.
 			command.ShowListEditor(title, ot_type, true);
@@ -2167,15 +2167,15 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowListEditor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="title">string</param>
 		/// <param name="bRO">boolean</param>
 		/// <param name="filter">string</param>
-		public static void ShowListEditor(zenlelixComponent component, object sender, int ot_type, string title, bool bRO, string filter)
+		public static void ShowListEditor(csiComponent component, object sender, int ot_type, string title, bool bRO, string filter)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowListEditor(title, ot_type, bRO, filter);
         }
 
@@ -2183,27 +2183,27 @@ namespace selbeZa
         /// <summary>
         /// The ShowListEditorSelected method ...
         /// </summary>
-        /// <param name="component">zenlelixComponent</param>
+        /// <param name="component">csiComponent</param>
         /// <param name="sender">object</param>
         /// <param name="ot_type">integer</param>
         /// <param name="title">string</param>
-        public static void ShowListEditorSelected(zenlelixComponent component, object sender, int ot_type, string title)
+        public static void ShowListEditorSelected(csiComponent component, object sender, int ot_type, string title)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowListEditorSelected(title, ot_type);
 		}
 		/// <summary>
 		/// The ShowDataSheet method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="dataTable">DataTable</param>
 		/// <param name="options">string array</param>
 		/// <returns>boolean</returns>
-		public static bool ShowDataSheet(zenlelixComponent component, object sender, string title, System.Data.DataTable dataTable, string[] options)
+		public static bool ShowDataSheet(csiComponent component, object sender, string title, System.Data.DataTable dataTable, string[] options)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			return command.ShowDataSheet(title, dataTable, options);
 
 		}
@@ -2211,7 +2211,7 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowDataSheet method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="dataTable">DataTable</param>
@@ -2219,9 +2219,9 @@ namespace selbeZa
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
 		/// <returns>boolean</returns>
-		public static bool ShowDataSheet(zenlelixComponent component, object sender, string title, System.Data.DataTable dataTable, string[] options, int ot_type, int objID)
+		public static bool ShowDataSheet(csiComponent component, object sender, string title, System.Data.DataTable dataTable, string[] options, int ot_type, int objID)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ot_type = ot_type;
 			command.objID = objID;
 			return command.ShowDataSheet(title, dataTable, options);
@@ -2231,25 +2231,25 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowDataEdit method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
-		public static void ShowDataEdit(zenlelixComponent component, object sender, int ot_type)
+		public static void ShowDataEdit(csiComponent component, object sender, int ot_type)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			// Same call as ShowCalc: objID 1, no filter, non-modal.
 			command.EditObject(ot_type, 1, "", false);
 		}
 		/// <summary>
 		/// The ShowDataEditSelection method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="title">string</param>
-		public static void ShowDataEditSelection(zenlelixComponent component, object sender, int ot_type, string title)
+		public static void ShowDataEditSelection(csiComponent component, object sender, int ot_type, string title)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_VIEW_OBJECTSPROPERTY;
 			command.ot_type = ot_type;
 			command.title = title;
@@ -2258,43 +2258,43 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowDataEdit method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
 		/// <param name="bModal">boolean</param>
-		public static void ShowDataEdit(zenlelixComponent component, object sender, int ot_type, int objID, bool bModal)
+		public static void ShowDataEdit(csiComponent component, object sender, int ot_type, int objID, bool bModal)
         {   
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.EditObject(ot_type, objID, "", bModal);
 		}
 		/// <summary>
 		/// The ShowDataEdit method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
-		public static void ShowDataEdit(zenlelixComponent component, object sender, int ot_type, int objID)
+		public static void ShowDataEdit(csiComponent component, object sender, int ot_type, int objID)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.EditObject(ot_type, objID, "", false);
 		}
 
 		/// <summary>
 		/// The ShowDataEdit method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="Nome">string</param>
-		public static void ShowDataEdit(zenlelixComponent component, object sender, int ot_type, string Nome)
+		public static void ShowDataEdit(csiComponent component, object sender, int ot_type, string Nome)
         {
 			// The object is found by its "Nome" field. If none matches, no editor opens.
-			zenlelixObject obj = component.getObject(ot_type, "Nome", Nome);
+			csiObject obj = component.getObject(ot_type, "Nome", Nome);
 			if (!object.Equals(obj, null))
 			{
-				zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+				csiActionCommand command = new csiActionCommand(component, sender);
 				command.EditObject(ot_type, obj.ID, "", false);
 			}
 		}
@@ -2302,14 +2302,14 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra CAD per gestione tipologie oggetto puntuali
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
 		/// <param name="drawmode">integer</param>
-		public static void ShowCAD(zenlelixComponent component, object sender, int ot_type, int objID, int drawmode)
+		public static void ShowCAD(csiComponent component, object sender, int ot_type, int objID, int drawmode)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 
             command.cmd = cmd_SHOW_CADEDITOR;
             command.ot_type = ot_type;
@@ -2320,12 +2320,12 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra , mostra disegno per gestione tipologie oggetto puntuali
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="helpString">string</param>
-		public static void ShowDraw(zenlelixComponent component, object sender, string helpString)
+		public static void ShowDraw(csiComponent component, object sender, string helpString)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_CADEDITOR; 
 			command.ot_type = cmd_UPDATE_REGISTER;
 			command.objID = -1;
@@ -2334,14 +2334,14 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra GIS per gestione tipologie oggetto puntuali
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
 		/// <param name="drawmode">integer</param>
-		public static void ShowGIS(zenlelixComponent component, object sender, int ot_type, int objID, int drawmode)
+		public static void ShowGIS(csiComponent component, object sender, int ot_type, int objID, int drawmode)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			
 			command.cmd = cmd_SHOW_GISEDITOR;
 			command.ot_type = ot_type;
@@ -2353,14 +2353,14 @@ namespace selbeZa
 		/// <summary>
 		/// Finestra BIM per gestione tipologie oggetto puntuali
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
 		/// <param name="drawmode">integer</param>
-		public static void ShowBIM(zenlelixComponent component, object sender, int ot_type, int objID, int drawmode)
+		public static void ShowBIM(csiComponent component, object sender, int ot_type, int objID, int drawmode)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 
 			command.cmd = cmd_SHOW_BIMEDITOR;
 			command.ot_type = ot_type;
@@ -2372,25 +2372,25 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowHelp method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="helpString">string</param>
-		public static void ShowHelp(zenlelixComponent component, object sender, string helpString)
+		public static void ShowHelp(csiComponent component, object sender, string helpString)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowHelp(helpString);
 		}
 
 		/// <summary>
 		/// The ShowTutor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="tutorString">string</param>
 		/// <param name="bModal">boolean</param>
-		public static void ShowTutor(zenlelixComponent component, object sender, string tutorString, bool bModal)
+		public static void ShowTutor(csiComponent component, object sender, string tutorString, bool bModal)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.bModal = bModal;
 			command.ShowTutor(tutorString);
 		}
@@ -2398,23 +2398,23 @@ namespace selbeZa
 		/// <summary>
 		/// The HideTutor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		public static void HideTutor(zenlelixComponent component, object sender)
+		public static void HideTutor(csiComponent component, object sender)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.HideTutor();
 		}
 
 		/// <summary>
 		/// The ShowHtml method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="htmlString">string</param>
-		public static void ShowHtml(zenlelixComponent component, object sender, string htmlString)
+		public static void ShowHtml(csiComponent component, object sender, string htmlString)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			// command.title is the "" set by the constructor, so the editor gets no title.
 			command.ShowHTMLEditor(command.title, htmlString);
 		}
@@ -2422,12 +2422,12 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowLicense method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		/// <param name="vinfo">zenlelixVersionInfo</param>
-		public static void ShowLicense(zenlelixComponent component, object sender, zenlelixVersionInfo vinfo)
+		/// <param name="vinfo">csiVersionInfo</param>
+		public static void ShowLicense(csiComponent component, object sender, csiVersionInfo vinfo)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.vinfo = vinfo;
 			command.ShowLicense();
 		}
@@ -2435,85 +2435,85 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowAbout method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
-		public static void ShowAbout(zenlelixComponent component, object sender)
+		public static void ShowAbout(csiComponent component, object sender)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowAbout();
 		}
 
 		/// <summary>
 		/// The ShowMessage method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="msgString">string</param>
-		public static void ShowMessage(zenlelixComponent component, object sender, string msgString)
+		public static void ShowMessage(csiComponent component, object sender, string msgString)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowMessage(msgString);
 		}
 		/// <summary>
 		/// The ShowMessageLimit method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="msgString">string</param>
-		public static void ShowMessageLimit(zenlelixComponent component, object sender, string msgString)
+		public static void ShowMessageLimit(csiComponent component, object sender, string msgString)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.ShowMessageLimit(msgString);
 		}
 		/// <summary>
 		/// The ShowQueryYesNo method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="msgString">string</param>
 		/// <returns>boolean</returns>
-		public static bool ShowQueryYesNo(zenlelixComponent component, object sender, string msgString)
+		public static bool ShowQueryYesNo(csiComponent component, object sender, string msgString)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			return command.ShowQueryYesNo(msgString);
 		}
 
 		/// <summary>
 		/// The ShowQueryYesNoCancel method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="msgString">string</param>
 		/// <returns>string</returns>
-		public static string ShowQueryYesNoCancel(zenlelixComponent component, object sender, string msgString)
+		public static string ShowQueryYesNoCancel(csiComponent component, object sender, string msgString)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			return command.ShowQueryYesNoCancel(msgString);
 		}
 
 		/// <summary>
 		/// The SelectType method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="types">string array</param>
 		/// <returns>string</returns>
-		public static string SelectType(zenlelixComponent component, object sender, string title, string[] types)
+		public static string SelectType(csiComponent component, object sender, string title, string[] types)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			return command.SelectType(title, types);
 		}
 
 		/// <summary>
 		/// The ShowDocumentEditor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="filename">string</param>
-		public static void ShowDocumentEditor(zenlelixComponent component, object sender, string filename)
+		public static void ShowDocumentEditor(csiComponent component, object sender, string filename)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_DOCUMENTEDITOR;
 			command.filename = filename;
 			component.switchCommand(command);
@@ -2523,12 +2523,12 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowInternalTextEditor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="filename">string</param>
-		public static void ShowInternalTextEditor(zenlelixComponent component, object sender, string filename)
+		public static void ShowInternalTextEditor(csiComponent component, object sender, string filename)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHOW_INTERNAL_TEXTEDITOR;
 			command.filename = filename;
 			component.switchCommand(command);
@@ -2537,18 +2537,18 @@ namespace selbeZa
 		/// <summary>
 		/// The ShellCommand method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="filename">string</param>
 		/// <param name="cmdline">string</param>
 		/// <param name="bWait">boolean</param>
 		/// <returns>integer</returns>
-		public static int ShellCommand(zenlelixComponent component, object sender, string filename, string cmdline, bool bWait)
+		public static int ShellCommand(csiComponent component, object sender, string filename, string cmdline, bool bWait)
         {
 			// 100 is what comes back when the host gives no reply. A reply without "ResultCode"
 			// leaves result null, and Convert.ToInt32 turns that into 0.
 			string result = "100";
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_SHELL_COMMAND;
 			command.filename = filename;
 			// The command line travels in param3, the program in filename, and the wait flag in
@@ -2571,12 +2571,12 @@ namespace selbeZa
 		/// <summary>
 		/// The LaunchIfcService method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="service">string</param>
-		public static void LaunchIfcService(zenlelixComponent component, object sender, string service)
+		public static void LaunchIfcService(csiComponent component, object sender, string service)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_LAUNCH_IFC_SERVICE;
 			// The service name travels in title.
 			command.title = service;
@@ -2586,16 +2586,16 @@ namespace selbeZa
 		/// <summary>
 		/// Richiede ridisegno di un'oggetto
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="ID">integer</param>
 		/// <param name="bSelected">boolean</param>
-		public static void Redraw(zenlelixComponent component, object sender, int ot_type, int ID, bool bSelected)
+		public static void Redraw(csiComponent component, object sender, int ot_type, int ID, bool bSelected)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CAD_COMMAND;
-			command.cmd_cad = zenlelixActionCommand.drawcmd_redraw_singleobj;
+			command.cmd_cad = csiActionCommand.drawcmd_redraw_singleobj;
 			command.ot_type = ot_type;
 			command.objID = ID;
 			command.target = sender;
@@ -2609,15 +2609,15 @@ namespace selbeZa
 		/// <summary>
 		/// The CheckFlag method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="index">integer</param>
 		/// <param name="bMessage">boolean</param>
 		/// <returns>boolean</returns>
-		public static bool CheckFlag(zenlelixComponent component, object sender, int index, bool bMessage)
+		public static bool CheckFlag(csiComponent component, object sender, int index, bool bMessage)
         {
 			bool result = false;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CHECKFLAG;
 			command.index = index;
 			command.target = sender;
@@ -2653,15 +2653,15 @@ namespace selbeZa
 		/// <summary>
 		/// The CheckFlag method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="key">string - chiave del comando</param>
 		/// <param name="bMessage">boolean</param>
 		/// <returns>boolean</returns>
-		public static bool CheckFlag(zenlelixComponent component, object sender, string key, bool bMessage)
+		public static bool CheckFlag(csiComponent component, object sender, string key, bool bMessage)
 		{
 			bool result = false;
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CHECKFLAG;
 			// The key overload always sends index 0 with the key in text. The index overload
 			// leaves text at "".
@@ -2700,14 +2700,14 @@ namespace selbeZa
 		/// <summary>
 		/// The ShowChartEditor method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
 		/// <param name="title">string</param>
-		public static void ShowChartEditor(zenlelixComponent component, object sender, int ot_type, int objID, string title)
+		public static void ShowChartEditor(csiComponent component, object sender, int ot_type, int objID, string title)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 
 			command.cmd = cmd_SHOW_CHARTEDITOR;
 			command.ot_type = ot_type; command.objID = objID;
@@ -2719,14 +2719,14 @@ namespace selbeZa
 		/// <summary>
 		/// The CalculateProcess method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ep">executeProcess2DelegateI</param>
 		/// <param name="mode">integer</param>
-		public static void CalculateProcess(zenlelixComponent component, object sender, string title, executeProcess2DelegateI ep, int mode)
+		public static void CalculateProcess(csiComponent component, object sender, string title, executeProcess2DelegateI ep, int mode)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CALCULATE_PROCESS;
 			command.title = title;
 			command.ep2I = ep;
@@ -2739,34 +2739,34 @@ namespace selbeZa
 		/// <summary>
 		/// The CalculateProcess method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ep">executeProcess2DelegateOI</param>
-		/// <param name="zenlelixObj">zenlelixObject</param>
+		/// <param name="csiObj">csiObject</param>
 		/// <param name="mode">integer</param>
-		public static void CalculateProcess(zenlelixComponent component, object sender, string title, executeProcess2DelegateOI ep, zenlelixObject zenlelixObj, int mode)
+		public static void CalculateProcess(csiComponent component, object sender, string title, executeProcess2DelegateOI ep, csiObject csiObj, int mode)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CALCULATE_PROCESS;
 			command.title = title;
 			command.ep2OI = ep;
 			command.param1 = mode;
-			command.zenlelixObj = zenlelixObj;
+			command.csiObj = csiObj;
 			component.switchCommand(command);
 		}
 
 		/// <summary>
 		/// The CalculateProcess method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ep">executeProcess2DelegateS</param>
 		/// <param name="parameters">string</param>
-		public static void CalculateProcess(zenlelixComponent component, object sender, string title, executeProcess2DelegateS ep, string parameters)
+		public static void CalculateProcess(csiComponent component, object sender, string title, executeProcess2DelegateS ep, string parameters)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CALCULATE_PROCESS;
 			command.title = title;
 			command.ep2S = ep;
@@ -2776,14 +2776,14 @@ namespace selbeZa
 		/// <summary>
 		/// The ExecuteProcess method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">object</param>
 		/// <param name="title">string</param>
 		/// <param name="ep">executeProcessDelegateS</param>
 		/// <param name="parameter">string</param>
-		public static void ExecuteProcess(zenlelixComponent component, object sender, string title, executeProcessDelegateS ep, string parameter)
+		public static void ExecuteProcess(csiComponent component, object sender, string title, executeProcessDelegateS ep, string parameter)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_EXECUTE_PROCESS_S;
 			command.title = title;
 			command.epS = ep;
@@ -3076,7 +3076,7 @@ namespace selbeZa
 		/// <param name="filter">string</param>
 		/// <param name="bRO">boolean</param>
 		/// <returns>integer</returns>
-		public int SelectByListEditor(string title, int ot_type, string filter, bool bRO, zenlelixComponent cmpArchivio, bool bForceNew)
+		public int SelectByListEditor(string title, int ot_type, string filter, bool bRO, csiComponent cmpArchivio, bool bForceNew)
         {
             cmd = cmd_SELECTBY_LISTEDITOR;
             this.title = title;
@@ -3292,14 +3292,14 @@ namespace selbeZa
 		/// The InsertNewObjectPuntual method ...
 		/// </summary>
 		/// <param name="target">object</param>
-		/// <param name="zenlelixObj">zenlelixObject</param>
-		public void InsertNewObjectPuntual(object target, zenlelixObject zenlelixObj)
+		/// <param name="csiObj">csiObject</param>
+		public void InsertNewObjectPuntual(object target, csiObject csiObj)
         {
 			cmd = cmd_INSERT_NEWOBJECT_PUNTUAL;
 			this.target = target;
-			this.zenlelixObj = zenlelixObj;
-			// ot_type is taken from the object itself, so zenlelixObj must not be null.
-			ot_type = zenlelixObj.zenlelixType();
+			this.csiObj = csiObj;
+			// ot_type is taken from the object itself, so csiObj must not be null.
+			ot_type = csiObj.csiType();
 			component.switchCommand(this);
 		}
 
@@ -3368,10 +3368,10 @@ namespace selbeZa
 		/// <summary>
 		/// The CopyClipboard method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="ID">integer</param>
-		public void CopyClipboard(zenlelixComponent component, int ot_type, int ID)
+		public void CopyClipboard(csiComponent component, int ot_type, int ID)
         {
 			cmd = cmd_COPY_CLIPBOARD;
 			// The passed component replaces the one set at construction. It is also the one that
@@ -3385,9 +3385,9 @@ namespace selbeZa
 		/// <summary>
 		/// The PasteClipboard method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="ot_type">integer</param>
-		public void PasteClipboard(zenlelixComponent component, int ot_type)
+		public void PasteClipboard(csiComponent component, int ot_type)
         {
 			cmd = cmd_PASTE_CLIPBOARD;
 			// Same replacement as CopyClipboard.
@@ -3399,10 +3399,10 @@ namespace selbeZa
 		/// <summary>
 		/// The PasteFormatClipboard method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="objID">integer</param>
-		public void PasteFormatClipboard(zenlelixComponent component, int ot_type, int objID)
+		public void PasteFormatClipboard(csiComponent component, int ot_type, int objID)
         {
 			cmd = cmd_PASTEFORMAT_CLIPBOARD;
 			// Same replacement as CopyClipboard.
@@ -3586,7 +3586,7 @@ namespace selbeZa
 		/// <param name="pd">printDocDelegate</param>
 		/// <param name="template">string</param>
 		/// <param name="mode">integer</param>
-        public void PrintProcess(string title, zenlelixPrintDocument.printDocDelegate pd, string template, int mode)
+        public void PrintProcess(string title, csiPrintDocument.printDocDelegate pd, string template, int mode)
 		{
 			cmd = cmd_PRINT_PROCESS;
 			this.title = title;
@@ -3776,9 +3776,9 @@ namespace selbeZa
 		/// <summary>
 		/// The ClearData method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="ot_type">integer</param>
-		public static void ClearData(zenlelixComponent component, int ot_type)
+		public static void ClearData(csiComponent component, int ot_type)
         {
 			component.clearData(ot_type);
 		}
@@ -3787,10 +3787,10 @@ namespace selbeZa
 		/// <summary>
 		/// The LoadExternalData method ...
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="ot_type">integer</param>
 		/// <param name="filename">string</param>
-		public static void LoadExternalData(zenlelixComponent component, int ot_type, string filename)
+		public static void LoadExternalData(csiComponent component, int ot_type, string filename)
         {
 			component.LoadExternalData(ot_type, filename);
 		}
@@ -3806,9 +3806,9 @@ namespace selbeZa
 		/// <param name="udm_output">uSdM_L</param>
 		/// <param name="bCoords2D">boolean</param>
 		/// <returns></returns>
-		public static point3D[] EditLocalCoordsEditor(zenlelixComponent component, int ot_type, int objID, point3D[] points, uSdM_L udm_input, uSdM_L udm_output, bool bCoords2D)
+		public static point3D[] EditLocalCoordsEditor(csiComponent component, int ot_type, int objID, point3D[] points, uSdM_L udm_input, uSdM_L udm_output, bool bCoords2D)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, component);
+			csiActionCommand command = new csiActionCommand(component, component);
 			command.cmd = cmd_EDIT_LOCAL_COORDS_EDITOR;
 			command.ot_type = ot_type;
 			command.objID = objID;
@@ -3826,12 +3826,12 @@ namespace selbeZa
 		/// <summary>
 		/// Editor tabulare Pattern
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="coeffs">string</param>
 		/// <returns>string</returns>
-		public static string EditPatternEditor(zenlelixComponent component, string coeffs)
+		public static string EditPatternEditor(csiComponent component, string coeffs)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, component);
+			csiActionCommand command = new csiActionCommand(component, component);
 			command.cmd = cmd_TIMEPATTERN_EDITOR;
 			command.param3 = coeffs;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -3846,12 +3846,12 @@ namespace selbeZa
 		/// <summary>
 		/// Editor tabulare Pattern
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="coeffs">string</param>
 		/// <returns>string</returns>
-		public static string EditTimeSeriesEditor(zenlelixComponent component, string coeffs)
+		public static string EditTimeSeriesEditor(csiComponent component, string coeffs)
         {
-			zenlelixActionCommand command = new zenlelixActionCommand(component, component);
+			csiActionCommand command = new csiActionCommand(component, component);
 			command.cmd = cmd_TIMESERIES_EDITOR;
 			command.param3 = coeffs;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -3864,18 +3864,18 @@ namespace selbeZa
 		/// <summary>
 		/// Editor tabulare Include Object
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
-		/// <param name="obj">zenlelixObject</param>
+		/// <param name="component">csiComponent</param>
+		/// <param name="obj">csiObject</param>
 		/// <param name="list">string array</param>
 		/// <returns>string array</returns>
-		public static string[] IncludeObjectsEditor(zenlelixComponent component, zenlelixObject obj, string[] list)
+		public static string[] IncludeObjectsEditor(csiComponent component, csiObject obj, string[] list)
         {
 			List<string> result = new List<string>();
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, component);
+			csiActionCommand command = new csiActionCommand(component, component);
 			command.cmd = cmd_INCLUDE_OBJECT_EDITOR;
 			command.list = list;
-			command.zenlelixObj = obj;
+			command.csiObj = obj;
 			Dictionary<string, string> pp = component.switchCommand(command);
 
 			if ((pp != null) && (pp.Count > 0))
@@ -3893,19 +3893,19 @@ namespace selbeZa
 		/// <summary>
 		/// Editor tabulare oggetti inclusi
 		/// </summary>
-		/// <param name="obj">zenlelixObject</param>
-		/// <param name="obj_parent">zenlelixObject</param>
+		/// <param name="obj">csiObject</param>
+		/// <param name="obj_parent">csiObject</param>
 		/// <param name="key">string</param>
 		/// <returns></returns>
-		public static object SelectObjectEditor(zenlelixObject obj, zenlelixObject obj_parent, string key)
+		public static object SelectObjectEditor(csiObject obj, csiObject obj_parent, string key)
         {
 			object result = null;
-			zenlelixComponent component = obj.component;
+			csiComponent component = obj.component;
 
-			zenlelixActionCommand command = new zenlelixActionCommand(component, obj);
+			csiActionCommand command = new csiActionCommand(component, obj);
 			command.cmd = cmd_SELECT_OBJECT_EDITOR;
-			command.zenlelixObj = obj;
-			command.zenlelixObjParent = obj_parent;
+			command.csiObj = obj;
+			command.csiObjParent = obj_parent;
 			command.text = key;
 
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -3917,20 +3917,20 @@ namespace selbeZa
 				// recero os parametros da tela
                 string scsicomp    = "";
                 string scsiobj     = "";
-				pp.TryGetValue("zenlelixComponent", out scsicomp);
+				pp.TryGetValue("csiComponent", out scsicomp);
                 // Convert.ToInt16 limits the number to -32768..32767 and throws on anything
-                // outside that range or not numeric. If "zenlelixComponent" is absent, scsicomp is
+                // outside that range or not numeric. If "csiComponent" is absent, scsicomp is
                 // null, which Convert turns into 0, and the range check below then gives null.
                 int     componenteID = System.Convert.ToInt16(scsicomp);
                 
-                pp.TryGetValue("zenlelixObject", out scsiobj);
+                pp.TryGetValue("csiObject", out scsiobj);
 
                 // The host's component number is 1-based: "1" selects components[0], and a value
                 // equal to Count selects the last one. The list comes from the parent's component,
                 // not from obj.component. An empty object string also gives null.
                 if ((scsiobj != "") && (componenteID > 0) && (componenteID <= obj_parent.component.components.Count))
                 {
-                    result = zenlelixObjectLink.getZenlelixObject(obj_parent.component.components[componenteID-1], scsiobj);
+                    result = csiObjectLink.getCsiObject(obj_parent.component.components[componenteID-1], scsiobj);
                 } 
             } 			
 			return result;
@@ -3939,13 +3939,13 @@ namespace selbeZa
 		/// <summary>
 		/// Apre mappa punto centrale
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="center">punto</param>
 		/// <returns>double array</returns>
-		public static double[] getMapPoint(zenlelixComponent component, object sender, point2D center)
+		public static double[] getMapPoint(csiComponent component, object sender, point2D center)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETMAP_POINT;
 			command.pt = center;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -3968,13 +3968,13 @@ namespace selbeZa
 		/// <summary>
 		/// Ottiene BBox della mappa corrente
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
 		/// <param name="center">punto</param>
 		/// <returns>double array</returns>
-		public static double[] getMapBBox(zenlelixComponent component, object sender, point2D center)
+		public static double[] getMapBBox(csiComponent component, object sender, point2D center)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_GETMAP_BBOX;
 			command.pt = center;
 			Dictionary<string, string> pp = component.switchCommand(command);
@@ -4000,11 +4000,11 @@ namespace selbeZa
 		/// <summary>
 		/// Apre editor appropriato per tipologia oggeto fa refresh del model e seleziona l'ouggetto indicato 
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		public static void updateRegister(zenlelixComponent component, object sender)
+		public static void updateRegister(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_UPDATE_REGISTER;
 			// The command can be built with a null component; only the dispatch is skipped.
 			if (!object.Equals(component, null))
@@ -4016,11 +4016,11 @@ namespace selbeZa
 		/// <summary>
 		/// Attiva l'azione per il flag FlINAUTHENTICATE
 		/// </summary>
-		/// <param name="component">zenlelixComponent</param>
+		/// <param name="component">csiComponent</param>
 		/// <param name="sender">Oggetto che ha originato la richiesta</param>
-		public static void checkAuthenticate(zenlelixComponent component, object sender)
+		public static void checkAuthenticate(csiComponent component, object sender)
 		{
-			zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+			csiActionCommand command = new csiActionCommand(component, sender);
 			command.cmd = cmd_CHECK_AUTHENTICATE;
 			if (!object.Equals(component, null))
 			{

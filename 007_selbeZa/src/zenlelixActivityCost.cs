@@ -13,7 +13,7 @@ namespace selbeZa
 	/// One cost item of an activity, tied to it through Link. Importo is derived from the fixed,
 	/// labour and material parts and is written only by recalc.
 	/// </summary>
-	public class zenlelixActivityCost : zenlelixObject
+	public class csiActivityCost : csiObject
 	{
 		public const string catGenerale = "A) Generale";
 		public const string catCostoFisso = "B) Costo fisso";
@@ -26,16 +26,16 @@ namespace selbeZa
 		/// </summary>
 		public static string _linkActivity = "";
 
-		public zenlelixActivityCost(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixActivityCost(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixActivityCost(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+		public csiActivityCost(csiComponent component) : base(component, 0) { }
+		public csiActivityCost(csiComponent component, int index) : base(component, index) { init(); }
+		public csiActivityCost(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
 		public override void setDefault()
 		{
 			base.setDefault();
 			// The template object is copied first and the link applied after, because copyFrom
 			// also copies Link and would otherwise overwrite it.
-			copyFrom(component.getObject(zenlelixType()));
+			copyFrom(component.getObject(csiType()));
 			if (!_linkActivity.Equals("")) Link = _linkActivity;
 		}
 		public override void init()
@@ -44,13 +44,13 @@ namespace selbeZa
 		}
 
 		//statics
-		public static zenlelixActivityCost add(zenlelixComponent component, string link, string descrizione,
+		public static csiActivityCost add(csiComponent component, string link, string descrizione,
 			double costo, double ore, int risorse, double tariffa, double qta, double prezzo)
 		{
 			// The component's template object of this type is reused. A data row is created,
 			// defaults are applied, and only then are the arguments set, so the arguments win over
 			// both the template values and _linkActivity.
-			zenlelixActivityCost costo2add = (zenlelixActivityCost)component.getObject((int)zenlelixTypes.ActivityCost);
+			csiActivityCost costo2add = (csiActivityCost)component.getObject((int)csiTypes.ActivityCost);
 			costo2add.createDataRow();
 			costo2add.setDefault();
 			costo2add.Link = link;
@@ -73,13 +73,13 @@ namespace selbeZa
 		public override string objectName() { return "ActivityCost"; }
 		public override string objectListName() { return "Costi"; }
 		public override int getIcon(int mode) { return 118; }
-		public override int zenlelixType() { return (int)zenlelixTypes.ActivityCost; }
+		public override int csiType() { return (int)csiTypes.ActivityCost; }
 
 		//i basics
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
-			zenlelixActivityCost source = (zenlelixActivityCost)zenlelixObj;
+			base.copyFrom(csiObj);
+			csiActivityCost source = (csiActivityCost)csiObj;
 			Descrizione = source.Descrizione;
 			Costo = source.Costo;
 			Ore = source.Ore;
@@ -88,9 +88,9 @@ namespace selbeZa
 			Prezzo = source.Prezzo;
 			Link = source.Link;
 		}
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			zenlelixCheck check = zenlelixCheck.getTrue();
+			csiCheck check = csiCheck.getTrue();
 			return check;
 		}
 		public override bool recalc(string name)
@@ -108,43 +108,43 @@ namespace selbeZa
 			// Associations whose Link2 is this item's link name are notified first and then
 			// removed. The count removed is returned.
 			int nDeleted = 0;
-			component.onRemoving((int)zenlelixTypes.Association, "Link2", getLinkName());
-			nDeleted += component.removeObjects((int)zenlelixTypes.Association, "Link2", getLinkName());
+			component.onRemoving((int)csiTypes.Association, "Link2", getLinkName());
+			nDeleted += component.removeObjects((int)csiTypes.Association, "Link2", getLinkName());
 			return nDeleted;
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> ret = base.getCommands();
-			zenlelixActionCommand c = null;
-			c = new zenlelixActionCommand(component, this);
+			Dictionary<string, csiActionCommand> ret = base.getCommands();
+			csiActionCommand c = null;
+			c = new csiActionCommand(component, this);
 			// Numbers follow the base commands: with 4 base commands these three get 5, 6 and 7.
 			// The titles are dictionary keys, so a duplicate title throws, and each title must
 			// match a branch in ExecuteAction.
 			c.cmd = ret.Count + 1;
 			c.bSend2obj = true;
-			c.ot_type = (int)zenlelixTypes.Association;
+			c.ot_type = (int)csiTypes.Association;
 			c.objID = 1;
-			c.icon = (int)zenlelixObject.zenlelixIconsType.Casco;
+			c.icon = (int)csiObject.csiIconsType.Casco;
 			c.title = "Addetti";
 			c.bDataListView = true;
 			ret.Add(c.title, c);
 
-			c = new zenlelixActionCommand(component, this);
+			c = new csiActionCommand(component, this);
 			c.cmd = ret.Count + 1;
 			c.bSend2obj = true;
-			c.ot_type = (int)zenlelixTypes.Association;
+			c.ot_type = (int)csiTypes.Association;
 			c.objID = 1;
-			c.icon = (int)zenlelixObject.zenlelixIconsType.ScatolaMosaico;
+			c.icon = (int)csiObject.csiIconsType.ScatolaMosaico;
 			c.title = "Materiali";
 			c.bDataListView = true;
 			ret.Add(c.title, c);
 
-			c = new zenlelixActionCommand(component, this);
+			c = new csiActionCommand(component, this);
 			c.cmd = ret.Count + 1;
 			c.bSend2obj = true;
-			c.ot_type = (int)zenlelixTypes.Association;
+			c.ot_type = (int)csiTypes.Association;
 			c.objID = 1;
-			c.icon = (int)zenlelixObject.zenlelixIconsType.Trivella;
+			c.icon = (int)csiObject.csiIconsType.Trivella;
 			c.title = "Attrezzature";
 			c.bDataListView = true;
 			ret.Add(c.title, c);
@@ -159,36 +159,36 @@ namespace selbeZa
 
 			if (keyAC.Equals("Addetti"))
 			{
-				zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+				csiActionCommand ac = new csiActionCommand(component, this);
 				ac.cmd = 1;
-				ac.ot_type = (int)zenlelixTypes.Association;
+				ac.ot_type = (int)csiTypes.Association;
 				// Filter and the set call below use the same Tipo and link name. Both must change
 				// together or the list will not show what is set up.
 				ac.filter = "Tipo='AddettoInLavorazione' AND Link2='" + getLinkName() + "'";
 				ac.title = keyAC;
-				zenlelixAssociazione.set("", "AddettoInLavorazione", getLinkName(), (int)zenlelixTypes.Addetto);
+				csiAssociazione.set("", "AddettoInLavorazione", getLinkName(), (int)csiTypes.Addetto);
 				component.switchCommand(ac);
 				return true;
 			}
 			if (keyAC.Equals("Materiali"))
 			{
-				zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+				csiActionCommand ac = new csiActionCommand(component, this);
 				ac.cmd = 1;
-				ac.ot_type = (int)zenlelixTypes.Association;
+				ac.ot_type = (int)csiTypes.Association;
 				ac.filter = "Tipo='MaterialeInLavorazione' AND Link2='" + getLinkName() + "'";
 				ac.title = keyAC;
-				zenlelixAssociazione.set("", "MaterialeInLavorazione", getLinkName(), (int)zenlelixTypes.Materiale);
+				csiAssociazione.set("", "MaterialeInLavorazione", getLinkName(), (int)csiTypes.Materiale);
 				component.switchCommand(ac);
 				return true;
 			}
 			if (keyAC.Equals("Attrezzature"))
 			{
-				zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+				csiActionCommand ac = new csiActionCommand(component, this);
 				ac.cmd = 1;
-				ac.ot_type = (int)zenlelixTypes.Association;
+				ac.ot_type = (int)csiTypes.Association;
 				ac.filter = "Tipo='AttrezzaturaInLavorazione' AND Link2='" + getLinkName() + "'";
 				ac.title = keyAC;
-				zenlelixAssociazione.set("", "AttrezzaturaInLavorazione", getLinkName(), (int)zenlelixTypes.Attrezzatura);
+				csiAssociazione.set("", "AttrezzaturaInLavorazione", getLinkName(), (int)csiTypes.Attrezzatura);
 				component.switchCommand(ac);
 				return true;
 			}
@@ -197,33 +197,33 @@ namespace selbeZa
 
 		[Editor(typeof(edsTextEditor), typeof(UITypeEditor))]
 		[TypeConverter(typeof(edsMultilineStringConverter))]
-		[Description("Descrizione")][Category(zenlelixActivityCost.catGenerale)][Position(1, 1)]
+		[Description("Descrizione")][Category(csiActivityCost.catGenerale)][Position(1, 1)]
 		public string Descrizione { get { return getVarS("Descrizione"); } set { setVar("Descrizione", value); } }
 
-		[Description("Costo fisso")][Category(zenlelixActivityCost.catCostoFisso)]
+		[Description("Costo fisso")][Category(csiActivityCost.catCostoFisso)]
 		public double Costo { get { return getVarD("Costo"); } set { setVar("Costo", value); } }
 
-		[Description("Numero di ore per ogni risorsa")][Category(zenlelixActivityCost.catManodopera)]
+		[Description("Numero di ore per ogni risorsa")][Category(csiActivityCost.catManodopera)]
 		public double Ore { get { return getVarD("Ore"); } set { setVar("Ore", value); } }
 
-		[Description("Numero di risorse")][Category(zenlelixActivityCost.catManodopera)]
+		[Description("Numero di risorse")][Category(csiActivityCost.catManodopera)]
 		public double Risorse { get { return getVarD("Risorse"); } set { setVar("Risorse", value); } }
 
-		[Description("Tariffa media per le risorse")][Category(zenlelixActivityCost.catManodopera)]
+		[Description("Tariffa media per le risorse")][Category(csiActivityCost.catManodopera)]
 		public double Tariffa{ get { return getVarD("Tariffa"); } set { setVar("Tariffa", value); } }
 
 		[DisplayName("Quantità")]
-		[Description("Quantità di materiali/noli/servizi")][Category(zenlelixActivityCost.catMateriali)]
+		[Description("Quantità di materiali/noli/servizi")][Category(csiActivityCost.catMateriali)]
 		public double Qta { get { return getVarD("Qta"); } set { setVar("Qta", value); } }
 
-		[Description("Prezzo relativo alla quantità di materiali/noli/servizi")][Category(zenlelixActivityCost.catMateriali)]
+		[Description("Prezzo relativo alla quantità di materiali/noli/servizi")][Category(csiActivityCost.catMateriali)]
 		public double Prezzo { get { return getVarD("Prezzo"); } set { setVar("Prezzo", value); } }
 
 
 		/// <summary>
 		/// Read-only. The value changes only when recalc runs.
 		/// </summary>
-		[Description("Importo pari a: costo+Ore*Risorse*Tariffa+Quantità*Prezzo")][Category(zenlelixActivityCost.catRiepilogo)]
+		[Description("Importo pari a: costo+Ore*Risorse*Tariffa+Quantità*Prezzo")][Category(csiActivityCost.catRiepilogo)]
 		public double Importo { get { return getVarD("Importo"); } }
 	}
 }

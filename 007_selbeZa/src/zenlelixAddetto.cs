@@ -10,7 +10,7 @@ namespace selbeZa
     /// <summary>
     /// Site worker record: personal data link, category and hourly costs.
     /// </summary>
-    public class zenlelixAddetto : zenlelixObject
+    public class csiAddetto : csiObject
     {
         /// <summary>
         /// The order matters: the first entry is the fallback category, and the converter offers
@@ -21,16 +21,16 @@ namespace selbeZa
         /// <summary>
         /// Skips init(), unlike the overloads below.
         /// </summary>
-        public zenlelixAddetto(zenlelixComponent component)
+        public csiAddetto(csiComponent component)
             : base(component, 0)
         {
         }
-        public zenlelixAddetto(zenlelixComponent component, int index)
+        public csiAddetto(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixAddetto(zenlelixComponent component, int index, bool bInit)
+        public csiAddetto(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -39,7 +39,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
         public override void init()
         {
@@ -53,9 +53,9 @@ namespace selbeZa
         {
             return "Addetti";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixEngine.OT.OT_ADDETTO;
+            return (int)csiEngine.OT.OT_ADDETTO;
         }
         public override int getIcon(int mode)
         {
@@ -69,19 +69,19 @@ namespace selbeZa
         {
             return "Anagrafica";
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // A name is required only when inserting; every other check mode passes.
             if (mode == checkMode.insert && Nominativo.Equals(""))
-                return zenlelixCheck.getFalse("Nominativo non assegnato");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nominativo non assegnato");
+            return csiCheck.getTrue();
         }
         public override string find(object sender, string varname, string value)
         {
             if (varname.Equals("Nominativo"))
             {
                 // seleziona da lista
-                zenlelixAnagrafica anagr = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista", (int)zenlelixEngine.OT.OT_ANAGRAFICA, "", true, component.getCmpArchivio("anagrafica"), false);
+                csiAnagrafica anagr = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista", (int)csiEngine.OT.OT_ANAGRAFICA, "", true, component.getCmpArchivio("anagrafica"), false);
                 // A cancelled selection, or a record with no Nome, leaves the field unchanged.
                 // Otherwise the record key is stored in Anagrafica and the chosen name fills
                 // Nominativo.
@@ -104,14 +104,14 @@ namespace selbeZa
             }
             return retval.ToArray();
         }
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             return Nominativo;
         }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixAddetto o = (zenlelixAddetto)(zenlelixObj);
+            base.copyFrom(csiObj);
+            csiAddetto o = (csiAddetto)(csiObj);
             // Anagrafica has no setter, so it is copied through setVar. Costi and Pagamenti are
             // not copied.
             setVar("Anagrafica", o.Anagrafica);
@@ -133,18 +133,18 @@ namespace selbeZa
         {
             return true;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.bSend2obj = true;
             // The only command, numbered 1. ExecuteAction finds it by the "Visualizza" title
             // prefix.
             cmd.cmd = commands.Count + 1;
             cmd.bDataListView = true;
             cmd.bDataEditView = true;
-            cmd.ot_type = zenlelixType(); cmd.objID = this.ID;
+            cmd.ot_type = csiType(); cmd.objID = this.ID;
             cmd.title = "Visualizza/modifica anagrafica";
             cmd.icon = (int)edsIconType.ICT_ADDETTO;
             commands.Add(cmd.title, cmd);
@@ -157,7 +157,7 @@ namespace selbeZa
             // The base handler runs afterwards in every case.
             if (key.StartsWith("Visualizza"))
             {
-                zenlelixActionCommand.ShowDataEdit(component, this, (int)zenlelixEngine.OT.OT_ANAGRAFICA, Anagrafica);
+                csiActionCommand.ShowDataEdit(component, this, (int)csiEngine.OT.OT_ANAGRAFICA, Anagrafica);
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
@@ -250,11 +250,11 @@ namespace selbeZa
             }
         }
 
-        public static zenlelixAddetto add(zenlelixComponent component, string Nominativo)
+        public static csiAddetto add(csiComponent component, string Nominativo)
         {
             // Built directly with init() rather than taken from the component, then filled with
             // defaults before the name is set.
-            zenlelixAddetto el = new zenlelixAddetto(component, 0);
+            csiAddetto el = new csiAddetto(component, 0);
             el.createDataRow();
             el.setDefault();
             el.Nominativo = Nominativo;

@@ -6,7 +6,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-  public class zenlelixAfflussoDeflusso : zenlelixObject
+  public class csiAfflussoDeflusso : csiObject
   {
     /// <summary>
     /// These flags are static, so they apply to every time-step row at once; the hidden properties,
@@ -21,15 +21,15 @@ namespace selbeZa
     public static string data = "";
 
 
-    public zenlelixAfflussoDeflusso(zenlelixComponent component)
+    public csiAfflussoDeflusso(csiComponent component)
     : base(component, 0)
     { }
-    public zenlelixAfflussoDeflusso(zenlelixComponent component, int index)
+    public csiAfflussoDeflusso(csiComponent component, int index)
       : base(component, index)
     {
       init();
     }
-    public zenlelixAfflussoDeflusso(zenlelixComponent component, int index, bool bInit)
+    public csiAfflussoDeflusso(csiComponent component, int index, bool bInit)
       : base(component, index)
     {
       if (bInit)
@@ -47,7 +47,7 @@ namespace selbeZa
     {
       return "AfflussoDeflusso";
     }
-    public override int zenlelixType()
+    public override int csiType()
     {
       return 612;
     }
@@ -55,9 +55,9 @@ namespace selbeZa
     {
       return 1037;
     }
-    public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+    public override csiCheck getCheck(csiObject.checkMode mode)
     {
-      return zenlelixCheck.getTrue();
+      return csiCheck.getTrue();
     }
     /// <summary>
     /// Properties hidden in the grid; each disabled flag removes its group of outputs.
@@ -279,9 +279,9 @@ namespace selbeZa
     /// gives tm = 30, th = 0.5). SumDV is the stored volume SumVin - SumVout, for example 120 - 80
     /// = 40.
     /// </summary>
-    public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double it, double it_netta, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
+    public static csiAfflussoDeflusso add(csiComponent component, double t, double it, double it_netta, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
     {
-      zenlelixAfflussoDeflusso od = new zenlelixAfflussoDeflusso(component);
+      csiAfflussoDeflusso od = new csiAfflussoDeflusso(component);
       // The data row must exist before setDefault and setVar write into it; the object is
       // registered with the component only after all values are set.
       od.createDataRow();
@@ -306,9 +306,9 @@ namespace selbeZa
     /// Adds one time step with infiltration; the stored volume also subtracts infiltration: SumDV =
     /// SumVin - SumVout - SumVinf, for example 120 - 80 - 15 = 25.
     /// </summary>
-    public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double it, double it_netta, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
+    public static csiAfflussoDeflusso add(csiComponent component, double t, double it, double it_netta, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
     {
-      zenlelixAfflussoDeflusso od = new zenlelixAfflussoDeflusso(component);
+      csiAfflussoDeflusso od = new csiAfflussoDeflusso(component);
       od.createDataRow();
       od.setDefault();
       od.setVar("t", t);
@@ -335,9 +335,9 @@ namespace selbeZa
     /// Like the first overload but without rain intensities, so it and it_netta keep their default
     /// values.
     /// </summary>
-    public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
+    public static csiAfflussoDeflusso add(csiComponent component, double t, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
     {
-      zenlelixAfflussoDeflusso od = new zenlelixAfflussoDeflusso(component);
+      csiAfflussoDeflusso od = new csiAfflussoDeflusso(component);
       od.createDataRow();
       od.setDefault();
       od.setVar("t", t);
@@ -358,9 +358,9 @@ namespace selbeZa
     /// <summary>
     /// Like the infiltration overload but without rain intensities.
     /// </summary>
-    public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
+    public static csiAfflussoDeflusso add(csiComponent component, double t, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
     {
-      zenlelixAfflussoDeflusso od = new zenlelixAfflussoDeflusso(component);
+      csiAfflussoDeflusso od = new csiAfflussoDeflusso(component);
       od.createDataRow();
       od.setDefault();
       od.setVar("t", t);
@@ -381,7 +381,7 @@ namespace selbeZa
       return od;
     }
 
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
       if (ac.cmd == 1)
       {
@@ -418,13 +418,13 @@ namespace selbeZa
     /// Only one command is offered, the charts, which acts on the whole list rather than on a
     /// single row.
     /// </summary>
-    public override Dictionary<string, zenlelixActionCommand> getCommands()
+    public override Dictionary<string, csiActionCommand> getCommands()
     {
-      Dictionary<string, zenlelixActionCommand> ls = new Dictionary<string, zenlelixActionCommand>();
-      zenlelixActionCommand ac = null;
-      ac = new zenlelixActionCommand(component, this);
+      Dictionary<string, csiActionCommand> ls = new Dictionary<string, csiActionCommand>();
+      csiActionCommand ac = null;
+      ac = new csiActionCommand(component, this);
       ac.cmd = 12;
-      ac.ot_type = zenlelixType();
+      ac.ot_type = csiType();
       ac.objID = ID;
       ac.title = "Grafici";
       ac.icon = 250;
@@ -449,13 +449,13 @@ namespace selbeZa
         ls.Add("W");
       return ls.ToArray();
     }
-    public override zenlelixChartData getChartData(zenlelixChartMode mode)
+    public override csiChartData getChartData(csiChartMode mode)
     {
-      zenlelixChartData cd = new zenlelixChartData();
-      zenlelixSeriesDataChart c = null;
-      // Charts read every object of type 612, the value zenlelixType returns, so each series covers
+      csiChartData cd = new csiChartData();
+      csiSeriesDataChart c = null;
+      // Charts read every object of type 612, the value csiType returns, so each series covers
       // all stored time steps, not only this row.
-      zenlelixObject[] ls = component.getObjects(612);
+      csiObject[] ls = component.getObjects(612);
       string[] chartlist = getChartList();
       // mode.mode is 1-based; a value greater than the list length returns an empty chart. Zero or
       // a negative value passes this test and would index before the first item.
@@ -480,33 +480,33 @@ namespace selbeZa
 
       if (cmdchart.Equals("i"))
       {
-        c = new zenlelixSeriesDataChart("1", "t[min]", "i/i netta[mm/h]", zenlelixChartType.Column);
+        c = new csiSeriesDataChart("1", "t[min]", "i/i netta[mm/h]", csiChartType.Column);
         // The x value is the 1-based row position, not the stored time t, so the "t[min]" axis
         // matches minutes only when rows are one minute apart.
         for (int r = 1; r <= ls.Length; r++)
           c.addPoint(r, ls[r - 1].getVarD("it"));
         cd.addSeries(c);
 
-        c = new zenlelixSeriesDataChart("2", "t[min]", "i/i netta[mm/h]", zenlelixChartType.Column);
+        c = new csiSeriesDataChart("2", "t[min]", "i/i netta[mm/h]", csiChartType.Column);
         for (int r = 1; r <= ls.Length; r++)
           c.addPoint(r, ls[r - 1].getVarD("it_netta"));
         cd.addSeries(c);
       }
       else if (cmdchart.Equals("Q"))
       {
-        c = new zenlelixSeriesDataChart("1", "t[min]", "Qin[mc/s]", zenlelixChartType.Line);
+        c = new csiSeriesDataChart("1", "t[min]", "Qin[mc/s]", csiChartType.Line);
         for (int r = 1; r <= ls.Length; r++)
           c.addPoint(r, ls[r - 1].getVarD("Qin"));
         cd.addSeries(c);
 
-        c = new zenlelixSeriesDataChart("2", "t[min]", "Qout[mc/s]", zenlelixChartType.Line);
+        c = new csiSeriesDataChart("2", "t[min]", "Qout[mc/s]", csiChartType.Line);
         for (int r = 1; r <= ls.Length; r++)
           c.addPoint(r, ls[r - 1].getVarD("Qout"));
         cd.addSeries(c);
 
         if (bInfiltrazione)
         {
-          c = new zenlelixSeriesDataChart("3", "t[min]", "Qinf[mc/s]", zenlelixChartType.Line);
+          c = new csiSeriesDataChart("3", "t[min]", "Qinf[mc/s]", csiChartType.Line);
           for (int r = 1; r <= ls.Length; r++)
             c.addPoint(r, ls[r - 1].getVarD("Qinf"));
           cd.addSeries(c);
@@ -514,17 +514,17 @@ namespace selbeZa
       }
       else if (cmdchart.Equals("V"))
       {
-        c = new zenlelixSeriesDataChart("1", "t[min]", "Vin[mc/s]", zenlelixChartType.FastLine);
+        c = new csiSeriesDataChart("1", "t[min]", "Vin[mc/s]", csiChartType.FastLine);
         for (int r = 1; r <= ls.Length; r++)
           c.addPoint(r, ls[r - 1].getVarD("Vin"));
         cd.addSeries(c);
-        c = new zenlelixSeriesDataChart("2", "t[min]", "Vout[mc/s]", zenlelixChartType.FastLine);
+        c = new csiSeriesDataChart("2", "t[min]", "Vout[mc/s]", csiChartType.FastLine);
         for (int r = 1; r <= ls.Length; r++)
           c.addPoint(r, ls[r - 1].getVarD("Vout"));
         cd.addSeries(c);
         if (bInfiltrazione)
         {
-          c = new zenlelixSeriesDataChart("3", "t[min]", "Vinf[mc/s]", zenlelixChartType.FastLine);
+          c = new csiSeriesDataChart("3", "t[min]", "Vinf[mc/s]", csiChartType.FastLine);
           for (int r = 1; r <= ls.Length; r++)
             c.addPoint(r, ls[r - 1].getVarD("Vinf"));
           cd.addSeries(c);
@@ -537,14 +537,14 @@ namespace selbeZa
         // so this chart may hold only the volume series.
         if (bVolume)
         {
-          c = new zenlelixSeriesDataChart("1", "t[min]", "W[mc]", zenlelixChartType.FastLine);
+          c = new csiSeriesDataChart("1", "t[min]", "W[mc]", csiChartType.FastLine);
           for (int r = 1; r <= ls.Length; r++)
             c.addPoint(r, ls[r - 1].getVarD("W"));
           cd.addSeries(c);
         }
         if (bTirante)
         {
-          c = new zenlelixSeriesDataChart("2", "t[min]", "h[m]", zenlelixChartType.FastLine);
+          c = new csiSeriesDataChart("2", "t[min]", "h[m]", csiChartType.FastLine);
           for (int r = 1; r <= ls.Length; r++)
             c.addPoint(r, ls[r - 1].getVarD("h"));
           cd.addSeries(c);

@@ -9,17 +9,17 @@ namespace selbeZa
     /// Door or window opening placed in a room and linked to it through "Link". It is drawn as a
     /// thin blue 3D box.
     /// </summary>
-    public class zenlelixAperturaVano : zenlelixBuildingElement
+    public class csiAperturaVano : csiBuildingElement
     {
-        public zenlelixAperturaVano(zenlelixComponent component) : base(component)
+        public csiAperturaVano(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixAperturaVano(zenlelixComponent component, int index) : base(component, index)
+        public csiAperturaVano(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixAperturaVano(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiAperturaVano(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -28,8 +28,8 @@ namespace selbeZa
             base.setDefault();
             // Copies the defaults of the type template, then assigns a new name so the copy does
             // not keep the template's name.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "");
         }
 
         public override string objectName()
@@ -42,7 +42,7 @@ namespace selbeZa
             return "ApertureVano";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 638;
         }
@@ -53,7 +53,7 @@ namespace selbeZa
             return hs.ToArray();
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             return Nome + " " + Stile;
         }
@@ -63,11 +63,11 @@ namespace selbeZa
             return 1199;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
             // The source must be of this class or the cast throws.
-            zenlelixAperturaVano src = (zenlelixAperturaVano)zenlelixObj;
+            csiAperturaVano src = (csiAperturaVano)csiObj;
             this.Tipo = src.Tipo;
         }
 
@@ -86,11 +86,11 @@ namespace selbeZa
             return "Crea porta o finestra";
         }
 
-        public override bool isInContainer(zenlelixObject obj)
+        public override bool isInContainer(csiObject obj)
         {
             // Only a room (type 407) can contain this opening, and only if its outline has at
             // least 3 vertices. The test uses the opening's plan position in draw mode 0.
-            if (obj.zenlelixType() == 407)
+            if (obj.csiType() == 407)
             {
                 point3D[] vertici = obj.loadCoords(0);
                 if (vertici != null && vertici.Length >= 3)
@@ -105,9 +105,9 @@ namespace selbeZa
         /// Returns null and adds nothing when the component yields no instance of type 638. The
         /// data row is created before setDefault, which assigns Nome.
         /// </summary>
-        public static zenlelixAperturaVano add(zenlelixComponent component, zenlelixObject sender, string tipo, double X, double Z, string Tipologia)
+        public static csiAperturaVano add(csiComponent component, csiObject sender, string tipo, double X, double Z, string Tipologia)
         {
-            zenlelixAperturaVano bm = (zenlelixAperturaVano)component.getObject(638, 0);
+            csiAperturaVano bm = (csiAperturaVano)component.getObject(638, 0);
             if (bm != null)
             {
                 bm.createDataRow();
@@ -125,26 +125,26 @@ namespace selbeZa
             return bm;
         }
 
-        public override zenlelixObject getObjVano()
+        public override csiObject getObjVano()
         {
-            return zenlelixObjectLink.getZenlelixObject(component, Link);
+            return csiObjectLink.getCsiObject(component, Link);
         }
 
-        public override zenlelixObject getObjPiano()
+        public override csiObject getObjPiano()
         {
-            // The link must resolve to a zenlelixVano or the cast throws. The floor is the type 400
+            // The link must resolve to a csiVano or the cast throws. The floor is the type 400
             // object whose Nome equals the room's Piano.
-            zenlelixVano vano = (zenlelixVano)getObjVano();
+            csiVano vano = (csiVano)getObjVano();
             if (vano != null)
                 return component.getObject(400, "Nome", vano.Piano);
             return null;
         }
 
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
             double rotAng = this.getRotZ();
             double rad = rotAng * Math.PI / 180;
-            zenlelixVano vano = (zenlelixVano)this.getObjVano(); // accedo alla parete
+            csiVano vano = (csiVano)this.getObjVano(); // accedo alla parete
             // Without a room there is nothing to draw and the caller gets null.
             if (vano == null)
                 return null;
@@ -156,7 +156,7 @@ namespace selbeZa
 
             double nesWidth = 0.1;
 
-            zenlelixTipologia tipologia = this.getTipologia();
+            csiTipologia tipologia = this.getTipologia();
             if (tipologia != null && tipologia.Forma3D != null)
             {
                 w = tipologia.Forma3D.getLarghezza(uSdM_L.m);
@@ -167,8 +167,8 @@ namespace selbeZa
             double l1 = w * Math.Cos(rad) + nesWidth * Math.Sin(rad);
             double l2 = nesWidth * Math.Cos(rad) + w * Math.Sin(rad);
 
-            zenlelixShape3D S = new zenlelixShape3D();
-            S.color = zenlelixColor.blue;
+            csiShape3D S = new csiShape3D();
+            S.color = csiColor.blue;
             S.makeBoxXY(l1, l2, h);
 
             if (rotAng != 0)
@@ -179,15 +179,15 @@ namespace selbeZa
                 S.translate(rif.x + this.getX(mode.drawmode), rif.y + this.getY(mode.drawmode),
                     rif.z + this.getZ(mode.drawmode));
             S.setTooltip(this.getTooltip(mode));
-            S.setLink(zenlelixType(), ID);
+            S.setLink(csiType(), ID);
             return S;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
             // The base may return null; callers here always get a dictionary.
             if (Equals(cmds, null))
-                cmds = new Dictionary<string, zenlelixActionCommand>();
+                cmds = new Dictionary<string, csiActionCommand>();
             return cmds;
         }
 
@@ -196,7 +196,7 @@ namespace selbeZa
             string key = component.getCommandKey(getCommands(), action);
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // List command 1 in mode 0 shows only these columns.
             if (ac.cmd == 1 && ac.mode == 0)
@@ -206,29 +206,29 @@ namespace selbeZa
         /// <summary>
         /// Links the new opening to the object shown in the target view.
         /// </summary>
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null && req.ac.target != null)
+            if (req.ac.csiObj != null && req.ac.target != null)
             {
-                IPellelixCADView view;
+                IEdsCADView view;
                 try
                 {
-                    view = req.ac.target as IPellelixCADView;
+                    view = req.ac.target as IEdsCADView;
                 }
                 catch
                 {
                     return;
                 }
-                zenlelixObject drawObj = (zenlelixObject)view.getObjectDraw();
+                csiObject drawObj = (csiObject)view.getObjectDraw();
                 if (drawObj != null)
                 {
                     this.setVar("Link", drawObj.getLink());
                 }
             }
         }
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
-            zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+            csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
         }
         [Description("Tipo")]
         [Category("A) Generale")]
@@ -242,7 +242,7 @@ namespace selbeZa
         [SdM(uSdM.mq, uSdM.ftsq)]
         [Description("Superficie")]
         [Category("D) Calcolo")]
-        [TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Superficie
         {
             // Read-only: returns the stored value and computes nothing.

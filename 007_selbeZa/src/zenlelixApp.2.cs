@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 namespace selbeZa
 {
-    public class zenlelixApp
+    public class csiApp
     {
         public string code;
         public string Name = "";
@@ -20,7 +20,7 @@ namespace selbeZa
         /// The application clock starts here; onClose() adds time measured from this moment to
         /// app_elapsed.
         /// </summary>
-        public zenlelixApp(string Name)
+        public csiApp(string Name)
         {
             this.Name = Name;
             this.app_start = DateTime.Now;
@@ -33,9 +33,9 @@ namespace selbeZa
         public byte[] getStatus()
         {
             System.Collections.BitArray filesFlag = new System.Collections.BitArray(32);
-            filesFlag[0] = zenlelixTaskManager.demo;
-            filesFlag[1] = zenlelixTaskManager.free;
-            filesFlag[2] = zenlelixTaskManager.subscription;
+            filesFlag[0] = csiTaskManager.demo;
+            filesFlag[1] = csiTaskManager.free;
+            filesFlag[2] = csiTaskManager.subscription;
             byte[] status1 = new byte[4];
             filesFlag.CopyTo(status1, 0);
             List<byte> list = new List<byte>();
@@ -61,9 +61,9 @@ namespace selbeZa
         {
             StringBuilder sb = new StringBuilder();
             
-            sb.AppendLine("demo=" + zenlelixTaskManager.demo.ToString());
-            sb.AppendLine("free=" + zenlelixTaskManager.free.ToString());
-            sb.AppendLine("subscription=" + zenlelixTaskManager.subscription.ToString());
+            sb.AppendLine("demo=" + csiTaskManager.demo.ToString());
+            sb.AppendLine("free=" + csiTaskManager.free.ToString());
+            sb.AppendLine("subscription=" + csiTaskManager.subscription.ToString());
             sb.AppendLine("elapsed_time=" + this.app_elapsed.ToString());
             sb.AppendLine("opened:");
             foreach(ushort i in mod_opened)
@@ -154,9 +154,9 @@ namespace selbeZa
             return 0;
         }
 
-        public virtual zenlelixColor getColor()
+        public virtual csiColor getColor()
         {
-            return zenlelixColor.white;
+            return csiColor.white;
         }
 
         public long config = 0;

@@ -5,7 +5,7 @@ using System.Design;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using zenlelixPatch;
+using csiPatch;
 
 namespace selbeZa
 {
@@ -13,7 +13,7 @@ namespace selbeZa
    /// Contract record. Each property is stored under a variable key equal to its own name, and
    /// getter and setter must use the same key.
    /// </summary>
-   public class zenlelixAppalto : zenlelixObject
+   public class csiAppalto : csiObject
    {
       /// <summary>
       /// The order matters: index 0 ("iniziato") is the fallback for Stato. The RefKey on Stato
@@ -26,8 +26,8 @@ namespace selbeZa
       /// <summary>
       /// This constructor passes index 0 and does not call init(); the indexed one does.
       /// </summary>
-      public zenlelixAppalto(zenlelixComponent component) : base(component, 0) {}
-      public zenlelixAppalto(zenlelixComponent component, int index) : base(component, index)
+      public csiAppalto(csiComponent component) : base(component, 0) {}
+      public csiAppalto(csiComponent component, int index) : base(component, index)
       {
          init();
       }
@@ -47,7 +47,7 @@ namespace selbeZa
       {
          return "Appalti";
       }
-      public override int zenlelixType()
+      public override int csiType()
       {
          return 355;
       }
@@ -60,10 +60,10 @@ namespace selbeZa
       {
          return true;
       }
-      public override Dictionary<string, zenlelixActionCommand> getCommands()
+      public override Dictionary<string, csiActionCommand> getCommands()
       {
          // An empty dictionary: this object adds no commands of its own.
-         Dictionary<string, zenlelixActionCommand> _cmd = new Dictionary<string, zenlelixActionCommand>();
+         Dictionary<string, csiActionCommand> _cmd = new Dictionary<string, csiActionCommand>();
          return _cmd;
       }
       [DescriptionAttribute("Titolo")]
@@ -267,7 +267,7 @@ namespace selbeZa
       {
          if (varname.Equals("Committente") || varname.Equals("Progettista") || varname.Equals("RespProcedimento") || varname.Equals("DirettoreLavori") || varname.Equals("Impresa"))
          {
-            zenlelixAnagrafica _anagra = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista anagrafica", 100, "", true);
+            csiAnagrafica _anagra = (csiAnagrafica)csiActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista anagrafica", 100, "", true);
             // If nothing is selected, the field is set to an empty string, so its previous value
             // is lost.
             return !object.Equals(_anagra, null) ? _anagra.Nominativo : "";
@@ -288,8 +288,8 @@ namespace selbeZa
       public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context) {
          // The list is offered only when the type name and property name match exactly. After
          // renaming either, null is returned and no list is shown.
-         if (context.PropertyDescriptor.ComponentType.Name == "zenlelixAppalto" && context.PropertyDescriptor.Name == "Stato")
-            return new StandardValuesCollection(zenlelixAppalto._ListofStato);
+         if (context.PropertyDescriptor.ComponentType.Name == "csiAppalto" && context.PropertyDescriptor.Name == "Stato")
+            return new StandardValuesCollection(csiAppalto._ListofStato);
          return null;
       }
    }

@@ -7,7 +7,7 @@ namespace selbeZa
 	/// Network fitting. Funzione selects the plan symbol, the tooltip content and, for "bocca di
 	/// idrante", the throw circle.
 	/// </summary>
-	public class zenlelixApparecchiatura : zenlelixElementoInterno
+	public class csiApparecchiatura : csiElementoInterno
 	{
         public static string[] _ListofApparecchiaturaAcqNet = new string[] {
 			"sfiato"
@@ -34,10 +34,10 @@ namespace selbeZa
         /// </summary>
         private static string curTipo = "sfiato";
 
-        public zenlelixApparecchiatura(zenlelixComponent component) : base(component)
+        public csiApparecchiatura(csiComponent component) : base(component)
 		{
 		}
-        public zenlelixApparecchiatura(zenlelixComponent component, int index, bool bInit) : base(component, index, bInit)
+        public csiApparecchiatura(csiComponent component, int index, bool bInit) : base(component, index, bInit)
 		{
             if (bInit) init();
 		}
@@ -52,10 +52,10 @@ namespace selbeZa
         override public string objectName() { return "Apparecchiatura"; }
         override public string objectListName() { return "Apparecchiatura"; }
 
-        override public int zenlelixType() { return 151; }
+        override public int csiType() { return 151; }
         override public int getIcon(int mode) { return 299; }
 
-        override public string getTooltip(zenlelixDrawMode drawmode)
+        override public string getTooltip(csiDrawMode drawmode)
         {
             string sTip = "";
             sTip += Funzione;
@@ -75,7 +75,7 @@ namespace selbeZa
             if (Funzione != "bocca di idrante") ret.Add("Gittata");
             return ret.ToArray();
         }
-        override public zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        override public csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -93,18 +93,18 @@ namespace selbeZa
             return ac;
         }
         #region "commands"
-        override public Dictionary<string, zenlelixActionCommand> getCommands()
+        override public Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-            if (Object.Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac;
-            zenlelixTipologia oTpl = getTipologia();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
+            if (Object.Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac;
+            csiTipologia oTpl = getTipologia();
             // The parameters command exists only when a tipologia is assigned.
             if (oTpl != null)
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 30;
-                ac.ot_type = oTpl.zenlelixType();
+                ac.ot_type = oTpl.csiType();
                 ac.objID = oTpl.ID;
                 ac.title = "Parametri apparecchiatura";
                 ac.icon = 1057;
@@ -115,10 +115,10 @@ namespace selbeZa
                 // same title.
                 commands.Add(ac.title, ac);
             }
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = 1;
             ac.bRO = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.mode = 1;
             ac.title = "Perdite";
@@ -128,14 +128,14 @@ namespace selbeZa
             ac.bNoObjAction = true;
             commands.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             // The number depends on how many commands come before it. It shifts by one depending
             // on whether the tipologia command was added.
             ac.cmd = commands.Count + 1;
             ac.bCADView = true;
             ac.icon = 1218;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.title = "Attiva/Disattiva";
             ac.bRefreshView = false;
             commands.Add(ac.title, ac);
@@ -158,14 +158,14 @@ namespace selbeZa
         #endregion
         #region metodi di disegno
         // metodi specifici dell'oggetto
-        override public bool canDraw(zenlelixDrawMode mode)
+        override public bool canDraw(csiDrawMode mode)
         {
             return true;
         }
 
-        override public void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        override public void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            curTipo = zenlelixActionCommand.getInputList(component, this, "Apparecchiatura", _ListofApparecchiatura, curTipo, 200);
+            curTipo = csiActionCommand.getInputList(component, this, "Apparecchiatura", _ListofApparecchiatura, curTipo, 200);
             // An empty answer leaves the current Funzione unchanged.
             if (curTipo != "")
             {
@@ -201,14 +201,14 @@ namespace selbeZa
                     break;
             }
         }
-        override public zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        override public csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D ret = base.getShape2D(mode, rif);
+            csiShape2D ret = base.getShape2D(mode, rif);
             // The circle's radius is Gittata, centred on the fitting. Disabled hydrant outlets
             // draw no circle.
             if (Funzione == "bocca di idrante" && !Disabilitato)
             {
-                ret.addCircle(0.0, 0.0, Gittata, PenStyle.solid, "Gittata=" + Gittata.ToString(), zenlelixColor.blue);                 
+                ret.addCircle(0.0, 0.0, Gittata, PenStyle.solid, "Gittata=" + Gittata.ToString(), csiColor.blue);                 
             }
             return ret;
         }
@@ -256,7 +256,7 @@ namespace selbeZa
             get 
             {
                 // Follows the tipologia's DN parameter. With no tipologia, DN is 0.
-                zenlelixTipologia tpl = getTipologia();
+                csiTipologia tpl = getTipologia();
                 if (tpl != null)
                     return setVarD("DN", tpl.getParameter("DN"));
                 return setVarD("DN", 0.0); 

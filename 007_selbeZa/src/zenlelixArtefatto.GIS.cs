@@ -13,19 +13,19 @@ namespace selbeZa
     /// Draws a point item as a symbol block in 2D views or a simple solid in 3D. A point has no
     /// offset of its own, so getDx and getDy are always 0.
     /// </summary>
-    public class zenlelixRappresentazionePunto : zenlelixRappresentazione
+    public class csiRappresentazionePunto : csiRappresentazione
     {
         public static string defaultBlock = "nodo.dwg";
 
-        public zenlelixRappresentazionePunto(zenlelixObject elem)
+        public csiRappresentazionePunto(csiObject elem)
             : base(elem) { }
 
-        public override double getDx(zenlelixDrawMode mode)
+        public override double getDx(csiDrawMode mode)
         {
             return 0d;
         }
 
-        public override double getDy(zenlelixDrawMode mode)
+        public override double getDy(csiDrawMode mode)
         {
             return 0d;
         }
@@ -35,50 +35,50 @@ namespace selbeZa
         /// anything else uses 8. Returns false when switchCommand returns a non-null result and
         /// true when it returns null.
         /// </summary>
-        public static bool newGraphObject(zenlelixProduct elem, zenlelixObject.zenlelixNewObjectRequest req)
+        public static bool newGraphObject(csiProduct elem, csiObject.csiNewObjectRequest req)
         {
             if (req != null && req.query.Equals("Crea da entità"))
             {
-                req.ac = new zenlelixActionCommand();
+                req.ac = new csiActionCommand();
                 req.ac.cmd = 123;
                 req.ac.target = req.view;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.component = elem.component;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
-                if (req.ac != null && req.ac.zenlelixObj != null) req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null) req.ac.csiObj.onBeforeGraphCreate(req);
                 if (!Object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
                 return true;
             }
             else if (req != null && req.query.Equals("Crea da layer"))
             {
-                req.ac = new zenlelixActionCommand();
+                req.ac = new csiActionCommand();
                 req.ac.cmd = 135;
                 req.ac.target = req.view;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.component = elem.component;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
-                if (req.ac != null && req.ac.zenlelixObj != null) req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null) req.ac.csiObj.onBeforeGraphCreate(req);
                 if (!Object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
                 return true;
             }
             else
             {
-                req.ac = new zenlelixActionCommand();
+                req.ac = new csiActionCommand();
                 req.ac.cmd = 8;
                 req.ac.target = req.view;
                 // The new object gets its data row and default values before the hook and the
                 // command run, so both see an initialised object.
-                req.ac.zenlelixObj = elem.component.getObject(elem.zenlelixType(), 0);
-                req.ac.zenlelixObj.createDataRow();
-                req.ac.zenlelixObj.setDefault();
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.csiObj = elem.component.getObject(elem.csiType(), 0);
+                req.ac.csiObj.createDataRow();
+                req.ac.csiObj.setDefault();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
                 req.ac.component = elem.component;
-                if (req.ac != null && req.ac.zenlelixObj != null) req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null) req.ac.csiObj.onBeforeGraphCreate(req);
                 if (!Object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
                 return true;
@@ -90,15 +90,15 @@ namespace selbeZa
         /// rif.x = 5 the stored X is 100. Z is stored as given. Both scales are 1, so the divisions
         /// leave the values unchanged.
         /// </summary>
-        public static bool setLocation(zenlelixProduct elem, zenlelixDrawMode mode, double X, double Y, double Z)
+        public static bool setLocation(csiProduct elem, csiDrawMode mode, double X, double Y, double Z)
         {
             double scale = 1;
             double zscale = 1;
             X = X / scale;
             Y = Y / scale;
             Z = Z / zscale;
-            zenlelixObject obj = (zenlelixObject) elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(obj);
+            csiObject obj = (csiObject) elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(obj);
             elem.setX(mode.drawmode, X - rif.x / scale);
             elem.setY(mode.drawmode, Y - rif.y / scale);
             elem.setZ(mode.drawmode, Z);
@@ -109,10 +109,10 @@ namespace selbeZa
         /// Only the first coordinate pair is used, stored relative to the reference offset. Z is
         /// ignored.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
         {
-            zenlelixObject obj = (zenlelixObject) elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(obj);
+            csiObject obj = (csiObject) elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(obj);
             coords = loadCoords(mode);
             coords[0].x = X[0] - rif.x;
             coords[0].y = Y[0] - rif.y;
@@ -124,18 +124,18 @@ namespace selbeZa
         /// The old point is read before setPoint so that OnChangeBasePoint receives both the old
         /// and the new point. The new point always has Z = 0.
         /// </summary>
-        public static void moveLocation(zenlelixProduct elem, zenlelixDrawMode mode, double dx, double dy)
+        public static void moveLocation(csiProduct elem, csiDrawMode mode, double dx, double dy)
         {
             point3D precPoint = new point3D(elem.getX(mode.drawmode), elem.getY(mode.drawmode), 0d);
             point3D point = new point3D(precPoint.x + dx, precPoint.y + dy, 0d);
             elem.setPoint(mode.drawmode, point);
             // In GIS mode the object is updated from the moved GIS point. In plan mode this
             // happens only for items that are GIS items.
-            if (mode.drawmode == zenlelixDrawMode.GISDWG)
+            if (mode.drawmode == csiDrawMode.GISDWG)
             {
                 elem.updateObjByGIS(point);
             }
-            else if (mode.drawmode == zenlelixDrawMode.CAD2D && elem.isGis())
+            else if (mode.drawmode == csiDrawMode.CAD2D && elem.isGis())
             {
                 elem.updateObjByCAD(point);
             }
@@ -148,15 +148,15 @@ namespace selbeZa
         /// and only when that view is set to "Blocco". Otherwise the default block is used at scale
         /// 1.
         /// </summary>
-        public static zenlelixShape2D getShape2D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape2D getShape2D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile stile = elem.component.getStile(elem.getVarS("Stile"), elem.objectName());
+            csiStile stile = elem.component.getStile(elem.getVarS("Stile"), elem.objectName());
             string blockname = defaultBlock;
             double scale = 1d;
 
             if (stile != null)
             {
-                if (mode.drawmode == zenlelixDrawMode.CAD2D)
+                if (mode.drawmode == csiDrawMode.CAD2D)
                 {
                     if (stile.VistaPianta.Equals("Blocco"))
                     {
@@ -164,7 +164,7 @@ namespace selbeZa
                         scale = stile.ScalaBloccoPianta;
                     }
                 }
-                else if (mode.drawmode == zenlelixDrawMode.CAD2DSCH)
+                else if (mode.drawmode == csiDrawMode.CAD2DSCH)
                 {
                     if (stile.VistaSchema.Equals("Blocco"))
                     {
@@ -174,7 +174,7 @@ namespace selbeZa
                 }
             }
 
-            zenlelixShape2D shape = new zenlelixShape2D(elem);
+            csiShape2D shape = new csiShape2D(elem);
             // An empty name or "(non assegnato)" means no block is assigned, so null is returned
             // and draw2D draws nothing.
             if (blockname.Equals("") || blockname.Equals("(non assegnato)"))
@@ -187,7 +187,7 @@ namespace selbeZa
             // every other view uses "name\name.symbol.dwg".
             if (System.IO.Path.GetExtension(blockname).Equals(""))
             {
-                if (mode.drawmode == zenlelixDrawMode.CAD2D)
+                if (mode.drawmode == csiDrawMode.CAD2D)
                 {
                     if (!elem.Disabilitato)
                         blockpath = elem.component.getBlocksPath() + blockname + "\\" + blockname + ".xy.dwg";
@@ -203,8 +203,8 @@ namespace selbeZa
             if (!File.Exists(blockpath)) return null;
             shape.setBlock(blockpath, scale, scale, 0d, "");
             shape.setTooltip(elem.getTooltip(mode));
-            shape.setLink(elem.zenlelixType(), elem.ID);
-            if (mode.drawmode == zenlelixDrawMode.CAD2D)
+            shape.setLink(elem.csiType(), elem.ID);
+            if (mode.drawmode == csiDrawMode.CAD2D)
             {
                 // Rotation applies only in plan view, only when plan rotation is enabled, and only
                 // when the angle is not zero. It is applied before the translation.
@@ -230,14 +230,14 @@ namespace selbeZa
         /// Returns null when the item has no typology or no style. Only shape type "Cubo" produces
         /// a box. Any other type still gets a tooltip, a link and a colour.
         /// </summary>
-        public static zenlelixShape3D getShape3D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape3D getShape3D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixTipologia tip = elem.getTipologia();
-            zenlelixStile stile = elem.component.getStile(elem.Stile);
+            csiTipologia tip = elem.getTipologia();
+            csiStile stile = elem.component.getStile(elem.Stile);
             if (tip == null || stile == null) return null;
-            zenlelixShape3D shape = new zenlelixShape3D();
+            csiShape3D shape = new csiShape3D();
             shape.setTooltip(elem.getTooltip(mode));
-            shape.setLink(elem.zenlelixType(), elem.ID);
+            shape.setLink(elem.csiType(), elem.ID);
             string shape_type = "";
             double len = 0;
             double width = 0;
@@ -271,28 +271,28 @@ namespace selbeZa
             return shape;
         }
 
-        public static void draw2D(zenlelixProduct elem, zenlelixDrawMode mode)
+        public static void draw2D(csiProduct elem, csiDrawMode mode)
         {
-            zenlelixObject obj = (zenlelixObject) elem.component.getDrawObject(mode.view);
+            csiObject obj = (csiObject) elem.component.getDrawObject(mode.view);
             string layer = elem.getLayerName(mode);
             // The layer is created if needed and made current. The previous layer is kept so it
             // can be restored after drawing, even when no shape was produced.
-            mode.view.addLayer(layer, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layer, csiColor.foreground, 0, true);
             string slayer = mode.view.changeLayer(layer);
-            zenlelixRifInfo rif = elem.getRif(obj);
-            zenlelixShape2D shape = elem.getShape2D(mode, rif);
+            csiRifInfo rif = elem.getRif(obj);
+            csiShape2D shape = elem.getShape2D(mode, rif);
             if (shape != null) shape.draw(mode.cadView());
             mode.view.changeLayer(slayer);
         }
 
-        public static void draw3D(zenlelixProduct elem, zenlelixDrawMode mode)
+        public static void draw3D(csiProduct elem, csiDrawMode mode)
         {
-            zenlelixObject obj = (zenlelixObject) elem.component.getDrawObject(mode.view);
+            csiObject obj = (csiObject) elem.component.getDrawObject(mode.view);
             string layer = elem.getLayerName(mode);
-            mode.view.addLayer(layer, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layer, csiColor.foreground, 0, true);
             string slayer = mode.view.changeLayer(layer);
             elem.getRif(obj);
-            zenlelixShape3D shape = getShape3D(elem, mode, elem.getRif(obj));
+            csiShape3D shape = getShape3D(elem, mode, elem.getRif(obj));
             if (shape != null) shape.drawSolid(mode.cadView());
             mode.view.changeLayer(slayer);
         }
@@ -302,15 +302,15 @@ namespace selbeZa
     /// <summary>
     /// Draws an area item as a solid extruded from its stored outline.
     /// </summary>
-    public class zenlelixRappresentazioneVolume : zenlelixRappresentazioneArea
+    public class csiRappresentazioneVolume : csiRappresentazioneArea
     {
         #region Costructors
-        public zenlelixRappresentazioneVolume(zenlelixObject elem)
+        public csiRappresentazioneVolume(csiObject elem)
             : base(elem) { }
         #endregion
 
         #region Metodi pubblici
-        public static zenlelixShape3D getShape3D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape3D getShape3D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
             point3D[] apoints = elem.loadCoords(mode.drawmode);
             if (apoints == null) return null;
@@ -321,13 +321,13 @@ namespace selbeZa
             {
                 points[i - 1] = new point3D(apoints[i - 1].x, apoints[i - 1].y, apoints[i - 1].z);
             }
-            zenlelixShape3D shape = new zenlelixShape3D();
-            shape.color = zenlelixColor.foreground;
-            zenlelixStile stile = elem.component.getStile(elem.Stile);
+            csiShape3D shape = new csiShape3D();
+            shape.color = csiColor.foreground;
+            csiStile stile = elem.component.getStile(elem.Stile);
             // The colour falls back to the foreground colour when the style or its 3D colour is
             // missing.
             if (stile != null && stile.Colore3D != null) shape.color = stile.Colore3D;
-            shape.setLink(elem.zenlelixType(), elem.ID);
+            shape.setLink(elem.csiType(), elem.ID);
             double heigth = elem.getAltezzaEstrusione();
             shape.makeSolidoEstruso(points, heigth, "");
             // With a reference, the solid is moved by the reference offset plus the first vertex
@@ -335,7 +335,7 @@ namespace selbeZa
             if (rif != null)
                 shape.translate(rif.x + apoints[0].x, rif.y + apoints[0].y, rif.z + apoints[0].z);
             shape.setTooltip(elem.getTooltip(mode));
-            shape.setLink(elem.zenlelixType(), elem.ID);
+            shape.setLink(elem.csiType(), elem.ID);
             return shape;
         }
 

@@ -8,16 +8,16 @@ namespace selbeZa
     /// A bar of the plane frame. It refers to its two end nodes by their Nome strings, not by
     /// object references, so a renamed node no longer resolves from this bar.
     /// </summary>
-    public class zenlelixAstaStruttura:zenlelixElement
+    public class csiAstaStruttura:csiElement
     {
         public static string[] _ListofVincoli = null;
 
-        public zenlelixAstaStruttura(zenlelixComponent component):base(component,0)
+        public csiAstaStruttura(csiComponent component):base(component,0)
         {
 
         }
 
-        public zenlelixAstaStruttura(zenlelixComponent component, int index):base(component,index)
+        public csiAstaStruttura(csiComponent component, int index):base(component,index)
         {
         }
 
@@ -25,7 +25,7 @@ namespace selbeZa
         /// Pass bInit false when the caller fills the data row itself, as the importers do through
         /// createDataRow and setDefault.
         /// </summary>
-        public zenlelixAstaStruttura(zenlelixComponent component, int index,bool bInit):base(component,index)
+        public csiAstaStruttura(csiComponent component, int index,bool bInit):base(component,index)
         {
             if (bInit) init();
         }
@@ -44,7 +44,7 @@ namespace selbeZa
 
             // Each new bar gets the component's next free name for this type, so bars made one
             // after another do not share a Nome.
-            Nome = component.getNextName(zenlelixType(),"");
+            Nome = component.getNextName(csiType(),"");
 
         }
 
@@ -55,23 +55,23 @@ namespace selbeZa
         }
 
 
-       public override int zenlelixType()
+       public override int csiType()
         {
-            return (int)zenlelixTypes.cosiAstaStruttura;
+            return (int)csiTypes.cosiAstaStruttura;
         }
 
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.zenlelixAstaStruttura;
+            return (int)csiIcons.csiAstaStruttura;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
-            return (int)zenlelixTypes.cosiStruttura;
+            return (int)csiTypes.cosiStruttura;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "$ID", "1" };
         }
@@ -80,10 +80,10 @@ namespace selbeZa
         /// The tooltip always shows the section type, the length and any non-zero load. It adds one
         /// internal force only when the view mode is one of the three force views.
         /// </summary>
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
-            zenlelixCaricoAstaStruttura tipoCarico = getTipoCarico();
-            zenlelixTipologia tip = getTipologia();
+            csiCaricoAstaStruttura tipoCarico = getTipoCarico();
+            csiTipologia tip = getTipologia();
             string strTip = "Asta." + Nome;
             if(tip!=null && !tip.Nome.Equals("")) strTip += "\n" + tip.Nome;
             else strTip+= "\nTipologia non assegnata";
@@ -128,9 +128,9 @@ namespace selbeZa
         }
 
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
 
@@ -140,7 +140,7 @@ namespace selbeZa
             // string, which clears the field.
             if (varname.StartsWith("Nodo"))
             {
-                zenlelixNodoStruttura ogg = (zenlelixNodoStruttura)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona nodo", (int)zenlelixTypes.cosiNodoStruttura, "", true);
+                csiNodoStruttura ogg = (csiNodoStruttura)csiActionCommand.SelectByListEditor(component, this, "Seleziona nodo", (int)csiTypes.cosiNodoStruttura, "", true);
                 if (!object.Equals(ogg, null))
                 {
                     return ogg.Nome;
@@ -150,7 +150,7 @@ namespace selbeZa
             else if (varname.StartsWith("TipoCarico"))
             {
                 // Same picker pattern as for the nodes. An empty result clears the assigned load.
-                zenlelixCaricoAstaStruttura ogg = (zenlelixCaricoAstaStruttura)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona carico", (int)zenlelixTypes.cosiCaricoAstaStruttura, "", true);
+                csiCaricoAstaStruttura ogg = (csiCaricoAstaStruttura)csiActionCommand.SelectByListEditor(component, this, "Seleziona carico", (int)csiTypes.cosiCaricoAstaStruttura, "", true);
                 if (!object.Equals(ogg, null))
                 {
                     return ogg.Nome;
@@ -192,7 +192,7 @@ namespace selbeZa
             return lun;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -204,22 +204,22 @@ namespace selbeZa
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> l_cmds = base.getCommands();
-            if (object.Equals(l_cmds, null)) l_cmds = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac_ui;
+            Dictionary<string, csiActionCommand> l_cmds = base.getCommands();
+            if (object.Equals(l_cmds, null)) l_cmds = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac_ui;
 
             // The section-parameters command is offered only when the section type resolves. It
             // edits the section object, not the bar.
-            zenlelixTipologia tipologia = this.getTipologia();
+            csiTipologia tipologia = this.getTipologia();
             if (!object.Equals(tipologia, null))
             {
-                ac_ui = new zenlelixActionCommand(tipologia.component, this);
+                ac_ui = new csiActionCommand(tipologia.component, this);
                 ac_ui.cmd = 30;
-                ac_ui.ot_type = (int)zenlelixTypes.cosiTipologia;
+                ac_ui.ot_type = (int)csiTypes.cosiTipologia;
                 ac_ui.objID = tipologia.ID;
-                ac_ui.icon = (int)zenlelixIcons.zenlelixTipologia;
+                ac_ui.icon = (int)csiIcons.csiTipologia;
                 ac_ui.bDataEditView = true;
                 ac_ui.title = "Parametri tipologia";
                 ac_ui.bMultipleAction = false;
@@ -229,22 +229,22 @@ namespace selbeZa
             }
 
 
-            ac_ui = new zenlelixActionCommand(component, this);
+            ac_ui = new csiActionCommand(component, this);
             ac_ui.cmd = 1;
-            ac_ui.ot_type = (int)zenlelixTypes.cosiVerificaAsta;
+            ac_ui.ot_type = (int)csiTypes.cosiVerificaAsta;
             ac_ui.mode = 1;
-            ac_ui.icon = (int)zenlelixIcons.zenlelixVerificaAstaN;
+            ac_ui.icon = (int)csiIcons.csiVerificaAstaN;
             ac_ui.bDataListView = true;
             ac_ui.bListAction = true;
             ac_ui.bNoObjAction = true;
             ac_ui.title = "Verifica N";
             l_cmds.Add(ac_ui.title, ac_ui);
 
-            ac_ui = new zenlelixActionCommand(component, this);
+            ac_ui = new csiActionCommand(component, this);
             ac_ui.cmd = 1;
-            ac_ui.ot_type = (int)zenlelixTypes.cosiVerificaAsta;
+            ac_ui.ot_type = (int)csiTypes.cosiVerificaAsta;
             ac_ui.mode = 2;
-            ac_ui.icon = (int)zenlelixIcons.zenlelixVerificaAstaInstabilita;
+            ac_ui.icon = (int)csiIcons.csiVerificaAstaInstabilita;
             ac_ui.bDataListView = true;
             ac_ui.bListAction = true;
             ac_ui.bNoObjAction = true;
@@ -254,11 +254,11 @@ namespace selbeZa
             ac_ui.title = "Verifica instabilità";
             l_cmds.Add(ac_ui.title, ac_ui);
 
-            ac_ui = new zenlelixActionCommand(component, this);
+            ac_ui = new csiActionCommand(component, this);
             ac_ui.cmd = 1;
-            ac_ui.ot_type = (int)zenlelixTypes.cosiVerificaAsta;
+            ac_ui.ot_type = (int)csiTypes.cosiVerificaAsta;
             ac_ui.mode = 3;
-            ac_ui.icon = (int)zenlelixIcons.zenlelixVerificaAstaNT;
+            ac_ui.icon = (int)csiIcons.csiVerificaAstaNT;
             ac_ui.bDataListView = true;
             ac_ui.bListAction = true;
             ac_ui.bNoObjAction = true;
@@ -275,8 +275,8 @@ namespace selbeZa
 
             // The angle is taken from the current node positions, not the stored coordinates. If
             // either node is missing, the angle is 0.
-            zenlelixNodoStruttura nodo1 = getNodo1();
-            zenlelixNodoStruttura nodo2 = getNodo2();
+            csiNodoStruttura nodo1 = getNodo1();
+            csiNodoStruttura nodo2 = getNodo2();
 
             if (nodo1 != null && nodo2 != null)
             {
@@ -289,14 +289,14 @@ namespace selbeZa
                 return 0;
 
         }
-        public zenlelixNodoStruttura getNodo1()
+        public csiNodoStruttura getNodo1()
         {
-            return (zenlelixNodoStruttura) component.getObject((int)zenlelixTypes.cosiNodoStruttura, "Nome", Nodo1);
+            return (csiNodoStruttura) component.getObject((int)csiTypes.cosiNodoStruttura, "Nome", Nodo1);
         }
 
-        public zenlelixNodoStruttura getNodo2()
+        public csiNodoStruttura getNodo2()
         {
-            return (zenlelixNodoStruttura) component.getObject((int)zenlelixTypes.cosiNodoStruttura, "Nome", Nodo2);
+            return (csiNodoStruttura) component.getObject((int)csiTypes.cosiNodoStruttura, "Nome", Nodo2);
         }
 
         /// <summary>
@@ -305,16 +305,16 @@ namespace selbeZa
         /// <returns>valore>0 concorde, valore<0 discorde orientamento nodi</returns>
         public double getQy()
         {
-            zenlelixCaricoAstaStruttura carico = getTipoCarico();
+            csiCaricoAstaStruttura carico = getTipoCarico();
             if(carico!=null) return carico.Qy;
             return 0;
         }
 
-        public zenlelixCaricoAstaStruttura getTipoCarico()
+        public csiCaricoAstaStruttura getTipoCarico()
         {
             // An empty TipoCarico means no load, and the lookup is skipped.
             if (TipoCarico.Equals("")) return null;
-            return (zenlelixCaricoAstaStruttura)component.getObject((int)zenlelixTypes.cosiCaricoAstaStruttura, "Nome", TipoCarico);
+            return (csiCaricoAstaStruttura)component.getObject((int)csiTypes.cosiCaricoAstaStruttura, "Nome", TipoCarico);
         }
 
         public double getAreaCmq()
@@ -326,24 +326,24 @@ namespace selbeZa
             return area;
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
+        public override bool setLocation(csiDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
         {
             base.setLocation(mode, X1, Y1, Z1, X2, Y2, Z2);
             // Each end snaps to the first node within 0.1 on both X and Y, a square window. If no
             // node is found, the previous node name stays.
-            zenlelixObject nodo1 = zenlelixNodoStruttura.find(component, new point3D(X1, Y1), 0.1);
+            csiObject nodo1 = csiNodoStruttura.find(component, new point3D(X1, Y1), 0.1);
             if(nodo1!=null) this.Nodo1 = nodo1.getVarS("Nome");
 
-            zenlelixObject nodo2 = zenlelixNodoStruttura.find(component, new point3D(X2, Y2), 0.1);
+            csiObject nodo2 = csiNodoStruttura.find(component, new point3D(X2, Y2), 0.1);
             if (nodo2 != null) this.Nodo2 = nodo2.getVarS("Nome");
             return true;
         }
 
 
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
             IEdsCADView view = req.view as IEdsCADView;
-            view.setColor(zenlelixColor.foreground);
+            view.setColor(csiColor.foreground);
 
             this.setVar("Stile", "AstaStruttura");
             // Every bar drawn by hand starts as an IPE100 with the bar style.
@@ -355,15 +355,15 @@ namespace selbeZa
         /// <summary>
         /// Crea lo shape2D dell'elemento da passare al grafico
         /// </summary>
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D shape = new zenlelixShape2D();
+            csiShape2D shape = new csiShape2D();
 
             shape.setTooltip(getTooltip(mode));
-            shape.setLink(zenlelixType(), this.ID);
+            shape.setLink(csiType(), this.ID);
 
-            zenlelixColor color = zenlelixColor.foreground;
-            zenlelixStile stile = component.getStile(Stile);
+            csiColor color = csiColor.foreground;
+            csiStile stile = component.getStile(Stile);
             if (stile != null)
             {
                 color = stile.ColoreLineaPianta;
@@ -375,16 +375,16 @@ namespace selbeZa
             {
                 // In the N view, ties are drawn red, struts blue and unloaded bars grey. This
                 // replaces the style colour.
-                if (this.N1 > 0) shape.color = zenlelixColor.red;
-                else if (this.N1 < 0) shape.color = zenlelixColor.blue;
-                else shape.color = zenlelixColor.grey;
+                if (this.N1 > 0) shape.color = csiColor.red;
+                else if (this.N1 < 0) shape.color = csiColor.blue;
+                else shape.color = csiColor.grey;
             }
 
 
             _curLayer = getSubLayer("");
 
-            zenlelixNodoStruttura nodo1 = this.getNodo1();
-            zenlelixNodoStruttura nodo2 = this.getNodo2();
+            csiNodoStruttura nodo1 = this.getNodo1();
+            csiNodoStruttura nodo2 = this.getNodo2();
 
             //Se nodo1 e nodo2 inizializzati
             if (nodo1 != null && nodo2 != null)
@@ -403,7 +403,7 @@ namespace selbeZa
 
 
 
-                shape.setPolyline("", zenlelixColor.byLayer, pt_lista, false, 0, _curLayer);
+                shape.setPolyline("", csiColor.byLayer, pt_lista, false, 0, _curLayer);
 
 
 
@@ -423,7 +423,7 @@ namespace selbeZa
                     // negative so that it stays between the ends.
                     if (X > this.getX2(mode.drawmode)) centroTestoX = -lun / 2;
                     if (Y > this.getY2(mode.drawmode)) centroTestoY = -lun2 / 2;
-                    zenlelixCaricoAstaStruttura tipoCarico = (zenlelixCaricoAstaStruttura)this.component.getObject((int)zenlelixTypes.cosiCaricoAstaStruttura, "Nome", TipoCarico);
+                    csiCaricoAstaStruttura tipoCarico = (csiCaricoAstaStruttura)this.component.getObject((int)csiTypes.cosiCaricoAstaStruttura, "Nome", TipoCarico);
                     if (tipoCarico != null)
                     {
                         if (tipoCarico.Qy != 0)
@@ -439,7 +439,7 @@ namespace selbeZa
         }
 
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // Disabled bars are never drawn. The section type is cached before drawing so the
             // shape builders can use it.
@@ -449,19 +449,19 @@ namespace selbeZa
             // When only modified objects are redrawn, unchanged bars are skipped. The old graphics
             // of changed bars are removed first so that they are not drawn twice.
             if (mode.bOnlyModified && !this.UpdateDraw) return;
-            if (mode.bOnlyModified && this.UpdateDraw) mode.view.removeLink(this.zenlelixType(), this.ID);
+            if (mode.bOnlyModified && this.UpdateDraw) mode.view.removeLink(this.csiType(), this.ID);
 
-            zenlelixObject obj_draw = component.getDrawObject(mode.view);
+            csiObject obj_draw = component.getDrawObject(mode.view);
 
             if (mode.drawmode == (int)drawingMode.drawShape2D)
             {
-                zenlelixRifInfo rif = this.getRif(obj_draw);
-                zenlelixShape2D shape = this.getShape2D(mode, rif);
+                csiRifInfo rif = this.getRif(obj_draw);
+                csiShape2D shape = this.getShape2D(mode, rif);
                 if(!object.Equals(shape,null)) shape.draw(mode.cadView());
             }
             else if (mode.drawmode == (int)drawingMode.drawShape3D)
             {
-                zenlelixShape3D shape3d = this.getShape3D(mode, this.getRif(obj_draw));
+                csiShape3D shape3d = this.getShape3D(mode, this.getRif(obj_draw));
                 if(!object.Equals(shape3d,null))  shape3d.drawSolid(mode.cadView());
             }
         }
@@ -515,7 +515,7 @@ namespace selbeZa
                     {
                         // The object at index 0 serves as the holder. createDataRow gives it a new
                         // row before the fields are set.
-                        zenlelixAstaStruttura asta = (zenlelixAstaStruttura)component.getObject((int)zenlelixTypes.cosiAstaStruttura, 0);
+                        csiAstaStruttura asta = (csiAstaStruttura)component.getObject((int)csiTypes.cosiAstaStruttura, 0);
                         asta.createDataRow();
                         asta.setDefault();
                         asta.Nome = Name;
@@ -541,7 +541,7 @@ namespace selbeZa
         /// </summary>
         public void onUpdateXY(int nodo)
         {
-            zenlelixNodoStruttura rif = null;
+            csiNodoStruttura rif = null;
             if (nodo == 1)
             {
                 rif = this.getNodo1();
@@ -583,7 +583,7 @@ namespace selbeZa
         }
 
         [System.ComponentModel.Description("Classe del profilato")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catGenerale)]
+        [System.ComponentModel.Category(csiAstaStruttura.catGenerale)]
         public int Classe
         {
             get { return getVarI("Classe"); }
@@ -592,7 +592,7 @@ namespace selbeZa
 
         [System.ComponentModel.Editor(typeof(edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor)), System.ComponentModel.DisplayName("Carichi")]
         [System.ComponentModel.Description("Tipo di carico nodale")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catGenerale)]
+        [System.ComponentModel.Category(csiAstaStruttura.catGenerale)]
         public string TipoCarico
         {
             get { return getVarS("TipoCarico"); }
@@ -600,7 +600,7 @@ namespace selbeZa
         }
 
         [SdM(uSdM.m, uSdM.ft), System.ComponentModel.DisplayName("Lunghezza"), System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catGeometria)]
+        [System.ComponentModel.Category(csiAstaStruttura.catGeometria)]
         public double lunghezza_calc
         {
             // Reading this property also stores the computed length in the lunghezza_calc
@@ -610,9 +610,9 @@ namespace selbeZa
 
         [System.ComponentModel.DisplayName("M1")]
         [System.ComponentModel.Description("Momento alla prima estremità dell'asta")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catSollecitazioni)]
+        [System.ComponentModel.Category(csiAstaStruttura.catSollecitazioni)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         [System.ComponentModel.Browsable(false)]
         public double M1
         {
@@ -620,9 +620,9 @@ namespace selbeZa
         }
         [System.ComponentModel.DisplayName("T1")]
         [System.ComponentModel.Description("Taglio alla prima estremità dell'asta")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catSollecitazioni)]
+        [System.ComponentModel.Category(csiAstaStruttura.catSollecitazioni)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         [System.ComponentModel.Browsable(false)]
         public double T1
         {
@@ -630,9 +630,9 @@ namespace selbeZa
         }
         [System.ComponentModel.DisplayName("N1")]
         [System.ComponentModel.Description("Sforzo normale alla prima estremità dell'asta")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catSollecitazioni)]
+        [System.ComponentModel.Category(csiAstaStruttura.catSollecitazioni)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         [System.ComponentModel.Browsable(false)]
         public double N1
         {
@@ -641,9 +641,9 @@ namespace selbeZa
 
         [System.ComponentModel.DisplayName("M2")]
         [System.ComponentModel.Description("Momento alla seconda estremità dell'asta")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catSollecitazioni)]
+        [System.ComponentModel.Category(csiAstaStruttura.catSollecitazioni)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         [System.ComponentModel.Browsable(false)]
         public double M2
         {
@@ -652,9 +652,9 @@ namespace selbeZa
 
         [System.ComponentModel.DisplayName("T2")]
         [System.ComponentModel.Description("Taglio alla seconda estremità dell'asta")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catSollecitazioni)]
+        [System.ComponentModel.Category(csiAstaStruttura.catSollecitazioni)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         [System.ComponentModel.Browsable(false)]
         public double T2
         {
@@ -663,9 +663,9 @@ namespace selbeZa
 
         [System.ComponentModel.DisplayName("N2")]
         [System.ComponentModel.Description("Sforzo normale alla seconda estremità dell'asta")]
-        [System.ComponentModel.Category(zenlelixAstaStruttura.catSollecitazioni)]
+        [System.ComponentModel.Category(csiAstaStruttura.catSollecitazioni)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         [System.ComponentModel.Browsable(false)]
         public double N2
         {

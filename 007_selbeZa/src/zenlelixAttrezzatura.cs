@@ -8,18 +8,18 @@ namespace selbeZa
 	/// Equipment record (type 318). Its stock comes from movement records of type 537 whose Risorsa
 	/// equals this record's association name.
 	/// </summary>
-	public class zenlelixAttrezzatura : zenlelixObject
+	public class csiAttrezzatura : csiObject
 	{
-		public zenlelixAttrezzatura(zenlelixComponent component) :
+		public csiAttrezzatura(csiComponent component) :
 			base(component, 0)
 		{
 		}
-		public zenlelixAttrezzatura(zenlelixComponent component, int index) :
+		public csiAttrezzatura(csiComponent component, int index) :
 			base(component, index)
 		{
 			init();
 		}
-		public zenlelixAttrezzatura(zenlelixComponent component, int index, bool bInit) :
+		public csiAttrezzatura(csiComponent component, int index, bool bInit) :
 			base(component, index)
 		{
 			if (bInit) init();
@@ -50,7 +50,7 @@ namespace selbeZa
 			get {
 				string s = getVarS("Descrizione");
 				if (!s.Equals("")) return s;
-				zenlelixTipo tipo = component.getTipo("Attrezzature", this.Classificazione);
+				csiTipo tipo = component.getTipo("Attrezzature", this.Classificazione);
 				if (!object.Equals(tipo, null))
 					return this.setVarS("Descrizione", tipo.Descrizione);
 				return this.setVarS("Descrizione", ""); ;
@@ -115,8 +115,8 @@ namespace selbeZa
 			base.setDefault();
 			// Copy from the component's object for this type before assigning Codice, so the copy
 			// cannot overwrite the generated code.
-			copyFrom(component.getObject(zenlelixType()));
-			this.Codice = component.getNextName(zenlelixType(), "Codice", "");
+			copyFrom(component.getObject(csiType()));
+			this.Codice = component.getNextName(csiType(), "Codice", "");
 		}
 		public override string objectName()
 		{
@@ -126,7 +126,7 @@ namespace selbeZa
 		{
 			return "Attrezzature";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 318;
 		}
@@ -142,11 +142,11 @@ namespace selbeZa
 		{
 			return "Codice";
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			if (mode == checkMode.insert)
-				if (this.Codice.Equals("")) return zenlelixCheck.getFalse("Codice non assegnato");
-			return zenlelixCheck.getTrue();
+				if (this.Codice.Equals("")) return csiCheck.getFalse("Codice non assegnato");
+			return csiCheck.getTrue();
 		}
 		public override double calc(object sender, string varname, double value)
 		{
@@ -164,7 +164,7 @@ namespace selbeZa
 					sExp = "Categoria='Attrezzature'";
 				if (sExt == "studio")
 					sExp = "Categoria='Hardware' OR Categoria='Software'";
-				zenlelixTipo obj = (zenlelixTipo)zenlelixActionCommand.SelectByListEditor(
+				csiTipo obj = (csiTipo)csiActionCommand.SelectByListEditor(
 					component.cmpTipiBase, this, "Seleziona da lista", 262, sExp, true, null, false);
 				// A cancelled pick, or a type with empty Nome, keeps the current value and leaves
 				// Descrizione as it was.
@@ -185,7 +185,7 @@ namespace selbeZa
 		{
 			return true;
 		}
-		public override string getTooltip(zenlelixDrawMode drawmode)
+		public override string getTooltip(csiDrawMode drawmode)
 		{
 			return this.Descrizione;
 		}
@@ -197,7 +197,7 @@ namespace selbeZa
 				result.AddRange(new string[] { "Codice", "Udm", "Costo", "Anno", "Qta", "Matricola", "Inventario" });
 			return result.ToArray();
 		}
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			//specifica colonne lista
 			if (ac.cmd == 1)
@@ -213,14 +213,14 @@ namespace selbeZa
 				}
 			return ac;
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
+			Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
 			string sExt = this.getExt();
 			if (sExt.Equals("impresa"))
 			{
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				// cmd is the 1-based insertion position, so the numbers depend on which branches
 				// run for the current extension. ExecuteAction rebuilds this dictionary to resolve
@@ -230,21 +230,21 @@ namespace selbeZa
 				ac.bDataListView = true;
 				ac.icon = 1148;
 				ac.bNoObjAction = true;
-				ac.ot_type = this.zenlelixType();
+				ac.ot_type = this.csiType();
 				ac.objID = this.ID;
 				ac.title = "Manutenzioni";
 				commands.Add(ac.title, ac);
 			}
 			if (sExt.Equals("pos") || sExt.Equals("cantiere"))
 			{
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				ac.cmd = commands.Count + 1;
 				ac.bCADView = true;
 				ac.bDataEditView = true;
 				ac.bDataListView = true;
 				ac.icon = 1089;
-				ac.ot_type = this.zenlelixType();
+				ac.ot_type = this.csiType();
 				ac.objID = this.ID;
 				ac.title = "Visualizza Rischi";
 				ac.bRefreshView = true;
@@ -261,15 +261,15 @@ namespace selbeZa
 			{
 				string m = component.getMainObject().objectName();
 				string s = this.getAssociationName();
-				zenlelixMovimentazioneRisorsa obj = (zenlelixMovimentazioneRisorsa)component.getObject(537,
+				csiMovimentazioneRisorsa obj = (csiMovimentazioneRisorsa)component.getObject(537,
 					"Risorsa", this.getAssociationName());
 				// No movement exists for this resource yet. One dated today is created, after the
 				// static _Risorsa and _Ubicazione are assigned.
 				if (object.Equals(obj, null))
 				{
-					zenlelixMovimentazioneRisorsa._Risorsa = s;
-					zenlelixMovimentazioneRisorsa._Ubicazione = m;
-					obj = zenlelixMovimentazioneRisorsa.add(component, DateTime.Today, this.getAssociationName(), 0d, m);
+					csiMovimentazioneRisorsa._Risorsa = s;
+					csiMovimentazioneRisorsa._Ubicazione = m;
+					obj = csiMovimentazioneRisorsa.add(component, DateTime.Today, this.getAssociationName(), 0d, m);
 				}
 				else
 				{
@@ -277,18 +277,18 @@ namespace selbeZa
 					obj.setVar("Ubicazione", m);
 				}
 				if (!object.Equals(obj, null))
-					zenlelixActionCommand.ShowDataEdit(component, this, obj.zenlelixType(), obj.ID);
+					csiActionCommand.ShowDataEdit(component, this, obj.csiType(), obj.ID);
 				return true;
 			}
 			if (sCommand.StartsWith("Manutenzioni"))
 			{
-				zenlelixActionCommand.ShowListEditor(component, this, 645,
+				csiActionCommand.ShowListEditor(component, this, 645,
 					"Manutenzioni", true);
 				return true;
 			}
 			if (sCommand.Contains("Rischi"))
 			{
-				zenlelixTipo tipo = component.getTipo("Attrezzature", this.Classificazione);
+				csiTipo tipo = component.getTipo("Attrezzature", this.Classificazione);
 				if (tipo != null)
 				{
 					// The template is named after the type's Nome plus ".docx", under the path
@@ -301,24 +301,24 @@ namespace selbeZa
 						templatePath = tipo.printTemplate(templatePath, 0);
 						if (System.IO.File.Exists(templatePath))
 						{
-							zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+							csiActionCommand ac = new csiActionCommand(component, this);
 							ac.ShowDocumentEditor(templatePath, false);
 						}
 					}
 					else
-						zenlelixActionCommand.ShowMessage(component, this, "Impossibile visualizzare il documento rischi");
+						csiActionCommand.ShowMessage(component, this, "Impossibile visualizzare il documento rischi");
 				}
 				else
-					zenlelixActionCommand.ShowMessage(component, this, "Classificazione non corretta. Impossibile visualizzare i rischi");
+					csiActionCommand.ShowMessage(component, this, "Classificazione non corretta. Impossibile visualizzare i rischi");
 				// Every outcome returns true, so the base class never handles a risk command.
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
-		public static zenlelixAttrezzatura add(zenlelixComponent component, string Nome, string Tipo)
+		public static csiAttrezzatura add(csiComponent component, string Nome, string Tipo)
 		{
 			// setDefault generates a Codice, which is then replaced by Nome.
-			zenlelixAttrezzatura obj = new zenlelixAttrezzatura(component, 0);
+			csiAttrezzatura obj = new csiAttrezzatura(component, 0);
 			obj.createDataRow();
 			obj.setDefault();
 			obj.Codice = Nome;
@@ -332,7 +332,7 @@ namespace selbeZa
 		/// </summary>
 		public double getInventario(string Ubicazione)
 		{
-			zenlelixObject[] vMov = null;
+			csiObject[] vMov = null;
 			string sKey = getAssociationName();
 			if (!Ubicazione.Equals(""))
 				vMov = component.getObjects(537, "Risorsa", sKey, "Ubicazione", Ubicazione, false);
@@ -340,7 +340,7 @@ namespace selbeZa
 				vMov = component.getObjects(537, "Risorsa", sKey);
 			if (object.Equals(vMov, null)) return 0d;
 			double r = 0d;
-			foreach (zenlelixObject o in vMov)
+			foreach (csiObject o in vMov)
 				r += o.getVarD("Quantita");
 			return r;
 		}

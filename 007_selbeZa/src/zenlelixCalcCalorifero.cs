@@ -6,7 +6,7 @@ namespace selbeZa
     /// Sizes a radiator. From the room demand Qamb and the element's rating Q50 and exponent n, it
     /// finds the heat per element, the number of elements, the total output and the total length.
     /// </summary>
-    public class zenlelixCalcCalorifero : zenlelixCalcObject
+    public class csiCalcCalorifero : csiCalcObject
     {
         public const string catAmbiente = "B) Ambiente";
         public const string catRadiatore = "C) Calorifero";
@@ -17,14 +17,14 @@ namespace selbeZa
         /// Unlike the indexed constructor, this one does not call init, so Ta, Te and Tr keep
         /// whatever was loaded, which is zero on a fresh object.
         /// </summary>
-        public zenlelixCalcCalorifero(zenlelixComponent component) : base(component, 0)
+        public csiCalcCalorifero(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcCalorifero(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcCalorifero(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcCalorifero(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcCalorifero(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -47,7 +47,7 @@ namespace selbeZa
         {
             return "CalcCalorifero";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3287;
         }
@@ -93,8 +93,8 @@ namespace selbeZa
         /// </summary>
         public override double calc(object sender, string varname, double value)
         {
-            if (varname.Equals("Qamb")) return zenlelixParser.resolveD(component, "CalcCarichiTermici.Qti");
-            if (varname.Equals("Ta")) return zenlelixParser.resolveD(component, "CalcCarichiTermici.Ti");
+            if (varname.Equals("Qamb")) return csiParser.resolveD(component, "CalcCarichiTermici.Qti");
+            if (varname.Equals("Ta")) return csiParser.resolveD(component, "CalcCarichiTermici.Ti");
             return value;
         }
         /// <summary>
@@ -105,7 +105,7 @@ namespace selbeZa
         {
             if (varname.Equals("Tipologia"))
             {
-                zenlelixTipologia tpr = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista Tipologie",
+                csiTipologia tpr = (csiTipologia)csiActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista Tipologie",
                     208, "Categoria Like 'Materiali.caloriferi'", true, this.component, false);
                 if (tpr != null)
                 {
@@ -130,7 +130,7 @@ namespace selbeZa
         {
             if (!Tipologia.Equals(""))
             {
-                zenlelixTipologia tpr = component.getTipologia(Tipologia, false);
+                csiTipologia tpr = component.getTipologia(Tipologia, false);
                 if (tpr != null)
                 {
                     n = tpr.getParameter("n");

@@ -11,7 +11,7 @@ namespace selbeZa
     /// copies back outlet temperatures, losses and pressures, and marks the pressure and dew point
     /// requirements.
     /// </summary>
-    public class zenlelixCalcCannaFumaria : zenlelixCalcObject
+    public class csiCalcCannaFumaria : csiCalcObject
     {
         // Categorie
         private const string catGeneratore = "B) Generatore";
@@ -35,13 +35,13 @@ namespace selbeZa
         /// <summary>
         /// None of the constructors call init.
         /// </summary>
-        public zenlelixCalcCannaFumaria(zenlelixComponent component) : base(component, 0)
+        public csiCalcCannaFumaria(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcCannaFumaria(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcCannaFumaria(csiComponent component, int index) : base(component, index)
         {
         }
-        public zenlelixCalcCannaFumaria(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcCannaFumaria(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
         public override void setDefault()
@@ -54,7 +54,7 @@ namespace selbeZa
             return "CalcCannaFumaria";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3289;
         }
@@ -163,14 +163,14 @@ namespace selbeZa
         {
             if (varname.StartsWith("Tipologia"))
             {
-                zenlelixTipologia tpr = null;
+                csiTipologia tpr = null;
                 // The component's own tipologie list is used when it has one; otherwise the base
                 // list is used together with the archive.
                 if (!object.Equals(component.cmpTipologie, null))
-                    tpr = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(this.component.cmpTipologie, this, "Seleziona da lista Tipologie",
+                    tpr = (csiTipologia)csiActionCommand.SelectByListEditor(this.component.cmpTipologie, this, "Seleziona da lista Tipologie",
                         208, "Categoria Like 'Materiali.cannefumarie%'", true);
                 else
-                    tpr = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona da lista Tipologie",
+                    tpr = (csiTipologia)csiActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona da lista Tipologie",
                         208, "Categoria Like 'Materiali.cannefumarie%'", true, component.getCmpArchivio("tipologie"), false);
                 // Cancelling the picker returns an empty string.
                 if (!object.Equals(tpr, null))

@@ -9,7 +9,7 @@ namespace selbeZa
     /// values as vars, and the read-only result properties read them back. Xo, Yo and alfa are not
     /// used by recalc or createData; they are passed only to the CAD element.
     /// </summary>
-    public class zenlelixCalcClotoide : zenlelixCalcObject
+    public class csiCalcClotoide : csiCalcObject
     {
 
         private const String catGenerale = "B) Generale";
@@ -17,18 +17,18 @@ namespace selbeZa
         private const String catRisultati = "C) Risultati";
 
         //*******************************************************/
-        public zenlelixCalcClotoide(zenlelixComponent component) : base(component,0)
+        public csiCalcClotoide(csiComponent component) : base(component,0)
         {
 
         }
         /// <summary>
         /// This constructor always runs init; the three-argument form lets the caller skip it.
         /// </summary>
-        public zenlelixCalcClotoide(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcClotoide(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcClotoide(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcClotoide(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -46,7 +46,7 @@ namespace selbeZa
         {
             return "CalcClotoide";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3296;
         }
@@ -60,19 +60,19 @@ namespace selbeZa
         /// plus one, and its title is also the map key, so a base command with the same title would
         /// make Add throw.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> map = base.getCommands();
+            Dictionary<string, csiActionCommand> map = base.getCommands();
 
-            if (map == null) map = new Dictionary<string, zenlelixActionCommand>();
+            if (map == null) map = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd;
+            csiActionCommand cmd;
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = map.Count + 1;
             cmd.bDataEditView = true;
             cmd.bSend2obj = true;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.icon = 345;
             cmd.title = "Tabella dati";
@@ -92,14 +92,14 @@ namespace selbeZa
             if (key.StartsWith("Tabella"))
             {
                 DataTable data = createData();
-                zenlelixActionCommand.ShowDataSheet(component, this, "Dati clotoide", data, null);
+                csiActionCommand.ShowDataSheet(component, this, "Dati clotoide", data, null);
                 return true;
             }
             else if (key.StartsWith("Disegna"))
             {
                 // The target is the type 198 object whose ID is "1". If it does not exist nothing
                 // is drawn, yet the action still counts as handled.
-                zenlelixElementoTracciato objCAD = (zenlelixElementoTracciato)component.getObject(198, "ID", "1");
+                csiElementoTracciato objCAD = (csiElementoTracciato)component.getObject(198, "ID", "1");
                 if (objCAD != null)
                 {
                     objCAD.Tipo = "Clotoide";
@@ -108,7 +108,7 @@ namespace selbeZa
                     objCAD.setVar("xC", Xo);
                     objCAD.setVar("yC", Yo);
                     objCAD.setVar("alfaC", alfa);
-                    zenlelixActionCommand.ShowCAD(component, this, 198, 1, 0);
+                    csiActionCommand.ShowCAD(component, this, 198, 1, 0);
                 }
                 return true;
             }

@@ -33,18 +33,18 @@ namespace selbeZa
     /// rende confuso determinare quale percentuale ogni opera dovrebbe assumere per calcolare il totale.
     /// 
     /// </summary>
-    public class zenlelixCalcCompensoDM17 : zenlelixCalcObject
+    public class csiCalcCompensoDM17 : csiCalcObject
     {
         /// <summary>
         /// This overload does not call init. The lists and GradoComplessità stay as they are until
         /// init or recalc runs.
         /// </summary>
-        public zenlelixCalcCompensoDM17(zenlelixComponent component)
+        public csiCalcCompensoDM17(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixCalcCompensoDM17(zenlelixComponent component, int index)
+        public csiCalcCompensoDM17(csiComponent component, int index)
             : base(component, index)
         {
             init();
@@ -54,7 +54,7 @@ namespace selbeZa
         /// bInit lets the caller skip init, for example when values are still to be loaded before
         /// the lists are refreshed.
         /// </summary>
-        public zenlelixCalcCompensoDM17(zenlelixComponent component, int index, bool bInit)
+        public csiCalcCompensoDM17(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit == true)
@@ -91,7 +91,7 @@ namespace selbeZa
         {
             return ("CalcCompensoDM17");
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (3254);
         }

@@ -9,7 +9,7 @@ namespace selbeZa
     /// Property-grid object that converts a value between two units of the same kind. Tipo selects
     /// the kind, and the unit lists and conversion routine follow from it.
     /// </summary>
-    public class zenlelixCalcConversioniUDM : zenlelixObject
+    public class csiCalcConversioniUDM : csiObject
     {
         #region UIComponent Editor
 
@@ -179,13 +179,13 @@ namespace selbeZa
             else return "";
         }
 
-        public zenlelixCalcConversioniUDM(zenlelixComponent component) : base(component, 0)
+        public csiCalcConversioniUDM(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcConversioniUDM(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcConversioniUDM(csiComponent component, int index) : base(component, index)
         {
         }
-        public zenlelixCalcConversioniUDM(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcConversioniUDM(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -200,14 +200,14 @@ namespace selbeZa
             return "CalcConversioniUDM";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixTypes.zenlelixCalcConversioniUDM;
+            return (int)csiTypes.csiCalcConversioniUDM;
         }
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.conversioni_unita_misura;
+            return (int)csiIcons.conversioni_unita_misura;
         }
 
         public override bool isSingle()
@@ -263,7 +263,7 @@ namespace selbeZa
         {
             string cmdName = component.getCommandKey(getCommands(), action);
 
-            if (action == (int)zenlelixEdsWin.edsDataEditViewFormAction.acForceUpdate)
+            if (action == (int)csiEdsWin.edsDataEditViewFormAction.acForceUpdate)
             {
                 recalc(param3);
                 return true;

@@ -6,17 +6,17 @@ namespace selbeZa
   /// Road section runoff: from rain intensity j, section length L, carriageway width b and slopes
   /// Il and It (in percent), recalc stores flow Q and water film depth y.
   /// </summary>
-  public class zenlelixCalcDeflussoStradale : zenlelixCalcObject
+  public class csiCalcDeflussoStradale : csiCalcObject
   {
     public const string catTroncoStradale = "B) Tronco stradale";
     public const string catDeflusso = "C) Deflusso";
 
-    public zenlelixCalcDeflussoStradale(zenlelixComponent component)
+    public csiCalcDeflussoStradale(csiComponent component)
     : base(component, 0)
     { }
-    public zenlelixCalcDeflussoStradale(zenlelixComponent component, int index)
+    public csiCalcDeflussoStradale(csiComponent component, int index)
       : base(component, index) { }
-    public zenlelixCalcDeflussoStradale(zenlelixComponent component, int index, bool bInit)
+    public csiCalcDeflussoStradale(csiComponent component, int index, bool bInit)
       : base(component, index)
     {
       if (bInit)
@@ -27,8 +27,8 @@ namespace selbeZa
       base.setDefault();
       // Copies the current settings of this type's shared template object before naming, so a new
       // section starts from the last used values.
-      copyFrom(component.getObject(zenlelixType()));
-      Nome = component.getNextName(zenlelixType(), "");
+      copyFrom(component.getObject(csiType()));
+      Nome = component.getNextName(csiType(), "");
       // Fallback values fill only fields still zero after copying from the shared template object,
       // so a template value always wins over these numbers.
       if (j == 0)
@@ -43,7 +43,7 @@ namespace selbeZa
         It = 2.5;
     }
     public override string objectName() { return "CalcDeflussoStradale"; }
-    public override int zenlelixType()
+    public override int csiType()
     {
       return 3257;
     }
@@ -51,18 +51,18 @@ namespace selbeZa
     {
       return 1223;
     }
-    public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+    public override csiCheck getCheck(csiObject.checkMode mode)
     {
-      if (mode == zenlelixObject.checkMode.insert)
+      if (mode == csiObject.checkMode.insert)
       {
         // On insert the name must be unique among objects of this type and not empty.
-        if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-          return zenlelixCheck.getFalse("Nome già utilizzato");
+        if (component.getDataCount(csiType(), "Nome", Nome) > 0)
+          return csiCheck.getFalse("Nome già utilizzato");
         if (Nome.Equals(""))
-          return zenlelixCheck.getFalse("Nome non assegnato");
-        zenlelixCheck.getTrue();
+          return csiCheck.getFalse("Nome non assegnato");
+        csiCheck.getTrue();
       }
-      return zenlelixCheck.getTrue();
+      return csiCheck.getTrue();
     }
     public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
     {
@@ -73,7 +73,7 @@ namespace selbeZa
         return recalc(param3);
       return base.ExecuteAction(sender, action, param1, param2, param3);
     }
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
       if (ac.cmd == 1)
       {

@@ -10,7 +10,7 @@ namespace selbeZa
     /// the registry (anagrafica) by name, and the amounts come from FatturaProfessionista in
     /// recalc.
     /// </summary>
-    public class zenlelixCalcFatturaProfessionista : zenlelixObject
+    public class csiCalcFatturaProfessionista : csiObject
     {
 
         #region UIComponent Editor
@@ -34,15 +34,15 @@ namespace selbeZa
             public override StandardValuesCollection
                 GetStandardValues(ITypeDescriptorContext context)
             {
-                if (context.PropertyDescriptor.Name == "Intestatario") return new StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
-                else if (context.PropertyDescriptor.Name == "Cliente") return new StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                if (context.PropertyDescriptor.Name == "Intestatario") return new StandardValuesCollection(csiComponent._ListofAnagrafica);
+                else if (context.PropertyDescriptor.Name == "Cliente") return new StandardValuesCollection(csiComponent._ListofAnagrafica);
                 else if (context.PropertyDescriptor.Name == "Modello") return new StandardValuesCollection(_ListofModelli);
                 else return null;
             }
         }
         #endregion
 
-        private zenlelixAnagrafica anagrafica;
+        private csiAnagrafica anagrafica;
         private FatturaProfessionista fattura;
 
         public static string[] _ListofModelli;
@@ -55,7 +55,7 @@ namespace selbeZa
 
         #region VDEdataFile API
 
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         [Description("Data")]
         [Category(catGenerale)]
         public DateTime Data
@@ -311,7 +311,7 @@ namespace selbeZa
                 if (Cliente.Equals("")) return "";
                 // Client fields look up type code 100 by Nominativo and return empty when no match
                 // is found.
-                zenlelixAnagrafica anag = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Cliente);
+                csiAnagrafica anag = (csiAnagrafica)component.getObject(100, "Nominativo", Cliente);
                 if (object.Equals(anag, null)) return "";
 
                 setVar("IndirizzoCliente", anag.Indirizzo);
@@ -327,7 +327,7 @@ namespace selbeZa
             get
             {
                 if (Cliente.Equals("")) return "";
-                zenlelixAnagrafica anag = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Cliente);
+                csiAnagrafica anag = (csiAnagrafica)component.getObject(100, "Nominativo", Cliente);
                 if (object.Equals(anag, null)) return "";
 
                 setVar("ComuneCliente", anag.Comune);
@@ -343,7 +343,7 @@ namespace selbeZa
             get
             {
                 if (Cliente.Equals("")) return "";
-                zenlelixAnagrafica anag = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Cliente);
+                csiAnagrafica anag = (csiAnagrafica)component.getObject(100, "Nominativo", Cliente);
                 if (object.Equals(anag, null)) return "";
 
                 setVar("ProvCliente", anag.Provincia);
@@ -359,7 +359,7 @@ namespace selbeZa
             get
             {
                 if (Cliente.Equals("")) return "";
-                zenlelixAnagrafica anag = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Cliente);
+                csiAnagrafica anag = (csiAnagrafica)component.getObject(100, "Nominativo", Cliente);
                 if (object.Equals(anag, null)) return "";
 
                 setVar("CAPCliente", anag.CAP);
@@ -529,14 +529,14 @@ namespace selbeZa
         }
         #endregion
 
-        public zenlelixCalcFatturaProfessionista(zenlelixComponent component) : base(component, 0)
+        public csiCalcFatturaProfessionista(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcFatturaProfessionista(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcFatturaProfessionista(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcFatturaProfessionista(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcFatturaProfessionista(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -593,14 +593,14 @@ namespace selbeZa
             return "CalcFatturaProfessionista";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixTypes.zenlelixCalcFatturaProfessionista;
+            return (int)csiTypes.csiCalcFatturaProfessionista;
         }
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.conversioni_unita_misura;
+            return (int)csiIcons.conversioni_unita_misura;
         }
 
         public override bool isSingle()
@@ -644,11 +644,11 @@ namespace selbeZa
         {
             if (varname.Equals("Intestatario") || varname.Equals("Cliente"))
             {
-                zenlelixAnagrafica anag;
-                anag = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"),
+                csiAnagrafica anag;
+                anag = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"),
                                                     this,
                                                     "Seleziona da lista anagrafica",
-                                                    (int)zenlelixTypes.Anagrafica,
+                                                    (int)csiTypes.Anagrafica,
                                                      "",
                                                      true,
                                                     component.getCmpArchivio("anagrafica"),
@@ -664,19 +664,19 @@ namespace selbeZa
         /// Adds "Aggiorna" after the base commands. Its id is the count plus one, and the title is
         /// the dictionary key that ExecuteAction matches.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            zenlelixActionCommand cmd = null;
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            csiActionCommand cmd = null;
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.bSend2obj = true;
             cmd.cmd = cmds.Count + 1;
             cmd.bRefreshView = false;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
 
             cmd.title = "Aggiorna";
-            cmd.icon = (int)zenlelixIcons.calcola;
+            cmd.icon = (int)csiIcons.calcola;
             cmd.bDataEditView = true;
             cmds.Add(cmd.title, cmd);
 
@@ -687,7 +687,7 @@ namespace selbeZa
         {
             string cmdName = component.getCommandKey(getCommands(), action);
 
-            if (action == (int)zenlelixEdsWin.edsDataEditViewFormAction.acForceUpdate)
+            if (action == (int)csiEdsWin.edsDataEditViewFormAction.acForceUpdate)
             {
                 recalc(param3);
                 return true;
@@ -704,14 +704,14 @@ namespace selbeZa
                 return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        private zenlelixAnagrafica getIntestatario()
+        private csiAnagrafica getIntestatario()
         {
-            return (zenlelixAnagrafica)component.getObject((int)zenlelixTypes.Anagrafica, "Nominativo", Intestatario);
+            return (csiAnagrafica)component.getObject((int)csiTypes.Anagrafica, "Nominativo", Intestatario);
         }
 
-        private zenlelixAnagrafica getCliente()
+        private csiAnagrafica getCliente()
         {
-            return (zenlelixAnagrafica)component.getObject((int)zenlelixTypes.Anagrafica, "Nominativo", Cliente);
+            return (csiAnagrafica)component.getObject((int)csiTypes.Anagrafica, "Nominativo", Cliente);
         }
     }
 }

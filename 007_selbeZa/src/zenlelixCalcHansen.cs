@@ -7,7 +7,7 @@ namespace selbeZa
     /// Hansen problem: computes the coordinates of both P and Q from the known points A and B and
     /// four angles read at stations P and Q. The base readings BAP and ABP are hidden.
     /// </summary>
-    public class zenlelixCalcHansen : zenlelixCalcIntersezione
+    public class csiCalcHansen : csiCalcIntersezione
     {
 
         private const String catPuntoA = "B) Punto A";
@@ -21,15 +21,15 @@ namespace selbeZa
         private const String catPuntoQ = "G) Punto Q";
 
         //*******************************************************/
-        public zenlelixCalcHansen(zenlelixComponent component) : base(component,0)
+        public csiCalcHansen(csiComponent component) : base(component,0)
         {
             
         }
-        public zenlelixCalcHansen(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcHansen(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcHansen(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcHansen(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -45,30 +45,30 @@ namespace selbeZa
             // selection. This block repeats those and adds Q from the fourth selected object.
             // Selection order sets the roles, and an entry of another type is skipped without
             // shifting the later ones.
-            if (component.getAssociateCADView(zenlelixType()) != null && component.getCountSelection("c$") > 0)
+            if (component.getAssociateCADView(csiType()) != null && component.getCountSelection("c$") > 0)
             {
-                zenlelixObject[] sel = component.getSelectionObjects("c$", 523);
+                csiObject[] sel = component.getSelectionObjects("c$", 523);
                 if (sel != null)
                 {
-                    if (sel.Length>0 && sel[0].zenlelixType() == 523)
+                    if (sel.Length>0 && sel[0].csiType() == 523)
                     {
                         NomeA = (String)sel[0].getVarS("Nome");
                         EstA = sel[0].getVarD("X");
                         NordA = sel[0].getVarD("Y");
                     }
-                    if (sel.Length > 1 && sel[1].zenlelixType() == 523)
+                    if (sel.Length > 1 && sel[1].csiType() == 523)
                     {
                         NomeB = (String)sel[1].getVarS("Nome");
                         EstB = sel[1].getVarD("X");
                         NordB = sel[1].getVarD("Y");
                     }
-                    if (sel.Length > 2 && sel[2].zenlelixType() == 523)
+                    if (sel.Length > 2 && sel[2].csiType() == 523)
                     {
                         NomeP = (String)sel[2].getVarS("Nome");
                         EstP = sel[2].getVarD("X");
                         NordP = sel[2].getVarD("Y");
                     }
-                    if (sel.Length > 3 && sel[3].zenlelixType() == 523)
+                    if (sel.Length > 3 && sel[3].csiType() == 523)
                     {
                         NomeQ = (String)sel[3].getVarS("Nome");
                         EstQ = sel[3].getVarD("X");
@@ -81,7 +81,7 @@ namespace selbeZa
         {
             return "CalcHansen";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3301;
         }
@@ -133,7 +133,7 @@ namespace selbeZa
             String key = component.getCommandKey(getCommands(), action);
             if (key.Equals("Disegna"))
             {
-                Draw(component.getAssociateCADView(zenlelixType()));
+                Draw(component.getAssociateCADView(csiType()));
                 return true;
             }
             // Keys that the base did not handle are reported as not handled.
@@ -149,10 +149,10 @@ namespace selbeZa
         {
             if (cadView != null)
             {
-                zenlelixPuntoTopografico A = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeA);
+                csiPuntoTopografico A = (csiPuntoTopografico)component.getObject(523, "Nome", NomeA);
                 if (A == null)
                 {
-                    A = zenlelixPuntoTopografico.add(component, "", new point3D(EstA, NordA, 0));
+                    A = csiPuntoTopografico.add(component, "", new point3D(EstA, NordA, 0));
                     A.Nome = NomeA;
                 }
                 else
@@ -160,10 +160,10 @@ namespace selbeZa
                     A.X = EstA;
                     A.Y = NordA;
                 }
-                zenlelixPuntoTopografico B = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeB);
+                csiPuntoTopografico B = (csiPuntoTopografico)component.getObject(523, "Nome", NomeB);
                 if (B == null)
                 {
-                    B = zenlelixPuntoTopografico.add(component, "", new point3D(EstB, NordB, 0));
+                    B = csiPuntoTopografico.add(component, "", new point3D(EstB, NordB, 0));
                     B.Nome = NomeB;
                 }
                 else
@@ -171,10 +171,10 @@ namespace selbeZa
                     B.X = EstB;
                     B.Y = NordB;
                 }
-                zenlelixPuntoTopografico P = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeP);
+                csiPuntoTopografico P = (csiPuntoTopografico)component.getObject(523, "Nome", NomeP);
                 if (P == null)
                 {
-                    P = zenlelixPuntoTopografico.add(component, "", new point3D(EstP, NordP, 0));
+                    P = csiPuntoTopografico.add(component, "", new point3D(EstP, NordP, 0));
                     P.Nome = NomeP;
                 }
                 else
@@ -182,10 +182,10 @@ namespace selbeZa
                     P.X = EstP;
                     P.Y = NordP;
                 }
-                zenlelixPuntoTopografico Q = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeQ);
+                csiPuntoTopografico Q = (csiPuntoTopografico)component.getObject(523, "Nome", NomeQ);
                 if (Q == null)
                 {
-                    Q = zenlelixPuntoTopografico.add(component, "", new point3D(EstQ, NordQ, 0));
+                    Q = csiPuntoTopografico.add(component, "", new point3D(EstQ, NordQ, 0));
                     Q.Nome = NomeQ;
                 }
                 else
@@ -197,10 +197,10 @@ namespace selbeZa
                 // mode.
                 if (A != null && B != null && P != null && Q != null)
                 {
-                    A.redraw(cadView.getZenlelixDrawMode());
-                    B.redraw(cadView.getZenlelixDrawMode());
-                    P.redraw(cadView.getZenlelixDrawMode());
-                    Q.redraw(cadView.getZenlelixDrawMode());
+                    A.redraw(cadView.getCsiDrawMode());
+                    B.redraw(cadView.getCsiDrawMode());
+                    P.redraw(cadView.getCsiDrawMode());
+                    Q.redraw(cadView.getCsiDrawMode());
 
                     Boolean line = LineeCostruzione;
                 }

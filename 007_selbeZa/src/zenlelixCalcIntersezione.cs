@@ -9,7 +9,7 @@ namespace selbeZa
     /// readings BAP and ABP, and the computed point P. Subclasses supply recalc; this class handles
     /// selection, refresh and drawing.
     /// </summary>
-    public class zenlelixCalcIntersezione : zenlelixCalcObject
+    public class csiCalcIntersezione : csiCalcObject
     {
 
         private const String catPuntoA = "B) Punto A";
@@ -21,11 +21,11 @@ namespace selbeZa
         private const String catPuntoP = "F) Punto calcolato";
 
         private const String catDisegno = "K) Disegno";
-        public zenlelixCalcIntersezione(zenlelixComponent component) : base(component,0)
+        public csiCalcIntersezione(csiComponent component) : base(component,0)
         {
             
         }
-        public zenlelixCalcIntersezione(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcIntersezione(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -39,24 +39,24 @@ namespace selbeZa
             // Runs only when a CAD view is associated with this type and something is selected.
             // The first three selected type 523 objects become A, B and P in that order. Null
             // entries and other types are skipped, which leaves that role unchanged.
-            if (component.getAssociateCADView(zenlelixType()) != null && component.getCountSelection("c$") > 0)
+            if (component.getAssociateCADView(csiType()) != null && component.getCountSelection("c$") > 0)
             {
-                zenlelixObject[] sel = component.getSelectionObjects("c$", 523);
+                csiObject[] sel = component.getSelectionObjects("c$", 523);
                 if (sel != null)
                 {
-                    if (sel.Length > 0 && sel[0] != null && sel[0].zenlelixType() == 523)
+                    if (sel.Length > 0 && sel[0] != null && sel[0].csiType() == 523)
                     {
                         NomeA = (String)sel[0].getVarS("Nome");
                         EstA = sel[0].getVarD("X");
                         NordA = sel[0].getVarD("Y");
                     }
-                    if (sel.Length > 1 && sel[1] != null && sel[1].zenlelixType() == 523)
+                    if (sel.Length > 1 && sel[1] != null && sel[1].csiType() == 523)
                     {
                         NomeB = (String)sel[1].getVarS("Nome");
                         EstB = sel[1].getVarD("X");
                         NordB = sel[1].getVarD("Y");
                     }
-                    if (sel.Length > 2 && sel[2] != null && sel[2].zenlelixType() == 523)
+                    if (sel.Length > 2 && sel[2] != null && sel[2].csiType() == 523)
                     {
                         NomeP = (String)sel[2].getVarS("Nome");
                         EstP = sel[2].getVarD("X");
@@ -71,22 +71,22 @@ namespace selbeZa
             return 1154;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> map = base.getCommands();
+            Dictionary<string, csiActionCommand> map = base.getCommands();
 
-            if (map == null) map = new Dictionary<string, zenlelixActionCommand>();
+            if (map == null) map = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd;
+            csiActionCommand cmd;
 
             // "Disegna" is offered only when a CAD view is associated with this type.
-            if (component.getAssociateCADView(zenlelixType()) != null)
+            if (component.getAssociateCADView(csiType()) != null)
             {
-                cmd = new zenlelixActionCommand(component, this);
+                cmd = new csiActionCommand(component, this);
                 cmd.bSend2obj=true;
                 cmd.cmd = map.Count + 1;
                 cmd.icon = 1058;
-                cmd.ot_type = zenlelixType();
+                cmd.ot_type = csiType();
                 cmd.title = "Disegna";
                 cmd.bDataEditView = true;
                 cmd.bDataListView = true;
@@ -103,13 +103,13 @@ namespace selbeZa
             // goes on to the base afterwards.
             if (key.Equals("Aggiorna"))
             {
-                zenlelixPuntoTopografico A = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeA);
+                csiPuntoTopografico A = (csiPuntoTopografico)component.getObject(523, "Nome", NomeA);
                 if (A != null)
                 {
                     EstA = A.X;
                     NordA = A.Y;
                 }
-                zenlelixPuntoTopografico B = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeB);
+                csiPuntoTopografico B = (csiPuntoTopografico)component.getObject(523, "Nome", NomeB);
                 if (B != null)
                 {
                     EstB = B.X;
@@ -119,7 +119,7 @@ namespace selbeZa
             else if (key.Equals("Disegna"))
             {
                 // Draw receives null when no view is associated, and in that case it does nothing.
-                Draw(component.getAssociateCADView(zenlelixType()));
+                Draw(component.getAssociateCADView(csiType()));
                 return true;
             }
 
@@ -134,12 +134,12 @@ namespace selbeZa
         {
             if (cadView != null)
             {
-                zenlelixPuntoTopografico A = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeA);
+                csiPuntoTopografico A = (csiPuntoTopografico)component.getObject(523, "Nome", NomeA);
                 if (A == null)
                 {
                     // New points are placed at elevation zero and are named only after they are
                     // created.
-                    A = zenlelixPuntoTopografico.add(component, "", new point3D(EstA, NordA, 0)); 
+                    A = csiPuntoTopografico.add(component, "", new point3D(EstA, NordA, 0)); 
                     A.Nome = NomeA;
                 }
                 else
@@ -147,10 +147,10 @@ namespace selbeZa
                     A.X = EstA;
                     A.Y = NordA;
                 }
-                zenlelixPuntoTopografico B = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeB);
+                csiPuntoTopografico B = (csiPuntoTopografico)component.getObject(523, "Nome", NomeB);
                 if (B == null)
                 {
-                    B = zenlelixPuntoTopografico.add(component, "", new point3D(EstB, NordB, 0));
+                    B = csiPuntoTopografico.add(component, "", new point3D(EstB, NordB, 0));
                     B.Nome = NomeB;
                 }
                 else
@@ -158,10 +158,10 @@ namespace selbeZa
                     B.X = EstB;
                     B.Y = NordB;
                 }
-                zenlelixPuntoTopografico P = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeP);
+                csiPuntoTopografico P = (csiPuntoTopografico)component.getObject(523, "Nome", NomeP);
                 if (P == null)
                 {
-                    P = zenlelixPuntoTopografico.add(component, "", new point3D(EstP, NordP, 0));
+                    P = csiPuntoTopografico.add(component, "", new point3D(EstP, NordP, 0));
                     P.Nome = NomeP;
                 }
                 else
@@ -173,9 +173,9 @@ namespace selbeZa
                 // mode.
                 if (A != null && B != null && P != null)
                 {
-                    A.redraw(cadView.getZenlelixDrawMode());
-                    B.redraw(cadView.getZenlelixDrawMode());
-                    P.redraw(cadView.getZenlelixDrawMode());
+                    A.redraw(cadView.getCsiDrawMode());
+                    B.redraw(cadView.getCsiDrawMode());
+                    P.redraw(cadView.getCsiDrawMode());
 
                     Boolean line = LineeCostruzione;
                 }

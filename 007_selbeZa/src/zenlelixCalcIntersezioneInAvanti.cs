@@ -4,18 +4,18 @@ namespace selbeZa
     /// <summary>
     /// Forward intersection: computes P from A, B and the angles BAP and ABP.
     /// </summary>
-    public class zenlelixCalcIntersezioneInAvanti : zenlelixCalcIntersezione
+    public class csiCalcIntersezioneInAvanti : csiCalcIntersezione
     {
         //*******************************************************/
-        public zenlelixCalcIntersezioneInAvanti(zenlelixComponent component) : base(component,0)
+        public csiCalcIntersezioneInAvanti(csiComponent component) : base(component,0)
         {
             
         }
-        public zenlelixCalcIntersezioneInAvanti(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcIntersezioneInAvanti(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcIntersezioneInAvanti(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcIntersezioneInAvanti(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -24,7 +24,7 @@ namespace selbeZa
         {
             return "CalcIntersezioneInAvanti";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3304;
         }

@@ -4,18 +4,18 @@ namespace selbeZa
     /// <summary>
     /// Lateral intersection, type 3303, sharing the base inputs A, B, BAP and ABP.
     /// </summary>
-    public class zenlelixCalcIntersezioneLaterale : zenlelixCalcIntersezione
+    public class csiCalcIntersezioneLaterale : csiCalcIntersezione
     {
         //*******************************************************/
-        public zenlelixCalcIntersezioneLaterale(zenlelixComponent component) : base(component,0)
+        public csiCalcIntersezioneLaterale(csiComponent component) : base(component,0)
         {
             
         }
-        public zenlelixCalcIntersezioneLaterale(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcIntersezioneLaterale(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcIntersezioneLaterale(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcIntersezioneLaterale(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -24,7 +24,7 @@ namespace selbeZa
         {
             return "CalcIntersezioneLaterale";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3303;
         }

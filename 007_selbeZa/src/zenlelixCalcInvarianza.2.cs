@@ -12,11 +12,11 @@ namespace selbeZa
     ///     Legge Regionale n°12 del 11.03.2015
     /// </summary>
 
-    public class zenlelixCalcInvarianza : zenlelixCalcObject
+    public class csiCalcInvarianza : csiCalcObject
     {
         /// <summary>
         /// Category labels are prefixed with letters so the property grid sorts the groups in
-        /// calculation order. The public catGenerale is also used by zenlelixCalcPortataBacino.
+        /// calculation order. The public catGenerale is also used by csiCalcPortataBacino.
         /// </summary>
         public const string catGenerale = "A) Generale";
         public const string catStatoAnte = "B) Stato ante operam";
@@ -28,12 +28,12 @@ namespace selbeZa
 
         #region costruttori
 
-        public zenlelixCalcInvarianza(zenlelixComponent component)
+        public csiCalcInvarianza(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixCalcInvarianza(zenlelixComponent component, int index)
+        public csiCalcInvarianza(csiComponent component, int index)
             : base(component, index)
         {
         }
@@ -42,7 +42,7 @@ namespace selbeZa
         /// Only this overload runs init(), which fills in the defaults and a new name. The other
         /// two leave the values as loaded.
         /// </summary>
-        public zenlelixCalcInvarianza(zenlelixComponent component, int index, bool bInit)
+        public csiCalcInvarianza(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -65,8 +65,8 @@ namespace selbeZa
             base.init();
             // Starts from the values of the stored object of the same type, then gives it a new
             // name so the insert check does not reject it as a duplicate.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "");
             // A zero is treated as "not set" and replaced. An explicit zero cannot survive init.
             // With these defaults St = SupAgr + AreeImp (10000 = 5000 + 5000), so recalc passes
             // its area check.
@@ -89,7 +89,7 @@ namespace selbeZa
             return "CalcInvarianza";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3270;
         }
@@ -120,16 +120,16 @@ namespace selbeZa
         /// <param name="mode"></param>
         /// <returns></returns>
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
                 // cerco un oggetto con lo stesso nome
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
-                if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
-                zenlelixCheck.getTrue();
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
+                if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
+                csiCheck.getTrue();
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         /// <summary>
@@ -146,7 +146,7 @@ namespace selbeZa
             return lst.ToArray();
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -199,7 +199,7 @@ namespace selbeZa
             // superficie totale pari alla somma di terreno agricolo e aree impermeabili
             if (St != SupAgr + AreeImp)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "La superficie totale deve essere pari alla somma di quella agricola e di quella permeabile");
+                csiActionCommand.ShowMessage(component, this, "La superficie totale deve essere pari alla somma di quella agricola e di quella permeabile");
                 return true;
             }
 

@@ -13,18 +13,18 @@ namespace selbeZa
     /// Muro calculation for the chosen analysis and check, and stores the results as read-only
     /// variables for display.
     /// </summary>
-    public class zenlelixCalcMuroCA : zenlelixCalcObject
+    public class csiCalcMuroCA : csiCalcObject
     {
 
-        public zenlelixCalcMuroCA(zenlelixComponent component)
+        public csiCalcMuroCA(csiComponent component)
             : base(component, 0)
         {
         }
-        public zenlelixCalcMuroCA(zenlelixComponent component, int index)
+        public csiCalcMuroCA(csiComponent component, int index)
             : base(component, index)
         {
         }
-        public zenlelixCalcMuroCA(zenlelixComponent component, int index, bool bInit)
+        public csiCalcMuroCA(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
         }
@@ -43,7 +43,7 @@ namespace selbeZa
         {
             return "CalcMuroCA";
         }
-        public override Int32 zenlelixType()
+        public override Int32 csiType()
         {
             return 3281;
         }
@@ -74,7 +74,7 @@ namespace selbeZa
             else if (Verifica.Equals("portanza")) addon += "3";
             // The shared static filter is set to the chosen soil as a side effect of building the
             // template. Any later reader of the filter sees this object's TerrenoMonte.
-            zenlelixObject.filter = TerrenoMonte;
+            csiObject.filter = TerrenoMonte;
 
             return ExtPath.AppendTo(filename, addon);
         }
@@ -93,13 +93,13 @@ namespace selbeZa
                 // Type code 175 is the same one recalc uses to find the survey by Nome, so the
                 // returned name must match that lookup. A cancelled selection returns an empty
                 // string, which clears the field.
-                zenlelixSondaggio selected = (zenlelixSondaggio)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 175, "", true);
+                csiSondaggio selected = (csiSondaggio)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 175, "", true);
                 if (!object.Equals(selected, null)) return selected.Nome;
                 return "";
             }
             if (varname.Equals("tipoQ"))
             {
-                zenlelixCondizioneCarico selected = (zenlelixCondizioneCarico)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 117, "", true);
+                csiCondizioneCarico selected = (csiCondizioneCarico)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 117, "", true);
                 if (!object.Equals(selected, null)) return selected.Nome;
                 return "";
             }
@@ -107,7 +107,7 @@ namespace selbeZa
             {
                 // Combinations are identified by Descrizione, not Nome, because recalc looks up
                 // type 140 by "Descrizione".
-                zenlelixCombinazioneCaricoGEO selected = (zenlelixCombinazioneCaricoGEO)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 140, "", true);
+                csiCombinazioneCaricoGEO selected = (csiCombinazioneCaricoGEO)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 140, "", true);
                 if (!object.Equals(selected, null)) return selected.Descrizione;
                 return "";
             }
@@ -232,7 +232,7 @@ namespace selbeZa
                 String s = "Assente";
                 // This value is recomputed and stored on every read. It shows "Assente" when the
                 // survey is not found or has no water table.
-                zenlelixSondaggio terreno = (zenlelixSondaggio)component.getObject(175, "Nome", TerrenoMonte);
+                csiSondaggio terreno = (csiSondaggio)component.getObject(175, "Nome", TerrenoMonte);
                 if (!object.Equals(terreno, null) && terreno.Falda) s = "Falda a profondità " + terreno.Zw.ToString() + " metri";
                 return setVarS("Falda", s);
             }
@@ -753,24 +753,24 @@ namespace selbeZa
 
             // Seismic options are required even for a static analysis, because their parameters
             // always go into the combination.
-            zenlelixNTC18Sisma sisma = (zenlelixNTC18Sisma)component.getObject(3114, 1);
+            csiNTC18Sisma sisma = (csiNTC18Sisma)component.getObject(3114, 1);
             if (object.Equals(sisma, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Opzioni sisma non assegnate");
+                csiActionCommand.ShowMessage(component, this, "Opzioni sisma non assegnate");
                 return true;
             }
 
-            zenlelixCombinazioneCaricoGEO comb = (zenlelixCombinazioneCaricoGEO)component.getObject(140, "Descrizione", Combinazione);
+            csiCombinazioneCaricoGEO comb = (csiCombinazioneCaricoGEO)component.getObject(140, "Descrizione", Combinazione);
             if (object.Equals(comb, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Combinazione non assegnata");
+                csiActionCommand.ShowMessage(component, this, "Combinazione non assegnata");
                 return true;
             }
 
-            zenlelixSondaggio terreno = (zenlelixSondaggio)component.getObject(175, "Nome", TerrenoMonte);
+            csiSondaggio terreno = (csiSondaggio)component.getObject(175, "Nome", TerrenoMonte);
             if (object.Equals(terreno, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Terreno di monte non assegnato");
+                csiActionCommand.ShowMessage(component, this, "Terreno di monte non assegnato");
                 return true;
             }
 
@@ -792,13 +792,13 @@ namespace selbeZa
                 muro.hw = muro.Hpar + muro.Hestm - terreno.Zw;
             }
 
-            zenlelixStratoTerreno st = null;
+            csiStratoTerreno st = null;
             // Type 134 holds the soil layers, matched to the survey through its "Sondaggio" field.
             // A survey with no layers cannot be calculated.
-            zenlelixObject[] strati = component.getObjects(134, "Sondaggio", terreno.Nome);
+            csiObject[] strati = component.getObjects(134, "Sondaggio", terreno.Nome);
             if (object.Equals(strati, null) || strati.Length == 0)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Strati non presenti");
+                csiActionCommand.ShowMessage(component, this, "Strati non presenti");
                 return true;
             }
 
@@ -807,13 +807,13 @@ namespace selbeZa
             muro.Strati.Clear();
             for (int j = 1; j <= strati.Length; j++)
             {
-                st = (zenlelixStratoTerreno)strati[j - 1];
+                st = (csiStratoTerreno)strati[j - 1];
                 // Every layer of the survey, not only the first, must have s at least equal to
                 // Hpar + Hestm. One short layer stops the whole calculation with no partial
                 // result.
                 if (st.s < muro.Hpar + muro.Hestm)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Il terreno deve avere il primo strato maggiore dell'altezza del muro");
+                    csiActionCommand.ShowMessage(component, this, "Il terreno deve avere il primo strato maggiore dell'altezza del muro");
                     return true;
                 }
                 // Layer unit weight and cohesion are divided by ten before reaching Muro, and the
@@ -826,13 +826,13 @@ namespace selbeZa
             strati = component.getObjects(134, "Sondaggio", terreno.Nome);
             if (object.Equals(strati, null) || strati.Length == 0)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Strati non presenti");
+                csiActionCommand.ShowMessage(component, this, "Strati non presenti");
                 return true;
             }
             // The foundation soil is always the first layer of the same survey, read again from a
             // fresh list. No second survey is used for the foundation, even though TerrenoFond is
             // offered in find.
-            st = (zenlelixStratoTerreno)strati[0];
+            st = (csiStratoTerreno)strati[0];
             muro.StratoFond = new Muro.StratoTerreno(st.s, st.gamma / 10, st.c * 0.1, st.fi, st.delta);
 
             if (Q > 0)
@@ -849,16 +849,16 @@ namespace selbeZa
 
             // The concrete and steel types are always looked up by these fixed names, not chosen
             // by the user. If either is missing from the type tables, the calculation stops.
-            zenlelixTipo tipocls = component.getTipo("Calcestruzzi", "C20_25");
-            zenlelixTipo acci = component.getTipo("Acciai.ca", "B450C");
+            csiTipo tipocls = component.getTipo("Calcestruzzi", "C20_25");
+            csiTipo acci = component.getTipo("Acciai.ca", "B450C");
             if (object.Equals(tipocls, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Calcestruzzo non presente");
+                csiActionCommand.ShowMessage(component, this, "Calcestruzzo non presente");
                 return true;
             }
             if (object.Equals(acci, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Acciaio non presente");
+                csiActionCommand.ShowMessage(component, this, "Acciaio non presente");
                 return true;
             }
             muro.Cls = tipocls.getParameters();
@@ -868,7 +868,7 @@ namespace selbeZa
                 muro.Calculate();
 
                 // If no results come back under "C0", nothing is stored. The log is still written.
-                zenlelixParameter.ParametersList pl = muro.getParametersCombinazione("C0");
+                csiParameter.ParametersList pl = muro.getParametersCombinazione("C0");
                 if (!object.Equals(pl, null))
                 {
                     setVar("ka", pl.get("ka"));
@@ -921,7 +921,7 @@ namespace selbeZa
             {
                 // Values already stored before the exception stay in place. The results can
                 // therefore be partly from this run and partly from an earlier one.
-                zenlelixActionCommand.ShowMessage(component, this, ex.Message);
+                csiActionCommand.ShowMessage(component, this, ex.Message);
                 return false;
             }
 

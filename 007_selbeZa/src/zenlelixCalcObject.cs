@@ -11,39 +11,39 @@ namespace selbeZa
 	/// Base for calculation objects. Each is single, gets a generated Nome, and adds an "Aggiorna"
 	/// command that recalculates.
 	/// </summary>
-	public class zenlelixCalcObject : zenlelixObject
+	public class csiCalcObject : csiObject
 	{
 		public const string catGenerale = "A) Generale";
 		#region COSTRUTTORI
-		public zenlelixCalcObject(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixCalcObject(zenlelixComponent component, int index) : base(component, index) { }
+		public csiCalcObject(csiComponent component) : base(component, 0) { }
+		public csiCalcObject(csiComponent component, int index) : base(component, index) { }
 		#endregion
 
 		#region METODI-VIRTUALI
 		public override void setDefault() {
 			base.setDefault();
-			Nome = component.getNextName(zenlelixType(), "");
+			Nome = component.getNextName(csiType(), "");
 		}
 		public override bool isSingle() {
 			return true;
 		}
 
-		public override Dictionary<string, zenlelixActionCommand> getCommands() {
+		public override Dictionary<string, csiActionCommand> getCommands() {
 
 
-			Dictionary<string, zenlelixActionCommand> dict = base.getCommands();
+			Dictionary<string, csiActionCommand> dict = base.getCommands();
 
-			zenlelixActionCommand ac = null;
+			csiActionCommand ac = null;
 
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			// The id is one past the existing commands. For example, three base commands give 4.
 			// ExecuteAction finds the command again by its title, not by this number.
 			ac.cmd = dict.Count + 1;
 			ac.bRefreshView = false;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.title = "Aggiorna";
-			ac.icon = zenlelixIcons.Arrow6;
+			ac.icon = csiIcons.Arrow6;
 			ac.bDataEditView = true;
 			dict.Add(ac.title, ac);
 

@@ -9,16 +9,16 @@ namespace selbeZa
 	/// Derives the design limits for a road from Tipo and Ambito. Vmin, Vmax, Imax, Rmin and Amin
 	/// have no public setter and are written only by recalc.
 	/// </summary>
-	public class zenlelixCalcParametriStradali : zenlelixCalcObject
+	public class csiCalcParametriStradali : csiCalcObject
 	{
         const string catStrada = "B) Strada";
         const string catClotoide = "C) Clotoide";
         /// <summary>
         /// This overload does not call init, unlike the indexed one.
         /// </summary>
-        public zenlelixCalcParametriStradali(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCalcParametriStradali(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixCalcParametriStradali(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcParametriStradali(csiComponent component) : base(component, 0) { }
+        public csiCalcParametriStradali(csiComponent component, int index) : base(component, index) { init(); }
+        public csiCalcParametriStradali(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -34,7 +34,7 @@ namespace selbeZa
         }
         public override int getIcon(int mode){ return 1082; }
         public override string objectName() { return "CalcParametriStradali"; }
-        public override int zenlelixType() { return 3295; }
+        public override int csiType() { return 3295; }
 
 
         [DisplayName("Ambito territoriale")]
@@ -121,7 +121,7 @@ namespace selbeZa
                 if (context.PropertyDescriptor.Name.Equals("Tipo"))
                     return new StandardValuesCollection(selbeZa.Strade._ListofTipoStrada);
                 else if (context.PropertyDescriptor.Name.Equals("Ambito"))
-                    return new StandardValuesCollection(zenlelixCalcParametriStradali._ListofAmbito);
+                    return new StandardValuesCollection(csiCalcParametriStradali._ListofAmbito);
                 return null;
             }
         }

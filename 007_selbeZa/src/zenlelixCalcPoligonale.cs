@@ -10,7 +10,7 @@ namespace selbeZa
 	/// Constrained open traverse A-P1-…-Pn-B. A, P1, Pn and B are known; the interior vertices in
 	/// Vertici are the unknowns. Results persist as the tCoordinate string.
 	/// </summary>
-	public class zenlelixCalcPoligonale : zenlelixCalcObject
+	public class csiCalcPoligonale : csiCalcObject
 	{
         const string catVerticeA = "B) Vertice A";
         const string catVerticeP1  = "C) Vertice P1";
@@ -27,9 +27,9 @@ namespace selbeZa
         public tPoint[] tCoords;
 		public point3D[] coords;
 
-		public zenlelixCalcPoligonale(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixCalcPoligonale(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixCalcPoligonale(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiCalcPoligonale(csiComponent component) : base(component, 0) { }
+		public csiCalcPoligonale(csiComponent component, int index) : base(component, index) { init(); }
+		public csiCalcPoligonale(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit) init();
 		}
@@ -44,11 +44,11 @@ namespace selbeZa
 			base.init();
 			// Fields are filled from a selection only when a CAD view is associated and type-523
 			// points are selected.
-			if (!Equals(component.getAssociateCADView(zenlelixType()), null))
+			if (!Equals(component.getAssociateCADView(csiType()), null))
 			{
 				if (component.getCountSelection("c$") > 0)
 				{
-					zenlelixObject[] objects = component.getSelectionObjects("c$", 523);
+					csiObject[] objects = component.getSelectionObjects("c$", 523);
 					if (!Equals(objects,null))
 					{
 						// vertici
@@ -61,9 +61,9 @@ namespace selbeZa
 						{
 							// Stops at the first non-523 object. Names already assigned are kept,
 							// and Lati and Angoli are left unchanged.
-							if (objects[i - 1].zenlelixType() != 523) return;
+							if (objects[i - 1].csiType() != 523) return;
 							string Nome = objects[i - 1].getVarS("Nome");
-							zenlelixPuntoTopografico obj = zenlelixPuntoTopografico.find(component, Nome);
+							csiPuntoTopografico obj = csiPuntoTopografico.find(component, Nome);
 							if (i == 1)
 							{
 								NomeA = Nome;
@@ -139,7 +139,7 @@ namespace selbeZa
 		}
 		public override int getIcon(int mode) { return 1138; }
 		public override string objectName() { return "CalcPoligonale"; }
-		public override int zenlelixType() { return 3299; }
+		public override int csiType() { return 3299; }
 		/// <summary>
 		/// Builds a new array on every call, so the scaling in Draw never accumulates on the stored
 		/// points.
@@ -202,21 +202,21 @@ namespace selbeZa
         /// "Disegna" is added only when a CAD view is associated, and it is numbered after the base
         /// commands.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-			if (Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> commands = base.getCommands();
+			if (Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
 			
-			if (component.getAssociateCADView(zenlelixType()) != null)
+			if (component.getAssociateCADView(csiType()) != null)
 			{
 				int cmd;
-				zenlelixActionCommand c;
+				csiActionCommand c;
 				cmd = commands.Count + 1;
-				c = new zenlelixActionCommand(component, this);
+				c = new csiActionCommand(component, this);
 				c.bSend2obj = true;
 				c.cmd = cmd;
 				c.icon = 1058;
-				c.ot_type = zenlelixType();
+				c.ot_type = csiType();
 				c.title = "Disegna";
                 c.bDataEditView = true;
                 c.bDataListView = true;
@@ -234,7 +234,7 @@ namespace selbeZa
 			}
 			else if (cmd.Equals("Disegna"))
 			{
-                Draw(component.getAssociateCADView(zenlelixType()));
+                Draw(component.getAssociateCADView(csiType()));
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
@@ -310,32 +310,32 @@ namespace selbeZa
         /// </summary>
         public double getDistLato(int i)
         {
-            zenlelixPuntoTopografico objA = null;
-            zenlelixPuntoTopografico objB = null;
-            zenlelixPuntoTopografico objC = null;
-            zenlelixPuntoTopografico objD = null;
+            csiPuntoTopografico objA = null;
+            csiPuntoTopografico objB = null;
+            csiPuntoTopografico objC = null;
+            csiPuntoTopografico objD = null;
             string[] vertici = Vertici.Split(new char[] { ' ' });
             double dist = 0;
             if (!Equals(vertici, null) && vertici.Length == nLati - 1)
             {
                 if (i == 1)
                 {
-                    objA = zenlelixPuntoTopografico.find(component, NomeP1);
-                    objB = zenlelixPuntoTopografico.find(component, vertici[0]);
+                    objA = csiPuntoTopografico.find(component, NomeP1);
+                    objB = csiPuntoTopografico.find(component, vertici[0]);
                     if (!Equals(objA, null) && !Equals(objB, null))
                         dist = geometry.getDist(objA.getPoint(0), objB.getPoint(0), true);
                 }
                 else if (i == nLati)
                 {
-                    objB = zenlelixPuntoTopografico.find(component, vertici[vertici.Length - 1]);
-                    objD = zenlelixPuntoTopografico.find(component, NomePn);
+                    objB = csiPuntoTopografico.find(component, vertici[vertici.Length - 1]);
+                    objD = csiPuntoTopografico.find(component, NomePn);
                     if (!Equals(objB, null) && !Equals(objD, null))
                         dist = geometry.getDist(objB.getPoint(0), objD.getPoint(0), true);
                 }
                 else if (i > 1 && i < nLati)
                 {
-                    objB = zenlelixPuntoTopografico.find(component, vertici[i - 2]);
-                    objC = zenlelixPuntoTopografico.find(component, vertici[i - 1]);
+                    objB = csiPuntoTopografico.find(component, vertici[i - 2]);
+                    objC = csiPuntoTopografico.find(component, vertici[i - 1]);
                     if (!Equals(objB, null) && !Equals(objC, null))
                         dist = geometry.getDist(objB.getPoint(0), objC.getPoint(0), true);
                 }
@@ -348,56 +348,56 @@ namespace selbeZa
         /// </summary>
         public double getAngoloVertice(int i)
         {
-            zenlelixPuntoTopografico objA = null;
-            zenlelixPuntoTopografico objB = null;
-            zenlelixPuntoTopografico objC = null;
-            zenlelixPuntoTopografico objD = null;
-            zenlelixPuntoTopografico objE = null;
-            zenlelixPuntoTopografico objF = null;
-            zenlelixPuntoTopografico objG = null;
+            csiPuntoTopografico objA = null;
+            csiPuntoTopografico objB = null;
+            csiPuntoTopografico objC = null;
+            csiPuntoTopografico objD = null;
+            csiPuntoTopografico objE = null;
+            csiPuntoTopografico objF = null;
+            csiPuntoTopografico objG = null;
             string[] vertici = Vertici.Split(new char[] { ' ' });
             double angd = 0;
             if (!Equals(vertici, null) && vertici.Length == nLati - 1)
             {
                 if (i == 1)
                 {
-                    objA = zenlelixPuntoTopografico.find(component, NomeA);
-                    objB = zenlelixPuntoTopografico.find(component, NomeP1);
-                    objC = zenlelixPuntoTopografico.find(component, vertici[0]);
+                    objA = csiPuntoTopografico.find(component, NomeA);
+                    objB = csiPuntoTopografico.find(component, NomeP1);
+                    objC = csiPuntoTopografico.find(component, vertici[0]);
                     if (!Equals(objA, null) && !Equals(objB, null) && !Equals(objC, null))
                         angd = geometry.getVertexAngleRAD(objA.getPoint(0), objB.getPoint(0), objC.getPoint(0));
                 }
                 else if (i == nAngoli)
                 {
-                    objC = zenlelixPuntoTopografico.find(component, vertici[vertici.Length - 1]);
-                    objF = zenlelixPuntoTopografico.find(component, NomePn);
-                    objG = zenlelixPuntoTopografico.find(component, NomeB);
+                    objC = csiPuntoTopografico.find(component, vertici[vertici.Length - 1]);
+                    objF = csiPuntoTopografico.find(component, NomePn);
+                    objG = csiPuntoTopografico.find(component, NomeB);
                     if (!Equals(objC, null) && !Equals(objF, null) && !Equals(objG, null))
                         angd = geometry.getVertexAngleRAD(objC.getPoint(0), objF.getPoint(0), objG.getPoint(0));
                 }
                 else if (i == 2)
                 {
-                    objB = zenlelixPuntoTopografico.find(component, NomeP1);
-                    objC = zenlelixPuntoTopografico.find(component, vertici[i - 2]);
-                    if (i - 1 < vertici.Length) objD = zenlelixPuntoTopografico.find(component, vertici[i - 1]);
-                    else objD = zenlelixPuntoTopografico.find(component, NomePn);
+                    objB = csiPuntoTopografico.find(component, NomeP1);
+                    objC = csiPuntoTopografico.find(component, vertici[i - 2]);
+                    if (i - 1 < vertici.Length) objD = csiPuntoTopografico.find(component, vertici[i - 1]);
+                    else objD = csiPuntoTopografico.find(component, NomePn);
                     if (!Equals(objB, null) && !Equals(objC, null) && !Equals(objD, null))
                         angd = geometry.getVertexAngleRAD(objB.getPoint(0), objC.getPoint(0), objD.getPoint(0));
                 }
                 else if (i > 1 && i == nAngoli - 1)
                 {
-                    objC = zenlelixPuntoTopografico.find(component, vertici[i - 3]);
-                    objD = zenlelixPuntoTopografico.find(component, vertici[i - 2]);
-                    objE = zenlelixPuntoTopografico.find(component, NomePn);
+                    objC = csiPuntoTopografico.find(component, vertici[i - 3]);
+                    objD = csiPuntoTopografico.find(component, vertici[i - 2]);
+                    objE = csiPuntoTopografico.find(component, NomePn);
                     if (!Equals(objC, null) && !Equals(objD, null) && !Equals(objE, null))
                         angd = geometry.getVertexAngleRAD(objC.getPoint(0), objD.getPoint(0), objE.getPoint(0));
                 }
                 else if (i > 1 && i < nAngoli)
                 {
-                    objC = zenlelixPuntoTopografico.find(component, vertici[i - 2]);
-                    objD = zenlelixPuntoTopografico.find(component, vertici[i - 1]);
-                    if (i < vertici.Length) objE = zenlelixPuntoTopografico.find(component, vertici[i]);
-                    else objE = zenlelixPuntoTopografico.find(component, NomePn);
+                    objC = csiPuntoTopografico.find(component, vertici[i - 2]);
+                    objD = csiPuntoTopografico.find(component, vertici[i - 1]);
+                    if (i < vertici.Length) objE = csiPuntoTopografico.find(component, vertici[i]);
+                    else objE = csiPuntoTopografico.find(component, NomePn);
                     if (!Equals(objC, null) && !Equals(objD, null) && !Equals(objE, null))
                         angd = geometry.getVertexAngleRAD(objC.getPoint(0), objD.getPoint(0), objE.getPoint(0));
                 }
@@ -428,11 +428,11 @@ namespace selbeZa
                     point3D[] pointsV = new point3D[coords.Length - 2];
                     for (int i = 2; i < coords.Length; i++)
                         pointsV[i - 2] = coords[i - 1];
-                    zenlelixPuntoTopografico punto;
-                    punto = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeA);
+                    csiPuntoTopografico punto;
+                    punto = (csiPuntoTopografico)component.getObject(523, "Nome", NomeA);
                     if (Equals(punto, null))
                     {
-                        punto = zenlelixPuntoTopografico.add(component, "", new point3D(EstA, NordA, 0));
+                        punto = csiPuntoTopografico.add(component, "", new point3D(EstA, NordA, 0));
                         punto.Nome = NomeA;
                     }
                     else
@@ -440,12 +440,12 @@ namespace selbeZa
                         punto.X = EstA;
                         punto.Y = NordA;
                     }
-                    punto.redraw(cadView.getZenlelixDrawMode());
+                    punto.redraw(cadView.getCsiDrawMode());
 
-                    punto = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeB);
+                    punto = (csiPuntoTopografico)component.getObject(523, "Nome", NomeB);
                     if (Equals(punto, null))
                     {
-                        punto = zenlelixPuntoTopografico.add(component, "", new point3D(EstB, NordB, 0));
+                        punto = csiPuntoTopografico.add(component, "", new point3D(EstB, NordB, 0));
                         punto.Nome = NomeB;
                     }
                     else
@@ -453,12 +453,12 @@ namespace selbeZa
                         punto.X = EstB;
                         punto.Y = NordB;
                     }
-                    punto.redraw(cadView.getZenlelixDrawMode());
+                    punto.redraw(cadView.getCsiDrawMode());
 
-                    punto = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomeP1);
+                    punto = (csiPuntoTopografico)component.getObject(523, "Nome", NomeP1);
                     if (Equals(punto, null))
                     {
-                        punto = zenlelixPuntoTopografico.add(component, "", new point3D(EstP1, NordP1, 0));
+                        punto = csiPuntoTopografico.add(component, "", new point3D(EstP1, NordP1, 0));
                         punto.Nome = NomeP1;
                     }
                     else
@@ -466,12 +466,12 @@ namespace selbeZa
                         punto.X = EstP1;
                         punto.Y = NordP1;
                     }
-                    punto.redraw(cadView.getZenlelixDrawMode());
+                    punto.redraw(cadView.getCsiDrawMode());
 
-                    punto = (zenlelixPuntoTopografico)component.getObject(523, "Nome", NomePn);
+                    punto = (csiPuntoTopografico)component.getObject(523, "Nome", NomePn);
                     if (Equals(punto, null))
                     {
-                        punto = zenlelixPuntoTopografico.add(component, "", new point3D(EstPn, NordPn, 0));
+                        punto = csiPuntoTopografico.add(component, "", new point3D(EstPn, NordPn, 0));
                         punto.Nome = NomePn;
                     }
                     else
@@ -479,7 +479,7 @@ namespace selbeZa
                         punto.X = EstPn;
                         punto.Y = NordPn;
                     }
-                    punto.redraw(cadView.getZenlelixDrawMode());
+                    punto.redraw(cadView.getCsiDrawMode());
 
                     string[] nomi = Vertici.Split(new char[] { ' ', ';', ',' });
                     // Interior names must number coords.Length-4, and name i takes pointsV[i]. For
@@ -490,10 +490,10 @@ namespace selbeZa
                         for (int i = 1; i <= nomi.Length; i++)
                         {
                             point3D p = pointsV[i].toScale(0.01);
-                            punto = (zenlelixPuntoTopografico)component.getObject(523, "Nome", nomi[i - 1]);
+                            punto = (csiPuntoTopografico)component.getObject(523, "Nome", nomi[i - 1]);
                             if (Equals(punto, null))
                             {
-                                punto = zenlelixPuntoTopografico.add(component, "", new point3D(p.x, p.y, 0));
+                                punto = csiPuntoTopografico.add(component, "", new point3D(p.x, p.y, 0));
                                 punto.Nome = nomi[i - 1];
                             }
                             else
@@ -501,7 +501,7 @@ namespace selbeZa
                                 punto.X = p.x;
                                 punto.Y = p.y;
                             }
-                            punto.redraw(cadView.getZenlelixDrawMode());
+                            punto.redraw(cadView.getCsiDrawMode());
                         }
 
                     }

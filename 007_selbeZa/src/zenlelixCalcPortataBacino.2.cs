@@ -11,7 +11,7 @@ namespace selbeZa
     ///     Calcolo portata in un bacino idrografico
     /// </summary>
 
-    public class zenlelixCalcPortataBacino : zenlelixCalcObject
+    public class csiCalcPortataBacino : csiCalcObject
     {
         /// <summary>
         /// The order matters. Element 0 is the default Metodo, and the position of each entry is
@@ -47,17 +47,17 @@ namespace selbeZa
 
         #region costruttori
 
-        public zenlelixCalcPortataBacino(zenlelixComponent component)
+        public csiCalcPortataBacino(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixCalcPortataBacino(zenlelixComponent component, int index)
+        public csiCalcPortataBacino(csiComponent component, int index)
             : base(component, index)
         {
         }
 
-        public zenlelixCalcPortataBacino(zenlelixComponent component, int index, bool bInit)
+        public csiCalcPortataBacino(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
         }
@@ -73,9 +73,9 @@ namespace selbeZa
         {
             base.setDefault();
             // Copies the values of the stored object of this type before assigning a fresh name.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
 
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
             // A zero is treated as "not set". The defaults are 1 km², φ 0.3, a 62 mm/h, n 0.5, H
             // 50 m and L 1 km.
             if (Area == 0) Area = 1;
@@ -96,7 +96,7 @@ namespace selbeZa
             return "CalcPortataBacino";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3269;
         }
@@ -108,28 +108,28 @@ namespace selbeZa
         /// <param name="mode"></param>
         /// <returns></returns>
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
                 // cerco un oggetto con lo stesso nome
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
-                if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
-                zenlelixCheck.getTrue();
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
+                if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
+                csiCheck.getTrue();
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         /// <summary>
-        ///     Copy from another zenlelixCalcPortataBacino record
+        ///     Copy from another csiCalcPortataBacino record
         /// </summary>
-        /// <param name="zenlelixObj"></param>
+        /// <param name="csiObj"></param>
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // The source must be a zenlelixCalcPortataBacino, otherwise the cast throws
+            base.copyFrom(csiObj);
+            // The source must be a csiCalcPortataBacino, otherwise the cast throws
             // InvalidCastException. Only name, method, area, φ, a and n are copied.
-            zenlelixCalcPortataBacino src = (zenlelixCalcPortataBacino)zenlelixObj;
+            csiCalcPortataBacino src = (csiCalcPortataBacino)csiObj;
             Nome = src.Nome;
             Metodo = src.Metodo;
             Area=src.Area;
@@ -187,9 +187,9 @@ namespace selbeZa
         /// </summary>
         /// <returns></returns>
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> lst = base.getCommands();
+            Dictionary<string, csiActionCommand> lst = base.getCommands();
             return lst;
         }
 
@@ -199,7 +199,7 @@ namespace selbeZa
         /// <param name="ac"></param>
         /// <returns></returns>
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -269,7 +269,7 @@ namespace selbeZa
         [DisplayName("Metodo di calcolo")]
         [Description("Metodo di calcolo della portata")]
 
-        [Category(zenlelixCalcInvarianza.catGenerale)]
+        [Category(csiCalcInvarianza.catGenerale)]
         [TypeConverter(typeof(objStringConverter))]
         [Refresh(true, false, false)]
         public string Metodo

@@ -4,15 +4,15 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-	public class zenlelixCalcQlim : zenlelixCalcObject
+	public class csiCalcQlim : csiCalcObject
 	{
 		#region Construct
 		/// <summary>
 		/// This constructor skips init, so the static lists stay as the last init left them.
 		/// </summary>
-		public zenlelixCalcQlim(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixCalcQlim(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixCalcQlim(zenlelixComponent component, int index, Boolean bInit) : base(component, index) { if (bInit) init(); }
+		public csiCalcQlim(csiComponent component) : base(component, 0) { }
+		public csiCalcQlim(csiComponent component, int index) : base(component, index) { init(); }
+		public csiCalcQlim(csiComponent component, int index, Boolean bInit) : base(component, index) { if (bInit) init(); }
 
 		public override void setDefault() { base.setDefault(); }
 		public override void init()
@@ -29,7 +29,7 @@ namespace selbeZa
 		}
 		public override int getIcon(int mode) { return 1267; }
 		public override string objectName() { return "CalcQlim"; }
-		public override int zenlelixType() { return 3292; }
+		public override int csiType() { return 3292; }
 		public override string[] getHideProperties()
 		{
 			System.Collections.Generic.List<string> listHidden = new System.Collections.Generic.List<string>();
@@ -57,7 +57,7 @@ namespace selbeZa
 			{
 				// The user picks a combination from a list, and its Descrizione becomes the stored
 				// value. Cancelling gives an empty string.
-				zenlelixCombinazioneCaricoGEO c = (zenlelixCombinazioneCaricoGEO)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 140, "", true);
+				csiCombinazioneCaricoGEO c = (csiCombinazioneCaricoGEO)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 140, "", true);
 				if (!Equals(c, null)) return c.Descrizione;
 				return "";
 			}
@@ -89,7 +89,7 @@ namespace selbeZa
 		/// Returns {N, Tb, Tl, Mb, Ml}, each permanent part times G1_sfav plus the variable part
 		/// times Q_sfav. The foundation weight counts only as permanent axial load.
 		/// </summary>
-		public double[] getActions(zenlelixCombinazioneCaricoGEO comb, double PesoFond)
+		public double[] getActions(csiCombinazioneCaricoGEO comb, double PesoFond)
 		{
 			// Terzaghi takes no moments, so both moment components are zero whatever Mbg, Mlg, Mbq
 			// or Mlq hold. Those fields are also hidden in the grid for this formula.
@@ -117,11 +117,11 @@ namespace selbeZa
 			// The list of boreholes is filled at init, so it reflects the boreholes present then.
 			if (_ListofSondaggi.Length == 0)
 			{
-				zenlelixActionCommand.ShowMessage(component, this, "Attenzione non sono presenti sondaggi!");
+				csiActionCommand.ShowMessage(component, this, "Attenzione non sono presenti sondaggi!");
 				return false;
 			}
 
-			zenlelixCombinazioneCaricoGEO comb = (zenlelixCombinazioneCaricoGEO)component.getObject(140, "Descrizione", Combinazione);
+			csiCombinazioneCaricoGEO comb = (csiCombinazioneCaricoGEO)component.getObject(140, "Descrizione", Combinazione);
 			if (Equals(comb, null))
 				throw new Exception("Combinazione non assegnata");
 
@@ -132,7 +132,7 @@ namespace selbeZa
 			setVar("qlim", 0);
 
 			//Carico dati sondaggio
-			zenlelixSondaggio sond = (zenlelixSondaggio)component.getObject(175, "Nome", Terreno);
+			csiSondaggio sond = (csiSondaggio)component.getObject(175, "Nome", Terreno);
 			// A missing borehole ends the run silently with false, while a missing combination or
 			// missing layers throw.
 			if (Equals(sond, null)) return false;
@@ -141,14 +141,14 @@ namespace selbeZa
 			col.Falda = sond.Falda;
 			col.Zw = sond.Zw;
 
-			zenlelixObject[] objs = component.getObjects(134, "Sondaggio", sond.Nome);
+			csiObject[] objs = component.getObjects(134, "Sondaggio", sond.Nome);
 			if ((Equals(objs, null) || objs.Length == 0)) throw new Exception("Strati non presenti");
 
 			// Layers are added in the order getObjects returns them, and that order defines the
 			// stratigraphic sequence. Names run from "strato 1".
 			for (int i = 1; i <= objs.Length; i++)
 			{
-				zenlelixStratoTerreno strato = (zenlelixStratoTerreno)objs[i - 1];
+				csiStratoTerreno strato = (csiStratoTerreno)objs[i - 1];
 				StratoTerreno strato_terreno = new StratoTerreno("strato " + (i).ToString(), strato.s, strato.hf, strato.gamma, strato.fi, strato.delta, strato.c, strato.ca, 0);
 				col.addStrato(strato_terreno);
 			}
@@ -177,7 +177,7 @@ namespace selbeZa
 			}
 			catch (Exception ex)
 			{
-				zenlelixActionCommand.ShowMessage(component, this, ex.Message);
+				csiActionCommand.ShowMessage(component, this, ex.Message);
 				return false;
 			}
 
@@ -201,7 +201,7 @@ namespace selbeZa
 			}
 			catch (Exception ex)
 			{
-				zenlelixActionCommand.ShowMessage(component, this, ex.Message);
+				csiActionCommand.ShowMessage(component, this, ex.Message);
 				return false;
 			}
 			return true;
@@ -249,7 +249,7 @@ namespace selbeZa
 		}
 
 		[DisplayName("Formula"), Description("Formula di calcolo del carico limite"), Category("A) Generale")]
-		[TypeConverter(typeof(zenlelixCalcQlim.objStringConverter)), Refresh(true)]
+		[TypeConverter(typeof(csiCalcQlim.objStringConverter)), Refresh(true)]
 		public string Formula
 		{
 			get { return getCheckString("Formula", Qlim._ListFormule[0]); }
@@ -257,7 +257,7 @@ namespace selbeZa
 		}
 
 		[DisplayName("Sondaggio di riferimento"), Description("Caratteristiche del terreno"), Category("A) Generale")]
-		[TypeConverter(typeof(zenlelixCalcQlim.objStringConverter))]
+		[TypeConverter(typeof(csiCalcQlim.objStringConverter))]
 		public string Terreno
 		{
 			get

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using zenlelixCommand.utility;
+using csiCommand.utility;
 using selbeZaCA.TypeEditor;
 using selbeZa;
 using System.ComponentModel;
@@ -11,17 +11,17 @@ namespace selbeZa
     /// <summary>
     /// Calcolo SLE per sezione rettangolare a FLESSIONE SEMPLICE O COMPOSTA CON PRESENZA DI FERRI INFERIORI E SUPERIORI
     /// </summary>
-    public class zenlelixCalcSLERettCAFE : zenlelixCalcRettCA
+    public class csiCalcSLERettCAFE : csiCalcRettCA
     {
-        public zenlelixCalcSLERettCAFE(zenlelixComponent component) : base(component, 0)
+        public csiCalcSLERettCAFE(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixCalcSLERettCAFE(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSLERettCAFE(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixCalcSLERettCAFE(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSLERettCAFE(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -46,7 +46,7 @@ namespace selbeZa
         {
             return "CalcSLERettCAFE";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3311;
         }
@@ -103,7 +103,7 @@ namespace selbeZa
                     }
                     catch
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Errore interno SLE");
+                        csiActionCommand.ShowMessage(component, this, "Errore interno SLE");
                         return false;
                     }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using zenlelixCommand.utility;
+using csiCommand.utility;
 using selbeZaCA.TypeEditor;
 using selbeZa;
 using System.ComponentModel;
@@ -11,17 +11,17 @@ namespace selbeZa
     /// <summary>
     /// Calcolo SLE per sezione rettangolare a FLESSIONE SEMPLICE CON PRESENZA DI FERRI INFERIORI
     /// </summary>
-    public class zenlelixCalcSLERettCAFS : zenlelixCalcRettCA
+    public class csiCalcSLERettCAFS : csiCalcRettCA
     {
-        public zenlelixCalcSLERettCAFS(zenlelixComponent component) : base(component, 0)
+        public csiCalcSLERettCAFS(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixCalcSLERettCAFS(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSLERettCAFS(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixCalcSLERettCAFS(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSLERettCAFS(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -46,7 +46,7 @@ namespace selbeZa
         {
             return "CalcSLERettCAFS";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3309;
         }
@@ -94,7 +94,7 @@ namespace selbeZa
                     }
                     catch
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Errore interno SLE");
+                        csiActionCommand.ShowMessage(component, this, "Errore interno SLE");
                         return false;
                     }
 

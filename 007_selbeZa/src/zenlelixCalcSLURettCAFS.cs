@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using zenlelixCommand.utility;
+using csiCommand.utility;
 using selbeZaCA.TypeEditor;
 using selbeZa;
 using selbeZaCA.UITypeEditor;
@@ -13,17 +13,17 @@ namespace selbeZa
     /// <summary>
     /// Calcolo SLU per sezione rettangolare; sola FLESSIONE SEMPLICE CON FERRO TESO E COMPRESSO
     /// </summary>
-    public class zenlelixCalcSLURettCAFS : zenlelixCalcRettCA
+    public class csiCalcSLURettCAFS : csiCalcRettCA
     {
-        public zenlelixCalcSLURettCAFS(zenlelixComponent component) : base(component, 0)
+        public csiCalcSLURettCAFS(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixCalcSLURettCAFS(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSLURettCAFS(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixCalcSLURettCAFS(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSLURettCAFS(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -52,7 +52,7 @@ namespace selbeZa
         {
             return "CalcSLURettCAFS";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3307;
         }
@@ -90,7 +90,7 @@ namespace selbeZa
                     }
                     catch
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Errore interno SLU");
+                        csiActionCommand.ShowMessage(component, this, "Errore interno SLU");
                         return false;
                     }
 

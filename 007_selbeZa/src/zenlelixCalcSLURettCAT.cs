@@ -1,10 +1,10 @@
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using zenlelixCommand.utility;
+using csiCommand.utility;
 using selbeZaCA.TypeEditor;
 using selbeZa;
-using zenlelixCommand;
+using csiCommand;
 using System.ComponentModel;
 
 
@@ -17,22 +17,22 @@ namespace selbeZa
     /// <summary>
     /// Calcolo Taglio per sezione rettangolare
     /// </summary>
-    public class zenlelixCalcSLURettCAT : zenlelixCalcRettCA
+    public class csiCalcSLURettCAT : csiCalcRettCA
     {
         /// <summary>
         /// Stirrup object, created only in init from the stored "Staffe" string.
         /// </summary>
-        private zenlelixStaffeCA iStaffe;
+        private csiStaffeCA iStaffe;
 
-        public zenlelixCalcSLURettCAT(zenlelixComponent component) : base(component, 0)
+        public csiCalcSLURettCAT(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixCalcSLURettCAT(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSLURettCAT(csiComponent component, int index) : base(component, index)
         {
         }
 
-        public zenlelixCalcSLURettCAT(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSLURettCAT(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -42,7 +42,7 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-            iStaffe = new zenlelixStaffeCA(this, "Staffe", getVarS("Staffe"), false);
+            iStaffe = new csiStaffeCA(this, "Staffe", getVarS("Staffe"), false);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace selbeZa
             return "CalcSLURettCAT";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3310;
         }
@@ -113,7 +113,7 @@ namespace selbeZa
                 }
                 catch
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Errore di calcolo");
+                    csiActionCommand.ShowMessage(component, this, "Errore di calcolo");
                     return false;
                 }
 
@@ -139,7 +139,7 @@ namespace selbeZa
         [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [Description("Area di ferro tesa")]
         [SdM(uSdM.cmq, uSdM.cmq)]
-        public selbeZa.zenlelixStaffeCA Staffe
+        public selbeZa.csiStaffeCA Staffe
         {
             // The setter ignores assignment; the grid edits the stirrup object in place.
             get { return iStaffe; }

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using zenlelixCommand.utility;
+using csiCommand.utility;
 using selbeZaCA.TypeEditor;
 using selbeZa;
 using System.ComponentModel;
@@ -11,18 +11,18 @@ namespace selbeZa
     /// <summary>
     /// Calcolo SLU per sezione ad Tsu cui si può mettere un ferro teso e uno compresso
     /// </summary>
-    public class zenlelixCalcSLUSezTCAFS : zenlelixCalcSezTCA
+    public class csiCalcSLUSezTCAFS : csiCalcSezTCA
     {
-        public zenlelixCalcSLUSezTCAFS(zenlelixComponent component) : base(component, 0)
+        public csiCalcSLUSezTCAFS(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcSLUSezTCAFS(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSLUSezTCAFS(csiComponent component, int index) : base(component, index)
         {
             // These two overloads call init() after base construction; the one-argument
             // constructor does not.
             init();
         }
-        public zenlelixCalcSLUSezTCAFS(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSLUSezTCAFS(csiComponent component, int index, bool bInit) : base(component, index)
         {
             init();
         }
@@ -56,7 +56,7 @@ namespace selbeZa
             return "CalcSLUSezTCAFS";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3308;
         }
@@ -91,7 +91,7 @@ namespace selbeZa
                     }
                     catch
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Errore interno");
+                        csiActionCommand.ShowMessage(component, this, "Errore interno");
                         return false;
                     }
 

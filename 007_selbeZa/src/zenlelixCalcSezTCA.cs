@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using selbeZaCA.TypeEditor;
 using selbeZa;
-using zenlelixCommand.utility;
+using csiCommand.utility;
 using selbeZaCA.UITypeEditor;
 
 namespace selbeZa
@@ -13,15 +13,15 @@ namespace selbeZa
     /// Base for the T-section checks. Adds flange and web thickness and the cover on both faces to
     /// the shared verification properties.
     /// </summary>
-    public class zenlelixCalcSezTCA : zenlelixCalcVerCA
+    public class csiCalcSezTCA : csiCalcVerCA
     {
-        public zenlelixCalcSezTCA(zenlelixComponent component) : base(component, 0)
+        public csiCalcSezTCA(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcSezTCA(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSezTCA(csiComponent component, int index) : base(component, index)
         {
         }
-        public zenlelixCalcSezTCA(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSezTCA(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -101,7 +101,7 @@ namespace selbeZa
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [System.ComponentModel.Category("E) Armature")]
         [SdM(uSdM.cmq, uSdM.cmq)]
-        public selbeZa.zenlelixFerriCA Aft
+        public selbeZa.csiFerriCA Aft
         {
             // Every path returns iAft. The setter ignores assignment because the grid edits the
             // members of the returned object through ExpandableObjectConverter.
@@ -114,7 +114,7 @@ namespace selbeZa
         [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         [System.ComponentModel.Category("E) Armature")]
         [SdM(uSdM.cmq, uSdM.cmq)]
-        public selbeZa.zenlelixFerriCA Afc
+        public selbeZa.csiFerriCA Afc
         {
             // Same pattern as Aft, for the compressed reinforcement iAfc.
             get { if (!iAfc._ferri.Equals("")) return iAfc; else { string s = getVarS("Afc"); if (s.Equals("0")) return iAfc; } return iAfc; }

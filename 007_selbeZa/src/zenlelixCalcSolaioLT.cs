@@ -11,18 +11,18 @@ namespace selbeZa
     /// Inputs are kept as named variables through getVar/setVar, and recalc writes the computed
     /// moments back under names such as Mmax_c1 and Mu_a1.
     /// </summary>
-    public class zenlelixCalcSolaioLT : zenlelixCalcObject
+    public class csiCalcSolaioLT : csiCalcObject
     {
         #region strutture dati
 
-        public zenlelixFerriCA iAf_a1;
-        public zenlelixFerriCA iAf_a2;
-        public zenlelixFerriCA iAf_a3;
-        public zenlelixFerriCA iAf_a4;
+        public csiFerriCA iAf_a1;
+        public csiFerriCA iAf_a2;
+        public csiFerriCA iAf_a3;
+        public csiFerriCA iAf_a4;
 
-        public zenlelixFerriCA iAf_c1;
-        public zenlelixFerriCA iAf_c2;
-        public zenlelixFerriCA iAf_c3;
+        public csiFerriCA iAf_c1;
+        public csiFerriCA iAf_c2;
+        public csiFerriCA iAf_c3;
 
         public const string catMateriali = "B) Materiali";
         public const string catGeometria = "C) Geometria";
@@ -43,14 +43,14 @@ namespace selbeZa
         /// necessario per poter creare oggetti dinamici al volo.
         /// </summary>
         /// <param name="component"></param>
-        public zenlelixCalcSolaioLT(zenlelixComponent component) : base(component, 0) { }
+        public csiCalcSolaioLT(csiComponent component) : base(component, 0) { }
 
         /// <summary>
         /// crea oggetto valido per caricamenti e modifiche associato all'array varStruct.
         /// </summary>
         /// <param name="component">componente contenitore</param>
         /// <param name="index">indice in this.baseStruct dagli array di struct</param>
-        public zenlelixCalcSolaioLT(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcSolaioLT(csiComponent component, int index) : base(component, index)
         {
             // The one-argument constructor skips init and the three-argument one runs it only on
             // request, so in those cases the rebar fields stay null until init is called.
@@ -63,7 +63,7 @@ namespace selbeZa
         /// <param name="component">componente contenitore</param>
         /// <param name="index">indice in this.baseStruct dagli array di struct</param>
         /// <param name="bInit">se true esegue init()</param>
-        public zenlelixCalcSolaioLT(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcSolaioLT(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -73,14 +73,14 @@ namespace selbeZa
             base.init();
 
             // Runs after base.init so that getVarS returns the stored rebar strings. Each
-            // zenlelixFerriCA keeps the name of the variable it belongs to.
-            iAf_c1 = new zenlelixFerriCA(this, "Af_c1", getVarS("Af_c1"),true);
-            iAf_a1 = new zenlelixFerriCA(this, "Af_a1", getVarS("Af_a1"), true);
-            iAf_a2 = new zenlelixFerriCA(this, "Af_a2", getVarS("Af_a2"), true);
-            iAf_c2 = new zenlelixFerriCA(this, "Af_c2", getVarS("Af_c2"), true);
-            iAf_c3 = new zenlelixFerriCA(this, "Af_c3", getVarS("Af_c3"), true);
-            iAf_a3 = new zenlelixFerriCA(this, "Af_a3", getVarS("Af_a3"), true);
-            iAf_a4 = new zenlelixFerriCA(this, "Af_a4", getVarS("Af_a4"), true);
+            // csiFerriCA keeps the name of the variable it belongs to.
+            iAf_c1 = new csiFerriCA(this, "Af_c1", getVarS("Af_c1"),true);
+            iAf_a1 = new csiFerriCA(this, "Af_a1", getVarS("Af_a1"), true);
+            iAf_a2 = new csiFerriCA(this, "Af_a2", getVarS("Af_a2"), true);
+            iAf_c2 = new csiFerriCA(this, "Af_c2", getVarS("Af_c2"), true);
+            iAf_c3 = new csiFerriCA(this, "Af_c3", getVarS("Af_c3"), true);
+            iAf_a3 = new csiFerriCA(this, "Af_a3", getVarS("Af_a3"), true);
+            iAf_a4 = new csiFerriCA(this, "Af_a4", getVarS("Af_a4"), true);
 
             // A stored zero counts as unset and is replaced by the default on every init, so a
             // factor of 0 never survives a reload.
@@ -245,7 +245,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro inferiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catCampata1)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_c1
+        public csiFerriCA Af_c1
         {
             get
             {
@@ -302,7 +302,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro superiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catAppoggio1)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_a1
+        public csiFerriCA Af_a1
         {
             get
             {
@@ -338,7 +338,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro superiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catAppoggio2)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_a2
+        public csiFerriCA Af_a2
         {
             get
             {
@@ -388,7 +388,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro inferiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catCampata2)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_c2
+        public csiFerriCA Af_c2
         {
             get
             {
@@ -424,7 +424,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro superiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catAppoggio3)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_a3
+        public csiFerriCA Af_a3
         {
             get
             {
@@ -474,7 +474,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro inferiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catCampata3)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_c3
+        public csiFerriCA Af_c3
         {
             get
             {
@@ -531,7 +531,7 @@ namespace selbeZa
         [DisplayName("Area di ferro"), Description("Area di ferro superiore nel formato:\r\n1f12 o 1f12+1f16"), Category(catAppoggio4)]
         [TypeConverter(typeof(ExpandableObjectConverter))]
         [SdMAttribute(uSdM.cmq, uSdM.cmq)]
-        public zenlelixFerriCA Af_a4
+        public csiFerriCA Af_a4
         {
             get
             {
@@ -570,9 +570,9 @@ namespace selbeZa
                 // change here. Exclusive values restrict the grid to the list; any other property
                 // gets null.
                 if (context.PropertyDescriptor.Name.Equals("Campate"))
-                    return new StandardValuesCollection(zenlelixCalcSolaioLT._ListofNumCampate);
+                    return new StandardValuesCollection(csiCalcSolaioLT._ListofNumCampate);
                 if (context.PropertyDescriptor.Name.Equals("Sbalzi"))
-                    return new StandardValuesCollection(zenlelixCalcSolaioLT._ListofTipoSbalzi);
+                    return new StandardValuesCollection(csiCalcSolaioLT._ListofTipoSbalzi);
                 return null;
             }
         }
@@ -580,7 +580,7 @@ namespace selbeZa
 
         #endregion
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (3272);
         }
@@ -596,7 +596,7 @@ namespace selbeZa
             // which clears the field. Other variables get their value back unchanged.
             if (varname.Equals("Calcestruzzo"))
             {
-                zenlelixTipo tipo = (zenlelixTipo)(zenlelixActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 262, "Categoria='Calcestruzzi'", true));
+                csiTipo tipo = (csiTipo)(csiActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 262, "Categoria='Calcestruzzi'", true));
                 if (!object.Equals(tipo, null))
                     return (tipo.Nome);
                 else
@@ -605,7 +605,7 @@ namespace selbeZa
 
             if (varname.Equals("Acciaio"))
             {
-                zenlelixTipo tipo = (zenlelixTipo)(zenlelixActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 262, "Categoria='Acciai.ca'", true));
+                csiTipo tipo = (csiTipo)(csiActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 262, "Categoria='Acciai.ca'", true));
                 if (!object.Equals(tipo, null))
                     return (tipo.Nome);
                 else
@@ -694,14 +694,14 @@ namespace selbeZa
             // that is 10 to 390. A rejected rebar string only raises a message and the geometry is
             // still built.
             if (!solaio.addFerriCampata("", 1, iAf_c1._ferri, 10, 100 * Luce1 - 10))
-                zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_c1);
+                csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_c1);
 
             if (!Campate.Equals("1"))
             {
                 solaio.addLuce("", 100 * Luce2, PP2, G_2, Q_2, Ns, 0, 0, Armatura, H, Hs, Lt, It);
                 // campata2
                 if (!solaio.addFerriCampata("", 2, iAf_c2._ferri, 10, 100 * Luce2 - 10))
-                    zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_c2);
+                    csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_c2);
             }
 
             if (Campate.Equals("3"))
@@ -709,7 +709,7 @@ namespace selbeZa
                 solaio.addLuce("", 100 * Luce3, PP3, G_3, Q_3, Ns, 0, 0, Armatura, H, Hs, Lt, It);
                 // campata3
                 if (!solaio.addFerriCampata("", 3, iAf_c3._ferri, 10, 100 * Luce3 - 10))
-                    zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_c3);
+                    csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_c3);
             }
 
             if (LuceDx > 0)
@@ -729,7 +729,7 @@ namespace selbeZa
             if (LuceSx > 0)
             {
                 if (!solaio.addFerriAppoggio("", 1, iAf_a1._ferri, 0, 10))
-                    zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a1);
+                    csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a1);
             }
 
             if (LuceDx > 0)
@@ -737,19 +737,19 @@ namespace selbeZa
                 // Support rebar is placed from -10 to 10 around the support. The last support uses
                 // -10 to 0 and the first 0 to 10, so the bars stay on the side that has a segment.
                 if (!solaio.addFerriAppoggio("", 2, iAf_a2._ferri, -10, 10))
-                    zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a2);
+                    csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a2);
             }
 
             if (Campate.Equals("2") || Campate.Equals("3"))
             {
                 if (!solaio.addFerriAppoggio("", 3, iAf_a3._ferri, -10, 10))
-                    zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a3);
+                    csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a3);
             }
 
             if (Campate.Equals("3"))
             {
                 if (!solaio.addFerriAppoggio("", 4, iAf_a4._ferri, -10, 0))
-                    zenlelixActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a4);
+                    csiActionCommand.ShowMessage(this.component, this, "ferri non corretti: " + Af_a4);
             }
         }
 
@@ -773,18 +773,18 @@ namespace selbeZa
             solaio.setOutputSdM(uSdM.cm, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
             solaio.Metodo = 1;
 
-            zenlelixTipo clsTipo = component.getTipo("Calcestruzzi", Calcestruzzo);
+            csiTipo clsTipo = component.getTipo("Calcestruzzi", Calcestruzzo);
             // A missing material shows a message and returns true, unlike the early exits above
             // that return false.
             if (object.Equals(clsTipo, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Tipo di calcestruzzo errato");
+                csiActionCommand.ShowMessage(component, this, "Tipo di calcestruzzo errato");
                 return (true);
             }
-            zenlelixTipo acTipo = component.getTipo("Acciai.ca", Acciaio);
+            csiTipo acTipo = component.getTipo("Acciai.ca", Acciaio);
             if (object.Equals(acTipo, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Tipo di acciaio errato");
+                csiActionCommand.ShowMessage(component, this, "Tipo di acciaio errato");
                 return (true);
             }
 
@@ -832,7 +832,7 @@ namespace selbeZa
             }
             catch (Exception ex)
             {
-                zenlelixActionCommand.ShowMessage(this.component, this, ex.Message);
+                csiActionCommand.ShowMessage(this.component, this, ex.Message);
             }
             // The log is named after the active file and written to the temp folder on every run,
             // even after an exception.

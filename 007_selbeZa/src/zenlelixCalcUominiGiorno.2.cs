@@ -9,7 +9,7 @@ namespace selbeZa
     /// Estimates labour man-days and job duration from a gross works amount, net of overheads and
     /// profit.
     /// </summary>
-    public class zenlelixCalcUominiGiorno : zenlelixCalcObject
+    public class csiCalcUominiGiorno : csiCalcObject
     {
         #region VDEdataFile API
 
@@ -155,14 +155,14 @@ namespace selbeZa
         }
         #endregion
 
-        public zenlelixCalcUominiGiorno(zenlelixComponent component) : base(component, 0)
+        public csiCalcUominiGiorno(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCalcUominiGiorno(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcUominiGiorno(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCalcUominiGiorno(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcUominiGiorno(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -186,14 +186,14 @@ namespace selbeZa
             return "CalcUominiGiorno";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixTypes.zenlelixCalcUominiGiorno;
+            return (int)csiTypes.csiCalcUominiGiorno;
         }
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.ug;
+            return (int)csiIcons.ug;
         }
 
         public override string[] getHideProperties()

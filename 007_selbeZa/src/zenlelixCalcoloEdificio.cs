@@ -8,7 +8,7 @@ namespace selbeZa
     /// Single-instance building calculation object. It stores the building inputs, derives T1, H,
     /// Np and Sd_SLV, starts the calculation and prints the calculation report.
     /// </summary>
-    public class zenlelixCalcoloEdificio : zenlelixObject
+    public class csiCalcoloEdificio : csiObject
     {
         public static string[] _ListofSelezione = { "Tutti gli elementi", "Esplora dati" };
         public static string[] _ListofElementiResistentiVerticali = { "Mensole verticali e bielle di piano", "Maschi murari (trascurabile contributo flessionale fasce di piano)", "Maschi murari + fasce di piano deformabili (telai equivalenti)", "Maschi murari + fasce di piano rigide" };
@@ -53,22 +53,22 @@ namespace selbeZa
         public const string catRisultati = "R) Risultati";
         public const string catSpettro = "S) Spettro";
         public const string catVerifiche = "V) Verifiche";
-        private zenlelixEdiMod _component;
+        private csiEdiMod _component;
         /// <summary>
         /// Phantom constructor: init() is not called, unlike the indexed constructors.
         /// </summary>
-        public zenlelixCalcoloEdificio(zenlelixComponent component) : base(component, 0) // Phantom obj
+        public csiCalcoloEdificio(csiComponent component) : base(component, 0) // Phantom obj
         {
-            _component = (zenlelixEdiMod)component;
+            _component = (csiEdiMod)component;
         }
-        public zenlelixCalcoloEdificio(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcoloEdificio(csiComponent component, int index) : base(component, index)
         {
-            _component = (zenlelixEdiMod)component;
+            _component = (csiEdiMod)component;
             init();
         }
-        public zenlelixCalcoloEdificio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcoloEdificio(csiComponent component, int index, bool bInit) : base(component, index)
         {
-            _component = (zenlelixEdiMod)component;
+            _component = (csiEdiMod)component;
             if (bInit) init();
         }
         public override void setDefault()
@@ -83,22 +83,22 @@ namespace selbeZa
         {
             return "CalcoloEdificio";
         }
-        public override int zenlelixType() { return 3326; }
+        public override int csiType() { return 3326; }
         /// <summary>
         /// Se true non può esserci più di un oggetto.
         /// </summary>
         public override bool isSingle() { return true; }            // Se true non può esserci più di un oggetto
         public override int getIcon(int mode) { return 1191; }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> list = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac;
+            Dictionary<string, csiActionCommand> list = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac;
 
             // These commands are built only for the "edimur" extension. The dictionary is keyed by
             // title, so titles must be unique; Add throws on a duplicate.
             if (getExt() == "edimur")
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
                 ac.ot_type = 139;
                 ac.icon = 361;
@@ -108,7 +108,7 @@ namespace selbeZa
                 ac.bDisabledMode = true;
                 list.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
                 ac.ot_type = 665;
                 ac.icon = 361;
@@ -119,7 +119,7 @@ namespace selbeZa
                 ac.columns = "Nome;Disabilitato;Analisi;Verifica;Combinazione";
                 list.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 // objID 1 is the same seismic object (type 3114, id 1) that getSd_SLV reads.
                 ac.cmd = 6;
                 ac.ot_type = 3114;
@@ -130,12 +130,12 @@ namespace selbeZa
                 list.Add(ac.title, ac);
             }
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             // bSend2obj routes the command back to this object's ExecuteAction. The title
             // "Calcola" is the key that ExecuteAction compares against.
             ac.bSend2obj = true;
             ac.cmd = 1;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.icon = 1055;
             ac.title = "Calcola";
@@ -146,7 +146,7 @@ namespace selbeZa
         }
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            zenlelixActionCommand ac;
+            csiActionCommand ac;
 
             // The action is mapped back to a command title, so this string must stay equal to the
             // title set in getCommands.
@@ -154,7 +154,7 @@ namespace selbeZa
 
             if (sCmd.Equals("Calcola"))
             {
-                ac = new zenlelixActionCommand(component, sender);
+                ac = new csiActionCommand(component, sender);
                 // The calculation itself runs in the component's calculateEdimur; this object only
                 // starts the process.
                 ac.CalculateProcess(sCmd, _component.calculateEdimur, 0);
@@ -338,7 +338,7 @@ namespace selbeZa
         /// </summary>
         private double getSd_SLV()
         {
-            zenlelixNTC18Sisma s = (zenlelixNTC18Sisma)component.getObject(3114, 1);
+            csiNTC18Sisma s = (csiNTC18Sisma)component.getObject(3114, 1);
             if (s != null) {
                 double ag = s.ag_g_SLV;		// Accelerazione massima/ag su sito di riferimento rigido
                 double Fo = s.Fo_SLV;			// Fattore di amplificazione dello spettro in accelerazione in superficie
@@ -427,7 +427,7 @@ namespace selbeZa
             // T1 = 0.050 · H^0.75. For H = 16, 16^0.75 = 8, so T1 = 0.400; H = 0 gives 0.
             if (varname == "T1") return 0.050 * Math.Pow(H, 0.75);
             // Building height times 100. A getAltezza() of 12.5 gives 1250.
-            if (varname == "H") return ((zenlelixEdificio)component.getMainObject()).getAltezza() * 100;
+            if (varname == "H") return ((csiEdificio)component.getMainObject()).getAltezza() * 100;
             return value;
         }
 
@@ -440,7 +440,7 @@ namespace selbeZa
 
         public override string printDocument(int index, string title, int mode)
         {
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            csiActionCommand ac = new csiActionCommand(component, this);
             string path = component.getOutputPath();
             // Template path: output path + model extension without its first character +
             // "\object.Template.<index>.docx". With ".edimur" this becomes
@@ -455,11 +455,11 @@ namespace selbeZa
             // Typology usage is refreshed first so the report reflects the current model.
             component.UpdateUtilizzoTipologie();
             if (component.cmpTipologie != null) component.cmpTipologie.UpdateUtilizzoTipologie();
-            zenlelixPrintDocument ctp = new zenlelixPrintDocument(component, this.objectName(), 1);
+            csiPrintDocument ctp = new csiPrintDocument(component, this.objectName(), 1);
             // Mode 0 uses the view format (default "pdf"); any other mode uses the edit format
             // (default "docx").
-            if (mode == 0) ctp.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            else ctp.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            if (mode == 0) ctp.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            else ctp.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             string output = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Relazione di calcolo." + ctp.formatExt;
             ctp.open(template);
             ctp.setProcess(30);

@@ -15,13 +15,13 @@ namespace selbeZa
     /// attributes and writes the per-room and per-unit results back into the component as data
     /// rows.
     /// </summary>
-    public class zenlelixCalcoloTabMil : zenlelixObject
+    public class csiCalcoloTabMil : csiObject
     {
         //Campi per le liste dei valori delle variabili che sono vettori nella classe java
         internal static string[] _ListofAnagrafica;
         /// <summary>
-        /// These lists are static and get handed by reference to zenlelixUnitaImmobiliare,
-        /// zenlelixVano and zenlelixAreaEsterna. Reloading them on any instance therefore changes the
+        /// These lists are static and get handed by reference to csiUnitaImmobiliare,
+        /// csiVano and csiAreaEsterna. Reloading them on any instance therefore changes the
         /// choices every such object offers. Slot 0 always holds "(non assegnato)".
         /// </summary>
         public static string[] _ListofDestinazioneUI;
@@ -48,16 +48,16 @@ namespace selbeZa
         public string _utilizzazioneAreaEsterna = "(non assegnato)";
 
         // Initializes an instance of this class
-        public zenlelixCalcoloTabMil(zenlelixComponent component) : base(component,0) { }
+        public csiCalcoloTabMil(csiComponent component) : base(component,0) { }
         //Constructor
-        public zenlelixCalcoloTabMil(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcoloTabMil(csiComponent component, int index) : base(component, index)
         {
             // This constructor always loads the name list and coefficients. The one taking bInit
             // lets the caller skip that work.
             init();
         }
         //Constructor
-        public zenlelixCalcoloTabMil(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcoloTabMil(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -91,7 +91,7 @@ namespace selbeZa
         {
             return "CalcoloTabMil";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)ObjectType.OBJECT_TABMIL_CALCOLO;
         }
@@ -109,7 +109,7 @@ namespace selbeZa
         {
             if (varname.Equals("Tecnico"))
             {
-                zenlelixAnagrafica a = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", Anagrafica.ID_DESC, "", true, component.getCmpArchivio("anagrafica"), false);
+                csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", Anagrafica.ID_DESC, "", true, component.getCmpArchivio("anagrafica"), false);
                 if (a != null)
                 {
                     // The descrizione is copied only when the order is not empty, so an entry
@@ -127,14 +127,14 @@ namespace selbeZa
         {
             return S.IMG_CALCOLOTABLEMIL;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            zenlelixActionCommand cmd = null;
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            csiActionCommand cmd = null;
 
-            cmd = new zenlelixActionCommand(component, this);
-            cmd.cmd = zenlelixActionCommand.OPEN;
-            cmd.ot_type = zenlelixType();
+            cmd = new csiActionCommand(component, this);
+            cmd.cmd = csiActionCommand.OPEN;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Proprietà";
             cmd.icon = S.IMG_PROPERTIES;
@@ -143,7 +143,7 @@ namespace selbeZa
             cmd.bGISView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = S.OPEN_EDIT;
             cmd.ot_type = (int)ObjectType.OBJECT_TABMIL_TABELLA;
             cmd.title = "Definizione tabelle";
@@ -151,7 +151,7 @@ namespace selbeZa
             cmd.bDataEditView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             // "Check" and "Calcola" get their command numbers from how many commands exist at this
             // point. Adding or removing a command above them changes these numbers. ExecuteAction
             // finds them by title, so they keep working.
@@ -162,7 +162,7 @@ namespace selbeZa
             cmd.bDataEditView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = cmds.Count + 1;
             cmd.bSend2obj = true;
             cmd.title = "Calcola";
@@ -170,7 +170,7 @@ namespace selbeZa
             cmd.bDataEditView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = S.OPEN_EDIT;
             cmd.ot_type = (int)ObjectType.OBJECT_TABMIL_MILLESIMI_UNITA;
             cmd.title = "Millesimi per unità";
@@ -178,7 +178,7 @@ namespace selbeZa
             cmd.bDataEditView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = S.OPEN_EDIT;
             cmd.ot_type = (int)ObjectType.OBJECT_TABMIL_MILLESIMI_VANO;
             cmd.title = "Millesimi per vano";
@@ -195,7 +195,7 @@ namespace selbeZa
             // The key is looked up by title in the command list, and the branches below match on a
             // substring of that title. A title containing "Check" or "Calcola" takes that branch.
             string key = component.getCommandKey(getCommands(), action);
-            if (action == zenlelixActionCommand.BACK)
+            if (action == csiActionCommand.BACK)
             {
                 return true;
             }
@@ -204,7 +204,7 @@ namespace selbeZa
             {
                 // The check runs as a tracked process. Any exception is caught and shown, and the
                 // action still counts as handled.
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component, sender);
+                csiActionCommand cmd = new csiActionCommand(component, sender);
                 try
                 {
                     cmd.ExecuteProcess("Check", check);
@@ -218,7 +218,7 @@ namespace selbeZa
             else
             if (key.Contains("Calcola"))
             {
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component, sender);
+                csiActionCommand cmd = new csiActionCommand(component, sender);
                 try
                 {
                     cmd.ExecuteProcess("Calcolo tabelle", calculate);
@@ -323,21 +323,21 @@ namespace selbeZa
         }
 
         //Personalizza e/o seleziona valori di default
-        public void setDefaultMillesimi(zenlelixObject zenlelixObj)
+        public void setDefaultMillesimi(csiObject csiObj)
         {
             // Copies the current pick-lists onto the target type. It then replaces only the fields
             // still at "(non assegnato)", so values already chosen are kept.
-            if (!Object.Equals(zenlelixObj, null))
+            if (!Object.Equals(csiObj, null))
             {
-                if (zenlelixObj.zenlelixType() == (int)ObjectType.OBJECT_VANO)
+                if (csiObj.csiType() == (int)ObjectType.OBJECT_VANO)
                 {
-                    zenlelixVano._ListofOrientamento = _ListofOrientamentoVano;
-                    zenlelixVano._ListofProspetto = _ListofProspettoVano;
-                    zenlelixVano._ListofAltezzaInterna = _ListofAltezzaInternaVano;
-                    zenlelixVano._ListofLuminosita = _ListofLuminositaVano;
-                    zenlelixVano._ListofUtilizzazione = _ListofUtilizzazioneVano;
+                    csiVano._ListofOrientamento = _ListofOrientamentoVano;
+                    csiVano._ListofProspetto = _ListofProspettoVano;
+                    csiVano._ListofAltezzaInterna = _ListofAltezzaInternaVano;
+                    csiVano._ListofLuminosita = _ListofLuminositaVano;
+                    csiVano._ListofUtilizzazione = _ListofUtilizzazioneVano;
 
-                    zenlelixVano vano = (zenlelixVano)zenlelixObj;
+                    csiVano vano = (csiVano)csiObj;
                     if (vano.Orientamento.Equals("(non assegnato)"))
                         vano.Orientamento = _orientamentoVano;
                     if (vano.Prospetto.Equals("(non assegnato)"))
@@ -349,13 +349,13 @@ namespace selbeZa
                     if (vano.Utilizzazione.Equals("(non assegnato)"))
                         vano.Utilizzazione = _utilizzazioneVano;
                 }
-                else if (zenlelixObj.zenlelixType() == (int)ObjectType.OBJECT_UNITA_IMMOBILIARI)
+                else if (csiObj.csiType() == (int)ObjectType.OBJECT_UNITA_IMMOBILIARI)
                 {
-                    zenlelixUnitaImmobiliare._ListofDestinazione = _ListofDestinazioneUI;
-                    zenlelixUnitaImmobiliare._ListofPosizionePiano = _ListofPosizionePianoUI;
-                    zenlelixUnitaImmobiliare._ListofFunzionalita = _ListofFunzionalitaUI;
+                    csiUnitaImmobiliare._ListofDestinazione = _ListofDestinazioneUI;
+                    csiUnitaImmobiliare._ListofPosizionePiano = _ListofPosizionePianoUI;
+                    csiUnitaImmobiliare._ListofFunzionalita = _ListofFunzionalitaUI;
 
-                    zenlelixUnitaImmobiliare UI = (zenlelixUnitaImmobiliare)zenlelixObj;
+                    csiUnitaImmobiliare UI = (csiUnitaImmobiliare)csiObj;
                     if (UI.Destinazione.Equals("(non assegnato)"))
                         UI.Destinazione = _destinazioneUI;
                     if (UI.PosizionePiano.Equals("(non assegnato)"))
@@ -366,11 +366,11 @@ namespace selbeZa
 
                 // Outdoor areas only get their list reassigned. Their field values are left
                 // unchanged.
-                if (zenlelixObj.zenlelixType() == (int)ObjectType.OBJECT_AREAESTERNA)
+                if (csiObj.csiType() == (int)ObjectType.OBJECT_AREAESTERNA)
                 {
-                    zenlelixAreaEsterna._ListofUtilizzazione = _ListofUtilizzazioneAreaEsterna;
+                    csiAreaEsterna._ListofUtilizzazione = _ListofUtilizzazioneAreaEsterna;
 
-                    zenlelixAreaEsterna area = (zenlelixAreaEsterna)zenlelixObj;
+                    csiAreaEsterna area = (csiAreaEsterna)csiObj;
                 }
             }
         }
@@ -396,7 +396,7 @@ namespace selbeZa
             // Rows with any other Tipo are skipped.
             for (int i = 1, indexFunzionalita = 1, indexDestinazione = 1, indexPosizionePiano = 1; i <= component.getDataCount((int)ObjectType.OBJECT_COEFFICIENTIUNITATM); i++)
             {
-                zenlelixCoefficienteUnitaTabMil coeff = (zenlelixCoefficienteUnitaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIUNITATM, i);
+                csiCoefficienteUnitaTabMil coeff = (csiCoefficienteUnitaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIUNITATM, i);
                 if (coeff.Tipo.Equals("Funzionalità"))
                 {
                     _ListofFunzionalitaUI[indexFunzionalita] = coeff.Descrizione;
@@ -423,9 +423,9 @@ namespace selbeZa
                 }
             }
             //associo la variabile di classe alle liste
-            zenlelixUnitaImmobiliare._ListofDestinazione = _ListofDestinazioneUI;
-            zenlelixUnitaImmobiliare._ListofFunzionalita = _ListofFunzionalitaUI;
-            zenlelixUnitaImmobiliare._ListofPosizionePiano = _ListofPosizionePianoUI;
+            csiUnitaImmobiliare._ListofDestinazione = _ListofDestinazioneUI;
+            csiUnitaImmobiliare._ListofFunzionalita = _ListofFunzionalitaUI;
+            csiUnitaImmobiliare._ListofPosizionePiano = _ListofPosizionePianoUI;
 
             int f = component.getDataCount((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, "Tipo", "Orientamento");
             int g = component.getDataCount((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, "Tipo", "Prospetto");
@@ -445,7 +445,7 @@ namespace selbeZa
             // Same scheme for rooms, with five types and five independent write indexes.
             for (int i = 1, indexOrientamentoVano = 1, indexProspettoVano = 1, indexAltezzaInternaVano = 1, indexLuminositaVano = 1, indexUtilizzazioneVano = 1; i <= component.getDataCount((int)ObjectType.OBJECT_COEFFICIENTIVANOTM); i++)
             {
-                zenlelixCoefficienteVanoTabMil coeff = (zenlelixCoefficienteVanoTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, i);
+                csiCoefficienteVanoTabMil coeff = (csiCoefficienteVanoTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, i);
                 if (coeff.Tipo.Equals("Orientamento"))
                 {
                     _ListofOrientamentoVano[indexOrientamentoVano] = coeff.Descrizione;
@@ -483,20 +483,20 @@ namespace selbeZa
                 }
             }
             //associo la variabile di classe alle liste
-            zenlelixVano._ListofAltezzaInterna = _ListofAltezzaInternaVano;
-            zenlelixVano._ListofLuminosita = _ListofLuminositaVano;
-            zenlelixVano._ListofOrientamento = _ListofOrientamentoVano;
-            zenlelixVano._ListofUtilizzazione = _ListofUtilizzazioneVano;
-            zenlelixVano._ListofProspetto = _ListofProspettoVano;
+            csiVano._ListofAltezzaInterna = _ListofAltezzaInternaVano;
+            csiVano._ListofLuminosita = _ListofLuminositaVano;
+            csiVano._ListofOrientamento = _ListofOrientamentoVano;
+            csiVano._ListofUtilizzazione = _ListofUtilizzazioneVano;
+            csiVano._ListofProspetto = _ListofProspettoVano;
 
             // Outdoor areas only use the "Utilizzazione" type. Only the static list here is
-            // filled; zenlelixAreaEsterna is pointed at it from setDefaultMillesimi.
+            // filled; csiAreaEsterna is pointed at it from setDefaultMillesimi.
             int q = component.getDataCount((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM, "Tipo", "Utilizzazione");
             _ListofUtilizzazioneAreaEsterna = new string[q + 1];
             _ListofUtilizzazioneAreaEsterna[0] = "(non assegnato)";
             for (int i = 1, indexUtilizzazioneAreaEsterna = 1; i <= component.getDataCount((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM); i++)
             {
-                zenlelixCoefficienteAreaEsternaTabMil coeff = (zenlelixCoefficienteAreaEsternaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM, i);
+                csiCoefficienteAreaEsternaTabMil coeff = (csiCoefficienteAreaEsternaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM, i);
                 if (coeff.Tipo.Equals("Utilizzazione"))
                 {
                     _ListofUtilizzazioneAreaEsterna[indexUtilizzazioneAreaEsterna] = coeff.Descrizione;
@@ -512,11 +512,11 @@ namespace selbeZa
         /// </summary>
         public void checkCoefficienteUnitàMillesimi(string Descrizione, string Tipo, double value)
         {
-            zenlelixCoefficienteUnitaTabMil Coefficiente = (zenlelixCoefficienteUnitaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIUNITATM, "Descrizione",
+            csiCoefficienteUnitaTabMil Coefficiente = (csiCoefficienteUnitaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIUNITATM, "Descrizione",
                                                                                                       Descrizione, "Tipo", Tipo);
             if (Object.Equals(Coefficiente, null))
             {
-                Coefficiente = new zenlelixCoefficienteUnitaTabMil(component);
+                Coefficiente = new csiCoefficienteUnitaTabMil(component);
                 if (Coefficiente != null)
                 {
                     // The data row is created before setDefault and before the fields are
@@ -534,12 +534,12 @@ namespace selbeZa
         public void checkCoefficienteVanoMillesimi(string Descrizione, string Tipo, double value)
         {
             //Select all data objects that have the same parameters as specified
-            zenlelixCoefficienteVanoTabMil Coefficiente = (zenlelixCoefficienteVanoTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, "Descrizione",
+            csiCoefficienteVanoTabMil Coefficiente = (csiCoefficienteVanoTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, "Descrizione",
                                                                                                       Descrizione, "Tipo", Tipo);
             if (Object.Equals(Coefficiente, null))
             {
                 //Create new coefficient if there are no coeff with same info
-                Coefficiente = new zenlelixCoefficienteVanoTabMil(component);
+                Coefficiente = new csiCoefficienteVanoTabMil(component);
                 Coefficiente.createDataRow();
                 Coefficiente.setDefault();
                 Coefficiente.Descrizione = Descrizione;
@@ -551,12 +551,12 @@ namespace selbeZa
         public void checkCoefficienteAreaEsternaMillesimi(string Descrizione, string Tipo, double value)
         {
             //Select all data objects that have the same parameters as specified
-            zenlelixCoefficienteAreaEsternaTabMil Coefficiente = (zenlelixCoefficienteAreaEsternaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM,
+            csiCoefficienteAreaEsternaTabMil Coefficiente = (csiCoefficienteAreaEsternaTabMil)component.getObject((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM,
                                                                                                                   "Descrizione", Descrizione, "Tipo", Tipo);
             if (Object.Equals(Coefficiente, null))
             {
                 //Create new coefficient if there are no coeff with same info
-                Coefficiente = new zenlelixCoefficienteAreaEsternaTabMil(component);
+                Coefficiente = new csiCoefficienteAreaEsternaTabMil(component);
                 Coefficiente.createDataRow();
                 Coefficiente.setDefault();
                 Coefficiente.Descrizione = Descrizione;
@@ -571,20 +571,20 @@ namespace selbeZa
         /// </summary>
         public double getCoeffAreaEsterna(string tipo, string descrizione)
         {
-            zenlelixDataRow row = component.getZenlelixDataRow((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM, "Tipo", tipo, "Descrizione", descrizione);
+            csiDataRow row = component.getCsiDataRow((int)ObjectType.OBJECT_COEFFICIENTIAREAESTERNATM, "Tipo", tipo, "Descrizione", descrizione);
             if (!Object.Equals(row, null)) return row.getD("Valore");
             return 0;
         }
 
         public double getCoeffVano(string tipo, string descrizione)
         {
-            zenlelixDataRow row = component.getZenlelixDataRow((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, "Tipo", tipo, "Descrizione", descrizione);
+            csiDataRow row = component.getCsiDataRow((int)ObjectType.OBJECT_COEFFICIENTIVANOTM, "Tipo", tipo, "Descrizione", descrizione);
             if (!Object.Equals(row, null)) return row.getD("Valore");
             return 0;
         }
         public double getCoeffUnità(string tipo, string descrizione)
         {
-            zenlelixDataRow row = component.getZenlelixDataRow((int)ObjectType.OBJECT_COEFFICIENTIUNITATM, "Tipo", tipo, "Descrizione", descrizione);
+            csiDataRow row = component.getCsiDataRow((int)ObjectType.OBJECT_COEFFICIENTIUNITATM, "Tipo", tipo, "Descrizione", descrizione);
             if (!Object.Equals(row, null)) return row.getD("Valore");
             return 0;
         }
@@ -592,12 +592,12 @@ namespace selbeZa
         /// An outdoor area has a single factor, so its global coefficient equals its use
         /// coefficient. Example: "Area verde" gives 0.1.
         /// </summary>
-        public void calcCoeffAreaEsterna(zenlelixAreaEsterna area)
+        public void calcCoeffAreaEsterna(csiAreaEsterna area)
         {
             area.CoeffUtilizzazione = getCoeffAreaEsterna("Utilizzazione", area.Utilizzazione);
             area.CoeffGlobale = area.CoeffUtilizzazione;
         }
-        public void calcCoeffUnita(zenlelixUnitaImmobiliare unità)
+        public void calcCoeffUnita(csiUnitaImmobiliare unità)
         {
             unità.CoeffFunzionalità = getCoeffUnità("Funzionalità", unità.Funzionalità);
             unità.CoeffDestinazione = getCoeffUnità("Destinazione", unità.Destinazione);
@@ -608,7 +608,7 @@ namespace selbeZa
             unità.CoeffGlobale = unità.CoeffFunzionalità * unità.CoeffDestinazione * unità.CoeffPiano;
         }
 
-        public void calcCoeffVano(zenlelixVano vano)
+        public void calcCoeffVano(csiVano vano)
         {
             // Room coefficients are computed only when the unit coefficient table is not empty.
             // Otherwise the room keeps its existing values.
@@ -630,7 +630,7 @@ namespace selbeZa
         /// </summary>
         public bool isMultiModel()
         {
-            return component.GetType().Name.Equals("zenlelixMultiComponent");
+            return component.GetType().Name.Equals("csiMultiComponent");
         }
         /// <summary>
         /// Recomputes coefficients for every room and unit and reports missing attributes as
@@ -648,32 +648,32 @@ namespace selbeZa
             int num = component.getDataCount((int)ObjectType.OBJECT_UNITA_IMMOBILIARI);
             if (num == 0)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti unità immobiliari!");
+                csiActionCommand.ShowMessage(component, this, "Non sono presenti unità immobiliari!");
                 return false;
             }
             int nvani = component.getDataCount((int)ObjectType.OBJECT_VANO);
             if (nvani == 0)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti vani!");
+                csiActionCommand.ShowMessage(component, this, "Non sono presenti vani!");
                 return false;
             }
             for (int i = 1; i <= nvani; i++)
             {
-                zenlelixVano v = (zenlelixVano)component.getObject((int)ObjectType.OBJECT_VANO, i);
+                csiVano v = (csiVano)component.getObject((int)ObjectType.OBJECT_VANO, i);
                 calcCoeffVano(v);
 
                 if (v.Luminosità.Equals("(non assegnato)"))
-                    component.addWarning("Al vano " + v.Nome + " non è stata assegnata la luminosità", v.zenlelixType(), v.ID);
+                    component.addWarning("Al vano " + v.Nome + " non è stata assegnata la luminosità", v.csiType(), v.ID);
                 if (v.Orientamento.Equals("(non assegnato)"))
-                    component.addWarning("Al vano " + v.Nome + " non è stato assegnato l'orientamento", v.zenlelixType(), v.ID);
+                    component.addWarning("Al vano " + v.Nome + " non è stato assegnato l'orientamento", v.csiType(), v.ID);
                 if (v.Prospetto.Equals("(non assegnato)"))
-                    component.addWarning("Al vano " + v.Nome + " non è stato assegnato il prospetto", v.zenlelixType(), v.ID);
+                    component.addWarning("Al vano " + v.Nome + " non è stato assegnato il prospetto", v.csiType(), v.ID);
                 if (v.AltezzaInterna.Equals("(non assegnato)"))
-                    component.addWarning("Al vano " + v.Nome + " non è stato assegnato l'altezza interna", v.zenlelixType(), v.ID);
+                    component.addWarning("Al vano " + v.Nome + " non è stato assegnato l'altezza interna", v.csiType(), v.ID);
                 if (v.Utilizzazione.Equals("(non assegnato)"))
-                    component.addWarning("Al vano " + v.Nome + " non è stata assegnata l'utilizzazione", v.zenlelixType(), v.ID);
+                    component.addWarning("Al vano " + v.Nome + " non è stata assegnata l'utilizzazione", v.csiType(), v.ID);
                 if (v.getSuperficie() == 0)
-                    component.addWarning("Il vano " + v.Nome + " ha una superficie nulla", v.zenlelixType(), v.ID);
+                    component.addWarning("Il vano " + v.Nome + " ha una superficie nulla", v.csiType(), v.ID);
 
                 // Progress covers rooms and then units on a single 0–100 scale. Example: 40 rooms
                 // and 10 units give 20 at room 10, and 80 when the rooms finish.
@@ -682,18 +682,18 @@ namespace selbeZa
             }
             for (int i = 1; i <= num; i++)
             {
-                zenlelixUnitaImmobiliare u = (zenlelixUnitaImmobiliare)component.getObject((int)ObjectType.OBJECT_UNITA_IMMOBILIARI, i);
+                csiUnitaImmobiliare u = (csiUnitaImmobiliare)component.getObject((int)ObjectType.OBJECT_UNITA_IMMOBILIARI, i);
                 calcCoeffUnita(u);
 
                 if (u.Funzionalità.Equals("(non assegnato)"))
-                    component.addWarning("All'unità " + u.Nome + " non è stata assegnata la funzionalità", u.zenlelixType(), u.ID);
+                    component.addWarning("All'unità " + u.Nome + " non è stata assegnata la funzionalità", u.csiType(), u.ID);
                 if (u.PosizionePiano.Equals("(non assegnato)"))
-                    component.addWarning("All'unità " + u.Nome + " non è stata assegnata la posizione del piano", u.zenlelixType(), u.ID);
+                    component.addWarning("All'unità " + u.Nome + " non è stata assegnata la posizione del piano", u.csiType(), u.ID);
                 if (u.Destinazione.Equals("(non assegnato)"))
-                    component.addWarning("All'unità " + u.Nome + " non è stata assegnata la destinazione", u.zenlelixType(), u.ID);
+                    component.addWarning("All'unità " + u.Nome + " non è stata assegnata la destinazione", u.csiType(), u.ID);
                 // Warns only when a unit has no rooms and also has no outdoor areas.
                 if (u.getNumVani() == 0 && (Object.Equals(u.AreeEsterne, null) || u.AreeEsterne.Equals("")))
-                    component.addWarning("L'unità " + u.Nome + " non ha alcun vano o pertinenza assegnati", u.zenlelixType(), u.ID);
+                    component.addWarning("L'unità " + u.Nome + " non ha alcun vano o pertinenza assegnati", u.csiType(), u.ID);
 
                 component.executeProcess = Convert.ToInt16((Convert.ToDouble(nvani + i) / ((double)nvani + (double)num)) * 100);
                 component.executeProcessLabel = "Unità " + i.ToString() + "/" + num.ToString();
@@ -715,7 +715,7 @@ namespace selbeZa
             List<string> table_names = new List<string>();
             if (!check())
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Effettuare prima il check per verificare la correttezza del modello!");
+                csiActionCommand.ShowMessage(component, this, "Effettuare prima il check per verificare la correttezza del modello!");
                 return false;
             }
             //
@@ -727,12 +727,12 @@ namespace selbeZa
 
             if (nedifici == 0)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Non è presente alcun edificio!");
+                csiActionCommand.ShowMessage(component, this, "Non è presente alcun edificio!");
                 return false;
             }
             if (nVani == 0)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti vani!");
+                csiActionCommand.ShowMessage(component, this, "Non sono presenti vani!");
                 return false;
             }
 
@@ -748,13 +748,13 @@ namespace selbeZa
             component.executeProcessLabel = "Aggiunta tabelle";
             // Only tables whose "Attiva" field is "true" take part. When the lookup returns null
             // the calculation stops with a message.
-            zenlelixObject[] C = component.getObjects((int)ObjectType.OBJECT_TABMIL_TABELLA, "Attiva", "true");
+            csiObject[] C = component.getObjects((int)ObjectType.OBJECT_TABMIL_TABELLA, "Attiva", "true");
             if (C != null)
             {
                 for (int i = 1; i <= C.Length; i++)
                 {
                     if (Object.Equals(C[i - 1], null)) continue;
-                    zenlelixTabellaTabMil t = (zenlelixTabellaTabMil)C[i - 1];
+                    csiTabellaTabMil t = (csiTabellaTabMil)C[i - 1];
 
                     // A name is recorded before the type is examined, so positions in table_names
                     // follow the order of the active tables. Combined tables refer to earlier
@@ -778,7 +778,7 @@ namespace selbeZa
                         double check = t.PercSupRadiante + t.PercVolume + t.PercDistanzaImpianto + t.PercSupInterna;
                         if (check != 100)
                         {
-                            zenlelixActionCommand.ShowMessage(component, this, "La tabella di condizionamento deve avere una percentuale totale pari a 100");
+                            csiActionCommand.ShowMessage(component, this, "La tabella di condizionamento deve avere una percentuale totale pari a 100");
                             return false;
                         }
                         tabmil.addTabellaCondizionamento(t.Nome, t.PercSupRadiante, t.PercVolume, t.PercDistanzaImpianto, t.PercSupInterna);
@@ -789,7 +789,7 @@ namespace selbeZa
                         double check = t.PercTabella1 + t.PercTabella2;
                         if (check != 100)
                         {
-                            zenlelixActionCommand.ShowMessage(component, this, "La tabella combinata deve avere una percentuale totale pari a 100");
+                            csiActionCommand.ShowMessage(component, this, "La tabella combinata deve avere una percentuale totale pari a 100");
                             return false;
                         }
                         // Table references are 1-based positions in table_names. IndexOf gives -1
@@ -801,7 +801,7 @@ namespace selbeZa
             }
             else
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Non è presente alcuna tabella");
+                csiActionCommand.ShowMessage(component, this, "Non è presente alcuna tabella");
                 return false;
             }
             C = null;
@@ -814,7 +814,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= C.Length; i++)
                 {
-                    zenlelixUnitaImmobiliare unit = (zenlelixUnitaImmobiliare)C[i - 1];
+                    csiUnitaImmobiliare unit = (csiUnitaImmobiliare)C[i - 1];
                     // recalc refreshes the unit's derived fields before they are read by addUnità.
                     unit.recalc("");
 
@@ -833,7 +833,7 @@ namespace selbeZa
                             if (name.StartsWith("AreaEsterna.")) name = name.Substring(12);
                             else continue;
 
-                            zenlelixDataRow row = component.getZenlelixDataRow((int)ObjectType.OBJECT_AREAESTERNA, "AreaEsterna", "Nome", name);
+                            csiDataRow row = component.getCsiDataRow((int)ObjectType.OBJECT_AREAESTERNA, "AreaEsterna", "Nome", name);
                             // A missing area row is skipped without a warning.
                             if (Object.Equals(row, null)) continue;
                             string utilizzazione = row.get("Utilizzazione");
@@ -860,18 +860,18 @@ namespace selbeZa
                 component.executeProcessLabel = "Aggiunta vano(" + i.ToString() + ")";
 
                 // Legge i dati del vano
-                zenlelixVano vano = (zenlelixVano)component.getObject((int)ObjectType.OBJECT_VANO, i, true);
+                csiVano vano = (csiVano)component.getObject((int)ObjectType.OBJECT_VANO, i, true);
                 vano.recalc("");
 
                 // The room's fields are read from its data row by position i, the same position
                 // used for getObject above.
-                zenlelixDataRow row = component.getZenlelixDataRow((int)ObjectType.OBJECT_VANO, i, "Vano");
+                csiDataRow row = component.getCsiDataRow((int)ObjectType.OBJECT_VANO, i, "Vano");
                 string vname = row.get("Nome");
                 string vtipo = row.get("Tipo");
                 string uname = row.get("Unita");
                 string plname = row.get("Piano");
 
-                zenlelixDataRow UInRow = component.getZenlelixDataRow((int)ObjectType.OBJECT_UNITA_IMMOBILIARI, "UnitaImmobiliare", "Nome", uname);
+                csiDataRow UInRow = component.getCsiDataRow((int)ObjectType.OBJECT_UNITA_IMMOBILIARI, "UnitaImmobiliare", "Nome", uname);
                 // A room whose unit or floor cannot be found by name is reported as a warning and
                 // left out of the calculation.
                 if (Object.Equals(UInRow, null))
@@ -880,7 +880,7 @@ namespace selbeZa
                     continue;
                 }
 
-                zenlelixDataRow plRow = component.getZenlelixDataRow((int)ObjectType.OBJECT_BUILD_PIANO, "Piano", "Nome", plname);
+                csiDataRow plRow = component.getCsiDataRow((int)ObjectType.OBJECT_BUILD_PIANO, "Piano", "Nome", plname);
                 // Controlla che il vano possegga un piano
                 if (Object.Equals(plRow, null))
                 {
@@ -938,7 +938,7 @@ namespace selbeZa
             Log.add("#TABELLA MILLESIMI VANI");
             for (int i = 1; i <= tabmil.vaniM.Count; i++)
             {
-                zenlelixVanoTabMil vm = new zenlelixVanoTabMil(component);
+                csiVanoTabMil vm = new csiVanoTabMil(component);
                 vm.createDataRow();
                 vm.setDefault();
                 vm.Nome = tabmil.vaniM[i - 1].name;
@@ -960,7 +960,7 @@ namespace selbeZa
             Log.add("#TABELLA MILLESIMI UNITA'");
             for (int i = 1; i <= tabmil.unitaM.Count; i++)
             {
-                zenlelixUnitaTabMil u = new zenlelixUnitaTabMil(component);
+                csiUnitaTabMil u = new csiUnitaTabMil(component);
                 u.createDataRow();
                 u.setDefault();
                 u.Nome = tabmil.unitaM[i - 1].name;
@@ -1092,7 +1092,7 @@ namespace selbeZa
         {
             string rootPath = component.getOutputPath();
             string template = rootPath + component.getModelExt().Substring(1) + "\\object.Template." + index.ToString() + ".docx";
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
 
             switch (index)
             {
@@ -1113,9 +1113,9 @@ namespace selbeZa
         public string printDocumentDescrizioneUnitàImmobiliari(string template, int mode)
         {
             // Crea il documento di output
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "UnitàImmobiliare", 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiPrintDocument pd = new csiPrintDocument(component, "UnitàImmobiliare", 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.open(template);
@@ -1152,7 +1152,7 @@ namespace selbeZa
             }
 
             // Ripercorri le tabelle delle singole unità
-            zenlelixObject[] C;
+            csiObject[] C;
             C = component.getObjects((int)ObjectType.OBJECT_TABMIL_TABELLA);
             if (C != null && C.Length != 0)
             {
@@ -1160,19 +1160,19 @@ namespace selbeZa
                 // consecutive even when tables are inactive or skipped.
                 for (int i = 1, n = 1; i <= C.Length; i++)
                 {
-                    zenlelixTabellaTabMil t = (zenlelixTabellaTabMil)C[i - 1] as zenlelixTabellaTabMil;
+                    csiTabellaTabMil t = (csiTabellaTabMil)C[i - 1] as csiTabellaTabMil;
                     if (t.Attiva == true)
                     {
                         // The template comes from the first per-unit result object. If there are
                         // no results, every table is skipped.
-                        zenlelixUnitaTabMil unitaTemp = (zenlelixUnitaTabMil)(component.getObject((int)ObjectType.OBJECT_TABMIL_MILLESIMI_UNITA));
+                        csiUnitaTabMil unitaTemp = (csiUnitaTabMil)(component.getObject((int)ObjectType.OBJECT_TABMIL_MILLESIMI_UNITA));
                         if (unitaTemp == null) continue;
                         string template = unitaTemp.getDataListTemplate(0);
                         if (template == "") continue;
 
                         // Crea il documento di output
-                        zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "UnitaTabMil", 1);
-                        pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                        csiPrintDocument pd = new csiPrintDocument(component, "UnitaTabMil", 1);
+                        pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
                         // The filter keeps only result rows of this table. Single quotes in the
                         // name are doubled so the name stays one quoted literal.
                         pd.Filters.Add((int)ObjectType.OBJECT_TABMIL_MILLESIMI_UNITA, "Tabella='" + (t.Nome ?? "").Replace("'", "''") + "'");
@@ -1207,9 +1207,9 @@ namespace selbeZa
         public string printDocumentTabelleMillesimali(string template, int mode)
         {
             // Crea il documento di output
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "UnitàImmobiliare", 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiPrintDocument pd = new csiPrintDocument(component, "UnitàImmobiliare", 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.setProcess(20);
@@ -1233,9 +1233,9 @@ namespace selbeZa
         public string printDocumentTabelleMillesimaliR(string template, int mode)
         {
             // Crea il documento di output
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "UnitàImmobiliare", 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiPrintDocument pd = new csiPrintDocument(component, "UnitàImmobiliare", 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.setProcess(20);
@@ -1261,10 +1261,10 @@ namespace selbeZa
         {
             // The report is built from the first calculation object in the component, not
             // necessarily this instance.
-            zenlelixCalcoloTabMil zenlelixObj = (zenlelixCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, zenlelixObj.objectName(), 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiCalcoloTabMil csiObj = (csiCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
+            csiPrintDocument pd = new csiPrintDocument(component, csiObj.objectName(), 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.open(template);
@@ -1289,10 +1289,10 @@ namespace selbeZa
         //Funione per la stampa del documento definizione tabelle millesimi
         public string printDefinizioneTabelleMillesimi(string template, int mode)
         {
-            zenlelixCalcoloTabMil zenlelixObj = (zenlelixCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, zenlelixObj.objectName(), 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiCalcoloTabMil csiObj = (csiCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
+            csiPrintDocument pd = new csiPrintDocument(component, csiObj.objectName(), 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.open(template);
@@ -1319,10 +1319,10 @@ namespace selbeZa
         //Funzione per la stampa del documento definiziona coefficienti
         public string printDefinizioneCoefficienti(string template, int mode)
         {
-            zenlelixCalcoloTabMil zenlelixObj = (zenlelixCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, zenlelixObj.objectName(), 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiCalcoloTabMil csiObj = (csiCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
+            csiPrintDocument pd = new csiPrintDocument(component, csiObj.objectName(), 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.open(template);
@@ -1347,10 +1347,10 @@ namespace selbeZa
         //Funzione per la stampa del documento relazione calcolo superfici virtuali
         public string printRelazioneCalcoloSuperficiVirtuali(string template, int mode)
         {
-            zenlelixCalcoloTabMil zenlelixObj = (zenlelixCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, zenlelixObj.objectName(), 1);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            if (mode == 1) pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiCalcoloTabMil csiObj = (csiCalcoloTabMil)component.getObject((int)ObjectType.OBJECT_TABMIL_CALCOLO, 1);
+            csiPrintDocument pd = new csiPrintDocument(component, csiObj.objectName(), 1);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == 1) pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             if (pd.open(template) == false) return "";
             //Espande i blocchi
             pd.open(template);

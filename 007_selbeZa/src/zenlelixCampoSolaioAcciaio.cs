@@ -10,21 +10,21 @@ namespace selbeZa
     /// assigned typology and its "profilato" profile, and the position and orientation properties
     /// are hidden.
     /// </summary>
-    public class zenlelixCampoSolaioAcciaio : zenlelixCampoSolaio
+    public class csiCampoSolaioAcciaio : csiCampoSolaio
     {
         #region Costruttore, inizializzazione, descrizione
         /// <summary>
         /// This constructor skips init(). add() relies on it and runs createDataRow and setDefault
         /// itself.
         /// </summary>
-        public zenlelixCampoSolaioAcciaio(zenlelixComponent component) : base(component)
+        public csiCampoSolaioAcciaio(csiComponent component) : base(component)
         {
         }
-        public zenlelixCampoSolaioAcciaio(zenlelixComponent component, int index) : base(component, index)
+        public csiCampoSolaioAcciaio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCampoSolaioAcciaio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCampoSolaioAcciaio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -42,7 +42,7 @@ namespace selbeZa
         {
             return Nome;
         }
-        public override int zenlelixType() { return 559; }
+        public override int csiType() { return 559; }
         public override bool isSingle() { return true; }
         #endregion
 
@@ -127,9 +127,9 @@ namespace selbeZa
         {
             double peso = 0.2;
             double It = 0.0;
-            zenlelixTipologia tip = getTipologia();
+            csiTipologia tip = getTipologia();
             if (object.Equals(tip, null)) return peso;
-            zenlelixTipologia prof = component.getTipologia(tip.getParameterS("profilato"), true);
+            csiTipologia prof = component.getTipologia(tip.getParameterS("profilato"), true);
             if (object.Equals(prof, null)) return peso;
             It = tip.getParameter("trave_It") / 100; // cm to m
             if (It > 0.0) peso = prof.Peso*9.81/1000 / It; // kg/m to kN/m
@@ -143,13 +143,13 @@ namespace selbeZa
         public override void createAnalisiCarichi(string tipo) 
         {
             // carichi portanti
-            component.clearData(199, "Link", zenlelixCaricoElementare.LinkDefault);
+            component.clearData(199, "Link", csiCaricoElementare.LinkDefault);
             // carichi permanenti
-            zenlelixTipologia tip = getTipologia();
+            csiTipologia tip = getTipologia();
             // pavimentazione
-            zenlelixCaricoElementare.add(component, "pavimentazione", 0.40, zenlelixCaricoElementare.LinkDefault);
+            csiCaricoElementare.add(component, "pavimentazione", 0.40, csiCaricoElementare.LinkDefault);
             // malta di allettamento
-            zenlelixCaricoElementare.add(component, "malta di allettamento 2cm a 19kN/mc", 0.38, zenlelixCaricoElementare.LinkDefault);
+            csiCaricoElementare.add(component, "malta di allettamento 2cm a 19kN/mc", 0.38, csiCaricoElementare.LinkDefault);
             // su tavellonature in laterizio
             if (tip != null)
             {
@@ -161,21 +161,21 @@ namespace selbeZa
                     double tav_ps = tip.getParameter("tav_ps") / 100; ;
                     double cls_ps = tip.getParameter("cls_ps") / 100; ;
                     // tavelloni
-                    zenlelixCaricoElementare.add(component, "tavelloni " + tav_h.ToString() + "cm a " + tav_ps.ToString() + "kN/mc", tav_h / 100.0 * tav_ps, zenlelixCaricoElementare.LinkDefault);
+                    csiCaricoElementare.add(component, "tavelloni " + tav_h.ToString() + "cm a " + tav_ps.ToString() + "kN/mc", tav_h / 100.0 * tav_ps, csiCaricoElementare.LinkDefault);
                     double cls_h = tip.Forma2D.getLarghezza(uSdM_L.m) - tav_h;
                     if (cls_h > 0.0)
                     {
                         // cls alleggerito
-                        zenlelixCaricoElementare.add(component, "cls alleggerito " + cls_h.ToString() + "cm a " + cls_ps.ToString() + "kN/mc", cls_h / 100.0 * cls_ps, zenlelixCaricoElementare.LinkDefault);
+                        csiCaricoElementare.add(component, "cls alleggerito " + cls_h.ToString() + "cm a " + cls_ps.ToString() + "kN/mc", cls_h / 100.0 * cls_ps, csiCaricoElementare.LinkDefault);
                     }
                 }
             }
             // intonaco
-            zenlelixCaricoElementare.add(component, "intonaco 1.5cm a 19kN/mc", 0.285, zenlelixCaricoElementare.LinkDefault);
+            csiCaricoElementare.add(component, "intonaco 1.5cm a 19kN/mc", 0.285, csiCaricoElementare.LinkDefault);
         }
         public override double[] getDimCalcSezione()
         {
-            zenlelixTipologia tip = getTipologia();
+            csiTipologia tip = getTipologia();
             return new double[] { tip.Forma2D.getLarghezza(uSdM_L.m), tip.getParameter("trave_It"), tip.Forma2D.getLunghezza(uSdM_L.m), 0.0 };
         }
         /// <summary>
@@ -184,8 +184,8 @@ namespace selbeZa
         /// </summary>
         public override double[] getDimDrawSezione()
         {
-            zenlelixTipologia tip = getTipologia();
-            zenlelixTipologia prof = component.getTipologia(tip.getParameterS("profilato"), true);
+            csiTipologia tip = getTipologia();
+            csiTipologia prof = component.getTipologia(tip.getParameterS("profilato"), true);
             if (prof == null) return null;
             return new double[] { prof.Forma2D.getLarghezza(uSdM_L.m), tip.getParameter("trave_It"), prof.Forma2D.getLunghezza(uSdM_L.m), 0.0, tip.getParameter("tav_h") };
         }
@@ -194,24 +194,24 @@ namespace selbeZa
         /// Order matters: the data row must exist before setDefault writes into it, and the object
         /// is registered with the component last.
         /// </summary>
-        public static zenlelixCampoSolaioAcciaio add(zenlelixComponent component)
+        public static csiCampoSolaioAcciaio add(csiComponent component)
         {
-            zenlelixCampoSolaioAcciaio elm = new zenlelixCampoSolaioAcciaio(component);
+            csiCampoSolaioAcciaio elm = new csiCampoSolaioAcciaio(component);
             elm.createDataRow();
             elm.setDefault();
             component.addNewObject(elm);
             return elm;
         }
         #region Disegni
-        public override void drawSezioneTrasversale(zenlelixDrawMode mode)
+        public override void drawSezioneTrasversale(csiDrawMode mode)
         {
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
             double L = geometry.calcDim(loadCoords(mode.drawmode))[0];
             mode.view.setTooltip(objectName() + Nome);
-            mode.view.setLink(zenlelixType(), ID);
+            mode.view.setLink(csiType(), ID);
             // space = 4, dashed = 2, continua = 1
             double pen_w = mode.cadView().getPenWidth();
-            mode.cadView().polyline3DStart(zenlelixColor.byLayer, "VUOTO", 4);
+            mode.cadView().polyline3DStart(csiColor.byLayer, "VUOTO", 4);
             mode.cadView().polyline3DAdd(rif.x + getX(mode.drawmode) + 0.0, 0.0, 0.0);
             mode.cadView().polyline3DAdd(rif.x + getX(mode.drawmode) + L, 0.0, 0.0);
             mode.cadView().polyline3DAdd(rif.x + getX(mode.drawmode) + L, H, 0.0);

@@ -10,19 +10,19 @@ namespace selbeZa
 /// Timber floor field. Its geometry is read from the assigned tipologia parameters, and only one
 /// instance exists per project.
 /// </summary>
-public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio 
+public class csiCampoSolaioLegno : csiCampoSolaio 
 {
     #region START_EDITABLE
 
-    public zenlelixCampoSolaioLegno(zenlelixComponent component)	: base(component)
+    public csiCampoSolaioLegno(csiComponent component)	: base(component)
 	{}
 
-	public zenlelixCampoSolaioLegno(zenlelixComponent component, int index)	: base(component, index)
+	public csiCampoSolaioLegno(csiComponent component, int index)	: base(component, index)
 	{
 		init();
 	}
 
-	public zenlelixCampoSolaioLegno(zenlelixComponent component, int index, bool bInit): base(component, index)
+	public csiCampoSolaioLegno(csiComponent component, int index, bool bInit): base(component, index)
 	{
 		if (bInit) init();
 	}
@@ -52,9 +52,9 @@ public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio
         return Nome;
     }
 
-    public override int zenlelixType()
+    public override int csiType()
     {
-        return (int)zenlelixTypeManager.ot_type.CAMPO_LEGNO;
+        return (int)csiTypeManager.ot_type.CAMPO_LEGNO;
     }
 
     public override bool isSingle()
@@ -110,12 +110,12 @@ public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio
     /// </summary>
     public override void createAnalisiCarichi(string tipo)
     {
-        component.clearData((int)zenlelixTypeManager.ot_type.CARICO_ELEMENTARE, "Link", zenlelixCaricoElementare.LinkDefault);
+        component.clearData((int)csiTypeManager.ot_type.CARICO_ELEMENTARE, "Link", csiCaricoElementare.LinkDefault);
 
         this.getTipologia();
 
-        zenlelixCaricoElementare.add(component, "pavimentazione", 0.4, zenlelixCaricoElementare.LinkDefault);
-        zenlelixCaricoElementare.add(component, "intonaco 1.5cm a 19kN/mc", 0.285, zenlelixCaricoElementare.LinkDefault);
+        csiCaricoElementare.add(component, "pavimentazione", 0.4, csiCaricoElementare.LinkDefault);
+        csiCaricoElementare.add(component, "intonaco 1.5cm a 19kN/mc", 0.285, csiCaricoElementare.LinkDefault);
     }
 
     /// <summary>
@@ -124,7 +124,7 @@ public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio
     /// </summary>
     public override double[] getDimCalcSezione()
     {
-		zenlelixTipologia tipologia = getTipologia();
+		csiTipologia tipologia = getTipologia();
 		return new double[] {
 			(double)tipologia.getParameter("trave_h"), 
 			(double)tipologia.getParameter("trave_It"), 
@@ -139,7 +139,7 @@ public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio
     /// </summary>
     public override double[] getDimDrawSezione()
     {
-		zenlelixTipologia tipologia = getTipologia();
+		csiTipologia tipologia = getTipologia();
 		return new double[] {
 			(double)tipologia.getParameter("trave_h"), 
 			(double)tipologia.getParameter("trave_It"), 
@@ -155,9 +155,9 @@ public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio
     /// The data row is created before setDefault so that the defaults have a row to be written
     /// into. The object is registered only after it is initialised.
     /// </summary>
-    public static zenlelixCampoSolaioLegno add(zenlelixComponent component)
+    public static csiCampoSolaioLegno add(csiComponent component)
 	{
-		zenlelixCampoSolaioLegno campo = new zenlelixCampoSolaioLegno(component);
+		csiCampoSolaioLegno campo = new csiCampoSolaioLegno(component);
 		campo.createDataRow();
 		campo.setDefault();
 		component.addNewObject(campo);
@@ -204,19 +204,19 @@ public class zenlelixCampoSolaioLegno : zenlelixCampoSolaio
     /// = 1, L = 4 gives corners at x = 1 and x = 5. The pen width is saved first and restored at
     /// the end.
     /// </summary>
-    public override void drawSezioneTrasversale(zenlelixDrawMode mode)
+    public override void drawSezioneTrasversale(csiDrawMode mode)
     {
         //Localizzazione nel DXF.
-        zenlelixRifInfo rif0 = this.getRif();
+        csiRifInfo rif0 = this.getRif();
 
         double L = geometry.calcDim(loadCoords(mode.drawmode))[0];
 
         mode.view.setTooltip(this.objectName() + Nome);
-        mode.view.setLink(zenlelixType(), ID);
+        mode.view.setLink(csiType(), ID);
 
         // Misuro la penna, imposto il colore e abbasso lo spessore
         double store = mode.cadView().getPenWidth();
-        mode.cadView().polyline3DStart(zenlelixColor.foreground, "VUOTO", 4);
+        mode.cadView().polyline3DStart(csiColor.foreground, "VUOTO", 4);
         mode.cadView().polyline3DAdd(rif0.x + X + 0, 0, 0);
         mode.cadView().polyline3DAdd(rif0.x + X + L, 0, 0);
         mode.cadView().polyline3DAdd(rif0.x + X + L, H, 0);

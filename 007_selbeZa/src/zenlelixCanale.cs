@@ -9,19 +9,19 @@ namespace selbeZa
     /// <summary>
     /// Classe di accesso ai dati della tabella Canale
     /// </summary>
-    public class zenlelixCanale : zenlelixEMTFluido
+    public class csiCanale : csiEMTFluido
     {
         public sezIdr sez = null;
         private const string catDatiQPioggia = "D) Dati portata di pioggia";
         public static string[] _ListofCategorie;
 
         #region create+init
-        public zenlelixCanale(zenlelixComponent component) : base(component) { }
-        public zenlelixCanale(zenlelixComponent component, int index) : base(component, index)
+        public csiCanale(csiComponent component) : base(component) { }
+        public csiCanale(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCanale(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCanale(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -38,17 +38,17 @@ namespace selbeZa
             base.setDefault();
             // Defaults are copied from the template object of this type before a new name is
             // assigned.
-            copyFrom(component.getObject(zenlelixType())); //Initialize from empty tipologia
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType())); //Initialize from empty tipologia
+            Nome = component.getNextName(csiType(), "");
         }
         #endregion
         #region Funzionalità di base
         public override string objectName() { return "Canale"; }
         public override string objectListName() { return "Canali"; }
-        public override int zenlelixType() { return 127; }
+        public override int csiType() { return 127; }
         
         public override int getIcon(int mode) { return 1220; }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string tooltip = "Canale " + Nome + "\n";
             string ext = getExt();
@@ -101,38 +101,38 @@ namespace selbeZa
         /// ritorna la funzione di controllo dell'oggetto
         /// </summary>
         /// <returns></returns>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            zenlelixCheck check = base.getCheck(mode);
+            csiCheck check = base.getCheck(mode);
             if (!check.bResult) return check;
             else if (mode == checkMode.verify && pendenza == 0)
             {
-                return zenlelixCheck.getFalse("Pendenza nulla");
+                return csiCheck.getFalse("Pendenza nulla");
             }
             else if (mode == checkMode.chart)
             {
                 // A chart needs both a roughness and a computed slope. Either one at zero blocks
                 // it.
-                if (K == 0) return zenlelixCheck.getFalse("Scabrezza non assegnata");
-                else if (pendenza_calc == 0) return zenlelixCheck.getFalse("Pendenza nulla");
-                else return zenlelixCheck.getTrue();
+                if (K == 0) return csiCheck.getFalse("Scabrezza non assegnata");
+                else if (pendenza_calc == 0) return csiCheck.getFalse("Pendenza nulla");
+                else return csiCheck.getTrue();
             }
             else
-                return zenlelixCheck.getTrue();
+                return csiCheck.getTrue();
         }
         public override bool HasEtichette()
         {
             return true;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCanale zenlelix = (zenlelixCanale)zenlelixObj;
-            Categoria = zenlelix.Categoria;
-            Ac = zenlelix.Ac;
-            Phi = zenlelix.Phi;
-            Wp = zenlelix.Wp;
+            base.copyFrom(csiObj);
+            csiCanale csi = (csiCanale)csiObj;
+            Categoria = csi.Categoria;
+            Ac = csi.Ac;
+            Phi = csi.Phi;
+            Wp = csi.Wp;
         }
         public override List<int> getTipoElementiInterni()
         {
@@ -166,7 +166,7 @@ namespace selbeZa
             List<string> ret = new List<string>();
             ret.AddRange(new string[] { "Crea con quota iniziale e pendenza", "Crea con quota iniziale e finale", "Crea parallela al terreno" });
             // Creation from polylines is offered only in that task mode and in draw mode 0.
-            if (zenlelixTaskManager.isEI() && drawmode == 0)
+            if (csiTaskManager.isEI() && drawmode == 0)
                 ret.AddRange(new string[] { "Crea da polilinee", "Crea da polilinee 3D" });
             return ret.ToArray();
         }
@@ -176,8 +176,8 @@ namespace selbeZa
         /// <returns></returns>
         public override sezAlveo[] getSezioniAlveo()
         {
-            if (zenlelixEMTrasporto.territorio == null)
-                zenlelixEMTrasporto.territorio = (zenlelixTerritorio)component.getTerritorio();
+            if (csiEMTrasporto.territorio == null)
+                csiEMTrasporto.territorio = (csiTerritorio)component.getTerritorio();
             List<sezAlveo> ret = new List<sezAlveo>();
 
             double L = lunghezza_calc;
@@ -185,7 +185,7 @@ namespace selbeZa
             // The channel is split into 100 equal reaches. For example, L = 250 m gives dL = 2.5
             // m.
             double dL = L / 100;
-            zenlelixTipologia tp = getTipologia();
+            csiTipologia tp = getTipologia();
             sezIdr idr = null;
             if (tp.Forma2D.Tipo.StartsWith("Rettangolare"))
                 idr = new sezRett(Nome, tp.Forma2D.getLunghezza(uSdM_L.m), tp.Forma2D.getAltezza(uSdM_L.m), 0, sezIdr.getFormulaPL("GS"), 70);
@@ -199,7 +199,7 @@ namespace selbeZa
             //Recupero la quota dell'ultimo punto
             point3D pt = getBasePoint();
             // The section is anchored at the terrain elevation of the base point.
-            double Zend = zenlelixEMTrasporto.territorio.getZ(pt.x, pt.y, uSdM.m, true);
+            double Zend = csiEMTrasporto.territorio.getZ(pt.x, pt.y, uSdM.m, true);
             point2D[] pini = idr.getPoints();
             List<point3D> l = new List<point3D>();
             foreach (point2D p in pini)
@@ -231,14 +231,14 @@ namespace selbeZa
         /// <param name="Name"></param>
         /// <param name="coords"></param>
         /// <returns></returns>
-        public static zenlelixCanale add(zenlelixComponent component, string Name, point3D[] coords)
+        public static csiCanale add(csiComponent component, string Name, point3D[] coords)
         {
-            zenlelixCanale newcan = new zenlelixCanale(component);
+            csiCanale newcan = new csiCanale(component);
             newcan.createDataRow();
             newcan.setDefault();
             // The requested name is used only when no channel already has it. Otherwise the
             // generated name from setDefault stays.
-            if (Equals(component.getObject(newcan.zenlelixType(), "Nome", Name), null))
+            if (Equals(component.getObject(newcan.csiType(), "Nome", Name), null))
                 newcan.Nome = Name;
 
             newcan.saveCoords(0, coords);
@@ -247,13 +247,13 @@ namespace selbeZa
             component.addNewObject(newcan);
             return newcan;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> l = base.getCommands();
+            Dictionary<string, csiActionCommand> l = base.getCommands();
             if (Equals(l, null))
-                l = new Dictionary<string, zenlelixActionCommand>();
+                l = new Dictionary<string, csiActionCommand>();
             #region "Definisci categorie"
-            zenlelixActionCommand menu = new zenlelixActionCommand(component, this);
+            csiActionCommand menu = new csiActionCommand(component, this);
             menu.cmd = 1;
             menu.ot_type = 3244;
             menu.title = "Definisci categorie";
@@ -265,32 +265,32 @@ namespace selbeZa
             l.Add(menu.title, menu);
             #endregion
             #region "Geometria"
-            menu = new zenlelixActionCommand(component, this); menu.cmd = 1; menu.bRO = true;
-            menu.ot_type = zenlelixType(); menu.objID = ID; menu.mode = 1;
+            menu = new csiActionCommand(component, this); menu.cmd = 1; menu.bRO = true;
+            menu.ot_type = csiType(); menu.objID = ID; menu.mode = 1;
             menu.title = "Geometria"; menu.icon = 1020;
             menu.bDataListView = true; menu.bNoObjAction = true;
             menu.bListAction = true;
             l.Add(menu.title, menu);
             #endregion
             #region "Dati Pioggia"
-            menu = new zenlelixActionCommand(component, this); menu.cmd = 1; menu.bRO = true;
-            menu.ot_type = zenlelixType(); menu.objID = ID; menu.mode = 2;
+            menu = new csiActionCommand(component, this); menu.cmd = 1; menu.bRO = true;
+            menu.ot_type = csiType(); menu.objID = ID; menu.mode = 2;
             menu.title = "Dati Pioggia"; menu.icon = 1029;
             menu.bDataListView = true; menu.bNoObjAction = true;
             menu.bListAction = true;
             l.Add(menu.title, menu);
             #endregion
             #region "Verifiche"
-            menu = new zenlelixActionCommand(component, this); menu.cmd = 1; menu.bRO = true;
-            menu.ot_type = zenlelixType(); menu.objID = ID; menu.mode = 3;
+            menu = new csiActionCommand(component, this); menu.cmd = 1; menu.bRO = true;
+            menu.ot_type = csiType(); menu.objID = ID; menu.mode = 3;
             menu.title = "Verifiche"; menu.icon = 1209;
             menu.bDataListView = true; menu.bNoObjAction = true;
             menu.bListAction = true;
             l.Add(menu.title, menu);
             #endregion
             #region "Scala di deflusso"
-            menu = new zenlelixActionCommand(component, this); menu.cmd = 12;
-            menu.ot_type = zenlelixType(); menu.objID = ID;
+            menu = new csiActionCommand(component, this); menu.cmd = 12;
+            menu.ot_type = csiType(); menu.objID = ID;
             menu.title = "Scala di Deflusso"; menu.icon = 250;
             menu.bDataEditView = true; menu.bCADView = true;
             l.Add(menu.title, menu);
@@ -300,7 +300,7 @@ namespace selbeZa
                 #region "Profilo corrente"
                 // The command number follows the ones already in the dictionary, so it does not
                 // collide with them.
-                menu = new zenlelixActionCommand(component, this); menu.cmd = l.Count + 1;
+                menu = new csiActionCommand(component, this); menu.cmd = l.Count + 1;
                 menu.bSend2obj = true; menu.ot_type = 3167; menu.icon = 248;
                 menu.title = "Profilo corrente"; menu.bDataEditView = true; menu.bDataListView = true;
                 menu.bCADView = true;
@@ -309,7 +309,7 @@ namespace selbeZa
             }
             return l;
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -345,27 +345,27 @@ namespace selbeZa
                 if (Equals(coords, null))
                     coords = loadCoords(0);
                 // When no territory is cached, the parent object is used as the terrain source.
-                if (Equals(zenlelixEMTrasporto.territorio, null))
-                    zenlelixEMTrasporto.territorio = (zenlelixTerritorio)(getParent());
-                double z1 = zenlelixEMTrasporto.territorio.getZ(coords[0].x, coords[0].y, uSdM.m), z2 = zenlelixEMTrasporto.territorio.getZ(coords[coords.Length - 1].x, coords[coords.Length - 1].y, uSdM.m);
+                if (Equals(csiEMTrasporto.territorio, null))
+                    csiEMTrasporto.territorio = (csiTerritorio)(getParent());
+                double z1 = csiEMTrasporto.territorio.getZ(coords[0].x, coords[0].y, uSdM.m), z2 = csiEMTrasporto.territorio.getZ(coords[coords.Length - 1].x, coords[coords.Length - 1].y, uSdM.m);
                 // These show the current depth below the terrain at each end, as the default
                 // answers for the prompts.
                 double dz1 = z1 - coords[0].z;
                 double dz2 = z2 - coords[coords.Length - 1].z;
                 string sZ1 = dz1.ToString("0.##");
                 string sZ2 = dz2.ToString("0.##");
-                sZ1 = zenlelixActionCommand.getInputNumber(component, this, "Q iniziale", "", sZ1);
+                sZ1 = csiActionCommand.getInputNumber(component, this, "Q iniziale", "", sZ1);
                 // An empty answer or a cancelled prompt ends the command with no change to coords
                 // or pendenza.
                 if (Equals(sZ1, null) || sZ1.Equals("")) return true;
-                sZ2 = zenlelixActionCommand.getInputNumber(component, this, "Q finale", "", sZ2);
+                sZ2 = csiActionCommand.getInputNumber(component, this, "Q finale", "", sZ2);
                 if (Equals(sZ2, null) || sZ2.Equals("")) return true;
                 if (!sZ1.Equals("") && !sZ2.Equals(""))
                 {
                     dz1 = Convert.ToDouble(sZ1);
                     dz2 = Convert.ToDouble(sZ2);
 
-                    z1 = zenlelixEMTrasporto.territorio.getZ(coords[0].x, coords[0].y, uSdM.m);
+                    z1 = csiEMTrasporto.territorio.getZ(coords[0].x, coords[0].y, uSdM.m);
                     double zm = z1 - dz1;
                     // dz1 and dz2 are depths below the terrain, so the slope is measured relative
                     // to the ground. For example, dz1 = 1.5, dz2 = 1.0 and Lunghezza = 100 give
@@ -377,7 +377,7 @@ namespace selbeZa
                     // vertices from it and from the new slope.
                     recalcQuote(zm);
                     if (sender.GetType().Name.Equals("edsCADView"))
-                        redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                        redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -392,7 +392,7 @@ namespace selbeZa
                     double testo = ((sez.getHTot()) * 0.5);
                     string shini;
                     shini = ExtConvert.ToString((double)testo);
-                    shini = zenlelixActionCommand.getInputNumber(component, this, "Inserire altezza iniziale", "[0.1;" + sez.getHTot().ToString() + "]", shini, 300);
+                    shini = csiActionCommand.getInputNumber(component, this, "Inserire altezza iniziale", "[0.1;" + sez.getHTot().ToString() + "]", shini, 300);
                     if (shini.Equals("") || shini.Equals("0")) return true;
                     testo = ExtConvert.ToDouble(shini);
                     if (testo >= sez.getHTot())
@@ -413,10 +413,10 @@ namespace selbeZa
                         component.clearData(3167);
                         foreach (PrfCor.DatiProfilo pr in p.results)
                         {
-                            zenlelixPrfCorData.add(component, pr.h, pr.E, pr.DE, pr.J, pr.Jm, pr.DS, pr.S, pr.Spinta);
+                            csiPrfCorData.add(component, pr.h, pr.E, pr.DE, pr.J, pr.Jm, pr.DS, pr.S, pr.Spinta);
                         }
                     }
-                    zenlelixActionCommand.ShowListEditor(component, this, 3167, key, true);
+                    csiActionCommand.ShowListEditor(component, this, 3167, key, true);
                 }
                 return true;
             }
@@ -430,7 +430,7 @@ namespace selbeZa
             {
                 // If the network start elevation cannot be resolved, the base implementation's
                 // value is used.
-                z = zenlelixParser.resolveD(component, "ReteDeflusso.Zini");
+                z = csiParser.resolveD(component, "ReteDeflusso.Zini");
             }
             catch { z = base.getZini(); }
             return z;
@@ -441,18 +441,18 @@ namespace selbeZa
                 coords = loadCoords(0);
             // At least two vertices are needed to apply a slope.
             if (coords.Length < 2) return;
-            zenlelixEMTrasporto.territorio = (zenlelixTerritorio)component.getTerritorio();
+            csiEMTrasporto.territorio = (csiTerritorio)component.getTerritorio();
             double x = coords[0].x, y = coords[0].y;
             coords[0].z = ZIni;
-            double zini = zenlelixEMTrasporto.territorio.getZ(x, y, uSdM.m);
+            double zini = csiEMTrasporto.territorio.getZ(x, y, uSdM.m);
             //Calcolo la differenza tra la quota del terreno e ZIni
             double ddz = zini - ZIni;
             //Calcolo delle quote su pendenza imposta partendo dalla quota ZIni
             for (int i = 2; i <= coords.Length; i++)
             {
-                double prog = zenlelixRappresentazioneMultiLinea.getProg(this, i, false);
+                double prog = csiRappresentazioneMultiLinea.getProg(this, i, false);
                 double xp = coords[i - 1].x, yp = coords[i - 1].y;
-                double zter = zenlelixEMTrasporto.territorio.getZ(xp, yp, uSdM.m);
+                double zter = csiEMTrasporto.territorio.getZ(xp, yp, uSdM.m);
                 // The depth of the invert below the terrain starts at ddz and shrinks by
                 // prog·pendenza/100. For example, with terrain at 100 m and ZIni = 98 m, ddz = 2.
                 // At prog = 50 m with pendenza = 1 %, zp = 1.5 and the vertex sits 1.5 m below the
@@ -464,17 +464,17 @@ namespace selbeZa
 
             for (int i = 2; i <= coords.Length; i++)
             {
-                double zter1 = zenlelixEMTrasporto.territorio.getZ(coords[i - 2].x, coords[i - 2].y, uSdM.m);
-                double zter2 = zenlelixEMTrasporto.territorio.getZ(coords[i - 1].x, coords[i - 1].y, uSdM.m);
+                double zter1 = csiEMTrasporto.territorio.getZ(coords[i - 2].x, coords[i - 2].y, uSdM.m);
+                double zter2 = csiEMTrasporto.territorio.getZ(coords[i - 1].x, coords[i - 1].y, uSdM.m);
                 double dz1 = zter1 - coords[i - 2].z;
                 double dz2 = zter2 - coords[i - 1].z;
-                double l = zenlelixRappresentazioneMultiLinea.getProg(this, i, false) - zenlelixRappresentazioneMultiLinea.getProg(this, i - 1, false);
+                double l = csiRappresentazioneMultiLinea.getProg(this, i, false) - csiRappresentazioneMultiLinea.getProg(this, i - 1, false);
                 double pnd = (dz2 - dz1) / l;
             }
             saveCoords(0, coords);
 
         }
-        public override bool collegaAlPrecedente(zenlelixEMTrasporto precElem, bool bInverted)
+        public override bool collegaAlPrecedente(csiEMTrasporto precElem, bool bInverted)
         {
             if (Equals(precElem, null))
                 return false;
@@ -490,10 +490,10 @@ namespace selbeZa
             saveCoords(0, coords);
             return true;
         }
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica _verIdr = null;
-            zenlelixVerificaStatica _verStat = null;
+            csiVerificaIdraulica _verIdr = null;
+            csiVerificaStatica _verStat = null;
             try
             {
                 _verIdr = getVerificaIdraulica(mode);
@@ -528,10 +528,10 @@ namespace selbeZa
             Campo1;Campo2;Campo3;Campo4;Campo5;Campo6;Campo7;Campo8
             nome;lista delle coordinate;tipologia;pendenza;Ac;phi;Wp;tr
             */
-            zenlelixEMTrasporto.territorio = (zenlelixTerritorio)component.getTerritorio();
-            if (Equals(zenlelixEMTrasporto.territorio, null))
+            csiEMTrasporto.territorio = (csiTerritorio)component.getTerritorio();
+            if (Equals(csiEMTrasporto.territorio, null))
                 return false;
-            zini = zenlelixParser.resolveD(component, "ReteDeflusso.Zini");
+            zini = csiParser.resolveD(component, "ReteDeflusso.Zini");
             StreamReader re = new StreamReader(filename);
             // The first line of the file is skipped as a header. Reading starts from the second
             // line.
@@ -552,10 +552,10 @@ namespace selbeZa
                     input = re.ReadLine();
                     continue;
                 }
-                zenlelixCanale zenlelix = (zenlelixCanale)component.getObject(127, 0);
-                zenlelix.createDataRow();
-                zenlelix.setDefault();
-                zenlelix.Nome = c[0];
+                csiCanale csi = (csiCanale)component.getObject(127, 0);
+                csi.createDataRow();
+                csi.setDefault();
+                csi.Nome = c[0];
                 string[] cpt = c[1].Split(',');
                 // A malformed coordinate field stops the whole import, not just this row. At least
                 // two x,y pairs are needed, and the count must be even.
@@ -568,36 +568,36 @@ namespace selbeZa
                     pts[j] = new point3D(Convert.ToDouble(cpt[i - 1]), Convert.ToDouble(cpt[i]));
                     j++;
                 }
-                zenlelix.saveCoords(0, pts);
+                csi.saveCoords(0, pts);
                 // A leading '?' means the rest of the field is looked up with findTipologia
                 // instead of being used as a name. An empty third field throws here.
                 if (c[2][0].Equals('?'))
                 {
-                   zenlelixTipologia tp =  findTipologia(c[2].Substring(1));
+                   csiTipologia tp =  findTipologia(c[2].Substring(1));
                     if (!Equals(tp, null))
-                        zenlelix.setVar("Tipologia", tp.Nome);
+                        csi.setVar("Tipologia", tp.Nome);
                 }
                 else
-                    zenlelix.setVar("Tipologia", c[2]);
-                if (Equals(zenlelix.Tipologia, null))
-                    zenlelix.setVar("Tipologia", component.getDefaultTipologia(zenlelix.zenlelixType()));
+                    csi.setVar("Tipologia", c[2]);
+                if (Equals(csi.Tipologia, null))
+                    csi.setVar("Tipologia", component.getDefaultTipologia(csi.csiType()));
                 // Fields after the third are optional. Each one is applied only when the row is
                 // long enough.
                 if (c.Length >= 4)
-                    zenlelix.pendenza = Convert.ToDouble(c[3]);
+                    csi.pendenza = Convert.ToDouble(c[3]);
                 if (c.Length >= 5)
-                    zenlelix.Ac = Convert.ToDouble(c[4]);
+                    csi.Ac = Convert.ToDouble(c[4]);
                 if (c.Length >= 6)
-                    zenlelix.Phi = Convert.ToDouble(c[5]);
+                    csi.Phi = Convert.ToDouble(c[5]);
                 if (c.Length >= 7)
-                    zenlelix.Wp = Convert.ToDouble(c[6]);
+                    csi.Wp = Convert.ToDouble(c[6]);
                 if (c.Length >= 8)
-                    zenlelix.tr = Convert.ToInt32(c[7]);
+                    csi.tr = Convert.ToInt32(c[7]);
 
                 // Every imported channel starts at the network's ReteDeflusso.Zini elevation,
                 // whatever z the file gives.
-                zenlelix.recalcQuote(zini);
-                component.addNewObject(zenlelix);
+                csi.recalcQuote(zini);
+                component.addNewObject(csi);
                 input = re.ReadLine();
             }
             re.Close();
@@ -610,7 +610,7 @@ namespace selbeZa
             return (new string[] { "h-Q" });
         }
 
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
             createSez();
             //restituisce un dataset di punti h_Q e/o v_Q
@@ -618,12 +618,12 @@ namespace selbeZa
             if (Equals(sez, null))
                 return null;
             double h = sez.getHTot();
-            zenlelixChartData chartdata = new zenlelixChartData();
-            zenlelixSeriesDataChart serie = null;
+            csiChartData chartdata = new csiChartData();
+            csiSeriesDataChart serie = null;
             if (mode.mode == 1)
             {
                 chartdata.Title = "Scala Deflusso h-Q";
-                serie = new zenlelixSeriesDataChart("Scala Deflusso", "Q[mc/s]", "h", zenlelixChartType.Line);
+                serie = new csiSeriesDataChart("Scala Deflusso", "Q[mc/s]", "h", csiChartType.Line);
                 // Depths are sampled from 0.01 m to the section height in 0.01 m steps. Flows are
                 // rounded to two decimals. Because the step is accumulated in floating point, the
                 // last point may fall just short of h.
@@ -643,14 +643,14 @@ namespace selbeZa
         {
             if (varname.Equals("Qo"))
             {
-                zenlelixCalcPortataBacino calc = (zenlelixCalcPortataBacino)component.getObject(3269, 1);
+                csiCalcPortataBacino calc = (csiCalcPortataBacino)component.getObject(3269, 1);
                 if (!Equals(calc, null))
                 {
                     calc.Descrizione = "Canale: " + Nome;
-                    string method = zenlelixParser.resolve(component, "CalcoloReteDeflusso.FormulaQ");
+                    string method = csiParser.resolve(component, "CalcoloReteDeflusso.FormulaQ");
                     calc.Metodo = method;
                     //a e n
-                    zenlelixObject pz = component.getObject(3122, 1);
+                    csiObject pz = component.getObject(3122, 1);
                     if (!Equals(pz, null))
                     {
                         calc.setVar("a", pz.getVarD("a"));
@@ -685,7 +685,7 @@ namespace selbeZa
                         calc.setVar("Zo", 0);
                         calc.setVar("L", Math.Round(lunghezza_calc / 1000, 3));
                     }
-                    zenlelixActionCommand.ShowDataEdit(component, this, calc.zenlelixType(), calc.ID, true);
+                    csiActionCommand.ShowDataEdit(component, this, calc.csiType(), calc.ID, true);
                     // tc and u are reset after the dialog. The returned flow comes from the
                     // calculation object, not from these fields.
                     setVar("tc", 0);
@@ -700,15 +700,15 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override zenlelixVerificaIdraulica getVerificaIdraulica(int mode)
+        public override csiVerificaIdraulica getVerificaIdraulica(int mode)
         {
-            zenlelixVerificaIdraulica v = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica v = new csiVerificaIdraulica();
             double Fmin = 0;
             double Vmax = 0;
             //Comuni
             string cmd = "CalcoloReteDeflusso.";
-            Fmin = zenlelixParser.resolveD(component, cmd + "Fmin");
-            Vmax = zenlelixParser.resolveD(component, cmd + "Vmax");
+            Fmin = csiParser.resolveD(component, cmd + "Fmin");
+            Vmax = csiParser.resolveD(component, cmd + "Vmax");
             v.Qp = Qo;
             v.Qmax = calcQmax();
             // The check passes only when the freeboard reaches Fmin and the design flow is
@@ -746,8 +746,8 @@ namespace selbeZa
         }
         public void createSez()
         {
-            zenlelixForma2D forma2D = getTipologia().Forma2D;
-            string f = zenlelixParser.resolve(component, "CalcoloReteDeflusso.Formula");
+            csiForma2D forma2D = getTipologia().Forma2D;
+            string f = csiParser.resolve(component, "CalcoloReteDeflusso.Formula");
             sezIdr.TipoFormulaPL formula = sezIdr.getFormulaPL(f);
             // K is stored before the section is built, because the constructors below read the K
             // property.
@@ -854,7 +854,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixForma2D tb = getTipologia().Forma2D;
+                csiForma2D tb = getTipologia().Forma2D;
                 if (tb != null)
                     return setVarD("Altezza", tb.getAltezza(uSdM_L.m));
                 return setVarD("Altezza", 0);
@@ -897,7 +897,7 @@ namespace selbeZa
         [Position(-1, -1, 0)]
         public double K
         {
-            get { return setVarD("K", getK(zenlelixParser.resolve(component, "CalcoloReteDeflusso.Formula"))); }
+            get { return setVarD("K", getK(csiParser.resolve(component, "CalcoloReteDeflusso.Formula"))); }
         }
         [SdM(uSdM.mc_sec, uSdM.mc_sec)]
         [TypeConverter(typeof(edsLibraryDoubleConverter))]
@@ -1170,7 +1170,7 @@ namespace selbeZa
         #endregion
         #region disegno
 
-        public override point3D[] drawSezione(zenlelixDrawMode mode, zenlelixRifInfo rif, double Prog, double Qp_asse, point2D[] terreno, string selSezioneTipo)
+        public override point3D[] drawSezione(csiDrawMode mode, csiRifInfo rif, double Prog, double Qp_asse, point2D[] terreno, string selSezioneTipo)
         {
             return base.drawSezione(mode, rif, Prog, Qp_asse, terreno, selSezioneTipo);
 

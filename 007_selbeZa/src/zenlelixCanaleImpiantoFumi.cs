@@ -9,7 +9,7 @@ namespace selbeZa {
 /// Flue duct, object type 586. It runs from an origin of type 542 or 587 to a chimney of type 585.
 /// Its smoke and air results are single values, not the per-floor arrays the chimney keeps.
 /// </summary>
-public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
+public class csiCanaleImpiantoFumi : csiFlowSegment
 {
     private const string catGenerale = "A) Generale";
     private const string catGeometria = "C) Geometria";
@@ -155,13 +155,13 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
 
     #region Implementation
 
-    public zenlelixCanaleImpiantoFumi(zenlelixComponent component) : base(component) { }
+    public csiCanaleImpiantoFumi(csiComponent component) : base(component) { }
 
-    public zenlelixCanaleImpiantoFumi(zenlelixComponent component, int index) : base(component, index) {
+    public csiCanaleImpiantoFumi(csiComponent component, int index) : base(component, index) {
         init();
     }
 
-    public zenlelixCanaleImpiantoFumi(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+    public csiCanaleImpiantoFumi(csiComponent component, int index, bool bInit) : base(component, index) {
         init();
     }
 
@@ -169,7 +169,7 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
         base.init();
         // _ListofTipo is reached through the class name, so every flow element shares it. Each
         // init here and in the chimney sets it to the same three types.
-        zenlelixDistributionFlowElement._ListofTipo = new string[] { "fumo", "aria", "coassiale" };
+        csiDistributionFlowElement._ListofTipo = new string[] { "fumo", "aria", "coassiale" };
     }
 
     public override void setDefault() {
@@ -186,7 +186,7 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
         return "CanaleImpiantoFumi";
     }
 
-    public override int zenlelixType()
+    public override int csiType()
     {
         return 586;
     }
@@ -197,7 +197,7 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
         return objectName() + "." + Nome;
     }
 
-    public override string getTooltip(zenlelixDrawMode mode) {
+    public override string getTooltip(csiDrawMode mode) {
         string tp;
         tp = "Canale " + Nome;
         tp += "\r\n" + Tipologia;
@@ -216,13 +216,13 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
         return tp;
     }
 
-    public override zenlelixCheck getCheck(zenlelixObject.checkMode mode) {
+    public override csiCheck getCheck(csiObject.checkMode mode) {
         return base.getCheck(mode);
     }
 
-    public override void copyFrom(zenlelixObject zenlelixObj) {
-        base.copyFrom(zenlelixObj);
-        var U = (zenlelixCanaleImpiantoFumi)zenlelixObj;
+    public override void copyFrom(csiObject csiObj) {
+        base.copyFrom(csiObj);
+        var U = (csiCanaleImpiantoFumi)csiObj;
     }
 
     /// <summary>
@@ -247,26 +247,26 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
     }
 
     public override void checkOrigini() {
-        zenlelixPiano P = (zenlelixPiano)getObjPiano();
+        csiPiano P = (csiPiano)getObjPiano();
         if (P != null) {
             string pn = P.Nome;
         }
-        zenlelixObject[] oggetti = null;
+        csiObject[] oggetti = null;
         List<string> S = new List<string>();
         // The first entry is always the unassigned choice. When a type has no objects, the list
         // keeps just this entry plus the other type's names.
         S.Add("(non assegnato)");
         oggetti = component.getObjects(542);
         if (!Object.Equals(oggetti, null)) {
-            // Every object of type 542 or 587 must be a zenlelixProduct, or this foreach cast
+            // Every object of type 542 or 587 must be a csiProduct, or this foreach cast
             // throws InvalidCastException.
-            foreach (zenlelixProduct PF in oggetti) {
+            foreach (csiProduct PF in oggetti) {
                 S.Add(PF.getLinkName());
             }
         }
         oggetti = component.getObjects(587);
         if (!Object.Equals(oggetti, null)) {
-            foreach (zenlelixProduct PF in oggetti) {
+            foreach (csiProduct PF in oggetti) {
                 S.Add(PF.getLinkName());
             }
         }
@@ -274,17 +274,17 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
     }
 
     public override void checkRecapiti() {
-        zenlelixPiano P = (zenlelixPiano)getObjPiano();
+        csiPiano P = (csiPiano)getObjPiano();
         if (P != null) {
             string pn = P.Nome;
         }
-        zenlelixObject[] oggetti = null;
+        csiObject[] oggetti = null;
         List<string> S = new List<string>();
         S.Add("(non assegnato)");
         // Only chimneys of type 585 can be recipients, matching getTipiRecapito.
         oggetti = component.getObjects(585);
         if (!Object.Equals(oggetti, null)) {
-            foreach (zenlelixProduct PF in oggetti) {
+            foreach (csiProduct PF in oggetti) {
                 S.Add(PF.getLinkName());
             }
         }
@@ -294,24 +294,24 @@ public class zenlelixCanaleImpiantoFumi : zenlelixFlowSegment
     public override void initResult() {
     }
 
-    public override double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end) {
+    public override double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end) {
         // Every property name returns 0 here, whatever the direction or end element.
         return 0;
     }
 
-    public override zenlelixObject getImpianto() {
+    public override csiObject getImpianto() {
         return component.getObject(822, 1);
     }
 
-    public override zenlelixVerifica getVerifica(int mode) {
+    public override csiVerifica getVerifica(int mode) {
         // Verification always passes with "OK".
-        return zenlelixVerifica.getTrue("OK");
+        return csiVerifica.getTrue("OK");
     }
 
     public void OnChangeTipo() {
     }
 
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) {
+    public override csiActionCommand checkActionCommand(csiActionCommand ac) {
         // Only list view of command 1 in mode 0 gets these columns.
         if (ac.cmd == 1 && ac.mode == 0) ac.columns = "Nome;Tipologia;Stile;Origine;Recapito";
         return ac;

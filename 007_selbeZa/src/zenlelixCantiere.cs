@@ -5,19 +5,19 @@ using System.Linq;
 
 namespace selbeZa
 {
-	public class zenlelixCantiere : zenlelixObject, IEdsResourceContainer, IEdsLocation
+	public class csiCantiere : csiObject, IEdsResourceContainer, IEdsLocation
 	{
 		private const string catGenerale = "A) Generale";
 		private const string catUbicazione = "B) Ubicazione";
 		private const string catRuoli = "C) Ruoli";
 		private const string catRiepilogo = "R) Riepilogo";
 		#region costruttory
-		public zenlelixCantiere(zenlelixComponent component) : base(component, 0) {
+		public csiCantiere(csiComponent component) : base(component, 0) {
 		}
-		public zenlelixCantiere(zenlelixComponent component, int index) : base(component, index) {
+		public csiCantiere(csiComponent component, int index) : base(component, index) {
 			init();
 		}
-		public zenlelixCantiere(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+		public csiCantiere(csiComponent component, int index, bool bInit) : base(component, index) {
 			if (bInit) {
 				init();
 			}
@@ -26,7 +26,7 @@ namespace selbeZa
 		public override void setDefault() {
 			base.setDefault();
 			// New sites get the next free code with the "CANT" prefix.
-			this.Codice = component.getNextName(zenlelixType(), "Codice", "CANT");
+			this.Codice = component.getNextName(csiType(), "Codice", "CANT");
 		}
 		public override void init() {
 			base.init();
@@ -40,7 +40,7 @@ namespace selbeZa
 		public override string objectListName() {
 			return "Cantieri";
 		}
-		public override int zenlelixType() {
+		public override int csiType() {
 			return 3108;
 		}
 		public override int getIcon(int mode) {
@@ -51,16 +51,16 @@ namespace selbeZa
 			return true;
 		}
 
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode) {
+		public override csiCheck getCheck(csiObject.checkMode mode) {
 			// An empty code blocks only inserts. Other check modes always pass.
-			if ((mode == zenlelixObject.checkMode.insert) && (Codice.Equals(""))) {
-				return zenlelixCheck.getFalse("Codice non assegnato");
+			if ((mode == csiObject.checkMode.insert) && (Codice.Equals(""))) {
+				return csiCheck.getFalse("Codice non assegnato");
 			}
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 		public override object getObjectByName(string varname, string name) {
 			if (varname.Equals("DirettoreCantiere") || varname.Equals("CapoCantiere")) {
-				return zenlelixAnagrafica.getAnagraficaByNominativo(component, name);
+				return csiAnagrafica.getAnagraficaByNominativo(component, name);
 			}
 			return base.getObjectByName(varname, name);
 		}
@@ -73,12 +73,12 @@ namespace selbeZa
 				// In the "pos" extension the roles are picked from workers, otherwise from the
 				// registry list.
 				if (this.getExt() != "pos") {
-					zenlelixAnagrafica a = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100, "", true, component.getCmpArchivio("anagrafica"), false);
+					csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100, "", true, component.getCmpArchivio("anagrafica"), false);
 					if (a != null) {
 						return a.Nominativo;
 					}
 				} else {
-					zenlelixAddetto a = (zenlelixAddetto)zenlelixActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", 363, "", true);
+					csiAddetto a = (csiAddetto)csiActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", 363, "", true);
 					if (a != null) {
 						return a.Nominativo;
 					}
@@ -123,7 +123,7 @@ namespace selbeZa
 			}
 			return true;
 		}
-		public override void setPrintObjectOption(int mode, zenlelixPrintDocument print) {
+		public override void setPrintObjectOption(int mode, csiPrintDocument print) {
 			// Printing is restricted to site work items.
 			print.addFilter(310, "Link='CANTIERE'");
 		}
@@ -139,14 +139,14 @@ namespace selbeZa
 		/// Command titles are the dictionary keys and are what ExecuteAction matches on. Add throws
 		/// if the base already holds one of these titles.
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands() {
-			Dictionary<string, zenlelixActionCommand> a = base.getCommands();
+		public override Dictionary<string, csiActionCommand> getCommands() {
+			Dictionary<string, csiActionCommand> a = base.getCommands();
 			if (Object.Equals(a, null)) {
-				a = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand>();
+				a = new System.Collections.Generic.Dictionary<string, csiActionCommand>();
 			}
-			zenlelixActionCommand c = new zenlelixActionCommand(this.component, this);
+			csiActionCommand c = new csiActionCommand(this.component, this);
 			c.cmd = 6;
-			c.ot_type = zenlelixType();
+			c.ot_type = csiType();
 			c.objID = ID;
 			c.title = "Proprietà";
 			c.icon = 14;
@@ -154,7 +154,7 @@ namespace selbeZa
 			c.bDataListView = true;
 			c.bGISView = true;
 			a.Add(c.title, c);
-			c = new zenlelixActionCommand(this.component, this);
+			c = new csiActionCommand(this.component, this);
 			// Ids derived from the current count follow insertion order, so adding or removing a
 			// command shifts the ids of those added after it.
 			c.cmd = a.Count + 1;
@@ -167,24 +167,24 @@ namespace selbeZa
 			c.bDataTreeView = false;
 			a.Add(c.title, c);
 			if (this.getExt().Equals("cantiere")) {
-				c = new zenlelixActionCommand(this.component, this);
+				c = new csiActionCommand(this.component, this);
 				c.bSend2obj = true;
 				c.cmd = a.Count + 1;
 				c.icon = 347;
-				c.ot_type = zenlelixType();
+				c.ot_type = csiType();
 				c.title = "Carica rapporti";
 				c.bDataEditView = true;
 				a.Add(c.title, c);
-				c = new zenlelixActionCommand(this.component, this);
+				c = new csiActionCommand(this.component, this);
 				c.cmd = 12;
-				c.ot_type = zenlelixType();
+				c.ot_type = csiType();
 				c.objID = ID;
 				c.title = "Grafici";
 				c.icon = 250;
 				c.bDataEditView = true;
 				c.bDataTreeView = false;
 				a.Add(c.title, c);
-				c = new zenlelixActionCommand(this.component, this);
+				c = new csiActionCommand(this.component, this);
 				c.cmd = a.Count + 1;
 				c.bSend2obj = true;
 				c.icon = 267;
@@ -192,7 +192,7 @@ namespace selbeZa
 				c.bDataEditView = true;
 				c.bDataTreeView = false;
 				a.Add(c.title, c);
-				c = new zenlelixActionCommand(this.component, this);
+				c = new csiActionCommand(this.component, this);
 				c.cmd = 6;
 				c.ot_type = 5044;
 				c.objID = 0;
@@ -201,7 +201,7 @@ namespace selbeZa
 				c.bDataEditView = true;
 				a.Add(c.title, c);
 			}
-			c = new zenlelixActionCommand(this.component, this);
+			c = new csiActionCommand(this.component, this);
 			c.cmd = a.Count + 1;
 			c.bSend2obj = true;
 			c.icon = 267;
@@ -214,9 +214,9 @@ namespace selbeZa
 			string key = component.getCommandKey(getCommands(), action);
 			// Prefix match, unlike the exact matches for the other commands.
 			if (key.StartsWith("Carica rapporti")) {
-				string filename = zenlelixActionCommand.OpenFileDialog(component, this, "Seleziona il file del rapporto", "File rapporto|*.rap", component.getActiveFileName(3), true);
+				string filename = csiActionCommand.OpenFileDialog(component, this, "Seleziona il file del rapporto", "File rapporto|*.rap", component.getActiveFileName(3), true);
 				if ((filename != null) && (!filename.Equals(""))) {
-					zenlelixActionCommand a = new zenlelixActionCommand(this.component, sender);
+					csiActionCommand a = new csiActionCommand(this.component, sender);
 					a.CalculateProcess("Caricamento rapporti", new executeProcess2DelegateS(LoadRapporti), filename);
 
 				}
@@ -225,8 +225,8 @@ namespace selbeZa
 			if (key.Equals("Cronoprogramma")) {
 				// Set on the class, so it affects every cronoprogramma. It has to be set before
 				// the plan is fetched and initialised.
-				zenlelixCronoprogramma.ot_type = 310;
-				zenlelixCronoprogramma plan = (zenlelixCronoprogramma)component.getObject(359, 1);
+				csiCronoprogramma.ot_type = 310;
+				csiCronoprogramma plan = (csiCronoprogramma)component.getObject(359, 1);
 				if (plan != null) {
 					plan.Titolo = "LAVORAZIONI ESEGUITE";
 					plan.Link = "CANTIERE";
@@ -234,7 +234,7 @@ namespace selbeZa
 					plan.initL();
 					plan.initH();
 					plan.inith();
-					zenlelixActionCommand a = new zenlelixActionCommand(component, this);
+					csiActionCommand a = new csiActionCommand(component, this);
 					a.cmd = 6;
 					a.ot_type = 359;
 					a.objID = 1;
@@ -247,8 +247,8 @@ namespace selbeZa
 			if (key.Equals("Raffronto")) {
 				// Compares the project's work items with the site's. Reset keeps the project ones,
 				// so this still has a baseline after a reset.
-				zenlelixRaffrontoLavorazione.makeRaffronto(component, "PROGETTO", "CANTIERE");
-				zenlelixActionCommand a = new zenlelixActionCommand(component, this);
+				csiRaffrontoLavorazione.makeRaffronto(component, "PROGETTO", "CANTIERE");
+				csiActionCommand a = new csiActionCommand(component, this);
 				a.cmd = 1;
 				a.ot_type = 644;
 				a.title = "Raffronto Progetto-Esecuzione";
@@ -257,21 +257,21 @@ namespace selbeZa
 				return true;
 			}
 			if (key.Equals("Reset")) {
-				if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Azzerare tutti i dati del cantiere?")) {
+				if (csiActionCommand.ShowQueryYesNo(component, this, "Azzerare tutti i dati del cantiere?")) {
 					Reset();
 				}
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
-		public static DateTime[] getDates(zenlelixComponent component) {
+		public static DateTime[] getDates(csiComponent component) {
 			// Both bounds start at the current time, so the range always contains today. The start
 			// is never later than now and the end never earlier.
 			DateTime[] date = new DateTime[] { DateTime.Now, DateTime.Now };
-			zenlelixObject[] o = component.getObjects(310, "Link", "CANTIERE");
+			csiObject[] o = component.getObjects(310, "Link", "CANTIERE");
 			if ((o != null) && (o.Length > 0)) {
 				for (int i = 1; i <= o.Length; i++) {
-					zenlelixLavorazione lav = (zenlelixLavorazione)o[i - 1];
+					csiLavorazione lav = (csiLavorazione)o[i - 1];
 					if (lav.DataInizio < date[0]) {
 						date[0] = lav.DataInizio;
 					}
@@ -293,7 +293,7 @@ namespace selbeZa
 			component.clearData(643);
 			component.clearData(126);
 		}
-		public List<zenlelixObjectMsgLink> LoadRapporti(string filename) {
+		public List<csiObjectMsgLink> LoadRapporti(string filename) {
 			this.component.clearMessages();
 			// The count of site work items taken before and after the load gives the number of
 			// items added.
@@ -329,12 +329,12 @@ namespace selbeZa
 			}
 			return component.messages;
 		}
-		public static (int Lav, double Val)[] getCosti(zenlelixComponent component, bool bProgressivo, DateTime start) {
+		public static (int Lav, double Val)[] getCosti(csiComponent component, bool bProgressivo, DateTime start) {
 			//ritorna un vettore doppio con tanti elementi quanti giorni hanno generato costi
 			//nella seconda colonna è riportato il costo giornaliero
-			(int Lav, double Val)[] cManodopera = zenlelixRegistrazioneAddettoCantiere.getCosti(component, false, start);
-			(int Lav, double Val)[] cMateriale = zenlelixRegistrazioneMaterialeCantiere.getCosti(component, false, start);
-			(int Lav, double Val)[] cAttrezzatura = zenlelixRegistrazioneAttrezzaturaCantiere.getCosti(component, false, start);
+			(int Lav, double Val)[] cManodopera = csiRegistrazioneAddettoCantiere.getCosti(component, false, start);
+			(int Lav, double Val)[] cMateriale = csiRegistrazioneMaterialeCantiere.getCosti(component, false, start);
+			(int Lav, double Val)[] cAttrezzatura = csiRegistrazioneAttrezzaturaCantiere.getCosti(component, false, start);
 			(int Lav, double Val)[] all = null;
 			// When some sources are null, only the non-null ones are joined. The result is null
 			// only when all three are null.
@@ -382,8 +382,8 @@ namespace selbeZa
 			}
 			return res;
 		}
-		public static (int Lav, double Val)[] getDiffRicaviCosti(zenlelixComponent component, bool bProgressivo, DateTime start) {
-			(int Lav, double Val)[] r = zenlelixRegistrazioneRicavoLavoro.getRicavi(component, true, false, start);
+		public static (int Lav, double Val)[] getDiffRicaviCosti(csiComponent component, bool bProgressivo, DateTime start) {
+			(int Lav, double Val)[] r = csiRegistrazioneRicavoLavoro.getRicavi(component, true, false, start);
 			(int Lav, double Val)[] c = getCosti(component, false, start);
 			// Negating costs makes the per-day sum below equal revenue minus cost. For example,
 			// revenue (3, 100) and cost (3, 40) give (3, 60).
@@ -454,81 +454,81 @@ namespace selbeZa
 		public double getQuantity(string link) {
 			return 0;
 		}
-		public double getQuantity(zenlelixTipologia resource) {
+		public double getQuantity(csiTipologia resource) {
 			return 0;
 		}
-		public void makeRegistrazioniFromRapporto(zenlelixComponent component, Cantiere.Rapporto rapp) {
+		public void makeRegistrazioniFromRapporto(csiComponent component, Cantiere.Rapporto rapp) {
 			foreach (var a in rapp.addetti) {
 				// Resources are matched by Codice against the report name. Unknown names are
 				// skipped without a message.
-				zenlelixAddetto addetto = (zenlelixAddetto)component.getObject(363, "Codice", a.Nome);
+				csiAddetto addetto = (csiAddetto)component.getObject(363, "Codice", a.Nome);
 				if (addetto != null) {
-					zenlelixRegistrazioneAddettoCantiere credito = zenlelixRegistrazioneAddettoCantiere.add(component, rapp.Data, a.Nome, a.hOrd, addetto.CostoOrd, 0, addetto.CostoStr, 0);
+					csiRegistrazioneAddettoCantiere credito = csiRegistrazioneAddettoCantiere.add(component, rapp.Data, a.Nome, a.hOrd, addetto.CostoOrd, 0, addetto.CostoStr, 0);
 					credito.Lavorazione = a.Lavorazione;
 				}
 			}
 			foreach (var a in rapp.materiali) {
-				zenlelixMateriale materiale = (zenlelixMateriale)component.getObject(227, "Codice", a.Nome);
+				csiMateriale materiale = (csiMateriale)component.getObject(227, "Codice", a.Nome);
 				if (materiale != null) {
-					zenlelixRegistrazioneMaterialeCantiere credito = zenlelixRegistrazioneMaterialeCantiere.add(component, rapp.Data, a.Nome, a.Qta, materiale.Costo);
+					csiRegistrazioneMaterialeCantiere credito = csiRegistrazioneMaterialeCantiere.add(component, rapp.Data, a.Nome, a.Qta, materiale.Costo);
 					credito.Lavorazione = a.Lavorazione;
 				}
 			}
 			foreach (var a in rapp.attrezzature) {
-				zenlelixAttrezzatura attrezzatura = (zenlelixAttrezzatura)component.getObject(318, "Codice", a.Nome);
+				csiAttrezzatura attrezzatura = (csiAttrezzatura)component.getObject(318, "Codice", a.Nome);
 				if (attrezzatura != null) {
-					zenlelixRegistrazioneAttrezzaturaCantiere credito = zenlelixRegistrazioneAttrezzaturaCantiere.add(component, rapp.Data, a.Nome, a.Qta, attrezzatura.Costo);
+					csiRegistrazioneAttrezzaturaCantiere credito = csiRegistrazioneAttrezzaturaCantiere.add(component, rapp.Data, a.Nome, a.Qta, attrezzatura.Costo);
 					credito.Lavorazione = a.Lavorazione;
 				}
 			}
 			foreach (var a in rapp.ricavi) {
 				// Revenues and material movements need no lookup, so every report line is
 				// recorded.
-				zenlelixRegistrazioneRicavoLavoro credito = zenlelixRegistrazioneRicavoLavoro.add(component, rapp.Data, a.importo);
+				csiRegistrazioneRicavoLavoro credito = csiRegistrazioneRicavoLavoro.add(component, rapp.Data, a.importo);
 			}
 			foreach (var a in rapp.movimentazioni_materiale) {
-				zenlelixMovimentazioneRisorsa credito = zenlelixMovimentazioneRisorsa.add(component, rapp.Data, $"Materiale.{a.Nome}", a.Qta, "");
+				csiMovimentazioneRisorsa credito = csiMovimentazioneRisorsa.add(component, rapp.Data, $"Materiale.{a.Nome}", a.Qta, "");
 			}
 			foreach (var a in rapp.cottimi) {
-				zenlelixRegistrazioneLavoroCantiere credito = zenlelixRegistrazioneLavoroCantiere.add(component, rapp.Data, a.Descrizione, a.Costo);
+				csiRegistrazioneLavoroCantiere credito = csiRegistrazioneLavoroCantiere.add(component, rapp.Data, a.Descrizione, a.Costo);
 				credito.Lavorazione = a.Lavorazione;
 			}
 		}
 
-		public static void getLav(zenlelixComponent component,out zenlelixLavorazione _lavPRO,out zenlelixLavorazione _lavCANT,ref string Lavorazione) {
+		public static void getLav(csiComponent component,out csiLavorazione _lavPRO,out csiLavorazione _lavCANT,ref string Lavorazione) {
 			//normalmente la lavorazione dovrebbe esistere nel progetto con lo stesso titolo, e se esiste in CANTIERE o la recupero o la creo se non esiste
-			_lavPRO = (zenlelixLavorazione)component.getObject(310, "Titolo", Lavorazione,"Link","PROGETTO");
+			_lavPRO = (csiLavorazione)component.getObject(310, "Titolo", Lavorazione,"Link","PROGETTO");
 			// Project work is matched by title first, then by code. When it is found, the caller's
 			// name is replaced with the project title. The site item is then looked up only by the
 			// project code, so site and project items share a code.
 			if (_lavPRO == null) {
-				_lavPRO = (zenlelixLavorazione)component.getObject(310, "Codice", Lavorazione, "Link", "PROGETTO");
+				_lavPRO = (csiLavorazione)component.getObject(310, "Codice", Lavorazione, "Link", "PROGETTO");
 			}
 			_lavCANT = null;
 			if (_lavPRO != null) {
 				Lavorazione = _lavPRO.Titolo;
-				_lavCANT = (zenlelixLavorazione)component.getObject(310, "Codice", _lavPRO.Codice,"Link","CANTIERE");
+				_lavCANT = (csiLavorazione)component.getObject(310, "Codice", _lavPRO.Codice,"Link","CANTIERE");
 			} else {
 				// Without a project match, the site item is looked up by title, then by code.
 				// _lavPRO stays null.
-				_lavCANT = (zenlelixLavorazione)component.getObject(310, "Titolo", Lavorazione,"Link","CANTIERE");
+				_lavCANT = (csiLavorazione)component.getObject(310, "Titolo", Lavorazione,"Link","CANTIERE");
 				if (_lavCANT == null) {
-					_lavCANT = (zenlelixLavorazione)component.getObject(310, "Codice", Lavorazione,"Link","CANTIERE");
+					_lavCANT = (csiLavorazione)component.getObject(310, "Codice", Lavorazione,"Link","CANTIERE");
 				}
 			}
 		}
-		public static void setWbsResourceFromRapporto(zenlelixComponent component, Cantiere.Rapporto rapp) {
+		public static void setWbsResourceFromRapporto(csiComponent component, Cantiere.Rapporto rapp) {
 			//********
 			//********	Addetti
 			//********
-			zenlelixLavorazione lavPRO, lavCANT;
+			csiLavorazione lavPRO, lavCANT;
 			foreach (var addA in rapp.addetti) {
 				// Called before the resource lookup, so the report's work name is normalised even
 				// when the resource is unknown.
 				getLav(component, out lavPRO, out lavCANT, ref addA.Lavorazione);
-				zenlelixAddetto addetto = (zenlelixAddetto)component.getObject(363, "Codice", addA.Nome);
+				csiAddetto addetto = (csiAddetto)component.getObject(363, "Codice", addA.Nome);
 				if (addetto != null) {
-					zenlelixActivityCost a;
+					csiActivityCost a;
 					// A new site item takes the project code when there is one, otherwise the next
 					// free code. It spans five days from the report date for labour and material,
 					// and one day for equipment and subcontracts.
@@ -539,7 +539,7 @@ namespace selbeZa
 						} else {
 							cod = component.getNextName(310, "Codice", "");
 						}
-						lavCANT = (zenlelixLavorazione)zenlelixWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(5), 0);
+						lavCANT = (csiLavorazione)csiWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(5), 0);
 						if (lavCANT != null) {
 							lavCANT.Descrizione = lavCANT.Titolo;
 							lavCANT.Link = "CANTIERE";
@@ -553,7 +553,7 @@ namespace selbeZa
 							lavCANT.DataFine = rapp.Data;
 						}
 					}
-					a = zenlelixActivityCost.add(component, lavCANT.getLink(), addA.Nome, 0, addA.hOrd, 1, addetto.CostoOrd, 0, 0);
+					a = csiActivityCost.add(component, lavCANT.getLink(), addA.Nome, 0, addA.hOrd, 1, addetto.CostoOrd, 0, 0);
 					// Recomputed after every cost entry so the item's cost includes this report.
 					lavCANT.updateCosto();
 					// The association types come from init. An instance built through the
@@ -566,9 +566,9 @@ namespace selbeZa
 			//********
 			foreach (var addA in rapp.materiali) {
 				getLav(component, out lavPRO, out lavCANT, ref addA.Lavorazione);
-				zenlelixMateriale materiale = (zenlelixMateriale)component.getObject(227, "Codice", addA.Nome);
+				csiMateriale materiale = (csiMateriale)component.getObject(227, "Codice", addA.Nome);
 				if (materiale != null) {
-					zenlelixActivityCost a;
+					csiActivityCost a;
 					if (lavCANT == null) {
 						string cod = "";
 						if (lavPRO != null) {
@@ -576,7 +576,7 @@ namespace selbeZa
 						} else {
 							cod = component.getNextName(310, "Codice", "");
 						}
-						lavCANT = (zenlelixLavorazione)zenlelixWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(5), 0);
+						lavCANT = (csiLavorazione)csiWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(5), 0);
 						if (lavCANT != null) {
 							lavCANT.Descrizione = lavCANT.Titolo;
 							lavCANT.Link = "CANTIERE";
@@ -588,7 +588,7 @@ namespace selbeZa
 							lavCANT.DataFine = rapp.Data;
 						}
 					}
-					a = zenlelixActivityCost.add(component, lavCANT.getLink(), addA.Nome, 0, 0, 0, 0.0, addA.Qta, materiale.Costo);
+					a = csiActivityCost.add(component, lavCANT.getLink(), addA.Nome, 0, 0, 0, 0.0, addA.Qta, materiale.Costo);
 					lavCANT.updateCosto();
 					component.addAssociazione(materiale.getLinkName(), "MaterialeInLavorazione", a.getLinkName());
 				}
@@ -598,9 +598,9 @@ namespace selbeZa
 			//********
 			foreach (var addA in rapp.attrezzature) {
 				getLav(component, out lavPRO, out lavCANT, ref addA.Lavorazione);
-				zenlelixAttrezzatura attrezzatura = (zenlelixAttrezzatura)component.getObject(318, "Codice", addA.Nome);
+				csiAttrezzatura attrezzatura = (csiAttrezzatura)component.getObject(318, "Codice", addA.Nome);
 				if (attrezzatura != null) {
-					zenlelixActivityCost a;
+					csiActivityCost a;
 					if (lavCANT == null) {
 						string cod = "";
 						if (lavPRO != null) {
@@ -608,7 +608,7 @@ namespace selbeZa
 						} else {
 							cod = component.getNextName(310, "Codice", "");
 						}
-						lavCANT = (zenlelixLavorazione)zenlelixWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(1), 0);
+						lavCANT = (csiLavorazione)csiWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(1), 0);
 						if (lavCANT != null) {
 							lavCANT.Descrizione = lavCANT.Titolo;
 							lavCANT.Link = "CANTIERE";
@@ -620,7 +620,7 @@ namespace selbeZa
 							lavCANT.DataFine = rapp.Data;
 						}
 					}
-					a = zenlelixActivityCost.add(component, lavCANT.getLink(), addA.Nome, 0, 0, 0, 0.0, addA.Qta, attrezzatura.Costo);
+					a = csiActivityCost.add(component, lavCANT.getLink(), addA.Nome, 0, 0, 0, 0.0, addA.Qta, attrezzatura.Costo);
 					lavCANT.updateCosto();
 					component.addAssociazione(attrezzatura.getLinkName(), "AttrezzaturaInLavorazione", a.getLinkName());
 				}
@@ -632,7 +632,7 @@ namespace selbeZa
 				getLav(component, out lavPRO, out lavCANT, ref addA.Lavorazione);
 				// Subcontract costs are attached to the work only when the supplier code exists.
 				// makeRegistrazioniFromRapporto records them regardless.
-				zenlelixFornitore cottimista = (zenlelixFornitore)component.getObject(398, "Codice", addA.Fornitore);
+				csiFornitore cottimista = (csiFornitore)component.getObject(398, "Codice", addA.Fornitore);
 				if (cottimista != null) {
 					if (lavCANT == null) {
 						string cod = "";
@@ -641,7 +641,7 @@ namespace selbeZa
 						} else {
 							cod = component.getNextName(310, "Codice", "");
 						}
-						lavCANT = (zenlelixLavorazione)zenlelixWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(1), 0);
+						lavCANT = (csiLavorazione)csiWp.add(component, 310, cod, addA.Lavorazione, rapp.Data, rapp.Data + TimeSpan.FromDays(1), 0);
 						if (lavCANT != null) {
 							lavCANT.Descrizione = lavCANT.Titolo;
 							lavCANT.Link = "CANTIERE";
@@ -656,7 +656,7 @@ namespace selbeZa
 
 					// No association is added for subcontracts. The cost label is supplier and
 					// description joined by '-'.
-					zenlelixActivityCost a = zenlelixActivityCost.add(component, lavCANT.getLink(), addA.Fornitore+"-"+addA.Descrizione, addA.Costo, 0, 0, 0.0, 0, 0);
+					csiActivityCost a = csiActivityCost.add(component, lavCANT.getLink(), addA.Fornitore+"-"+addA.Descrizione, addA.Costo, 0, 0, 0.0, 0, 0);
 					lavCANT.updateCosto();
 				}
 			}
@@ -665,35 +665,35 @@ namespace selbeZa
 		public override string[] getChartList() {
 			return new string[] { "Costi", "Costi progressivi", "Costi/Ricavi", "Costi/Ricavi progressivi" };
 		}
-		public override zenlelixChartData getChartData(zenlelixChartMode mode) {
+		public override csiChartData getChartData(csiChartMode mode) {
 			//Costiprogressivi
 			if ((mode.mode == 1) || (mode.mode == 2)) {
-				zenlelixChartData chartData = new zenlelixChartData();
+				csiChartData chartData = new csiChartData();
 				chartData.Title = "Costi manodopera/materiali/attrezzature";
 				bool bProgressive = false;
 				if (mode.mode == 2) {
 					bProgressive = true;
 
 				}
-				(int id, double val)[] rCost = zenlelixRegistrazioneAddettoCantiere.getCosti(component, bProgressive, DataInizio);
+				(int id, double val)[] rCost = csiRegistrazioneAddettoCantiere.getCosti(component, bProgressive, DataInizio);
 				if (rCost != null) {
-					zenlelixSeriesDataChart s = new zenlelixSeriesDataChart("1", "giorni", "Costo manodopera/materiale/attrezzatura", zenlelixChartType.Column);
+					csiSeriesDataChart s = new csiSeriesDataChart("1", "giorni", "Costo manodopera/materiale/attrezzatura", csiChartType.Column);
 					for (int i = 1; i <= rCost.Length; i++) {
 						s.addPoint(rCost[i - 1].Item1, rCost[i - 1].Item2);
 					}
 					chartData.addSeries(s);
 				}
-				(int id, double val)[] rMateriale = zenlelixRegistrazioneMaterialeCantiere.getCosti(component, bProgressive, DataInizio);
+				(int id, double val)[] rMateriale = csiRegistrazioneMaterialeCantiere.getCosti(component, bProgressive, DataInizio);
 				if (rMateriale != null) {
-					zenlelixSeriesDataChart s = new zenlelixSeriesDataChart("2", "giorni", "Costo manodopera/materiale/attrezzatura", zenlelixChartType.Column);
+					csiSeriesDataChart s = new csiSeriesDataChart("2", "giorni", "Costo manodopera/materiale/attrezzatura", csiChartType.Column);
 					for (int i = 1; i <= rMateriale.Length; i++) {
 						s.addPoint(rMateriale[i - 1].Item1, rMateriale[i - 1].Item2);
 					}
 					chartData.addSeries(s);
 				}
-				(int id, double val)[] rAttrezzatura = zenlelixRegistrazioneAttrezzaturaCantiere.getCosti(component, bProgressive, DataInizio);
+				(int id, double val)[] rAttrezzatura = csiRegistrazioneAttrezzaturaCantiere.getCosti(component, bProgressive, DataInizio);
 				if (rAttrezzatura != null) {
-					zenlelixSeriesDataChart s = new zenlelixSeriesDataChart("3", "giorni", "Costo manodopera/materiale/attrezzatura", zenlelixChartType.Column);
+					csiSeriesDataChart s = new csiSeriesDataChart("3", "giorni", "Costo manodopera/materiale/attrezzatura", csiChartType.Column);
 					for (int i = 1; i <= rAttrezzatura.Length; i++) {
 						s.addPoint(rAttrezzatura[i - 1].Item1, rAttrezzatura[i - 1].Item2);
 					}
@@ -702,7 +702,7 @@ namespace selbeZa
 				return chartData;
 				//CostiRicavi
 			} else if ((mode.mode == 3) || (mode.mode == 4)) {
-				zenlelixChartData chartData = new zenlelixChartData();
+				csiChartData chartData = new csiChartData();
 				chartData.Title = "Costi/Ricavi/Delta";
 				bool bProgressive = false;
 				if (mode.mode == 4) {
@@ -710,15 +710,15 @@ namespace selbeZa
 				}
 				(int id, double val)[] rCosti = getCosti(component, bProgressive, DataInizio);
 				if (rCosti != null) {
-					zenlelixSeriesDataChart s = new zenlelixSeriesDataChart("1", "giorni", "Costo/Ricavo/Delta", zenlelixChartType.Column);
+					csiSeriesDataChart s = new csiSeriesDataChart("1", "giorni", "Costo/Ricavo/Delta", csiChartType.Column);
 					for (int i = 1; i <= rCosti.Length; i++) {
 						s.addPoint(rCosti[i - 1].Item1, rCosti[i - 1].Item2);
 					}
 					chartData.addSeries(s);
 				}
-				(int id, double val)[] rRicavi = zenlelixRegistrazioneRicavoLavoro.getRicavi(component, true, bProgressive, DataInizio);
+				(int id, double val)[] rRicavi = csiRegistrazioneRicavoLavoro.getRicavi(component, true, bProgressive, DataInizio);
 				if (rRicavi != null) {
-					zenlelixSeriesDataChart s = new zenlelixSeriesDataChart("2", "giorni", "Costo/Ricavo/Delta", zenlelixChartType.Column);
+					csiSeriesDataChart s = new csiSeriesDataChart("2", "giorni", "Costo/Ricavo/Delta", csiChartType.Column);
 					for (int i = 1; i <= rRicavi.Length; i++) {
 						s.addPoint(rRicavi[i - 1].Item1, rRicavi[i - 1].Item2);
 					}
@@ -726,8 +726,8 @@ namespace selbeZa
 				}
 				(int id, double val)[] rDiffCR = getDiffRicaviCosti(component, bProgressive, DataInizio);
 				if (rDiffCR != null) {
-					zenlelixSeriesDataChart s = null;
-					s = new zenlelixSeriesDataChart("3", "giorni", "Costo/Ricavo/Delta", zenlelixChartType.Column);
+					csiSeriesDataChart s = null;
+					s = new csiSeriesDataChart("3", "giorni", "Costo/Ricavo/Delta", csiChartType.Column);
 					for (int i = 1; i <= rDiffCR.Length; i++) {
 						s.addPoint(rDiffCR[i - 1].Item1, rDiffCR[i - 1].Item2);
 					}
@@ -740,15 +740,15 @@ namespace selbeZa
 
 		#region properties
 		[Description("Codice")]
-		[Category(zenlelixCantiere.catGenerale)]
+		[Category(csiCantiere.catGenerale)]
 		public string Codice {
 			get { return getVarS("Codice"); }
 			set { setVar("Codice", value); }
 		}
-		[Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		[DisplayName("Data di inizio")]
 		[Description("Data di inizio")]
-		[Category(zenlelixCantiere.catGenerale)]
+		[Category(csiCantiere.catGenerale)]
 		public DateTime DataInizio {
 			get { return getVarDateTime("DataInizio"); }
 			set { setVar("DataInizio", value); }
@@ -781,17 +781,17 @@ namespace selbeZa
 		[DisplayName("Direttore di cantiere")]
 		[Description("Direttore di cantiere")]
 		[Category(catRuoli)]
-		public zenlelixAnagrafica DirettoreCantiere {
+		public csiAnagrafica DirettoreCantiere {
 			// The role is stored as a name and resolved by Nominativo on every read.
-			get { return (zenlelixAnagrafica)component.getObject(100, "Nominativo", getVarS("DirettoreCantiere")); }
+			get { return (csiAnagrafica)component.getObject(100, "Nominativo", getVarS("DirettoreCantiere")); }
 			set { setVar("DirettoreCantiere", value); }
 		}
 		[Editor(typeof(edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		[DisplayName("Capo cantiere")]
 		[Description("Capo cantiere")]
 		[Category(catRuoli)]
-		public zenlelixAnagrafica CapoCantiere {
-			get { return (zenlelixAnagrafica)component.getObject(100, "Nominativo", getVarS("CapoCantiere")); }
+		public csiAnagrafica CapoCantiere {
+			get { return (csiAnagrafica)component.getObject(100, "Nominativo", getVarS("CapoCantiere")); }
 			set { setVar("CapoCantiere", value); }
 		}
 		//RIEPILOGO

@@ -7,7 +7,7 @@ using selbeZa;
 
 namespace selbeZa
 {
-    public class zenlelixCarico : zenlelixObject
+    public class csiCarico : csiObject
     {
         /*******************
         * ENUMERATION_LIST *
@@ -30,9 +30,9 @@ namespace selbeZa
          * COSTRUTTORI *
          ***************/
 
-        public zenlelixCarico(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCarico(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixCarico(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiCarico(csiComponent component) : base(component, 0) { }
+        public csiCarico(csiComponent component, int index) : base(component, index) { init(); }
+        public csiCarico(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         /***********
          * METODI  *
@@ -52,8 +52,8 @@ namespace selbeZa
             base.setDefault();
             // Defaults are copied from the current object of this type before a new sequential
             // name with prefix "C" is assigned, so the copied name is always replaced.
-            copyFrom(component.getObject(this.zenlelixType()));
-            Nome = component.getNextName(this.zenlelixType(), "C");
+            copyFrom(component.getObject(this.csiType()));
+            Nome = component.getNextName(this.csiType(), "C");
         }
 
         public override String objectName()
@@ -64,21 +64,21 @@ namespace selbeZa
         {
             return "Carichi";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 136;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            if (mode == zenlelixObject.checkMode.insert)
+            if (mode == csiObject.checkMode.insert)
             {
                 // The duplicate-name check applies only on insert; an empty name is rejected in
                 // every mode.
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
             }
-            if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
-            return zenlelixCheck.getTrue();
+            if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
+            return csiCheck.getTrue();
         }
 
         public override int getIcon(int mode)
@@ -86,12 +86,12 @@ namespace selbeZa
             return 147;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
             // The cast throws if a different object type is passed; base.copyFrom runs first so
             // these fields override what it copied.
-            zenlelixCarico obj = (zenlelixCarico)zenlelixObj;
+            csiCarico obj = (csiCarico)csiObj;
             Azione = obj.Azione;
             Forma = obj.Forma;
             Condizione = obj.Condizione;
@@ -111,23 +111,23 @@ namespace selbeZa
             // never shown.
             list.AddRange(new string[] { "X", "Y", "Z" });
             // The first four shapes use only Valore, so every component field is hidden for them.
-            if (Forma == zenlelixCarico._ListofTipoForma[0] || Forma == zenlelixCarico._ListofTipoForma[1] || Forma == zenlelixCarico._ListofTipoForma[2] || Forma == zenlelixCarico._ListofTipoForma[3])
+            if (Forma == csiCarico._ListofTipoForma[0] || Forma == csiCarico._ListofTipoForma[1] || Forma == csiCarico._ListofTipoForma[2] || Forma == csiCarico._ListofTipoForma[3])
             {
                 list.AddRange(new string[] { "Fx", "Fy", "N", "Tx", "Ty", "Mx", "My", "Mz" });
             }
-            else if (Forma == zenlelixCarico._ListofTipoForma[4])
+            else if (Forma == csiCarico._ListofTipoForma[4])
             {
                 list.AddRange(new string[] { "Valore", "N", "Tx", "Ty", "Mx", "My", "Mz" });
             }
-            else if (Forma == zenlelixCarico._ListofTipoForma[5])
+            else if (Forma == csiCarico._ListofTipoForma[5])
             {
                 list.AddRange(new string[] { "Valore", "N", "Tx", "Ty", "Mx", "My" });
             }
-            else if (Forma == zenlelixCarico._ListofTipoForma[6])
+            else if (Forma == csiCarico._ListofTipoForma[6])
             {
                 list.AddRange(new string[] { "Valore", "Fx", "Fy" });
             }
-            else if (Forma == zenlelixCarico._ListofTipoForma[7])
+            else if (Forma == csiCarico._ListofTipoForma[7])
             {
                 list.AddRange(new string[] { "Valore", "Fx", "Fy" });
                 list.Remove("X");
@@ -136,7 +136,7 @@ namespace selbeZa
             return list.ToArray();
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string tooltip = "Carico " + Nome;
             // Only non-zero components are listed; "\\n" writes a literal backslash-n sequence for
@@ -154,7 +154,7 @@ namespace selbeZa
         {
             // The list is shared by every load; while it is null, Posizione returns its stored
             // value unchanged.
-            zenlelixCarico._ListofPosizioni = _list;
+            csiCarico._ListofPosizioni = _list;
         }
 
         private class objStringConverter : StringConverter
@@ -172,35 +172,35 @@ namespace selbeZa
             {
                 // Condizione and Posizione return whatever static list is current, which may be
                 // null before init or setPosizioni.
-                if (context.PropertyDescriptor.Name.Equals("Forma")) return new StandardValuesCollection(zenlelixCarico._ListofTipoForma);
-                else if (context.PropertyDescriptor.Name.Equals("Azione")) return new StandardValuesCollection(zenlelixCarico._ListofTipoAzione);
-                else if (context.PropertyDescriptor.Name.Equals("Condizione")) return new StandardValuesCollection(zenlelixCarico._ListofCondizioni);
-                else if (context.PropertyDescriptor.Name.Equals("Posizione")) return new StandardValuesCollection(zenlelixCarico._ListofPosizioni);
+                if (context.PropertyDescriptor.Name.Equals("Forma")) return new StandardValuesCollection(csiCarico._ListofTipoForma);
+                else if (context.PropertyDescriptor.Name.Equals("Azione")) return new StandardValuesCollection(csiCarico._ListofTipoAzione);
+                else if (context.PropertyDescriptor.Name.Equals("Condizione")) return new StandardValuesCollection(csiCarico._ListofCondizioni);
+                else if (context.PropertyDescriptor.Name.Equals("Posizione")) return new StandardValuesCollection(csiCarico._ListofPosizioni);
                 return null;
             }
         }
 
-        public static void add(zenlelixComponent component, string Nome, string Azione, string Forma, string Link, string Condizione, string Posizione, double valore)
+        public static void add(csiComponent component, string Nome, string Azione, string Forma, string Link, string Condizione, string Posizione, double valore)
             {
-                zenlelixCarico zenlelixObj = new zenlelixCarico(component, 0);
-                zenlelixObj.createDataRow();
+                csiCarico csiObj = new csiCarico(component, 0);
+                csiObj.createDataRow();
                 // setDefault copies another load and names it; the values set after it replace
                 // those copied ones.
-                zenlelixObj.setDefault();
-                zenlelixObj.Link = Link;
-                zenlelixObj.Nome = Nome;
-                zenlelixObj.Azione = Azione;
-                zenlelixObj.Forma = Forma;
-                zenlelixObj.Condizione = Condizione;
-                zenlelixObj.Posizione = Posizione;
-                zenlelixObj.Valore = valore;
-                component.addNewObject(zenlelixObj);
+                csiObj.setDefault();
+                csiObj.Link = Link;
+                csiObj.Nome = Nome;
+                csiObj.Azione = Azione;
+                csiObj.Forma = Forma;
+                csiObj.Condizione = Condizione;
+                csiObj.Posizione = Posizione;
+                csiObj.Valore = valore;
+                component.addNewObject(csiObj);
             }
 
         /* override checkActionCommand */
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == (int)zenlelixActionCommand.zenlelixCommandType.EXPLORE_OBJECTS)
+            if (ac.cmd == (int)csiActionCommand.csiCommandType.EXPLORE_OBJECTS)
             {
                 // Only mode 0 of object exploration gets this fixed column set.
                 if (ac.mode == 0) ac.columns = "Nome;Descrizione;Condizione;Posizione;Valore";
@@ -230,7 +230,7 @@ namespace selbeZa
         {
             // getCheckString falls back to the first entry, so an unset Forma reads as "forza
             // verticale".
-            get { return getCheckString("Forma", zenlelixCarico._ListofTipoForma[0]); }
+            get { return getCheckString("Forma", csiCarico._ListofTipoForma[0]); }
             set { setVar("Forma", value); }
         }
 
@@ -240,7 +240,7 @@ namespace selbeZa
         [RefKey(1, "Q;G1;G2")]
         public string Azione
         {
-            get { return getCheckString("Azione", zenlelixCarico._ListofTipoAzione[0]); }
+            get { return getCheckString("Azione", csiCarico._ListofTipoAzione[0]); }
             set { setVar("Azione", value); }
         }
 
@@ -251,7 +251,7 @@ namespace selbeZa
         {
             // With no condition list loaded the value reads as empty instead of failing on index
             // 0.
-            get { if (zenlelixCarico._ListofCondizioni == null || zenlelixCarico._ListofCondizioni.Length == 0) return ""; return getCheckString("Condizione", zenlelixCarico._ListofCondizioni[0]); }
+            get { if (csiCarico._ListofCondizioni == null || csiCarico._ListofCondizioni.Length == 0) return ""; return getCheckString("Condizione", csiCarico._ListofCondizioni[0]); }
             set { setVar("Condizione", value); }
         }
 
@@ -260,7 +260,7 @@ namespace selbeZa
         [TypeConverter(typeof(objStringConverter))]
         public string Posizione
         {
-            get { if (!Object.Equals(_ListofPosizioni, null)) return getCheckString("Posizione", zenlelixCarico._ListofPosizioni[0]); else return getVarS("Posizione"); }
+            get { if (!Object.Equals(_ListofPosizioni, null)) return getCheckString("Posizione", csiCarico._ListofPosizioni[0]); else return getVarS("Posizione"); }
             set { setVar("Posizione", value); }
         }
 
@@ -379,7 +379,7 @@ namespace selbeZa
         /* Metodo draw
             Segno il carico sul disegno con il tooltip desclarativo
         */
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // Every load is drawn with the same block, placed at X and Y on level zero regardless
             // of Z.

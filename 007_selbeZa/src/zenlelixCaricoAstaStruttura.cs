@@ -10,13 +10,13 @@ namespace selbeZa
     /// Distributed load for structural members. Members refer to it by name through their
     /// TipoCarico variable.
     /// </summary>
-    public class zenlelixCaricoAstaStruttura : zenlelixObject
+    public class csiCaricoAstaStruttura : csiObject
     {
-        public zenlelixCaricoAstaStruttura(zenlelixComponent component) : base(component) { }
+        public csiCaricoAstaStruttura(csiComponent component) : base(component) { }
 
-        public zenlelixCaricoAstaStruttura(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiCaricoAstaStruttura(csiComponent component, int index) : base(component, index) { init(); }
 
-        public zenlelixCaricoAstaStruttura(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCaricoAstaStruttura(csiComponent component, int index, bool bInit) : base(component, index)
         { if (bInit) init(); }
 
         public override void init()
@@ -28,7 +28,7 @@ namespace selbeZa
         {
             base.setDefault();
             // Empty prefix: the generated name has no letter in front.
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
 
         public override string objectName()
@@ -36,7 +36,7 @@ namespace selbeZa
             return "CaricoAstaStruttura";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)AllType.CaricoAstaStruttura;
         }
@@ -46,14 +46,14 @@ namespace selbeZa
             return 147;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // The duplicate-name test runs only on insert. An empty name is always rejected.
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
+                return csiCheck.getFalse("Nome già utilizzato");
             if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+            return csiCheck.getTrue();
         }
 
         /// <summary>
@@ -64,10 +64,10 @@ namespace selbeZa
         {
             try
             {
-                zenlelixObject[] objs = component.getObjects((int)AllType.AstaStruttura, "TipoCarico", Nome);
+                csiObject[] objs = component.getObjects((int)AllType.AstaStruttura, "TipoCarico", Nome);
                 if (objs != null)
                 {
-                    foreach (zenlelixObject obj in objs)
+                    foreach (csiObject obj in objs)
                     {
                         obj.setVar("TipoCarico", "");
                     }

@@ -10,7 +10,7 @@ namespace selbeZa
     /// <summary>
     /// Elementary load item. Items sharing a Link are added together by calc to form a total load.
     /// </summary>
-    public class zenlelixCaricoElementare : zenlelixObject
+    public class csiCaricoElementare : csiObject
     {
         /// <summary>
         /// Static default Link, shared by every instance. ExecuteAction reads it as two parts
@@ -18,11 +18,11 @@ namespace selbeZa
         /// </summary>
         public static string LinkDefault="G2";
 
-        public zenlelixCaricoElementare(zenlelixComponent component) : base(component) { }
+        public csiCaricoElementare(csiComponent component) : base(component) { }
 
-        public zenlelixCaricoElementare(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiCaricoElementare(csiComponent component, int index) : base(component, index) { init(); }
 
-        public zenlelixCaricoElementare(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCaricoElementare(csiComponent component, int index, bool bInit) : base(component, index)
         { if (bInit) init(); }
 
         public override void init()
@@ -48,7 +48,7 @@ namespace selbeZa
             return "CarichiElementari";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)AllType.RefCaricoElementare;
         }
@@ -58,16 +58,16 @@ namespace selbeZa
             return 147;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Always accepted: items have no name to validate.
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCaricoElementare obj = (zenlelixCaricoElementare)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiCaricoElementare obj = (csiCaricoElementare)csiObj;
             Descrizione = obj.Descrizione;
             Disabilitato = obj.Disabilitato;
             Valore = obj.Valore;
@@ -75,16 +75,16 @@ namespace selbeZa
         }
 
         //funzione che calcola il carico totale solo per il layout corrente
-        public static double calc(zenlelixComponent component, string Link)
+        public static double calc(csiComponent component, string Link)
         {
             // Disabled items are skipped. An empty Link sums every enabled item; otherwise only
             // items with that exact Link count. For example, with the same Link, 2.0 + 1.5
             // (disabled) + 0.8 gives 2.8.
             double total = 0;
-            zenlelixObject[] objs = component.getObjects((int)AllType.RefCaricoElementare);
+            csiObject[] objs = component.getObjects((int)AllType.RefCaricoElementare);
             if (objs != null)
             {
-                foreach (zenlelixObject obj in objs)
+                foreach (csiObject obj in objs)
                 {
                     if (obj.getVarB("Disabilitato")) continue;
                     if (Link.Equals("") || Link.Equals(obj.Link))
@@ -95,11 +95,11 @@ namespace selbeZa
         }
 
         //aggiunge un carico elementare da utilizzare in appositi layout o per il rappresentativo
-        public static zenlelixCaricoElementare add(zenlelixComponent component, string descrizione, double valore, string link)
+        public static csiCaricoElementare add(csiComponent component, string descrizione, double valore, string link)
         {
             // Same order as the other add helpers: row, defaults, then explicit fields. The caller
             // receives the stored object.
-            zenlelixCaricoElementare obj = new zenlelixCaricoElementare(component);
+            csiCaricoElementare obj = new csiCaricoElementare(component);
             obj.createDataRow();
             obj.setDefault();
             obj.Link = link;
@@ -120,9 +120,9 @@ namespace selbeZa
             {
                 string spes = "10";
                 string peso = "0";
-                spes = zenlelixActionCommand.getInputNumber(component, this, "Spessore del carico [cm]", "", spes, 300);
+                spes = csiActionCommand.getInputNumber(component, this, "Spessore del carico [cm]", "", spes, 300);
                 if (spes.Equals("")) return value;
-                peso = zenlelixActionCommand.getInputNumber(component, this, "Peso del carico [kN/mc]", "", peso, 300);
+                peso = csiActionCommand.getInputNumber(component, this, "Peso del carico [kN/mc]", "", peso, 300);
                 if (peso.Equals("")) return value;
                 double peso1 = ExtConvert.ToDouble(peso);
                 return ExtConvert.ToDouble(spes) / 100 * peso1;
@@ -143,8 +143,8 @@ namespace selbeZa
                     if ((values != null) && (values.Length == 2))
                     {
                         // The cast throws InvalidCastException if the linked object is not a
-                        // zenlelixCampoSolaio.
-                        zenlelixCampoSolaio prp = (zenlelixCampoSolaio)zenlelixObjectLink.getZenlelixObject(component, values[0]);
+                        // csiCampoSolaio.
+                        csiCampoSolaio prp = (csiCampoSolaio)csiObjectLink.getCsiObject(component, values[0]);
                         if (prp != null)
                         { prp.createAnalisiCarichi(values[1]); }
                     }
@@ -157,19 +157,19 @@ namespace selbeZa
         }
 
         // funzione che permette di inserire dei comandi racchiusi in un pulsante a livello di scheda
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            if (object.Equals(cmds, null)) cmds = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand c = null;
-            c = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            if (object.Equals(cmds, null)) cmds = new Dictionary<string, csiActionCommand>();
+            csiActionCommand c = null;
+            c = new csiActionCommand(component, this);
             c.bSend2obj = true;
             // The number follows the base commands. The title is the dictionary key, so a base
             // command with the same title would make Add throw ArgumentException.
             c.cmd = cmds.Count + 1;
             c.bDataListView = true;
             c.icon = 203;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             c.title = "Crea analisi dei carichi";
             c.bListAction = true;

@@ -10,13 +10,13 @@ namespace selbeZa
     /// Concentrated node load, identified by Nome. Member-load records refer to it through
     /// TipoCarico.
     /// </summary>
-    public class zenlelixCaricoNodoStruttura : zenlelixObject
+    public class csiCaricoNodoStruttura : csiObject
     {
-        public zenlelixCaricoNodoStruttura(zenlelixComponent component) : base(component) { }
+        public csiCaricoNodoStruttura(csiComponent component) : base(component) { }
 
-        public zenlelixCaricoNodoStruttura(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiCaricoNodoStruttura(csiComponent component, int index) : base(component, index) { init(); }
 
-        public zenlelixCaricoNodoStruttura(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCaricoNodoStruttura(csiComponent component, int index, bool bInit) : base(component, index)
         { if (bInit) init(); }
 
         public override void init()
@@ -27,7 +27,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
 
         public override string objectName()
@@ -35,7 +35,7 @@ namespace selbeZa
             return "CaricoNodoStruttura";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)AllType.CaricoNodoStruttura;
         }
@@ -45,13 +45,13 @@ namespace selbeZa
             return 147;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
+                return csiCheck.getFalse("Nome già utilizzato");
             if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+            return csiCheck.getTrue();
         }
 
         /// <summary>
@@ -61,14 +61,14 @@ namespace selbeZa
         /// <param name="Fx"></param>
         /// <param name="Fy"></param>
         /// <returns></returns>
-        public static zenlelixCaricoNodoStruttura find(zenlelixComponent component, double Fx, double Fy)
+        public static csiCaricoNodoStruttura find(csiComponent component, double Fx, double Fy)
         {
             // Returns the first load whose Fx and Fy match after rounding to two decimals, so
             // 3.141 and 3.138 both match 3.14. Returns null when none matches.
-            zenlelixObject[] objs = component.getObjects((int)AllType.CaricoNodoStruttura);
+            csiObject[] objs = component.getObjects((int)AllType.CaricoNodoStruttura);
             if (objs != null)
             {
-                foreach (zenlelixCaricoNodoStruttura prp in objs)
+                foreach (csiCaricoNodoStruttura prp in objs)
                 {
                     if ((Math.Round(prp.Fx,2) == Math.Round(Fx,2)) && (Math.Round(prp.Fy,2) == Math.Round(Fy,2)) ) return prp;
                 }
@@ -84,9 +84,9 @@ namespace selbeZa
         /// <param name="Fx"></param>
         /// <param name="Fy"></param>
         /// <returns></returns>
-        public static zenlelixCaricoNodoStruttura add(zenlelixComponent component, string Descrizione, double Fx, double Fy)
+        public static csiCaricoNodoStruttura add(csiComponent component, string Descrizione, double Fx, double Fy)
         {
-            zenlelixCaricoNodoStruttura obj = new zenlelixCaricoNodoStruttura(component);
+            csiCaricoNodoStruttura obj = new csiCaricoNodoStruttura(component);
             obj.createDataRow();
             obj.setDefault();
             obj.Descrizione = Descrizione;
@@ -102,10 +102,10 @@ namespace selbeZa
             {
                 // Unlike the member load, this clears references on AstaStrutturaCarichi records,
                 // not on AstaStruttura.
-                zenlelixObject[] objs = component.getObjects((int)AllType.AstaStrutturaCarichi, "TipoCarico", Nome);
+                csiObject[] objs = component.getObjects((int)AllType.AstaStrutturaCarichi, "TipoCarico", Nome);
                 if (objs != null)
                 {
-                    foreach (zenlelixObject obj in objs)
+                    foreach (csiObject obj in objs)
                     {
                         obj.setVar("TipoCarico", "");
                     }

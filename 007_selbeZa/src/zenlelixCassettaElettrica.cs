@@ -11,23 +11,23 @@ namespace selbeZa
     /// An electrical box that groups devices. A device belongs to it when its Alloggiamento equals
     /// this box's link name.
     /// </summary>
-    public class zenlelixCassettaElettrica : zenlelixFlowController
+    public class csiCassettaElettrica : csiFlowController
     {
         /// <summary>
         /// This overload never calls init(), so the shared Tipo list is not set.
         /// </summary>
-        public zenlelixCassettaElettrica(zenlelixComponent component)
+        public csiCassettaElettrica(csiComponent component)
             : base(component)
         {
         }
 
-        public zenlelixCassettaElettrica(zenlelixComponent component, int index)
+        public csiCassettaElettrica(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixCassettaElettrica(zenlelixComponent component, int index, bool bInit)
+        public csiCassettaElettrica(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -37,18 +37,18 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
             // With an empty prefix, names come from getNextName alone.
-            Nome = component.getNextName(zenlelixType(), "");            
+            Nome = component.getNextName(csiType(), "");            
         }
 
         public override void init()
         {
             base.init();
-            // onBeforeGraphCreate indexes this list with zenlelixOption_Flow.derivazioni values, so
+            // onBeforeGraphCreate indexes this list with csiOption_Flow.derivazioni values, so
             // the order must match that enum. The list is static, so it also replaces any list set
             // by another type's init().
-            zenlelixDistributionFlowElement._ListofTipo = new string[] { "Derivazione", "Comando", "Prese" };
+            csiDistributionFlowElement._ListofTipo = new string[] { "Derivazione", "Comando", "Prese" };
         }
 
         public override string objectName()
@@ -61,9 +61,9 @@ namespace selbeZa
             return "Cassette elettriche";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixKey.TYPE_FLOW_CASSETTAELETTRICA;
+            return (int)csiKey.TYPE_FLOW_CASSETTAELETTRICA;
         }
 
         public override int getIcon(int mode)
@@ -71,10 +71,10 @@ namespace selbeZa
             return 1124;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCassettaElettrica zenlelixObj2 = (zenlelixCassettaElettrica)zenlelixObj;          
+            base.copyFrom(csiObj);
+            csiCassettaElettrica csiObj2 = (csiCassettaElettrica)csiObj;          
         }
 
         public override string[] getHideProperties()
@@ -84,7 +84,7 @@ namespace selbeZa
             return lh.ToArray();
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // Each contained device adds a line "[Tipologia.Codice->Posizione]".
             string tt = this.objectName() + "." + this.Nome + "\r\n" + this.Tipo + " Z=" + this.getZ(mode.drawmode).ToString("0.##") + "\r\n" + this.getTipologia().Nome +" Pos=" + this.NumPos;
@@ -109,60 +109,60 @@ namespace selbeZa
             return new string[] { "Crea cassetta di comando", "Crea cassetta prese" };
         }
 
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
                 // An empty query gives a junction box. Control and socket boxes start with three
                 // positions.
                 if (req.query.Equals("") || req.query.Contains("derivazione"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", _ListofTipo[(int)zenlelixOption_Flow.derivazioni.scatoladiderivazione]);
-                    req.ac.zenlelixObj.setVar("Tipologia", "Derivazione");
-                    req.ac.zenlelixObj.setVar("Stile", "ScatolaDerivazione");                        
+                    req.ac.csiObj.setVar("Tipo", _ListofTipo[(int)csiOption_Flow.derivazioni.scatoladiderivazione]);
+                    req.ac.csiObj.setVar("Tipologia", "Derivazione");
+                    req.ac.csiObj.setVar("Stile", "ScatolaDerivazione");                        
                 }
                 else if (req.query.Contains("comando"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", _ListofTipo[(int)zenlelixOption_Flow.derivazioni.scatoladicomando]);
-                    req.ac.zenlelixObj.setVar("Tipologia", "Comandox3");
-                    req.ac.zenlelixObj.setVar("Stile", "CassettaComandi");
-                    req.ac.zenlelixObj.setVar("NumPos", 3);                    
+                    req.ac.csiObj.setVar("Tipo", _ListofTipo[(int)csiOption_Flow.derivazioni.scatoladicomando]);
+                    req.ac.csiObj.setVar("Tipologia", "Comandox3");
+                    req.ac.csiObj.setVar("Stile", "CassettaComandi");
+                    req.ac.csiObj.setVar("NumPos", 3);                    
                 }
                 else if (req.query.Contains("prese"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", _ListofTipo[(int)zenlelixOption_Flow.derivazioni.scatoladeiprese]);
-                    req.ac.zenlelixObj.setVar("Tipologia", "Presax3");
-                    req.ac.zenlelixObj.setVar("Stile", "CassettaPrese");
-                    req.ac.zenlelixObj.setVar("NumPos", 3);                    
+                    req.ac.csiObj.setVar("Tipo", _ListofTipo[(int)csiOption_Flow.derivazioni.scatoladeiprese]);
+                    req.ac.csiObj.setVar("Tipologia", "Presax3");
+                    req.ac.csiObj.setVar("Stile", "CassettaPrese");
+                    req.ac.csiObj.setVar("NumPos", 3);                    
                 }
             }
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             return base.getShape2D(mode, rif);
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // Only the schematic view is drawn here; other modes use the base drawing.
-            if (mode.drawmode == zenlelixDrawMode.DRAW_MODE_SCHEMA)
+            if (mode.drawmode == csiDrawMode.DRAW_MODE_SCHEMA)
             {
-                zenlelixObject drawRif = component.getDrawObject(mode.view);
+                csiObject drawRif = component.getDrawObject(mode.view);
                 string ilayer = getLayerName(mode);
-                mode.view.addLayer(ilayer, zenlelixColor.foreground);
+                mode.view.addLayer(ilayer, csiColor.foreground);
                 // The previous layer is restored at the end on every path, including when nothing
                 // is drawn.
                 string oldLayer = mode.view.changeLayer(ilayer);
                 if (getRif(drawRif) != null)
                 {
-                    double xp = zenlelixRappresentazioneMultiLinea.getProgByPoint((zenlelixProduct)mode.parent, mode, getX(), getY(), true);
+                    double xp = csiRappresentazioneMultiLinea.getProgByPoint((csiProduct)mode.parent, mode, getX(), getY(), true);
                     // A negative progressive means the box's point is not on the multiline
                     // representation, so nothing is drawn.
                     if (xp >= 0)
                     {
                         double yp = Z;
-                        zenlelixColor col = zenlelixColor.byLayer;
+                        csiColor col = csiColor.byLayer;
                         mode.view.setTooltip(getTooltip(mode));
                         mode.view.setLink(getLink());
                         mode.cadView().setColor(col);
@@ -170,11 +170,11 @@ namespace selbeZa
                         string bloccoSezione = "cassetta.dwg";
                         double xs = 1.0;
                         double ys = 1.0;
-                        zenlelixStile zenlelixStile = component.getStile(this.Stile);
+                        csiStile csiStile = component.getStile(this.Stile);
                         // Without a style, bkPath stays empty.
-                        if (zenlelixStile != null)
+                        if (csiStile != null)
                         {
-                            bloccoSezione = zenlelixStile.BloccoSezione;
+                            bloccoSezione = csiStile.BloccoSezione;
                             bkPath = component.getBlocksPath() + bloccoSezione;
                             // A BloccoSezione name with no extension is a folder. Style "X" gives
                             // "<blocks>X\X.xz.dwg".
@@ -184,14 +184,14 @@ namespace selbeZa
                         }
                         mode.cadView().addBlock3d(xp, yp, 0, bkPath, xs, ys, 0, getLink(), false);
                         //Visualizza i simboli dei dispositivi
-                        if (zenlelixVano.bVisualizzaDispositiviCassetta)
+                        if (csiVano.bVisualizzaDispositiviCassetta)
                         {
                             // Text height for the device labels.
                             double diam = 0.01;
                             int cnt = 0;
                             double dx = 0;
                             //visualizza i simboli dei dispositivi contenuti
-                            zenlelixObject[] dispositivi = getObjsDispositivi();
+                            csiObject[] dispositivi = getObjsDispositivi();
                             if (dispositivi != null && dispositivi.Length > 0)
                             {
                                 for (int k = 1; k <= dispositivi.Length; k++)
@@ -224,14 +224,14 @@ namespace selbeZa
             }
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> lostActions = base.getCommands();
+            Dictionary<string, csiActionCommand> lostActions = base.getCommands();
             if (lostActions == null)
-                lostActions = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
-            ac.cmd = zenlelixKey.CMD_DATALIST;
-            ac.ot_type = zenlelixKey.TYPE_FLOW_DISPOSITIVOELETTRICO;
+                lostActions = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac = new csiActionCommand(component, this);
+            ac.cmd = csiKey.CMD_DATALIST;
+            ac.ot_type = csiKey.TYPE_FLOW_DISPOSITIVOELETTRICO;
             ac.text = "Alloggiamento";
             ac.title = "Dispositivi";
             ac.icon = 1124;
@@ -244,9 +244,9 @@ namespace selbeZa
             return lostActions;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == zenlelixKey.CMD_DATAEDIT && ac.mode == zenlelixKey.CMD_DATAEDIT_VIEW)
+            if (ac.cmd == csiKey.CMD_DATAEDIT && ac.mode == csiKey.CMD_DATAEDIT_VIEW)
             {
                 ac.columns = "Nome;Piano;Tipo;NumPos;Stile";
             }
@@ -262,11 +262,11 @@ namespace selbeZa
         public string[] getDispositivi()
         {            
             List<String> om = new List<string>();
-            zenlelixObject[] obj = component.getObjects((int)zenlelixKey.TYPE_FLOW_DISPOSITIVOELETTRICO, "Alloggiamento", getLinkName());
+            csiObject[] obj = component.getObjects((int)csiKey.TYPE_FLOW_DISPOSITIVOELETTRICO, "Alloggiamento", getLinkName());
 
             if (obj != null && obj.Length > 0)
             {
-                foreach (zenlelixObject dispositivo in obj)
+                foreach (csiObject dispositivo in obj)
                 {                    
                     om.Add(dispositivo.getVarS("Tipologia") + "." + dispositivo.getVarS("Codice") + "->" + dispositivo.getVarS("Posizione"));
                 }
@@ -276,11 +276,11 @@ namespace selbeZa
         }
         
 
-        public zenlelixObject[] getObjsDispositivi()
+        public csiObject[] getObjsDispositivi()
         {
 
             // Can return null; callers check for null before use.
-            return component.getObjects((int)zenlelixKey.TYPE_FLOW_DISPOSITIVOELETTRICO, "Alloggiamento", getLinkName());
+            return component.getObjects((int)csiKey.TYPE_FLOW_DISPOSITIVOELETTRICO, "Alloggiamento", getLinkName());
 
         }
 
@@ -288,11 +288,11 @@ namespace selbeZa
         {
 
             List<String> om = new List<string>();
-            zenlelixObject[] obj = component.getObjects((int)zenlelixKey.TYPE_FLOW_DISPOSITIVOELETTRICO, "Alloggiamento", getLinkName());
+            csiObject[] obj = component.getObjects((int)csiKey.TYPE_FLOW_DISPOSITIVOELETTRICO, "Alloggiamento", getLinkName());
 
             if (obj != null && obj.Length > 0)
             {
-                foreach (zenlelixObject dispositivo in obj)
+                foreach (csiObject dispositivo in obj)
                 {
                     // Each device's own Tipo is used first; if it is empty, the device type's
                     // default is used.
@@ -303,8 +303,8 @@ namespace selbeZa
                     else
                     {
                         // Every object of this type is assumed to be a
-                        // zenlelixDispositivoElettrico; otherwise the cast throws.
-                        om.Add(((zenlelixDispositivoElettrico)dispositivo).getTipoDefault());
+                        // csiDispositivoElettrico; otherwise the cast throws.
+                        om.Add(((csiDispositivoElettrico)dispositivo).getTipoDefault());
                     }
                 }
             }
@@ -453,7 +453,7 @@ namespace selbeZa
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Tipo"))
-                    return new StandardValuesCollection(zenlelixDistributionFlowElement._ListofTipo);
+                    return new StandardValuesCollection(csiDistributionFlowElement._ListofTipo);
                 return null;
             }
         }

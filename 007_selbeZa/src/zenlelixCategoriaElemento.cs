@@ -2,16 +2,16 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.ComponentModel;
-using zenlelixInterface;
+using csiInterface;
 
 namespace selbeZa {
 	/// <summary>
 	/// Lookup record for element categories, holding only a description.
 	/// </summary>
-	public class zenlelixCategoriaElemento : zenlelixObject {
-		public zenlelixCategoriaElemento(zenlelixComponent component) : base(component, 0) {}
+	public class csiCategoriaElemento : csiObject {
+		public csiCategoriaElemento(csiComponent component) : base(component, 0) {}
 		
-		public zenlelixCategoriaElemento(zenlelixComponent component, int index) : base(component, index) {}
+		public csiCategoriaElemento(csiComponent component, int index) : base(component, index) {}
 
         public override String objectName() {
             return "CategoriaElemento";
@@ -20,8 +20,8 @@ namespace selbeZa {
             return "Categorie Elemento";
 		}
 		
-		public override int zenlelixType() {
-            return zenlelixConstants.object_OT_CATEGORIA_ELEMENTO;
+		public override int csiType() {
+            return csiConstants.object_OT_CATEGORIA_ELEMENTO;
 		}
 		
 		[Description("Descrizione")]

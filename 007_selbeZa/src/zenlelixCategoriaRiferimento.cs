@@ -6,7 +6,7 @@ namespace selbeZa
     /// A reference category record: a single Descrizione field that must be non-empty and, on
     /// insert, unique within type 268.
     /// </summary>
-    public class zenlelixCategoriaRiferimento : zenlelixObject
+    public class csiCategoriaRiferimento : csiObject
     {
 
         //* proprietà
@@ -28,8 +28,8 @@ namespace selbeZa
 
         //* costruttore
         #region costruttore
-        public zenlelixCategoriaRiferimento(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixCategoriaRiferimento(zenlelixComponent component, int index) : base(component,index) { }
+        public csiCategoriaRiferimento(csiComponent component) : base(component, 0) { }
+        public csiCategoriaRiferimento(csiComponent component, int index) : base(component,index) { }
         #endregion
 
         //* funzioni di impostazione
@@ -42,7 +42,7 @@ namespace selbeZa
         {
             return "Categorie Riferimento";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 268;
         }
@@ -63,30 +63,30 @@ namespace selbeZa
             base.setDefault();
             // Fills the fields from the prototype object the component holds for this type, so a
             // new record starts from the stored defaults and not from empty values.
-            copyFrom(component.getObject(zenlelixType())); // prendi le proprietà dal prototipo
+            copyFrom(component.getObject(csiType())); // prendi le proprietà dal prototipo
         }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
             // The cast throws if a different object type is passed; callers must pass another
-            // zenlelixCategoriaRiferimento, such as the prototype.
-            zenlelixCategoriaRiferimento zenlelix = (zenlelixCategoriaRiferimento)zenlelixObj;
-            Descrizione = zenlelix.Descrizione;
+            // csiCategoriaRiferimento, such as the prototype.
+            csiCategoriaRiferimento csi = (csiCategoriaRiferimento)csiObj;
+            Descrizione = csi.Descrizione;
         }
         #endregion
 
         //* controlli
         #region controlli
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // The uniqueness check runs only on insert, so editing a record keeps its own
             // description without counting itself as a duplicate.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Descrizione", Descrizione) > 0)
-                return zenlelixCheck.getFalse("Descrizione già esistente");
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Descrizione", Descrizione) > 0)
+                return csiCheck.getFalse("Descrizione già esistente");
             else if (Descrizione.Equals(""))
             {
-                return zenlelixCheck.getFalse("Descrizione non assegnata");
+                return csiCheck.getFalse("Descrizione non assegnata");
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         #endregion
 
@@ -99,18 +99,18 @@ namespace selbeZa
         #endregion        
 
         #region functions
-        public static zenlelixCategoriaRiferimento add(zenlelixComponent component, string Descrizione)
+        public static csiCategoriaRiferimento add(csiComponent component, string Descrizione)
         {
-            zenlelixCategoriaRiferimento zenlelix = new zenlelixCategoriaRiferimento(component);
+            csiCategoriaRiferimento csi = new csiCategoriaRiferimento(component);
             // The data row must exist before setDefault and the setters, because they all write
             // into it.
-            zenlelix.createDataRow();
-            zenlelix.setDefault();
+            csi.createDataRow();
+            csi.setDefault();
             // Set after setDefault so the prototype's description does not overwrite the value
             // passed in.
-            zenlelix.Descrizione = Descrizione;
-            component.addNewObject(zenlelix);
-            return zenlelix;
+            csi.Descrizione = Descrizione;
+            component.addNewObject(csi);
+            return csi;
         }        
         #endregion
     }

@@ -3,13 +3,13 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-	public class zenlelixCategoriaRisorsa : zenlelixObject
+	public class csiCategoriaRisorsa : csiObject
 	{
-		public zenlelixCategoriaRisorsa(zenlelixComponent component) :
+		public csiCategoriaRisorsa(csiComponent component) :
 			base(component, 0)
 		{
 		}
-		public zenlelixCategoriaRisorsa(zenlelixComponent component, int index) :
+		public csiCategoriaRisorsa(csiComponent component, int index) :
 			base(component, index)
 		{
 		}
@@ -30,7 +30,7 @@ namespace selbeZa
 		{
 			return "CategorieRisorsa";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 326;
 		}
@@ -42,21 +42,21 @@ namespace selbeZa
 		{
 			return 1037;
 		}
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
 			// The cast throws InvalidCastException if an object of another type is passed.
-			zenlelixCategoriaRisorsa obj = (zenlelixCategoriaRisorsa)zenlelixObj;
+			csiCategoriaRisorsa obj = (csiCategoriaRisorsa)csiObj;
 			this.Descrizione = obj.Descrizione;
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			// On insert, a Descrizione already used by another record of type 326 is rejected. The
 			// empty check applies in every mode and runs after the duplicate check.
 			if (mode == checkMode.insert)
-				if (this.component.getDataCount(this.zenlelixType(), "Descrizione", this.Descrizione) > 0)
-					return zenlelixCheck.getFalse("Descrizione già esistente");
-			if (this.Descrizione.Equals("")) return zenlelixCheck.getFalse("Descrizione non assegnata");
-			return zenlelixCheck.getTrue();
+				if (this.component.getDataCount(this.csiType(), "Descrizione", this.Descrizione) > 0)
+					return csiCheck.getFalse("Descrizione già esistente");
+			if (this.Descrizione.Equals("")) return csiCheck.getFalse("Descrizione non assegnata");
+			return csiCheck.getTrue();
 		}
 		public override string ToString()
 		{

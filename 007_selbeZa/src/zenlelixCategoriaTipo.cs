@@ -7,17 +7,17 @@ namespace selbeZa
 	/// <summary>
 	/// Categoria tipo.
 	/// </summary>
-	public class zenlelixCategoriaTipo : zenlelixObject
+	public class csiCategoriaTipo : csiObject
 	{
-		#region zenlelixCategoriaTipo implementation
+		#region csiCategoriaTipo implementation
 
-		#region zenlelixCategoriaTipo constructors
-		public zenlelixCategoriaTipo(zenlelixComponent component) : base(component, 0) {}
+		#region csiCategoriaTipo constructors
+		public csiCategoriaTipo(csiComponent component) : base(component, 0) {}
 
-		public zenlelixCategoriaTipo(zenlelixComponent component, int index) : base(component, index) {} 
+		public csiCategoriaTipo(csiComponent component, int index) : base(component, index) {} 
 		#endregion
 
-		#region zenlelixCategoriaTipo properties (objectName,objectListName,zenlelixType,getPropKeyName,getIcon,setDefaults)
+		#region csiCategoriaTipo properties (objectName,objectListName,csiType,getPropKeyName,getIcon,setDefaults)
 		/// <summary>
 		/// reinterpretazione del nome
 		/// </summary>
@@ -31,7 +31,7 @@ namespace selbeZa
 		/// <summary>
 		/// reinterpretazione del tipo
 		/// </summary>
-		public override int zenlelixType() { return (int)zenlelixObjectTypes.zenlelixCategoriaTipo; }
+		public override int csiType() { return (int)csiObjectTypes.csiCategoriaTipo; }
 
 		/// <summary>
 		/// reinterpretazione del valore per differenziare le istanze
@@ -45,32 +45,32 @@ namespace selbeZa
 		public override int getIcon(int mode) { return 1037; }
 		#endregion
 
-		#region zenlelixCategoriaTipo general methods (check,copyFrom,toString)	
+		#region csiCategoriaTipo general methods (check,copyFrom,toString)	
 		/// <summary>
 		/// reinterpretazione del metodo per la copia degli oggetti
 		/// </summary>
-		/// <param name="zenlelixObj"></param>
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		/// <param name="csiObj"></param>
+		public override void copyFrom(csiObject csiObj)
 		{
             // Only Descrizione is copied; the cast fails if the source is not a
-            // zenlelixCategoriaTipo.
-            zenlelixCategoriaTipo tmp = (zenlelixCategoriaTipo)zenlelixObj;
+            // csiCategoriaTipo.
+            csiCategoriaTipo tmp = (csiCategoriaTipo)csiObj;
             Descrizione = tmp.Descrizione;
 		}
 
         /// <summary>
         /// reinterpretazione del metodo per il controllo della validità dell'istanza
         /// </summary>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
             // Duplicates are checked only when inserting; an update would otherwise match its own
             // row.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Descrizione", Descrizione) > 0)
-                return zenlelixCheck.getFalse("Descrizione già esistente");
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Descrizione", Descrizione) > 0)
+                return csiCheck.getFalse("Descrizione già esistente");
             else if (Descrizione.Equals(""))
-                return zenlelixCheck.getFalse("Descrizione non assegnata");
+                return csiCheck.getFalse("Descrizione non assegnata");
             else
-                return zenlelixCheck.getTrue();
+                return csiCheck.getTrue();
         }
 
         /// <summary>
@@ -87,9 +87,9 @@ namespace selbeZa
 		/// Unlike the price-list category, this always creates a new object without looking for an
 		/// existing Descrizione, so calling it twice with the same text adds two categories.
 		/// </summary>
-		public static zenlelixCategoriaTipo add(zenlelixComponent component, string Descrizione)
+		public static csiCategoriaTipo add(csiComponent component, string Descrizione)
         {
-            zenlelixCategoriaTipo el = new zenlelixCategoriaTipo(component);
+            csiCategoriaTipo el = new csiCategoriaTipo(component);
             // The row is created before setDefault so defaults and Descrizione have somewhere to
             // be stored.
             el.createDataRow();
@@ -100,7 +100,7 @@ namespace selbeZa
         }
 		#endregion
 		
-		#region zenlelixCategoriaTipo specific properties
+		#region csiCategoriaTipo specific properties
 		/// <summary>
 		/// Descrizione
 		/// </summary>

@@ -4,7 +4,7 @@ namespace selbeZa
     /// The result of a validation: bResult says whether it passed, status holds the message, and
     /// bQuery marks a result that needs a question put to the user and not a plain rejection.
     /// </summary>
-    public class zenlelixCheck
+    public class csiCheck
     {
         #region variables
         public string status;
@@ -13,7 +13,7 @@ namespace selbeZa
         #endregion
 
         #region functions
-        public zenlelixCheck(string status, bool bResult)
+        public csiCheck(string status, bool bResult)
         {
             this.status = status;
             this.bResult = bResult;
@@ -36,20 +36,20 @@ namespace selbeZa
             this.bResult = false;
         }
 
-        public static zenlelixCheck getFalse(string status)
+        public static csiCheck getFalse(string status)
         {
-            return new zenlelixCheck(status, false);
+            return new csiCheck(status, false);
         }
 
-        public static zenlelixCheck getTrue(string status)
+        public static csiCheck getTrue(string status)
         {
-            return new zenlelixCheck(status, true);
+            return new csiCheck(status, true);
         }
 
 
-        public static zenlelixCheck getTrue()
+        public static csiCheck getTrue()
         {
-            return new zenlelixCheck("", true);
+            return new csiCheck("", true);
         }
 
         #endregion

@@ -13,14 +13,14 @@ namespace selbeZa
     /// Electrical circuit record of type 604. Other objects refer to it by the link name
     /// "Circuito.&lt;Nome&gt;".
     /// </summary>
-    public class zenlelixCircuitoElettrico : zenlelixObject
+    public class csiCircuitoElettrico : csiObject
     {
-        public zenlelixCircuitoElettrico(zenlelixComponent component) : base(component) { }
-        public zenlelixCircuitoElettrico(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiCircuitoElettrico(csiComponent component) : base(component) { }
+        public csiCircuitoElettrico(csiComponent component, int index) : base(component, index) { init(); }
         /// <summary>
         /// Passing bInit false builds the object without running init.
         /// </summary>
-        public zenlelixCircuitoElettrico(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiCircuitoElettrico(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         public override void init()
         {
@@ -33,9 +33,9 @@ namespace selbeZa
 
             // The defaults are copied from the object the component returns for this type. Nome is
             // set afterwards so that the copied name is always replaced.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
 
-            Nome = component.getNextName(zenlelixType(), "Nome", "C");
+            Nome = component.getNextName(csiType(), "Nome", "C");
         }
 
         public override string objectName()
@@ -48,7 +48,7 @@ namespace selbeZa
             return "Circuito";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 604;
         }
@@ -63,29 +63,29 @@ namespace selbeZa
             return "Circuito." + Nome;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // A duplicate name is rejected only in insert mode. Other modes accept a Nome that
             // already exists among the type-604 records.
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
             {
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+                return csiCheck.getFalse("Nome già utilizzato");
             }
 
             // An empty name is rejected in every mode. In insert mode the duplicate message takes
             // precedence.
             if (Nome.Equals(""))
             {
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
             }
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCircuitoElettrico original = (zenlelixCircuitoElettrico)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiCircuitoElettrico original = (csiCircuitoElettrico)csiObj;
         }
 
         /// <summary>
@@ -96,15 +96,15 @@ namespace selbeZa
         {
             if (varname.Equals("Quadro"))
             {
-                // Lists type-505 objects and treats the selection as a zenlelixQuadroElettrico.
-                zenlelixQuadroElettrico o = (zenlelixQuadroElettrico)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona elemento", 505, "", true);
+                // Lists type-505 objects and treats the selection as a csiQuadroElettrico.
+                csiQuadroElettrico o = (csiQuadroElettrico)csiActionCommand.SelectByListEditor(component, this, "Seleziona elemento", 505, "", true);
                 if (!Object.Equals(o, null)) return o.getLinkName();
                 return "";
             }
 
             if (varname.Equals("Origine"))
             {
-                zenlelixDispositivoElettrico o = (zenlelixDispositivoElettrico)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona elemento", 534, "", true);
+                csiDispositivoElettrico o = (csiDispositivoElettrico)csiActionCommand.SelectByListEditor(component, this, "Seleziona elemento", 534, "", true);
                 if (!Object.Equals(o, null)) return o.getLinkName();
                 return "";
             }
@@ -116,9 +116,9 @@ namespace selbeZa
         /// Creates and registers one circuit with the given description. The data row must exist
         /// before setDefault, because setDefault writes Nome through setVar.
         /// </summary>
-        public static zenlelixCircuitoElettrico add(zenlelixComponent component,string Descrizione)
+        public static csiCircuitoElettrico add(csiComponent component,string Descrizione)
         {
-            zenlelixCircuitoElettrico newdata = (zenlelixCircuitoElettrico)component.getObject(604, 0);
+            csiCircuitoElettrico newdata = (csiCircuitoElettrico)component.getObject(604, 0);
             newdata.createDataRow();
             newdata.setDefault();
             // This replaces the name that setDefault assigned.
@@ -141,14 +141,14 @@ namespace selbeZa
         /// This builds a single command. Because the dictionary is still empty, cmd.cmd evaluates
         /// to 1.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> cmds = new Dictionary<string, csiActionCommand>();
             
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = cmds.Count + 1;
             cmd.bSend2obj = true;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.title = "Aggiungi circuiti standard";
             cmd.icon = 1278;
             cmd.bListAction = true;
@@ -159,7 +159,7 @@ namespace selbeZa
             return cmds;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {

@@ -5,39 +5,39 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 namespace selbeZa {
-    public class zenlelixCategoriaComputo : zenlelixObject {
+    public class csiCategoriaComputo : csiObject {
         // costruttore
-        public zenlelixCategoriaComputo(zenlelixComponent component):base(component, 0) { }
-		public zenlelixCategoriaComputo(zenlelixComponent component, int index):base(component,index) { }
-		public zenlelixCategoriaComputo(zenlelixComponent component, int index, bool bInit):base(component,index) { }
+        public csiCategoriaComputo(csiComponent component):base(component, 0) { }
+		public csiCategoriaComputo(csiComponent component, int index):base(component,index) { }
+		public csiCategoriaComputo(csiComponent component, int index, bool bInit):base(component,index) { }
 		public override string objectName() { return "CategoriaComputo"; }
         public override string objectListName() { return "Categoria Computo"; }
         // descrizione dell'oggetto
-        public override int zenlelixType() { return 121; }
+        public override int csiType() { return 121; }
 		public override string getPropKeyName() { return "Descrizione"; }
 		public override int getIcon(int mode) { return 1037; }
-		public override void copyFrom(zenlelixObject zenlelixObj) {
-            zenlelixCategoriaComputo cat  = (zenlelixCategoriaComputo)zenlelixObj;
+		public override void copyFrom(csiObject csiObj) {
+            csiCategoriaComputo cat  = (csiCategoriaComputo)csiObj;
             this.Descrizione = cat.Descrizione;
         } 
-        public override zenlelixCheck getCheck(checkMode mode) {
+        public override csiCheck getCheck(checkMode mode) {
             // The duplicate check runs only on insert, while an empty Descrizione is rejected in
             // every mode.
             if (mode == checkMode.insert) {
-                if (component.getDataCount(this.zenlelixType(), "Descrizione", this.Descrizione)>0) return zenlelixCheck.getFalse("Descrizione già esistente");
+                if (component.getDataCount(this.csiType(), "Descrizione", this.Descrizione)>0) return csiCheck.getFalse("Descrizione già esistente");
             }
-            if (this.Descrizione.Equals("")) return zenlelixCheck.getFalse("Descrizione non assegnata");
-            return zenlelixCheck.getTrue();
+            if (this.Descrizione.Equals("")) return csiCheck.getFalse("Descrizione non assegnata");
+            return csiCheck.getTrue();
         }
         public override string ToString() { return this.Descrizione; }
         /// <summary>
         /// Returns the existing category with the same Descrizione, so calling it repeatedly (as
         /// makeByModel does) creates no duplicates.
         /// </summary>
-        public static zenlelixCategoriaComputo add(zenlelixComponent component, string Descrizione) {
-            zenlelixCategoriaComputo cat = (zenlelixCategoriaComputo)component.getObject(121, "Descrizione", Descrizione);
+        public static csiCategoriaComputo add(csiComponent component, string Descrizione) {
+            csiCategoriaComputo cat = (csiCategoriaComputo)component.getObject(121, "Descrizione", Descrizione);
             if (Object.Equals(cat,null)) {
-                cat = new zenlelixCategoriaComputo(component);
+                cat = new csiCategoriaComputo(component);
                 cat.createDataRow();
                 cat.setDefault();
                 cat.Descrizione = Descrizione;
@@ -48,10 +48,10 @@ namespace selbeZa {
 		/// <summary>
 		/// Same lookup and creation as add, for callers that only need the category to exist.
 		/// </summary>
-		public static void check(zenlelixComponent component, string Descrizione) {
-			zenlelixCategoriaComputo cat = (zenlelixCategoriaComputo)component.getObject(121, "Descrizione", Descrizione);
+		public static void check(csiComponent component, string Descrizione) {
+			csiCategoriaComputo cat = (csiCategoriaComputo)component.getObject(121, "Descrizione", Descrizione);
 			if (Object.Equals(cat,null)) {
-				cat = new zenlelixCategoriaComputo(component);
+				cat = new csiCategoriaComputo(component);
 				cat.createDataRow();
 				cat.setDefault();
 				cat.Descrizione = Descrizione;
@@ -66,15 +66,15 @@ namespace selbeZa {
 				add(component, "Pozzetti");
 			}
 		}
-		public override Dictionary<string,zenlelixActionCommand> getCommands() {
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
+		public override Dictionary<string,csiActionCommand> getCommands() {
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
 			// The command is offered only for "acq", the same condition under which makeByModel
 			// does anything.
 			if (getExt().Equals("acq")) {
-				zenlelixActionCommand cmd = new zenlelixActionCommand(this.component, this);
+				csiActionCommand cmd = new csiActionCommand(this.component, this);
 				cmd.bSend2obj = true;
 				cmd.cmd = commands.Count + 1;
-				cmd.ot_type = this.zenlelixType();
+				cmd.ot_type = this.csiType();
 				cmd.objID = this.ID;
 				cmd.title = "Crea elenco da modello";
 				cmd.bNoObjAction = true;
@@ -89,7 +89,7 @@ namespace selbeZa {
             // Commands are matched by title, so this string must stay identical to the one in
             // getCommands.
             if (component.getCommandKey(this.getCommands(), action).Equals("Crea elenco da modello")) {
-                if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Creo un elenco dal modello?")) this.makeByModel();
+                if (csiActionCommand.ShowQueryYesNo(component, this, "Creo un elenco dal modello?")) this.makeByModel();
                 return true;
             }
             return base.ExecuteAction(sender,action,param1,param2,param3);
@@ -122,7 +122,7 @@ namespace selbeZa {
                 // Descrizione is done here, so existing descriptions are not matched before the
                 // object is added.
                 if (split.Length == 1) {
-                    zenlelixCategoriaComputo cat = (zenlelixCategoriaComputo)component.getObject(121, 0);
+                    csiCategoriaComputo cat = (csiCategoriaComputo)component.getObject(121, 0);
                     cat.createDataRow();
                     cat.setDefault();
                     cat.Descrizione = split[0];
@@ -135,11 +135,11 @@ namespace selbeZa {
         public override bool saveExternalData(string filename, string filter) {
             System.IO.StreamWriter w = new System.IO.StreamWriter(filename);
             w.WriteLine("#EDS-CATEGORIE COMPUTO: Descrizione");
-            zenlelixObject[] objs = component.getObjects(121, filter);
+            csiObject[] objs = component.getObjects(121, filter);
             if (Object.Equals(objs, null)) {
             } else {
                 for (int i = 1; i <= objs.Length; i++) {
-                    zenlelixCategoriaComputo cat = (zenlelixCategoriaComputo)objs[i-1];
+                    csiCategoriaComputo cat = (csiCategoriaComputo)objs[i-1];
                     w.WriteLine(cat.Descrizione);
                 }
             }
@@ -153,11 +153,11 @@ namespace selbeZa {
 			set { this.setVar("Descrizione", value); }
 		}
     }
-	public class zenlelixCriterioComputo : zenlelixObject {
+	public class csiCriterioComputo : csiObject {
 		// costruttore
-		public zenlelixCriterioComputo(zenlelixComponent component):base(component, 0) { }
-		public zenlelixCriterioComputo(zenlelixComponent component, int index):base(component,index) { init(); }
-		public zenlelixCriterioComputo(zenlelixComponent component, int index, bool bInit):base(component,index) { if (bInit) init(); }
+		public csiCriterioComputo(csiComponent component):base(component, 0) { }
+		public csiCriterioComputo(csiComponent component, int index):base(component,index) { init(); }
+		public csiCriterioComputo(csiComponent component, int index, bool bInit):base(component,index) { if (bInit) init(); }
 		// descrizione dell'oggetto
 		public override void setDefault() { base.setDefault(); }
 		/// <summary>
@@ -170,13 +170,13 @@ namespace selbeZa {
 			// In this mode the elements come from this component. Otherwise the model list is
 			// built from each domain's active file name, and the elements from the domain matching
 			// Modello.
-			if (zenlelixTaskManager.isEI()) {
+			if (csiTaskManager.isEI()) {
 				_ListofElementiComputo = component.checkElementiComputo();
             } else {
-				if (zenlelixTaskManager.Domains.Count > 0) {
-					_ListofModelliComputo = new string[zenlelixTaskManager.Domains.Count];
-					for (int i = 1; i <= zenlelixTaskManager.Domains.Count; i++) {
-						_ListofModelliComputo[i-1] = zenlelixTaskManager.Domains[i-1].getActiveFileName(0);
+				if (csiTaskManager.Domains.Count > 0) {
+					_ListofModelliComputo = new string[csiTaskManager.Domains.Count];
+					for (int i = 1; i <= csiTaskManager.Domains.Count; i++) {
+						_ListofModelliComputo[i-1] = csiTaskManager.Domains[i-1].getActiveFileName(0);
 					}
 				}
 				this.getElementiComputo();
@@ -184,7 +184,7 @@ namespace selbeZa {
 		}
 		public override string objectName() { return "CriterioComputo"; }
 		public override string objectListName() { return "CriteriComputo"; }
-        public override int zenlelixType() { return 168; }
+        public override int csiType() { return 168; }
         // traduzione delle proprietà negli oggetti relativi
         static public string[] _ListofCategorie = null;
 		static public string[] _ListofElementiComputo = new string[] {"(non assegnato)"};
@@ -204,13 +204,13 @@ namespace selbeZa {
 			}
 		}
 		// controllo
-		public override zenlelixCheck getCheck(checkMode mode) { return zenlelixCheck.getTrue(); }
+		public override csiCheck getCheck(checkMode mode) { return csiCheck.getTrue(); }
 		// elenco articolo con criterio
 		public override string find(object sender, string varname, string value) {
 			if (varname.Equals("Articolo")) {
 				// The selector lists price-list items (type 101). An empty string is returned when
 				// nothing is chosen, not the current value.
-				zenlelixObject child = zenlelixActionCommand.SelectByListEditor(component,this,"Seleziona dall'elenco prezzi",101,"",true);
+				csiObject child = csiActionCommand.SelectByListEditor(component,this,"Seleziona dall'elenco prezzi",101,"",true);
 				if (!Object.Equals(child,null)) return child.getVarS("Articolo");
 				return "";
 			} 
@@ -228,10 +228,10 @@ namespace selbeZa {
 			return list.ToArray();
 		}
 		// crea un oggetto
-		public static zenlelixCriterioComputo add(zenlelixComponent component, string Elemento, string Articolo, string Filtro, string Qta, string Categoria) {
-			zenlelixCriterioComputo o = (zenlelixCriterioComputo)component.getObject(168,"Elemento",Elemento,"Articolo",Articolo);
+		public static csiCriterioComputo add(csiComponent component, string Elemento, string Articolo, string Filtro, string Qta, string Categoria) {
+			csiCriterioComputo o = (csiCriterioComputo)component.getObject(168,"Elemento",Elemento,"Articolo",Articolo);
 			if (Object.Equals(o,null)) {
-				o = new zenlelixCriterioComputo(component);
+				o = new csiCriterioComputo(component);
 				o.createDataRow();
 				o.setDefault();
 				o.Elemento = Elemento;
@@ -243,14 +243,14 @@ namespace selbeZa {
 			}
 			return o;
 		}
-		public zenlelixComponent getComponent() {
+		public csiComponent getComponent() {
 			// Falls back to this object's own component when no active domain matches Modello.
-			zenlelixComponent domain = zenlelixTaskManager.findActiveDomain(this.Modello);
+			csiComponent domain = csiTaskManager.findActiveDomain(this.Modello);
 			if (!Object.Equals(domain,null)) return domain;
 			return this.component;
 		}
 		public void getElementiComputo() {
-			zenlelixComponent domain = zenlelixTaskManager.findActiveDomain(this.Modello);
+			csiComponent domain = csiTaskManager.findActiveDomain(this.Modello);
 			if (!Object.Equals(domain,null)) {
 				_ListofElementiComputo = domain.checkElementiComputo();
 			}
@@ -263,13 +263,13 @@ namespace selbeZa {
 			add(component, "Condotta", "", "", "Lunghezza", "Tubazioni");
 			add(component, "PozzettoAcquedotto", "", "", "1", "Pozzetti");
 		}
-		public override Dictionary<string,zenlelixActionCommand> getCommands() {
-			Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
+		public override Dictionary<string,csiActionCommand> getCommands() {
+			Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
 			// comando MODEL
-			zenlelixActionCommand cmd = new zenlelixActionCommand(this.component, this);
+			csiActionCommand cmd = new csiActionCommand(this.component, this);
 			cmd.bSend2obj = true;
 			cmd.cmd = commands.Count + 1;
-			cmd.ot_type = this.zenlelixType();
+			cmd.ot_type = this.csiType();
 			cmd.objID = this.ID;
 			cmd.title = "Crea criteri da modello";
 			cmd.bNoObjAction = true;
@@ -282,7 +282,7 @@ namespace selbeZa {
 		public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3) {
 			// Matched by title, as in getCommands.
 			if (component.getCommandKey(this.getCommands(), action).Equals("Crea criteri da modello")) {
-				if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Creo i criteri dal modello?")) {
+				if (csiActionCommand.ShowQueryYesNo(component, this, "Creo i criteri dal modello?")) {
 					this.makeByModel();
 				}
 				return true;
@@ -317,7 +317,7 @@ namespace selbeZa {
 				// The fourth field (Tags) is read past and never stored, which matches the empty
 				// column written on export.
 				if (split.Length == 6) {
-					zenlelixCriterioComputo cr = (zenlelixCriterioComputo)component.getObject(this.zenlelixType(), 0);
+					csiCriterioComputo cr = (csiCriterioComputo)component.getObject(this.csiType(), 0);
 					cr.createDataRow();
 					cr.setDefault();
 					cr.Elemento = split[0];
@@ -335,11 +335,11 @@ namespace selbeZa {
 			System.IO.StreamWriter w = new System.IO.StreamWriter(filename);
 			// The header starts with "#", so the import skips it when the same file is read back.
 			w.WriteLine("#EDS-CRITERI COMPUTO: Elemento;Articolo;Filtro;Tags;Quantità;Categoria");
-			zenlelixObject[] objs = component.getObjects(this.zenlelixType(), filter);
+			csiObject[] objs = component.getObjects(this.csiType(), filter);
 			if (Object.Equals(objs, null)) {
 			} else {
 				for (int i = 1; i <= objs.Length; i++) {
-					zenlelixCriterioComputo cr = (zenlelixCriterioComputo)objs[i-1];
+					csiCriterioComputo cr = (csiCriterioComputo)objs[i-1];
 					// An empty Tags column is written between Filtro and Quantità so the file
 					// keeps the six-field layout that the import expects.
 					w.WriteLine(cr.Elemento+";"+cr.Articolo+";"+cr.Filtro+";;"+cr.Qtà+";"+cr.Categoria);
@@ -398,7 +398,7 @@ namespace selbeZa {
 			// This is read-only and looked up from the price list by Articolo on each read, then
 			// stored. It is hidden when Articolo is empty.
 			get {
-				string Descrizione = zenlelixVoceElencoPrezzi.getDescrizioneEP(component, this.Articolo);
+				string Descrizione = csiVoceElencoPrezzi.getDescrizioneEP(component, this.Articolo);
 				return this.setVarS("Descrizione", Descrizione);
 			}
 		}
@@ -407,7 +407,7 @@ namespace selbeZa {
 		[Category("A) Generale")]
 		public string Udm {
 			get {
-				string udm = zenlelixVoceElencoPrezzi.getUdmEP(component,this.Articolo);
+				string udm = csiVoceElencoPrezzi.getUdmEP(component,this.Articolo);
 				return this.setVarS("Udm", udm);
 			}
 		}
@@ -449,23 +449,23 @@ namespace selbeZa {
 			set { this.setVar("Categoria", value); }
 		}
 	}
-    public class zenlelixRigoComputo : zenlelixObject {
+    public class csiRigoComputo : csiObject {
         // costruttore
-        public zenlelixRigoComputo(zenlelixComponent component):base(component, 0) { }
-		public zenlelixRigoComputo(zenlelixComponent component, int index):base(component,index) { }
-		public zenlelixRigoComputo(zenlelixComponent component, int index, bool bInit):base(component,index) { }
+        public csiRigoComputo(csiComponent component):base(component, 0) { }
+		public csiRigoComputo(csiComponent component, int index):base(component,index) { }
+		public csiRigoComputo(csiComponent component, int index, bool bInit):base(component,index) { }
 		public override string objectName() { return "RigoComputo"; }
         public override string objectListName() { return "Righi Computo"; }
 		// descrizione dell'oggetto
-		public override int zenlelixType() { return 103; }
+		public override int csiType() { return 103; }
 		// controllo
-		public override zenlelixCheck getCheck(checkMode mode) { return zenlelixCheck.getTrue(); }
+		public override csiCheck getCheck(checkMode mode) { return csiCheck.getTrue(); }
 		public override int getIcon(int mode) { return 0x0108; }
         /// <summary>
         /// Always creates a new row without any lookup. The row is tied to the entry through Link.
         /// </summary>
-        public static zenlelixRigoComputo add(zenlelixComponent component,zenlelixVoceComputo voce, string Descrizione, double nps, double lung, double larg, double alt) {
-			zenlelixRigoComputo rc = new zenlelixRigoComputo(component);
+        public static csiRigoComputo add(csiComponent component,csiVoceComputo voce, string Descrizione, double nps, double lung, double larg, double alt) {
+			csiRigoComputo rc = new csiRigoComputo(component);
             rc.createDataRow();
             rc.setDefault();
             rc.Link = voce.getLink();

@@ -8,18 +8,18 @@ namespace selbeZa
 	/// Client record (type 641). Commesse, Costi and Pagamenti have no setters: they hold values
 	/// written by update and reflect its last run.
 	/// </summary>
-	public class zenlelixCliente : zenlelixObject
+	public class csiCliente : csiObject
 	{
-		public zenlelixCliente(zenlelixComponent component) :
+		public csiCliente(csiComponent component) :
 			base(component, 0)
 		{
 		}
-		public zenlelixCliente(zenlelixComponent component, int index) :
+		public csiCliente(csiComponent component, int index) :
 			base(component, index)
 		{
 			init();
 		}
-		public zenlelixCliente(zenlelixComponent component, int index, bool bInit) :
+		public csiCliente(csiComponent component, int index, bool bInit) :
 			base(component, index)
 		{
 			if (bInit) init();
@@ -106,13 +106,13 @@ namespace selbeZa
 		public override void setDefault()
 		{
 			base.setDefault();
-			copyFrom(component.getObject(zenlelixType()));
+			copyFrom(component.getObject(csiType()));
 		}
 		public override void init()
 		{
 			base.init();
 		}
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
 		}
 		public override string objectName()
@@ -123,7 +123,7 @@ namespace selbeZa
 		{
 			return "Cliente";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 641;
 		}
@@ -140,17 +140,17 @@ namespace selbeZa
 		{
 			return "Codice";
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			if (mode == checkMode.insert)
-				if (this.Nominativo.Equals("")) return zenlelixCheck.getFalse("Nominativo non assegnato");
-			return zenlelixCheck.getTrue();
+				if (this.Nominativo.Equals("")) return csiCheck.getFalse("Nominativo non assegnato");
+			return csiCheck.getTrue();
 		}
 		public override string find(object sender, string varname, string value)
 		{
 			if (varname.Equals("Nominativo"))
 			{
-				zenlelixAnagrafica obj = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(
+				csiAnagrafica obj = (csiAnagrafica)csiActionCommand.SelectByListEditor(
 					component.getCmpBase("anagrafica"), this, "Seleziona da lista", 100, "", true, component.getCmpArchivio("anagrafica"), false);
 				if ((!object.Equals(obj, null)) && (!obj.Nominativo.Equals("")))
 				{
@@ -163,20 +163,20 @@ namespace selbeZa
 			}
 			return value;
 		}
-		public zenlelixAnagrafica getAnagrafica()
+		public csiAnagrafica getAnagrafica()
 		{
-			return (zenlelixAnagrafica)component.getObject(100, "Nominativo", this.Nominativo);
+			return (csiAnagrafica)component.getObject(100, "Nominativo", this.Nominativo);
 		}
-		public static void update(zenlelixComponent component)
+		public static void update(csiComponent component)
 		{
 			//aggiorna i clienti
 			bool isImpresa = component.getModelExt().Contains("impresa");
-			zenlelixObject[] vc = component.getObjects(641);
+			csiObject[] vc = component.getObjects(641);
 			if ((vc != null) && (vc.Length > 0))
 			{
-				foreach (zenlelixObject o in vc)
+				foreach (csiObject o in vc)
 				{
-					zenlelixCliente cl = o as zenlelixCliente;
+					csiCliente cl = o as csiCliente;
 					int ncm = 0;
 					if (!isImpresa)
 						ncm = component.getDataCount(343, "Cliente", cl.Codice);
@@ -198,11 +198,11 @@ namespace selbeZa
 				}
 			}
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
-			ac = new zenlelixActionCommand(component, this);
+			Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			// cmd follows insertion order: Aggiorna 1, Visualizza/modifica anagrafica 2, Commesse
 			// 3. ExecuteAction resolves actions against a freshly built dictionary, so changing
@@ -211,28 +211,28 @@ namespace selbeZa
 			ac.bDataListView = true;
 			ac.bListAction = true;
 			ac.bNoObjAction = true;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title = "Aggiorna";
 			ac.icon = 1087;
 			commands.Add(ac.title, ac);
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			ac.cmd = commands.Count + 1;
 			ac.bDataListView = true;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title = "Visualizza/modifica anagrafica";
 			ac.icon = 452;
 			commands.Add(ac.title, ac);
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			ac.cmd = commands.Count + 1;
 			ac.bDataEditView = true;
 			ac.bDataListView = true;
 			// Sums to 264.
 			ac.icon = 43+221;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title = "Commesse";
 			commands.Add(ac.title, ac);
@@ -244,25 +244,25 @@ namespace selbeZa
 			// Aggiorna is matched exactly; the other titles are matched by prefix.
 			if (sCommand.Equals("Aggiorna"))
 			{
-				zenlelixCliente.update(component);
+				csiCliente.update(component);
 				return true;
 			}
 			if (sCommand.StartsWith("Visualizza"))
 			{
-				zenlelixActionCommand.ShowDataEdit(component, this, 100, this.Anagrafica);
+				csiActionCommand.ShowDataEdit(component, this, 100, this.Anagrafica);
 			}
 			if (sCommand.StartsWith("Commesse"))
 			{
 				string ss = "Cliente='" + this.Codice.Replace("'", "''") + "'";
-				zenlelixActionCommand.ShowListEditor(component, this, 389,
+				csiActionCommand.ShowListEditor(component, this, 389,
 					"Commesse", true, ss);
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
-		public static zenlelixFornitore add(zenlelixComponent component, string Nominativo)
+		public static csiFornitore add(csiComponent component, string Nominativo)
 		{
-			zenlelixFornitore obj = new zenlelixFornitore(component, 0);
+			csiFornitore obj = new csiFornitore(component, 0);
 			obj.createDataRow();
 			obj.setDefault();
 			obj.Nominativo = Nominativo;

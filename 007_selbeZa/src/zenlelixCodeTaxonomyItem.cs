@@ -7,39 +7,39 @@ namespace selbeZa
 	/// Classification item whose position is kept in the sort order of its code; a changed code
 	/// re-sorts every item of the same type.
 	/// </summary>
-	public class zenlelixCodeTaxonomyItem : zenlelixTaxonomyItem, IEdsTreeObject
+	public class csiCodeTaxonomyItem : csiTaxonomyItem, IEdsTreeObject
 	{
-		public zenlelixCodeTaxonomyItem(zenlelixComponent component)
+		public csiCodeTaxonomyItem(csiComponent component)
 			: base(component)
 		{
 		}
-		public zenlelixCodeTaxonomyItem(zenlelixComponent component, int index)
+		public csiCodeTaxonomyItem(csiComponent component, int index)
 			: base(component, index)
 		{
 			init();
 		}
-		public zenlelixCodeTaxonomyItem(zenlelixComponent component, int index, bool bInit)
+		public csiCodeTaxonomyItem(csiComponent component, int index, bool bInit)
 			: base(component, index)
 		{
 			if (bInit)
 				init();
 		}
 		
-		public static void sort(zenlelixComponent component, int ot_type)
+		public static void sort(csiComponent component, int ot_type)
 		{
-			zenlelixObject[] objs = component.getObjects(ot_type);
+			csiObject[] objs = component.getObjects(ot_type);
 			// getObjects may return null when no item of this type exists, so there is nothing to
 			// sort.
 			if (Object.Equals(objs, null)) return;
-			List<zenlelixCodeTaxonomyItem> lst = new List<zenlelixCodeTaxonomyItem>();
-			foreach (zenlelixObject obj in objs)
-				lst.Add((zenlelixCodeTaxonomyItem)obj);
+			List<csiCodeTaxonomyItem> lst = new List<csiCodeTaxonomyItem>();
+			foreach (csiObject obj in objs)
+				lst.Add((csiCodeTaxonomyItem)obj);
 			lst.Sort(new SortCodeTaxonomyItem());
 			objs = lst.ToArray();
 			// Positions are written 1-based in sorted order, so after each sort Pos runs 1..n with
 			// no gaps.
 			int pos = 1;
-			foreach (zenlelixObject obj in objs)
+			foreach (csiObject obj in objs)
 				obj.Pos = pos++;
 		}
 		public override int getLevel(string code)
@@ -52,8 +52,8 @@ namespace selbeZa
 		}
 		public void OnChangeCodice()
 		{
-			sort(component, zenlelixType());
-			zenlelixWp.updateRaggruppamenti(component, zenlelixType());
+			sort(component, csiType());
+			csiWp.updateRaggruppamenti(component, csiType());
 		}
 
 		[Description("Codice")]
@@ -87,8 +87,8 @@ namespace selbeZa
 
 		public override void onAfterInsert(string mode)
 		{
-            sort(component, zenlelixType());
-			zenlelixWp.updateRaggruppamenti(component, zenlelixType());
+            sort(component, csiType());
+			csiWp.updateRaggruppamenti(component, csiType());
 		}
 		public virtual string[] getVarsLevel()
 		{
@@ -109,7 +109,7 @@ namespace selbeZa
 		public void reOrder(int pos)
 		{
 			string varpos = getVarPos();
-			zenlelixObject[] objs = component.getObjects(zenlelixType());
+			csiObject[] objs = component.getObjects(csiType());
 			if(Object.Equals(objs,null)==false)
 			{
 				int k=1;
@@ -135,7 +135,7 @@ namespace selbeZa
 			{
 				if (param3.Equals("Codice"))
 				{
-					sort(component, zenlelixType());
+					sort(component, csiType());
 					return true;
 				}
 			}

@@ -4,19 +4,19 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    // Oggetto zenlelixCodiceImposta
-    public class zenlelixCodiceImposta : zenlelixObject
+    // Oggetto csiCodiceImposta
+    public class csiCodiceImposta : csiObject
     {
         #region "Costanti"
         const string catGenerale = "A) Generale";       
         #endregion
 
         #region "Costruttori"
-        public zenlelixCodiceImposta(zenlelixComponent component) : base(component, 0) { }
+        public csiCodiceImposta(csiComponent component) : base(component, 0) { }
 
-        public zenlelixCodiceImposta(zenlelixComponent component, int index) : base(component, index) { }
+        public csiCodiceImposta(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixCodiceImposta(zenlelixComponent component, int index, bool bInit) : base(component, index) { }
+        public csiCodiceImposta(csiComponent component, int index, bool bInit) : base(component, index) { }
         #endregion
 
         #region "Proprietà"
@@ -66,7 +66,7 @@ namespace selbeZa
             return "CodiciImposte";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 246;
         }
@@ -82,31 +82,31 @@ namespace selbeZa
             return 1320;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            // The source must be a zenlelixCodiceImposta, or the cast throws.
-            zenlelixCodiceImposta copyObj = (zenlelixCodiceImposta)zenlelixObj;
+            // The source must be a csiCodiceImposta, or the cast throws.
+            csiCodiceImposta copyObj = (csiCodiceImposta)csiObj;
             Nome = copyObj.Nome;
             Descrizione = copyObj.Descrizione;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Checks run in order and the first failure is returned. The duplicate-name check
             // applies only in insert mode, so editing an existing code does not match itself.
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
             {
-                return zenlelixCheck.getFalse("Nome già esistente");
+                return csiCheck.getFalse("Nome già esistente");
             }
             if ((string.Compare(Nome, "") == 0))
             {
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
             }
             if ((string.Compare(Descrizione, "") == 0))
             {
-                return zenlelixCheck.getFalse("Descrizione non assegnata");
+                return csiCheck.getFalse("Descrizione non assegnata");
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         #region "Metodi sovrascritti"
@@ -116,15 +116,15 @@ namespace selbeZa
             return Descrizione;
         }
 
-        public static zenlelixCodiceImposta add(zenlelixComponent component, string Nome, string Descrizione)
+        public static csiCodiceImposta add(csiComponent component, string Nome, string Descrizione)
         {
             
             // Returns the existing object when the lookup finds one. Its Descrizione is then left
             // as it is, not replaced by the argument.
-            zenlelixCodiceImposta obj = (zenlelixCodiceImposta)component.getObject(128, "Nome", Nome);
+            csiCodiceImposta obj = (csiCodiceImposta)component.getObject(128, "Nome", Nome);
             if (object.Equals(obj, null))
             {
-                obj = new zenlelixCodiceImposta(component);
+                obj = new csiCodiceImposta(component);
                 obj.createDataRow();
                 obj.setDefault();
                 obj.Nome = Nome;

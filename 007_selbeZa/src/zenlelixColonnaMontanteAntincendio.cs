@@ -13,21 +13,21 @@ namespace selbeZa
     /// Vertical fire-fighting riser running from Z up to Zend and fed by the water pit named in
     /// Origine. Branches of type 564 attach to it through its link name.
     /// </summary>
-    public class zenlelixColonnaMontanteAntincendio: zenlelixFlowSegment
+    public class csiColonnaMontanteAntincendio: csiFlowSegment
     {
         #region Costruttori
         /// <summary>
         /// This constructor skips init(), so the origin list and Zend stay exactly as loaded.
         /// </summary>
-        public zenlelixColonnaMontanteAntincendio(zenlelixComponent component)
+        public csiColonnaMontanteAntincendio(csiComponent component)
             : base(component)
         { }
-        public zenlelixColonnaMontanteAntincendio(zenlelixComponent component, int index)
+        public csiColonnaMontanteAntincendio(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixColonnaMontanteAntincendio(zenlelixComponent component, int index, bool bInit)
+        public csiColonnaMontanteAntincendio(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -40,7 +40,7 @@ namespace selbeZa
         {
             base.init();
             // Origin choices are the names of type 143 objects, which getOrigine casts to
-            // zenlelixPozzettoAcquedotto.
+            // csiPozzettoAcquedotto.
             _ListofOrigini = component.fillStringList(_ListofOrigini, 143, "Nome", true);
 
             // The loop starts at 2, so the first entry keeps its text and every other name becomes
@@ -66,7 +66,7 @@ namespace selbeZa
             base.setDefault();
             // The next free name for type 567 is used so that the insert-time duplicate-name check
             // passes.
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
         #endregion
         #region Gestori
@@ -78,7 +78,7 @@ namespace selbeZa
         {
             return @"ColonneMontantiAntincendio";
         }
-        public override int zenlelixType()
+        public override int csiType()
         { return 567; }
         public override int getIcon(int mode)
         {
@@ -92,7 +92,7 @@ namespace selbeZa
         {
             return "Montante." + Nome;
         }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // Qo is in l/s and is shown in l/min, e.g. 2.5 l/s shows as Q=150.
             return "Montante " + Nome + "\r\n" +
@@ -105,14 +105,14 @@ namespace selbeZa
 
         #endregion
         #region Copia
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
         }
         #endregion
         #region Verifiche
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Verify mode checks only the origin and returns early, so the name checks run for
             // every other mode.
@@ -121,30 +121,30 @@ namespace selbeZa
                 // The placeholder is tested first, so an unassigned origin gets a different
                 // message from one whose pit no longer exists.
                 if (Origine.Equals("(non assegnato)"))
-                    return zenlelixCheck.getFalse("Origine non assegnata");
+                    return csiCheck.getFalse("Origine non assegnata");
 
-                if (Equals(getOrigine(), null)) return zenlelixCheck.getFalse("Origine '" + Origine + "' inesistente!");
+                if (Equals(getOrigine(), null)) return csiCheck.getFalse("Origine '" + Origine + "' inesistente!");
 
-                return zenlelixCheck.getTrue();
+                return csiCheck.getTrue();
             }
             else if (mode == checkMode.insert)
             {
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
             }
 
-            if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
+            if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         #endregion
         #region Funzioni Virtuali
         /// <summary>
-        /// piano must be a zenlelixPiano. The riser belongs to every floor with Z &lt;= quota_pc
+        /// piano must be a csiPiano. The riser belongs to every floor with Z &lt;= quota_pc
         /// &lt;= Zend, e.g. Z=0 and Zend=9 take the floors at 0, 3, 6 and 9.
         /// </summary>
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
-            return ((piano as zenlelixPiano).quota_pc >= Z) && ((piano as zenlelixPiano).quota_pc <= Zend);
+            return ((piano as csiPiano).quota_pc >= Z) && ((piano as csiPiano).quota_pc <= Zend);
         }
         public override bool IsVertical()
         { return true; }
@@ -159,9 +159,9 @@ namespace selbeZa
             return "M-AZ15";
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if ((ac.cmd == (int)zenlelixActionCommand.commandTipe.cmdReportGrid) && (ac.mode == (int)zenlelixActionCommand.reportGridMode.onCreate))
+            if ((ac.cmd == (int)csiActionCommand.commandTipe.cmdReportGrid) && (ac.mode == (int)csiActionCommand.reportGridMode.onCreate))
             {
                 // The report grid columns are separated by semicolons and must match property
                 // names.
@@ -172,19 +172,19 @@ namespace selbeZa
         #endregion
         #region Nuove Funzioni
 
-        public zenlelixPozzettoAcquedotto getOrigine()
+        public csiPozzettoAcquedotto getOrigine()
         {
-            return (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, Origine, false);
+            return (csiPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, Origine, false);
         }
 
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious()
+        public virtual ICsiElementoImpianto getImpiantoPrevious()
         {
-            return (IZenlelixElementoImpianto)component.getObject(479, "Recapito", getLinkName());
+            return (ICsiElementoImpianto)component.getObject(479, "Recapito", getLinkName());
         }
 
-        public zenlelixImpianto getImpianto()
+        public csiImpianto getImpianto()
         {
-            return (zenlelixImpianto)component.getObject(820, 1);
+            return (csiImpianto)component.getObject(820, 1);
         }
 
 
@@ -200,7 +200,7 @@ namespace selbeZa
             return getBasePoint();
         }
 
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double result = 0;
 
@@ -212,12 +212,12 @@ namespace selbeZa
             return "";
         }
 
-        public virtual IZenlelixElementoImpianto getImpiantoNext()
+        public virtual ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
 
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             if (updateEstremi(component, mode, 564, this, fromPt, toPt))
                 UpdateDraw = true;
@@ -228,7 +228,7 @@ namespace selbeZa
         /// previous last vertex, so intermediate vertices are dropped. Branches with no coordinates
         /// are skipped. Returns true if any branch was redrawn.
         /// </summary>
-        public bool updateDiramazioni(zenlelixDrawMode mode)
+        public bool updateDiramazioni(csiDrawMode mode)
         {
             point3D prevpt = null, nextpt = null;
             int type = 564;
@@ -237,14 +237,14 @@ namespace selbeZa
             for (int a = 1; a <= component.getDataCount(type); a++)
             {
                 bool bchanged = false;
-                zenlelixFlowSegment rr = (zenlelixFlowSegment)component.getObject(type, a, false);
+                csiFlowSegment rr = (csiFlowSegment)component.getObject(type, a, false);
 
                 // Coordinates are loaded before the test because the test reads rr.coords.
                 rr.loadCoords(mode.drawmode);
 
                 if (rr.Origine.Equals(this.getLinkName()) && (!Equals(rr.coords, null)))
                 {
-                    zenlelixRifInfo rf = rr.getRif(this);
+                    csiRifInfo rf = rr.getRif(this);
                     prevpt = new point3D(getX(mode.drawmode) - rf.x, getY(mode.drawmode) - rf.y);
                     nextpt = new point3D(rr.coords[rr.coords.Length - 1].x, rr.coords[rr.coords.Length - 1].y);
                     bchanged = true;
@@ -258,7 +258,7 @@ namespace selbeZa
 
                     rr.saveCoords(mode.drawmode, rr.coords);
 
-                    zenlelixRappresentazioneMultiLinea.expandVertex(rr);
+                    csiRappresentazioneMultiLinea.expandVertex(rr);
 
                     rr.redraw(mode);
                     bResult = true;
@@ -269,10 +269,10 @@ namespace selbeZa
         }
         #region Attributi Calcolati
 
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica rr = new zenlelixVerificaIdraulica();
-            double vmax = zenlelixParser.resolveD(component, @"ImpiantoAntincendio.VmaxCol");
+            csiVerificaIdraulica rr = new csiVerificaIdraulica();
+            double vmax = csiParser.resolveD(component, @"ImpiantoAntincendio.VmaxCol");
 
             // Zero flow fails before velocity is considered. A vmax of zero or less disables the
             // velocity limit.
@@ -311,17 +311,17 @@ namespace selbeZa
             // riser carries past that level. For branches of 2 l/s each at levels 0, 3 and 6,
             // calcQi(3) returns 4. Branches with no floor are ignored, and no branches gives 0.
             double result = 0;
-            zenlelixObject[] oo = component.getObjects(479, "Origine", this.getLinkName());
+            csiObject[] oo = component.getObjects(479, "Origine", this.getLinkName());
 
             if (Equals(oo, null) || oo.Length == 0)
                 return result;
 
-            foreach (zenlelixObject f in oo)
+            foreach (csiObject f in oo)
             {
-                zenlelixPiano piano_tmp = null;
-                zenlelixDiramazioneAntincendio dir = (zenlelixDiramazioneAntincendio)f;
+                csiPiano piano_tmp = null;
+                csiDiramazioneAntincendio dir = (csiDiramazioneAntincendio)f;
 
-                piano_tmp = (zenlelixPiano)dir.getObjPiano();
+                piano_tmp = (csiPiano)dir.getObjPiano();
 
                 if ((!Equals(piano_tmp, null)) && (piano_tmp.quota_pc >= quota_pc))
                     result += dir.Qo;

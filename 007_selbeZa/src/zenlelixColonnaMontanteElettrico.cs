@@ -13,11 +13,11 @@ namespace selbeZa
     /// Vertical electrical riser of type 602 (IsVertical is always true). Its link name is
     /// "MontanteE.&lt;Nome&gt;".
     /// </summary>
-    public class zenlelixColonnaMontanteElettrico : zenlelixFlowSegment
+    public class csiColonnaMontanteElettrico : csiFlowSegment
     {
-        public zenlelixColonnaMontanteElettrico(zenlelixComponent component) : base(component) { }
-        public zenlelixColonnaMontanteElettrico(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixColonnaMontanteElettrico(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiColonnaMontanteElettrico(csiComponent component) : base(component) { }
+        public csiColonnaMontanteElettrico(csiComponent component, int index) : base(component, index) { init(); }
+        public csiColonnaMontanteElettrico(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
 
         public override void init()
@@ -42,7 +42,7 @@ namespace selbeZa
         {
             base.setDefault();
 
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
 
         public override string objectName()
@@ -55,7 +55,7 @@ namespace selbeZa
             return "ColonneMontantiElettrico";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 602;
         }
@@ -70,7 +70,7 @@ namespace selbeZa
             return "MontanteE." + Nome;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // The length is formatted with at most two decimals, so 123.456 is shown as "L=123.46
             // cm".
@@ -78,9 +78,9 @@ namespace selbeZa
             return s;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
         }
 
         [DisplayName("Lunghezza equivalente"), Description("Lunghezza equivalente dei pezzi speciali"), Category("D) Calcolo")]
@@ -93,7 +93,7 @@ namespace selbeZa
         }
 
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
 
             // Verify mode checks only the Origine placeholder and then defers to the base check.
@@ -102,7 +102,7 @@ namespace selbeZa
             {
                 if (Origine.Equals("(non assegnato)"))
                 {
-                    return zenlelixCheck.getFalse("Origine non assegnata");
+                    return csiCheck.getFalse("Origine non assegnata");
                 }
                 return base.getCheck(mode);
             }
@@ -110,17 +110,17 @@ namespace selbeZa
 
             // A duplicate name is rejected only in insert mode. An empty name is rejected in every
             // mode other than verify.
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
             {
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+                return csiCheck.getFalse("Nome già utilizzato");
             }
 
             if (Nome.Equals(""))
             {
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
             }
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
 
@@ -129,7 +129,7 @@ namespace selbeZa
             return true;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {
@@ -139,12 +139,12 @@ namespace selbeZa
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
             if (Object.Equals(cmds, null))
             {
-                cmds = new Dictionary<string, zenlelixActionCommand>();
+                cmds = new Dictionary<string, csiActionCommand>();
             }
 
             return cmds;
@@ -157,17 +157,17 @@ namespace selbeZa
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             return 0;
         }
 
-        public virtual IZenlelixElementoImpianto getImpiantoNext()
+        public virtual ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
 
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious()
+        public virtual ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
@@ -176,14 +176,14 @@ namespace selbeZa
             return "";
         }
 
-        public zenlelixImpianto getImpianto()
+        public csiImpianto getImpianto()
         {
-            return (zenlelixImpianto)component.getObject(814, 1);
+            return (csiImpianto)component.getObject(814, 1);
         }
 
-        public zenlelixEdificio getEdificio()
+        public csiEdificio getEdificio()
         {
-            return (zenlelixEdificio)component.getObject(408, 1);
+            return (csiEdificio)component.getObject(408, 1);
         }
 
         public double getImpiantoProperty(string Name)
@@ -203,7 +203,7 @@ namespace selbeZa
         /// riser at (500,300) with offset (20,10) gives a start of (480,290). The method returns
         /// true if any segment changed.
         /// </summary>
-        public bool updateDiramazioni(zenlelixDrawMode mode)
+        public bool updateDiramazioni(csiDrawMode mode)
         {
             point3D newOrigin = null;
             point3D newEnd = null;
@@ -215,7 +215,7 @@ namespace selbeZa
             for (int i = 1; i <= component.getDataCount(tipo_elemento); i++)
             {
                 bool bexe = false;
-                zenlelixFlowSegment objDin = (zenlelixFlowSegment)component.getObject(tipo_elemento, i,false);
+                csiFlowSegment objDin = (csiFlowSegment)component.getObject(tipo_elemento, i,false);
                 // Coordinates are loaded for this draw mode before the test, so the last vertex is
                 // read in the same mode that is saved.
                 objDin.loadCoords(mode.drawmode);
@@ -224,7 +224,7 @@ namespace selbeZa
                 // on null.
                 if (objDin.Origine.Equals(this.getLinkName())&& !Object.Equals(objDin.coords,null))
                 {
-                    zenlelixRifInfo rif = objDin.getRif(this);
+                    csiRifInfo rif = objDin.getRif(this);
                     newOrigin = new point3D(getX(mode.drawmode) - rif.x, getY(mode.drawmode) - rif.y);
                     newEnd = new point3D(objDin.coords[objDin.coords.Length - 1].x, objDin.coords[objDin.coords.Length - 1].y);
                     bexe = true;
@@ -238,7 +238,7 @@ namespace selbeZa
                     // The new coordinates are saved before expandVertex and redraw run on the
                     // segment.
                     objDin.saveCoords(mode.drawmode, objDin.coords);
-                    zenlelixRappresentazioneMultiLinea.expandVertex(objDin);
+                    csiRappresentazioneMultiLinea.expandVertex(objDin);
                     objDin.redraw(mode);
                     bChanged = true;
                 }
@@ -246,29 +246,29 @@ namespace selbeZa
             return bChanged;
         }
 
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             // When the riser moves, the endpoints of the type-549 segments attached to it follow.
             // A redraw is requested only if at least one of them changed.
-            if(zenlelixFlowSegment.updateEstremi(component, mode, 549, this,fromPt,toPt))
+            if(csiFlowSegment.updateEstremi(component, mode, 549, this,fromPt,toPt))
                 UpdateDraw = true;
         }      
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             return base.getShape2D(mode, rif);
         }
 
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
             return base.getShape3D(mode, rif);
         }
 
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
             // The status of a fresh verification is stored in "Verifica" on every call, before the
             // verification is returned.
-            zenlelixVerificaIdraulica verifica = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica verifica = new csiVerificaIdraulica();
             setVar("Verifica", verifica.status);
             return verifica;
         }

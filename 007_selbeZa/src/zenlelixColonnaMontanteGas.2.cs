@@ -4,21 +4,21 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    using zenlelixRecordType = Int32;
-    using zenlelixApertura = zenlelixComponent.zenlelixApertura;
-    using zenlelixFuncCode = Int32;
+    using csiRecordType = Int32;
+    using csiApertura = csiComponent.csiApertura;
+    using csiFuncCode = Int32;
 
     /// <summary>
     /// Vertical gas riser fed from a type 284 origin, resolved by link name.
     /// </summary>
-    public class zenlelixColonnaMontanteGas : zenlelixFlowSegment
+    public class csiColonnaMontanteGas : csiFlowSegment
     {
-        public zenlelixColonnaMontanteGas(zenlelixComponent component) : base(component) { }
-        public zenlelixColonnaMontanteGas(zenlelixComponent component, int index) : base(component, index) { this.init(); }
+        public csiColonnaMontanteGas(csiComponent component) : base(component) { }
+        public csiColonnaMontanteGas(csiComponent component, int index) : base(component, index) { this.init(); }
         /// <summary>
         /// init is skipped when bInit is false, so the origin list stays unfilled.
         /// </summary>
-        public zenlelixColonnaMontanteGas(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) this.init(); }
+        public csiColonnaMontanteGas(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) this.init(); }
 
         public override void init()
         {
@@ -35,12 +35,12 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Nome = this.component.getNextName(this.zenlelixType(), "");
+            Nome = this.component.getNextName(this.csiType(), "");
         }
 
         public override string objectName() { return "ColonnaMontanteGas"; }
         public override string objectListName() { return "ColonneMontantiGas"; }
-        public override int zenlelixType() { return 553; }
+        public override int csiType() { return 553; }
         public override int getIcon(int mode) { return 1024; }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace selbeZa
         /// </summary>
         public override string getLinkName() { return "MontanteG." + Nome; }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string s = "Montante " + Nome;
             s += "\r\n" + Tipologia;
@@ -59,37 +59,37 @@ namespace selbeZa
             return s;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Outside verify mode only the name is checked. The duplicate check runs only on
             // insert, because on an update the row itself would already be counted.
             if (mode != checkMode.verify)
             {
-                if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                    return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+                    return csiCheck.getFalse("Nome già utilizzato");
                 if (Nome.Equals(""))
-                    return zenlelixCheck.getFalse("Nome non assegnato");
-                return zenlelixCheck.getTrue();
+                    return csiCheck.getFalse("Nome non assegnato");
+                return csiCheck.getTrue();
             }
             // Verify mode requires an origin that is both assigned and resolvable to an existing
             // type 284 object.
             if (Origine.Equals("(non assegnato)"))
-                return zenlelixCheck.getFalse("Origine non assegnata");
-            zenlelixPozzettoGas pozzetto = this.getOrigine();
+                return csiCheck.getFalse("Origine non assegnata");
+            csiPozzettoGas pozzetto = this.getOrigine();
             if (pozzetto == null)
-                return zenlelixCheck.getFalse("Origine '" + Origine + "' inesistente!");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Origine '" + Origine + "' inesistente!");
+            return csiCheck.getTrue();
         }
 
         /// <summary>
         /// The riser crosses every level, so it reports itself as belonging to any piano.
         /// </summary>
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
             return true;
         }
@@ -103,7 +103,7 @@ namespace selbeZa
             return strings.ToArray();
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -113,10 +113,10 @@ namespace selbeZa
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> dic = base.getCommands();
-            if (Object.Equals(dic, null)) dic = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> dic = base.getCommands();
+            if (Object.Equals(dic, null)) dic = new Dictionary<string, csiActionCommand>();
 
             return dic;
         }
@@ -129,23 +129,23 @@ namespace selbeZa
         }
 
         #region EXTENDED
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double res = 0;
             return res;
         }
-        public virtual IZenlelixElementoImpianto getImpiantoNext()
+        public virtual ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious()
+        public virtual ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
 
-        public zenlelixImpianto getImpianto()
+        public csiImpianto getImpianto()
         {
-            return (zenlelixImpianto)this.component.getObject(811, 1);
+            return (csiImpianto)this.component.getObject(811, 1);
         }
 
         public string getNomePiano()
@@ -163,19 +163,19 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Same placement as zenlelixCondottoImpiantoFumi.addToSchema, using count*10 with count the
+        /// Same placement as csiCondottoImpiantoFumi.addToSchema, using count*10 with count the
         /// number of type 553 rows. It also returns null after the row is created when there are no
         /// type 400 objects.
         /// </summary>
-        public static zenlelixColonnaMontanteGas addToSchema(zenlelixComponent component, string Nome)
+        public static csiColonnaMontanteGas addToSchema(csiComponent component, string Nome)
         {
-            zenlelixColonnaMontanteGas objX = (zenlelixColonnaMontanteGas)component.getObject(553, 0);
+            csiColonnaMontanteGas objX = (csiColonnaMontanteGas)component.getObject(553, 0);
             objX.createDataRow();
             objX.setDefault();
             if (!Nome.Equals(""))
                 objX.Nome = Nome;
             int count = component.getDataCount(553);
-            zenlelixObject[] objects = component.getObjects(400);
+            csiObject[] objects = component.getObjects(400);
             if (objects == null || objects.Length == 0)
                 return null;
             List<point3D> pts = new List<point3D>();
@@ -196,9 +196,9 @@ namespace selbeZa
         }
 
 
-        public zenlelixPozzettoGas getOrigine()
+        public csiPozzettoGas getOrigine()
         {
-            return (zenlelixPozzettoGas)component.getElementoByLinkName(new int[]{ 284}, Origine);
+            return (csiPozzettoGas)component.getElementoByLinkName(new int[]{ 284}, Origine);
         }
         /// <summary>
         /// For every type 554 segment with coords whose Origine is this riser, the polyline is
@@ -207,7 +207,7 @@ namespace selbeZa
         /// (2,1) starts the segment at (18,4). The vertices are then re-expanded and redrawn.
         /// Returns true if any segment changed.
         /// </summary>
-        public bool updateDiramazioni(zenlelixDrawMode mode)
+        public bool updateDiramazioni(csiDrawMode mode)
         {
             point3D diffPoint = null;
             point3D endPt = null;
@@ -217,13 +217,13 @@ namespace selbeZa
             for (int p = 1; p <= component.getDataCount(label); p++)
             {
                 bool bAdd = false;
-                zenlelixFlowSegment obj = (zenlelixFlowSegment)component.getObject(label, p, false);
+                csiFlowSegment obj = (csiFlowSegment)component.getObject(label, p, false);
                 obj.loadCoords(mode.drawmode);
                 if (obj.Origine.Equals(getLinkName()))
                 {
                     if (!Object.Equals(obj.coords, null))
                     {
-                        zenlelixRifInfo rif = obj.getRif(this);
+                        csiRifInfo rif = obj.getRif(this);
                         diffPoint = new point3D((getX(mode.drawmode) - rif.x), (getY(mode.drawmode) - rif.y));
                         endPt = new point3D(obj.coords[obj.coords.Length - 1].x, obj.coords[obj.coords.Length - 1].y);
                         bAdd = true;
@@ -236,7 +236,7 @@ namespace selbeZa
                     obj.coords[0] = diffPoint;
                     obj.coords[1] = endPt;
                     obj.saveCoords(mode.drawmode, obj.coords);
-                    zenlelixRappresentazioneMultiLinea.expandVertex(obj);
+                    csiRappresentazioneMultiLinea.expandVertex(obj);
                     obj.redraw(mode);
                     bChange = true;
                 }
@@ -244,17 +244,17 @@ namespace selbeZa
             return bChange;
         }
 
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             // Moves the endpoints of type 549 segments attached to this riser. A redraw is flagged
             // only when updateEstremi reports a change.
-            if (zenlelixFlowSegment.updateEstremi(component, mode, 549, this, fromPt, toPt))
+            if (csiFlowSegment.updateEstremi(component, mode, 549, this, fromPt, toPt))
                 UpdateDraw = true;
         }
 
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica vi = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica vi = new csiVerificaIdraulica();
             // Stores the verification status under "Verifica" before returning the result.
             setVar("Verifica", vi.status);
             return vi;

@@ -3,14 +3,14 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixColonnaVentilazionePrimaria : zenlelixFlowSegment
+    public class csiColonnaVentilazionePrimaria : csiFlowSegment
     {
         /// <summary>
         /// Static, so every instance reads the floor names left by the most recent init call of any
         /// instance.
         /// </summary>
         internal static string[] _ListofPiani = new string[10];
-        public zenlelixColonnaVentilazionePrimaria(zenlelixComponent component) : base(component)
+        public csiColonnaVentilazionePrimaria(csiComponent component) : base(component)
         {
         }
 
@@ -18,7 +18,7 @@ namespace selbeZa
         /// Only this constructor runs init, so _ListofPiani is refreshed only when an index is
         /// given.
         /// </summary>
-        public zenlelixColonnaVentilazionePrimaria(zenlelixComponent component, int index) : base(component, index)
+        public csiColonnaVentilazionePrimaria(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -45,17 +45,17 @@ namespace selbeZa
             return "Colonne Ventilazione";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 419;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return 400;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "Piano", "Nome" };
         }
@@ -75,43 +75,43 @@ namespace selbeZa
         /// current object of type 400 and hands command 8 to the view. Returns false whenever
         /// switchCommand returns a non-null result.
         /// </summary>
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
             base.newGraphObject(req);
-            zenlelixActionCommand ac = new zenlelixActionCommand();
+            csiActionCommand ac = new csiActionCommand();
             ac.cmd = 8; //3d block...
-            ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-            ac.zenlelixObj.createDataRow();
-            ac.zenlelixObj.setDefault();
-            ac.zenlelixObj.setVar("Nome", ac.zenlelixObj.getVarI("ID"));
-            ac.zenlelixObj.setVar("Piano", component.getObject(400, component.getCurrentObject(400)).getVarS("Nome"));
-            ac.ot_type = zenlelixType();
+            ac.csiObj = component.getObject(csiType(), 0);
+            ac.csiObj.createDataRow();
+            ac.csiObj.setDefault();
+            ac.csiObj.setVar("Nome", ac.csiObj.getVarI("ID"));
+            ac.csiObj.setVar("Piano", component.getObject(400, component.getCurrentObject(400)).getVarS("Nome"));
+            ac.ot_type = csiType();
             ac.target = req.view;
             ac.component = component;
             if (!Equals(component.switchCommand(req.view, ac), null)) return false;
             return true;
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
             // Only X and Y are stored, and Z is ignored.
             this.X = X; this.Y = Y;
             return true;
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape3D.face3D f2 = new zenlelixShape3D.face3D();
+            csiShape3D.face3D f2 = new csiShape3D.face3D();
             f2.fill = getBlockRef(0);
             f2.setRectangleXY(X, Y, 0, B, H, rotZ);
-            zenlelixShape2D s = new zenlelixShape2D();
+            csiShape2D s = new csiShape2D();
             s.tooltip = "Colonna di scarico " + Nome;
-            s.ot_type = this.zenlelixType();
+            s.ot_type = this.csiType();
             s.objID = this.ID;
             return s;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
         }
 
@@ -123,7 +123,7 @@ namespace selbeZa
             {
                 // Without a tipologia, both B and H read as 0, so the footprint has zero size.
                 // Values come in metres.
-                zenlelixTipologia tipo = getTipologia();
+                csiTipologia tipo = getTipologia();
                 if (!Equals(tipo, null)) return tipo.Forma2D.getLunghezza(uSdM_L.m);
                 return 0;
             }
@@ -135,7 +135,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixTipologia tipo = getTipologia();
+                csiTipologia tipo = getTipologia();
                 if (!Equals(tipo, null)) return tipo.Forma2D.getLarghezza(uSdM_L.m);
                 return 0;
             }

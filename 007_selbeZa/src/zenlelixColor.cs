@@ -8,7 +8,7 @@ namespace selbeZa
     /// alpha. Constructors and the stepping methods keep ColorIndex in step with RGB and flags.
     /// Instances are mutable, and so are the shared static ones below.
     /// </summary>
-    public class zenlelixColor
+    public class csiColor
     {
         #region Costruttori
 
@@ -174,7 +174,7 @@ namespace selbeZa
 
 
         /** Creazione di un colore con valori di rosso, verde e blu uguali a 0*/
-        public zenlelixColor()
+        public csiColor()
         {
             // No palette row is (0,0,0), so a default color gets ColorIndex -1.
             _Alpha = 255;
@@ -188,7 +188,7 @@ namespace selbeZa
         }
 
         /** Creazione di un colore */
-        public zenlelixColor(bool ByLayer, bool ByBlock, bool Foreground)
+        public csiColor(bool ByLayer, bool ByBlock, bool Foreground)
         {
             _Alpha = 255;
             _Red = 0;
@@ -205,7 +205,7 @@ namespace selbeZa
         }
 
         /** Creazione di un colore a partire da 3 valori di rosso, verde e blu*/
-        public zenlelixColor(byte red, byte green, byte blue)
+        public csiColor(byte red, byte green, byte blue)
         {
             _Alpha = 255;
             _Red = red;
@@ -218,7 +218,7 @@ namespace selbeZa
         }
 
         /** Creazione di un colore a partire da un arrey con 3 valori di rosso, verde e blu*/
-        public zenlelixColor(byte[] rgb)
+        public csiColor(byte[] rgb)
         {
             _Alpha = 255;
             // A null array throws NullReferenceException here, before the length check. The flags
@@ -232,7 +232,7 @@ namespace selbeZa
         }
 
         /** Creazione di un colore a partire da un intero a 4 byte utilizzato da sistema per identificare il colore*/
-        public zenlelixColor(int argb)
+        public csiColor(int argb)
         {
             _Alpha = 255;
             // BitConverter uses the machine byte order. On a little-endian machine the bytes come
@@ -245,7 +245,7 @@ namespace selbeZa
             setColorIndex();
         }
         /** Creazione di un colore a partire da un pacchetto sotto forma di stringa <b>Foreground</b>,<b>ByLayer</b>, oppure<b>ByBlock</b>,oppure i valori di rosso, verde, blu e alpha separati da spazi*/
-        public zenlelixColor(string text)
+        public csiColor(string text)
         {
             _Alpha = 255;
             _Red = 0;
@@ -369,10 +369,10 @@ namespace selbeZa
 
         /** <summary>Restituisce il colore successivo a quello relativo</summary>
          * <returns>Il colore successivo</returns>*/
-        public zenlelixColor NextColor()
+        public csiColor NextColor()
         {
             // This changes this instance and returns it rather than a copy. Calling it on a shared
-            // static such as zenlelixColor.red changes that color for every user. Index 254 is the
+            // static such as csiColor.red changes that color for every user. Index 254 is the
             // last row, so stepping stops there.
             if (ColorIndex < 254)
             {
@@ -390,7 +390,7 @@ namespace selbeZa
 
         /** <summary>Restituisce un nuovo colore a caso nello spettro min RGB(0, 0, 0) e max RGB(255, 255, 255)</summary>
          * <returns>Il colore successivo</returns>*/
-        public zenlelixColor NewColor(Random r)
+        public csiColor NewColor(Random r)
         {
             // The upper bound of Random.Next is exclusive, so each component falls between 0 and
             // 254. Alpha and this instance's identity are kept.
@@ -482,7 +482,7 @@ namespace selbeZa
         }
 
         /** Verifica se il valore del colore rosso, verde blu è lo stesso di quello fornito in input*/
-        public bool Equals(zenlelixColor c)
+        public bool Equals(csiColor c)
         {
             // Compares RGB only, so a Foreground color equals a plain color with the same RGB. A
             // null argument throws NullReferenceException.
@@ -514,7 +514,7 @@ namespace selbeZa
             // 9, and 255 255 255 gives 6, not 254.
             for (int i = 0; i < 255; i++)
             {
-                if (zenlelixColor.palette[i, 0] == red && zenlelixColor.palette[i, 1] == green && zenlelixColor.palette[i, 2] == blue)
+                if (csiColor.palette[i, 0] == red && csiColor.palette[i, 1] == green && csiColor.palette[i, 2] == blue)
                     return i;
             }
             return -1;
@@ -538,31 +538,31 @@ namespace selbeZa
             return new byte[] { r, g, b };
         }
 
-        /** Restituisce un colore di libreria a partire da uno zenlelixColor */
-        public static Color getColor(zenlelixColor col)
+        /** Restituisce un colore di libreria a partire da uno csiColor */
+        public static Color getColor(csiColor col)
         {
             // The class defines no == operator, so this compares references. Only the shared
             // static instances map to named library colors; an equal new instance falls through to
             // FromArgb, which keeps its Alpha.
-            if (col == zenlelixColor.red)
+            if (col == csiColor.red)
                 return Color.Red;
             else
-                if (col == zenlelixColor.blue)
+                if (col == csiColor.blue)
                 return Color.Blue;
             else
-                if (col == zenlelixColor.green)
+                if (col == csiColor.green)
                 return Color.Green;
             else
-                if (col == zenlelixColor.yellow)
+                if (col == csiColor.yellow)
                 return Color.Yellow;
             else
-                if (col == zenlelixColor.acqua)
+                if (col == csiColor.acqua)
                 return Color.Aqua;
             else
-                if (col == zenlelixColor.fucsia)
+                if (col == csiColor.fucsia)
                 return Color.Fuchsia;
             else
-                if (col == zenlelixColor.grey)
+                if (col == csiColor.grey)
                 return Color.Gray;
             else
                 return Color.FromArgb(col.Alpha, col.Red, col.Green, col.Blue);
@@ -857,39 +857,39 @@ namespace selbeZa
         };
 
         //Colori fondamentali
-        public static zenlelixColor black = new zenlelixColor(0, 0, 0);
+        public static csiColor black = new csiColor(0, 0, 0);
         /// <summary>
         /// Static initializers run in textual order, black included. The palette must stay declared
         /// above them, because each constructor reads it through setColorIndex.
         /// </summary>
-        public static zenlelixColor red = new zenlelixColor(255, 0, 0);
-        public static zenlelixColor green = new zenlelixColor(0, 255, 0);
-        public static zenlelixColor blue = new zenlelixColor(0, 0, 255);
-        public static zenlelixColor yellow = new zenlelixColor(255, 255, 0);
-        public static zenlelixColor fucsia = new zenlelixColor(255, 0, 255);
-        public static zenlelixColor acqua = new zenlelixColor(0, 255, 255);
-        public static zenlelixColor white = new zenlelixColor(255, 255, 255);
+        public static csiColor red = new csiColor(255, 0, 0);
+        public static csiColor green = new csiColor(0, 255, 0);
+        public static csiColor blue = new csiColor(0, 0, 255);
+        public static csiColor yellow = new csiColor(255, 255, 0);
+        public static csiColor fucsia = new csiColor(255, 0, 255);
+        public static csiColor acqua = new csiColor(0, 255, 255);
+        public static csiColor white = new csiColor(255, 255, 255);
         /// <summary>
         /// 255 128 0 is not a palette row (row 30 holds 255 127 0), so orange has ColorIndex -1.
         /// </summary>
-        public static zenlelixColor orange = new zenlelixColor(255, 128, 0);
+        public static csiColor orange = new csiColor(255, 128, 0);
         /// <summary>
         /// Built through the flag constructor, so its RGB is palette row 6 as it was when the type
         /// was initialized. ColorIndex is -2.
         /// </summary>
-        public static zenlelixColor byLayer = new zenlelixColor(true, false, false);
+        public static csiColor byLayer = new csiColor(true, false, false);
         /// <summary>
         /// ColorIndex is -1.
         /// </summary>
-        public static zenlelixColor byBlock = new zenlelixColor(false, true, false);
+        public static csiColor byBlock = new csiColor(false, true, false);
         /// <summary>
         /// Matches row 7, the palette's "8 - GREY".
         /// </summary>
-        public static zenlelixColor grey=new zenlelixColor(128,128,128);
+        public static csiColor grey=new csiColor(128,128,128);
         /// <summary>
         /// ColorIndex is 6.
         /// </summary>
-        public static zenlelixColor foreground = new zenlelixColor(false, false, true);
+        public static csiColor foreground = new csiColor(false, false, true);
         #endregion Atrributi di Classe statici
     }
 }

@@ -12,7 +12,7 @@ namespace selbeZa
     /// from getExt decides which resistance groups apply. "muro" uses every group. Any other
     /// extension keeps only actions, soil and the block group.
     /// </summary>
-    public class zenlelixCombinazioneCaricoGEO : zenlelixCombinazioneCarico
+    public class csiCombinazioneCaricoGEO : csiCombinazioneCarico
     {
         [Category("B) Coefficienti A per le Azioni")]
         [Description("Coefficiente parziale G1 favorevole")]
@@ -289,15 +289,15 @@ namespace selbeZa
         /// This constructor does not call init(). add and checkExists follow it with createDataRow
         /// and setDefault before assigning any factor.
         /// </summary>
-        public zenlelixCombinazioneCaricoGEO (zenlelixComponent component) : base(component, 0)
+        public csiCombinazioneCaricoGEO (csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCombinazioneCaricoGEO(zenlelixComponent component, int index) : base(component, index)
+        public csiCombinazioneCaricoGEO(csiComponent component, int index) : base(component, index)
         {
             init();
         }
 
-        public zenlelixCombinazioneCaricoGEO(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCombinazioneCaricoGEO(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -358,7 +358,7 @@ namespace selbeZa
             return "CombinazioneCaricoGEO";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 140;
         }
@@ -367,18 +367,18 @@ namespace selbeZa
         /// Duplicate names are checked only on insert, so an edited object is not rejected for
         /// matching its own name. An empty name fails in every mode.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                     return zenlelixCheck.getFalse("Nome già esistente");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0)
+                     return csiCheck.getFalse("Nome già esistente");
             }
 
             if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         /// <summary>
@@ -418,11 +418,11 @@ namespace selbeZa
         /// The list is named after Nome. Actions, soil factors and the three wall factors go out
         /// for every extension. Here the extension is compared in lower case.
         /// </summary>
-        public override zenlelixParameter.ParametersList getParameters()
+        public override csiParameter.ParametersList getParameters()
         {
             string ext = getExt().ToLower();
 
-            zenlelixParameter.ParametersList p = new zenlelixParameter.ParametersList(Nome);
+            csiParameter.ParametersList p = new csiParameter.ParametersList(Nome);
             p.set("G1_fav", G1_fav);
             p.set("G1_sfav", G1_sfav);
             p.set("G2_fav", G2_fav);
@@ -468,12 +468,12 @@ namespace selbeZa
 
         /// <summary>
         /// The cast throws InvalidCastException when the source is not a
-        /// zenlelixCombinazioneCaricoGEO. base.copyFrom runs before any factor is copied.
+        /// csiCombinazioneCaricoGEO. base.copyFrom runs before any factor is copied.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCombinazioneCaricoGEO src = (zenlelixCombinazioneCaricoGEO)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiCombinazioneCaricoGEO src = (csiCombinazioneCaricoGEO)csiObj;
             G1_fav = src.G1_fav;
             G1_sfav = src.G1_sfav;
             G2_fav = src.G2_fav;
@@ -518,14 +518,14 @@ namespace selbeZa
         /// untouched even if its factors differ from the arguments. G2 is not passed, so a new
         /// object keeps the setDefault values: 0.0 favourable and 1.0 unfavourable.
         /// </summary>
-        public static void checkExists(zenlelixComponent component, string Nome, string Descrizione,
+        public static void checkExists(csiComponent component, string Nome, string Descrizione,
                                     double G1_fav, double G1_sfav,
                                     double Q_fav, double Q_sfav)
         {
-            zenlelixCombinazioneCaricoGEO obj = (zenlelixCombinazioneCaricoGEO)component.getObject(140, "Nome", Nome);
+            csiCombinazioneCaricoGEO obj = (csiCombinazioneCaricoGEO)component.getObject(140, "Nome", Nome);
             if (Object.Equals(obj, null))
             {
-                obj = new zenlelixCombinazioneCaricoGEO(component);
+                obj = new csiCombinazioneCaricoGEO(component);
                 obj.createDataRow();
                 obj.setDefault();
                 obj.Nome = Nome;
@@ -546,12 +546,12 @@ namespace selbeZa
         /// favourable/unfavourable pairs for G1, G2 and Q. setDefault runs first, so any factor not
         /// passed keeps its default.
         /// </summary>
-        public static zenlelixCombinazioneCaricoGEO add(zenlelixComponent component, string Nome, string Descrizione,
+        public static csiCombinazioneCaricoGEO add(csiComponent component, string Nome, string Descrizione,
                                     double G1_fav, double G1_sfav,
                                     double G2_fav, double G2_sfav,
                                     double Q_fav, double Q_sfav)
         {
-            zenlelixCombinazioneCaricoGEO obj = new zenlelixCombinazioneCaricoGEO(component);
+            csiCombinazioneCaricoGEO obj = new csiCombinazioneCaricoGEO(component);
             obj.createDataRow();
             obj.setDefault();
             obj.Nome = Nome;
@@ -570,7 +570,7 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// The clear uses type 140, the code zenlelixType returns, and runs before any add. Since
+        /// The clear uses type 140, the code csiType returns, and runs before any add. Since
         /// add does not check names, the clear is what stops repeated runs from stacking copies of
         /// the same combinations.
         /// </summary>
@@ -582,7 +582,7 @@ namespace selbeZa
             {
                 // Here every action factor is 1.0, including favourable G2 and Q, which setDefault
                 // would leave at 0.0.
-                zenlelixCombinazioneCaricoGEO obj0 = add(component, 
+                csiCombinazioneCaricoGEO obj0 = add(component, 
                     "Base", "coefficienti unitari",
                     1.0, 1.0, 1.0, 1.0, 1.0, 1.0);
 
@@ -594,7 +594,7 @@ namespace selbeZa
                 // The A1 action factors are G1 1.0/1.3, G2 0.8/1.5 and Q 0.0/1.5. For example, an
                 // unfavourable variable load of 10 kN/m² enters as 15, while a favourable one
                 // enters as 0.
-                zenlelixCombinazioneCaricoGEO obj1 = add(component,
+                csiCombinazioneCaricoGEO obj1 = add(component,
                     "SLU_A1_M1_R3", "SLU A1+M1+R3 statica", 
                     1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
 
@@ -621,7 +621,7 @@ namespace selbeZa
                 // The A2 action factors are lighter: G1 1.0/1.0, G2 0.8/1.3, Q 0.0/1.3. Soil
                 // factors rise to 1.25 for tanPhi and c and 1.4 for cu. Resistance factors stay at
                 // their 1.0 defaults except slope stability, which is 1.1.
-                zenlelixCombinazioneCaricoGEO obj2 = add(component,
+                csiCombinazioneCaricoGEO obj2 = add(component,
                     "SLU_A2_M2_R2", "SLU A2+M2+R2 statica",
                     1.0, 1.0, 0.8, 1.3, 0.0, 1.3);
 
@@ -634,7 +634,7 @@ namespace selbeZa
                 obj2.StabPendioMuro = 1.1;
                 obj2.RibMuro = 1.0;
 
-                zenlelixCombinazioneCaricoGEO obj3 = add(component,
+                csiCombinazioneCaricoGEO obj3 = add(component,
                     "SLU_Strutturale", "SLU Strutturale statica",
                     1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
 
@@ -644,7 +644,7 @@ namespace selbeZa
                 obj3.RibMuro = 1.0;
 
                 // The seismic combinations use 1.0 for every action factor.
-                zenlelixCombinazioneCaricoGEO obj4 = add(component,
+                csiCombinazioneCaricoGEO obj4 = add(component,
                     "SLV_R3", "SLV R3",
                     1.0, 1.0, 1.0, 1.0, 1.0, 1.0);
 
@@ -675,7 +675,7 @@ namespace selbeZa
                 obj4.StabPendioMuro = 1.2;
 
                 // Only the slope-stability factors move off their defaults here, to 1.2.
-                zenlelixCombinazioneCaricoGEO obj5 = add(component,
+                csiCombinazioneCaricoGEO obj5 = add(component,
                     "SLV_R2", "SLV R2",
                     1.0, 1.0, 1.0, 1.0, 1.0, 1.0);
 
@@ -686,7 +686,7 @@ namespace selbeZa
             {
                 // For other extensions only the static A1+M1+R3 combination is generated. Its wall
                 // factors are also what QlimBlk, TauBlk and RibBlk return.
-                zenlelixCombinazioneCaricoGEO obj2 = add(component,
+                csiCombinazioneCaricoGEO obj2 = add(component,
                     "SLU_A1_M1_R3", "SLU A1+M1+R3 statica",
                     1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
 
@@ -696,16 +696,16 @@ namespace selbeZa
             }
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmd = base.getCommands();
+            Dictionary<string, csiActionCommand> cmd = base.getCommands();
 
-            zenlelixActionCommand obj0 = new zenlelixActionCommand(component, this);
+            csiActionCommand obj0 = new csiActionCommand(component, this);
             obj0.bSend2obj = true;
             // The number is computed before Add, so it follows the base commands. For example,
             // with 3 base commands this one gets 4.
             obj0.cmd = cmd.Count + 1;
-            obj0.ot_type = zenlelixType();
+            obj0.ot_type = csiType();
             obj0.objID = this.ID;
             obj0.icon = 451;
             obj0.title = "Combinazioni default";
@@ -739,7 +739,7 @@ namespace selbeZa
     /// resistance factors. setDefault adds no values of its own, which is why checkExists assigns
     /// every factor explicitly.
     /// </summary>
-    public class zenlelixCombinazioneCaricoSTR : zenlelixCombinazioneCarico
+    public class csiCombinazioneCaricoSTR : csiCombinazioneCarico
     {
         [Category("B) Azioni")]
         [Description("Coefficiente parziale G1 favorevole")]
@@ -830,17 +830,17 @@ namespace selbeZa
         }
 
 
-        public zenlelixCombinazioneCaricoSTR(zenlelixComponent component) : base (component, 0)
+        public csiCombinazioneCaricoSTR(csiComponent component) : base (component, 0)
         {
 
         }
 
-        public zenlelixCombinazioneCaricoSTR(zenlelixComponent component, int index)
+        public csiCombinazioneCaricoSTR(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixCombinazioneCaricoSTR(zenlelixComponent component, int index, bool bInit)
+        public csiCombinazioneCaricoSTR(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -857,16 +857,16 @@ namespace selbeZa
             base.setDefault();
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                    return zenlelixCheck.getFalse("Nome già esistente");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0)
+                    return csiCheck.getFalse("Nome già esistente");
             }
             if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+            return csiCheck.getTrue();
         }
 
         public override string objectName()
@@ -874,7 +874,7 @@ namespace selbeZa
             return "CombinazioneCaricoSTR";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 139;
         }
@@ -883,15 +883,15 @@ namespace selbeZa
         /// An object is created only when none named Nome exists. An existing one keeps its own
         /// factors.
         /// </summary>
-        public static void checkExists(zenlelixComponent component, string Nome, string Descrizione,
+        public static void checkExists(csiComponent component, string Nome, string Descrizione,
                                     double sigmac, double tauc, double sigmaf,
                                     double G1_fav, double G1_sfav, double G2_fav, double G2_sfav,
                                     double Q_fav, double Q_sfav, double E_fav, double E_sfav)
         {
-            zenlelixCombinazioneCaricoSTR obj = (zenlelixCombinazioneCaricoSTR)component.getObject(139, "Nome", Nome);
+            csiCombinazioneCaricoSTR obj = (csiCombinazioneCaricoSTR)component.getObject(139, "Nome", Nome);
             if (Object.Equals(obj, null))
             {
-                obj = new zenlelixCombinazioneCaricoSTR(component);
+                obj = new csiCombinazioneCaricoSTR(component);
                 obj.createDataRow();
                 obj.setDefault();
                 obj.Nome = Nome;

@@ -8,7 +8,7 @@ namespace selbeZa
     /// A named load combination used by the wall checks. Its type 665 matches the ot_type of the
     /// "Combinazioni" command.
     /// </summary>
-    public class zenlelixCombinazioneEdiMur : zenlelixObject
+    public class csiCombinazioneEdiMur : csiObject
     {
         /// <summary>
         /// Supplies the Analisi and Verifica drop-downs, matched by property name; any other
@@ -48,14 +48,14 @@ namespace selbeZa
         /// <summary>
         /// Phantom constructor: init() is not called.
         /// </summary>
-        public zenlelixCombinazioneEdiMur(zenlelixComponent component) : base(component, 0) // Phantom obj
+        public csiCombinazioneEdiMur(csiComponent component) : base(component, 0) // Phantom obj
         {
         }
-        public zenlelixCombinazioneEdiMur(zenlelixComponent component, int index) : base(component, index)
+        public csiCombinazioneEdiMur(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCombinazioneEdiMur(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCombinazioneEdiMur(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -76,14 +76,14 @@ namespace selbeZa
         {
             return "CombinazioneEdiMur";
         }
-        public override int zenlelixType() { return 665; }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override int csiType() { return 665; }
+        public override csiCheck getCheck(checkMode mode)
         {
             // The duplicate-name check applies only on insert; an empty name is rejected in every
             // mode.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
-            if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
-            return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
+            if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
+            return csiCheck.getTrue();
         }
         public override string find(object sender, string varname, string value)
         {
@@ -91,7 +91,7 @@ namespace selbeZa
             {
                 // The choice comes from type-139 objects. Cancelling returns an empty string, not
                 // the previous value.
-                zenlelixCombinazioneCaricoSTR obj = (zenlelixCombinazioneCaricoSTR)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 139, "", true);
+                csiCombinazioneCaricoSTR obj = (csiCombinazioneCaricoSTR)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 139, "", true);
                 if (obj != null) return obj.Nome; 
                 return "";
             }
@@ -106,7 +106,7 @@ namespace selbeZa
             bool bFaldaMonte = false, bFaldaValle = false;
             int iRiferimento = 0;
             {
-                zenlelixParatia obj = (zenlelixParatia)component.getObject(651, 1);
+                csiParatia obj = (csiParatia)component.getObject(651, 1);
                 if (obj != null)
                 {
                     bFaldaMonte = !obj.FaldaMonte.Equals("Assente");
@@ -133,9 +133,9 @@ namespace selbeZa
             return ret.ToArray();
         }
 
-        public static zenlelixCombinazioneParatia add(zenlelixComponent component, string Nome, string Verifica, string Analisi, string comb)
+        public static csiCombinazioneParatia add(csiComponent component, string Nome, string Verifica, string Analisi, string comb)
         {
-            zenlelixCombinazioneParatia obj = new zenlelixCombinazioneParatia(component);
+            csiCombinazioneParatia obj = new csiCombinazioneParatia(component);
             obj.createDataRow();
             obj.setDefault();
             obj.Nome = Nome;
@@ -145,16 +145,16 @@ namespace selbeZa
             component.addNewObject(obj);
             return obj;
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Grid columns apply only to command 1 in mode 0.
             if (ac.cmd == 1 && ac.mode == 0) ac.columns = "Nome;Analisi;Verifica;Combinazione;Rd;Ed;k";  
             return ac;
         }
-        public override zenlelixParameter.ParametersList getParameters()
+        public override csiParameter.ParametersList getParameters()
         {
-            zenlelixParameter.ParametersList ret = new zenlelixParameter.ParametersList(Nome);
-            zenlelixCombinazioneCaricoGEO c = (zenlelixCombinazioneCaricoGEO)component.getObject(140, "Nome", Combinazione);
+            csiParameter.ParametersList ret = new csiParameter.ParametersList(Nome);
+            csiCombinazioneCaricoGEO c = (csiCombinazioneCaricoGEO)component.getObject(140, "Nome", Combinazione);
             if (c != null) return c.getParameters();
             return ret;
         }

@@ -17,7 +17,7 @@ namespace selbeZa
     /// Record for one load combination of a footing, type code 653. Computed results are read-only
     /// here and live in named variables that reset() zeroes.
     /// </summary>
-    public class zenlelixCombinazionePlinto : zenlelixObject {
+    public class csiCombinazionePlinto : csiObject {
 
         const string catKSpinte = "K) Coeff. di Spinta",
                      catInerzie = "I) Inerzie",
@@ -41,9 +41,9 @@ namespace selbeZa
         /// This constructor skips init(), so the shared list of combinations keeps whatever the
         /// last init() left in it.
         /// </summary>
-        public zenlelixCombinazionePlinto(zenlelixComponent component) : base(component, 0) {}
-        public zenlelixCombinazionePlinto(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixCombinazionePlinto(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiCombinazionePlinto(csiComponent component) : base(component, 0) {}
+        public csiCombinazionePlinto(csiComponent component, int index) : base(component, index) { init(); }
+        public csiCombinazionePlinto(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         #endregion
 
@@ -67,21 +67,21 @@ namespace selbeZa
             return "CombinazionePlinto";
         }
 
-        public override int zenlelixType() {
+        public override int csiType() {
             return 653;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode) {
+        public override csiCheck getCheck(checkMode mode) {
 
             // A duplicate name is checked only when inserting.
-            if (mode == checkMode.insert && component.getDataCount(this.zenlelixType(), "Nome", this.Nome) > 0)
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+            if (mode == checkMode.insert && component.getDataCount(this.csiType(), "Nome", this.Nome) > 0)
+                return csiCheck.getFalse("Nome già utilizzato");
 
             // An empty name is rejected in every mode.
             if (this.Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         //----------------------------------------------------------------\\
@@ -91,7 +91,7 @@ namespace selbeZa
             // Only Combinazione opens a picker over type-140 objects; cancelling returns an empty
             // string, which clears the field. Other fields keep the value passed in.
             if (varname.Equals("Combinazione")) {
-                var f = (zenlelixCombinazioneCaricoGEO)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 140, "", true);
+                var f = (csiCombinazioneCaricoGEO)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 140, "", true);
                 if (f != null) return f.Nome;
                 return "";
             }
@@ -109,7 +109,7 @@ namespace selbeZa
             // QQ2.
             list.AddRange(new[] { "AltezzaC", "QQ1", "QQ2" });
 
-            zenlelixPlinto plinto = (zenlelixPlinto)component.getObject(652, 1);
+            csiPlinto plinto = (csiPlinto)component.getObject(652, 1);
             if (plinto != null) {
                 var link = component.getDataCount(136, "Link", plinto.getLink());
             }
@@ -128,9 +128,9 @@ namespace selbeZa
         }
         #endregion
 
-        public static zenlelixCombinazioneParatia add(zenlelixComponent component, string Nome, string Verifica, string Analisi, string comb) {
+        public static csiCombinazioneParatia add(csiComponent component, string Nome, string Verifica, string Analisi, string comb) {
 
-            var obj = new zenlelixCombinazioneParatia(component);
+            var obj = new csiCombinazioneParatia(component);
             obj.createDataRow();
             obj.setDefault();
 
@@ -145,7 +145,7 @@ namespace selbeZa
             return obj;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) {
+        public override csiActionCommand checkActionCommand(csiActionCommand ac) {
 
             // Customizzo la richiesta di  stampa tabellare degli oggetti
             if (ac.cmd == 1 && ac.mode == 0)
@@ -160,13 +160,13 @@ namespace selbeZa
             return ac;
         }
 
-        public override zenlelixParameter.ParametersList getParameters() {
+        public override csiParameter.ParametersList getParameters() {
 
-            zenlelixParameter.ParametersList parlist = new zenlelixParameter.ParametersList(Nome);
+            csiParameter.ParametersList parlist = new csiParameter.ParametersList(Nome);
 
             // Parameters come from the type-140 combination whose Nome matches Combinazione. With
             // no match, an empty list titled with this record's Nome is returned.
-            var comb = (zenlelixCombinazioneCaricoGEO)component.getObject(140, "Nome", Combinazione);
+            var comb = (csiCombinazioneCaricoGEO)component.getObject(140, "Nome", Combinazione);
             if (comb != null) return comb.getParameters();
 
             return parlist;

@@ -9,7 +9,7 @@ namespace selbeZa
 	/// Compartimento equals Nome. It then derives the design load Qfd and the resistance class
 	/// mREI.
 	/// </summary>
-	public class zenlelixCompartimentoAntincendio : zenlelixObject
+	public class csiCompartimentoAntincendio : csiObject
 	{
 		private const String catGenerale = "A) Generale";
 		private const String catRischio = "B) Classe di rischio";
@@ -17,10 +17,10 @@ namespace selbeZa
 		private const String catMateriali = "D) Materiali";
 		private const String catElementi = "E) Elementi";
 
-		public zenlelixCompartimentoAntincendio(zenlelixComponent component) : base(component, 0) { }
+		public csiCompartimentoAntincendio(csiComponent component) : base(component, 0) { }
 
-		public zenlelixCompartimentoAntincendio(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixCompartimentoAntincendio(zenlelixComponent component, int index, bool bInit) : base(component, index) { init(); }
+		public csiCompartimentoAntincendio(csiComponent component, int index) : base(component, index) { init(); }
+		public csiCompartimentoAntincendio(csiComponent component, int index, bool bInit) : base(component, index) { init(); }
 
 		public override void setDefault()
 		{
@@ -36,7 +36,7 @@ namespace selbeZa
 			return "CompartimentoAntincendio";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return TYPE_COMPARTIMENTOANTINCENDIO;
 		}
@@ -51,21 +51,21 @@ namespace selbeZa
 			return "Nome";
 		}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
 			// Uniqueness is checked only on insert. Nome is the key that materials use to find
 			// their compartment, so two compartments with the same name would share materials. The
 			// empty-name check applies in every mode.
 			if (mode == checkMode.insert)
 			{
-				if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-					return zenlelixCheck.getFalse("Nome già utilizzato");
+				if (component.getDataCount(csiType(), "Nome", Nome) > 0)
+					return csiCheck.getFalse("Nome già utilizzato");
 			}
 
 			if (this.Nome.Equals(""))
-				return zenlelixCheck.getFalse("Nome non assegnato");
+				return csiCheck.getFalse("Nome non assegnato");
 
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		public override String find(object sender, String varname, String value)
@@ -78,15 +78,15 @@ namespace selbeZa
 			return 270;
 		}
 
-		public override Dictionary<String, zenlelixActionCommand> getCommands()
+		public override Dictionary<String, csiActionCommand> getCommands()
 		{
-			Dictionary<String, zenlelixActionCommand> objList = base.getCommands();
+			Dictionary<String, csiActionCommand> objList = base.getCommands();
 
-			zenlelixActionCommand objCmd = null;
+			csiActionCommand objCmd = null;
 
-			objCmd = new zenlelixActionCommand(component, this);
+			objCmd = new csiActionCommand(component, this);
 			objCmd.cmd = ACTION_CALL_DIALOG;
-			objCmd.ot_type = this.zenlelixType();
+			objCmd.ot_type = this.csiType();
 			objCmd.objID = this.ID;
 			objCmd.title = "Proprietà";
 			objCmd.icon = 14;
@@ -243,14 +243,14 @@ namespace selbeZa
 			double q_f_k = 0.0;
 
 			// With no matching materials the sum stays 0.
-			zenlelixObject[] objMateriali = component.getObjects(TYPE_MATERIALEANTINCENDIO, "Compartimento", this.Nome);
+			csiObject[] objMateriali = component.getObjects(TYPE_MATERIALEANTINCENDIO, "Compartimento", this.Nome);
 
 			if ((objMateriali != null) && (objMateriali.Length > 0))
 			{
 				for (int ii = 0; ii < objMateriali.Length; ii++)
 				{
 					// The cast assumes getObjects returns only material objects for this type.
-					zenlelixMaterialeAntincendio obj = (zenlelixMaterialeAntincendio)(objMateriali[ii]);
+					csiMaterialeAntincendio obj = (csiMaterialeAntincendio)(objMateriali[ii]);
 
 					double dMassa = obj.getMassa();
 					double dPCI = obj.getPCI();
@@ -280,7 +280,7 @@ namespace selbeZa
 			{
 				for (int ii = 0; ii < objMateriali.Length; ii++)
 				{
-					zenlelixStrutturaAntincendio obj = (zenlelixStrutturaAntincendio)(objMateriali[ii]);
+					csiStrutturaAntincendio obj = (csiStrutturaAntincendio)(objMateriali[ii]);
 				}
 			}
 		}

@@ -8,12 +8,12 @@ namespace selbeZa
 	/// A named check with a read-only Verifica state. Its results are type-244 records, listed
 	/// through the Risultati command.
 	/// </summary>
-	public class zenlelixCondition : zenlelixObject
+	public class csiCondition : csiObject
 	{
 		#region COSTRUTTORI
-		public zenlelixCondition(zenlelixComponent component):base(component, 0) { }
-		public zenlelixCondition(zenlelixComponent component, int index):base(component, index) { init(); }
-		public zenlelixCondition(zenlelixComponent component, int index, bool bInit):base(component, index) {
+		public csiCondition(csiComponent component):base(component, 0) { }
+		public csiCondition(csiComponent component, int index):base(component, index) { init(); }
+		public csiCondition(csiComponent component, int index, bool bInit):base(component, index) {
 			if (bInit) init();
 		}
 		#endregion
@@ -27,18 +27,18 @@ namespace selbeZa
 		}
 		public override string objectName() { return "Condizione"; }
 		public override string objectListName() { return "Condizioni"; }
-		public override int zenlelixType() { return 243; }
-		public override int getIcon(int mode) { return zenlelixIcons.Condition; }
+		public override int csiType() { return 243; }
+		public override int getIcon(int mode) { return csiIcons.Condition; }
 
 		/// <summary>
 		/// dict.Add throws if the base commands already contain a command titled "Risultati".
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands() {
-			Dictionary<string, zenlelixActionCommand> dict = base.getCommands();
-			zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
-			ac.cmd = zenlelixActionCommand.cmdView;
+		public override Dictionary<string, csiActionCommand> getCommands() {
+			Dictionary<string, csiActionCommand> dict = base.getCommands();
+			csiActionCommand ac = new csiActionCommand(component, this);
+			ac.cmd = csiActionCommand.cmdView;
 			ac.ot_type = 244;
-			ac.icon = zenlelixIcons.execute;
+			ac.icon = csiIcons.execute;
 			// The command opens the type-244 records in a data edit view.
 			ac.bDataEditView = true;
 			ac.title = "Risultati";

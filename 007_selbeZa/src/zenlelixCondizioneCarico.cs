@@ -9,7 +9,7 @@ namespace selbeZa
     // ------------------------------------------------------
     //  Condizione di carico
     // ------------------------------------------------------
-    public class zenlelixCondizioneCarico : zenlelixObject
+    public class csiCondizioneCarico : csiObject
     {
         [Position(1, 1, 1)]
         [Category("A) Generale")]
@@ -77,15 +77,15 @@ namespace selbeZa
         private const string catCmb = "C) Coefficienti di combinazione NTC18.Tab2.5.I";
         private const string catCarichi = "E) Carichi di esercizio NTC18.Tab3.1.II";
 
-        public zenlelixCondizioneCarico(zenlelixComponent component) : base(component, 0)
+        public csiCondizioneCarico(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCondizioneCarico(zenlelixComponent component, int index)
+        public csiCondizioneCarico(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixCondizioneCarico(zenlelixComponent component, int index, bool bInit)
+        public csiCondizioneCarico(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -119,7 +119,7 @@ namespace selbeZa
             return "CondizioniCarico";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 117;
         }
@@ -133,13 +133,13 @@ namespace selbeZa
         /// A condition is created only when none named Nome exists. An existing one keeps its psi
         /// and qk values.
         /// </summary>
-        public static void checkExists(zenlelixComponent component, string Nome, string Descrizione, 
+        public static void checkExists(csiComponent component, string Nome, string Descrizione, 
                                     double psi0, double psi1, double psi2, double qk)
         {
-            zenlelixCondizioneCarico obj = (zenlelixCondizioneCarico)component.getObject(117, "Nome", Nome);
+            csiCondizioneCarico obj = (csiCondizioneCarico)component.getObject(117, "Nome", Nome);
             if (Object.Equals(obj, null))
             {
-                obj = new zenlelixCondizioneCarico(component);
+                obj = new csiCondizioneCarico(component);
                 obj.createDataRow();
                 obj.setDefault();
                 obj.Nome = Nome;
@@ -156,10 +156,10 @@ namespace selbeZa
         /// This returns 0.0 when no condition named Nome exists, so callers cannot tell a missing
         /// name from a zero load.
         /// </summary>
-        public static double getQk(zenlelixComponent component, string Nome)
+        public static double getQk(csiComponent component, string Nome)
         {
             double qk = 0.0;
-            zenlelixCondizioneCarico obj = (zenlelixCondizioneCarico)component.getObject(117, "Nome", Nome);
+            csiCondizioneCarico obj = (csiCondizioneCarico)component.getObject(117, "Nome", Nome);
             if (obj != null)
             {
                 qk = obj.qk;

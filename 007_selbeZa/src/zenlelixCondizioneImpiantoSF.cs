@@ -6,13 +6,13 @@ namespace selbeZa
     /// One design condition of a flue-gas system: heating power at the firebox, design flue-gas
     /// temperature and design outside temperature, each shown with its unit in the property editor.
     /// </summary>
-    public class zenlelixCondizioneImpiantoSF : zenlelixCondition
+    public class csiCondizioneImpiantoSF : csiCondition
     {
         /// <summary>
         /// costruttore della condizione impianto SF
         /// </summary>
         /// <param name="component">Componente relativo alla condizione</param>
-        public zenlelixCondizioneImpiantoSF(zenlelixComponent component)
+        public csiCondizioneImpiantoSF(csiComponent component)
             : base(component, 0)
         {
         }
@@ -22,7 +22,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="component">Componente relativo alla presa</param>
         /// <param name="index">Indice progressivo per elementi appartenenti allo stesso componente</param>
-        public zenlelixCondizioneImpiantoSF(zenlelixComponent component, int index)
+        public csiCondizioneImpiantoSF(csiComponent component, int index)
             : base(component, index)
         {
             // Unlike the single-argument constructor, this one always calls init().
@@ -35,7 +35,7 @@ namespace selbeZa
         /// <param name="component">Componente relativo alla presa</param>
         /// <param name="index">Indice progressivo per elementi appartenenti allo stesso componente</param>
         /// <param name="bInit">Inizializza condizione</param>
-        public zenlelixCondizioneImpiantoSF(zenlelixComponent component, int index, bool bInit)
+        public csiCondizioneImpiantoSF(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             // Passing false leaves initialisation to the caller.
@@ -81,7 +81,7 @@ namespace selbeZa
         /// <summary>
         /// tipo dell'oggetto
         /// </summary>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 245;
         }
@@ -105,11 +105,11 @@ namespace selbeZa
         /// <param name="Pw">Potenza al focolare</param>
         /// <param name="Tfumi">Temperatura fumi</param>
         /// <param name="Te">Temperatura esterna</param>
-        public static zenlelixCondizioneImpiantoSF add(zenlelixComponent component, string Nome, string Descrizione, double Pw, double Tfumi, double Te)
+        public static csiCondizioneImpiantoSF add(csiComponent component, string Nome, string Descrizione, double Pw, double Tfumi, double Te)
         {
             // This constructor skips init(), so the data row is created and the defaults are set
             // explicitly before any value is assigned.
-            zenlelixCondizioneImpiantoSF dato = new zenlelixCondizioneImpiantoSF(component);
+            csiCondizioneImpiantoSF dato = new csiCondizioneImpiantoSF(component);
             dato.createDataRow();
             // Defaults come before the assignments below, so the given values overwrite them.
             dato.setDefault();

@@ -10,7 +10,7 @@ namespace selbeZa {
 /// Temperatures and smoke speed are arrays with one entry per floor, then a last entry labelled
 /// "Tetto" in the tooltip.
 /// </summary>
-public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
+public class csiCondottoImpiantoFumi : csiFlowSegment
 {
     private const string catGenerale = "A) Generale";
     private const string catGeometria = "C) Geometria";
@@ -202,25 +202,25 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
 
     #region Implementation
 
-    public zenlelixCondottoImpiantoFumi(zenlelixComponent component) : base(component) { }
+    public csiCondottoImpiantoFumi(csiComponent component) : base(component) { }
 
-    public zenlelixCondottoImpiantoFumi(zenlelixComponent component, int index) : base(component, index) {
+    public csiCondottoImpiantoFumi(csiComponent component, int index) : base(component, index) {
     }
 
-    public zenlelixCondottoImpiantoFumi(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+    public csiCondottoImpiantoFumi(csiComponent component, int index, bool bInit) : base(component, index) {
         init();
     }
 
     public override void init() {
         base.init();
-        zenlelixDistributionFlowElement._ListofTipo = new string[] { "fumo", "aria", "coassiale" };
+        csiDistributionFlowElement._ListofTipo = new string[] { "fumo", "aria", "coassiale" };
     }
 
     public override void setDefault() {
         base.setDefault();
         // The next free name is assigned after the base defaults, so it replaces any name those
         // set.
-        Nome = component.getNextName(zenlelixType(), "");
+        Nome = component.getNextName(csiType(), "");
     }
 
     public override string objectName() {
@@ -231,7 +231,7 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
         return "CondottiImpiantoFumi";
     }
 
-    public override int zenlelixType() {
+    public override int csiType() {
         return 585;
     }
 
@@ -248,7 +248,7 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
         return S.ToArray();
     }
 
-    public override string getTooltip(zenlelixDrawMode mode) {
+    public override string getTooltip(csiDrawMode mode) {
         // The floors are the type-400 objects fetched with "quota_pc". With no floor, the tooltip
         // shows only the name, tipologia and length.
         var P = component.getObjectsFS(400, "", "quota_pc");
@@ -282,14 +282,14 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
         return tp;
     }
 
-    public override zenlelixCheck getCheck(zenlelixObject.checkMode mode) {
+    public override csiCheck getCheck(csiObject.checkMode mode) {
         // In verify mode the chimney always passes. Every other mode uses the base check.
-        if (mode != zenlelixObject.checkMode.verify) return base.getCheck(mode);
-        return zenlelixCheck.getTrue();
+        if (mode != csiObject.checkMode.verify) return base.getCheck(mode);
+        return csiCheck.getTrue();
     }
 
-    public override void copyFrom(zenlelixObject zenlelixObj) {
-        base.copyFrom(zenlelixObj);
+    public override void copyFrom(csiObject csiObj) {
+        base.copyFrom(csiObj);
     }
 
     public override bool IsVertical() {
@@ -302,8 +302,8 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
     /// points and adds it to the component. With no floor (type 400) it returns null before
     /// addNewObject, after createDataRow and setDefault have already run.
     /// </summary>
-    public static zenlelixCondottoImpiantoFumi addToSchema(zenlelixComponent component, string Nome) {
-        var rt = (zenlelixCondottoImpiantoFumi)component.getObject(585, 0);
+    public static csiCondottoImpiantoFumi addToSchema(csiComponent component, string Nome) {
+        var rt = (csiCondottoImpiantoFumi)component.getObject(585, 0);
         rt.createDataRow();
         rt.setDefault();
 
@@ -333,20 +333,20 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
         return rt;
     }
 
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) {
+    public override csiActionCommand checkActionCommand(csiActionCommand ac) {
         if (ac.cmd == 1 && ac.mode == 0) ac.columns = "Nome;Tipologia;Stile;Origine;Recapito";
         return ac;
     }
 
-    public override Dictionary<string, zenlelixActionCommand> getCommands() {
-        Dictionary<string, zenlelixActionCommand> r = base.getCommands();
-        if (object.Equals(r, null)) r = new Dictionary<string, zenlelixActionCommand>();
-        zenlelixActionCommand ac;
-        zenlelixTipologia T = getTipologia();
+    public override Dictionary<string, csiActionCommand> getCommands() {
+        Dictionary<string, csiActionCommand> r = base.getCommands();
+        if (object.Equals(r, null)) r = new Dictionary<string, csiActionCommand>();
+        csiActionCommand ac;
+        csiTipologia T = getTipologia();
         // "Parametri tipologia" is offered only when a tipologia exists. It opens the type-208
         // object with the tipologia's ID in the tipologia's own component.
         if (!object.Equals(T, null)) {
-            ac = new zenlelixActionCommand(T.component, this);
+            ac = new csiActionCommand(T.component, this);
             ac.cmd = 30;
             ac.ot_type = 208;
             ac.objID = T.ID;
@@ -372,34 +372,34 @@ public class zenlelixCondottoImpiantoFumi : zenlelixFlowSegment
 
     }
 
-    public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt) {
+    public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt) {
     }
 
-    public zenlelixEdificio getEdificio() {
+    public csiEdificio getEdificio() {
         // The building is always taken as component.getObject(408, 1).
-        return (zenlelixEdificio)component.getObject(408, 1);
+        return (csiEdificio)component.getObject(408, 1);
     }
 
     #endregion
 
-    #region IZenlelixElementoImpianto Members
+    #region ICsiElementoImpianto Members
 
     public override void initResult() {
     }
     
-    public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end) {
+    public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end) {
         return 0;
     }
 
     #endregion
 
-    #region IZenlelixVerificaImpianto Members
+    #region ICsiVerificaImpianto Members
 
-    public override zenlelixVerifica getVerifica(int mode) {
-        return zenlelixVerifica.getTrue("OK");
+    public override csiVerifica getVerifica(int mode) {
+        return csiVerifica.getTrue("OK");
     }
 
-    public bool updateDiramazioni(zenlelixDrawMode mode) {
+    public bool updateDiramazioni(csiDrawMode mode) {
         return false;
     }
 

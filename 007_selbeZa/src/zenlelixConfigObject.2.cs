@@ -7,7 +7,7 @@ namespace selbeZa
     /// Per-object-type configuration: default typology category and name, feature switches, and an
     /// access list.
     /// </summary>
-    public class zenlelixConfigObject
+    public class csiConfigObject
     {
         public string defaultCategoriaTipologia;
         public string defaultTipologia;
@@ -15,9 +15,9 @@ namespace selbeZa
         public string typename = "";
         public int ot_type = 0;
         public bool bStile = false, bStileUpdate = false, bEtichetta = false, bTema = false, bComputo = false, bVoceConfig = false, bExplore = false,bParametroConfig=false;
-        public List<zenlelixObjectAccess> accesslist = new List<zenlelixObjectAccess>();
+        public List<csiObjectAccess> accesslist = new List<csiObjectAccess>();
         public bool bCheckSingle = false;
-        public zenlelixConfigObject()
+        public csiConfigObject()
         {
         }
 
@@ -25,19 +25,19 @@ namespace selbeZa
         /// The category defaults to "Varie" when only a typology is given; the other constructors
         /// leave defaultRadixName null unless it is passed.
         /// </summary>
-        public zenlelixConfigObject(string defaultTipologia)
+        public csiConfigObject(string defaultTipologia)
         {
             this.defaultTipologia = defaultTipologia;
             this.defaultCategoriaTipologia = "Varie";
         }
 
-        public zenlelixConfigObject(string defaultCategoriaTipologia, string defaultTipologia)
+        public csiConfigObject(string defaultCategoriaTipologia, string defaultTipologia)
         {
             this.defaultCategoriaTipologia = defaultCategoriaTipologia;
             this.defaultTipologia = defaultTipologia;
         }
 
-        public zenlelixConfigObject(string defaultCategoriaTipologia, string defaultTipologia, string defaultRadixName)
+        public csiConfigObject(string defaultCategoriaTipologia, string defaultTipologia, string defaultRadixName)
         {
             this.defaultCategoriaTipologia = defaultCategoriaTipologia;
             this.defaultTipologia = defaultTipologia;

@@ -8,28 +8,28 @@ namespace selbeZa
     /// <summary>
     /// A gas delivery point. Its delivery pressure H is in mbar.
     /// </summary>
-    public class zenlelixConsegnaGas : zenlelixDistributionFlowElement
+    public class csiConsegnaGas : csiDistributionFlowElement
     {
-	    public zenlelixTerritorio territorio;
-	    public zenlelixConsegnaGas(zenlelixComponent component) : base(component){
+	    public csiTerritorio territorio;
+	    public csiConsegnaGas(csiComponent component) : base(component){
         }
-        public zenlelixConsegnaGas(zenlelixComponent component, int index): base(component, index)
+        public csiConsegnaGas(csiComponent component, int index): base(component, index)
         {
         }
-        public zenlelixConsegnaGas(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiConsegnaGas(csiComponent component, int index, bool bInit) : base(component, index)
         {
             init();
 	    }
         public override void setDefault()
         {
             base.setDefault();
-	        Nome = component.getNextName(zenlelixType(), "C");
+	        Nome = component.getNextName(csiType(), "C");
         }
         public override void init()
         {
 	        base.init();
             // The territory object at index 1 is cached when init runs.
-            territorio = (zenlelixTerritorio)component.getObject((int)zenlelixType_v4.Territorio, 1);
+            territorio = (csiTerritorio)component.getObject((int)csiType_v4.Territorio, 1);
         }
         
         public override string objectName()
@@ -46,13 +46,13 @@ namespace selbeZa
             return 1264;
         }
         
-        public override int zenlelixType()
+        public override int csiType()
         {
-	        return (int)zenlelixType_v4.ConsegnaGas;
+	        return (int)csiType_v4.ConsegnaGas;
 	    }
 
 	    
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             return "Consegna " + Nome + "\r\nH= " + H.ToString("0.##") + " mbar";
 	    }
@@ -74,7 +74,7 @@ namespace selbeZa
         /// </summary>
         public override point3D getAbsPoint()
         {
-            zenlelixRifInfo rif = new zenlelixRifInfo(0, 0, 0, 1.0, 0);
+            csiRifInfo rif = new csiRifInfo(0, 0, 0, 1.0, 0);
             point3D p =getBasePoint();
             p.x += rif.x;
             p.y += rif.y;
@@ -88,7 +88,7 @@ namespace selbeZa
             return getPoint(0);
         }
         
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
 	        if (ac.cmd == (int)cmdToControler.request_grid && ac.mode == 0)
 	            ac.columns = "Nome;Tipologia;Stile";
@@ -99,11 +99,11 @@ namespace selbeZa
         /// Stile is written to the requested object. The 20 mbar default applies to this object's
         /// H, and only while H is 0.
         /// </summary>
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-	        if (req.ac.zenlelixObj != null)
+	        if (req.ac.csiObj != null)
 	        {
-	            req.ac.zenlelixObj.setVar("Stile","ConsegnaGas");
+	            req.ac.csiObj.setVar("Stile","ConsegnaGas");
 	            if ( H == 0)
 		            H = 20;
 	        }
@@ -113,9 +113,9 @@ namespace selbeZa
         /// Creates a delivery point at (x, y, z) and adds it to the component. An empty Nome keeps
         /// the generated name with prefix "C".
         /// </summary>
-        public static zenlelixConsegnaGas add(zenlelixComponent component, string Nome, double x, double y, double z)
+        public static csiConsegnaGas add(csiComponent component, string Nome, double x, double y, double z)
         {
-	        zenlelixConsegnaGas item = new zenlelixConsegnaGas(component, 0);
+	        csiConsegnaGas item = new csiConsegnaGas(component, 0);
             item.createDataRow();
             item.setDefault();
 	        if (!Nome.Equals(""))

@@ -21,14 +21,14 @@ using System.Linq;
 
 namespace selbeZa
 {
-	public class zenlelixContabilita: zenlelixObject
+	public class csiContabilita: csiObject
 	{
 	    public static int[] _ListofTipoConti;
 	    public static String[] _ListofConti;
         public static string[] _ListofDocumenti;
-		public zenlelixContabilita(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixContabilita(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixContabilita(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiContabilita(csiComponent component) : base(component, 0) { }
+		public csiContabilita(csiComponent component, int index) : base(component, index) { }
+        public csiContabilita(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
 
@@ -37,9 +37,9 @@ namespace selbeZa
 			return "Contabilita";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return _MODEL.zenlelixType.Contabilita;
+			return _MODEL.csiType.Contabilita;
 		}
 
 		public override int getIcon(int mode)
@@ -61,7 +61,7 @@ namespace selbeZa
         {
             get
             {
-                return (int)this.setVarI("FattureVendita", component.getDataCount(_MODEL.zenlelixType.FatturaVendita));
+                return (int)this.setVarI("FattureVendita", component.getDataCount(_MODEL.csiType.FatturaVendita));
             }
         }       
 
@@ -74,7 +74,7 @@ namespace selbeZa
             {
                 // A null result means no figure, so the total shows 0. Otherwise element 1 is
                 // stored through setVarD and returned.
-                double[] FatturatoCalc = component.getStatisticData2(_MODEL.zenlelixType.FatturaVendita, "Imponibile");
+                double[] FatturatoCalc = component.getStatisticData2(_MODEL.csiType.FatturaVendita, "Imponibile");
                 if (FatturatoCalc != null)
                 {
                     return (double)this.setVarD("Fatturato", FatturatoCalc[1]);
@@ -90,7 +90,7 @@ namespace selbeZa
         {
             get
             {
-                return (int)this.setVarI("FattureAcquisto", component.getDataCount(_MODEL.zenlelixType.FatturaAcquisto));
+                return (int)this.setVarI("FattureAcquisto", component.getDataCount(_MODEL.csiType.FatturaAcquisto));
             }
         }
         [DisplayName("Costi")]
@@ -100,7 +100,7 @@ namespace selbeZa
         {
             get
             {
-                double[] FatturatoCalc = component.getStatisticData2(_MODEL.zenlelixType.FatturaAcquisto, "Imponibile");
+                double[] FatturatoCalc = component.getStatisticData2(_MODEL.csiType.FatturaAcquisto, "Imponibile");
                 if (FatturatoCalc != null)
                 {
                     return (double)this.setVarD("Costi", FatturatoCalc[1]);
@@ -116,7 +116,7 @@ namespace selbeZa
         {
             get
             {
-                return (int)this.setVarI("Conti", component.getDataCount(_MODEL.zenlelixType.Conto));
+                return (int)this.setVarI("Conti", component.getDataCount(_MODEL.csiType.Conto));
             }
         }
         [DisplayName("Conti correnti")]
@@ -126,7 +126,7 @@ namespace selbeZa
         {
             get
             {
-                return (int)this.setVarI("ContiCorrenti", component.getDataCount(_MODEL.zenlelixType.ContoCorrente));
+                return (int)this.setVarI("ContiCorrenti", component.getDataCount(_MODEL.csiType.ContoCorrente));
             }
         }
         [DisplayName("Voci in prima nota")]
@@ -136,62 +136,62 @@ namespace selbeZa
         {
             get
             {
-                return (int)this.setVarI("PrimaNota", component.getDataCount(_MODEL.zenlelixType.PrimaNota));
+                return (int)this.setVarI("PrimaNota", component.getDataCount(_MODEL.csiType.PrimaNota));
             }
         }
 
-		public override Dictionary<String, zenlelixActionCommand> getCommands()
+		public override Dictionary<String, csiActionCommand> getCommands()
 		{
 			// Commands are keyed by title, so every title must be unique or Add throws.
-			Dictionary<String, zenlelixActionCommand> cmds = new Dictionary<String, zenlelixActionCommand>();
-			zenlelixActionCommand cmd;
+			Dictionary<String, csiActionCommand> cmds = new Dictionary<String, csiActionCommand>();
+			csiActionCommand cmd;
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.bSend2obj = true;
 			cmd.cmd = cmds.Count + 1;
 			cmd.bDataListView = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = ID;
 			cmd.title = "Aggiorna";
 			cmd.icon = IconManager.refresh_32;
 			cmds.Add(cmd.title, cmd);                     
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = 1;
             cmd.icon = IconManager.book_yellow;
-            cmd.ot_type = _MODEL.zenlelixType.Conto;
+            cmd.ot_type = _MODEL.csiType.Conto;
             cmd.title = "Conti";
             cmd.bDataEditView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
 			cmd.cmd = 1;
 			cmd.icon = IconManager.forma_vuota_48;
-			cmd.ot_type = _MODEL.zenlelixType.Imposta;
+			cmd.ot_type = _MODEL.csiType.Imposta;
 			cmd.title = "Codici imposta";
 			cmd.bDataEditView = true;
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = 1;
 			cmd.icon = IconManager.bancadati_48;
-			cmd.ot_type = _MODEL.zenlelixType.ContoCorrente;
+			cmd.ot_type = _MODEL.csiType.ContoCorrente;
 			cmd.title = "Conti corrente";
 			cmd.bDataEditView = true;
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = 1;
 			cmd.icon = IconManager.obiettivo_48;
-			cmd.ot_type = _MODEL.zenlelixType.Centro_di_Costo;
+			cmd.ot_type = _MODEL.csiType.Centro_di_Costo;
 			cmd.title = "Centri di costo";
 			cmd.bDataEditView = true;
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = 1;
 			cmd.icon = IconManager.datamining_48;
-			cmd.ot_type = _MODEL.zenlelixType.PrimaNota;
+			cmd.ot_type = _MODEL.csiType.PrimaNota;
 			cmd.title = "Prima nota";
 			cmd.bDataEditView = true;
 			cmds.Add(cmd.title, cmd);
@@ -207,19 +207,19 @@ namespace selbeZa
 				updateConti();
 				return true;
 			}
-			zenlelixActionCommand cmd = new zenlelixActionCommand(component, sender);
+			csiActionCommand cmd = new csiActionCommand(component, sender);
 			switch (action)
 			{
 				case 11:
 					// Aliquote IVA
-					cmd.ShowListEditor("Imposte", _MODEL.zenlelixType.Imposta, false);
+					cmd.ShowListEditor("Imposte", _MODEL.csiType.Imposta, false);
 					break;
                 case 12:
-                    cmd.ShowListEditor("Riferimenti", _MODEL.zenlelixType.Riferimento, false);
+                    cmd.ShowListEditor("Riferimenti", _MODEL.csiType.Riferimento, false);
                     break;
                 case 13:
 					updateConti();
-					cmd.ShowListEditor("Conti", _MODEL.zenlelixType.Conto, false);
+					cmd.ShowListEditor("Conti", _MODEL.csiType.Conto, false);
 					break;
 				// The account names are refreshed before the totals are recomputed.
 				case 14:
@@ -239,96 +239,96 @@ namespace selbeZa
 
 		/// <summary>
 		/// Creates the default accounts and one sub-account per current account, ledger, cost
-		/// centre, customer and supplier. zenlelixConto.add also checks by Nome and returns an
+		/// centre, customer and supplier. csiConto.add also checks by Nome and returns an
 		/// existing account, so repeated runs add no duplicates.
 		/// </summary>
 		public void checkConti()
 		{
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "VENDITE") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "VENDITE") == null)
 			{
-				zenlelixConto.add(component, "VENDITE", "merci c/vendita", "AVERE", "");
+				csiConto.add(component, "VENDITE", "merci c/vendita", "AVERE", "");
 			}
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "ACQUISTI") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "ACQUISTI") == null)
 			{
-				zenlelixConto.add(component, "ACQUISTI", "merci c/acquisti", "DARE", "");
+				csiConto.add(component, "ACQUISTI", "merci c/acquisti", "DARE", "");
 			}
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "CLIENTI") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "CLIENTI") == null)
 			{
-				zenlelixConto.add(component, "CLIENTI", "crediti c/clienti", "AVERE/DARE", "");
+				csiConto.add(component, "CLIENTI", "crediti c/clienti", "AVERE/DARE", "");
 			}
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "FORNITORI") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "FORNITORI") == null)
 			{
-				zenlelixConto.add(component, "FORNITORI", "debiti c/fornitori", "DARE/AVERE", "");
+				csiConto.add(component, "FORNITORI", "debiti c/fornitori", "DARE/AVERE", "");
 			}
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "IVA ACQUISTI") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "IVA ACQUISTI") == null)
 			{
-				zenlelixConto.add(component, "IVA ACQUISTI", "IVA c/acquisti", "DARE", "");
+				csiConto.add(component, "IVA ACQUISTI", "IVA c/acquisti", "DARE", "");
 			}
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "IVA VENDITE") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "IVA VENDITE") == null)
 			{
-				zenlelixConto.add(component, "IVA VENDITE", "IVA c/vendite", "AVERE", "");
+				csiConto.add(component, "IVA VENDITE", "IVA c/vendite", "AVERE", "");
 			}
-			if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "CC") == null)
+			if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "CC") == null)
 			{
-				zenlelixConto.add(component, "CC", "conti corrente", "DARE/AVERE", "");
+				csiConto.add(component, "CC", "conti corrente", "DARE/AVERE", "");
 			}
-			zenlelixObject[] cC_objs = component.getObjects(_MODEL.zenlelixType.ContoCorrente);
+			csiObject[] cC_objs = component.getObjects(_MODEL.csiType.ContoCorrente);
 			if (cC_objs != null)
 			{
-				foreach (zenlelixObject o in cC_objs)
+				foreach (csiObject o in cC_objs)
 				{
 					String cC_Nome = o.getVarS("Nome");
-					if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", "CC." + cC_Nome) == null)
+					if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", "CC." + cC_Nome) == null)
 					{
-						zenlelixConto.add(component, "CC." + cC_Nome, o.getVarS("Descrizione"), "DARE/AVERE", "");
+						csiConto.add(component, "CC." + cC_Nome, o.getVarS("Descrizione"), "DARE/AVERE", "");
 					}
 				}
 			}
-			cC_objs = component.getObjects(_MODEL.zenlelixType.Mastrino);
+			cC_objs = component.getObjects(_MODEL.csiType.Mastrino);
 			if (cC_objs != null)
 			{
-				foreach (zenlelixObject o in cC_objs)
+				foreach (csiObject o in cC_objs)
 				{
 					String cC_Codice = o.getVarS("Codice");
-					if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Codice", "VENDITE." + cC_Codice) == null)
+					if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Codice", "VENDITE." + cC_Codice) == null)
 					{
-						zenlelixConto.add(component, "VENDITE." + cC_Codice, o.getVarS("Descrizione"), "AVERE", "");
+						csiConto.add(component, "VENDITE." + cC_Codice, o.getVarS("Descrizione"), "AVERE", "");
 					}
 				}
 			}
-			cC_objs = component.getObjects(_MODEL.zenlelixType.Centro_di_Costo);
+			cC_objs = component.getObjects(_MODEL.csiType.Centro_di_Costo);
 			if (cC_objs != null)
 			{
-				foreach (zenlelixObject o in cC_objs)
+				foreach (csiObject o in cC_objs)
 				{
 					String cC_Codice = o.getVarS("Nome");
-					if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Codice", "ACQUISTI." + cC_Codice) == null)
+					if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Codice", "ACQUISTI." + cC_Codice) == null)
 					{
-						zenlelixConto.add(component, "ACQUISTI." + cC_Codice, o.getVarS("Descrizione"), "DARE", "");
+						csiConto.add(component, "ACQUISTI." + cC_Codice, o.getVarS("Descrizione"), "DARE", "");
 					}
 				}
 			}
-			cC_objs = component.getObjects(_MODEL.zenlelixType.Cliente);
+			cC_objs = component.getObjects(_MODEL.csiType.Cliente);
 			if (cC_objs != null)
 			{
-				foreach (zenlelixObject o in cC_objs)
+				foreach (csiObject o in cC_objs)
 				{
-					zenlelixCliente cC = o as zenlelixCliente;
-					if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Codice", "CLIENTI." + cC.Codice) == null)
+					csiCliente cC = o as csiCliente;
+					if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Codice", "CLIENTI." + cC.Codice) == null)
 					{
-						zenlelixConto.add(component, "CLIENTI." + cC.Codice, cC.Nominativo, "DARE", "");
+						csiConto.add(component, "CLIENTI." + cC.Codice, cC.Nominativo, "DARE", "");
 					}
 				}
 			}
-			cC_objs = component.getObjects(_MODEL.zenlelixType.Fornitore);
+			cC_objs = component.getObjects(_MODEL.csiType.Fornitore);
 			if (cC_objs != null)
 			{
-				foreach (zenlelixObject o in cC_objs)
+				foreach (csiObject o in cC_objs)
 				{
-					zenlelixFornitore cC = o as zenlelixFornitore;
-					if ((zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Codice", "FORNITORI." + cC.Codice) == null)
+					csiFornitore cC = o as csiFornitore;
+					if ((csiConto)component.getObject(_MODEL.csiType.Conto, "Codice", "FORNITORI." + cC.Codice) == null)
 					{
-						zenlelixConto.add(component, "FORNITORI." + cC.Codice, cC.Nominativo, "AVERE", "");
+						csiConto.add(component, "FORNITORI." + cC.Codice, cC.Nominativo, "AVERE", "");
 					}
 				}
 			}
@@ -345,7 +345,7 @@ namespace selbeZa
 			{
 				foreach (int k in _ListofTipoConti)
 				{
-					zenlelixObject[] k_objs = component.getObjects(k);
+					csiObject[] k_objs = component.getObjects(k);
 					if (k_objs != null)
 					{
 						for (int h = 1; h <= k_objs.Length; h++)
@@ -366,30 +366,30 @@ namespace selbeZa
 		/// </summary>
 		public void updateDocumenti()
 		{
-			int fA_count = component.getDataCount(_MODEL.zenlelixType.FatturaAcquisto);
-			int fV_count = component.getDataCount(_MODEL.zenlelixType.FatturaVendita);
+			int fA_count = component.getDataCount(_MODEL.csiType.FatturaAcquisto);
+			int fV_count = component.getDataCount(_MODEL.csiType.FatturaVendita);
 			// The size comes from the data counts, so the object arrays below must match those
 			// counts or an index runs past the end.
 			_ListofDocumenti = new String[fA_count + fV_count + 1];
 			_ListofDocumenti[0] = "(non assegnato)";
 
 			//Fatture Acquisto
-			zenlelixObject[] fA_objs = component.getObjects(_MODEL.zenlelixType.FatturaAcquisto);
+			csiObject[] fA_objs = component.getObjects(_MODEL.csiType.FatturaAcquisto);
 			if (!object.Equals(fA_objs, null))
 			{
 				for (int i = 1; i <= fA_objs.Length; i++)
 				{
-					zenlelixFatturaAcquisto fA_obj = (zenlelixFatturaAcquisto)fA_objs[i - 1];
+					csiFatturaAcquisto fA_obj = (csiFatturaAcquisto)fA_objs[i - 1];
 					_ListofDocumenti[i] = "FatturaAcquisto." + fA_obj.Numero;
 				}
 			}
 			//Fatture Vendita
-			fA_objs = component.getObjects(_MODEL.zenlelixType.FatturaVendita);
+			fA_objs = component.getObjects(_MODEL.csiType.FatturaVendita);
 			if (!object.Equals(fA_objs, null))
 			{
 				for (int i = 1; i <= fA_objs.Length; i++)
 				{
-					zenlelixFatturaVendita fA_obj = (zenlelixFatturaVendita)fA_objs[i - 1];
+					csiFatturaVendita fA_obj = (csiFatturaVendita)fA_objs[i - 1];
 					_ListofDocumenti[fA_count + i] = "FatturaVendita." + fA_obj.Numero;
 				}
 			}
@@ -404,17 +404,17 @@ namespace selbeZa
 			double[] dareavere_result = null;
 			// This static list is replaced on every call, so it is always Conto only by the time
 			// the loop runs.
-			_ListofTipoConti = new int[1]{_MODEL.zenlelixType.Conto};
+			_ListofTipoConti = new int[1]{_MODEL.csiType.Conto};
 			if (_ListofTipoConti != null)
 			{
 				foreach (int k in _ListofTipoConti)
 				{
-					zenlelixObject[] k_objs = component.getObjects(k);
+					csiObject[] k_objs = component.getObjects(k);
 					if (k_objs != null)
 					{
 						double k_dare = 0;
 						double k_avere = 0;
-						foreach (zenlelixObject o in k_objs)
+						foreach (csiObject o in k_objs)
 						{
 							IBill conto = (IBill)o;
 							if (!conto.getVarDARE().Equals(""))
@@ -423,27 +423,27 @@ namespace selbeZa
 								// entries posted to names that start with it. For example, CLIENTI
 								// gets its own entries plus those on CLIENTI.001. The second query
 								// excludes the exact name so those entries are not counted twice.
-								dareavere_result = component.getStatisticData2(_MODEL.zenlelixType.PrimaNota, "ImportoDARE", "DARE", conto.getBillName());
+								dareavere_result = component.getStatisticData2(_MODEL.csiType.PrimaNota, "ImportoDARE", "DARE", conto.getBillName());
 								k_dare = dareavere_result[1];
 								// Single quotes are doubled so a name containing an apostrophe
 								// stays inside the filter's string literal.
-								dareavere_result = component.getStatisticData2(_MODEL.zenlelixType.PrimaNota, "ImportoDARE", "DARE LIKE '" + conto.getBillName().Replace("'", "''") + "%' AND DARE<>'" + conto.getBillName().Replace("'", "''") + "'");
+								dareavere_result = component.getStatisticData2(_MODEL.csiType.PrimaNota, "ImportoDARE", "DARE LIKE '" + conto.getBillName().Replace("'", "''") + "%' AND DARE<>'" + conto.getBillName().Replace("'", "''") + "'");
 								k_dare += dareavere_result[1];
 								o.setVar(conto.getVarDARE(), k_dare);
 							}
 							if (!conto.getVarAVERE().Equals(""))
 							{
-								dareavere_result = component.getStatisticData2(_MODEL.zenlelixType.PrimaNota, "ImportoAVERE", "AVERE", conto.getBillName());
+								dareavere_result = component.getStatisticData2(_MODEL.csiType.PrimaNota, "ImportoAVERE", "AVERE", conto.getBillName());
 								k_avere = dareavere_result[1];
-								dareavere_result = component.getStatisticData2(_MODEL.zenlelixType.PrimaNota, "ImportoAVERE", "AVERE LIKE '" + conto.getBillName().Replace("'", "''") + "%' AND AVERE<>'" + conto.getBillName().Replace("'", "''") + "'");
+								dareavere_result = component.getStatisticData2(_MODEL.csiType.PrimaNota, "ImportoAVERE", "AVERE LIKE '" + conto.getBillName().Replace("'", "''") + "%' AND AVERE<>'" + conto.getBillName().Replace("'", "''") + "'");
 								k_avere += dareavere_result[1];
 								o.setVar(conto.getVarAVERE(), k_avere);
 							}
-							if (o.zenlelixType() == _MODEL.zenlelixType.Conto)
+							if (o.csiType() == _MODEL.csiType.Conto)
 							{
 								// Reading Saldo is what stores it, because the getter writes the
 								// computed balance back through setVarD.
-								double s = ((zenlelixConto)o).Saldo;
+								double s = ((csiConto)o).Saldo;
 							}
 						}
 					}
@@ -463,7 +463,7 @@ namespace selbeZa
             double[] mensile = null;
             double[] mensile2 = null;
             // The table is cleared first so each report lists only the periods of this run.
-            component.clearData(_MODEL.zenlelixType.Contabilita_RiepilogoPeriodo);
+            component.clearData(_MODEL.csiType.Contabilita_RiepilogoPeriodo);
 
             // frequenza is the step in months and must be at least 1. A step of 3 gives rows for
             // January, April, July and October. Each row covers only its first month, from day 1
@@ -477,30 +477,30 @@ namespace selbeZa
                 s = "Data>=#" + From.ToString("yyyy-MM-dd") + "# AND Data<=#" + To.ToString("yyyy-MM-dd") + "#";
                 if (tipo == 1)
                 {
-                    mensile = component.getStatisticData(_MODEL.zenlelixType.PrimaNota, var, s);
+                    mensile = component.getStatisticData(_MODEL.csiType.PrimaNota, var, s);
                 }
                 else if (tipo == 2)
                 {
-                    mensile = component.getStatisticData(_MODEL.zenlelixType.FatturaVendita, var, s);
+                    mensile = component.getStatisticData(_MODEL.csiType.FatturaVendita, var, s);
                 }
                 else if (tipo == 3)
                 {
-                    mensile = component.getStatisticData(_MODEL.zenlelixType.FatturaAcquisto, var, s);
+                    mensile = component.getStatisticData(_MODEL.csiType.FatturaAcquisto, var, s);
                 }
                 if (tipo2 == 1)
                 {
-                    mensile2 = component.getStatisticData(_MODEL.zenlelixType.PrimaNota, var2, s);
+                    mensile2 = component.getStatisticData(_MODEL.csiType.PrimaNota, var2, s);
                 }
                 else if (tipo2 == 2)
                 {
-                    mensile2 = component.getStatisticData(_MODEL.zenlelixType.FatturaVendita, var2, s);
+                    mensile2 = component.getStatisticData(_MODEL.csiType.FatturaVendita, var2, s);
                 }
                 else if (tipo2 == 3)
                 {
-                    mensile2 = component.getStatisticData(_MODEL.zenlelixType.FatturaAcquisto, var2, s);
+                    mensile2 = component.getStatisticData(_MODEL.csiType.FatturaAcquisto, var2, s);
                 }
 
-                zenlelixVoceRiepilogo cont = new zenlelixVoceRiepilogo(component);
+                csiVoceRiepilogo cont = new csiVoceRiepilogo(component);
                 cont.createDataRow();
                 cont.setDefault();
                 cont.Periodo = From.ToString("MMMM");
@@ -531,8 +531,8 @@ namespace selbeZa
             // Rebuild order matters here. updateConti reads the static type list just set to Conto
             // and Mastrino. updateContabilità then overwrites that list with Conto only, so
             // calling it first would drop the Mastrino names.
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
-            _ListofTipoConti = new int[2] { _MODEL.zenlelixType.Conto, _MODEL.zenlelixType.Mastrino };
+            csiActionCommand cmd = new csiActionCommand(component, this);
+            _ListofTipoConti = new int[2] { _MODEL.csiType.Conto, _MODEL.csiType.Mastrino };
             updateConti();
             updateDocumenti();
             updateContabilità();
@@ -561,7 +561,7 @@ namespace selbeZa
 
             // The mode value is used as the month step for the period table.
             this.calcRiepilogo(2, "ImpIVA", 3, "ImpIVA", mode);
-            zenlelixPrintDocument printdoc = new zenlelixPrintDocument(component, "Riepilogo", 1);
+            csiPrintDocument printdoc = new csiPrintDocument(component, "Riepilogo", 1);
             printdoc.open(template);
             printdoc.expandTables(true);
             printdoc.convertText();
@@ -572,7 +572,7 @@ namespace selbeZa
         public String printAndamentoFatturato(String template, int mode)
         {
             this.calcRiepilogo(2, "Imponibile", 0, "", 1);
-            zenlelixPrintDocument printdoc = new zenlelixPrintDocument(component, "Riepilogo", 1);
+            csiPrintDocument printdoc = new csiPrintDocument(component, "Riepilogo", 1);
             printdoc.open(template);
             printdoc.expandTables(true);
             printdoc.convertText();
@@ -582,7 +582,7 @@ namespace selbeZa
 
         public String printAnalisiCosti(String template, int mode)
         {
-            zenlelixPrintDocument printdoc = new zenlelixPrintDocument(component, "Conto", 1);
+            csiPrintDocument printdoc = new csiPrintDocument(component, "Conto", 1);
             printdoc.open(template);
             printdoc.expandTables(true);
             printdoc.convertText();
@@ -592,7 +592,7 @@ namespace selbeZa
 
         public String printStatoPagamenti(String template, int mode)
         {
-            zenlelixPrintDocument printdoc = new zenlelixPrintDocument(component, "Conto", 1);
+            csiPrintDocument printdoc = new csiPrintDocument(component, "Conto", 1);
             printdoc.open(template);
             printdoc.expandTables(true);
             printdoc.convertText();

@@ -9,20 +9,20 @@ namespace selbeZa
     /// <summary>
     /// Electricity meter of type 603, referred to by the link name "Contatore.&lt;Nome&gt;".
     /// </summary>
-    public class zenlelixContatoreElettrico : zenlelixFlowController
+    public class csiContatoreElettrico : csiFlowController
     {
-        public zenlelixContatoreElettrico(zenlelixComponent component) : base(component) { }
-        public zenlelixContatoreElettrico(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixContatoreElettrico(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiContatoreElettrico(csiComponent component) : base(component) { }
+        public csiContatoreElettrico(csiComponent component, int index) : base(component, index) { init(); }
+        public csiContatoreElettrico(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         public override void setDefault()
         {          
             base.setDefault();
 
             // Nome is set after copyFrom so that the copied name is always replaced.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
 
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
 
         public override void init()
@@ -30,7 +30,7 @@ namespace selbeZa
             base.init();
 
             // checkVani runs on every init, so each meter constructed with init repeats it.
-            zenlelixEdificio.checkVani(component);
+            csiEdificio.checkVani(component);
         }
 
         public override string objectName()
@@ -43,7 +43,7 @@ namespace selbeZa
             return "Contatori elettrici";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 603;
         }
@@ -58,14 +58,14 @@ namespace selbeZa
             return "Contatore." + Nome;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixContatoreElettrico original = (zenlelixContatoreElettrico)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiContatoreElettrico original = (csiContatoreElettrico)csiObj;
         }
 
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {
@@ -75,17 +75,17 @@ namespace selbeZa
             return ac;
         }
 
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             return 0;
         }
 
-        public IZenlelixElementoImpianto getImpiantoPrevious()
+        public ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
 
-        public IZenlelixElementoImpianto getImpiantoNext()
+        public ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
@@ -95,12 +95,12 @@ namespace selbeZa
             return null;
         }
 
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             // Moving the meter updates the endpoints of attached type-599 branch runs. Views are
             // refreshed only when something changed.
-            if(zenlelixFlowSegment.updateEstremi(component, mode, 599, this,fromPt,toPt))
-                component.UpdateViews(this, new zenlelixRefreshMode(true, true, true), false);
+            if(csiFlowSegment.updateEstremi(component, mode, 599, this,fromPt,toPt))
+                component.UpdateViews(this, new csiRefreshMode(true, true, true), false);
         }
 
     }

@@ -20,11 +20,11 @@ using System.Linq;
 
 namespace selbeZa
 {
-	public class zenlelixConto: zenlelixObject, IBill
+	public class csiConto: csiObject, IBill
 	{
-		public zenlelixConto(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixConto(zenlelixComponent component, int index) : base(component, index) { }
-		public zenlelixConto(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiConto(csiComponent component) : base(component, 0) { }
+		public csiConto(csiComponent component, int index) : base(component, index) { }
+		public csiConto(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit)
 				this.init();
@@ -41,9 +41,9 @@ namespace selbeZa
 			return "Conti";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return _MODEL.zenlelixType.Conto;
+			return _MODEL.csiType.Conto;
 		}
 
 		public override String getPropKeyName()
@@ -56,9 +56,9 @@ namespace selbeZa
 			return IconManager.book_yellow;
 		}
 
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			zenlelixConto _obj = (zenlelixConto)zenlelixObj;
+			csiConto _obj = (csiConto)csiObj;
 			Nome = _obj.Nome;
 			Descrizione = _obj.Descrizione;
 			// DARE and AVERE are read-only properties, so they are copied through setVar.
@@ -69,17 +69,17 @@ namespace selbeZa
 		/// <summary>
 		/// On insert, a duplicate Nome is rejected before the empty-field checks run.
 		/// </summary>
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
 			//Check per l'inserimento
-			if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-				return zenlelixCheck.getFalse("Nome già esistente");
+			if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+				return csiCheck.getFalse("Nome già esistente");
 			//Check sui campi e proprietà generali
 			if (Nome.Equals(""))
-				return zenlelixCheck.getFalse("Nome non assegnato");
+				return csiCheck.getFalse("Nome non assegnato");
 			if (Descrizione.Equals(""))
-				return zenlelixCheck.getFalse("Descrizione non assegnata");
-			return zenlelixCheck.getTrue();
+				return csiCheck.getFalse("Descrizione non assegnata");
+			return csiCheck.getTrue();
 		}
 
 		public override String ToString()
@@ -91,15 +91,15 @@ namespace selbeZa
 		/// Returns the first account whose Nome matches exactly, or null when none does or there
 		/// are no accounts.
 		/// </summary>
-		public static zenlelixConto find(zenlelixComponent component, String nome)
+		public static csiConto find(csiComponent component, String nome)
 		{
-			zenlelixObject[] cop_objs = component.getObjects(_MODEL.zenlelixType.Conto);
+			csiObject[] cop_objs = component.getObjects(_MODEL.csiType.Conto);
 			if (cop_objs != null)
 			{
-				foreach (zenlelixObject o in cop_objs)
+				foreach (csiObject o in cop_objs)
 				{
 					if (o.getVarS("Nome").Equals(nome))
-						return (zenlelixConto)o;
+						return (csiConto)o;
 				}
 			}
 			return null;
@@ -138,12 +138,12 @@ namespace selbeZa
 		/// Adds an account only when no account has this Nome, and always returns the account found
 		/// or created. Tipo should be one of _ListofTipo.
 		/// </summary>
-		public static zenlelixConto add(zenlelixComponent component, String Nome, String Descrizione, String Tipo, String linkName)
+		public static csiConto add(csiComponent component, String Nome, String Descrizione, String Tipo, String linkName)
 		{
-			zenlelixConto o_ret = (zenlelixConto)component.getObject(_MODEL.zenlelixType.Conto, "Nome", Nome);
+			csiConto o_ret = (csiConto)component.getObject(_MODEL.csiType.Conto, "Nome", Nome);
 			if (object.Equals(o_ret, null))
 			{
-				o_ret = new zenlelixConto(component);
+				o_ret = new csiConto(component);
 				o_ret.createDataRow();
 				o_ret.setDefault();
 				o_ret.Nome = Nome;
@@ -155,18 +155,18 @@ namespace selbeZa
 			return o_ret;
 		}
 
-		public override Dictionary<String, zenlelixActionCommand> getCommands()
+		public override Dictionary<String, csiActionCommand> getCommands()
 		{
-			Dictionary<String, zenlelixActionCommand> cmds = new Dictionary<String, zenlelixActionCommand>();
-			zenlelixActionCommand cmd;
+			Dictionary<String, csiActionCommand> cmds = new Dictionary<String, csiActionCommand>();
+			csiActionCommand cmd;
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.bSend2obj = true;
 			cmd.cmd = 1;
 			cmd.bDataListView = true;
 			cmd.bListAction = true;
 			cmd.bNoObjAction = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = ID;
 			cmd.title = "Aggiorna";
 			cmd.icon = IconManager.refresh_32;
@@ -182,46 +182,46 @@ namespace selbeZa
 			String actionName = component.getCommandKey(getCommands(), action);
 			if (actionName.Contains("CLIENTE"))
 			{
-				zenlelixCliente o_new = (zenlelixCliente)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.zenlelixType.Cliente, "", true);
+				csiCliente o_new = (csiCliente)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.csiType.Cliente, "", true);
 				if (o_new != null)
 				{
-					zenlelixConto.add(o_new.component, "CLIENTI." + zenlelixConto.getContoName(o_new), o_new.Codice, "DARE/AVERE", o_new.getLinkName());
+					csiConto.add(o_new.component, "CLIENTI." + csiConto.getContoName(o_new), o_new.Codice, "DARE/AVERE", o_new.getLinkName());
 				}
 				return true;
 			}
 			else if (actionName.Contains("FORNITORE"))
 			{
-				zenlelixFornitore o_new = (zenlelixFornitore)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.zenlelixType.Fornitore, "", true);
+				csiFornitore o_new = (csiFornitore)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.csiType.Fornitore, "", true);
 				if (o_new != null)
 				{
-					zenlelixConto.add(o_new.component, "FORNITORI." + zenlelixConto.getContoName(o_new), o_new.Codice, "AVERE/DARE", o_new.getLinkName());
+					csiConto.add(o_new.component, "FORNITORI." + csiConto.getContoName(o_new), o_new.Codice, "AVERE/DARE", o_new.getLinkName());
 				}
 				return true;
 			}
 			else if (actionName.Contains("CONSULENZA"))
 			{
-				zenlelixConsulenza o_new = (zenlelixConsulenza)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.zenlelixType.Consulenza, "", true);
+				csiConsulenza o_new = (csiConsulenza)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.csiType.Consulenza, "", true);
 				if (o_new != null)
 				{
-					zenlelixConto.add(o_new.component, "VENDITE." + o_new.Codice, o_new.Descrizione, "AVERE", o_new.getLinkName());
+					csiConto.add(o_new.component, "VENDITE." + o_new.Codice, o_new.Descrizione, "AVERE", o_new.getLinkName());
 				}
 				return true;
 			}
 			else if (actionName.Contains("MANUTENZIONE"))
 			{
-				zenlelixManutenzione o_new = (zenlelixManutenzione)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.zenlelixType.Manutenzione, "", true);
+				csiManutenzione o_new = (csiManutenzione)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.csiType.Manutenzione, "", true);
 				if (o_new != null)
 				{
-					zenlelixConto.add(o_new.component, "VENDITE." + o_new.Codice, o_new.Descrizione, "AVERE", o_new.getLinkName());
+					csiConto.add(o_new.component, "VENDITE." + o_new.Codice, o_new.Descrizione, "AVERE", o_new.getLinkName());
 				}
 				return true;
 			}
 			else if (actionName.Contains("COSTRUZIONE"))
 			{
-				zenlelixCostruzione o_new = (zenlelixCostruzione)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.zenlelixType.Costruzione, "", true);
+				csiCostruzione o_new = (csiCostruzione)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", _MODEL.csiType.Costruzione, "", true);
 				if (o_new != null)
 				{
-					zenlelixConto.add(o_new.component, "VENDITE." + o_new.Codice, o_new.Descrizione, "AVERE", o_new.getLinkName());
+					csiConto.add(o_new.component, "VENDITE." + o_new.Codice, o_new.Descrizione, "AVERE", o_new.getLinkName());
 				}
 				return true;
 			}
@@ -230,7 +230,7 @@ namespace selbeZa
 				// Only Contabilita object 1 is used; if it is absent nothing is refreshed.
 				// Accounts are created before totals are recomputed, so new accounts get their
 				// figures.
-				zenlelixContabilita o_cont = (zenlelixContabilita)component.getObject(_MODEL.zenlelixType.Contabilita, 1);
+				csiContabilita o_cont = (csiContabilita)component.getObject(_MODEL.csiType.Contabilita, 1);
 				if (o_cont != null)
 				{
 					o_cont.checkConti();
@@ -354,7 +354,7 @@ namespace selbeZa
 		/// <summary>
 		/// The account suffix is the object's Codice.
 		/// </summary>
-		public static String getContoName(zenlelixObject obj)
+		public static String getContoName(csiObject obj)
 		{
 			return obj.getVarS("Codice");
 		}

@@ -6,16 +6,16 @@ using System.Windows.Forms;
 
 namespace selbeZa
 {
-    public class zenlelixCurriculum : zenlelixObject
+    public class csiCurriculum : csiObject
     {
-        public zenlelixCurriculum(zenlelixComponent component) : base(component, 0)
+        public csiCurriculum(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixCurriculum(zenlelixComponent component, int index) : base(component, index)
+        public csiCurriculum(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixCurriculum(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCurriculum(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -32,24 +32,24 @@ namespace selbeZa
         {
             return "Curriculum";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return zenlelixDef.iCurriculum;
+            return csiDef.iCurriculum;
         }
         public override int getIcon(int mode)
         {
-            return  zenlelixImageManager._vbBOOK;
+            return  csiImageManager._vbBOOK;
         }
         public override bool isSingle() { return true; }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
             return commands;
         }
         //generali
         [Description("Nominativo")]
         [Category("A) Generale")]
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(objStringConverter))]
 #endif
         [RefKey(2, "Anagrafica.Nominativo")]
@@ -58,7 +58,7 @@ namespace selbeZa
             get { return getVarS("Nominativo"); }
             set { setVar("Nominativo", value); }
         }
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         [Description("Data")]
         [Category("A) Generale")]
         public DateTime Data
@@ -68,7 +68,7 @@ namespace selbeZa
         }
 
         [Editor(typeof(edsTextEditor), typeof(UITypeEditor))]
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(edsMultilineStringConverter))]
 #endif
         [Description("Oggetto: riferimento all'uso del curriculum")]
@@ -91,11 +91,11 @@ namespace selbeZa
             }
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                if (context.PropertyDescriptor.ComponentType.Name == "zenlelixCurriculum")
+                if (context.PropertyDescriptor.ComponentType.Name == "csiCurriculum")
                 {
                     if (context.PropertyDescriptor.Name == "Nominativo")
                     {
-                        return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                        return new TypeConverter.StandardValuesCollection(csiComponent._ListofAnagrafica);
                     }
                 }
 

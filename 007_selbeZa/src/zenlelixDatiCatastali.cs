@@ -7,20 +7,20 @@ namespace selbeZa
     /// Cadastral record for one parcel or building unit, stored as named variables on the base
     /// object; it has no geometry and its check always passes.
     /// </summary>
-    public class zenlelixDatiCatastali : zenlelixObject
+    public class csiDatiCatastali : csiObject
     {
         /// <summary>
         /// The string argument is ignored and the record is built with no component at index 0.
         /// </summary>
-        public zenlelixDatiCatastali(string s) : base(null, 0)
+        public csiDatiCatastali(string s) : base(null, 0)
         {
 
         }
-        public zenlelixDatiCatastali(zenlelixComponent component) : base(component, 0)
+        public csiDatiCatastali(csiComponent component) : base(component, 0)
         {
 
         }
-        public zenlelixDatiCatastali(zenlelixComponent component, int index) : base(component, index)
+        public csiDatiCatastali(csiComponent component, int index) : base(component, index)
         {
 
         }
@@ -28,7 +28,7 @@ namespace selbeZa
         /// bInit is accepted only to match the other object constructors; nothing is initialised
         /// either way.
         /// </summary>
-        public zenlelixDatiCatastali(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDatiCatastali(csiComponent component, int index, bool bInit) : base(component, index)
         {
         }
         public override string objectName()
@@ -39,7 +39,7 @@ namespace selbeZa
         {
             return "Dati catastali";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 222;
         }
@@ -47,15 +47,15 @@ namespace selbeZa
         {
             return 1005;
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
             // The direct cast throws InvalidCastException when the source is not a
-            // zenlelixDatiCatastali, so callers must pass the same type.
-            zenlelixDatiCatastali dati = (zenlelixDatiCatastali)zenlelixObj;
+            // csiDatiCatastali, so callers must pass the same type.
+            csiDatiCatastali dati = (csiDatiCatastali)csiObj;
             // Every property below is copied by value one at a time; a new property added to this
             // class must also be added here or it will not be copied.
             this.Provincia      = dati.Provincia;

@@ -5,9 +5,9 @@ using System.ComponentModel;
 namespace selbeZa
 {
     /// <summary>
-    /// Component zenlelixDepClorazione in selbeZa.
+    /// Component csiDepClorazione in selbeZa.
     /// </summary>
-    public class zenlelixDepClorazione : zenlelixElementoDep
+    public class csiDepClorazione : csiElementoDep
     {
         // Categorie di proprietà
         public const string catIpoclururo = "F) Ipocloruro di sodio";
@@ -22,12 +22,12 @@ namespace selbeZa
         /// <summary>
         /// Costruttore della clorazione di default.
         /// </summary>
-        public zenlelixDepClorazione(zenlelixComponent component) : base(component) { }
+        public csiDepClorazione(csiComponent component) : base(component) { }
 
         /// <summary>
         /// Costruttore della clorazione nell'impianto indicato.
         /// </summary>
-        public zenlelixDepClorazione(zenlelixComponent component, int index) : base(component, index)
+        public csiDepClorazione(csiComponent component, int index) : base(component, index)
         {
             // Only this constructor and the bInit overload run init. The two-argument-less one
             // leaves inputs as the base class sets them.
@@ -37,7 +37,7 @@ namespace selbeZa
         /// <summary>
         /// Costruttore della clorazione nell'impianto indicato con possibilità di evitare l'init().
         /// </summary>
-        public zenlelixDepClorazione(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDepClorazione(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -50,7 +50,7 @@ namespace selbeZa
             base.setDefault();
             // Runs after the base defaults, so values taken from the component's stored object of
             // this type override them.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
 
         /// <summary>
@@ -82,9 +82,9 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Tipo zenlelix dell'oggetto.
+        /// Tipo csi dell'oggetto.
         /// </summary>
-        public override int zenlelixType()
+        public override int csiType()
         {
             // The same value is the key setDefault passes to component.getObject.
             return 273;
@@ -102,7 +102,7 @@ namespace selbeZa
         /// <summary>
         /// Restituisce la descrizione da visualozzare.
         /// </summary>
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // Only the mixing and contact area checks appear, and the flow velocity check is left
             // out.

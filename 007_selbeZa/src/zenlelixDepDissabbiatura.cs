@@ -4,21 +4,21 @@ using System.Collections.Generic;
 namespace selbeZa
 {
 
-    public class zenlelixDepDissabbiatura :  zenlelixElementoDep
+    public class csiDepDissabbiatura :  csiElementoDep
     {
         public static string[] _ListofTipo = { "A canale", "Aerato" };
 
-        public zenlelixDepDissabbiatura(zenlelixComponent component)
+        public csiDepDissabbiatura(csiComponent component)
             : base(component)
         {
         }
 
-        public zenlelixDepDissabbiatura(zenlelixComponent component, int index)
+        public csiDepDissabbiatura(csiComponent component, int index)
             : base(component, index)
         {
         }
 
-        public zenlelixDepDissabbiatura(zenlelixComponent component, int index, bool bInit)
+        public csiDepDissabbiatura(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -29,7 +29,7 @@ namespace selbeZa
         {
             base.setDefault();
             // Default values come from the component's stored object for this type number.
-            copyFrom(component.getObject(this.zenlelixType()));
+            copyFrom(component.getObject(this.csiType()));
         }
 
         public override void init()
@@ -57,7 +57,7 @@ namespace selbeZa
             return "DepDissabbiatura";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 271;
         }
@@ -329,7 +329,7 @@ namespace selbeZa
                 return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // Every draw mode gives the same text: the type and the three tank checks.
             string tp = "Dissabbiatura (" + Tipo + ")";
@@ -387,7 +387,7 @@ namespace selbeZa
                 setVar("Qmax", getImpianto().Qtot);
                 setVar("Qmedia", getImpianto().Qn);
 
-                zenlelixCollettoreScarico collector = getImpianto().getCollettoreArrivo(this);
+                csiCollettoreScarico collector = getImpianto().getCollettoreArrivo(this);
 
                 if (collector != null)
                 {
@@ -530,7 +530,7 @@ namespace selbeZa
                 //Minimo 3 min
                 checkVerifica("Verifica6", ((tmin * 60) >= 3), "Verificato t(" + ExtConvert.ToString(tmin * 60) + ")>=3 min", "Non verificato t(" + ExtConvert.ToString(tmin * 60) + ")<3 min");
 
-                checkVerifica("Verifica7", (Cis_eff <= Cis), "Verificato Zenlelix(" + ExtConvert.ToString(Cis_eff) + ")<=" + ExtConvert.ToString(Cis), "Non verificato Zenlelix(" + ExtConvert.ToString(Cis_eff) + ")>" + ExtConvert.ToString(Cis));
+                checkVerifica("Verifica7", (Cis_eff <= Cis), "Verificato Csi(" + ExtConvert.ToString(Cis_eff) + ")<=" + ExtConvert.ToString(Cis), "Non verificato Csi(" + ExtConvert.ToString(Cis_eff) + ")>" + ExtConvert.ToString(Cis));
                 // This check is hidden for the channel type (see getHideProperties), but it is
                 // still computed.
                 checkVerifica("Verifica8", ((wspec_vasca >= 10) && (wspec_vasca <= 20)), "Verificato", "Non verificato");

@@ -5,25 +5,25 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.ComponentModel;
 using System.Windows.Forms;
-using zenlelixTranslate;
+using csiTranslate;
 
 using Newtonsoft.Json;
 
 namespace selbeZa
 {
-	public class zenlelixDepGrigliatura : zenlelixElementoDep
+	public class csiDepGrigliatura : csiElementoDep
 	{	
         static public sezCirc sez = null;
 
         // CONSTRUTTORE
-        public zenlelixDepGrigliatura(zenlelixComponent component) : base(component)
+        public csiDepGrigliatura(csiComponent component) : base(component)
         {
         }
-		public zenlelixDepGrigliatura(zenlelixComponent component, int index) : base(component, index)
+		public csiDepGrigliatura(csiComponent component, int index) : base(component, index)
 		{
 			init();
 		}
-        public zenlelixDepGrigliatura(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDepGrigliatura(csiComponent component, int index, bool bInit) : base(component, index)
         {
             // With bInit false the zero-value defaults of init are not applied.
             if (bInit)
@@ -38,7 +38,7 @@ namespace selbeZa
             base.setDefault();
             // Base defaults are set first, then the values the component holds for this object
             // type override them.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
         public override void init()
         {
@@ -63,7 +63,7 @@ namespace selbeZa
             return "DepGrigliatura";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 270;
         }
@@ -83,7 +83,7 @@ namespace selbeZa
         // -----------------------------------------------
         //  Restituisce Tooltip deposito
         // -----------------------------------------------
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string q = "Grigliatura";
 
@@ -143,7 +143,7 @@ namespace selbeZa
                 setVar("Qmax", getImpianto().Qtot);
                 setVar("Qmedia", getImpianto().Qn);
 
-                zenlelixCollettoreScarico cs = getImpianto().getCollettoreArrivo(this);
+                csiCollettoreScarico cs = getImpianto().getCollettoreArrivo(this);
 
                 if (cs != null)
                 {

@@ -11,14 +11,14 @@ namespace selbeZa
     /// <summary>
     /// Device object (type 377). Only Nome is required, and only on insert.
     /// </summary>
-    public class zenlelixDevice : zenlelixObject
+    public class csiDevice : csiObject
     {
 
         /// <summary>
         /// Skips init. The caller sets up the data row.
         /// </summary>
-        public zenlelixDevice(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixDevice(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiDevice(csiComponent component) : base(component, 0) { }
+        public csiDevice(csiComponent component, int index) : base(component, index) { init(); }
        
         #region inherited
  
@@ -33,14 +33,14 @@ namespace selbeZa
         
         public override string objectName() { return "Device"; }
         public override string objectListName() { return "Devices"; }
-        public override int zenlelixType() { return 377; }
+        public override int csiType() { return 377; }
         public override int getIcon(int mode) { return 463; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert && this.Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-             return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+             return csiCheck.getTrue();
         }
  
 

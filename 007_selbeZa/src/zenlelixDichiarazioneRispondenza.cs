@@ -7,7 +7,7 @@ using System.IO;
 
 namespace selbeZa
 {
-    public class zenlelixDichiarazioneRispondenza : zenlelixObject
+    public class csiDichiarazioneRispondenza : csiObject
     {
         public static string[] _ListofAnagrafica = null;
         // parametri modificabili dai modelli a disposizione 
@@ -31,10 +31,10 @@ namespace selbeZa
                 if (context.PropertyDescriptor.Name == "Proprietario" || context.PropertyDescriptor.Name == "Committente" ||
                     context.PropertyDescriptor.Name == "Impresa" || context.PropertyDescriptor.Name == "Professionista" || context.PropertyDescriptor.Name == "ResponsabileTecnico" || context.PropertyDescriptor.Name == "RappresentanteImpresa")
                 {
-                    zenlelixObject obj = (zenlelixObject)context.Instance;
+                    csiObject obj = (csiObject)context.Instance;
                     int ref_type = obj.getRefTypeAttribute(context.PropertyDescriptor.Name);
                     string ref_value = obj.getRefValueAttribute(context.PropertyDescriptor.Name);
-                    if (ref_type == (int)zenlelixObject.zenlelixRefType.ref_table)
+                    if (ref_type == (int)csiObject.csiRefType.ref_table)
                     {
                         // ref_value must have the form "table.column". A value without a dot makes
                         // refValue[1] throw IndexOutOfRangeException.
@@ -90,11 +90,11 @@ namespace selbeZa
         private const string catLuogo = "C) Luogo di installazione";
         private const string catAllegati = "D) Allegati";
         // costruttori
-        public zenlelixDichiarazioneRispondenza(zenlelixComponent component)
+        public csiDichiarazioneRispondenza(csiComponent component)
             : base(component, 0)
         {
         }
-        public zenlelixDichiarazioneRispondenza(zenlelixComponent component, int index)
+        public csiDichiarazioneRispondenza(csiComponent component, int index)
             : base(component, index)
         {
             init();
@@ -102,7 +102,7 @@ namespace selbeZa
         /// <summary>
         /// When bInit is false, setDefault is not called and the stored values stay as they are.
         /// </summary>
-        public zenlelixDichiarazioneRispondenza(zenlelixComponent component, int index, bool bInit)
+        public csiDichiarazioneRispondenza(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit == true)
@@ -123,7 +123,7 @@ namespace selbeZa
         /// The print command passes this value as ot_type, so it must stay distinct from the
         /// check-form types used in getCommands and printObject.
         /// </summary>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 229;
         }
@@ -131,16 +131,16 @@ namespace selbeZa
         {
             return 264;
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
             // The duplicate test runs before the empty test. For example, inserting a second
             // record with an empty Codice, when one already exists, reports "Codice già
             // utilizzato" rather than "Codice non assegnato".
-            if (mode == zenlelixObject.checkMode.insert && component.getDataCount(zenlelixType(), "Codice", Codice) > 0) return zenlelixCheck.getFalse("Codice già utilizzato");
+            if (mode == csiObject.checkMode.insert && component.getDataCount(csiType(), "Codice", Codice) > 0) return csiCheck.getFalse("Codice già utilizzato");
             //
-            if (Codice.Equals("")) return zenlelixCheck.getFalse("Codice non assegnato");
+            if (Codice.Equals("")) return csiCheck.getFalse("Codice non assegnato");
             //
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         /// <summary>
         /// Opens the list of anagrafica records for the party fields. If nothing is selected the
@@ -151,7 +151,7 @@ namespace selbeZa
             if (varname.Equals("Committente") || varname.Equals("Progettista") || varname.Equals("Proprietario") ||
                 varname.Equals("ResponsabileTecnico") || varname.Equals("Impresa"))
             {
-                zenlelixAnagrafica anagrafica = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component, this,
+                csiAnagrafica anagrafica = (csiAnagrafica)csiActionCommand.SelectByListEditor(component, this,
                     "Seleziona da lista anagrafica", 100, "", true);
                 if (anagrafica != null)
                 {
@@ -166,9 +166,9 @@ namespace selbeZa
         /// copy keeps its own code and its own check forms. Dichiarante, the site fields and the
         /// attachments are not copied either.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixDichiarazioneRispondenza source = (zenlelixDichiarazioneRispondenza)zenlelixObj;
+            csiDichiarazioneRispondenza source = (csiDichiarazioneRispondenza)csiObj;
             Descrizione = source.Descrizione;
             Procedura = source.Procedura;
             Utilizzo = source.Utilizzo;
@@ -210,7 +210,7 @@ namespace selbeZa
         [RefKey(1, "industriale;civile;commercio;altro uso")]
         public string Utilizzo { get { return getCheckString("Utilizzo", _ListofUtilizzo[0]); } set { setVar("Utilizzo", value); } }
 
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         [DescriptionAttribute("Data"), CategoryAttribute(catGenerale)]
         public DateTime Data { get { return getVarDateTime("Data"); } set { setVar("Data", value); } }
 
@@ -258,14 +258,14 @@ namespace selbeZa
         public string RappresentanteImpresa
         {
             // Each company field is read through from the anagrafica record whose Nominativo
-            // equals Impresa, and type 100 is read back as zenlelixAnagrafica. Every read also
+            // equals Impresa, and type 100 is read back as csiAnagrafica. Every read also
             // stores the current value with setVar. When Impresa is empty or the record is not
             // found, "" is returned and the stored value is left untouched.
             get
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -282,7 +282,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -299,7 +299,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -316,7 +316,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -354,7 +354,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -371,7 +371,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -388,7 +388,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -405,7 +405,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -422,7 +422,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -439,7 +439,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -455,7 +455,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -472,7 +472,7 @@ namespace selbeZa
             {
                 if (Impresa.Equals("")) return "";
                 //
-                zenlelixAnagrafica impresa = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Impresa);
+                csiAnagrafica impresa = (csiAnagrafica)component.getObject(100, "Nominativo", Impresa);
                 //
                 if (object.Equals(impresa, null)) return "";
                 //
@@ -496,7 +496,7 @@ namespace selbeZa
                 // Impresa.
                 if (Progettista.Equals("")) return "";
                 //
-                zenlelixAnagrafica professionista = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Progettista);
+                csiAnagrafica professionista = (csiAnagrafica)component.getObject(100, "Nominativo", Progettista);
                 //
                 if (object.Equals(professionista, null)) return "";
                 //
@@ -513,7 +513,7 @@ namespace selbeZa
             {
                 if (Progettista.Equals("")) return "";
                 //
-                zenlelixAnagrafica professionista = (zenlelixAnagrafica)component.getObject(100, "Nominativo", Progettista);
+                csiAnagrafica professionista = (csiAnagrafica)component.getObject(100, "Nominativo", Progettista);
                 //
                 if (object.Equals(professionista, null)) return "";
                 //
@@ -661,13 +661,13 @@ namespace selbeZa
         #endregion
         #endregion
         #region Actions
-        public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+        public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmd = base.getCommands();
+            Dictionary<string, csiActionCommand> cmd = base.getCommands();
             // The base may return null, so an empty dictionary is used instead.
-            if (object.Equals(cmd, null)) cmd = new Dictionary<string, zenlelixActionCommand>();
+            if (object.Equals(cmd, null)) cmd = new Dictionary<string, csiActionCommand>();
             //
-            zenlelixActionCommand ac;
+            csiActionCommand ac;
             // Flags the inherited "Aggiorna" command as internal when the base provides one.
             if (cmd.TryGetValue("Aggiorna", out ac))
             {
@@ -677,7 +677,7 @@ namespace selbeZa
             if (!Codice.Equals(""))
             {
                 // Impianto Gas
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 231;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -690,7 +690,7 @@ namespace selbeZa
                 // if the base already holds a command with the same title.
                 cmd.Add(ac.title, ac);
                 // Impianto Elettrico
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 232;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -701,7 +701,7 @@ namespace selbeZa
                 ac.icon = 1124;
                 cmd.Add(ac.title, ac);
                 // Impianto Antenna
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 234;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -712,7 +712,7 @@ namespace selbeZa
                 ac.icon = 1123;
                 cmd.Add(ac.title, ac);
                 // Impianto Idrico
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 230;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -723,7 +723,7 @@ namespace selbeZa
                 ac.icon = 1126;
                 cmd.Add(ac.title, ac);
                 // Impianto Antifurto
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 235;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -734,7 +734,7 @@ namespace selbeZa
                 ac.icon = 1121;
                 cmd.Add(ac.title, ac);
                 // Impianto Antincendio
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 236;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -745,7 +745,7 @@ namespace selbeZa
                 ac.icon = 1122;
                 cmd.Add(ac.title, ac);
                 // Impianto Riscaldamento
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 6;
                 ac.ot_type = 233;
                 ac.objID = getIDVerifica(ac.ot_type);
@@ -757,11 +757,11 @@ namespace selbeZa
                 cmd.Add(ac.title, ac);
 
                 // Stampa come comando singolo
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 // The print command targets this object's own type and ID, so printObject runs on
                 // this declaration.
                 ac.cmd = 27;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.bDataListView = true;
                 ac.bRefreshView = false;
@@ -772,7 +772,7 @@ namespace selbeZa
             return cmd;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Sets the list-view columns for command 1 in mode 0. Each name must match a stored
             // variable, or the column has no data.
@@ -789,7 +789,7 @@ namespace selbeZa
         /// </summary>
         private int getIDVerifica(int ot_type)
         {
-            zenlelixObject obj = component.getObject(ot_type, "Codice", Codice); 
+            csiObject obj = component.getObject(ot_type, "Codice", Codice); 
             if (obj == null)
             {
                 obj = component.getObject(ot_type, 0);
@@ -820,9 +820,9 @@ namespace selbeZa
             // returned.
             if (!System.IO.File.Exists(templateDicRisp)) return "";
 
-            zenlelixPrintDocument p = null;
+            csiPrintDocument p = null;
             string templatePath = component.getOutputPath();
-            p = new zenlelixPrintDocument(component,objectName(), index);
+            p = new csiPrintDocument(component,objectName(), index);
 
             // The second entry of _ListofDichiarante selects the Professionista template. Any
             // other declarant uses the company templates, chosen by TipoIscrizioneImpresa, and any
@@ -849,13 +849,13 @@ namespace selbeZa
             string ext = "docx";
             for (int i = 1; i <= types.Length; i++)
             {
-                zenlelixVerificaImpianto vi = (zenlelixVerificaImpianto)component.getObject(types[i - 1], "Codice", Codice);
+                csiVerificaImpianto vi = (csiVerificaImpianto)component.getObject(types[i - 1], "Codice", Codice);
                 // Only forms with Presente set are printed. getIDVerifica creates a record for
                 // every type, so this flag is what keeps unused installation types out of the
                 // document.
                 if (!object.Equals(vi, null) && vi.Presente == true)
                 {
-                    p = new zenlelixPrintDocument(component, vi.objectName(), vi.index);
+                    p = new csiPrintDocument(component, vi.objectName(), vi.index);
                     p.setFormatExt(ext);
                     // The check-form template is found by naming convention: "object.template." +
                     // objectName + ".docx" in the output path.
@@ -869,7 +869,7 @@ namespace selbeZa
 
             // p is reused. The earlier documents are already closed, so this instance is the one
             // whose output is returned.
-            p = new zenlelixPrintDocument(component, objectName(), index);
+            p = new csiPrintDocument(component, objectName(), index);
             p.setFormatExt(getDataEditOutputFormat(mode));
             templateDicRisp = getDataEditTemplate(0);
             p.open(templateDicRisp);
@@ -881,13 +881,13 @@ namespace selbeZa
             p.expandTables(true);
             p.setProcess(100);
 
-            zenlelixPrintDocument.Document document;
+            csiPrintDocument.Document document;
             for (int i = 1; i <= types.Length; i++)
             {
-                zenlelixVerificaImpianto vi = (zenlelixVerificaImpianto)component.getObject(types[i - 1], "Codice", Codice);
+                csiVerificaImpianto vi = (csiVerificaImpianto)component.getObject(types[i - 1], "Codice", Codice);
                 if (!object.Equals(vi, null) && vi.Presente == true)
                 {
-                    document = new zenlelixPrintDocument.Document(component.getTempPath() + vi.objectName() + "." + ext);
+                    document = new csiPrintDocument.Document(component.getTempPath() + vi.objectName() + "." + ext);
                     if (!object.Equals(document, null))
                     {
                         p.AppendDocument(document);

@@ -11,18 +11,18 @@ namespace selbeZa
     /// Branch pipe on one floor. It runs from a riser, fitting, hydrant or ground-floor pit to a
     /// fitting or hydrant.
     /// </summary>
-    public class zenlelixDiramazioneAntincendio : zenlelixFlowSegment
+    public class csiDiramazioneAntincendio : csiFlowSegment
     {
-        public zenlelixDiramazioneAntincendio(zenlelixComponent component)
+        public csiDiramazioneAntincendio(csiComponent component)
             : base(component)
         {
         }
-        public zenlelixDiramazioneAntincendio(zenlelixComponent component, int index)
+        public csiDiramazioneAntincendio(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixDiramazioneAntincendio(zenlelixComponent component, int index, bool bInit)
+        public csiDiramazioneAntincendio(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -34,7 +34,7 @@ namespace selbeZa
             base.init();
             // Floors are checked here because floor lookups are used later by checkOrigini and by
             // the riser's calcQi.
-            zenlelixEdificio.checkPiani(component);
+            csiEdificio.checkPiani(component);
         }
         #endregion
 
@@ -49,11 +49,11 @@ namespace selbeZa
         { return @"DiramazioneAntincendio"; }
         public override string objectListName()
         { return @"Diramazioni antincendio"; }
-        public override int zenlelixType()
+        public override int csiType()
         { return 564; }
-        public override int zenlelixParent()
+        public override int csiParent()
         { return 400; }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string rr =
                 "Diramazione " + Nome + "\r\n" +
@@ -71,17 +71,17 @@ namespace selbeZa
         }
         #endregion
         #region Copia
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixDiramazioneAntincendio zenlelixObjfrom = (zenlelixDiramazioneAntincendio)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiDiramazioneAntincendio csiObjfrom = (csiDiramazioneAntincendio)csiObj;
         }
         #endregion
         #region virtual res
-        public override bool isEnabledInView(zenlelixObject view)
+        public override bool isEnabledInView(csiObject view)
         {
             // Shown only in views of type 400 that are interior floors. Every other view hides it.
-            return ((view.zenlelixType() == 400) && ((zenlelixPiano)view).bInterno);
+            return ((view.csiType() == 400) && ((csiPiano)view).bInterno);
         }
         public override string[] getHideProperties()
         {
@@ -110,19 +110,19 @@ namespace selbeZa
 
         #endregion
         #region ActionCommand
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if ((ac.cmd == (int)zenlelixActionCommand.commandTipe.cmdReportGrid) && (ac.mode == (int)zenlelixActionCommand.reportGridMode.onCreate))
+            if ((ac.cmd == (int)csiActionCommand.commandTipe.cmdReportGrid) && (ac.mode == (int)csiActionCommand.reportGridMode.onCreate))
             {
                 ac.columns = "Nome;Tipologia;Lunghezza;Qo;HIni;HEnd;DH";
             }
             return ac;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cc = base.getCommands();
+            Dictionary<string, csiActionCommand> cc = base.getCommands();
             if (Equals(cc, null))
-                cc = new Dictionary<string, zenlelixActionCommand>();
+                cc = new Dictionary<string, csiActionCommand>();
             return cc;
         }
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
@@ -132,15 +132,15 @@ namespace selbeZa
         }
         #endregion
         #region virtual Disegno
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
-                req.ac.zenlelixObj.setVar("Stile", "DiramazioneAntincendio");
+                req.ac.csiObj.setVar("Stile", "DiramazioneAntincendio");
                 // The default tipology applies only when none is set, so a tipology already on the
                 // object is kept.
-                if (req.ac.zenlelixObj.getVarS("Tipologia").Equals(""))
-                    req.ac.zenlelixObj.setVar("Tipologia", "DA-AZ25");
+                if (req.ac.csiObj.getVarS("Tipologia").Equals(""))
+                    req.ac.csiObj.setVar("Tipologia", "DA-AZ25");
             }
         }
         #endregion
@@ -161,7 +161,7 @@ namespace selbeZa
 
             for (int a = 1; a <= this.component.getDataCount(570); a++)
             {
-                zenlelixFlowFitting pt = (zenlelixFlowFitting)this.component.getObject(570, a, false);
+                csiFlowFitting pt = (csiFlowFitting)this.component.getObject(570, a, false);
                 if (!(pt.Piano.Equals(this.Piano)))
                     continue;
                 d = geometry.calcDist(x, y, pt.getX(drawmode), pt.getY(drawmode));
@@ -175,7 +175,7 @@ namespace selbeZa
 
             for (int a = 1; a <= this.component.getDataCount(567); a++)
             {
-                zenlelixColonnaMontanteAntincendio pt = (zenlelixColonnaMontanteAntincendio)this.component.getObject(567, a, false);
+                csiColonnaMontanteAntincendio pt = (csiColonnaMontanteAntincendio)this.component.getObject(567, a, false);
                 d = geometry.calcDist(x, y, pt.getX(drawmode), pt.getY(drawmode));
 
                 if (d < dmin)
@@ -187,7 +187,7 @@ namespace selbeZa
 
             for (int a = 1; a <= this.component.getDataCount(568); a++)
             {
-                zenlelixIdranteAntincendioInterno pt = (zenlelixIdranteAntincendioInterno)this.component.getObject(568, a, false);
+                csiIdranteAntincendioInterno pt = (csiIdranteAntincendioInterno)this.component.getObject(568, a, false);
                 if (!(pt.Piano.Equals(this.Piano)))
                     continue;
 
@@ -216,7 +216,7 @@ namespace selbeZa
         /// </summary>
         public override void checkOrigini()
         {
-            zenlelixObject[] oo = null;
+            csiObject[] oo = null;
 
             List<string> ls = new List<string>();
 
@@ -224,27 +224,27 @@ namespace selbeZa
 
             oo = this.component.getObjects(567, false);
             if (!Equals(oo, null))
-                foreach (zenlelixObject o in oo)
-                    ls.Add(((zenlelixElement)o).getLinkName());
+                foreach (csiObject o in oo)
+                    ls.Add(((csiElement)o).getLinkName());
 
             oo = this.component.getObjects(570, false);
             if (!Equals(oo, null))
-                foreach (zenlelixObject o in oo)
-                    ls.Add(((zenlelixElement)o).getLinkName());
+                foreach (csiObject o in oo)
+                    ls.Add(((csiElement)o).getLinkName());
 
             oo = this.component.getObjects(568, false);
             if (!Equals(oo, null))
-                foreach (zenlelixObject o in oo)
-                    ls.Add(((zenlelixElement)o).getLinkName());
+                foreach (csiObject o in oo)
+                    ls.Add(((csiElement)o).getLinkName());
 
 
-            zenlelixPiano ppartenza = (zenlelixPiano)getObjPiano();
+            csiPiano ppartenza = (csiPiano)getObjPiano();
             if (!Equals(ppartenza, null) && ppartenza.quota_pc == 0)
             {
                 oo = this.component.getObjects(143, false);
                 if (!Equals(oo, null))
-                    foreach (zenlelixObject o in oo)
-                        ls.Add(((zenlelixElement)o).getLinkName());
+                    foreach (csiObject o in oo)
+                        ls.Add(((csiElement)o).getLinkName());
             }
 
 
@@ -257,7 +257,7 @@ namespace selbeZa
         /// </summary>
         public override void checkRecapiti()
         {
-            zenlelixObject[] oo = null;
+            csiObject[] oo = null;
 
             List<string> ls = new List<string>();
 
@@ -265,18 +265,18 @@ namespace selbeZa
 
             oo = this.component.getObjects(570);
             if (!Equals(oo, null))
-                foreach (zenlelixObject o in oo)
-                    ls.Add(((zenlelixElement)o).getLinkName());
+                foreach (csiObject o in oo)
+                    ls.Add(((csiElement)o).getLinkName());
 
             oo = this.component.getObjects(568);
             if (!Equals(oo, null))
-                foreach (zenlelixObject o in oo)
-                    ls.Add(((zenlelixElement)o).getLinkName());
+                foreach (csiObject o in oo)
+                    ls.Add(((csiElement)o).getLinkName());
 
             _ListofRecapiti = ls.ToArray();
         }
         #region Impianto
-        public override double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public override double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double result = 0;
             if(Name.Equals("DH"))
@@ -290,7 +290,7 @@ namespace selbeZa
 
             return result;
         }
-        public override zenlelixObject getImpianto()
+        public override csiObject getImpianto()
         {
             return this.component.getObject(820, 1);
         }
@@ -356,12 +356,12 @@ namespace selbeZa
 
 
         #region Attributi Calcolati
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica rr = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica rr = new csiVerificaIdraulica();
             // Same rule as the riser, but the limit comes from ImpiantoIdrico.VmaxDir. A vmax of
             // zero or less disables it.
-            double vmax = zenlelixParser.resolveD(component, @"ImpiantoIdrico.VmaxDir");
+            double vmax = csiParser.resolveD(component, @"ImpiantoIdrico.VmaxDir");
 
             if (Qo == 0)
             {

@@ -12,7 +12,7 @@ namespace selbeZa
     /// Branch run of type 599. It starts at type 505 or 502 and ends at type 502 or 504, and it
     /// lists the cables that lie along it.
     /// </summary>
-    public class zenlelixDiramazioneElettrico : zenlelixFlowSegment
+    public class csiDiramazioneElettrico : csiFlowSegment
     {
         /// <summary>
         /// The first entry, "parete", is the fallback used by the Posizione getter.
@@ -45,9 +45,9 @@ namespace selbeZa
                 else return null;
             }
         }
-        public zenlelixDiramazioneElettrico(zenlelixComponent component) : base(component) { }
-        public zenlelixDiramazioneElettrico(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixDiramazioneElettrico(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiDiramazioneElettrico(csiComponent component) : base(component) { }
+        public csiDiramazioneElettrico(csiComponent component, int index) : base(component, index) { init(); }
+        public csiDiramazioneElettrico(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         public override void init()
         {
@@ -77,7 +77,7 @@ namespace selbeZa
             return "Diramazioni impianto elettrico";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 599;
         }
@@ -148,7 +148,7 @@ namespace selbeZa
         private static string colorNoEstremi = "Rosso";
         private static string colorNoCavi = "Giallo";
        
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string sToolTip = "Diramazione " + Nome;
             sToolTip += "\r\n" + Tipologia;
@@ -165,15 +165,15 @@ namespace selbeZa
             return sToolTip;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             return base.getCheck(mode);
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixDiramazioneElettrico original = (zenlelixDiramazioneElettrico)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiDiramazioneElettrico original = (csiDiramazioneElettrico)csiObj;
         }
 
         public override string[] getHideProperties()
@@ -215,14 +215,14 @@ namespace selbeZa
         {
             List<string> cavi = new List<string>();
 
-            zenlelixObject[] cc = component.getObjects(598, "Posizione", getLinkName());
+            csiObject[] cc = component.getObjects(598, "Posizione", getLinkName());
 
             if (!Object.Equals(cc, null) && cc.Length > 0)
             {
-                foreach (zenlelixObject ci in cc)
+                foreach (csiObject ci in cc)
                 {
                     string sOrDsp = "";
-                    zenlelixDispositivoElettrico cOrDsp = (zenlelixDispositivoElettrico)component.getElementoByLinkName(new int[] { 534}, ci.getVarS("Origine"));
+                    csiDispositivoElettrico cOrDsp = (csiDispositivoElettrico)component.getElementoByLinkName(new int[] { 534}, ci.getVarS("Origine"));
                     if(!Object.Equals(cOrDsp,null))
                     {
                         sOrDsp = cOrDsp.Tipologia;
@@ -233,7 +233,7 @@ namespace selbeZa
                         sOrDsp = "?";
                     }
                     sOrDsp += "->";
-                    zenlelixDispositivoElettrico cReDsp = (zenlelixDispositivoElettrico)component.getElementoByLinkName(new int[] { 534 }, ci.getVarS("Recapito"));
+                    csiDispositivoElettrico cReDsp = (csiDispositivoElettrico)component.getElementoByLinkName(new int[] { 534 }, ci.getVarS("Recapito"));
                     if(!Object.Equals(cReDsp,null))
                     {
                         sOrDsp += cReDsp.Tipologia;
@@ -258,14 +258,14 @@ namespace selbeZa
         {
             List<string> dsp = new List<string>();
             
-            zenlelixObject cOr = getOrigine() as zenlelixObject;
+            csiObject cOr = getOrigine() as csiObject;
             if (!Object.Equals(cOr, null))
             {
-                zenlelixObject[] dd = component.getObjects(534, "Alloggiamento", cOr.getLinkName());
+                csiObject[] dd = component.getObjects(534, "Alloggiamento", cOr.getLinkName());
 
                 if (!Object.Equals(dd,null) && dd.Length > 0)
                 {
-                    foreach(zenlelixObject di in dd)
+                    foreach(csiObject di in dd)
                     {
                         dsp.Add(di.getLinkName());
                     }
@@ -279,14 +279,14 @@ namespace selbeZa
         {
             List<string> dsp = new List<string>();
 
-            zenlelixObject cOr = getRecapito() as zenlelixObject;
+            csiObject cOr = getRecapito() as csiObject;
             if (!Object.Equals(cOr, null))
             {
-                zenlelixObject[] dd = component.getObjects(534, "Alloggiamento", cOr.getLinkName());
+                csiObject[] dd = component.getObjects(534, "Alloggiamento", cOr.getLinkName());
 
                 if (!Object.Equals(dd, null) && dd.Length > 0)
                 {
-                    foreach (zenlelixObject di in dd)
+                    foreach (csiObject di in dd)
                     {
                         dsp.Add(di.getLinkName());
                     }
@@ -301,23 +301,23 @@ namespace selbeZa
         /// </summary>
         public override void checkOrigini()
         {
-            zenlelixPiano cPiano = (zenlelixPiano)this.getObjPiano();
+            csiPiano cPiano = (csiPiano)this.getObjPiano();
             string sNomePiano = "";
             if (!Object.Equals(cPiano, null)) sNomePiano = cPiano.Nome;
-            zenlelixObject[] cVetTmp = null;
+            csiObject[] cVetTmp = null;
             List<string> st = new List<string>();
             st.Add("(non assegnato)");
             cVetTmp = component.getObjects(505);
             if (!Object.Equals(cVetTmp, null))
             {
-                // Each element must be a zenlelixProduct, otherwise the foreach cast throws
+                // Each element must be a csiProduct, otherwise the foreach cast throws
                 // InvalidCastException.
-                foreach (zenlelixProduct cObjTmp in cVetTmp) { st.Add(cObjTmp.getLinkName()); };
+                foreach (csiProduct cObjTmp in cVetTmp) { st.Add(cObjTmp.getLinkName()); };
             }
             cVetTmp = component.getObjects(502);
             if (!Object.Equals(cVetTmp, null))
             {
-                foreach (zenlelixProduct cObjTmp in cVetTmp) { st.Add(cObjTmp.getLinkName()); };
+                foreach (csiProduct cObjTmp in cVetTmp) { st.Add(cObjTmp.getLinkName()); };
             }
  
             _ListofOrigini = st.ToArray();
@@ -330,9 +330,9 @@ namespace selbeZa
         public override void checkRecapiti()
         {
             string sNomePiano = "";
-            zenlelixPiano cPiano = (zenlelixPiano)this.getObjPiano();
+            csiPiano cPiano = (csiPiano)this.getObjPiano();
             if (!Object.Equals(cPiano, null)) sNomePiano = cPiano.Nome;
-            zenlelixObject[] cVetTmp = null;
+            csiObject[] cVetTmp = null;
 
             List<string> st = new List<string>();
             st.Add("(non assegnato)");
@@ -340,27 +340,27 @@ namespace selbeZa
             cVetTmp = component.getObjects(502);
             if (!Object.Equals(cVetTmp, null))
             {
-                foreach (zenlelixProduct  cObjTmp in cVetTmp)
+                foreach (csiProduct  cObjTmp in cVetTmp)
                 {
-                    // These elements must implement IZenlelixElementoImpianto, otherwise the cast
+                    // These elements must implement ICsiElementoImpianto, otherwise the cast
                     // throws.
-                    if (((IZenlelixElementoImpianto)(cObjTmp)).getNomePiano().Equals(sNomePiano)) st.Add(cObjTmp.getLinkName());
+                    if (((ICsiElementoImpianto)(cObjTmp)).getNomePiano().Equals(sNomePiano)) st.Add(cObjTmp.getLinkName());
                 }
             }
 
             cVetTmp = component.getObjects(504);
             if (!Object.Equals(cVetTmp, null))
             {
-                foreach (zenlelixProduct cObjTmp in cVetTmp)
+                foreach (csiProduct cObjTmp in cVetTmp)
                 {
-                    if (((IZenlelixElementoImpianto)(cObjTmp)).getNomePiano().Equals(sNomePiano)) st.Add(cObjTmp.getLinkName());
+                    if (((ICsiElementoImpianto)(cObjTmp)).getNomePiano().Equals(sNomePiano)) st.Add(cObjTmp.getLinkName());
                 }
             }
 
             _ListofRecapiti = st.ToArray();
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {
@@ -370,15 +370,15 @@ namespace selbeZa
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
             if (Object.Equals(cmds, null))
             {
-                cmds = new Dictionary<string, zenlelixActionCommand>();
+                cmds = new Dictionary<string, csiActionCommand>();
             }
 
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = 110;
             cmd.ot_type = 598;
             cmd.text = "Posizione";
@@ -399,13 +399,13 @@ namespace selbeZa
         /// any other Tipo value leaves Stile unchanged. For type 504 the run is placed on the
         /// ceiling at Z 2.7.
         /// </summary>
-        public override void onAfterGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onAfterGraphCreate(csiObject.csiNewObjectRequest req)
         {
-            zenlelixElement cElemR = (zenlelixElement)this.getRecapito();
+            csiElement cElemR = (csiElement)this.getRecapito();
 
             if (!Object.Equals(cElemR, null))
             {
-                switch (cElemR.zenlelixType())
+                switch (cElemR.csiType())
                 {
                     case 502:
                         {
@@ -425,16 +425,16 @@ namespace selbeZa
                 }
             }
         }
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             return base.getShape2D(mode, rif);
         }
 
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape3D shape = base.getShape3D(mode, rif);
+            csiShape3D shape = base.getShape3D(mode, rif);
             
-            zenlelixColor cc = zenlelixColor.byLayer;
+            csiColor cc = csiColor.byLayer;
             // The unassigned-end check wins over the cable check, so getCavi runs only when both
             // ends are set. A run without either problem keeps the layer colour.
             if (Origine.Equals("(non assegnato)") || Recapito.Equals("(non assegnato)"))

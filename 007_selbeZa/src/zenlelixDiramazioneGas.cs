@@ -10,17 +10,17 @@ namespace selbeZa
     /// riser. It takes its flow Qv from the recapito and computes its pressure loss DH from Qv,
     /// length and Leq.
     /// </summary>
-    public class zenlelixDiramazioneGas : zenlelixFlowSegment
+    public class csiDiramazioneGas : csiFlowSegment
     {
         const string catRaccordi = "C.2) Raccordi";
         
-        public zenlelixDiramazioneGas(zenlelixComponent component) : base(component){
+        public csiDiramazioneGas(csiComponent component) : base(component){
         }
-        public zenlelixDiramazioneGas(zenlelixComponent component, int index): base(component, index)
+        public csiDiramazioneGas(csiComponent component, int index): base(component, index)
         {
             init();
         }
-        public zenlelixDiramazioneGas(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDiramazioneGas(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -45,9 +45,9 @@ namespace selbeZa
             return "Diramazioni impianto gas";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixType_v4.Gas_Diramazione;
+            return (int)csiType_v4.Gas_Diramazione;
         }
         
         public override string[] getHideProperties()
@@ -57,15 +57,15 @@ namespace selbeZa
             return (props.ToArray());
         }
         
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             return "Diramazione " + Nome + "\r\n" + Tipologia + "\r\n" + Origine + "-->" +  Recapito + "\r\nL=" + lunghezza_calc.ToString("0.##") + " m\r\nQo=" + Qv.ToString("0.##") + " mc/h DH=" + DH.ToString("0.##") + " mbar";
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixDiramazioneGas obj = (zenlelixDiramazioneGas)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiDiramazioneGas obj = (csiDiramazioneGas)csiObj;
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace selbeZa
         /// </summary>
         public override List<int> getTipiOrigine()
         {
-            return new List<int>() { (int)zenlelixType_v4.Gas_Pozzetto, (int)zenlelixType_v4.Gas_Montante, (int)zenlelixType_v4.Gas_Raccordo };
+            return new List<int>() { (int)csiType_v4.Gas_Pozzetto, (int)csiType_v4.Gas_Montante, (int)csiType_v4.Gas_Raccordo };
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace selbeZa
         /// </summary>
         public override List<int> getTipiRecapito()
         {
-            return new List<int>() { (int)zenlelixType_v4.Gas_Contatore, (int)zenlelixType_v4.Gas_UtenzaGas, (int)zenlelixType_v4.Gas_Raccordo, (int)zenlelixType_v4.Gas_Montante };
+            return new List<int>() { (int)csiType_v4.Gas_Contatore, (int)csiType_v4.Gas_UtenzaGas, (int)csiType_v4.Gas_Raccordo, (int)csiType_v4.Gas_Montante };
         }
 
         /// <summary>
@@ -90,26 +90,26 @@ namespace selbeZa
         /// </summary>
         public override void checkOrigini()
         {
-            zenlelixObject[] List = null;
+            csiObject[] List = null;
             List<string> items = new List<string>();
             items.Add("(non assegnato)");
-            List = component.getObjects((int)zenlelixType_v4.Gas_Pozzetto);
+            List = component.getObjects((int)csiType_v4.Gas_Pozzetto);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
-            List = component.getObjects((int)zenlelixType_v4.Gas_Montante);
+            List = component.getObjects((int)csiType_v4.Gas_Montante);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
-            List = component.getObjects((int)zenlelixType_v4.Gas_Raccordo);
+            List = component.getObjects((int)csiType_v4.Gas_Raccordo);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
             _ListofOrigini = items.ToArray();
         }
@@ -119,47 +119,47 @@ namespace selbeZa
         /// </summary>
         public override void checkRecapiti()
          {
-            zenlelixObject[] List = null;
+            csiObject[] List = null;
             List<string> items = new List<string>();
             items.Add("(non assegnato)");
-            List = component.getObjects((int)zenlelixType_v4.Gas_Contatore);
+            List = component.getObjects((int)csiType_v4.Gas_Contatore);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
-            List = component.getObjects((int)zenlelixType_v4.Gas_UtenzaGas);
+            List = component.getObjects((int)csiType_v4.Gas_UtenzaGas);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
-            List = component.getObjects((int)zenlelixType_v4.Gas_Raccordo);
+            List = component.getObjects((int)csiType_v4.Gas_Raccordo);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
-            List = component.getObjects((int)zenlelixType_v4.Gas_Montante);
+            List = component.getObjects((int)csiType_v4.Gas_Montante);
             if (!Object.Equals(List, null))
             {
-                foreach (zenlelixElement zenlelixObj in List)
-                    items.Add(zenlelixObj.getLinkName());
+                foreach (csiElement csiObj in List)
+                    items.Add(csiObj.getLinkName());
             }
             _ListofRecapiti = items.ToArray();
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == (int)cmdToControler.request_grid && ac.mode == 0)
                 ac.columns = "Nome;Tipologia;Lunghezza;DH_m;DH;Qv";
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
             if (Object.Equals(commands, null))
-                commands = new Dictionary<string, zenlelixActionCommand>();
+                commands = new Dictionary<string, csiActionCommand>();
             return commands;
         }
 
@@ -173,11 +173,11 @@ namespace selbeZa
         /// An empty Tipologia or "0" counts as unset, and "D-AZ15" is written on this object. Stile
         /// goes to the requested object.
         /// </summary>
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
-                req.ac.zenlelixObj.setVar("Stile", "DiramazioneGas");
+                req.ac.csiObj.setVar("Stile", "DiramazioneGas");
 	            if (Tipologia.Equals("") || Tipologia.Equals("0"))
 		            setVar("Tipologia", "D-AZ15");
             }
@@ -188,15 +188,15 @@ namespace selbeZa
         /// result is 0 and Qv is left unchanged. "DH" reads the stored Qv, so request "Qv" first to
         /// get a current loss. Any other name returns 0.
         /// </summary>
-        public override double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public override double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double result = 0;
             if (Name.Equals("Qv"))
             {
-                IZenlelixElementoImpianto zenlelixObj = getRecapito();
-                if ( !Object.Equals(zenlelixObj, null))
+                ICsiElementoImpianto csiObj = getRecapito();
+                if ( !Object.Equals(csiObj, null))
                 {
-                    Qv = zenlelixObj.getImpiantoProperty(Name, dir, end);
+                    Qv = csiObj.getImpiantoProperty(Name, dir, end);
                     return Qv;
                 }
             }
@@ -213,13 +213,13 @@ namespace selbeZa
             }
             return result;
         }
-        public override zenlelixObject getImpianto()
+        public override csiObject getImpianto()
         {
-            return component.getObject((int)zenlelixType_v4.Impianto_Gas, 1);
+            return component.getObject((int)csiType_v4.Impianto_Gas, 1);
 	    }
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica v = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica v = new csiVerificaIdraulica();
             setVar("Verifica", v.status);
             return v;            
         }

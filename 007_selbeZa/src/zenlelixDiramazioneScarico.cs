@@ -8,13 +8,13 @@ namespace selbeZa
     /// Drain branch between an origin and a recipient, checked for diameter range, non-zero slope
     /// and design flow against capacity.
     /// </summary>
-    public class zenlelixDiramazioneScarico : zenlelixFlowSegment
+    public class csiDiramazioneScarico : csiFlowSegment
     {
-        public zenlelixDiramazioneScarico(zenlelixComponent component) : base(component)
+        public csiDiramazioneScarico(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixDiramazioneScarico(zenlelixComponent component, int index) : base(component, index)
+        public csiDiramazioneScarico(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -22,7 +22,7 @@ namespace selbeZa
         /// <summary>
         /// Passing bInit false builds the object without running init.
         /// </summary>
-        public zenlelixDiramazioneScarico(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDiramazioneScarico(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -47,7 +47,7 @@ namespace selbeZa
         {
             return "Diramazioni di Scarico";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 420;
         }
@@ -82,11 +82,11 @@ namespace selbeZa
             get { return setVarD("Qmax", calcQmax()); }
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
             // The cast throws if the source object is not a drain branch.
-            zenlelixDiramazioneScarico dc = (zenlelixDiramazioneScarico)zenlelixObj;
+            csiDiramazioneScarico dc = (csiDiramazioneScarico)csiObj;
 
             this.setVar("Qo", dc.Qo);
             this.pendenza = dc.pendenza;
@@ -98,37 +98,37 @@ namespace selbeZa
         /// In verify mode the rules run in order and the first failure is returned. Other modes
         /// check only the name, and insert mode also rejects a name already used by this type.
         /// </summary>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            if (mode == zenlelixObject.checkMode.verify)
+            if (mode == csiObject.checkMode.verify)
             {
-                if (this.Origine.Equals("")) return zenlelixCheck.getFalse("Non esiste l'origine della diramazione");
-                if (this.Recapito.Equals("")) return zenlelixCheck.getFalse("Non esiste il recapito della diramazione");
-                if (this.Origine.Equals(this.Recapito)) return zenlelixCheck.getFalse("Origine e recapito della diramazione coincidono!");
+                if (this.Origine.Equals("")) return csiCheck.getFalse("Non esiste l'origine della diramazione");
+                if (this.Recapito.Equals("")) return csiCheck.getFalse("Non esiste il recapito della diramazione");
+                if (this.Origine.Equals(this.Recapito)) return csiCheck.getFalse("Origine e recapito della diramazione coincidono!");
                 // Both limits depend on the plant system number and on whether branches are
                 // ventilated.
                 if (this.diametro < libf_QNere.getDminDiramazione(getSistema(), getVentilazioneDiramazioni()))
                 {
-                    return zenlelixCheck.getFalse("Diametro inferiore al minimo: " + this.diametro + "<" + (libf_QNere.getDminDiramazione(getSistema(), getVentilazioneDiramazioni())).ToString());
+                    return csiCheck.getFalse("Diametro inferiore al minimo: " + this.diametro + "<" + (libf_QNere.getDminDiramazione(getSistema(), getVentilazioneDiramazioni())).ToString());
                 }
                 if (this.diametro > libf_QNere.getDmaxDiramazione(getSistema(), getVentilazioneDiramazioni()))
                 {
-                    return zenlelixCheck.getFalse("Diametro superiore al massimo: " + this.diametro + ">" + (libf_QNere.getDmaxDiramazione(getSistema(), getVentilazioneDiramazioni())).ToString());
+                    return csiCheck.getFalse("Diametro superiore al massimo: " + this.diametro + ">" + (libf_QNere.getDmaxDiramazione(getSistema(), getVentilazioneDiramazioni())).ToString());
                 }
                 if (this.pendenza == 0)
                 {
-                    return zenlelixCheck.getFalse("Pendenza nulla");
+                    return csiCheck.getFalse("Pendenza nulla");
                 }
             }
             else
             {
-                if (mode == zenlelixObject.checkMode.insert && component.getDataCount(this.zenlelixType(), "Nome", this.Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
-                if (this.Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
+                if (mode == csiObject.checkMode.insert && component.getDataCount(this.csiType(), "Nome", this.Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
+                if (this.Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             String st = "Diramazione " + this.Nome + "\r\n" + this.Tipologia + "\r\n" + this.Origine + "-->" + this.Recapito;
             // Drawmode 0 shows the drawn length and drawmode 4 shows lunghezza_calc. Other modes
@@ -151,7 +151,7 @@ namespace selbeZa
             return "PE75";
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0) ac.columns = "Nome;Tipologia;Piano;Origine;Recapito;Lunghezza;Qo;Qmax;Stile";
             return ac;
@@ -178,13 +178,13 @@ namespace selbeZa
         /// </summary>
         public override void checkOrigini()
         {
-            zenlelixObject[] elenco = null;
+            csiObject[] elenco = null;
             List<string> lista = new List<string>();
             lista.Add("(non assegnato)");
             elenco = component.getObjects(411, false);
             if (elenco != null)
             {
-                foreach (zenlelixIdrosanitario e in elenco)
+                foreach (csiIdrosanitario e in elenco)
                 {
                     if (e.getNomePiano().Equals(this.getNomePiano())) lista.Add(e.getLinkName());
                 }
@@ -192,12 +192,12 @@ namespace selbeZa
             elenco = component.getObjects(456, false);
             if (elenco != null)
             {
-                foreach (zenlelixRaccordoScarico e in elenco)
+                foreach (csiRaccordoScarico e in elenco)
                 {
                     if (e.getNomePiano().Equals(this.getNomePiano())) lista.Add(e.getLinkName());
                 }
             }
-            zenlelixFlowSegment._ListofOrigini = lista.ToArray();
+            csiFlowSegment._ListofOrigini = lista.ToArray();
         }
 
         /// <summary>
@@ -206,13 +206,13 @@ namespace selbeZa
         /// </summary>
         public override void checkRecapiti()
         {
-            zenlelixObject[] elenco = null;
+            csiObject[] elenco = null;
             List<string> lista = new List<string>();
             lista.Add("(non assegnato)");
             elenco = component.getObjects(418, false);
             if (!Equals(elenco, null))
             {
-                foreach (zenlelixColonnaScarico e in elenco)
+                foreach (csiColonnaScarico e in elenco)
                 {
                     lista.Add(e.getLinkName());
                 }
@@ -220,12 +220,12 @@ namespace selbeZa
             elenco = component.getObjects(456, false);
             if (!Equals(elenco, null))
             {
-                foreach (zenlelixRaccordoScarico e in elenco)
+                foreach (csiRaccordoScarico e in elenco)
                 {
                     if (e.getNomePiano().Equals(this.getNomePiano())) lista.Add(e.getLinkName());
                 }
             }
-            zenlelixPiano p = (zenlelixPiano)(this.getObjPiano());
+            csiPiano p = (csiPiano)(this.getObjPiano());
             if (!Equals(p, null))
             {
                 if (p.quota_pc <= 100)
@@ -233,14 +233,14 @@ namespace selbeZa
                     elenco = component.getObjects(116);
                     if (!Equals(elenco, null))
                     {
-                        foreach (zenlelixObject e in elenco)
+                        foreach (csiObject e in elenco)
                         {
-                            lista.Add(((zenlelixProduct)e).getLinkName());
+                            lista.Add(((csiProduct)e).getLinkName());
                         }
                     }
                 }
             }
-            zenlelixFlowSegment._ListofRecapiti = lista.ToArray();
+            csiFlowSegment._ListofRecapiti = lista.ToArray();
         }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace selbeZa
             string minobjName = null;
             for (int k = 1; k <= component.getDataCount(411); k++)
             {
-                zenlelixIdrosanitario obj = (zenlelixIdrosanitario)component.getObject(411, k, false);
+                csiIdrosanitario obj = (csiIdrosanitario)component.getObject(411, k, false);
                 dist = geometry.calcDist(x, y, obj.getX(drawmode), obj.getY(drawmode));
                 if (dist < minDist)
                 {
@@ -265,7 +265,7 @@ namespace selbeZa
             }
             for (int k = 1; k <= component.getDataCount(456); k++)
             {
-                zenlelixRaccordoScarico obj = (zenlelixRaccordoScarico)component.getObject(456, k, false);
+                csiRaccordoScarico obj = (csiRaccordoScarico)component.getObject(456, k, false);
                 dist = geometry.calcDist(x, y, obj.getX(drawmode), obj.getY(drawmode));
                 if (dist < minDist)
                 {
@@ -275,7 +275,7 @@ namespace selbeZa
             }
             for (int k = 1; k <= component.getDataCount(418); k++)
             {
-                zenlelixColonnaScarico obj = (zenlelixColonnaScarico)component.getObject(418, k, false);
+                csiColonnaScarico obj = (csiColonnaScarico)component.getObject(418, k, false);
                 if (drawmode != 4)
                     dist = geometry.calcDist(this.getX(drawmode) + x, this.getY(drawmode) + y, obj.getX(drawmode), obj.getY(drawmode));
                 else
@@ -307,7 +307,7 @@ namespace selbeZa
         public int getSistema()
         {
             int sistema = 1;
-            string ss = zenlelixParser.resolve(component, "ImpiantoScaricoAcqueReflue.Sistema");
+            string ss = csiParser.resolve(component, "ImpiantoScaricoAcqueReflue.Sistema");
             if (ss.Equals("Sistema I")) sistema = 1;
             if (ss.Equals("Sistema II")) sistema = 2;
             if (ss.Equals("Sistema III")) sistema = 3;
@@ -319,32 +319,32 @@ namespace selbeZa
         {
             Boolean vent = false;
             // Only the exact text "con ventilazione" counts as ventilated.
-            string ss = zenlelixParser.resolve(component, "ImpiantoScaricoAcqueReflue.VentilazioneDiramazioni");
+            string ss = csiParser.resolve(component, "ImpiantoScaricoAcqueReflue.VentilazioneDiramazioni");
             if (ss.Equals("con ventilazione")) vent = true;
             return vent;
         }
 
-        public override zenlelixObject getImpianto()
+        public override csiObject getImpianto()
         {
             return component.getObject(805, 1);
         }
 
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
-            if (!Equals(req.ac.zenlelixObj, null))
+            if (!Equals(req.ac.csiObj, null))
             {
-                req.ac.zenlelixObj.setVar("Stile", "DiramazioneScarico");
-                req.ac.zenlelixObj.setVar("Tipologia", "PE63");
-                if (req.ac.zenlelixObj.getVarD("Pendenza") == 0) req.ac.zenlelixObj.setVar("Pendenza", 1);
+                req.ac.csiObj.setVar("Stile", "DiramazioneScarico");
+                req.ac.csiObj.setVar("Tipologia", "PE63");
+                if (req.ac.csiObj.getVarD("Pendenza") == 0) req.ac.csiObj.setVar("Pendenza", 1);
                 // Slope and length are filled only when zero. The length of 5 gives a branch
                 // inserted on the fly a usable value until it is drawn.
-                if (req.ac.zenlelixObj.getVarD("lunghezza_calc") == 0) req.ac.zenlelixObj.setVar("lunghezza_calc", 5); /* valore di default nel caso si inserisca la diramazione al volo */
+                if (req.ac.csiObj.getVarD("lunghezza_calc") == 0) req.ac.csiObj.setVar("lunghezza_calc", 5); /* valore di default nel caso si inserisca la diramazione al volo */
             }
         }
 
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica ver = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica ver = new csiVerificaIdraulica();
             ver.Qp = Qo;
             ver.Qmax = Qmax;
             this.setVar("Qmax", ver.Qmax);

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace selbeZa
 {
-	public class zenlelixDisegnoPozzetto : zenlelixProduct
+	public class csiDisegnoPozzetto : csiProduct
 	{
         public static string[] _ListofFunzione;
 
@@ -19,18 +19,18 @@ namespace selbeZa
         /// Constructor that leaves the default dimensions unset; the overloads below call init() to
         /// fill them.
         /// </summary>
-        public zenlelixDisegnoPozzetto(zenlelixComponent component)
+        public csiDisegnoPozzetto(csiComponent component)
             : base(component)
 		{
 		}
 
-        public zenlelixDisegnoPozzetto(zenlelixComponent component, int index)
+        public csiDisegnoPozzetto(csiComponent component, int index)
             : base(component,index)
         {
             init();
         }
 
-		public zenlelixDisegnoPozzetto(zenlelixComponent component, int index, bool bInit)
+		public csiDisegnoPozzetto(csiComponent component, int index, bool bInit)
             : base(component, index)
 		{
 			if (bInit) init();
@@ -40,8 +40,8 @@ namespace selbeZa
 		{
 			base.setDefault();
 
-			copyFrom(component.getObject(zenlelixType()));
-			Nome = component.getNextName(zenlelixType(), "");
+			copyFrom(component.getObject(csiType()));
+			Nome = component.getNextName(csiType(), "");
 		}
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace selbeZa
 			return "DisegnoPozzetti";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return (int)edsLibrary.Costanti.CSIOBJ_DISEGNOPOZZETTO;
 		}
@@ -85,12 +85,12 @@ namespace selbeZa
             return 465;
         }
 
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
+			base.copyFrom(csiObj);
 
-			// The cast throws InvalidCastException if the source is not a zenlelixDisegnoPozzetto.
-			zenlelixDisegnoPozzetto zenlelixObj2 = (zenlelixDisegnoPozzetto)zenlelixObj;
+			// The cast throws InvalidCastException if the source is not a csiDisegnoPozzetto.
+			csiDisegnoPozzetto csiObj2 = (csiDisegnoPozzetto)csiObj;
         }
 
 		public override string[] getHideProperties()
@@ -98,24 +98,24 @@ namespace selbeZa
             return new string[] {"Coordinate", "Tipologia", "Stile", "X", "Y", "Z"};
 		}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			zenlelixCheck check=base.getCheck(mode);
+			csiCheck check=base.getCheck(mode);
 			if (!check.bResult) return check;
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		/// <summary>
 		/// Builds on the base command set: drops "Localizza", shows "Disegna" in the list view and
 		/// adds a "Disegna 3D" entry.
 		/// </summary>
-		public override Dictionary<string,zenlelixActionCommand> getCommands()
+		public override Dictionary<string,csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+			Dictionary<string, csiActionCommand> commands = base.getCommands();
 
-            if (Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
+            if (Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd = null;
+            csiActionCommand cmd = null;
             if (commands != null)
             {
                 commands.Remove("Localizza");
@@ -124,11 +124,11 @@ namespace selbeZa
             }
 
             // Aggiunta nuova azione
-            cmd = new zenlelixActionCommand(component, this);
-			cmd.cmd = (int)zenlelixActionCommand.cmdType.cmdObj;
-            cmd.ot_type = (int)zenlelixType();
+            cmd = new csiActionCommand(component, this);
+			cmd.cmd = (int)csiActionCommand.cmdType.cmdObj;
+            cmd.ot_type = (int)csiType();
 			cmd.objID = ID;
-			cmd.drawmode = (int)zenlelixDrawMode.DrawMode.mode3D;
+			cmd.drawmode = (int)csiDrawMode.DrawMode.mode3D;
             cmd.title = "Disegna 3D";
             cmd.icon = 413;
             cmd.bDataEditView = true;
@@ -149,11 +149,11 @@ namespace selbeZa
 		/// A new data row created as a new feature asks only for the name and the three inner
 		/// dimensions; the other fields keep the defaults from init().
 		/// </summary>
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
-			if (ac.cmd == (int)zenlelixActionCommand.cmdType.cmdNewDataRow)
+			if (ac.cmd == (int)csiActionCommand.cmdType.cmdNewDataRow)
 			{
-				if (ac.mode == (int)zenlelixActionCommand.dbMode.dbNewFeature)
+				if (ac.mode == (int)csiActionCommand.dbMode.dbNewFeature)
 				{
 					ac.columns = "Nome;Lunghezza;Larghezza;Altezza";
 				}
@@ -167,13 +167,13 @@ namespace selbeZa
 		/// pipe is also drawn through the manhole. Everything goes on the object's own layer, and
 		/// the previous layer is restored at the end.
 		/// </summary>
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
 			// Crea layer
-            zenlelixObject dwg = component.getDrawObject(mode.view);
+            csiObject dwg = component.getDrawObject(mode.view);
 
             string layerName = getLayerName(mode);
-			mode.view.addLayer(layerName, zenlelixColor.foreground, 0, true);
+			mode.view.addLayer(layerName, csiColor.foreground, 0, true);
 			// The previous layer name is kept so it can be restored; every return path must
 			// restore it or later drawing lands on this layer.
 			string oldLayerName = mode.view.changeLayer(layerName);
@@ -196,21 +196,21 @@ namespace selbeZa
             double d2 = d + 2.0 * bordo;
 
 			// In 2D the three rectangles all start at the origin.
-			if (mode.drawmode == (int)zenlelixDrawMode.DrawMode.mode2D)
+			if (mode.drawmode == (int)csiDrawMode.DrawMode.mode2D)
             {
                 mode.view.setTooltip("Magrone");
                 mode.view.setLink(getLink());
-                mode.cadView().addRectangle(zenlelixColor.foreground, "", 0.0, 0.0, w2, d2, 0.0);
+                mode.cadView().addRectangle(csiColor.foreground, "", 0.0, 0.0, w2, d2, 0.0);
 
                 mode.view.setTooltip("Esterno");
                 mode.view.setLink(getLink());
-                mode.cadView().addRectangle(zenlelixColor.foreground, "", 0.0, 0.0, w, d, 0.0);
+                mode.cadView().addRectangle(csiColor.foreground, "", 0.0, 0.0, w, d, 0.0);
 
                 mode.view.setTooltip("Interno");
                 mode.view.setLink(getLink());
-                mode.cadView().addRectangle(zenlelixColor.foreground, "", 0.0, 0.0, Lunghezza, Larghezza, 0.0);
+                mode.cadView().addRectangle(csiColor.foreground, "", 0.0, 0.0, Lunghezza, Larghezza, 0.0);
             }
-            else if (mode.drawmode == (int)zenlelixDrawMode.DrawMode.mode3D)
+            else if (mode.drawmode == (int)csiDrawMode.DrawMode.mode3D)
             {
                 mode.view.setTooltip("Magrone");
                 mode.view.setLink(getLink());

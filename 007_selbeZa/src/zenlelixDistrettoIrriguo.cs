@@ -9,18 +9,18 @@ namespace selbeZa
 	/// Irrigation district drawn as an area, with area and perimeter only and no demand
 	/// calculation.
 	/// </summary>
-	public class zenlelixDistrettoIrriguo : zenlelixAnnotation, IZenlelixPolyline
+	public class csiDistrettoIrriguo : csiAnnotation, ICsiPolyline
 	{
-		public zenlelixDistrettoIrriguo(zenlelixComponent component)
+		public csiDistrettoIrriguo(csiComponent component)
 			: base(component)
 		{
 		}
-		public zenlelixDistrettoIrriguo(zenlelixComponent component, int index)
+		public csiDistrettoIrriguo(csiComponent component, int index)
 			: base(component, index)
 		{
 			init();
 		}
-		public zenlelixDistrettoIrriguo(zenlelixComponent component, int index, bool bInit)
+		public csiDistrettoIrriguo(csiComponent component, int index, bool bInit)
 			: base(component, index)
 		{
 			if (bInit)
@@ -29,15 +29,15 @@ namespace selbeZa
 		public override void setDefault()
 		{
 			base.setDefault();
-			copyFrom(component.getObject(zenlelixType()));
+			copyFrom(component.getObject(csiType()));
 			// Default names are generated with the prefix "D".
-			Nome = component.getNextName(zenlelixType(), "D");
+			Nome = component.getNextName(csiType(), "D");
 			Stile = "DistrettoIrriguo";
 		}
 		public override void init()
 		{
 			base.init();
-			territorio = (zenlelixTerritorio)component.getTerritorio();
+			territorio = (csiTerritorio)component.getTerritorio();
 		}
 		public override string objectName()
 		{
@@ -47,15 +47,15 @@ namespace selbeZa
 		{
 			return "DistrettiIrrigui";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 666;
 		}
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
 			return 113;
 		}
-		public override String[] zenlelixParentRelation()
+		public override String[] csiParentRelation()
 		{
 			return new String[] { "$ID", "1" };
 		}
@@ -63,17 +63,17 @@ namespace selbeZa
 		{
 			return 1206;
 		}
-		public override zenlelixRifInfo getRif()
+		public override csiRifInfo getRif()
 		{
 			return territorio.getChildRif();
 		}
-		public override zenlelixRifInfo getRif(double x, double y)
+		public override csiRifInfo getRif(double x, double y)
 		{
 			return territorio.getChildRif(x, y);
 		}
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 		public override String getGeometryType(String viewtype)
 		{
@@ -101,17 +101,17 @@ namespace selbeZa
 			hide.AddRange(new String[] { "Tipologia", "Costo","Tags","TipoElemento","Disabilitato", "X", "Y", "Z","Piano","rotZ"});
 			return hide.ToArray();
 		}
-		public override String getTooltip(zenlelixDrawMode drawmode)
+		public override String getTooltip(csiDrawMode drawmode)
 		{
 			// Converts square metres to hectares for display, e.g. 15000 m² shows as "1.5 ha".
 			double S = getSuperficie() / 10000.0;
 			String txt = Nome + " (S=" + S.ToString("0.##") + " ha)";
 			return txt;
 		}
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
-			zenlelixDistrettoIrriguo zenlelixO = (zenlelixDistrettoIrriguo)zenlelixObj;
+			base.copyFrom(csiObj);
+			csiDistrettoIrriguo csiO = (csiDistrettoIrriguo)csiObj;
 		}
 		public override double calc(Object sender, string varname, double value)
 		{
@@ -136,40 +136,40 @@ namespace selbeZa
 			}
 		}
 		public override Boolean isGis() {
-			return (zenlelixTaskManager.app.getFlagGIS(getExt()) && zenlelixGeoreferenziazione.canGeoreference(component));
+			return (csiTaskManager.app.getFlagGIS(getExt()) && csiGeoreferenziazione.canGeoreference(component));
 		}
 		public override void updateObjByGIS()
 		{
-			zenlelixGeoreferenziazione.updateObjByGIS(component, this, coords);
+			csiGeoreferenziazione.updateObjByGIS(component, this, coords);
 		}
 		public override void updateObjByCAD()
 		{
-			zenlelixGeoreferenziazione.updateObjByCAD(component, this, coords);
+			csiGeoreferenziazione.updateObjByCAD(component, this, coords);
 		}
 		public static Boolean bUpdateAut = true;
 
-		public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
 		{
-			return zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+			return csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
 		}
 
-		public override bool newGraphObject(zenlelixNewObjectRequest req)
+		public override bool newGraphObject(csiNewObjectRequest req)
 		{
-			return zenlelixRappresentazioneArea.newGraphObject(this, req);
+			return csiRappresentazioneArea.newGraphObject(this, req);
 		}
 		public override Double getSuperficie()
 		{
 			// Area in square metres from the first coordinate set; the 0.01 is passed through
 			// unchanged.
-			return (zenlelixRappresentazioneArea.getSuperficie(loadCoords(0), 0.01));
+			return (csiRappresentazioneArea.getSuperficie(loadCoords(0), 0.01));
 		}
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
 		{
-			return zenlelixRappresentazioneArea.getShape2D(this, mode, rif);
+			return csiRappresentazioneArea.getShape2D(this, mode, rif);
 		}
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
-			zenlelixRappresentazioneArea.draw(this, mode, false);
+			csiRappresentazioneArea.draw(this, mode, false);
 		}
 
 		[Description("Descrizione")]
@@ -190,7 +190,7 @@ namespace selbeZa
 			{
 				// The getter recomputes the area and stores it in hectares, so it stays in step
 				// with the geometry.
-				return setVarD("Superficie", zenlelixRappresentazioneArea.getSuperficie(loadCoords(0), 0.01) / 10000.0);
+				return setVarD("Superficie", csiRappresentazioneArea.getSuperficie(loadCoords(0), 0.01) / 10000.0);
 			}
 		}
 		[SdMAttribute(uSdM.m, uSdM.ft)]
@@ -203,14 +203,14 @@ namespace selbeZa
 			get
 			{
 				// The perimeter, in metres, is recomputed and stored on every read.
-				return setVarD("Perimetro", zenlelixRappresentazioneArea.getPerimetro(loadCoords(0)));
+				return setVarD("Perimetro", csiRappresentazioneArea.getPerimetro(loadCoords(0)));
 			}
 		}
-		private zenlelixTerritorio territorio = null;
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		private csiTerritorio territorio = null;
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-			if (commands == null) commands = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> commands = base.getCommands();
+			if (commands == null) commands = new Dictionary<string, csiActionCommand>();
 			return commands;
 		}
 		public override Boolean ExecuteAction(object sender, int action, int param1, int param2, string param3)
@@ -219,7 +219,7 @@ namespace selbeZa
 			string key = component.getCommandKey(getCommands(), action);
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1)
 			{
@@ -228,13 +228,13 @@ namespace selbeZa
 			}
 			return ac;
 		}
-		public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+		public void setFirstPointVertex(csiDrawMode mode, int index)
 		{
-			zenlelixRappresentazioneArea.setFirstPointVertex(this, mode, index);
+			csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
 		}
-		public void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+		public void moveVertex(csiDrawMode mode, int index, double dx, double dy)
 		{
-			zenlelixRappresentazioneArea.moveVertex(this, mode, index, dx, dy);
+			csiRappresentazioneArea.moveVertex(this, mode, index, dx, dy);
 		}
 		/// <summary>
 		/// Only setFirstPointVertex and moveVertex are supported; other vertex edits throw.
@@ -247,11 +247,11 @@ namespace selbeZa
 		{
 			throw new NotSupportedException();
 		}
-		public void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+		public void insertVertex(csiDrawMode mode, int index, double x, double y)
 		{
 			throw new NotSupportedException();
 		}
-		public void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+		public void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
 		{
 			throw new NotSupportedException();
 		}
@@ -259,11 +259,11 @@ namespace selbeZa
 		{
 			throw new NotSupportedException();
 		}
-		public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+		public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
 		{
 			throw new NotSupportedException();
 		}
-		public string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+		public string checkOperation(csiDrawMode mode, csiPolylineOperation op)
 		{
 			throw new NotSupportedException();
 		}

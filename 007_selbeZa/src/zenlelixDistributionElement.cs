@@ -2,19 +2,19 @@ using System;
                 using System.Windows.Forms;
                 using System.ComponentModel;
                 using System.Drawing.Design;
-                using zenlelixInterface;
+                using csiInterface;
 
 namespace selbeZa {
 	/// <summary>
 	/// Distribution element in a plant; like the building element it keeps its floor as a name in
 	/// "Piano".
 	/// </summary>
-	public class zenlelixDistributionElement : zenlelixElement, IZenlelixElementoImpianto {
-		public zenlelixDistributionElement(zenlelixComponent component) : base(component, 0) {}
+	public class csiDistributionElement : csiElement, ICsiElementoImpianto {
+		public csiDistributionElement(csiComponent component) : base(component, 0) {}
 		
-		public zenlelixDistributionElement(zenlelixComponent component, int index) : base(component, index) { }
+		public csiDistributionElement(csiComponent component, int index) : base(component, index) { }
 		
-		public zenlelixDistributionElement(zenlelixComponent component, int index, Boolean bInit) : base(component, index) {
+		public csiDistributionElement(csiComponent component, int index, Boolean bInit) : base(component, index) {
 			if (bInit) init();
 		}
 
@@ -42,7 +42,7 @@ namespace selbeZa {
 		public override string find(object sender,string varname, string value) {
             switch (varname) {
                 case "Piano":
-                    zenlelixObject obj = zenlelixActionCommand.SelectByListEditor(component,this,"Seleziona elemento",zenlelixConstants.object_OT_PIANO,"",true);
+                    csiObject obj = csiActionCommand.SelectByListEditor(component,this,"Seleziona elemento",csiConstants.object_OT_PIANO,"",true);
                     if (!Object.Equals(obj, null)) {
                         return obj.getVarS("Nome");
                     }
@@ -54,19 +54,19 @@ namespace selbeZa {
 		/// <summary>
 		/// The cast throws if the source is a different element type.
 		/// </summary>
-		public override void copyFrom(zenlelixObject zenlelixObj) {
-			base.copyFrom(zenlelixObj);
-			zenlelixDistributionElement obj = (zenlelixDistributionElement)zenlelixObj;
+		public override void copyFrom(csiObject csiObj) {
+			base.copyFrom(csiObj);
+			csiDistributionElement obj = (csiDistributionElement)csiObj;
 			Piano = obj.Piano;
 		}
 
-        public override Boolean isInPiano(zenlelixObject piano) {
+        public override Boolean isInPiano(csiObject piano) {
             return piano.getVarS("Nome").Equals(Piano);
         }
-        public zenlelixObject getObjPiano() {            
-            return component.getObject(zenlelixConstants.object_OT_PIANO, "Nome", Piano);
+        public csiObject getObjPiano() {            
+            return component.getObject(csiConstants.object_OT_PIANO, "Nome", Piano);
         }
-        public zenlelixObject getObjVano() {
+        public csiObject getObjVano() {
             return null;
         }
 
@@ -77,7 +77,7 @@ namespace selbeZa {
         /// <summary>
         /// Base plant property is always 0; subclasses supply real values.
         /// </summary>
-        public virtual double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end) {
+        public virtual double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end) {
             double val = 0;
 
             return val;
@@ -88,7 +88,7 @@ namespace selbeZa {
         /// </summary>
         public virtual point3D getImpiantoPoint(int drawmode) {
             point3D pt = getPoint(drawmode);
-            zenlelixObject piano = getObjPiano();
+            csiObject piano = getObjPiano();
             if (piano != null) pt.z += piano.getVarD("quota_pc");
             return pt;
         }
@@ -96,36 +96,36 @@ namespace selbeZa {
         /// <summary>
         /// No linked neighbours by default; subclasses supply the chain.
         /// </summary>
-        public virtual IZenlelixElementoImpianto getImpiantoNext() {
+        public virtual ICsiElementoImpianto getImpiantoNext() {
             return null;
         }
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious() {
+        public virtual ICsiElementoImpianto getImpiantoPrevious() {
             return null;
         }
         /// <summary>
         /// Same floor rules as the building element: in plan a floor drawing object sets it, and on
         /// a plant schematic the Y value picks the floor by "Z".
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixNewObjectRequest req, int index) {   // nuovo punto   
-            zenlelixObject drawObject = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = getRif(drawObject);
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiNewObjectRequest req, int index) {   // nuovo punto   
+            csiObject drawObject = component.getDrawObject(mode.view);
+            csiRifInfo rif = getRif(drawObject);
             
             setX(mode.drawmode, X);
             setY(mode.drawmode, Y);
             
-            if (mode.drawmode == zenlelixDrawModes.ZENLELIX_DM_PIANTA) {	// disegno pianta	
-                if (drawObject.zenlelixType() == zenlelixConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
-            } else if (mode.drawmode == zenlelixDrawModes.ZENLELIX_DM_SCHEMA) {	// disegno schema
-                if (drawObject.isSubClassOf("selbeZa.zenlelixImpianto")) {
+            if (mode.drawmode == csiDrawModes.CSI_DM_PIANTA) {	// disegno pianta	
+                if (drawObject.csiType() == csiConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
+            } else if (mode.drawmode == csiDrawModes.CSI_DM_SCHEMA) {	// disegno schema
+                if (drawObject.isSubClassOf("selbeZa.csiImpianto")) {
                     // calcolo il piano di posizionamento in base alla Z dell'oggetto
-                    zenlelixObject ogPiani = component.getObject(zenlelixConstants.object_OT_PIANO);
+                    csiObject ogPiani = component.getObject(csiConstants.object_OT_PIANO);
                     if (ogPiani != null) {
-                        zenlelixObject piano = ogPiani.selectObject("Z", Y);
+                        csiObject piano = ogPiani.selectObject("Z", Y);
                         if (piano != null) {
                             Piano = piano.getVarS("Nome");
                         }
                     }
-                } else if (drawObject.zenlelixType() == zenlelixConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
+                } else if (drawObject.csiType() == csiConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
             }
 
             return true;
@@ -133,9 +133,9 @@ namespace selbeZa {
         /// <summary>
         /// Multi-point placement always uses the area representation, whatever the geometry type.
         /// </summary>
-        public override Boolean setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index) {
-            zenlelixObjectLink link = new zenlelixObjectLink(mode.view.getZenlelixObject());
-            zenlelixObject obj = link.getZenlelixObject(component);
+        public override Boolean setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index) {
+            csiObjectLink link = new csiObjectLink(mode.view.getCsiObject());
+            csiObject obj = link.getCsiObject(component);
             if (obj != null) {
                 point3D pt = obj.getBasePoint();
                 // Shifts the caller's arrays in place to be relative to the viewed object's base
@@ -146,22 +146,22 @@ namespace selbeZa {
                 }
 
                 bool bResult = false;
-                bResult = zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+                bResult = csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
                 if (bResult) {
-                    zenlelixObject drawObject = component.getDrawObject(mode.view);
-                    if (mode.drawmode == zenlelixDrawModes.ZENLELIX_DM_PIANTA) {
-                        if (drawObject.zenlelixType() == zenlelixConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
-                    } else if (mode.drawmode == zenlelixDrawModes.ZENLELIX_DM_SCHEMA) {
-                        if (drawObject.isSubClassOf("selbeZa.zenlelixImpianto")) {
+                    csiObject drawObject = component.getDrawObject(mode.view);
+                    if (mode.drawmode == csiDrawModes.CSI_DM_PIANTA) {
+                        if (drawObject.csiType() == csiConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
+                    } else if (mode.drawmode == csiDrawModes.CSI_DM_SCHEMA) {
+                        if (drawObject.isSubClassOf("selbeZa.csiImpianto")) {
                             // calcolo il piano di posizionamento in base alla Z dell'oggetto
-                            zenlelixObject ogPiani = component.getObject(zenlelixConstants.object_OT_PIANO);
+                            csiObject ogPiani = component.getObject(csiConstants.object_OT_PIANO);
                             if (ogPiani != null) {
-                                zenlelixObject piano = ogPiani.selectObject("Z", Y[0]);
+                                csiObject piano = ogPiani.selectObject("Z", Y[0]);
                                 if (piano != null) {
                                     Piano = piano.getVarS("Nome");
                                 }
                             }
-                        } else if (drawObject.zenlelixType() == zenlelixConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
+                        } else if (drawObject.csiType() == csiConstants.object_OT_PIANO) Piano = drawObject.getVarS("Nome");
                     }
                     return bResult;
                 }

@@ -7,7 +7,7 @@ namespace selbeZa
     /// Energy performance certificate record. Each property is stored through getVar/setVar under a
     /// key equal to its own name, so renaming a property changes the stored key.
     /// </summary>
-    public class zenlelixDocAPE : zenlelixObject
+    public class csiDocAPE : csiObject
     {
         /// <summary>
         /// The two-digit prefixes make the property grid's alphabetical category order follow the
@@ -36,7 +36,7 @@ namespace selbeZa
         /// Passes index 0 and does not call init(), so nothing is copied from the thermal zone when
         /// the object is built this way.
         /// </summary>
-        public zenlelixDocAPE(zenlelixComponent component) : base(component, 0)
+        public csiDocAPE(csiComponent component) : base(component, 0)
         {
         }
 
@@ -44,7 +44,7 @@ namespace selbeZa
         /// Calls init(), which refreshes V, Sd, GG and Su from the first thermal zone whenever one
         /// exists.
         /// </summary>
-        public zenlelixDocAPE(zenlelixComponent component, int index) : base(component, index)
+        public csiDocAPE(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -76,7 +76,7 @@ namespace selbeZa
             return "docAPE";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 164;
         }
@@ -91,25 +91,25 @@ namespace selbeZa
         /// this order, inserting an empty code when another record already has an empty code
         /// reports "Codice già utilizzato", not "Codice non assegnato".
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Codice", Codice) > 0)
-                return zenlelixCheck.getFalse("Codice già utilizzato");
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Codice", Codice) > 0)
+                return csiCheck.getFalse("Codice già utilizzato");
 
             if (Codice.Equals(""))
-                return zenlelixCheck.getFalse("Codice non assegnato");
+                return csiCheck.getFalse("Codice non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
 
         }
 
         /// <summary>
         /// Only Codice is copied; every other field keeps the target's value. The cast throws
-        /// InvalidCastException if the source is not a zenlelixDocAPE.
+        /// InvalidCastException if the source is not a csiDocAPE.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixDocAPE obj = (zenlelixDocAPE)zenlelixObj;
+            csiDocAPE obj = (csiDocAPE)csiObj;
 
             this.Codice = obj.Codice;
         }
@@ -126,18 +126,18 @@ namespace selbeZa
         /// Always reads the first building record (type 408, index 1); other buildings are ignored.
         /// Callers test for null.
         /// </summary>
-        public zenlelixEdificio getEdificio()
+        public csiEdificio getEdificio()
         {
-            return (zenlelixEdificio)this.component.getObject(408, 1);
+            return (csiEdificio)this.component.getObject(408, 1);
         }
 
         /// <summary>
         /// Always reads the first thermal zone (type 508, index 1). With several zones, only the
         /// first one feeds the certificate.
         /// </summary>
-        public zenlelixZonaTermica getZonaTermica()
+        public csiZonaTermica getZonaTermica()
         {
-            return (zenlelixZonaTermica)this.component.getObject(508, 1);
+            return (csiZonaTermica)this.component.getObject(508, 1);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace selbeZa
         /// </summary>
         public void getDataEdificio()
         {
-            zenlelixEdificio edificio = getEdificio();
+            csiEdificio edificio = getEdificio();
 
             if (!object.Equals(edificio, null))
             {
@@ -159,7 +159,7 @@ namespace selbeZa
         /// </summary>
         public void getDataZonaTermica()
         {
-            zenlelixZonaTermica zonaTermica = getZonaTermica();
+            csiZonaTermica zonaTermica = getZonaTermica();
 
             if (!object.Equals(zonaTermica, null))
             {
@@ -186,7 +186,7 @@ namespace selbeZa
             }
         }
 
-        [System.ComponentModel.Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [System.ComponentModel.Description("Data")]
         [System.ComponentModel.Category(catInformazioniGenerali)]
         public DateTime Data
@@ -639,7 +639,7 @@ namespace selbeZa
         {
             if (varname.Equals("ProgettistaArchitettonico") || varname.Equals("ProgettistaImpianti") || varname.Equals("Proprietario") || varname.Equals("Costruttore") || varname.Equals("DL") || varname.Equals("Certificatore"))
             {
-                zenlelixAnagrafica anagrafica = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(this.component, (object)this, "Seleziona da lista anagrafica", 100, "",true);
+                csiAnagrafica anagrafica = (csiAnagrafica)csiActionCommand.SelectByListEditor(this.component, (object)this, "Seleziona da lista anagrafica", 100, "",true);
 
                 if (!object.Equals(anagrafica, null))
                     return anagrafica.Nominativo;

@@ -1,17 +1,17 @@
 namespace selbeZa
 {
-    public class zenlelixDrawMode
+    public class csiDrawMode
     {
         /// <summary>
         /// Fields stay at their defaults here, so bReference is false and viewmodeName is null,
         /// unlike in the other constructors.
         /// </summary>
-        public zenlelixDrawMode() {}
+        public csiDrawMode() {}
         /// <summary>
         /// Each longer overload adds one argument. Omitted ones get 0, null or false, and
         /// bReference is always set true.
         /// </summary>
-        public zenlelixDrawMode(IEdsDrawView view, int drawmode,
+        public csiDrawMode(IEdsDrawView view, int drawmode,
             bool bShowChildreen, bool bShowContainer)
         {
             this.view = view;
@@ -29,7 +29,7 @@ namespace selbeZa
             bReference = true;
         }
 
-        public zenlelixDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,
+        public csiDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,
         bool bShowContainer, int viewmode, string viewmodeName)
         {
             this.view = view;
@@ -47,7 +47,7 @@ namespace selbeZa
             bReference = true;
         }
 
-        public zenlelixDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,bool bShowContainer, int viewmode,string viewmodeName, object viewObjectOptions)
+        public csiDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,bool bShowContainer, int viewmode,string viewmodeName, object viewObjectOptions)
         {
             this.view = view;
             this.drawmode = drawmode;
@@ -64,7 +64,7 @@ namespace selbeZa
             bReference = true;
         }
 
-        public zenlelixDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,bool bShowContainer, int viewmode,string viewmodeName, object viewObjectOptions, int qualitymode)
+        public csiDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,bool bShowContainer, int viewmode,string viewmodeName, object viewObjectOptions, int qualitymode)
         {
             this.view = view;
             this.drawmode = drawmode;
@@ -81,7 +81,7 @@ namespace selbeZa
             bReference = true;
         }
 
-        public zenlelixDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,bool bShowContainer, int viewmode,string viewmodeName, object viewObjectOptions, int qualitymode, bool bOnlyModified)
+        public csiDrawMode(IEdsDrawView view, int drawmode, bool bShowChildreen,bool bShowContainer, int viewmode,string viewmodeName, object viewObjectOptions, int qualitymode, bool bOnlyModified)
         {
             this.view = view;
             this.drawmode = drawmode;
@@ -105,7 +105,7 @@ namespace selbeZa
         public bool bShowChildreen;
         public bool bShowContainer;
         public object viewObjectOptions;
-        public zenlelixRifInfo rif;
+        public csiRifInfo rif;
         /// <summary>
         /// tags and tooltip start as empty text, not null, whichever constructor runs.
         /// </summary>
@@ -113,7 +113,7 @@ namespace selbeZa
         public int qualitymode;
         public bool bOnlyModified;
         public int curLayOut;
-        public zenlelixObject parent;
+        public csiObject parent;
         public bool bReference;
         public string EsportaLayer = "Standard";
         public string tooltip = "";
@@ -135,13 +135,13 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Two modes match when their views give the same zenlelix object and drawmode and viewmode
+        /// Two modes match when their views give the same csi object and drawmode and viewmode
         /// agree; other fields are ignored. Both views must be non-null. This does not override
         /// object.Equals, so Equals(object) and GetHashCode are unaffected.
         /// </summary>
-        public bool Equals(zenlelixDrawMode m)
+        public bool Equals(csiDrawMode m)
         {
-            return (view.getZenlelixObject() == m.view.getZenlelixObject() && drawmode == m.drawmode && viewmode == m.viewmode);
+            return (view.getCsiObject() == m.view.getCsiObject() && drawmode == m.drawmode && viewmode == m.viewmode);
         }
 
         /// <summary>

@@ -7,9 +7,9 @@ using Newtonsoft.Json.Linq;
 
 namespace selbeZa
 {
-    #region zenlelixActivityCost
+    #region csiActivityCost
 
-    public class zenlelixActivityCost : zenlelixObject
+    public class csiActivityCost : csiObject
     {
         public const string catGenerale = "A) Generale";
         public const string catCostoFisso = "B) Costo fisso";
@@ -19,13 +19,13 @@ namespace selbeZa
 
         public static string _linkActivity = "";
 
-        public zenlelixActivityCost(zenlelixComponent component) : base(component, 0)
+        public csiActivityCost(csiComponent component) : base(component, 0)
         { }
 
-        public zenlelixActivityCost(zenlelixComponent component, int index) : base(component, index)
+        public csiActivityCost(csiComponent component, int index) : base(component, index)
         { init(); }
 
-        public zenlelixActivityCost(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiActivityCost(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -36,7 +36,7 @@ namespace selbeZa
             // The record first takes the values of the type's template object, and only after that
             // applies the pending link. If the order were swapped, copyFrom would overwrite Link
             // with the template's value.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
             // _linkActivity is static, so any value a caller has set applies to every cost record
             // created after it until it is cleared. An empty string means the template's link is
             // kept.
@@ -48,12 +48,12 @@ namespace selbeZa
             base.init();
         }
 
-        public static zenlelixActivityCost add(zenlelixComponent component, string link, string descrizione, double costo,
+        public static csiActivityCost add(csiComponent component, string link, string descrizione, double costo,
             double ore, int risorse, double tariffa, double qta, double prezzo)
         {
             // Slot 0 serves as the working instance. It gets a fresh data row and defaults before
             // any field is set, so setDefault cannot overwrite the values passed in.
-            zenlelixActivityCost item = (zenlelixActivityCost)component.getObject(396, 0);
+            csiActivityCost item = (csiActivityCost)component.getObject(396, 0);
             item.createDataRow();
             item.setDefault();
             item.Link = link;
@@ -86,15 +86,15 @@ namespace selbeZa
             return 118;
         }      
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 396;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixActivityCost a = (zenlelixActivityCost)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiActivityCost a = (csiActivityCost)csiObj;
             Descrizione = a.Descrizione;
             Costo = a.Costo;
             Ore = a.Ore;
@@ -104,9 +104,9 @@ namespace selbeZa
             Link = a.Link;
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {            
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override bool recalc(String name)
@@ -129,12 +129,12 @@ namespace selbeZa
         }
 
 
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
-            Dictionary<String, zenlelixActionCommand> dictActionCommand = base.getCommands();
-            zenlelixActionCommand cmd = null;
+            Dictionary<String, csiActionCommand> dictActionCommand = base.getCommands();
+            csiActionCommand cmd = null;
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             // Each command number is the dictionary size plus one, so numbers follow the insertion
             // order after the base commands. Adding a title that already exists throws.
             cmd.cmd = dictActionCommand.Count + 1;
@@ -146,7 +146,7 @@ namespace selbeZa
             cmd.bDataListView = true;
             dictActionCommand.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = dictActionCommand.Count + 1;
             cmd.bSend2obj = true;
             cmd.ot_type = 162;
@@ -156,7 +156,7 @@ namespace selbeZa
             cmd.bDataListView = true;
             dictActionCommand.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = dictActionCommand.Count + 1;
             cmd.bSend2obj = true;
             cmd.ot_type = 162;
@@ -175,7 +175,7 @@ namespace selbeZa
             String cmd = component.getCommandKey(getCommands(), action);
             if (cmd.Equals("Addetti"))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                csiActionCommand ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
                 ac.ot_type = 162;
                 // Single quotes in the link name are doubled so that the name cannot break out of
@@ -185,7 +185,7 @@ namespace selbeZa
                 // The pending association type and target link are set before switching views, so
                 // that records added from the list are tagged with this item. The same holds for
                 // the branches that follow.
-                zenlelixAssociazione.set("",
+                csiAssociazione.set("",
                     "AddettoInLavorazione",
                     getLinkName(),
                     363);
@@ -194,12 +194,12 @@ namespace selbeZa
             }
             else if (cmd.Equals("Materiali"))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                csiActionCommand ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
                 ac.ot_type = 162;                
                 ac.filter = "Tipo='MaterialeInLavorazione' AND Link2='" + getLinkName().Replace("'", "''") + "'";
                 ac.title = cmd;
-                zenlelixAssociazione.set("",
+                csiAssociazione.set("",
                     "MaterialeInLavorazione",
                     getLinkName(),
                     227);
@@ -208,12 +208,12 @@ namespace selbeZa
             }
             else if (cmd.Equals("Attrezzature"))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                csiActionCommand ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
                 ac.ot_type = 162;
                 ac.filter = "Tipo='AttrezzaturaInLavorazione' AND Link2='" + getLinkName().Replace("'", "''") + "'";
                 ac.title = cmd;
-                zenlelixAssociazione.set("",
+                csiAssociazione.set("",
                     "AttrezzaturaInLavorazione",
                     getLinkName(),
                     318);
@@ -297,17 +297,17 @@ namespace selbeZa
 
     #endregion
 
-    #region zenlelixConsulenza
+    #region csiConsulenza
 
-    public class zenlelixConsulenza : zenlelixProcess, IBill
+    public class csiConsulenza : csiProcess, IBill
     {
-        public zenlelixConsulenza(zenlelixComponent component) : base(component, 0)
+        public csiConsulenza(csiComponent component) : base(component, 0)
         { }
 
-        public zenlelixConsulenza(zenlelixComponent component, int index) : base(component, index)
+        public csiConsulenza(csiComponent component, int index) : base(component, index)
         { init(); }
 
-        public zenlelixConsulenza(zenlelixComponent component, int index, bool bInit)
+        public csiConsulenza(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -316,7 +316,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Codice = component.getNextName(zenlelixType(), "Codice", "C");            
+            Codice = component.getNextName(csiType(), "Codice", "C");            
         }
 
         public override void init()
@@ -335,7 +335,7 @@ namespace selbeZa
             return "Consulenze";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 343;
         }
@@ -344,7 +344,7 @@ namespace selbeZa
         {
             if (varname.Equals("Comune"))
             {
-                zenlelixComune comune = (zenlelixComune)zenlelixActionCommand.SelectByListEditor(
+                csiComune comune = (csiComune)csiActionCommand.SelectByListEditor(
                     component,
                     this,
                     "Seleziona da lista",
@@ -358,7 +358,7 @@ namespace selbeZa
             else
                 if (varname.Equals("Responsabile"))
                 {
-                    zenlelixAddetto responsabile = (zenlelixAddetto)zenlelixActionCommand.SelectByListEditor(
+                    csiAddetto responsabile = (csiAddetto)csiActionCommand.SelectByListEditor(
                         component,
                         this,
                         "Seleziona da lista",
@@ -373,7 +373,7 @@ namespace selbeZa
                 }
                 else if (varname.Equals("Cliente"))
                 {
-                    zenlelixCliente cliente = (zenlelixCliente)zenlelixActionCommand.SelectByListEditor(
+                    csiCliente cliente = (csiCliente)csiActionCommand.SelectByListEditor(
                         component,
                         this,
                         "Seleziona da lista",
@@ -436,10 +436,10 @@ namespace selbeZa
         public int getNumAddetti()
         {
             int n = 0;
-            zenlelixObject[] tasks = component.getObjects(310, "Link", getLink());
+            csiObject[] tasks = component.getObjects(310, "Link", getLink());
             if (!Object.Equals(tasks, null))
             {
-                foreach (zenlelixLavorazione task in tasks)
+                foreach (csiLavorazione task in tasks)
                     n += task.getNumAddetti();
             }
             return n;
@@ -547,7 +547,7 @@ namespace selbeZa
 
         #region List view
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -569,9 +569,9 @@ namespace selbeZa
 
             if (cmd.Equals("Attività"))
             {
-                zenlelixActivity._linkProcess = getLink();
+                csiActivity._linkProcess = getLink();
 
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                csiActionCommand ac = new csiActionCommand(component, this);
                 ac.cmd = 54;
                 ac.ot_type = 310;
                 ac.title = "Attività";
@@ -589,17 +589,17 @@ namespace selbeZa
 
     #endregion
 
-    #region zenlelixCostruzione
+    #region csiCostruzione
 
-    public class zenlelixCostruzione : zenlelixProcess, IBill
+    public class csiCostruzione : csiProcess, IBill
     {
-        public zenlelixCostruzione(zenlelixComponent component) : base(component, 0)
+        public csiCostruzione(csiComponent component) : base(component, 0)
         { }
 
-        public zenlelixCostruzione(zenlelixComponent component, int index) : base(component, index)
+        public csiCostruzione(csiComponent component, int index) : base(component, index)
         { init(); }
 
-        public zenlelixCostruzione(zenlelixComponent component, int index, bool bInit)
+        public csiCostruzione(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -608,7 +608,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Codice = component.getNextName(zenlelixType(), "Codice", "C");            
+            Codice = component.getNextName(csiType(), "Codice", "C");            
         }
 
         public override void init()
@@ -627,7 +627,7 @@ namespace selbeZa
             return "Costruzioni";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 389;
         }
@@ -638,7 +638,7 @@ namespace selbeZa
         {
             if (varname.Equals("Comune"))
             {
-                zenlelixComune comune = (zenlelixComune)zenlelixActionCommand.SelectByListEditor(
+                csiComune comune = (csiComune)csiActionCommand.SelectByListEditor(
                     component,
                     this,
                     "Seleziona da lista",
@@ -654,7 +654,7 @@ namespace selbeZa
             else
                 if (varname.Equals("Responsabile"))
                 {
-                    zenlelixAddetto responsabile = (zenlelixAddetto)zenlelixActionCommand.SelectByListEditor(
+                    csiAddetto responsabile = (csiAddetto)csiActionCommand.SelectByListEditor(
                         component,
                         this,
                         "Seleziona da lista",
@@ -667,7 +667,7 @@ namespace selbeZa
                 }
                 else if (varname.Equals("Cliente"))
                 {
-                    zenlelixCliente cliente = (zenlelixCliente)zenlelixActionCommand.SelectByListEditor(
+                    csiCliente cliente = (csiCliente)csiActionCommand.SelectByListEditor(
                         component,
                         this,
                         "Seleziona da lista",
@@ -702,15 +702,15 @@ namespace selbeZa
             return hp.ToArray();
         }
 
-        public override void setPrintObjectOption(int mode, zenlelixPrintDocument print)
+        public override void setPrintObjectOption(int mode, csiPrintDocument print)
         {
             print.addFilter(310, "Link='" + getLink().Replace("'", "''") + "'");
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCostruzione costru = (zenlelixCostruzione)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiCostruzione costru = (csiCostruzione)csiObj;
             Comune = costru.Comune;
             Indirizzo = costru.Indirizzo;
             Cliente = costru.Cliente;
@@ -719,19 +719,19 @@ namespace selbeZa
             Note = costru.Note;            
             // When the source job has linked activities, the user is asked whether to copy them
             // too. Each copy gets a new code and is then re-linked to this job.
-            zenlelixObject[] attivita = component.getObjects(310,
+            csiObject[] attivita = component.getObjects(310,
                 "Link",
                 costru.getLink());
             if (attivita != null && attivita.Length != 0)
             {
-                if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Copiare anche le lavorazioni(" + attivita.Length.ToString() + ")?"))
+                if (csiActionCommand.ShowQueryYesNo(component, this, "Copiare anche le lavorazioni(" + attivita.Length.ToString() + ")?"))
                 {
-                    foreach (zenlelixObject o in attivita)
+                    foreach (csiObject o in attivita)
                     {
-                        // This cast gives null when an item is not a zenlelixLavorazione, and
+                        // This cast gives null when an item is not a csiLavorazione, and
                         // reading a.Titolo would then throw.
-                        zenlelixLavorazione a = o as zenlelixLavorazione;
-                        zenlelixLavorazione att = (zenlelixLavorazione)zenlelixLavorazione.add(
+                        csiLavorazione a = o as csiLavorazione;
+                        csiLavorazione att = (csiLavorazione)csiLavorazione.add(
                             component,
                             component.getNextName(310, ""),
                             a.Titolo,
@@ -813,10 +813,10 @@ namespace selbeZa
         public int getNumAddetti()
         {
             int n = 0;
-            zenlelixObject[] tasks = component.getObjects(310, "Link", getLink());
+            csiObject[] tasks = component.getObjects(310, "Link", getLink());
             if (!Object.Equals(tasks, null))
             {
-                foreach (zenlelixLavorazione task in tasks)
+                foreach (csiLavorazione task in tasks)
                     n += task.getNumAddetti();
             }
             return n;
@@ -963,12 +963,12 @@ namespace selbeZa
 
         #region Action Command
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> dictActionCommand = base.getCommands();
-            zenlelixActionCommand cmd = null;
+            Dictionary<string, csiActionCommand> dictActionCommand = base.getCommands();
+            csiActionCommand cmd = null;
             
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = dictActionCommand.Count + 1;
             cmd.bSend2obj = true;
             cmd.ot_type = 359;
@@ -989,9 +989,9 @@ namespace selbeZa
 
             if (cmd.Equals("Attività"))
             {
-                zenlelixActivity._linkProcess = getLink();
+                csiActivity._linkProcess = getLink();
 
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                csiActionCommand ac = new csiActionCommand(component, this);
                 ac.cmd = 54;
                 ac.ot_type = 310;
                 // The static _linkProcess is set so that activities created from the list link to
@@ -1008,8 +1008,8 @@ namespace selbeZa
             {
                 // The type for the schedule is set statically before the shared schedule object in
                 // slot 1 is fetched. That object is then pointed at this job's link.
-                zenlelixCronoprogramma.ot_type = 310;
-                zenlelixCronoprogramma cronoprogramma = (zenlelixCronoprogramma)component.getObject(
+                csiCronoprogramma.ot_type = 310;
+                csiCronoprogramma cronoprogramma = (csiCronoprogramma)component.getObject(
                     359,
                     1);
                 // When the schedule object cannot be obtained, the action is still reported as
@@ -1017,7 +1017,7 @@ namespace selbeZa
                 if (cronoprogramma != null)
                 {
                     cronoprogramma.Link = getLink();
-                    zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                    csiActionCommand ac = new csiActionCommand(component, this);
                     ac.cmd = 6;
                     ac.ot_type = 359;
                     ac.objID = 1;
@@ -1033,7 +1033,7 @@ namespace selbeZa
 
         #region list view
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -1050,17 +1050,17 @@ namespace selbeZa
 
     #endregion
 
-    #region zenlelixLavorazione
+    #region csiLavorazione
 
-    public class zenlelixLavorazione : zenlelixActivity
+    public class csiLavorazione : csiActivity
     {
-        public zenlelixLavorazione(zenlelixComponent component) : base(component, 0)
+        public csiLavorazione(csiComponent component) : base(component, 0)
         { }
 
-        public zenlelixLavorazione(zenlelixComponent component, int index) : base(component, index)
+        public csiLavorazione(csiComponent component, int index) : base(component, index)
         { init(); }
 
-        public zenlelixLavorazione(zenlelixComponent component, int index, bool bInit)
+        public csiLavorazione(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -1081,7 +1081,7 @@ namespace selbeZa
             return "Lavorazioni";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 310;
         }
@@ -1091,12 +1091,12 @@ namespace selbeZa
             return 1197;
         }
 
-        public static zenlelixWp add(zenlelixComponent component, String codice, String titolo, String descrizione,
+        public static csiWp add(csiComponent component, String codice, String titolo, String descrizione,
             DateTime DataIni, DateTime DataEnd, double costo)
         {
             // Slot 0 serves as the working instance. A new row and defaults come first, so the
             // values passed in are not overwritten by setDefault.
-            zenlelixLavorazione item = (zenlelixLavorazione)component.getObject(310, 0);
+            csiLavorazione item = (csiLavorazione)component.getObject(310, 0);
             item.createDataRow();
             item.setDefault();
             item.Codice = codice;
@@ -1159,7 +1159,7 @@ namespace selbeZa
 
         #region list view
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {

@@ -7,15 +7,15 @@ namespace selbeZa
   /// <summary>
   /// Element drawn as a point, line, multiline or area, chosen per view from getGeometryType.
   /// </summary>
-  public class zenlelixElement : zenlelixProduct
+  public class csiElement : csiProduct
   {
     //INIT:-------------------------------------------------------------------------------------
-    public zenlelixElement(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixElement(zenlelixComponent component, int index) : base(component, index) { }
+    public csiElement(csiComponent component) : base(component, 0) { }
+    public csiElement(csiComponent component, int index) : base(component, index) { }
     /// <summary>
     /// init runs only when bInit is true. The other constructors leave init to the caller.
     /// </summary>
-    public zenlelixElement(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiElement(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }
@@ -29,13 +29,13 @@ namespace selbeZa
     }
     //-------------------------------------------------------------------------------------    
     //MOUSE ACTION:-------------------------------------------------------------------------------------
-    public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+    public override void moveLocation(csiDrawMode mode, double dx, double dy)
     {
       // In schematic mode a move always goes through the point representation, whatever the
       // geometry type.
-      if (mode.drawmode == zenlelixRootObject.KLT_DRAWMODE.SCHEMA)
+      if (mode.drawmode == csiRootObject.KLT_DRAWMODE.SCHEMA)
       {
-        zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+        csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
       }
       else
       {
@@ -44,34 +44,34 @@ namespace selbeZa
     }
     //-------------------------------------------------------------------------------------    
     //GRAPHIC BUILD -------------------------------------------------------------------------
-    public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+    public override bool newGraphObject(csiObject.csiNewObjectRequest req)
     {
       // Plan geometry is the default. Only view draw mode 4 switches to schematic geometry.
       string gmode = "pianta";
       if ((req.view as IEdsCADView).getDrawMode() == 4)
         gmode = "schema";
       if ((getGeometryType(gmode)).Equals("puntuale"))
-        return zenlelixRappresentazionePunto.newGraphObject(this, req);
+        return csiRappresentazionePunto.newGraphObject(this, req);
       if ((getGeometryType(gmode).Equals("lineare")))
       {
         if (this.isMultiline() == true)
-          return zenlelixRappresentazioneMultiLinea.newGraphObject(this, req);
+          return csiRappresentazioneMultiLinea.newGraphObject(this, req);
         else
-          return zenlelixRappresentazioneLinea.newGraphObject(this, req);
+          return csiRappresentazioneLinea.newGraphObject(this, req);
       }
       if ((getGeometryType(gmode).Equals("areale")))
-        return zenlelixRappresentazioneArea.newGraphObject(this, req);
+        return csiRappresentazioneArea.newGraphObject(this, req);
       // For an unrecognised geometry type no object is created.
       return false;
     }
 
     //new move
-    public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+    public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
     {
       // Points become relative to the base point of the object linked to this component. Only X
       // and Y are shifted, in place, so the caller sees the changed arrays.
-      zenlelixObjectLink rifl = new zenlelixObjectLink(mode.view.getZenlelixObject());
-      zenlelixObject obbase = rifl.getZenlelixObject(this.component);
+      csiObjectLink rifl = new csiObjectLink(mode.view.getCsiObject());
+      csiObject obbase = rifl.getCsiObject(this.component);
       // With no linked object nothing is changed or placed.
       if (obbase != null)
       {
@@ -83,13 +83,13 @@ namespace selbeZa
         }
         // Only area and linear geometries are placed here, and linear always uses the multiline
         // representation.
-        if (getGeometryType(zenlelixObject.getGraphType(mode.drawmode)).Equals("areale"))
+        if (getGeometryType(csiObject.getGraphType(mode.drawmode)).Equals("areale"))
         {
-          zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+          csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
         }
-        else if (getGeometryType(zenlelixObject.getGraphType(mode.drawmode)).Equals("lineare"))
+        else if (getGeometryType(csiObject.getGraphType(mode.drawmode)).Equals("lineare"))
         {
-          zenlelixRappresentazioneMultiLinea.setLocation(this, mode, X, Y, Z, false);
+          csiRappresentazioneMultiLinea.setLocation(this, mode, X, Y, Z, false);
         }
       }
       // Returns false on every path.
@@ -97,9 +97,9 @@ namespace selbeZa
     }
 
     //new move
-    public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+    public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
     {
-      selbeZa.zenlelixObject drawob = this.component.getDrawObject(mode.view);
+      selbeZa.csiObject drawob = this.component.getDrawObject(mode.view);
       getRif(drawob);
       setX(mode.drawmode, X);
       setY(mode.drawmode, Y);
@@ -109,7 +109,7 @@ namespace selbeZa
     
     //-------------------------------------------------------------------------------------          
     //check actions
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
       // Only command 1 in mode 0 gets its columns set. Other commands pass through unchanged.
       if ((ac.cmd == 1) && (ac.mode == 0))
@@ -118,25 +118,25 @@ namespace selbeZa
     }
 
     //get actions
-    public override Dictionary<string, zenlelixActionCommand> getCommands()
+    public override Dictionary<string, csiActionCommand> getCommands()
     {
-      Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+      Dictionary<string, csiActionCommand> commands = base.getCommands();
       // The base may return null, so start from an empty set.
       if (Object.Equals(commands, null))
       {
-        commands = new Dictionary<string, zenlelixActionCommand>();
+        commands = new Dictionary<string, csiActionCommand>();
 
       }
-      if (this.zenlelixType() == 210)
+      if (this.csiType() == 210)
       {
         // Dictionary.Remove is a no-op when the key is absent.
         commands.Remove("Tipologia");
       }
       if (this.canExploreData())
       {
-        zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+        csiActionCommand cmd = new csiActionCommand(component, this);
         cmd.cmd = 62;
-        cmd.ot_type = this.zenlelixType();
+        cmd.ot_type = this.csiType();
         cmd.title = "Esplora dati";
         cmd.icon = 320;
         cmd.bDataEditView = true;
@@ -145,7 +145,7 @@ namespace selbeZa
       }
       if (this.useTags() == true)
       {
-        zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+        csiActionCommand cmd = new csiActionCommand(component, this);
         // The id depends on how many commands precede it. For example, 3 base commands plus data
         // exploration gives Tags id 5.
         cmd.cmd = commands.Count + 1;
@@ -187,26 +187,26 @@ namespace selbeZa
     //-------------------------------------------------------------------------------------
     //shapes
     //get shape 2
-    public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+    public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
     {
       // Linear geometry always uses the multiline shape here, whatever isMultiline returns.
-      string gtype = getGeometryType(zenlelixObject.getGraphType(mode.drawmode));
+      string gtype = getGeometryType(csiObject.getGraphType(mode.drawmode));
       if (gtype.Equals("puntuale"))
-        return zenlelixRappresentazionePunto.getShape2D(this, mode, rif);
+        return csiRappresentazionePunto.getShape2D(this, mode, rif);
       if (gtype.Equals("lineare"))
-        return zenlelixRappresentazioneMultiLinea.getShape2D(this, mode, rif);
+        return csiRappresentazioneMultiLinea.getShape2D(this, mode, rif);
       if (gtype.Equals("areale"))
-        return zenlelixRappresentazioneArea.getShape2D(this, mode, rif);
+        return csiRappresentazioneArea.getShape2D(this, mode, rif);
       return null; 
     }
 
     //shape 3
-    public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+    public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
     {
       // Without a tipologia there is no 3D shape.
       if (Object.Equals(getTipologia(), null))
         return null;
-      zenlelixShape3D sh3 = new zenlelixShape3D();
+      csiShape3D sh3 = new csiShape3D();
       //------------- genera coordinate punti e centro
 
 
@@ -233,7 +233,7 @@ namespace selbeZa
       //------------- 
       sh3.setTooltip(this.getTooltip(mode));
       // The link lets the 3D view map the solid back to this element.
-      sh3.setLink(this.zenlelixType(), this.ID);
+      sh3.setLink(this.csiType(), this.ID);
       return sh3;
     }
 
@@ -241,37 +241,37 @@ namespace selbeZa
 
     //-------------------------------------------------------------------------------------    
     //draw
-    public override void draw(zenlelixDrawMode mode)
+    public override void draw(csiDrawMode mode)
     {
 
-      selbeZa.zenlelixObject drawob = this.component.getDrawObject(mode.view);
-      mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+      selbeZa.csiObject drawob = this.component.getDrawObject(mode.view);
+      mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
       // The previous layer is kept so it can be restored after drawing.
       string oldlayer = mode.view.changeLayer(getLayerName(mode));
-      zenlelixRifInfo rif = null;
-      if (mode.drawmode == zenlelixRootObject.KLT_DRAWMODE.PIANTA)
+      csiRifInfo rif = null;
+      if (mode.drawmode == csiRootObject.KLT_DRAWMODE.PIANTA)
       {
         // Coordinates are loaded only if none are cached.
         if (this.coords == null)
           this.coords = loadCoords(mode.drawmode);
         if (this.coords == null) return;
-        zenlelixShape2D sh = this.getShape2D(mode, rif);
+        csiShape2D sh = this.getShape2D(mode, rif);
         if (sh != null) sh.draw(mode.cadView());
       }
-      else if (mode.drawmode == zenlelixRootObject.KLT_DRAWMODE._3D)
+      else if (mode.drawmode == csiRootObject.KLT_DRAWMODE._3D)
       {
         if (this.coords == null)
           this.coords = loadCoords(mode.drawmode);
         if (this.coords == null) return;
         rif = this.getRif(drawob);
-        zenlelixShape3D sh = this.getShape3D(mode, rif);
+        csiShape3D sh = this.getShape3D(mode, rif);
         if (sh != null) sh.drawSolid(mode.cadView());
       }
-      else if (mode.drawmode == zenlelixRootObject.KLT_DRAWMODE.SCHEMA)
+      else if (mode.drawmode == csiRootObject.KLT_DRAWMODE.SCHEMA)
       {
         // Schematic drawing takes rif without a draw object and does not load coordinates.
         rif = this.getRif();
-        zenlelixShape2D sh = this.getShape2D(mode, rif);
+        csiShape2D sh = this.getShape2D(mode, rif);
         if (sh != null) sh.draw(mode.cadView());
       }
       mode.view.changeLayer(oldlayer);
@@ -282,16 +282,16 @@ namespace selbeZa
   /// <summary>
   /// Orders products by the variable varname, read as text ('S'), decimal ('D') or integer ('I').
   /// </summary>
-  public class zenlelixProductComparer : IComparer<zenlelixProduct>
+  public class csiProductComparer : IComparer<csiProduct>
   {
     public string varname;
     public char type;
-    public zenlelixProductComparer(string varname, char type)
+    public csiProductComparer(string varname, char type)
     {
       this.varname = varname;
       this.type = type;
     }
-    public int Compare(zenlelixProduct x, zenlelixProduct y)
+    public int Compare(csiProduct x, csiProduct y)
     {
       // String.CompareTo uses the current culture.
       if (type == 'S')

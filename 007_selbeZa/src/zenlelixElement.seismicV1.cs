@@ -3,7 +3,7 @@ using System.ComponentModel;
 using Newtonsoft.Json;
 using d2ActionLibrary;
 using edsLibraryYaLi;
-using zenlelixUtils;
+using csiUtils;
 
 namespace selbeZa
 {
@@ -11,7 +11,7 @@ namespace selbeZa
     /// Holds the ultimate-limit-state check of one timber floor section at abscissa x of span
     /// Tratto. Only fill writes values; the properties only read them back.
     /// </summary>
-    public class zenlelixSezioneVerificaSolaioLegnoSLU : zenlelixObject
+    public class csiSezioneVerificaSolaioLegnoSLU : csiObject
     {
         const string catPosizione = "B) Posizione";
         const string catSezione = "C) Sezione";
@@ -24,12 +24,12 @@ namespace selbeZa
         /// <summary>
         /// This constructor does not call init, unlike the indexed ones.
         /// </summary>
-        public zenlelixSezioneVerificaSolaioLegnoSLU(zenlelixComponent component) : base(component) { }
-        public zenlelixSezioneVerificaSolaioLegnoSLU(zenlelixComponent component, int index) : base(component, index)
+        public csiSezioneVerificaSolaioLegnoSLU(csiComponent component) : base(component) { }
+        public csiSezioneVerificaSolaioLegnoSLU(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixSezioneVerificaSolaioLegnoSLU(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiSezioneVerificaSolaioLegnoSLU(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -49,7 +49,7 @@ namespace selbeZa
         {
             return "SezioniVerificaSolaiLegnoSLU";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 636;
         }
@@ -57,11 +57,11 @@ namespace selbeZa
         {
             return 1103;
         }
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return 579;
         }
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "Sezione", "Nome" };
         }
@@ -70,15 +70,15 @@ namespace selbeZa
         /// Finds the parent section by the name in Sezione. If no section has that name, it falls
         /// back to the current object of type 579, so it returns null only when both lookups fail.
         /// </summary>
-        public zenlelixSezioneSolaioLegno getSezione()
+        public csiSezioneSolaioLegno getSezione()
         {
-            zenlelixSezioneSolaioLegno res = (zenlelixSezioneSolaioLegno)component.getObject(579, "Nome", Sezione);
+            csiSezioneSolaioLegno res = (csiSezioneSolaioLegno)component.getObject(579, "Nome", Sezione);
             if (!Object.Equals(res, null)) return res;
-            return (zenlelixSezioneSolaioLegno)component.getCurrentObject2(579);
+            return (csiSezioneSolaioLegno)component.getCurrentObject2(579);
         }
-        public zenlelixProgettoSolaioLegno getProgetto()
+        public csiProgettoSolaioLegno getProgetto()
         {
-            return (zenlelixProgettoSolaioLegno)component.getObject(3207, 1);
+            return (csiProgettoSolaioLegno)component.getObject(3207, 1);
         }
         /// <summary>
         /// Computes and stores the check for span t at abscissa x. Nothing is written unless the
@@ -87,11 +87,11 @@ namespace selbeZa
         /// </summary>
         public void fill(SolaioInLegno solaio, int t, double x)
         {
-            zenlelixSezioneSolaioLegno sezione = getSezione();
+            csiSezioneSolaioLegno sezione = getSezione();
 
             verStruct r = solaio.getVerificaSLU(t, x);
 
-            zenlelixProgettoSolaioLegno progetto = getProgetto();
+            csiProgettoSolaioLegno progetto = getProgetto();
 
             if (r != null && sezione != null && progetto != null)
             {
@@ -141,7 +141,7 @@ namespace selbeZa
         #region INPUT OUTPUT
         /// <summary>
         /// Hidden key to the parent section. It matches the "Sezione"/"Nome" pair returned by
-        /// zenlelixParentRelation.
+        /// csiParentRelation.
         /// </summary>
         [Browsable(false), Description("Sezione"), PositionAttribute(1, -1), TypeConverter(typeof(objStringConverter)), RefKeyAttribute(2, "Sezione.Nome")]
         public string Sezione
@@ -222,15 +222,15 @@ namespace selbeZa
         /// Drawmode 0 marks x as stored, drawmode 2 marks x*100 and only when children are shown,
         /// and drawmode 1 draws nothing. The previous layer is restored in every case.
         /// </summary>
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             IEdsCADView v = component.getDrawObject(mode.view);
 
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             string old_layer = mode.view.changeLayer(getLayerName(mode));
             if (mode.drawmode == 0)
             {
-                mode.view.setLink(zenlelixType(), ID);
+                mode.view.setLink(csiType(), ID);
                 mode.view.setTooltip("X=" + this.x.ToString("0.##"));
                 mode.cadView().addCircle(this.x, 0, 1);
             }
@@ -241,7 +241,7 @@ namespace selbeZa
             {
                 if (mode.bShowChildreen)
                 {
-                    mode.view.setLink(zenlelixType(), ID);
+                    mode.view.setLink(csiType(), ID);
                     mode.view.setTooltip("X=" + ExtStrings.ToString(this.x, 2) + " M=" + ExtStrings.ToString(M, 2) + " T=" + ExtStrings.ToString(T, 2));
                     mode.cadView().addCircle(this.x * 100, 0, 1);
                 }

@@ -7,13 +7,13 @@ namespace selbeZa
     /// <summary>
     /// Elemento del cartiglio
     /// </summary>
-    public class zenlelixElementoCartiglio : zenlelixObject
+    public class csiElementoCartiglio : csiObject
     {
         /// <summary>
         /// Builds the row at index 0 without calling init, so the type list is not chosen from the
         /// file extension.
         /// </summary>
-        public zenlelixElementoCartiglio(zenlelixComponent component) : base(component, 0)
+        public csiElementoCartiglio(csiComponent component) : base(component, 0)
         {
         }
 
@@ -21,7 +21,7 @@ namespace selbeZa
         /// Always runs init, so the static type list is reset from the extension of the current
         /// file.
         /// </summary>
-        public zenlelixElementoCartiglio(zenlelixComponent component, int index) : base(component, index)
+        public csiElementoCartiglio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -29,7 +29,7 @@ namespace selbeZa
         /// <summary>
         /// When bInit is false, _ListofTipo keeps whatever list an earlier instance selected.
         /// </summary>
-        public zenlelixElementoCartiglio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiElementoCartiglio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -82,19 +82,19 @@ namespace selbeZa
             return "ElementiCartiglio";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixOType.ElementiCartiglio;
+            return (int)csiOType.ElementiCartiglio;
         }
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcon.cAdd;
+            return (int)csiIcon.cAdd;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override bool isLogicPos()
@@ -102,13 +102,13 @@ namespace selbeZa
             return true;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            // Throws InvalidCastException if the source is not a zenlelixElementoCartiglio. Prog
+            // Throws InvalidCastException if the source is not a csiElementoCartiglio. Prog
             // and Tolleranza are not copied.
-            zenlelixElementoCartiglio o = (zenlelixElementoCartiglio)zenlelixObj;
+            csiElementoCartiglio o = (csiElementoCartiglio)csiObj;
 
             Tipo = o.Tipo;
             Descrizione = o.Descrizione;
@@ -137,7 +137,7 @@ namespace selbeZa
         /// Restituisce il colore della riga
         /// </summary>
         /// <returns></returns>
-        public zenlelixColor getColor()
+        public csiColor getColor()
         { return Colore; }
 
         /// <summary>
@@ -232,12 +232,12 @@ namespace selbeZa
         /// <summary>
         /// Never returns null, so callers can add to the result without a check.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
 
             if (object.Equals(commands, null))
-                commands = new Dictionary<string, zenlelixActionCommand>();
+                commands = new Dictionary<string, csiActionCommand>();
             return commands;
         }
         /// <summary>
@@ -245,7 +245,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="ac"></param>
         /// <returns></returns>
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Turns the title set by ExecuteAction into a filter on the Superiore column.
             // "Complessivo" contains neither word, so that list stays unfiltered.
@@ -265,14 +265,14 @@ namespace selbeZa
 
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            zenlelixActionCommand ac = null;
+            csiActionCommand ac = null;
             // Actions 1-3 open the same read-only list of title-block rows and differ only in the
             // title, which checkActionCommand turns into a filter.
             if (action == 1)
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.title = "Superiore";
                 ac.bRO = true;
                 component.switchCommand(ac);
@@ -280,9 +280,9 @@ namespace selbeZa
             }
             else if (action == 2)
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.title = "Inferiore";
                 ac.bRO = true;
                 component.switchCommand(ac);
@@ -290,9 +290,9 @@ namespace selbeZa
             }
             else if (action == 3)
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.title = "Complessivo";
                 ac.bRO = true;
                 component.switchCommand(ac);
@@ -305,8 +305,8 @@ namespace selbeZa
             //Duplica
             else if (action == 5)
             {
-                int index = component.getCurrentObject(zenlelixType());
-                zenlelixElementoCartiglio o = (zenlelixElementoCartiglio)component.getObject(zenlelixType(), index);
+                int index = component.getCurrentObject(csiType());
+                csiElementoCartiglio o = (csiElementoCartiglio)component.getObject(csiType(), index);
                 return true;
             }
             else if (action == 99)
@@ -351,8 +351,8 @@ namespace selbeZa
             // The table is written on its own, but its XML root element takes the DataSet name.
             // The name is therefore swapped to "CartiglioDataSet" so exported files share one
             // root, then restored so the document's own DataSet is unchanged.
-            DataSet ds = component.getDataSet(zenlelixType());
-            DataTable dt = component.getDataTable(zenlelixType());
+            DataSet ds = component.getDataSet(csiType());
+            DataTable dt = component.getDataTable(csiType());
             if (!object.Equals(dt, null))
             {
                 string dsName = ds.DataSetName;
@@ -366,7 +366,7 @@ namespace selbeZa
 
         /// <summary>
         /// Indica se l'oggetto ha dei dati da caricare da file esterno
-        /// I file devono essere importabili tramite il zenlelixObject
+        /// I file devono essere importabili tramite il csiObject
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
@@ -392,8 +392,8 @@ namespace selbeZa
         {
             // Clear first so the imported rows replace the current title block instead of being
             // appended to it.
-            DataSet ds = component.getDataSet(zenlelixType());
-            DataTable dt = component.getDataTable(zenlelixType());
+            DataSet ds = component.getDataSet(csiType());
+            DataTable dt = component.getDataTable(csiType());
             if (!object.Equals(dt, null))
             {
                 dt.Clear();
@@ -468,7 +468,7 @@ namespace selbeZa
         /// </summary>
         private void onChangeLine()
         {
-            component.RegenViews((int)zenlelixOType.differenze);
+            component.RegenViews((int)csiOType.differenze);
         }
 
         [System.ComponentModel.Description("Tipo di elemento del cartiglio")]
@@ -595,19 +595,19 @@ namespace selbeZa
         [System.ComponentModel.Editor(typeof(edsColorEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [System.ComponentModel.DisplayName("Colore")]
         [System.ComponentModel.Category("A) Generale")]
-        [System.ComponentModel.DefaultValue(typeof(zenlelixColor), "0 0 0")]
+        [System.ComponentModel.DefaultValue(typeof(csiColor), "0 0 0")]
         [System.ComponentModel.Description("Colore")]
-        public zenlelixColor Colore
+        public csiColor Colore
         {
             get
             {
                 string s = getVarS("Colore");
                 if (s.Equals("Nero") || s.Equals("Rosso"))
                 {
-                    zenlelixColor co = new zenlelixColor(255, 0, 0);
+                    csiColor co = new csiColor(255, 0, 0);
                     s = co.ToString();
                 }
-                return new zenlelixColor(s);
+                return new csiColor(s);
             }
             set
             {
@@ -642,7 +642,7 @@ namespace selbeZa
             get
             {
                 // An unset value reads as the first line style in the component's list.
-                return getCheckString("TipoLinea", zenlelixComponent._ListofTipoLinea[0]);
+                return getCheckString("TipoLinea", csiComponent._ListofTipoLinea[0]);
             }
             set
             {
@@ -674,9 +674,9 @@ namespace selbeZa
                 if (context.PropertyDescriptor.Name.Equals("Tipo"))
                     return new System.ComponentModel.TypeConverter.StandardValuesCollection(_ListofTipo);
                 else if (context.PropertyDescriptor.Name.Equals("Colore"))
-                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(zenlelixComponent._ListofColore);
+                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(csiComponent._ListofColore);
                 else if (context.PropertyDescriptor.Name.Equals("TipoLinea"))
-                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(zenlelixComponent._ListofTipoLinea);
+                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(csiComponent._ListofTipoLinea);
                 return null;
             }
         }

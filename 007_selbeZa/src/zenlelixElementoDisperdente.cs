@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixElementoDisperdente : zenlelixObject
+    public class csiElementoDisperdente : csiObject
     {
         // Tabelle di valori
         public static string[] _ListofComponente = new string[] { "Verticale opaco", "Orizzontale opaco", "Trasparente" };
@@ -76,15 +76,15 @@ namespace selbeZa
         public double SxU
         {
             // Superficie times U, for example 10 m² × 0.3 = 3. Elements of type 509 supply the
-            // "SxU" totals read by zenlelixZonaTermica.calcHT.
+            // "SxU" totals read by csiZonaTermica.calcHT.
             get { return setVarD("SxU", (Superficie*U)); }
         }
         
-        public zenlelixElementoDisperdente(zenlelixComponent component) : base(component, 0) { }
+        public csiElementoDisperdente(csiComponent component) : base(component, 0) { }
 
-        public zenlelixElementoDisperdente(zenlelixComponent component, int index) : base(component, index) { }
+        public csiElementoDisperdente(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixElementoDisperdente(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiElementoDisperdente(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -102,9 +102,9 @@ namespace selbeZa
             return "ElementoDisperdente";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            // zenlelixZonaTermica queries statistics by this number, so changing it breaks its
+            // csiZonaTermica queries statistics by this number, so changing it breaks its
             // calcS and calcHT.
             return 509;
         }
@@ -115,9 +115,9 @@ namespace selbeZa
         }
 
         // ridefinire questa funzione per indicare che l'oggetto utilizza la ridefinizione della funzione getCheck()
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public double getSpessore()
@@ -131,7 +131,7 @@ namespace selbeZa
             {
                 // Opens a selection list of type-208 objects. Cancelling returns "", which clears
                 // Tipologia; other variables pass through unchanged.
-                zenlelixTipologia tipo = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 208, "", true);
+                csiTipologia tipo = (csiTipologia)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 208, "", true);
                 if (!Object.Equals(tipo, null))
                 {
                     return tipo.Nome;

@@ -8,21 +8,21 @@ namespace selbeZa
     /// Point element inside a territory. LinkPos is empty when it is standalone, "vN" (or bare N
     /// after stepping) for vertex N, or "pD" for distance D along the linked product.
     /// </summary>
-    public class zenlelixElementoInterno : zenlelixBuildingElement
+    public class csiElementoInterno : csiBuildingElement
     {
-        protected zenlelixTerritorio territorio;
-        public zenlelixElementoInterno(zenlelixComponent component) : base(component)
+        protected csiTerritorio territorio;
+        public csiElementoInterno(csiComponent component) : base(component)
         {
 
         }
-        public zenlelixElementoInterno(zenlelixComponent component, int index): base(component, index)
+        public csiElementoInterno(csiComponent component, int index): base(component, index)
         {
 
         }
         /// <summary>
         /// Only this constructor runs init, which getRif depends on.
         /// </summary>
-        public zenlelixElementoInterno(zenlelixComponent component, int index,bool bInit):base(component, index)
+        public csiElementoInterno(csiComponent component, int index,bool bInit):base(component, index)
         {
             init();
         }
@@ -30,14 +30,14 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Nome = component.getNextName(zenlelixType());
+            Nome = component.getNextName(csiType());
         }
         public override void init()
         {
             base.init();
-            // The territory is the parent type 113 returned by zenlelixParent; getRif delegates to
+            // The territory is the parent type 113 returned by csiParent; getRif delegates to
             // it, so it must be set before any drawing.
-            territorio = (zenlelixTerritorio)component.getObject(113, 1);
+            territorio = (csiTerritorio)component.getObject(113, 1);
         }
 
         public override string objectName()
@@ -48,11 +48,11 @@ namespace selbeZa
         {
             return "ElementiInterni";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 158;
         }
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return 113;
         }
@@ -60,17 +60,17 @@ namespace selbeZa
         {
             return 299;
         }
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             string tt = objectName() + " " + Nome;
 
             return tt;
         }
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             return territorio.getChildRif();
         }
-        public override zenlelixRifInfo getRif(double x, double y)
+        public override csiRifInfo getRif(double x, double y)
         {
             return territorio.getChildRif(x, y);
         }
@@ -136,20 +136,20 @@ namespace selbeZa
         {
             this.rotZ = rotZ;
         }
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            zenlelixActionCommand ac = new zenlelixActionCommand();
+            csiActionCommand ac = new csiActionCommand();
             ac.cmd = 8;
             ac.target = req.view;
-            ac.zenlelixObj = component.getObject(zenlelixType());
-            ac.zenlelixObj.createDataRow();
-            ac.zenlelixObj.setDefault();
-            ac.ot_type = this.zenlelixType();
+            ac.csiObj = component.getObject(csiType());
+            ac.csiObj.createDataRow();
+            ac.csiObj.setDefault();
+            ac.ot_type = this.csiType();
             // Link is copied from the parent before onBeforeGraphCreate is called.
-            if (req.objParent != null) ac.zenlelixObj.setVar("Link", req.objParent.getLink());
+            if (req.objParent != null) ac.csiObj.setVar("Link", req.objParent.getLink());
 
             ac.component = this.component;
-            ac.zenlelixObj.onBeforeGraphCreate(req);
+            ac.csiObj.onBeforeGraphCreate(req);
 
             // A non-null result from switchCommand is reported as failure.
             if (component.switchCommand(req.view, ac) != null) return false;
@@ -160,19 +160,19 @@ namespace selbeZa
         #region graph 
 
 
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
-            zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+            csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
         }
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixProduct p = null;
-            zenlelixObject main = component.getDrawObject(mode.view);
+            csiProduct p = null;
+            csiObject main = component.getDrawObject(mode.view);
             // In the profile view (drawmode 2) the cursor is not a plan point, so X/Y are left
             // alone and worked out from the distance below.
             if (mode.drawmode != 2)
             {
-                zenlelixRifInfo rifMain = this.getRif(main);
+                csiRifInfo rifMain = this.getRif(main);
                 this.X = X;
                 this.Y = Y;
             }
@@ -183,22 +183,22 @@ namespace selbeZa
             if (!Link.Equals("") && !Link.Equals("0") && LinkPos.Equals(""))
             {
 
-                p = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+                p = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 if (p != null)
                 {
-                    if (main.zenlelixType() == 5026)
+                    if (main.csiType() == 5026)
                     {
-                        zenlelixProfilo prf = main as zenlelixProfilo;
+                        csiProfilo prf = main as csiProfilo;
                         // In a profile the cursor X is converted back to a distance with invPrfX
                         // and offered as the default; an empty reply cancels placement.
-                        string szProg = zenlelixActionCommand.getInputNumber(component, this, "progressiva", "", prf.invPrfX(X).ToString("0.##"), 0);
+                        string szProg = csiActionCommand.getInputNumber(component, this, "progressiva", "", prf.invPrfX(X).ToString("0.##"), 0);
                         if (!szProg.Equals(""))
                         {
                             double prog = Convert.ToDouble(szProg);
                             // Distances are stored as "p" plus the value with up to two decimals,
                             // e.g. 12.345 becomes "p12.35".
                             LinkPos = "p" + prog.ToString("0.##");
-                            point3D ptg = zenlelixRappresentazioneMultiLinea.getPointByProg(p, prog);
+                            point3D ptg = csiRappresentazioneMultiLinea.getPointByProg(p, prog);
                             this.X = ptg.x;
                             this.Y = ptg.y;
                         }
@@ -212,17 +212,17 @@ namespace selbeZa
                         // Uses the X/Y just set from the cursor, so that assignment must come
                         // first. A result of 0 is treated as "no vertex hit" and falls back to
                         // asking for a distance.
-                        LinkPos = zenlelixRappresentazioneMultiLinea.getIndexVertex(p, this.X, this.Y, 1).ToString();
+                        LinkPos = csiRappresentazioneMultiLinea.getIndexVertex(p, this.X, this.Y, 1).ToString();
                         if (LinkPos.Equals("0"))
                         {
                             //calcolo progressiva sullantiparallela
-                            double prog = zenlelixRappresentazioneMultiLinea.getProgByPoint(p, mode, this.X, this.Y, true);
-                            string szProg = zenlelixActionCommand.getInputNumber(component, this, "progressiva", "", prog.ToString("0.##"), 0);
+                            double prog = csiRappresentazioneMultiLinea.getProgByPoint(p, mode, this.X, this.Y, true);
+                            string szProg = csiActionCommand.getInputNumber(component, this, "progressiva", "", prog.ToString("0.##"), 0);
                             if (!szProg.Equals(""))
                             {
                                 prog = Convert.ToDouble(szProg);
                                 LinkPos = "p" + prog.ToString("0.##");
-                                point3D ptg = zenlelixRappresentazioneMultiLinea.getPointByProg(p, prog);
+                                point3D ptg = csiRappresentazioneMultiLinea.getPointByProg(p, prog);
                                 this.X = ptg.x;
                                 this.Y = ptg.y;
                             }
@@ -245,11 +245,11 @@ namespace selbeZa
         /// Steps back one vertex. The lower bound of 1 keeps the 1-based index valid. The new value
         /// has no "v" prefix, so readers strip the prefix only when present.
         /// </summary>
-        public void prevPos(zenlelixDrawMode mode)
+        public void prevPos(csiDrawMode mode)
         {
             if (!Link.Equals("") && !LinkPos.Equals(""))
             {
-                zenlelixProduct p = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+                csiProduct p = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 if (!Equals(p, null))
                 {
 
@@ -274,11 +274,11 @@ namespace selbeZa
         /// Steps forward one vertex and stops at the last coordinate, e.g. with 5 coords a position
         /// of 5 does not move.
         /// </summary>
-        public void nextPos(zenlelixDrawMode mode)
+        public void nextPos(csiDrawMode mode)
         {
             if (!Link.Equals("") && !LinkPos.Equals(""))
             {
-                zenlelixProduct p = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+                csiProduct p = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 if (!Equals(p, null))
                 {
                     point3D[] coords = p.loadCoords(mode.drawmode);
@@ -297,11 +297,11 @@ namespace selbeZa
             }
 
         }
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D s = new zenlelixShape2D(this);
+            csiShape2D s = new csiShape2D(this);
             string tt = getTooltip(mode);
-            s.setLink(zenlelixType(), ID);
+            s.setLink(csiType(), ID);
 
             //blocco di default per posiz su punti
             double scalaDefault = 1;
@@ -309,7 +309,7 @@ namespace selbeZa
 
             //se ci sono le impostazioni in stile, usiamo le impostazioni
 
-            zenlelixStile st = component.getStile(this.Stile);
+            csiStile st = component.getStile(this.Stile);
             if (!Equals(st, null) && st.VistaPianta.Equals("Blocco"))
             {
                 bloccoDefault = st.BloccoPianta;
@@ -324,7 +324,7 @@ namespace selbeZa
             {
                 // draw returns early when a linked element has no parent, so mode.parent is
                 // expected to be set here.
-                zenlelixProduct prodParent = (zenlelixProduct)mode.parent;
+                csiProduct prodParent = (csiProduct)mode.parent;
                 point3D[] coordParent = prodParent.loadCoords(mode.drawmode);
                 if (LinkPos[0] != 'p')
                 {
@@ -333,9 +333,9 @@ namespace selbeZa
                     if (iLinkPos[0] == 'v') iLinkPos = iLinkPos.Substring(1);
 
                     int ilink = Convert.ToInt16(iLinkPos);
-                    if (ilink <= zenlelixRappresentazioneMultiLinea.getNumVertex(prodParent))
+                    if (ilink <= csiRappresentazioneMultiLinea.getNumVertex(prodParent))
                     {
-                        setRotZ(zenlelixRappresentazioneMultiLinea.getRotZVertex(prodParent, ilink, 0));
+                        setRotZ(csiRappresentazioneMultiLinea.getRotZVertex(prodParent, ilink, 0));
                         // Index is 1-based, so vertex 1 reads coordParent[0].
                         X = coordParent[ilink - 1].x;
                         Y = coordParent[ilink - 1].y;
@@ -351,8 +351,8 @@ namespace selbeZa
                 else
                 {
                     double prog = Convert.ToDouble(LinkPos.Substring(1));
-                    point3D pt = zenlelixRappresentazioneMultiLinea.getPointByProg(prodParent, prog);
-                    retta r = zenlelixRappresentazioneMultiLinea.getTangenteByProg(prodParent, prog);
+                    point3D pt = csiRappresentazioneMultiLinea.getPointByProg(prodParent, prog);
+                    retta r = csiRappresentazioneMultiLinea.getTangenteByProg(prodParent, prog);
                     // Rotation follows the tangent at the distance only when one is found;
                     // otherwise the previous rotZ stays.
                     if (!Equals(r, null)) setRotZ(r.incl);
@@ -362,34 +362,34 @@ namespace selbeZa
                 }
             }
             // Link is set a second time after the linked position may have changed X/Y.
-            s.setLink(zenlelixType(), ID);
+            s.setLink(csiType(), ID);
             s.setTooltip(tt);
             s.translate(this.getX(), this.getY());
             s.rotate(component.getAlfaTXT(this.getRotZ()));
             return s;
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // A linked element is drawn only as part of its parent product's redraw, which
             // supplies mode.parent.
             if ((!Link.Equals("") && !LinkPos.Equals("")) && Equals(mode.parent, null)) return;
-            zenlelixObject main = component.getDrawObject(mode.view);
+            csiObject main = component.getDrawObject(mode.view);
 
             string l = getLayerName(mode);
-            mode.view.addLayer(l, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(l, csiColor.foreground, 0, true);
 
             // The previous layer is restored at the end so other objects draw on their own layer.
             string old = mode.view.changeLayer(l);
 
             if (mode.drawmode == 0)
             {
-                zenlelixShape2D sp = this.getShape2D(mode, null);
+                csiShape2D sp = this.getShape2D(mode, null);
                 if (!Equals(sp, null)) sp.draw(mode.cadView());
             }
             else if (mode.drawmode == 1)
             {
-                zenlelixRifInfo rif = this.getRif(main);
-                zenlelixShape3D sd = this.getShape3D(mode, rif);
+                csiRifInfo rif = this.getRif(main);
+                csiShape3D sd = this.getShape3D(mode, rif);
                 if (!Equals(sd, null))
                     sd.drawSolid(mode.cadView());
             }
@@ -405,19 +405,19 @@ namespace selbeZa
         /// Draws nothing without a style or when its profile view is "(non assegnato)". An
         /// unattached element uses distance 0 and height 0.
         /// </summary>
-        public virtual void drawProfilo(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public virtual void drawProfilo(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile st = component.getStile(this.Stile);
+            csiStile st = component.getStile(this.Stile);
             if (Equals(st, null) || st.VistaProfilo.Equals("(non assegnato)")) return;
             double prog = 0;
             point3D pt = null;
             string tt = getTooltip(mode);
-            zenlelixProduct p = null;
+            csiProduct p = null;
             if (!LinkPos.Equals(""))
             {
                 if (!Link.Equals(""))
                 {
-                    p = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+                    p = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 }
                 if (Equals(p, null)) return;
 
@@ -435,14 +435,14 @@ namespace selbeZa
 
                     pt = p.coords[ilink - 1];
 
-                    prog = zenlelixRappresentazioneMultiLinea.getProg(p, ilink);
+                    prog = csiRappresentazioneMultiLinea.getProg(p, ilink);
                     tt += "\r\n su vertice " + p.Nome + "." + ilink.ToString();
                 }
                 else
                 {
                     iLinkPos = iLinkPos.Substring(1);
                     prog = Convert.ToDouble(iLinkPos);
-                    pt = zenlelixRappresentazioneMultiLinea.getPointByProg(p, prog);
+                    pt = csiRappresentazioneMultiLinea.getPointByProg(p, prog);
                     tt += "\r\n alla progressiva " + prog.ToString("0.##");
                 }
             }
@@ -470,7 +470,7 @@ namespace selbeZa
             }
 
             mode.view.setTooltip(tt);
-            mode.view.setLink(zenlelixType(), ID);
+            mode.view.setLink(csiType(), ID);
             mode.cadView().addBlock3d(X, Y, 0, bp, sc, sc, 0, "", false);
         }
         /// <summary>
@@ -481,7 +481,7 @@ namespace selbeZa
             string labelPosizione = "isolato";
             if (!Link.Equals("") && !LinkPos.Equals(""))
             {
-                zenlelixObject t = zenlelixObjectLink.getZenlelixObject(component, this.Link);
+                csiObject t = csiObjectLink.getCsiObject(component, this.Link);
                 if (!Equals(t, null))
                 {
                     labelPosizione = t.objectName() + " " + t.getVarS("Nome") + " su vertice " + LinkPos;
@@ -499,13 +499,13 @@ namespace selbeZa
             double prog = -1;
             if (!Link.Equals("") && !LinkPos.Equals(""))
             {
-                zenlelixObject p = zenlelixObjectLink.getZenlelixObject(component, Link);
+                csiObject p = csiObjectLink.getCsiObject(component, Link);
                 if (!Equals(p, null))
                 {
                     if (LinkPos.StartsWith("v"))
                     {
                         int vrtex = Convert.ToInt16(LinkPos.Substring(1));
-                        prog = zenlelixRappresentazioneMultiLinea.getProg((zenlelixProduct)p, vrtex);
+                        prog = csiRappresentazioneMultiLinea.getProg((csiProduct)p, vrtex);
                     }
                     else if (LinkPos.StartsWith("p"))
                     {
@@ -519,7 +519,7 @@ namespace selbeZa
 
 
         #region commands
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // List view (cmd 1, mode 0) shows only name and position.
             if (ac.cmd == 1 && ac.mode == 0)
@@ -531,22 +531,22 @@ namespace selbeZa
         /// <summary>
         /// The extra commands depend on LinkPos, so the set changes with the attachment kind.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> ret = base.getCommands();
-            if (Equals(ret, null)) ret = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac;
+            Dictionary<string, csiActionCommand> ret = base.getCommands();
+            if (Equals(ret, null)) ret = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac;
             if (ret.TryGetValue("Aggiorna", out ac)) ac.bIsElementoInterno = true;
             if (!LinkPos.Equals("") && LinkPos.Contains("p"))
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.bSend2obj = true;
                 // Numbers follow the base commands so they don't collide with them.
                 ac.cmd = ret.Count + 1;
                 ac.bCADView = true;
                 ac.bDataEditView = true;
                 ac.icon = 1288;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.title = "Modifica progressiva";
                 ac.bRefreshView = false;
@@ -554,24 +554,24 @@ namespace selbeZa
             }
             else if (!LinkPos.Equals("") && !LinkPos.Contains("p"))
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.bSend2obj = true;
                 ac.cmd = ret.Count + 1;
                 ac.bCADView = true;
                 ac.icon = 137;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 // ExecuteAction matches these titles by substring, so renaming them breaks
                 // dispatch.
                 ac.title = "sposta al precedente vertice";
                 ac.bRefreshView = false;
                 ret.Add(ac.title, ac);
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.bSend2obj = true;
                 ac.cmd = ret.Count + 1;
                 ac.bCADView = true;
                 ac.icon = 138;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.title = "sposta al prossimo vertice";
                 ac.bRefreshView = false;
@@ -590,11 +590,11 @@ namespace selbeZa
                 // one.
                 if (sender.GetType().Name.Equals("edsCADView"))
                 {
-                    prevPos(((IEdsCADView)sender).getZenlelixDrawMode());
+                    prevPos(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 else
                 {
-                    prevPos(new zenlelixDrawMode());
+                    prevPos(new csiDrawMode());
                 }
                 return true;
             }
@@ -602,11 +602,11 @@ namespace selbeZa
             {
                 if (sender.GetType().Name.Equals("edsCADView"))
                 {
-                    nextPos(((IEdsCADView)sender).getZenlelixDrawMode());
+                    nextPos(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 else
                 {
-                    nextPos(new zenlelixDrawMode());
+                    nextPos(new csiDrawMode());
                 }
                 return true;
             }
@@ -618,13 +618,13 @@ namespace selbeZa
                     ExtConvert.ToDouble(nuovaProg);
                     // The new value is limited to [0,1000] and stored as typed, without the "0.##"
                     // formatting used at placement.
-                    nuovaProg = zenlelixActionCommand.getInputNumber(component, this, "Nuova progressiva[m]:","[0,1000]", nuovaProg, 250);
+                    nuovaProg = csiActionCommand.getInputNumber(component, this, "Nuova progressiva[m]:","[0,1000]", nuovaProg, 250);
                     if (!nuovaProg.Equals(""))
                     {
                         LinkPos = "p" + nuovaProg;
                         try
                         {
-                            zenlelixObject main = zenlelixObjectLink.getZenlelixObject(component, Link);
+                            csiObject main = csiObjectLink.getCsiObject(component, Link);
                             if (!Equals(main, null))
                             {
                                 // Any failure while redrawing is ignored, including a sender that

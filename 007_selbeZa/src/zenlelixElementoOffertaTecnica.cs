@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Microsoft.Win32;
 using selbeZa;
-using zenlelixIFC;
+using csiIFC;
 
 namespace selbeZa
 	{
@@ -10,22 +10,22 @@ namespace selbeZa
 	/// One technical offer element of the tender, holding the points it can award and its maximum
 	/// score.
 	/// </summary>
-	public class zenlelixElementoOffertaTecnica : zenlelixObject
+	public class csiElementoOffertaTecnica : csiObject
 		{
-			public zenlelixElementoOffertaTecnica (zenlelixComponent component) : base (component, 0) { }
+			public csiElementoOffertaTecnica (csiComponent component) : base (component, 0) { }
 			/// <summary>
 			/// Only this constructor and the one given bInit true run init; the component-only
 			/// overload never does.
 			/// </summary>
-			public zenlelixElementoOffertaTecnica (zenlelixComponent component, int index) : base (component, index) { init(); }
-			public zenlelixElementoOffertaTecnica (zenlelixComponent component, int index, bool bInit) : base (component, index) { if(bInit) init(); }
+			public csiElementoOffertaTecnica (csiComponent component, int index) : base (component, index) { init(); }
+			public csiElementoOffertaTecnica (csiComponent component, int index, bool bInit) : base (component, index) { if(bInit) init(); }
 
 			public override void setDefault()
 			{
 					base.setDefault();
 					// Loads the defaults from the component's stored object of this type, after
 					// the base reset.
-					copyFrom(component.getObject(zenlelixType()));
+					copyFrom(component.getObject(csiType()));
 			}
 
 			public override void init()
@@ -37,7 +37,7 @@ namespace selbeZa
 					return "ElementoOffertaTecnica"; 
 			}
 
-			public override int zenlelixType()
+			public override int csiType()
 			{
 					return 334;
 			}
@@ -47,15 +47,15 @@ namespace selbeZa
 					return 114;
 			}
 
-			public override void copyFrom(zenlelixObject zenlelixObj)
+			public override void copyFrom(csiObject csiObj)
 			{
-					base.copyFrom(zenlelixObj);
-					zenlelixElementoOffertaTecnica zenlelixO = (zenlelixElementoOffertaTecnica) zenlelixObj;
+					base.copyFrom(csiObj);
+					csiElementoOffertaTecnica csiO = (csiElementoOffertaTecnica) csiObj;
 			}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 			{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 			}
 
 		// proprieta'

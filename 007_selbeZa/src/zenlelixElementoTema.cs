@@ -5,15 +5,15 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixElementoTema : zenlelixObject
+    public class csiElementoTema : csiObject
     {
-        public zenlelixElementoTema(zenlelixComponent component) : base(component, 0) { }
+        public csiElementoTema(csiComponent component) : base(component, 0) { }
 
         /// <summary>
         /// Only the indexed constructor calls init, so objects built with the single-argument one
         /// never refresh the element list.
         /// </summary>
-        public zenlelixElementoTema(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiElementoTema(csiComponent component, int index) : base(component, index) { init(); }
     
         #region default initialization of data object
         public override void setDefault()
@@ -21,7 +21,7 @@ namespace selbeZa
             base.setDefault();
             // Values are copied from the object returned by getObject for this type, so a new
             // theme starts as a copy of it.
-            copyFrom(this.component.getObject(zenlelixType()));
+            copyFrom(this.component.getObject(csiType()));
         }
 
         public override void init()
@@ -39,7 +39,7 @@ namespace selbeZa
         }
         #endregion
 
-        #region zenlelixElementoTema properties (objectName, objectListName, zenlelixType, getPropKeyName, getIcon)
+        #region csiElementoTema properties (objectName, objectListName, csiType, getPropKeyName, getIcon)
         /// <summary>
         /// descrizione della classe
         /// </summary>
@@ -53,7 +53,7 @@ namespace selbeZa
         /// <summary>
         /// tipo logico della classe
         /// </summary>
-        public override int zenlelixType() { return (int)zenlelixObjectTypes.zenlelixElementoTema; }
+        public override int csiType() { return (int)csiObjectTypes.csiElementoTema; }
 
         /// <summary>
         /// icona della classe
@@ -66,13 +66,13 @@ namespace selbeZa
         public override bool isLogicPos() { return true; }
         #endregion
 
-        #region zenlelixElementoTema general methods
+        #region csiElementoTema general methods
         /// <summary>
         /// reinterpretazione del metodo per il controllo della validità dell'istanza
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override string[] getHideProperties()
@@ -91,9 +91,9 @@ namespace selbeZa
             return hideProps.ToArray();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixElementoTema tmp = (zenlelixElementoTema)zenlelixObj;
+            csiElementoTema tmp = (csiElementoTema)csiObj;
             Elemento = tmp.Elemento;
             Filtro = tmp.Filtro;
             Operazione = tmp.Operazione;
@@ -105,9 +105,9 @@ namespace selbeZa
         #endregion
      
         #region staic methods
-        public static zenlelixElementoTema add(zenlelixComponent component, string Elemento)
+        public static csiElementoTema add(csiComponent component, string Elemento)
         {
-            zenlelixElementoTema el = new zenlelixElementoTema(component);
+            csiElementoTema el = new csiElementoTema(component);
             el.createDataRow();
             el.setDefault();
             el.Elemento = Elemento;
@@ -121,23 +121,23 @@ namespace selbeZa
         /// <returns></returns>
         public int getTypeElemento()
         {
-            // Returns 0 when Elemento is empty, unknown, or not a zenlelixProduct.
+            // Returns 0 when Elemento is empty, unknown, or not a csiProduct.
             int type = 0;
             if (Elemento != null && !Elemento.Equals(""))
             {
                 // "Profilo" is matched by name before any lookup.
                 if (Elemento.Equals("Profilo"))
-                    return (int)zenlelixObjectTypes.zenlelixProfile;
+                    return (int)csiObjectTypes.csiProfile;
 
                 try
                 {
-                    // A named object that is not a zenlelixProduct throws on the cast; the empty
+                    // A named object that is not a csiProduct throws on the cast; the empty
                     // catch makes that return 0.
-                    zenlelixProduct obj = (zenlelixProduct)component.getZenlelixObjectByName(Elemento);
+                    csiProduct obj = (csiProduct)component.getCsiObjectByName(Elemento);
                     if (obj == null)
                         return type;
 
-                    type = obj.zenlelixType();
+                    type = obj.csiType();
                 }
                 catch { }
             }
@@ -154,22 +154,22 @@ namespace selbeZa
             {
                 // The property list is rebuilt only for "Mappa colore"; for other operations the
                 // static list keeps whatever it held before.
-                zenlelixObject obj = component.getZenlelixObjectByName(Elemento);
+                csiObject obj = component.getCsiObjectByName(Elemento);
                 if (obj != null)
                     _ListofProprieta = obj.getTemaProperties();
             }
         }
         #endregion
 
-        #region zenlelixElementoTema command
+        #region csiElementoTema command
         /// <summary>
         /// funzioni ausiliarie per il menu contestuale degli elementi
         /// </summary>
-        public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+        public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> cmds = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd = new zenlelixActionCommand(this.component, this);
+            csiActionCommand cmd = new csiActionCommand(this.component, this);
             cmd.bSend2obj = true;
             // Numbers are positions in the dictionary: Attiva is 1, Disattiva 2.
             cmd.cmd = cmds.Count + 1;
@@ -181,7 +181,7 @@ namespace selbeZa
             cmd.bNoObjAction = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(this.component, this);
+            cmd = new csiActionCommand(this.component, this);
             cmd.bSend2obj = true;
             cmd.cmd = cmds.Count + 1;
             cmd.bDataListView = true;
@@ -245,8 +245,8 @@ namespace selbeZa
         /// </summary>
         public override bool saveExternalData(string filename, string filter)
         {
-            DataSet ds = component.getDataSet(zenlelixType());
-            DataTable tbl = component.getDataTable(zenlelixType());
+            DataSet ds = component.getDataSet(csiType());
+            DataTable tbl = component.getDataTable(csiType());
             if (!Object.Equals(tbl, null))
             {
                 // The DataSet name is changed only during the write and then put back, so the file
@@ -275,8 +275,8 @@ namespace selbeZa
         /// </summary>
         public override bool loadExternalData(string filename)
         {
-            DataSet ds = component.getDataSet(zenlelixType());
-            DataTable tbl = component.getDataTable(zenlelixType());
+            DataSet ds = component.getDataSet(csiType());
+            DataTable tbl = component.getDataTable(csiType());
             if (!Object.Equals(tbl, null))
             {
                 // Clearing first makes the import replace all existing theme rows instead of
@@ -294,7 +294,7 @@ namespace selbeZa
         }
         #endregion
 
-        #region zenlelixElementoTema specific Properties
+        #region csiElementoTema specific Properties
         /// <summary>
         /// Elemento
         /// </summary>
@@ -354,10 +354,10 @@ namespace selbeZa
         [DisplayName("Colore")]
         [Category("A) Generale")]
         [Description("Colore")]
-        [DefaultValue(typeof(zenlelixColor), "0 0 0")]
-        public zenlelixColor Colore
+        [DefaultValue(typeof(csiColor), "0 0 0")]
+        public csiColor Colore
         {
-            get { return new zenlelixColor(getVarS("Colore")); }
+            get { return new csiColor(getVarS("Colore")); }
             set
             {
                 setVar("Colore", value.ToString());
@@ -389,10 +389,10 @@ namespace selbeZa
         [DisplayName("Da colore")]
         [Category("A) Generale")]
         [Description("Colore iniziale dell'intervallo")]
-        [DefaultValue(typeof(zenlelixColor), "0 0 0")]
-        public zenlelixColor ColoreIniziale
+        [DefaultValue(typeof(csiColor), "0 0 0")]
+        public csiColor ColoreIniziale
         {
-            get { return new zenlelixColor(getVarS("ColoreIniziale")); }
+            get { return new csiColor(getVarS("ColoreIniziale")); }
             set
             {
                 setVar("ColoreIniziale", value.ToString());
@@ -406,10 +406,10 @@ namespace selbeZa
         [DisplayName("A colore")]
         [Category("A) Generale")]
         [Description("Colore finale dell'intervallo")]
-        [DefaultValue(typeof(zenlelixColor), "0 0 0")]
-        public zenlelixColor ColoreFinale
+        [DefaultValue(typeof(csiColor), "0 0 0")]
+        public csiColor ColoreFinale
         {
-            get { return new zenlelixColor(getVarS("ColoreFinale")); }
+            get { return new csiColor(getVarS("ColoreFinale")); }
             set
             {
                 setVar("ColoreFinale", value.ToString());

@@ -8,17 +8,17 @@ namespace selbeZa
     /// Route alignment element: a straight, circular curve or clothoid between T1 and T2. It is
     /// linked to a parent element through Elemento and ordered by Pos within it.
     /// </summary>
-    public class zenlelixElementoTracciato : zenlelixAnnotation
+    public class csiElementoTracciato : csiAnnotation
     {
         const string catGenerale = "A) Generale";
         const string catGeometria = "G) Geometria";
         const string catProgetto = "P) Progetto";
 
-        public zenlelixElementoTracciato(zenlelixComponent component) : base(component) { }
+        public csiElementoTracciato(csiComponent component) : base(component) { }
 
-        public zenlelixElementoTracciato(zenlelixComponent component, int index) : base(component, index) { }
+        public csiElementoTracciato(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixElementoTracciato(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiElementoTracciato(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
         public override void init()
         {
@@ -40,28 +40,28 @@ namespace selbeZa
             return "ElementiTracciato";
         }
 
-        public override int zenlelixType() { return 198; }
+        public override int csiType() { return 198; }
 
         public override int getIcon(int mode)
         {
             return 0x43a;
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public static int getElementoType(zenlelixComponent component)
+        public static int getElementoType(csiComponent component)
         {
             // Matched by runtime type name, so only these two exact class names give a nonzero
             // type. Any other component gives 0.
-            if (component.GetType().Name.Equals("zenlelixRoadNet")) return 192;
-            if (component.GetType().Name.Equals("zenlelixDefNet")) return 127;
+            if (component.GetType().Name.Equals("csiRoadNet")) return 192;
+            if (component.GetType().Name.Equals("csiDefNet")) return 127;
             return 0;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string s = "";
             // Index order in _ListofElementiTracciato is 0 straight, 1 circular curve, 2 clothoid.
@@ -89,7 +89,7 @@ namespace selbeZa
             {
                 // Only Elemento opens the list editor. It returns an empty string when nothing is
                 // selected. Any other variable keeps the value passed in.
-                zenlelixEMTrasporto et = (zenlelixEMTrasporto)zenlelixActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", getElementoType(this.component), "", true);
+                csiEMTrasporto et = (csiEMTrasporto)csiActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", getElementoType(this.component), "", true);
                 if (et != null)
                     return et.getLinkName();
                 else
@@ -215,29 +215,29 @@ namespace selbeZa
             return s;
         }
 
-        public zenlelixEMTrasporto getElemento()
+        public csiEMTrasporto getElemento()
         {
-            return (zenlelixEMTrasporto)component.getElementoByLinkName(new int[] { zenlelixElementoTracciato.getElementoType(component) }, Elemento);
+            return (csiEMTrasporto)component.getElementoByLinkName(new int[] { csiElementoTracciato.getElementoType(component) }, Elemento);
         }
 
-        public zenlelixElementoTracciato getPrevious()
+        public csiElementoTracciato getPrevious()
         {
             // Single quotes are doubled so Elemento stays a literal in the filter. Results are
             // sorted by Pos, so the last one is the nearest before this element.
-            zenlelixObject[] obj = component.getObjectsFS(zenlelixType(), "Elemento='" + (this.Elemento ?? "").Replace("'", "''") + "' AND Pos<" + this.Pos.ToString(), "Pos");
+            csiObject[] obj = component.getObjectsFS(csiType(), "Elemento='" + (this.Elemento ?? "").Replace("'", "''") + "' AND Pos<" + this.Pos.ToString(), "Pos");
             if (obj != null && obj.Length > 0)
-                return (zenlelixElementoTracciato)obj[obj.Length - 1];
+                return (csiElementoTracciato)obj[obj.Length - 1];
             else
                 return null;
         }
 
-        public zenlelixElementoTracciato getNext()
+        public csiElementoTracciato getNext()
         {
             // Sorted by Pos, so the first result is the nearest after this element. Null when
             // there is none.
-            zenlelixObject[] obj = component.getObjectsFS(zenlelixType(), "Elemento='" + (this.Elemento ?? "").Replace("'", "''") + "' AND Pos>" + this.Pos.ToString(), "Pos");
+            csiObject[] obj = component.getObjectsFS(csiType(), "Elemento='" + (this.Elemento ?? "").Replace("'", "''") + "' AND Pos>" + this.Pos.ToString(), "Pos");
             if (obj != null && obj.Length > 0)
-                return (zenlelixElementoTracciato)obj[0];
+                return (csiElementoTracciato)obj[0];
             else
                 return null;
         }
@@ -254,7 +254,7 @@ namespace selbeZa
             {
                 return null;
             }
-            zenlelixEMTrasporto et = this.getElemento();
+            csiEMTrasporto et = this.getElemento();
             if (this.Tipo.Equals("rettifilo"))
             {
                 double teta = geometry.calcAngle(this.xT1, this.yT1, this.xT2, this.yT2);
@@ -343,11 +343,11 @@ namespace selbeZa
             return 0;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-            if (Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
+            if (Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             // Numbered after the base commands. The dictionary is keyed by title, so the base
             // commands must not already contain "Calcolo clotoide" or Add throws.
@@ -355,7 +355,7 @@ namespace selbeZa
             ac.bRefreshView = false;
             ac.bDataEditView = true;
             ac.icon = 1055;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Calcolo clotoide";
             commands.Add(ac.title, ac);
@@ -368,16 +368,16 @@ namespace selbeZa
             // getCommands.
             if (component.getCommandKey(getCommands(), action).Equals("Calcolo clotoide"))
             {
-                zenlelixCalcClotoide cc = (zenlelixCalcClotoide)component.getObject(3296, 1);
+                csiCalcClotoide cc = (csiCalcClotoide)component.getObject(3296, 1);
                 if (cc != null)
                 {
                     // A and R are copied into the calculator before its command is switched in, so
                     // it opens with this element's values.
                     cc.A = this.A;
                     cc.R = this.Raggio;
-                    zenlelixActionCommand acmd = new zenlelixActionCommand(component, this);
+                    csiActionCommand acmd = new csiActionCommand(component, this);
                     acmd.cmd = 6;
-                    acmd.ot_type = cc.zenlelixType();
+                    acmd.ot_type = cc.csiType();
                     component.switchCommand(acmd);
                 }
                 // Returns true even when the calculator object is not found, so the base action is
@@ -390,7 +390,7 @@ namespace selbeZa
             }
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {
@@ -425,9 +425,9 @@ namespace selbeZa
             }
         }
 
-        public static zenlelixElementoTracciato add(zenlelixComponent component, string Elemento, string Tipo, double ProgIni, double Lunghezza, double Raggio, zenlelixObject beforeOfObj)
+        public static csiElementoTracciato add(csiComponent component, string Elemento, string Tipo, double ProgIni, double Lunghezza, double Raggio, csiObject beforeOfObj)
         {
-            zenlelixElementoTracciato et = new zenlelixElementoTracciato(component);
+            csiElementoTracciato et = new csiElementoTracciato(component);
             et.createDataRow();
             et.setDefault();
             et.Elemento = Elemento;
@@ -441,7 +441,7 @@ namespace selbeZa
                 // every existing element of the same Elemento. The last match is the one with the
                 // highest Pos. Elemento must already be set, because the filter uses it.
                 et.setVar("Pos", 100000);
-                zenlelixElementoTracciato etprec = et.getPrevious();
+                csiElementoTracciato etprec = et.getPrevious();
                 if (!Equals(etprec, null))
                 {
                     // New elements go 5 after the last one, leaving gaps. Example: last Pos 16
@@ -609,14 +609,14 @@ namespace selbeZa
             set { this.setVar("InvertY", value); }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject obj = component.getDrawObject(mode.view);
+            csiObject obj = component.getDrawObject(mode.view);
             IEdsCADView cadView = mode.cadView();
-            zenlelixEMTrasporto et = this.getElemento();
+            csiEMTrasporto et = this.getElemento();
             if (et != null) et.loadCoords(mode.drawmode); //Carico le coordinate
             string lyname = getLayerName(mode);
-            mode.view.addLayer(lyname, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(lyname, csiColor.foreground, 0, true);
             // changeLayer returns the previous layer. It is restored at the end of draw, which has
             // no early return.
             string lastlayer = mode.view.changeLayer(lyname);
@@ -630,9 +630,9 @@ namespace selbeZa
                         // line, then a thin dash-dot green one. Width and style are reset
                         // afterwards so later drawing is unaffected.
                         cadView.setPenWidth(20);
-                        cadView.setLink(this.zenlelixType(), this.ID);
+                        cadView.setLink(this.csiType(), this.ID);
                         cadView.setTooltip(this.getTooltip(mode));
-                        cadView.multiline3DStart(zenlelixColor.blue, "", 2);
+                        cadView.multiline3DStart(csiColor.blue, "", 2);
                         cadView.multiline3DAdd(this.xT1, this.yT1, 0);
                         cadView.multiline3DAdd(this.xT2, this.yT2, 0);
                         cadView.multiline3DEnd(false);
@@ -640,9 +640,9 @@ namespace selbeZa
                         cadView.setPenStyle(PenStyle.dashdot);
                         // Link and tooltip are set again before the second primitive so it carries
                         // them as well.
-                        cadView.setLink(this.zenlelixType(), this.ID);
+                        cadView.setLink(this.csiType(), this.ID);
                         cadView.setTooltip(this.getTooltip(mode));
-                        cadView.polyline3DStart(zenlelixColor.green, "", 2);
+                        cadView.polyline3DStart(csiColor.green, "", 2);
                         cadView.polyline3DAdd(this.xT1, this.yT1, 0);
                         cadView.polyline3DAdd(this.xT2, this.yT2, 0);
                         cadView.polyline3DEnd(false);
@@ -650,11 +650,11 @@ namespace selbeZa
                     }
                     else
                     {
-                        cadView.setColor(zenlelixColor.green);
-                        cadView.setLink(this.zenlelixType(), this.ID);
+                        cadView.setColor(csiColor.green);
+                        cadView.setLink(this.csiType(), this.ID);
                         cadView.setTooltip(this.getTooltip(mode));
                         cadView.addLine(this.xT1, this.yT1, this.xT2, this.yT2);
-                        cadView.setColor(zenlelixColor.foreground);
+                        cadView.setColor(csiColor.foreground);
                     }
                 }
                 else if (Tipo.ToLower().Equals("curva circolare"))
@@ -684,9 +684,9 @@ namespace selbeZa
                     if (mode.viewmodeName.Equals("Planimetria"))
                     {
                         cadView.setPenWidth(20);
-                        cadView.setLink(this.zenlelixType(), this.ID);
+                        cadView.setLink(this.csiType(), this.ID);
                         cadView.setTooltip(this.getTooltip(mode));
-                        cadView.multiline3DStart(zenlelixColor.blue, "", n + 1);
+                        cadView.multiline3DStart(csiColor.blue, "", n + 1);
                         for (int i = 1; i <= n + 1; i++)
                         {
                             double teta = tetai + (i - 1) * dteta;
@@ -697,9 +697,9 @@ namespace selbeZa
                         cadView.multiline3DEnd(false);
                         cadView.setPenWidth(0);
                         cadView.setPenStyle(PenStyle.dashdot);
-                        cadView.setLink(this.zenlelixType(), this.ID);
+                        cadView.setLink(this.csiType(), this.ID);
                         cadView.setTooltip(this.getTooltip(mode));
-                        cadView.polyline3DStart(zenlelixColor.green, "", n + 1);
+                        cadView.polyline3DStart(csiColor.green, "", n + 1);
                         for (int i = 1; i <= n + 1; i++)
                         {
                             double teta = tetai + (i - 1) * dteta;
@@ -712,10 +712,10 @@ namespace selbeZa
                     }
                     else
                     {
-                        cadView.setColor(zenlelixColor.blue);
-                        cadView.setLink(this.zenlelixType(), this.ID);
+                        cadView.setColor(csiColor.blue);
+                        cadView.setLink(this.csiType(), this.ID);
                         cadView.setTooltip(this.getTooltip(mode));
-                        cadView.polyline3DStart(zenlelixColor.blue, "", n + 1);
+                        cadView.polyline3DStart(csiColor.blue, "", n + 1);
                         for (int i = 1; i <= n + 1; i++)
                         {
                             double teta = tetai + (i - 1) * dteta;
@@ -724,7 +724,7 @@ namespace selbeZa
                             cadView.polyline3DAdd(x, y, 0);
                         }
                         cadView.polyline3DEnd(false);
-                        cadView.setColor(zenlelixColor.foreground);
+                        cadView.setColor(csiColor.foreground);
                     }
                 }
                 else if (Tipo.ToLower().Equals("clotoide"))
@@ -734,7 +734,7 @@ namespace selbeZa
                     int n = 10;
                     klt.calc(n);
 
-                    cadView.setColor(zenlelixColor.red);
+                    cadView.setColor(csiColor.red);
                     SistemaRiferimento2D svp = new SistemaRiferimento2D(this.xT1, this.yT1, this.alfaC, false, false);
                     double alfa = klt.getL();
                     double tau = klt.getTau();
@@ -742,12 +742,12 @@ namespace selbeZa
                     point2D A = new point2D(0, 0);
                     point2D P = new point2D(0, 0);
                     svp.Local2Global(A);
-                    cadView.setLink(this.zenlelixType(), this.ID);
+                    cadView.setLink(this.csiType(), this.ID);
                     cadView.setTooltip(this.getTooltip(mode));
                     if (mode.viewmodeName.Equals("Planimetria"))
                     {
                         cadView.setPenWidth(20);
-                        cadView.multiline3DStart(zenlelixColor.red, "", n + 1);
+                        cadView.multiline3DStart(csiColor.red, "", n + 1);
                         for (int i = 1; i <= n + 1; i++)
                         {
                             // Tangent angle runs from 0 to tau in n equal steps, giving 11 points
@@ -764,7 +764,7 @@ namespace selbeZa
                     }
                     else
                     {
-                        cadView.polylineStart(zenlelixColor.red, "", n + 1);
+                        cadView.polylineStart(csiColor.red, "", n + 1);
                         for (int i = 1; i <= n + 1; i++)
                         {
                             double t = (i - 1) * dtau;
@@ -776,14 +776,14 @@ namespace selbeZa
                         }
                         cadView.polylineEnd(false);
                     }
-                    cadView.setColor(zenlelixColor.foreground);
+                    cadView.setColor(csiColor.foreground);
                 }
                 // Sections linked to this element (type 484) are drawn after it, and only in plan
                 // mode.
-                zenlelixObject[] cto = component.getObjects(484, "Link", this.getLink());
+                csiObject[] cto = component.getObjects(484, "Link", this.getLink());
                 if (cto != null)
                 {
-                    foreach (zenlelixObject sTrt in cto)
+                    foreach (csiObject sTrt in cto)
                     {
                         sTrt.draw(mode);
                     }
@@ -791,22 +791,22 @@ namespace selbeZa
             }
             else if (mode.drawmode == 2)
             {
-                zenlelixRifInfo ri = obj.getChildRif(et);
-                zenlelixProfilo.ViewOption vo = (zenlelixProfilo.ViewOption)mode.viewObjectOptions;
+                csiRifInfo ri = obj.getChildRif(et);
+                csiProfilo.ViewOption vo = (csiProfilo.ViewOption)mode.viewObjectOptions;
 
                 double prog, z;
                 point3D g = null;
                 List<point3D> ipts = new List<point3D>();
                 prog = ProgIni;
-                zenlelixObject[] sts = component.getObjects(484, "Link", this.getLink());
+                csiObject[] sts = component.getObjects(484, "Link", this.getLink());
                 if (sts != null && sts.Length > 0)
                 {
                     // When the first linked section lies past the element start, a section found
                     // at ProgIni adds a leading point, so the profile line begins at the element
                     // start.
-                    if (Math.Round((sts[0] as zenlelixSezioneTracciato).Progressiva, 2) > Math.Round(ProgIni, 2))
+                    if (Math.Round((sts[0] as csiSezioneTracciato).Progressiva, 2) > Math.Round(ProgIni, 2))
                     {
-                        zenlelixSezioneTracciato st0 = zenlelixSezioneTracciato.find(component, this.getElemento().getLink(), ProgIni);
+                        csiSezioneTracciato st0 = csiSezioneTracciato.find(component, this.getElemento().getLink(), ProgIni);
                         if (st0 != null)
                         {
                             g = getPointByProg(st0.Progressiva, true);
@@ -819,7 +819,7 @@ namespace selbeZa
                     }
                     for (int i = 1; i <= sts.Length; i++)
                     {
-                        zenlelixSezioneTracciato st = (zenlelixSezioneTracciato)sts[i - 1];
+                        csiSezioneTracciato st = (csiSezioneTracciato)sts[i - 1];
                         g = getPointByProg(st.Progressiva, true);
                         getRif(g.x, g.y);
                         z = g.z;
@@ -848,15 +848,15 @@ namespace selbeZa
 
                 if (vo.bFondoProgetto)
                 {
-                    zenlelixColor c = cadView.getColor();
+                    csiColor c = cadView.getColor();
                     cadView.setTooltip(this.getTooltip(mode));
-                    cadView.setLink(this.zenlelixType(), this.ID);
+                    cadView.setLink(this.csiType(), this.ID);
                     if (!Equals(vo, null))
                     {
                         cadView.setColor(vo.colFP);
                         cadView.setPenStyle(vo.psFP);
                     }
-                    cadView.polyline3DStart(zenlelixColor.foreground, "VUOTO", ipts.Count);
+                    cadView.polyline3DStart(csiColor.foreground, "VUOTO", ipts.Count);
                     foreach (point3D ipt in ipts)
                     {
                         cadView.polyline3DAdd(ipt.x, ipt.y, ipt.z);

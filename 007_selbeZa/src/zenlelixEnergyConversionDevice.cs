@@ -3,11 +3,11 @@ namespace selbeZa
   /// <summary>
   /// Energy conversion device. All behaviour comes from the distribution flow element.
   /// </summary>
-  public class zenlelixEnergyConversionDevice : zenlelixDistributionFlowElement
+  public class csiEnergyConversionDevice : csiDistributionFlowElement
   {
-    public zenlelixEnergyConversionDevice(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixEnergyConversionDevice(zenlelixComponent component, int index) : base(component, index) { }
-    public zenlelixEnergyConversionDevice(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiEnergyConversionDevice(csiComponent component) : base(component, 0) { }
+    public csiEnergyConversionDevice(csiComponent component, int index) : base(component, index) { }
+    public csiEnergyConversionDevice(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 
 namespace selbeZa
 {
-    public class zenlelixEtichetta : zenlelixProduct, IZenlelixPolyline, IZenlelixObject
+    public class csiEtichetta : csiProduct, ICsiPolyline, ICsiObject
     {
         /// <summary>
         /// Static defaults shared by all labels. setDefault and the Genera command both read
@@ -17,11 +17,11 @@ namespace selbeZa
         /// <summary>
         /// This overload skips init(). add() uses it and then builds the row and defaults itself.
         /// </summary>
-        public zenlelixEtichetta(zenlelixComponent component) : base(component)
+        public csiEtichetta(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixEtichetta(zenlelixComponent component, int index) : base(component, index)
+        public csiEtichetta(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -48,9 +48,9 @@ namespace selbeZa
             return "Etichette";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)ZenlelixObjects.Etichetta;
+            return (int)CsiObjects.Etichetta;
         }
 
         public override int getIcon(int mode)
@@ -97,7 +97,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixProduct prod = getElemento();
+                csiProduct prod = getElemento();
                 // Every read rewrites the stored Posizione with the current link name of the item,
                 // or "-" when there is none.
                 if (prod != null)
@@ -106,9 +106,9 @@ namespace selbeZa
             }
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override string[] getHideProperties()
@@ -125,29 +125,29 @@ namespace selbeZa
             return false;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             return Descrizione;
         }
 
-        public override string getLayerName(zenlelixDrawMode mode)
+        public override string getLayerName(csiDrawMode mode)
         {
-            zenlelixProduct prod = getElemento();
+            csiProduct prod = getElemento();
             if (prod != null)
                 return component.getPrefixLayer() + prod.objectName() + "." + objectName() + "." + mode.viewmodeName; 
             return component.getPrefixLayer() + objectName() + "." + mode.viewmodeName;
         }
 
-        public zenlelixProduct getElemento()
+        public csiProduct getElemento()
         {
-            zenlelixProduct prod = null;
+            csiProduct prod = null;
             // Returns null when Link is empty, when the lookup throws, or when the object is not a
-            // zenlelixProduct. All of these exceptions are swallowed.
+            // csiProduct. All of these exceptions are swallowed.
             if ((Link != null) && (!Link.Equals("")))
             {
                 try
                 {
-                    prod = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link); 
+                    prod = (csiProduct)csiObjectLink.getCsiObject(component, Link); 
                 }
                 catch {}
             }
@@ -157,10 +157,10 @@ namespace selbeZa
         public override string[] getStili()
         {
             return component.fillStringList(
-                _ListofStili, (int)ZenlelixObjects.zenlelixStileEtichetta, "Nome", "Elemento", TipoElemento, true);
+                _ListofStili, (int)CsiObjects.csiStileEtichetta, "Nome", "Elemento", TipoElemento, true);
         }
 
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
             return true;
         }
@@ -178,10 +178,10 @@ namespace selbeZa
             return Convert.ToInt16(LinkView.Substring(0, p1));
         }
 
-        public static zenlelixEtichetta add(zenlelixComponent component, zenlelixProduct elem, zenlelixStileEtichetta stile,
+        public static csiEtichetta add(csiComponent component, csiProduct elem, csiStileEtichetta stile,
             string LinkView, double dimFreccia, double dimText)
         {
-            zenlelixEtichetta etch = new zenlelixEtichetta(component);
+            csiEtichetta etch = new csiEtichetta(component);
             etch.createDataRow();
             etch.setDefault();
             etch.setVar("Stile", stile.Nome);
@@ -199,7 +199,7 @@ namespace selbeZa
             etch.setVar("DimFreccia", dimFreccia);
             etch.setVar("ScalaTesto", dimText);
             point3D p = new point3D();
-            string ogt = zenlelixObject.getGraphType(Convert.ToInt16(drawmode));
+            string ogt = csiObject.getGraphType(Convert.ToInt16(drawmode));
             // The anchor depends on the item's geometry: its own position for points, calcGeometry
             // entries 1 and 2 for lines, the barycentre for areas. Any other type leaves p as a
             // fresh point3D.
@@ -211,14 +211,14 @@ namespace selbeZa
             else if (elem.getGeometryType(ogt).Equals("lineare"))
             {
                 point3D[] coords = elem.loadCoords(drawmode);
-                double[] geom = zenlelixRappresentazioneMultiLinea.calcGeometry(coords);
+                double[] geom = csiRappresentazioneMultiLinea.calcGeometry(coords);
                 p.x = geom[1];
                 p.y = geom[2];
             }
             else if (elem.getGeometryType(ogt).Equals("areale"))
             {
                 point3D[] coords = elem.loadCoords(drawmode);
-                p = zenlelixRappresentazioneArea.getBaricentro(coords);
+                p = csiRappresentazioneArea.getBaricentro(coords);
             }
             // Two points: the anchor on the item, then the anchor shifted by the style distance.
             // Anchor (10,20) with distance (5,-2) gives (15,18).
@@ -231,14 +231,14 @@ namespace selbeZa
             return etch;
         }
 
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             //Un'etichetta non puo' essere spostata
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
             // Incoming coordinates are stored relative to the reference point, so X=105 with
             // rif.x=100 is stored as 5. Without Z, z is 0.
             coords = new point3D[X.Length];
@@ -261,12 +261,12 @@ namespace selbeZa
             return true;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
             if (object.Equals(cmds, null))
-                cmds = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand row1 = new zenlelixActionCommand(component, this);
+                cmds = new Dictionary<string, csiActionCommand>();
+            csiActionCommand row1 = new csiActionCommand(component, this);
             // Numbered after the base commands. ExecuteAction finds it again through the "Genera"
             // title, which is also the dictionary key.
             row1.cmd = cmds.Count + 1;
@@ -289,28 +289,28 @@ namespace selbeZa
                 // Generation works on the kind of object that _DefaultLink points to. When nothing
                 // is found it does nothing, but still returns true so the base class does not
                 // handle the action.
-                zenlelixObject tl = zenlelixObjectLink.getZenlelixObject(component, _DefaultLink);
+                csiObject tl = csiObjectLink.getCsiObject(component, _DefaultLink);
                 if (tl != null)
                 {
                     string[] stili = null;
-                    stili = component.fillStringList(stili, (int)ZenlelixObjects.zenlelixStileEtichetta,
+                    stili = component.fillStringList(stili, (int)CsiObjects.csiStileEtichetta,
                         "Nome", "Elemento", tl.objectName(), false);
                     if (stili.Length > 0)
                     {
-                        string val = zenlelixActionCommand.getInputList(component, this, "Seleziona Stile", stili, stili[0], 300);
+                        string val = csiActionCommand.getInputList(component, this, "Seleziona Stile", stili, stili[0], 300);
                         // An empty answer means no style was chosen, and nothing is generated.
                         if (!val.Equals(""))
-                            generate(tl.zenlelixType(), component.getStileEtichetta(val));
+                            generate(tl.csiType(), component.getStileEtichetta(val));
                     }
                     else
-                        zenlelixActionCommand.ShowMessage(component, this, "Non esistono stili etichetta per i " + tl.objectListName());
+                        csiActionCommand.ShowMessage(component, this, "Non esistono stili etichetta per i " + tl.objectListName());
                 }
                 return true;
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if ((ac.cmd == 1) && (ac.mode == 0))
             {
@@ -321,14 +321,14 @@ namespace selbeZa
 
         public static IEdsCADView cadView = null;
 
-        private void generate(int ot_type, zenlelixStileEtichetta stile)
+        private void generate(int ot_type, csiStileEtichetta stile)
         {
             // Nothing happens until cadView has been set, because the draw mode comes from it.
             if (cadView != null)
             {
-                zenlelixDrawMode mode = cadView.getZenlelixDrawMode();
-                zenlelixObject row;
-                zenlelixObject[] tl = null;
+                csiDrawMode mode = cadView.getCsiDrawMode();
+                csiObject row;
+                csiObject[] tl = null;
                 // An empty or "0" filter means every object of the type. A filter that makes the
                 // lookup throw stops generation before any label is added.
                 if (stile.Filtro.Equals("") || stile.Filtro.Equals("0"))
@@ -343,7 +343,7 @@ namespace selbeZa
                     }
                     catch
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Impossibile generare le etichette. Filtro non valido");
+                        csiActionCommand.ShowMessage(component, this, "Impossibile generare le etichette. Filtro non valido");
                         return;
                     }
                 }
@@ -354,9 +354,9 @@ namespace selbeZa
                         row = tl[i];
                         // Items that already have a label with the same Link and LinkView are
                         // skipped, so generating again for the same view adds no duplicates.
-                        if (component.getObjectF((int)ZenlelixObjects.Etichetta, "Link='" + row.getLink() + "' AND LinkView='" + mode.getLinkView() + "'") == null)
+                        if (component.getObjectF((int)CsiObjects.Etichetta, "Link='" + row.getLink() + "' AND LinkView='" + mode.getLinkView() + "'") == null)
                         {
-                            zenlelixEtichetta etch = zenlelixEtichetta.add(component, (zenlelixProduct)row, stile, mode.getLinkView(), 0.1, stile.ScalaTesto);
+                            csiEtichetta etch = csiEtichetta.add(component, (csiProduct)row, stile, mode.getLinkView(), 0.1, stile.ScalaTesto);
                             // A style without a description falls back to the item's tooltip.
                             if (etch.Descrizione == "")
                                 etch.Descrizione = row.getTooltip(mode);
@@ -367,14 +367,14 @@ namespace selbeZa
             }
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             // The description is rebuilt on every draw: the style template is parsed against the
             // linked item, falling back to the item's tooltip. Any stored value is overwritten.
             this.Descrizione = "";
-            zenlelixShape2D shapes = new zenlelixShape2D();
-            zenlelixStileEtichetta stile = component.getStileEtichetta(Stile);
-            zenlelixColor color = zenlelixColor.foreground;
+            csiShape2D shapes = new csiShape2D();
+            csiStileEtichetta stile = component.getStileEtichetta(Stile);
+            csiColor color = csiColor.foreground;
             coords = loadCoords(mode.drawmode);
             // With no saved coordinates or no linked item, null is returned and draw() paints
             // nothing.
@@ -383,16 +383,16 @@ namespace selbeZa
             if (stile != null)
                 color = stile.Colore;
             string layer = getLayerName(mode);
-            zenlelixProduct prod = getElemento();
+            csiProduct prod = getElemento();
             if (prod == null)
                 return null;
-            zenlelixParser pp = new zenlelixParser(prod);
+            csiParser pp = new csiParser(prod);
             if (stile != null)
                 this.Descrizione = pp.parse_text(stile.Descrizione);
             if (this.Descrizione == "")
                 this.Descrizione = prod.getTooltip(mode);
             shapes.setTooltip(getTooltip(mode));
-            shapes.setLink(zenlelixType(), this.ID);
+            shapes.setLink(csiType(), this.ID);
             // Without a style, only the tooltip and link are set and no geometry is drawn.
             if (stile == null)
                 return shapes;
@@ -400,13 +400,13 @@ namespace selbeZa
             {
                 // The leader is built from the two points saved by add(): anchor on the item, then
                 // text position.
-                zenlelixColoredObject col = shapes.addLeader(point2D.getList2D(coords, 1, 1), Descrizione, DimFreccia, ScalaTesto); 
+                csiColoredObject col = shapes.addLeader(point2D.getList2D(coords, 1, 1), Descrizione, DimFreccia, ScalaTesto); 
                 col.color = color;
             }
             else if (stile.Tipo.Equals("Lineare"))
             {
                 prod.coords = prod.loadCoords(mode.drawmode);
-                double[] geom = zenlelixRappresentazioneMultiLinea.calcGeometry(prod.coords);
+                double[] geom = csiRappresentazioneMultiLinea.calcGeometry(prod.coords);
                 if (geom != null)
                 {
                     // Keeps text from reading upside down: an angle past ±90 is turned by 180, so
@@ -429,7 +429,7 @@ namespace selbeZa
                         y = geom[2] + stile.DistanzaX * Math.Sin(geom[3]);
                     }
                     double sz = this.ScalaTesto;
-                    zenlelixText txt = shapes.addText(x, y, Descrizione, sz, geom[3], "");
+                    csiText txt = shapes.addText(x, y, Descrizione, sz, geom[3], "");
                     this.setX(mode.drawmode, x);
                     this.setY(mode.drawmode, y);
                 }
@@ -439,12 +439,12 @@ namespace selbeZa
                 point3D[] ps = prod.loadCoords(mode.drawmode);
                 if (ps != null)
                 {
-                    double[] geom = zenlelixRappresentazioneArea.calcGeometry(ps);
+                    double[] geom = csiRappresentazioneArea.calcGeometry(ps);
                     if (geom != null)
                     {
                         // Area labels sit centred on the point from calcGeometry entries 1 and 2,
                         // with no rotation.
-                        zenlelixText txt = shapes.addText(geom[1], geom[2], Descrizione, ScalaTesto, 0d, "");
+                        csiText txt = shapes.addText(geom[1], geom[2], Descrizione, ScalaTesto, 0d, "");
                         txt.hj = HTextJustifyStyle.center;
                     }
                 }
@@ -452,15 +452,15 @@ namespace selbeZa
             return shapes;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // Prefix match, so a label stored with LinkView "3" also draws in a view whose link
             // view is "3.12".
             if (!mode.getLinkView().StartsWith(LinkView))
                 return;
-            zenlelixObject model = component.getDrawObject(mode.view);
+            csiObject model = component.getDrawObject(mode.view);
             string layer = getLayerName(mode);
-            mode.view.addLayer(layer, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layer, csiColor.foreground, 0, true);
             // The previous layer is kept so it can be restored at the end, leaving later drawing
             // on the layer it expects.
             string old_layer = mode.view.changeLayer(layer);
@@ -468,20 +468,20 @@ namespace selbeZa
             // then restored for the other modes.
             if ((mode.drawmode == (int)DrawModeType.LocalView) || (mode.drawmode == (int)DrawModeType.AbstractView))
             {
-                zenlelixRifInfo rif = getRif(model);
-                zenlelixShape2D shapes = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(model);
+                csiShape2D shapes = getShape2D(mode, rif);
                 if(shapes != null)
                     shapes.draw(mode.cadView());
             }
             mode.view.changeLayer(old_layer); 
         }
 
-        public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+        public void setFirstPointVertex(csiDrawMode mode, int index)
         {
             throw new NotImplementedException();
         }
 
-        public void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+        public void moveVertex(csiDrawMode mode, int index, double dx, double dy)
         {
             throw new NotImplementedException();
         }
@@ -496,12 +496,12 @@ namespace selbeZa
             throw new NotImplementedException();
         }
 
-        public void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+        public void insertVertex(csiDrawMode mode, int index, double x, double y)
         {
             throw new NotImplementedException();
         }
 
-        public void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+        public void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
         {
             throw new NotImplementedException();
         }
@@ -511,12 +511,12 @@ namespace selbeZa
             throw new NotImplementedException();
         }
 
-        public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+        public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
         {
             throw new NotImplementedException();
         }
 
-        public string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op)
         {
             throw new NotImplementedException();
         }

@@ -10,13 +10,13 @@ namespace selbeZa
     /// <summary>
     /// An event tied to an owning record through objLink, stored as "&lt;type&gt;;&lt;ID&gt;".
     /// </summary>
-    public class zenlelixEvento : zenlelixObject
+    public class csiEvento : csiObject
     {
         private const string catGenerale = "A) Generale";
 
-        public zenlelixEvento(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixEvento(zenlelixComponent component, int index) : base(component, index) { }
-        public zenlelixEvento(zenlelixComponent component, int index, bool bInit) : base(component, index) { if(bInit) init(); }
+        public csiEvento(csiComponent component) : base(component, 0) { }
+        public csiEvento(csiComponent component, int index) : base(component, index) { }
+        public csiEvento(csiComponent component, int index, bool bInit) : base(component, index) { if(bInit) init(); }
         #region proprietà
         [Description("Oggetto proprietario del riferimento")]
         [Position(0, 0, 0)]
@@ -62,8 +62,8 @@ namespace selbeZa
                 // Before init has filled the category list, Tipo reads as "(non assegnato)"
                 // whatever is stored; after that, a stored value outside the list falls back to
                 // the first category.
-                if (zenlelixEvento._ListofTipoEvent != null && zenlelixEvento._ListofTipoEvent.Length > 0)
-                    return getCheckString("Tipo", zenlelixEvento._ListofTipoEvent[0]);
+                if (csiEvento._ListofTipoEvent != null && csiEvento._ListofTipoEvent.Length > 0)
+                    return getCheckString("Tipo", csiEvento._ListofTipoEvent[0]);
                 else
                     return "(non assegnato)";
             }
@@ -100,7 +100,7 @@ namespace selbeZa
             {
                 // Exclusive values: the property grid offers only the categories loaded by init.
                 if (context.PropertyDescriptor.Name.Equals("Tipo"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixEvento._ListofTipoEvent);
+                    return new TypeConverter.StandardValuesCollection(csiEvento._ListofTipoEvent);
                 else
                     return null;
             }
@@ -111,7 +111,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType())); // prendi le proprietà dal prototipo
+            copyFrom(component.getObject(csiType())); // prendi le proprietà dal prototipo
         }
         public override void init()
         {
@@ -119,26 +119,26 @@ namespace selbeZa
             // Reads every category row into the shared static list, so each init rebuilds the
             // choices for all events.
             DataTable dt = component.getDataTable(308);
-            zenlelixEvento._ListofTipoEvent = new string[dt.Rows.Count];
+            csiEvento._ListofTipoEvent = new string[dt.Rows.Count];
             // This null check comes after dt.Rows has already been read, so a null table fails on
             // the line before it.
             if (!object.Equals(dt, null))
             {
                 for (int i = 1; i <= dt.Rows.Count; i++)
-                    zenlelixEvento._ListofTipoEvent[i - 1] = (string)dt.Rows[i - 1]["Descrizione"];
+                    csiEvento._ListofTipoEvent[i - 1] = (string)dt.Rows[i - 1]["Descrizione"];
             }
         }
         #endregion
 
         #region copy
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixEvento zenlelix = (zenlelixEvento)zenlelixObj;
-            objLink = zenlelix.objLink;
-            Data = zenlelix.Data;
+            csiEvento csi = (csiEvento)csiObj;
+            objLink = csi.objLink;
+            Data = csi.Data;
             // Tipo is not copied, so a new event takes its category from the value set after
             // setDefault.
-            Descrizione = zenlelix.Descrizione;
+            Descrizione = csi.Descrizione;
         }
         #endregion
 
@@ -151,7 +151,7 @@ namespace selbeZa
         {
             return "Eventi";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 126;
         }
@@ -162,9 +162,9 @@ namespace selbeZa
         #endregion
 
         #region controlli
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         #endregion
 
@@ -177,13 +177,13 @@ namespace selbeZa
         {
             return "";
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
             if (object.Equals(commands, null))
-                commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac;
-            ac = new zenlelixActionCommand(component, this);
+                commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac;
+            ac = new csiActionCommand(component, this);
             ac.cmd = 1; // dataList
             ac.ot_type = 308;
             ac.title = "Categorie di eventi";
@@ -222,7 +222,7 @@ namespace selbeZa
                     continue;
                 }
                 string cod = data[0];
-                zenlelixDataRow dr = component.getZenlelixDataRow(100, "Anagrafica", "Codice", cod);
+                csiDataRow dr = component.getCsiDataRow(100, "Anagrafica", "Codice", cod);
                 // Rows whose code has no record in table 100 are skipped with no warning.
                 if (object.Equals(dr, null)) continue;
                 // The date must be year/month/day with '/' or '-', e.g. "2020-03-15". A part that
@@ -251,14 +251,14 @@ namespace selbeZa
                 for (int i = 4; i <= data.Length; i++)
                     txt += data[i - 1];
 
-                zenlelixEvento zenlelixObj = new zenlelixEvento(component);
-                zenlelixObj.createDataRow();
-                zenlelixObj.setDefault(); // le proprietà predefinite sono impostate su db per gli oggetti
-                zenlelixObj.objLink = 100.ToString() + ";" + dr.getI("ID").ToString();
-                zenlelixObj.Tipo = Tipo;
-                zenlelixObj.Data = new DateTime(ann, mm, gg);
-                zenlelixObj.Descrizione = txt;
-                component.addNewObject(zenlelixObj);
+                csiEvento csiObj = new csiEvento(component);
+                csiObj.createDataRow();
+                csiObj.setDefault(); // le proprietà predefinite sono impostate su db per gli oggetti
+                csiObj.objLink = 100.ToString() + ";" + dr.getI("ID").ToString();
+                csiObj.Tipo = Tipo;
+                csiObj.Data = new DateTime(ann, mm, gg);
+                csiObj.Descrizione = txt;
+                component.addNewObject(csiObj);
             }
             // Not reached if an exception is thrown above, which leaves the reader open.
             SR.Close();

@@ -3,11 +3,11 @@ namespace selbeZa
   /// <summary>
   /// Facility. All behaviour comes from the spatial structure element.
   /// </summary>
-  public class zenlelixFacility : zenlelixSpatialStructureElement
+  public class csiFacility : csiSpatialStructureElement
   {
-    public zenlelixFacility(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixFacility(zenlelixComponent component, int index) : base(component, index) { }
-    public zenlelixFacility(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiFacility(csiComponent component) : base(component, 0) { }
+    public csiFacility(csiComponent component, int index) : base(component, index) { }
+    public csiFacility(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }

@@ -3,11 +3,11 @@ namespace selbeZa
   /// <summary>
   /// Facility part. All behaviour comes from the spatial structure element.
   /// </summary>
-  public class zenlelixFacilityPart : zenlelixSpatialStructureElement
+  public class csiFacilityPart : csiSpatialStructureElement
   {
-    public zenlelixFacilityPart(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixFacilityPart(zenlelixComponent component, int index) : base(component, index) { }
-    public zenlelixFacilityPart(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiFacilityPart(csiComponent component) : base(component, 0) { }
+    public csiFacilityPart(csiComponent component, int index) : base(component, index) { }
+    public csiFacilityPart(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }

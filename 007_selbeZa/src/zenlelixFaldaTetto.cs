@@ -7,7 +7,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixFaldaTetto : zenlelixBuildingElement
+    public class csiFaldaTetto : csiBuildingElement
     {
         /// <summary>
         /// Shared by every roof pitch and rebuilt by checkRecapiti on each init. Entry 0 is always
@@ -15,12 +15,12 @@ namespace selbeZa
         /// </summary>
         public static string[] _ListofRecapiti;
 
-        public zenlelixFaldaTetto(zenlelixComponent component)
+        public csiFaldaTetto(csiComponent component)
             : base(component)
         {
         }
 
-        public zenlelixFaldaTetto(zenlelixComponent component, int index)
+        public csiFaldaTetto(csiComponent component, int index)
             : base(component, index)
         {
             init();
@@ -30,7 +30,7 @@ namespace selbeZa
         /// Passing false skips init, so the shared outlet list is not refreshed and a stored "0"
         /// second outlet is not cleared.
         /// </summary>
-        public zenlelixFaldaTetto(zenlelixComponent component, int index, bool bInit)
+        public csiFaldaTetto(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -40,8 +40,8 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            this.copyFrom(component.getObject(this.zenlelixType()));
-            Nome = component.getNextName(this.zenlelixType(), "");
+            this.copyFrom(component.getObject(this.csiType()));
+            Nome = component.getNextName(this.csiType(), "");
         }
 
         public override void init()
@@ -64,29 +64,29 @@ namespace selbeZa
             return "Falde";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 432;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return 400;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "Piano", "Nome" };
         }
 
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
-            zenlelixPiano piano = (zenlelixPiano)component.getObject(400, "Nome", this.Piano);
+            csiPiano piano = (csiPiano)component.getObject(400, "Nome", this.Piano);
 
             if (!object.Equals(piano, null))
                 return piano.getChildRif();
             else
-                return new zenlelixRifInfo(0, 0, 0, 1, 0);
+                return new csiRifInfo(0, 0, 0, 1, 0);
         }
 
         public override int getIcon(int mode)
@@ -104,7 +104,7 @@ namespace selbeZa
                 return "";
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string res = "Falda " + Nome;
             if (!this.Recapito.Equals(""))
@@ -130,43 +130,43 @@ namespace selbeZa
         /// <summary>
         /// Checks run in order and the first failure is returned, with the base checks first.
         /// </summary>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            zenlelixCheck check = base.getCheck(mode);
+            csiCheck check = base.getCheck(mode);
             if (!check.bResult)
                 return check;
 
             // A pitch is a polygon, so inserting one needs at least three vertices.
-            if (mode == zenlelixObject.checkMode.insert && coords.Length < 3)
-                return zenlelixCheck.getFalse("Coordinate non valide");
+            if (mode == csiObject.checkMode.insert && coords.Length < 3)
+                return csiCheck.getFalse("Coordinate non valide");
 
             // Zero area blocks every mode except delete, so an element with no area can still be
             // removed.
-            if (mode != zenlelixObject.checkMode.delete && getSuperficie() == 0)
-                return zenlelixCheck.getFalse("La superficie dell'elemento è nulla");
+            if (mode != csiObject.checkMode.delete && getSuperficie() == 0)
+                return csiCheck.getFalse("La superficie dell'elemento è nulla");
 
-            if (mode == zenlelixObject.checkMode.verify)
+            if (mode == csiObject.checkMode.verify)
             {
                 // Runs only on verify. The "(non assegnato)" placeholder from the pick list counts
                 // as missing.
                 if (this.Recapito.Equals("") || this.Recapito.Equals("(non assegnato)"))
-                    return zenlelixCheck.getFalse("Recapito mancante");
+                    return csiCheck.getFalse("Recapito mancante");
             }
 
             // An empty first outlet has already failed above, so this only catches the same outlet
             // chosen twice.
-            if (mode == zenlelixObject.checkMode.verify && this.Recapito.Equals(this.Recapito2))
-                return zenlelixCheck.getFalse("Recapiti uguali");
+            if (mode == csiObject.checkMode.verify && this.Recapito.Equals(this.Recapito2))
+                return csiCheck.getFalse("Recapiti uguali");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // The cast assumes the source is also a zenlelixFaldaTetto. Slope, first outlet and
+            base.copyFrom(csiObj);
+            // The cast assumes the source is also a csiFaldaTetto. Slope, first outlet and
             // floor are copied on top of what base.copyFrom copies.
-            zenlelixFaldaTetto obj = (zenlelixFaldaTetto)zenlelixObj;
+            csiFaldaTetto obj = (csiFaldaTetto)csiObj;
 
             this.pendenza = obj.pendenza;
             this.Recapito = obj.Recapito;
@@ -184,16 +184,16 @@ namespace selbeZa
             return res.ToArray();
         }
 
-        public override zenlelixRifInfo getRif(zenlelixObject objView, zenlelixDrawMode mode)
+        public override csiRifInfo getRif(csiObject objView, csiDrawMode mode)
         {
-            zenlelixRifInfo res = new zenlelixRifInfo(0, 0, 0, 1, 0);
+            csiRifInfo res = new csiRifInfo(0, 0, 0, 1, 0);
 
             // This matches the exact runtime class name, so subclasses of these views fall through
             // to the default reference.
-            if (objView.GetType().Name.Equals("zenlelixCopertura") || objView.GetType().Name.Equals("zenlelixPiano"))
+            if (objView.GetType().Name.Equals("csiCopertura") || objView.GetType().Name.Equals("csiPiano"))
             {
                 // Floors are looked up by type 400 and by a name equal to Piano.
-                zenlelixPiano o1 = (zenlelixPiano)component.getObject(400, "Nome", this.Piano);
+                csiPiano o1 = (csiPiano)component.getObject(400, "Nome", this.Piano);
                 if (o1 != null)
                     return o1.getChildRif(mode);
             }
@@ -216,33 +216,33 @@ namespace selbeZa
                 // With fewer than three vertices the passed value comes back unchanged.
                 // setLocation passes 0, so the area check then fails.
                 if (coords != null && coords.Length >= 3)
-                    return zenlelixRappresentazioneArea.getSuperficie(coords, 0.01);
+                    return csiRappresentazioneArea.getSuperficie(coords, 0.01);
             }
             return value;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == (int)zenlelixActionCommand.zenlelixAction.toolbar && ac.mode == 0)
+            if (ac.cmd == (int)csiActionCommand.csiAction.toolbar && ac.mode == 0)
                 ac.columns = "Nome;Pendenza;Piano;Recapito";
             return ac;
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             // Drawmode 0 is the plan. Every other mode draws the element as a point.
             if (mode.drawmode == 0)
             {
-                zenlelixShape2D res = zenlelixRappresentazioneArea.getShape2D(this, mode, rif);
+                csiShape2D res = csiRappresentazioneArea.getShape2D(this, mode, rif);
 
                 // Aggiunge alla pianta la freccia del recapito di scarico
                 if (!this.Recapito.Equals("") && !this.Recapito.Equals("(non assegnato)"))
                 {
-                    point3D bary = zenlelixRappresentazioneArea.getBaricentro(loadCoords(0));
-                    IZenlelixElementoImpianto recapito = this.getRecapito(1);
+                    point3D bary = csiRappresentazioneArea.getBaricentro(loadCoords(0));
+                    ICsiElementoImpianto recapito = this.getRecapito(1);
                     if (bary != null && recapito != null)
                     {
-                        zenlelixElement linkobj = (zenlelixElement)component.getObject(recapito.zenlelixType(), "ID", recapito.getObjID().ToString());
+                        csiElement linkobj = (csiElement)component.getObject(recapito.csiType(), "ID", recapito.getObjID().ToString());
                         if (linkobj != null)
                         {
                             // The shape is built relative to the first vertex, so the barycentre
@@ -254,10 +254,10 @@ namespace selbeZa
                                 if (v != null)
                                 {
                                     v = v.toTranslate(-coords[0].x, -coords[0].y, 0);
-                                    zenlelixShape2D.line2D l = res.addLine(bary.x, bary.y, v.x, v.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
+                                    csiShape2D.line2D l = res.addLine(bary.x, bary.y, v.x, v.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
                                     if (l != null)
                                     {
-                                        l.color = zenlelixColor.byLayer;
+                                        l.color = csiColor.byLayer;
                                         l.ps = PenStyle.dash;
                                     }
                                     // The angle is converted to degrees for the arrow block, which
@@ -266,9 +266,9 @@ namespace selbeZa
                                     double angolo = geometry.calcAngle(bary.x, bary.y, v.x, v.y) * 180 / Math.PI;
                                     point3D pm = new point3D((bary.x + v.x) / 2, (bary.y + v.y) / 2);
 
-                                    zenlelixShape2D @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
+                                    csiShape2D @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
                                     if (block != null)
-                                        block.color = zenlelixColor.byLayer;
+                                        block.color = csiColor.byLayer;
                                 }
                             }
                             else if(linkobj.getGeometryType("pianta").Equals("lineare"))
@@ -279,8 +279,8 @@ namespace selbeZa
                                 point3D[] coords = linkobj.loadCoords(mode.drawmode);
                                 if (coords != null && coords.Length >= 2)
                                 {
-                                    zenlelixShape2D.line2D l = null;
-                                    zenlelixShape2D @block = null;
+                                    csiShape2D.line2D l = null;
+                                    csiShape2D @block = null;
 
                                     point3D pm;
                                     double angolo;
@@ -291,7 +291,7 @@ namespace selbeZa
                                     l = res.addLine(bary.x, bary.y, p1.x, p1.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
                                     if (l != null)
                                     {
-                                        l.color = zenlelixColor.byLayer;
+                                        l.color = csiColor.byLayer;
                                         l.ps = PenStyle.dash;
                                     }
                                     angolo = geometry.calcAngle(bary.x, bary.y, p1.x, p1.y) * 180 / Math.PI;
@@ -299,12 +299,12 @@ namespace selbeZa
 
                                     @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
                                     if (block != null)
-                                        block.color = zenlelixColor.byLayer;
+                                        block.color = csiColor.byLayer;
 
                                     l = res.addLine(bary.x, bary.y, p2.x, p2.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
                                     if (l != null)
                                     {
-                                        l.color = zenlelixColor.byLayer;
+                                        l.color = csiColor.byLayer;
                                         l.ps = PenStyle.dash;
                                     }
                                     angolo = geometry.calcAngle(bary.x, bary.y, p2.x, p2.y) * 180 / Math.PI;
@@ -312,7 +312,7 @@ namespace selbeZa
 
                                     @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
                                     if (block != null)
-                                        block.color = zenlelixColor.byLayer;
+                                        block.color = csiColor.byLayer;
                                 }
                             }
                         }
@@ -332,23 +332,23 @@ namespace selbeZa
                     this.setX(mode.drawmode, r.NextDouble() * 5);
                     if (!this.Piano.Equals(""))
                     {
-                        zenlelixObject o = this.getObjPiano();
+                        csiObject o = this.getObjPiano();
                         if (o != null)
                             this.setY(mode.drawmode, o.getVarD("quota_pc") + 1);
                     }
                 }
-                return zenlelixRappresentazionePunto.getShape2D(this, mode, rif);
+                return csiRappresentazionePunto.getShape2D(this, mode, rif);
             }
         }
 
-        public IZenlelixElementoImpianto getRecapito(int num)
+        public ICsiElementoImpianto getRecapito(int num)
         {
             // Any num up to 1, including 0 or a negative value, selects the first outlet. Anything
             // larger selects the second.
             if (num <= 1)
-                return (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), this.Recapito);
+                return (ICsiElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), this.Recapito);
             else
-                return (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), this.Recapito2);
+                return (ICsiElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), this.Recapito2);
         }
 
         public List<int> getTipiRecapito()
@@ -360,7 +360,7 @@ namespace selbeZa
 
         public void checkRecapiti()
         {
-            zenlelixObject[] objs = null;
+            csiObject[] objs = null;
             List<string> lista = new List<string>();
 
             lista.Add("(non assegnato)");
@@ -370,10 +370,10 @@ namespace selbeZa
                 objs = component.getObjects(csitype);
                 if (!object.Equals(objs, null))
                 {
-                    // Every object of the listed types is cast to zenlelixProduct to get its link
+                    // Every object of the listed types is cast to csiProduct to get its link
                     // name.
-                    foreach (zenlelixObject o in objs)
-                        lista.Add(((zenlelixProduct)o).getLinkName());
+                    foreach (csiObject o in objs)
+                        lista.Add(((csiProduct)o).getLinkName());
                 }
             }
 
@@ -385,7 +385,7 @@ namespace selbeZa
             return true;
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
             if (base.setLocation(mode, X, Y, Z, ref req, index))
             {
@@ -397,7 +397,7 @@ namespace selbeZa
             return false;
         }
 
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
             this.setVar("Stile", this.objectName());
         }
@@ -421,11 +421,11 @@ namespace selbeZa
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Piano"))
-                    return (new StandardValuesCollection(zenlelixEdificio._ListofPiani));
+                    return (new StandardValuesCollection(csiEdificio._ListofPiani));
                 else if (context.PropertyDescriptor.Name.Equals("Recapito"))
-                    return (new StandardValuesCollection(zenlelixFaldaTetto._ListofRecapiti));
+                    return (new StandardValuesCollection(csiFaldaTetto._ListofRecapiti));
                 else if (context.PropertyDescriptor.Name.Equals("Recapito2"))
-                    return (new StandardValuesCollection(zenlelixFaldaTetto._ListofRecapiti));
+                    return (new StandardValuesCollection(csiFaldaTetto._ListofRecapiti));
                 return null;
             }
         }

@@ -7,10 +7,10 @@ using System.IO;
 
 namespace selbeZa
 {
-    public class zenlelixFatturaAcquisto : zenlelixObject
+    public class csiFatturaAcquisto : csiObject
     {
         // costruttore
-        public zenlelixFatturaAcquisto(zenlelixComponent component) : base(component, 0)
+        public csiFatturaAcquisto(csiComponent component) : base(component, 0)
         {
         }
 
@@ -28,12 +28,12 @@ namespace selbeZa
         "registrata"};
 
 
-        public zenlelixFatturaAcquisto (zenlelixComponent component, int index) : base (component, index)
+        public csiFatturaAcquisto (csiComponent component, int index) : base (component, index)
         {
             init();
         }
 
-        public zenlelixFatturaAcquisto (zenlelixComponent component, int index, bool bInit) : base (component, index)
+        public csiFatturaAcquisto (csiComponent component, int index, bool bInit) : base (component, index)
         {
         // With bInit false, the supplier list and the template list are not refreshed.
         if (bInit)
@@ -56,7 +56,7 @@ namespace selbeZa
             _ListofModelli = System.IO.Directory.GetFiles(component.getModulePath() + "output\\modelli_fattura\\", "*.docx");
         }
         catch {
-            System.Diagnostics.Debug.WriteLine ("zenlelixFatturaAcquisto: error getting list of files, invoice layout template");
+            System.Diagnostics.Debug.WriteLine ("csiFatturaAcquisto: error getting list of files, invoice layout template");
         }
 
         // If listing fails or finds nothing, a single placeholder entry keeps the list non-empty.
@@ -79,7 +79,7 @@ namespace selbeZa
             return "FatturaAcquisto";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 305;
         }
@@ -89,9 +89,9 @@ namespace selbeZa
             return 264;
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override string getLinkName()
@@ -99,12 +99,12 @@ namespace selbeZa
             return objectName() + "." + Numero;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
             // The cast throws if the source is not a purchase invoice.
-            zenlelixFatturaAcquisto fattura = (zenlelixFatturaAcquisto)zenlelixObj;
+            csiFatturaAcquisto fattura = (csiFatturaAcquisto)csiObj;
             Data = fattura.Data;
             Numero = fattura.Numero;
             Fornitore = fattura.Fornitore;
@@ -119,7 +119,7 @@ namespace selbeZa
 
 #region CAMPI
 
-[Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor)), DescriptionAttribute("Data")]
+[Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor)), DescriptionAttribute("Data")]
     [Category(catGenerale)]
     public DateTime Data
     {
@@ -260,18 +260,18 @@ namespace selbeZa
             // Fornitore
             if (context.PropertyDescriptor.Name.Equals("Fornitore"))
             {
-                return new StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                return new StandardValuesCollection(csiComponent._ListofAnagrafica);
             }
 
            
             if (context.PropertyDescriptor.Name.Equals("ContoIN"))
             {
-                return new StandardValuesCollection(zenlelixContabilita._ListofConti);
+                return new StandardValuesCollection(csiContabilita._ListofConti);
             }
             
             if (context.PropertyDescriptor.Name.Equals("ContoOUT"))
             {
-                return new StandardValuesCollection(zenlelixContabilita._ListofConti);
+                return new StandardValuesCollection(csiContabilita._ListofConti);
             }
 
             if (context.PropertyDescriptor.Name.Equals("Stato"))
@@ -315,7 +315,7 @@ namespace selbeZa
         // fornitore
         if (varname.Equals("Fornitore"))
         {
-            zenlelixFornitore fornitore = (zenlelixFornitore)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista fornitori", 398, "", true);
+            csiFornitore fornitore = (csiFornitore)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista fornitori", 398, "", true);
             if (fornitore != null)
             {
                 // The supplier code is stored, not the name. getFornitore looks it up by Codice.
@@ -328,7 +328,7 @@ namespace selbeZa
         // centro di costo
         if (varname.Equals("CentroCosto"))
                 {
-            zenlelixCentroCosto e = (zenlelixCentroCosto)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona un centro di costo", 129, "", true);
+            csiCentroCosto e = (csiCentroCosto)csiActionCommand.SelectByListEditor(component, this, "Seleziona un centro di costo", 129, "", true);
             if (e != null)
             {
                 // The name is stored because registra builds the cost account as "ACQUISTI." +
@@ -344,16 +344,16 @@ namespace selbeZa
 
 
     #region azioni
-    public override Dictionary<string, zenlelixActionCommand> getCommands()
+    public override Dictionary<string, csiActionCommand> getCommands()
     {
-        Dictionary<string, zenlelixActionCommand> list = new Dictionary<string, zenlelixActionCommand>();
+        Dictionary<string, csiActionCommand> list = new Dictionary<string, csiActionCommand>();
 
         // open
-        zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+        csiActionCommand ac = new csiActionCommand(component, this);
         ac.cmd = 1;
         ac.bSend2obj = true;
         ac.icon = 321;
-        ac.ot_type = this.zenlelixType();
+        ac.ot_type = this.csiType();
         ac.objID = this.ID;
         ac.title = "Apri";
         ac.bDataListView = true;
@@ -362,14 +362,14 @@ namespace selbeZa
 
 
         // registra
-        ac = new zenlelixActionCommand(component, this);
+        ac = new csiActionCommand(component, this);
         // Commands are numbered 1..4 in insertion order. ExecuteAction turns the action number
         // back into a title through getCommandKey, so the titles here must match the strings
         // tested there. Titles are dictionary keys and must stay unique, or Add throws.
         ac.cmd = list.Count + 1;
         ac.bSend2obj = true;
         ac.icon = 478;
-        ac.ot_type = this.zenlelixType();
+        ac.ot_type = this.csiType();
         ac.objID = this.ID;
         ac.title = "1N->registra";
         ac.bDataTreeView = false;
@@ -377,11 +377,11 @@ namespace selbeZa
         list.Add(ac.title, ac);
 
         // paga immediatamente
-        ac = new zenlelixActionCommand(component, this);
+        ac = new csiActionCommand(component, this);
         ac.cmd = list.Count + 1;
         ac.bSend2obj = true;
         ac.icon = 259;
-        ac.ot_type = this.zenlelixType();
+        ac.ot_type = this.csiType();
         ac.objID = this.ID;
         ac.title = "1N->paga";
         ac.bDataTreeView = false;
@@ -390,11 +390,11 @@ namespace selbeZa
 
 
         // registra e paga immediatamente
-        ac = new zenlelixActionCommand(component, this);
+        ac = new csiActionCommand(component, this);
         ac.cmd = list.Count + 1;
         ac.bSend2obj = true;
         ac.icon = 1122;
-        ac.ot_type = this.zenlelixType();
+        ac.ot_type = this.csiType();
         ac.objID = this.ID;
         ac.title = "1N->registra & paga";
         ac.bDataTreeView = false;
@@ -412,9 +412,9 @@ namespace selbeZa
         // apri
         if (key.Equals("Apri"))
         {
-          zenlelixActionCommand ac1 = new zenlelixActionCommand(component, this);
+          csiActionCommand ac1 = new csiActionCommand(component, this);
           ac1.cmd = 3;
-          ac1.ot_type = this.zenlelixType();
+          ac1.ot_type = this.csiType();
           ac1.objID = this.ID;
           ac1.filename = this.getDataEditOutput();
           component.switchCommand(ac1);
@@ -455,7 +455,7 @@ namespace selbeZa
     /// </summary>
     /// <param name="ac"></param>
     /// <returns></returns>
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
         
         // These columns apply only to the list shown for command 1 in mode 0. Other commands pass
@@ -473,9 +473,9 @@ namespace selbeZa
     /// getFornitore()
     /// Ritorna il fornitore associato alla fattura
     /// </summary>
-    zenlelixFornitore getFornitore()
+    csiFornitore getFornitore()
     {
-        return (zenlelixFornitore)component.getObject(398, "Codice", Fornitore);
+        return (csiFornitore)component.getObject(398, "Codice", Fornitore);
     }
 
     /// <summary>
@@ -483,12 +483,12 @@ namespace selbeZa
     /// Ritorna l'anagrafica associata al fornitore
     /// </summary>
     /// <returns></returns>
-    zenlelixAnagrafica getAnagraficaFornitore ()
+    csiAnagrafica getAnagraficaFornitore ()
     {
-        zenlelixFornitore fornitore = getFornitore();
+        csiFornitore fornitore = getFornitore();
         if (!object.Equals (fornitore, null))
         {
-            return (zenlelixAnagrafica) component.getObject (100, "Nominativo", fornitore.Nominativo);
+            return (csiAnagrafica) component.getObject (100, "Nominativo", fornitore.Nominativo);
         }
 
         return null;
@@ -500,12 +500,12 @@ namespace selbeZa
     /// Ritorna il conto del fornitore
     /// </summary>
     /// <returns></returns>
-    zenlelixConto getContoFornitore()
+    csiConto getContoFornitore()
     {
-        zenlelixFornitore fornitore = getFornitore();
+        csiFornitore fornitore = getFornitore();
         if (!object.Equals(fornitore, null))
         {
-            return (zenlelixConto)zenlelixConto.find(component, "FORNITORI." + fornitore.Codice);
+            return (csiConto)csiConto.find(component, "FORNITORI." + fornitore.Codice);
         }
 
         return null;
@@ -531,7 +531,7 @@ namespace selbeZa
     {
         // The account is looked up by the name "FORNITORI." + Codice. Payments are counted only
         // when the supplier account carries exactly that name.
-        zenlelixConto fornitore = getContoFornitore();
+        csiConto fornitore = getContoFornitore();
         if (!object.Equals (fornitore, null))
         {
             // calcola il totale dato dalla sommatoria dei versamenti registrati
@@ -555,41 +555,41 @@ namespace selbeZa
     /// </summary>
     void registra ()
     {
-        zenlelixFornitore fornitore = getFornitore();
+        csiFornitore fornitore = getFornitore();
         if (object.Equals(fornitore, null))
         {
-            zenlelixActionCommand.ShowMessage(component, this, "il fornitore non è presente");
+            csiActionCommand.ShowMessage(component, this, "il fornitore non è presente");
             return;
         }
 
         string ivaAcquisti = "IVA ACQUISTI";
 
         // <<link per il conto>>
-        zenlelixConto conto = zenlelixConto.find(component, fornitore.getLinkName());
+        csiConto conto = csiConto.find(component, fornitore.getLinkName());
         // An existing account is found by the supplier's link name. A new one is created only when
         // that lookup fails.
         if (object.Equals(conto, null))
         {
-            conto = zenlelixConto.add(component, "FORNITORI." + zenlelixConto.getContoName(fornitore), this.Fornitore, "AVERE", fornitore.getLinkName());
+            conto = csiConto.add(component, "FORNITORI." + csiConto.getContoName(fornitore), this.Fornitore, "AVERE", fornitore.getLinkName());
         }
 
         if (object.Equals (conto, null))
         {
-            zenlelixActionCommand.ShowMessage(component, this, "Impossibile creare il conto fornitore");
+            csiActionCommand.ShowMessage(component, this, "Impossibile creare il conto fornitore");
             return;
         }
 
         // The cost goes to "ACQUISTI." plus the cost centre name. An empty CentroCosto gives the
         // bare "ACQUISTI.".
-        zenlelixVocePrimaNota.add(component, this.Data, "Ricezione fattura n°" + Numero, "ACQUISTI." + this.CentroCosto, "", this.Imponibile, 0, this.getLinkName());
+        csiVocePrimaNota.add(component, this.Data, "Ricezione fattura n°" + Numero, "ACQUISTI." + this.CentroCosto, "", this.Imponibile, 0, this.getLinkName());
         // A VAT line is posted only for a positive amount. The supplier credit below still
         // includes ImpIVA.
         if (this.ImpIVA > 0)
-            zenlelixVocePrimaNota.add(component, this.Data, "IVA su fattura acquisto n°" + Numero, ivaAcquisti, "", this.ImpIVA, 0, this.getLinkName());
+            csiVocePrimaNota.add(component, this.Data, "IVA su fattura acquisto n°" + Numero, ivaAcquisti, "", this.ImpIVA, 0, this.getLinkName());
         
         // The supplier account is credited with Imponibile + ImpIVA, so 1220 in the example above.
         // Withholding is not deducted here, unlike Totale.
-        zenlelixVocePrimaNota.add(component, this.Data, "Ricezione fattura n°" + Numero, "", conto.Nome, 0, this.Imponibile + this.ImpIVA, this.getLinkName());
+        csiVocePrimaNota.add(component, this.Data, "Ricezione fattura n°" + Numero, "", conto.Nome, 0, this.Imponibile + this.ImpIVA, this.getLinkName());
 
         // stato
         this.Stato = _ListofStato[1];
@@ -601,18 +601,18 @@ namespace selbeZa
     /// </summary>
     public void paga (bool bImmediate, bool bTotal)
     {
-        zenlelixFornitore fornitore = getFornitore();
+        csiFornitore fornitore = getFornitore();
         if (object.Equals(fornitore, null))
         {
-            zenlelixActionCommand.ShowMessage(component, this, "Fornitore non è presente");
+            csiActionCommand.ShowMessage(component, this, "Fornitore non è presente");
             return;
         }
 
         // The account must already exist under "FORNITORI." + Codice; paga never creates it.
-        zenlelixConto conto = (zenlelixConto)component.getObject(128, "Nome", "FORNITORI." + fornitore.Codice);
+        csiConto conto = (csiConto)component.getObject(128, "Nome", "FORNITORI." + fornitore.Codice);
         if (object.Equals(conto, null))
         {
-            zenlelixActionCommand.ShowMessage(component, this, "Conto fornitore non presente. Impossibile effettuare il pagamento");
+            csiActionCommand.ShowMessage(component, this, "Conto fornitore non presente. Impossibile effettuare il pagamento");
             return;
         }
 
@@ -620,29 +620,29 @@ namespace selbeZa
         DateTime dateOp = DateTime.Today;
         // Immediate payments are dated today without asking.
         if (bImmediate == false)
-            dateOp = zenlelixActionCommand.getInputDate (component, this, "Data operazione");
+            dateOp = csiActionCommand.getInputDate (component, this, "Data operazione");
         
         // chiede il valore
         string value = this.Totale.ToString("0.##");
         if (bTotal == false)
-            value = zenlelixActionCommand.getInputNumber(component, this, "Importo pagato", "", this.Totale.ToString("0.##"), 0);
+            value = csiActionCommand.getInputNumber(component, this, "Importo pagato", "", this.Totale.ToString("0.##"), 0);
         
         // se la stringa è valida chiede il conto per il pagamento
         if (value.Equals("") == false && value.Equals("0") == false)
         {
             double nValue = Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture);
-            zenlelixContoCorrente contoCorrente = (zenlelixContoCorrente)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona un conto corrente per il pagamento", 294, "", true);
+            csiContoCorrente contoCorrente = (csiContoCorrente)csiActionCommand.SelectByListEditor(component, this, "Seleziona un conto corrente per il pagamento", 294, "", true);
             if (object.Equals(contoCorrente, null) == false)
             {
                 // This is a double entry of equal amounts: the bank account "CC." + name is
                 // credited and the supplier account is debited. The debit row is the one
                 // calcPagamento sums.
-                zenlelixVocePrimaNota.add(component, dateOp, "Pagamento fattura n°" + Numero, "", "CC." + contoCorrente.Nome, 0, nValue, this.getLinkName());
-                zenlelixVocePrimaNota.add (component, dateOp, "Pagamento fattura n°" + Numero, conto.Nome, "", nValue, 0, this.getLinkName());
+                csiVocePrimaNota.add(component, dateOp, "Pagamento fattura n°" + Numero, "", "CC." + contoCorrente.Nome, 0, nValue, this.getLinkName());
+                csiVocePrimaNota.add (component, dateOp, "Pagamento fattura n°" + Numero, conto.Nome, "", nValue, 0, this.getLinkName());
             }
 
             //povide feedback
-            zenlelixActionCommand.ShowMessage(component, this, "Pagamento registrato");
+            csiActionCommand.ShowMessage(component, this, "Pagamento registrato");
         }
     }
 

@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixFatturaVendita : zenlelixObject
+    public class csiFatturaVendita : csiObject
     {
         private const String catGenerale = "A) Generale";
         private const String catCliente = "B) Cliente";
@@ -22,18 +22,18 @@ namespace selbeZa
         private static String[] _ListofTipoNotifica = new String[] { "(non assegnato)", "email", "pec", "posta", "a mano" };
         private static String[] _ListofStato = new String[] { "proforma", "emessa", "in prima nota", "registrata" };
 
-        public zenlelixFatturaVendita(zenlelixComponent component)
+        public csiFatturaVendita(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixFatturaVendita(zenlelixComponent component, int index)
+        public csiFatturaVendita(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixFatturaVendita(zenlelixComponent component, int index, bool bInit)
+        public csiFatturaVendita(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -45,14 +45,14 @@ namespace selbeZa
             base.setDefault();
             // The field copy runs before the defaults below. Numero is then overwritten with the
             // next free number, so a copied number is never kept.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
 
             // The Modello getter returns "(non assegnato)" when the field is unset, so both forms
             // count as having no template.
             if (Modello.Equals("") || Modello.Equals("(non assegnato)"))
                 if (!Object.Equals(_ListofModelli, null))
                     Modello = _ListofModelli[0];
-            Numero = component.getNextName(zenlelixType(), "Numero", "");
+            Numero = component.getNextName(csiType(), "Numero", "");
         }
 
         public override void init()
@@ -88,14 +88,14 @@ namespace selbeZa
             return "FatturaVendita";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return zenlelixComponent.FATTURAVENDITA_TYPE;
+            return csiComponent.FATTURAVENDITA_TYPE;
         }
 
-        public override int getIcon(zenlelixObject.iconMode mode)
+        public override int getIcon(csiObject.iconMode mode)
         {
-            return zenlelixComponent.ICON_FATTURA;
+            return csiComponent.ICON_FATTURA;
         }
 
         public override bool isCalcObj()
@@ -103,7 +103,7 @@ namespace selbeZa
             return true;
         }
 
-        public override String getDataEditTemplate(zenlelixObject.iconMode mode)
+        public override String getDataEditTemplate(csiObject.iconMode mode)
         {
             if (!Modello.Equals("(non assegnato)") && !Modello.Equals(""))
                 return component.getModulePath() + "output\\" + getExt() + "\\modelli_fattura\\" + Modello + ".docx";
@@ -117,25 +117,25 @@ namespace selbeZa
             if (Stato.Equals("bozza"))
                 strNumero += "bozza";
 
-            String folder = component.getActiveFileName(zenlelixFile.FOLDER_DEPO) + @"FATOUT\";
+            String folder = component.getActiveFileName(csiFile.FOLDER_DEPO) + @"FATOUT\";
             // The folder is created on demand so the output path is always writable.
             if (!System.IO.Directory.Exists(folder))
                 System.IO.Directory.CreateDirectory(folder);
             return folder + strNumero + ".pdf";
         }
-        public override void setPrintObjectOption(iconMode mode, zenlelixPrintDocument print)
+        public override void setPrintObjectOption(iconMode mode, csiPrintDocument print)
         {
             // Limits the printed rows to this invoice. The number is escaped because it sits
             // inside a quoted filter literal.
-            print.addFilter(zenlelixComponent.FATTURARIGHE_TYPE, "Fattura='" + escapeFilter(Numero) + "'");
+            print.addFilter(csiComponent.FATTURARIGHE_TYPE, "Fattura='" + escapeFilter(Numero) + "'");
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
             // Throws InvalidCastException when given an object of another type.
-            zenlelixFatturaVendita fv = (zenlelixFatturaVendita)zenlelixObj;
+            csiFatturaVendita fv = (csiFatturaVendita)csiObj;
             Data = fv.Data;
             Numero = fv.Numero;
             Cliente = fv.Cliente;
@@ -144,9 +144,9 @@ namespace selbeZa
             Commessa = fv.Commessa;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override String getLinkName()
@@ -161,7 +161,7 @@ namespace selbeZa
             int nRem = 0;
             // Detail rows are linked only by Numero, so they are removed with the invoice. The
             // return value is the count of removed rows.
-            nRem += component.removeObjects(zenlelixComponent.FATTURARIGHE_TYPE, "Fattura", Numero);
+            nRem += component.removeObjects(csiComponent.FATTURARIGHE_TYPE, "Fattura", Numero);
             return nRem;
         }
 
@@ -169,11 +169,11 @@ namespace selbeZa
         {
             if (varname.Equals("Cliente"))
             {
-                zenlelixCliente cli = (zenlelixCliente)zenlelixActionCommand.SelectByListEditor(
+                csiCliente cli = (csiCliente)csiActionCommand.SelectByListEditor(
                     component,
                     this,
                     "Seleziona da lista clienti",
-                    zenlelixComponent.CLIENTE_TYPE,
+                    csiComponent.CLIENTE_TYPE,
                     "",
                     true,
                     null,
@@ -188,7 +188,7 @@ namespace selbeZa
             }
             if (varname.Equals("Commessa"))
             {
-                zenlelixCommessa comm = (zenlelixCommessa)zenlelixActionCommand.SelectByListEditor(
+                csiCommessa comm = (csiCommessa)csiActionCommand.SelectByListEditor(
                     component,
                     this,
                     "Seleziona una commessa",
@@ -199,7 +199,7 @@ namespace selbeZa
                 {
                     // The client is taken from the commessa's Committente. If no match is found,
                     // Cliente keeps its value, but Oggetto is still replaced.
-                    zenlelixCliente cli = (zenlelixCliente)component.getObject(zenlelixComponent.CLIENTE_TYPE, "Codice", comm.Committente);
+                    csiCliente cli = (csiCliente)component.getObject(csiComponent.CLIENTE_TYPE, "Codice", comm.Committente);
                     if (cli != null)
                     {
                         Cliente = cli.Codice;
@@ -222,7 +222,7 @@ namespace selbeZa
             else
                 setVar("Proforma", "");
 
-            zenlelixObject[] rows = component.getObjects(zenlelixComponent.FATTURARIGHE_TYPE, "Fattura", Numero, false);
+            csiObject[] rows = component.getObjects(csiComponent.FATTURARIGHE_TYPE, "Fattura", Numero, false);
             // With no rows, the totals keep their stored values and are not reset to zero.
             if (rows != null && rows.Length != 0)
             {
@@ -230,9 +230,9 @@ namespace selbeZa
                 double totale = 0;
                 double cassa = 0;
                 double iva = 0;
-                // Every detail row is cast to zenlelixVoceFatturaVendita, and a row of another
+                // Every detail row is cast to csiVoceFatturaVendita, and a row of another
                 // class throws.
-                foreach (zenlelixVoceFatturaVendita voce in rows)
+                foreach (csiVoceFatturaVendita voce in rows)
                 {
                     imponibile += voce.Imponibile;
                     totale += voce.Importo;
@@ -258,7 +258,7 @@ namespace selbeZa
             // The warning appears only when getObjects returns null and the recalculation was
             // started as "@calc". An empty array shows nothing.
             if (rows == null && name.Equals("@calc"))
-                zenlelixActionCommand.ShowMessage(component, this, "La fattura con ha nessuna voce. Inserire almeno una voce con il comando 'Dettagli'");
+                csiActionCommand.ShowMessage(component, this, "La fattura con ha nessuna voce. Inserire almeno una voce con il comando 'Dettagli'");
 
             return true;
         }
@@ -286,8 +286,8 @@ namespace selbeZa
             return ret.ToArray();
         }
 
-        public static zenlelixFatturaVendita add(
-            zenlelixComponent component,
+        public static csiFatturaVendita add(
+            csiComponent component,
             DateTime data,
             String cliente,
             String oggetto,
@@ -295,7 +295,7 @@ namespace selbeZa
             double percIva)
         {
 
-            zenlelixFatturaVendita fattura = new zenlelixFatturaVendita(component);
+            csiFatturaVendita fattura = new csiFatturaVendita(component);
             // The data row must exist before setDefault writes into it. The assignments after
             // setDefault override the copied defaults.
             fattura.createDataRow();
@@ -310,19 +310,19 @@ namespace selbeZa
             return fattura;
         }
 
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
-            Dictionary<String, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<String, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
-            cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             // Command numbers follow insertion order: the first Add gets 1, the next 2, and so on.
             // ExecuteAction maps the action number back to the title through these numbers, so
             // reordering the blocks renumbers the actions.
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
             cmd.icon = 321;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Apri";
             cmd.bDataListView = true;
@@ -331,54 +331,54 @@ namespace selbeZa
             // exactly.
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
-            cmd.icon = zenlelixComponent.ICON_PRIMANOTA;
-            cmd.ot_type = zenlelixType();
+            cmd.icon = csiComponent.ICON_PRIMANOTA;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "1N->registra";
             cmd.bDataTreeView = false;
             cmd.bDataListView = true;
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
-            cmd.icon = zenlelixComponent.ICON_CASSA;
-            cmd.ot_type = zenlelixType();
+            cmd.icon = csiComponent.ICON_CASSA;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "1N->incassa";
             cmd.bDataTreeView = false;
             cmd.bDataListView = true;
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
             cmd.icon = 1122;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "1N->registra & incassa";
             cmd.bDataTreeView = false;
             cmd.bDataListView = true;
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
-            cmd.icon = zenlelixComponent.ICON_FATTURA;
-            cmd.ot_type = zenlelixComponent.FATTURARIGHE_TYPE;
+            cmd.icon = csiComponent.ICON_FATTURA;
+            cmd.ot_type = csiComponent.FATTURARIGHE_TYPE;
             cmd.title = "Dettagli";
             cmd.bDataTreeView = false;
             cmd.bDataEditView = true;
             cmd.bDataListView = true;
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
-            cmd.ot_type = zenlelixComponent.FATTURARIGHE_TYPE;
+            cmd.ot_type = csiComponent.FATTURARIGHE_TYPE;
             cmd.title = "Esporta";
             commands.Add(cmd.title, cmd);
 
@@ -395,15 +395,15 @@ namespace selbeZa
                 String output = getDataEditOutput();
                 if (System.IO.File.Exists(output))
                 {
-                    zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+                    csiActionCommand cmd = new csiActionCommand(component, this);
                     cmd.cmd = 3;
-                    cmd.ot_type = zenlelixType();
+                    cmd.ot_type = csiType();
                     cmd.objID = ID;
                     cmd.filename = output;
                     component.switchCommand(cmd);
                 }
                 else
-                    zenlelixActionCommand.ShowMessage(component, this,
+                    csiActionCommand.ShowMessage(component, this,
                         "Impossibile trovare il documento fattura: " + output +
                         ". Probabilmente la fattura non è stata ancora generata. Utilizzare l'icona della stampante nella scheda fattura per generarla.");
                 return true;
@@ -429,26 +429,26 @@ namespace selbeZa
             if (command.Equals("Dettagli"))
             {
                 component.setCurrentObject(this);
-                zenlelixActionCommand.ShowListEditor(
+                csiActionCommand.ShowListEditor(
                     component,
                     this,
-                    zenlelixComponent.FATTURARIGHE_TYPE,
+                    csiComponent.FATTURARIGHE_TYPE,
                     "Voci",
                     true);
             }
             else if (command.Equals("Esporta"))
             {
-                zenlelixActionCommand.exportFattura(component, this, Numero);
+                csiActionCommand.exportFattura(component, this, Numero);
                 return true;
             }
 
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Sets the list columns only for command 1 shown in List mode.
-            if ((ac.cmd == 1) && (ac.mode == zenlelixObject.iconMode.List))
+            if ((ac.cmd == 1) && (ac.mode == csiObject.iconMode.List))
                 ac.columns = "Data;Numero;Stato;Cliente;Conto;Totale;Netto;Pagato";
             return ac;
         }
@@ -456,7 +456,7 @@ namespace selbeZa
         #region Proprietà oggetto
         [Description("Data")]
         [Category(catGenerale)]
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public DateTime Data
         {
             get
@@ -826,15 +826,15 @@ namespace selbeZa
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Intestatario"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofAnagrafica);
                 if (context.PropertyDescriptor.Name.Equals("Cliente"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofAnagrafica);
                 if (context.PropertyDescriptor.Name.Equals("Modello"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixFatturaVendita._ListofModelli);
+                    return new TypeConverter.StandardValuesCollection(csiFatturaVendita._ListofModelli);
                 if (context.PropertyDescriptor.Name.Equals("Stato"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixFatturaVendita._ListofStato);
+                    return new TypeConverter.StandardValuesCollection(csiFatturaVendita._ListofStato);
                 if (context.PropertyDescriptor.Name.Equals("Notifica"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixFatturaVendita._ListofTipoNotifica);
+                    return new TypeConverter.StandardValuesCollection(csiFatturaVendita._ListofTipoNotifica);
                 return null;
             }
         }
@@ -848,7 +848,7 @@ namespace selbeZa
             return value.Replace("'", "''");
         }
 
-        private void updateAnagrafica(zenlelixAnagrafica ana)
+        private void updateAnagrafica(csiAnagrafica ana)
         {
             // A null record leaves the address fields unchanged.
             if (ana != null)
@@ -862,39 +862,39 @@ namespace selbeZa
             }
         }
 
-        private zenlelixCommessa getCommessa()
+        private csiCommessa getCommessa()
         {
-            return (zenlelixCommessa)component.getObject(646, "Codice", Commessa);
+            return (csiCommessa)component.getObject(646, "Codice", Commessa);
         }
 
-        private zenlelixCliente getCliente()
+        private csiCliente getCliente()
         {
-            return (zenlelixCliente)component.getObject(zenlelixComponent.CLIENTE_TYPE, "Codice", Cliente);
+            return (csiCliente)component.getObject(csiComponent.CLIENTE_TYPE, "Codice", Cliente);
         }
-        private zenlelixAnagrafica getAnagraficaCliente()
+        private csiAnagrafica getAnagraficaCliente()
         {
-            zenlelixCliente cli = getCliente();
+            csiCliente cli = getCliente();
             if (cli != null)
-                return (zenlelixAnagrafica)component.getObject(zenlelixComponent.ANAGRAFICA_TYPE, "Nominativo", cli.Nominativo);
+                return (csiAnagrafica)component.getObject(csiComponent.ANAGRAFICA_TYPE, "Nominativo", cli.Nominativo);
             return null;
         }
-        private zenlelixConto getContoCliente()
+        private csiConto getContoCliente()
         {
-            zenlelixCliente cli = getCliente();
+            csiCliente cli = getCliente();
             if (cli != null)
-                return zenlelixConto.find(component, "CLIENTI." + cli.Codice);
+                return csiConto.find(component, "CLIENTI." + cli.Codice);
             return null;
         }
         public double calcPagamento()
         {
-            zenlelixConto cliente = getContoCliente();
+            csiConto cliente = getContoCliente();
             if (cliente != null)
             {
                 // Adds up the credit amounts of journal lines whose AVERE account is the client
                 // account and whose Riferimento is "FatturaVendita." plus Numero. This must stay
                 // in step with getLinkName, which writes that same reference on every posted line.
                 double[] value = component.getStatisticData(
-                    zenlelixComponent.OBJ_PRIMANOTA_TYPE,
+                    csiComponent.OBJ_PRIMANOTA_TYPE,
                     "ImportoAVERE",
                     "AVERE='" + escapeFilter(cliente.Nome) + "' AND Riferimento='FatturaVendita." + escapeFilter(Numero) + "'");
                 // A null statistics result counts as nothing collected.
@@ -910,15 +910,15 @@ namespace selbeZa
             List<String> list = new List<String>();
             StringBuilder descrizioni = new StringBuilder();
 
-            zenlelixObject[] rows = component.getObjects(
-                zenlelixComponent.FATTURARIGHE_TYPE,
+            csiObject[] rows = component.getObjects(
+                csiComponent.FATTURARIGHE_TYPE,
                 "Fattura",
                 Numero);
             if (rows != null)
-                foreach (zenlelixObject voce in rows)
+                foreach (csiObject voce in rows)
                 {
-                    zenlelixCodiceImposta cod = (zenlelixCodiceImposta)component.getObject(
-                        zenlelixComponent.IVA_TYPE,
+                    csiCodiceImposta cod = (csiCodiceImposta)component.getObject(
+                        csiComponent.IVA_TYPE,
                         "Nome",
                         voce.getVarS("codIVA"));
                     // Each VAT code is described once, in the order its first row appears. Rows
@@ -942,36 +942,36 @@ namespace selbeZa
             String ivaConto = "IVA VENDITE";
 
             /* verifica che il cliente esista */
-            zenlelixCliente cliente = getCliente();
+            csiCliente cliente = getCliente();
             if (cliente == null)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "il cliente non è presente");
+                csiActionCommand.ShowMessage(component, this, "il cliente non è presente");
                 return;
             }
 
             /* verifica che il conto cliente esista */
-            zenlelixConto contoCliente = zenlelixConto.find(component, cliente.getLinkName());
+            csiConto contoCliente = csiConto.find(component, cliente.getLinkName());
             if (contoCliente == null)
-                contoCliente = zenlelixConto.add(component,
-                    "CLIENTI." + zenlelixConto.getContoName(cliente),
+                contoCliente = csiConto.add(component,
+                    "CLIENTI." + csiConto.getContoName(cliente),
                     Cliente,
                     "DARE",
                     cliente.getLinkName());
 
             if (contoCliente == null)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Impossibile creare il conto cliente");
+                csiActionCommand.ShowMessage(component, this, "Impossibile creare il conto cliente");
                 return;
             }
 
             /* competenze */
-            zenlelixCommessa comm = getCommessa();
+            csiCommessa comm = getCommessa();
             // Without a commessa, no revenue line is posted. Only the VAT line and the client line
             // are written.
             if (comm != null)
             {
                 String contoVendite = "VENDITE." + comm.Codice;
-                zenlelixVocePrimaNota.add(component, Data,
+                csiVocePrimaNota.add(component, Data,
                     "Emissione fattura n°" + Numero, "",
                     contoVendite,
                     0, Imponibile, getLinkName());
@@ -979,7 +979,7 @@ namespace selbeZa
             // The VAT line is posted only for a positive VAT amount, so zero-VAT invoices get no
             // line on the VAT account.
             if (ImpIVA > 0)
-                zenlelixVocePrimaNota.add(component, Data,
+                csiVocePrimaNota.add(component, Data,
                     "IVA su fattura vendita n°" + Numero, "",
                     ivaConto,
                     0, ImpIVA, getLinkName());
@@ -987,7 +987,7 @@ namespace selbeZa
             // The client is debited with Imponibile plus ImpIVA, not with Totale or Netto.
             // Example: 1000 + 220 posts 1220, so the fund contribution and withholding are not in
             // this entry.
-            zenlelixVocePrimaNota.add(component, Data,
+            csiVocePrimaNota.add(component, Data,
                 "Emissione fattura n°" + Numero, contoCliente.Nome,
                 "",
                 Imponibile + ImpIVA, 0, getLinkName());
@@ -1000,10 +1000,10 @@ namespace selbeZa
         public void incassa(bool bImmediate, bool bTotal)
         {
             /* verifica esistenza cliente */
-            zenlelixCliente cliente = getCliente();
+            csiCliente cliente = getCliente();
             if (cliente == null)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Cliente non presente nella lista");
+                csiActionCommand.ShowMessage(component, this, "Cliente non presente nella lista");
                 return;
             }
 
@@ -1012,14 +1012,14 @@ namespace selbeZa
             if (!bImmediate)
             {
                 /* richiede data operazione */
-                data = zenlelixActionCommand.getInputDate(component, this, "Data operazione");
+                data = csiActionCommand.getInputDate(component, this, "Data operazione");
             }
 
             // "0.##" keeps at most two decimals and drops trailing zeros. Example: 1068.80 becomes
             // "1068.8" and 1000 becomes "1000".
             String importo = Netto.ToString("0.##");
             if (!bTotal)
-                importo = zenlelixActionCommand.getInputNumber(component, this, "Importo incassato", "", Netto.ToString("0.##"));
+                importo = csiActionCommand.getInputNumber(component, this, "Importo incassato", "", Netto.ToString("0.##"));
 
             // An empty answer or "0" posts nothing and shows no message.
             if (!importo.Equals("") && !importo.Equals("0"))
@@ -1028,7 +1028,7 @@ namespace selbeZa
                 // FormatException.
                 double dImporto = Convert.ToDouble(importo, System.Globalization.CultureInfo.InvariantCulture);
                 /* se si vuole incassare visualizza lista conti di pagamento */
-                zenlelixContoCorrente c = (zenlelixContoCorrente)zenlelixActionCommand.SelectByListEditor(
+                csiContoCorrente c = (csiContoCorrente)csiActionCommand.SelectByListEditor(
                     component,
                     this,
                     "Seleziona un conto di pagamento",
@@ -1041,16 +1041,16 @@ namespace selbeZa
                     // Records a collection as two lines: a debit to "CC." plus the account name
                     // and a credit to "CLIENTI." plus the client code. The credit line is the kind
                     // calcPagamento counts, so every collection raises Pagato.
-                    zenlelixVocePrimaNota.add(component, data,
+                    csiVocePrimaNota.add(component, data,
                         "Incasso fattura n°" + Numero, "CC." + c.Nome,
                         "",
                         dImporto, 0, getLinkName());
-                    zenlelixVocePrimaNota.add(component, data,
+                    csiVocePrimaNota.add(component, data,
                         "Incasso fattura n°" + Numero, "",
                         "CLIENTI." + cliente.Codice,
                         0, dImporto, getLinkName());
                 }
-                zenlelixActionCommand.ShowMessage(component, this, "Incasso registrato");
+                csiActionCommand.ShowMessage(component, this, "Incasso registrato");
             }
         }
         #endregion

@@ -3,11 +3,11 @@ namespace selbeZa
   /// <summary>
   /// Flow controller. All behaviour comes from the distribution flow element.
   /// </summary>
-  public class zenlelixFlowController : zenlelixDistributionFlowElement
+  public class csiFlowController : csiDistributionFlowElement
   {
-    public zenlelixFlowController(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixFlowController(zenlelixComponent component, int index) : base(component, index) { }
-    public zenlelixFlowController(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiFlowController(csiComponent component) : base(component, 0) { }
+    public csiFlowController(csiComponent component, int index) : base(component, index) { }
+    public csiFlowController(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }

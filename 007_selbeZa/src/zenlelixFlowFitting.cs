@@ -3,11 +3,11 @@ namespace selbeZa
   /// <summary>
   /// Flow fitting. Apart from its type list, all behaviour comes from the base.
   /// </summary>
-  public class zenlelixFlowFitting : zenlelixDistributionFlowElement
+  public class csiFlowFitting : csiDistributionFlowElement
   {
-    public zenlelixFlowFitting(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixFlowFitting(zenlelixComponent component, int index) : base(component, index) { }
-    public zenlelixFlowFitting(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiFlowFitting(csiComponent component) : base(component, 0) { }
+    public csiFlowFitting(csiComponent component, int index) : base(component, index) { }
+    public csiFlowFitting(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }

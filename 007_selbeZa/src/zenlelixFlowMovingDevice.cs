@@ -3,11 +3,11 @@ namespace selbeZa
   /// <summary>
   /// Flow moving device. All behaviour comes from the distribution flow element.
   /// </summary>
-  public class zenlelixFlowMovingDevice : zenlelixDistributionFlowElement
+  public class csiFlowMovingDevice : csiDistributionFlowElement
   {
-    public zenlelixFlowMovingDevice(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixFlowMovingDevice(zenlelixComponent component, int index) : base(component, index) { }
-    public zenlelixFlowMovingDevice(zenlelixComponent component, int index, bool bInit) : base(component, index)
+    public csiFlowMovingDevice(csiComponent component) : base(component, 0) { }
+    public csiFlowMovingDevice(csiComponent component, int index) : base(component, index) { }
+    public csiFlowMovingDevice(csiComponent component, int index, bool bInit) : base(component, index)
     {
       if (bInit == true) init();
     }

@@ -14,7 +14,7 @@ namespace selbeZa
 	/// segments are drawn as a point in plan (drawmode 0) and as a line elsewhere; horizontal ones
 	/// are always lines.
 	/// </summary>
-	public class zenlelixFlowSegment : zenlelixDistributionFlowElement
+	public class csiFlowSegment : csiDistributionFlowElement
 	{
 		#region Fields and Properties
 		[SdM(uSdM.mm, uSdM.inch)]
@@ -25,7 +25,7 @@ namespace selbeZa
 		{
 			get
 			{
-				zenlelixTipologia Tipo = getTipologia();
+				csiTipologia Tipo = getTipologia();
 				// Falls back to 0.0 when no tipologia is assigned.
 				return setVarD("DN", Tipo == null ? 0.0 : Tipo.getParameter("DN"));
 			}
@@ -40,7 +40,7 @@ namespace selbeZa
 		{
 			get
 			{
-				zenlelixTipologia tipo=getTipologia();
+				csiTipologia tipo=getTipologia();
 				if( tipo != null  ) 
 				{
 					// Only circular and coaxial sections have a diameter; any other shape, or no
@@ -70,7 +70,7 @@ namespace selbeZa
 		{
 			get
 			{
-				zenlelixTipologia tipo = getTipologia();
+				csiTipologia tipo = getTipologia();
 				if (tipo != null)
 				{
 					if (tipo.Forma2D.Tipo.StartsWith("Circolare") || (tipo.Forma2D.Tipo.StartsWith("Coassiale")))
@@ -140,11 +140,11 @@ namespace selbeZa
 			{
 
 				if (context.PropertyDescriptor.Name.Equals("Recapito"))
-					return new TypeConverter.StandardValuesCollection(zenlelixFlowSegment._ListofRecapiti);
+					return new TypeConverter.StandardValuesCollection(csiFlowSegment._ListofRecapiti);
 				else if (context.PropertyDescriptor.Name.Equals("Origine"))
-					return new TypeConverter.StandardValuesCollection(zenlelixFlowSegment._ListofOrigini);
+					return new TypeConverter.StandardValuesCollection(csiFlowSegment._ListofOrigini);
 				else if (context.PropertyDescriptor.Name.Equals("Tipo"))
-					return new TypeConverter.StandardValuesCollection(zenlelixDistributionFlowElement._ListofTipo);
+					return new TypeConverter.StandardValuesCollection(csiDistributionFlowElement._ListofTipo);
 				else
 					return null;
 			}
@@ -196,14 +196,14 @@ namespace selbeZa
 		}
 		#endregion
 
-		public zenlelixFlowSegment(zenlelixComponent component) : base(component, 0)
+		public csiFlowSegment(csiComponent component) : base(component, 0)
 		{
 		}
-		public zenlelixFlowSegment(zenlelixComponent component, int index) : base(component, index)
+		public csiFlowSegment(csiComponent component, int index) : base(component, index)
 		{
 		}
 
-		public zenlelixFlowSegment(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiFlowSegment(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit)
 				init();
@@ -233,7 +233,7 @@ namespace selbeZa
 		{
 			return true;
 		}
-		public override string getTooltip(zenlelixDrawMode mode)
+		public override string getTooltip(csiDrawMode mode)
 		{
 			string txt = "Diramazione " + Nome;
 			txt += "\r\n" + Tipologia;
@@ -242,48 +242,48 @@ namespace selbeZa
 			return txt;
 		}
 
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
-			// Throws InvalidCastException unless the source is a zenlelixFlowSegment.
-			zenlelixFlowSegment orig = (zenlelixFlowSegment)zenlelixObj;
+			base.copyFrom(csiObj);
+			// Throws InvalidCastException unless the source is a csiFlowSegment.
+			csiFlowSegment orig = (csiFlowSegment)csiObj;
 			Origine = orig.Origine;
 			Recapito = orig.Recapito;
 			lunghezza_calc=orig.lunghezza_calc;
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
-			if (mode == zenlelixObject.checkMode.verify)
+			if (mode == csiObject.checkMode.verify)
 			{
 				// "(non assegnato)" is the unassigned marker. Origin is checked before Recapito
 				// and the first failure is returned; the base check runs only when both ends
 				// resolve.
 				if (Origine.Equals("(non assegnato)"))
-					return zenlelixCheck.getFalse("Origine non assegnata");
+					return csiCheck.getFalse("Origine non assegnata");
 				else
 				{
-					IZenlelixElementoImpianto origine = getOrigine();
+					ICsiElementoImpianto origine = getOrigine();
 					if (origine == null)
-						return zenlelixCheck.getFalse("Origine '" + Origine + "' inesistente!");
+						return csiCheck.getFalse("Origine '" + Origine + "' inesistente!");
 				}
 				if (Recapito.Equals("(non assegnato)"))
-					return zenlelixCheck.getFalse("Recapito non assegnato");
+					return csiCheck.getFalse("Recapito non assegnato");
 				else
 				{
-					IZenlelixElementoImpianto recapito = getRecapito();
+					ICsiElementoImpianto recapito = getRecapito();
 					if (recapito == null)
-						return zenlelixCheck.getFalse("Recapito '" + Recapito + "' inesistente!");
+						return csiCheck.getFalse("Recapito '" + Recapito + "' inesistente!");
 				}
 
 				return base.getCheck(mode);
 			}
 			// Outside verify, the duplicate-name test applies only on insert, and an empty name
 			// fails in every mode.
-			if (mode == zenlelixObject.checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-				return zenlelixCheck.getFalse("Nome già utilizzato");
+			if (mode == csiObject.checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+				return csiCheck.getFalse("Nome già utilizzato");
 			if (Nome.Equals(""))
-				return zenlelixCheck.getFalse("Nome non assegnato");
-			return zenlelixCheck.getTrue();
+				return csiCheck.getFalse("Nome non assegnato");
+			return csiCheck.getTrue();
 		}
 
 		public override string getGeometryType(string viewtype)
@@ -314,7 +314,7 @@ namespace selbeZa
 		{
 			List<string> ls = new List<string>(base.getHideProperties());
 			ls.Add("rotZ");
-			if (zenlelixType() == 420 || zenlelixType() == 418)
+			if (csiType() == 420 || csiType() == 418)
 				ls.Add("Tipo");
 			// Vertical segments show on every floor, so Piano is hidden; horizontal ones take
 			// their geometry from coords, so X, Y and Z are hidden.
@@ -325,7 +325,7 @@ namespace selbeZa
 			return ls.ToArray();
 		}
 
-		public override bool isInPiano(zenlelixObject piano)
+		public override bool isInPiano(csiObject piano)
 		{
 			if (IsVertical())
 				return true;	// le condotte verticali vengono visualizzate su tutti i piani 
@@ -333,29 +333,29 @@ namespace selbeZa
 				return piano.getVarS("Nome").Equals(Piano);
 		}
 		
-		public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+		public override bool newGraphObject(csiObject.csiNewObjectRequest req)
 		{
 			bool ok = false;
             
             IEdsCADView view = req.view as IEdsCADView;
-            zenlelixDrawMode mode = view.getZenlelixDrawMode();
+            csiDrawMode mode = view.getCsiDrawMode();
 			// Only drawmodes 0 and 4 create a graphic; any other mode returns false.
 			if (mode.drawmode == 0)
 			{
 				if (IsVertical())
-					ok = zenlelixRappresentazionePunto.newGraphObject(this, req);
+					ok = csiRappresentazionePunto.newGraphObject(this, req);
 				else
-					ok = zenlelixRappresentazioneMultiLinea.newGraphObject(this, req);
+					ok = csiRappresentazioneMultiLinea.newGraphObject(this, req);
 			}
 			else if (mode.drawmode == 4)
 			{
-				ok = zenlelixRappresentazioneMultiLinea.newGraphObject(this, req);
+				ok = csiRappresentazioneMultiLinea.newGraphObject(this, req);
 			}
 			
 			if (ok)
 			{
-				zenlelixObject obj = (zenlelixObject)view.getObjectDraw();
-				if (obj != null && obj.zenlelixType() == 400)
+				csiObject obj = (csiObject)view.getObjectDraw();
+				if (obj != null && obj.csiType() == 400)
 					Piano = obj.getVarS("Nome");
 				if (Tipologia.Equals(""))
 					Tipologia = getDefaultTipologia();
@@ -368,31 +368,31 @@ namespace selbeZa
 			return ok;
 		}
 
-		public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
 		{			
-			bool ok = zenlelixRappresentazioneMultiLinea.setLocation(this, mode, X, Y, Z, false);
+			bool ok = csiRappresentazioneMultiLinea.setLocation(this, mode, X, Y, Z, false);
 			
 			// The view must have a draw object; obj is dereferenced without a null test.
-			zenlelixObject obj = component.getDrawObject(mode.view);
+			csiObject obj = component.getDrawObject(mode.view);
 			
-			if (obj.isSubClassOf("selbeZa.zenlelixImpianto"))
+			if (obj.isSubClassOf("selbeZa.csiImpianto"))
 			{
 				// On a plant drawing the floor is the type 400 object whose Z equals the first
 				// vertex's Y.
-				zenlelixObject o = component.getObject(400);
+				csiObject o = component.getObject(400);
 				if (o != null)
 				{
-					zenlelixObject p = o.selectObject("Z", Y[0]);
+					csiObject p = o.selectObject("Z", Y[0]);
 					if (p != null)
 						Piano = p.getVarS("Nome");
 				}
 			}
-			else if (obj.zenlelixType() == 400)
+			else if (obj.csiType() == 400)
 			{
 				Piano = obj.getVarS("Nome");
 				if (!Piano.Equals(""))
 				{
-					zenlelixObject piano = getObjPiano();
+					csiObject piano = getObjPiano();
 					if (piano != null && coords !=null)
 					{
 						double qpc = piano.getVarD("quota_pc");
@@ -413,27 +413,27 @@ namespace selbeZa
 			return ok;
 		}
 
-		public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
 		{
-			zenlelixObject obj = component.getDrawObject(mode.view);
-			zenlelixRifInfo rif = getRif(obj);
+			csiObject obj = component.getDrawObject(mode.view);
+			csiRifInfo rif = getRif(obj);
 			setX(mode.drawmode, X);
 			setY(mode.drawmode, Y);
 
 			if (mode.drawmode == 4)
 			{
-				bool impianto = obj.isSubClassOf("selbeZa.zenlelixImpianto");
-				zenlelixObject o = component.getObject(400);
+				bool impianto = obj.isSubClassOf("selbeZa.csiImpianto");
+				csiObject o = component.getObject(400);
 				if (o != null)
 				{
-					zenlelixObject p = o.selectObject("Z", Y);
+					csiObject p = o.selectObject("Z", Y);
 					if (p != null)
 						Piano = p.getVarS("Nome");
 				}
 			}
 			else if (mode.drawmode == 0)
 			{
-				if (obj.zenlelixType() == 400)
+				if (obj.csiType() == 400)
 					Piano = obj.getVarS("Nome");
 
 				// A vertical segment gets one vertex per floor at (X, Y, quota_pc). With three
@@ -445,8 +445,8 @@ namespace selbeZa
 					if (coords == null || coords.Length < 2)
 					{
 						List<point3D> pts = new List<point3D>();
-						zenlelixObject[] plans = component.getObjects(400);
-						foreach (zenlelixObject plan in plans)
+						csiObject[] plans = component.getObjects(400);
+						foreach (csiObject plan in plans)
 							pts.Add(new point3D(X, Y, plan.getVarD("quota_pc")));
 						saveCoords(mode.drawmode, pts.ToArray());
 					}
@@ -467,14 +467,14 @@ namespace selbeZa
 			return true;
 		}
 
-		public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+		public override void moveLocation(csiDrawMode mode, double dx, double dy)
 		{
 			if (IsVertical() && mode.drawmode == 0)
 			{
-				zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+				csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
 			}
 			else
-				zenlelixRappresentazioneMultiLinea.moveLocation(this, mode, dx, dy);
+				csiRappresentazioneMultiLinea.moveLocation(this, mode, dx, dy);
 		}
 
 		public override point3D[] loadCoords(int drawmode)
@@ -484,20 +484,20 @@ namespace selbeZa
 			return coords;
 		}
 
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
 		{
 			if (IsVertical() && mode.drawmode == 0)
-				return zenlelixRappresentazionePunto.getShape2D(this, mode, null);
+				return csiRappresentazionePunto.getShape2D(this, mode, null);
 			else
-				return zenlelixRappresentazioneMultiLinea.getShape2D(this, mode, null);
+				return csiRappresentazioneMultiLinea.getShape2D(this, mode, null);
 		}
 
-		public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
 		{
 			if (IsVertical() && mode.drawmode == 0)
-				return zenlelixRappresentazionePunto.getShape3D(this, mode, null);
+				return csiRappresentazionePunto.getShape3D(this, mode, null);
 			else
-				return zenlelixRappresentazioneMultiLinea.getShape3D(this, mode, null);
+				return csiRappresentazioneMultiLinea.getShape3D(this, mode, null);
 		}
 
 		public virtual List<int> getTipoElementiInterni()
@@ -505,12 +505,12 @@ namespace selbeZa
 			return new List<int>();
 		}
 
-		public virtual zenlelixObject getImpianto()
+		public virtual csiObject getImpianto()
 		{
 			return null;
 		}
 
-		public override void updateConnessioni(zenlelixDrawMode mode)
+		public override void updateConnessioni(csiDrawMode mode)
 		{
 			// A null mode does nothing; onPasteClipboard relies on this.
 			if (mode != null)
@@ -529,7 +529,7 @@ namespace selbeZa
 						{
 							double prec = 1.0;
 							string inp = "";
-							zenlelixProject project = getParent();
+							csiProject project = getParent();
 							if (Origine.Equals("(non assegnato)") || Origine.Equals(""))
 							{
 								point3D pt = coords[0];
@@ -553,7 +553,7 @@ namespace selbeZa
 			}
 		}
 
-		public override void createConnessioni(zenlelixDrawMode mode, bool bForce)
+		public override void createConnessioni(csiDrawMode mode, bool bForce)
 		{
 			// Only schematic mode (4) builds geometry, and only when both ends are assigned.
 			// bForce rebuilds geometry that already exists.
@@ -565,13 +565,13 @@ namespace selbeZa
 						coords = loadCoords(mode.drawmode);
 					if(bForce || coords==null || coords.Length<2)
 					{
-						IZenlelixElementoImpianto origine = getOrigine();
-						IZenlelixElementoImpianto recapito = getRecapito();
+						ICsiElementoImpianto origine = getOrigine();
+						ICsiElementoImpianto recapito = getRecapito();
 						if (origine != null && recapito != null)
 						{
-							zenlelixObject plan = getObjPiano();
-							zenlelixDistributionFlowElement ocde = origine as zenlelixDistributionFlowElement;
-							zenlelixDistributionFlowElement rcde = recapito as zenlelixDistributionFlowElement;
+							csiObject plan = getObjPiano();
+							csiDistributionFlowElement ocde = origine as csiDistributionFlowElement;
+							csiDistributionFlowElement rcde = recapito as csiDistributionFlowElement;
 							List<point3D> pts = new List<point3D>();
 							string viewtype = "schema";
 							if (mode.drawmode == 0)
@@ -632,13 +632,13 @@ namespace selbeZa
 			return new List<int>();
 		}
 
-		public IZenlelixElementoImpianto getOrigine()
+		public ICsiElementoImpianto getOrigine()
 		{
 			try
 			{
 				// Any lookup failure returns null, so getCheck reports it as a missing origin. The
 				// base getTipiOrigine list is empty.
-				return (IZenlelixElementoImpianto) component.getElementoByLinkName(getTipiOrigine().ToArray(), Origine, false);
+				return (ICsiElementoImpianto) component.getElementoByLinkName(getTipiOrigine().ToArray(), Origine, false);
 			}
 			catch
 			{
@@ -646,11 +646,11 @@ namespace selbeZa
 			}
 		}
 
-		public IZenlelixElementoImpianto getRecapito()
+		public ICsiElementoImpianto getRecapito()
 		{
 			try
 			{
-				return (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), Recapito, false);
+				return (ICsiElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), Recapito, false);
 			}
 			catch
 			{
@@ -675,17 +675,17 @@ namespace selbeZa
 			return getBasePoint();
 		}
 
-		override public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+		override public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
 		{
 			return 0;
 		}
 
-		override public IZenlelixElementoImpianto getImpiantoNext()
+		override public ICsiElementoImpianto getImpiantoNext()
 		{			
 			return getRecapito();
 		}
 
-		override public IZenlelixElementoImpianto getImpiantoPrevious()
+		override public ICsiElementoImpianto getImpiantoPrevious()
 		{			
 			return getOrigine();
 		}
@@ -696,7 +696,7 @@ namespace selbeZa
 		/// Only pos 0 is computed: floor quota_pc plus h minus the segment's own Z. For example,
 		/// quota_pc 3.0, h 2.7 and Z 0.5 give 5.2. Any other pos gives 0.
 		/// </summary>
-		public double getLunghezza(zenlelixObject piano, int pos)
+		public double getLunghezza(csiObject piano, int pos)
 		{
 			double len = 0.0;
 			if (pos == 0)
@@ -726,9 +726,9 @@ namespace selbeZa
 			double min = 1e9;
 			string lnk = null;
 			string Piano = "";
-			IZenlelixElementoImpianto objApp = null;
+			ICsiElementoImpianto objApp = null;
 
-			zenlelixObject piano = getObjPiano();
+			csiObject piano = getObjPiano();
 			if (piano != null)
 				Piano = piano.getVarS("Nome");
 
@@ -746,7 +746,7 @@ namespace selbeZa
 					{
 						if (!_ListofOrigini[i - 1].Equals("(non assegnato)"))
 						{
-							objApp = (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiOrigine().ToArray(), _ListofOrigini[i - 1], false);
+							objApp = (ICsiElementoImpianto)component.getElementoByLinkName(getTipiOrigine().ToArray(), _ListofOrigini[i - 1], false);
 							if (objApp != null && objApp.getNomePiano().Equals(Piano))
 							{
 								dist = geometry.calcDist(pt, objApp.getImpiantoPoint(drawmode));
@@ -768,7 +768,7 @@ namespace selbeZa
 					{
 						if (!_ListofRecapiti[i - 1].Equals("(non assegnato)"))
 						{
-							objApp = (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), _ListofRecapiti[i - 1], false);
+							objApp = (ICsiElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), _ListofRecapiti[i - 1], false);
 							if (objApp != null && objApp.getNomePiano().Equals(Piano))
 							{
 								dist = geometry.calcDist(pt, objApp.getImpiantoPoint(drawmode));
@@ -807,9 +807,9 @@ namespace selbeZa
 			double min = 1e9;
 			string lnk = null;
 			string Piano = "";
-			IZenlelixElementoImpianto objApp=null;
+			ICsiElementoImpianto objApp=null;
 
-			zenlelixObject piano=getObjPiano();
+			csiObject piano=getObjPiano();
 			if (piano != null)
 				Piano = piano.getVarS("Nome");
 
@@ -826,7 +826,7 @@ namespace selbeZa
 					{
 						if (!_ListofOrigini[i - 1].Equals("(non assegnato)"))
 						{
-							objApp = (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiOrigine().ToArray(), _ListofOrigini[i - 1], false);
+							objApp = (ICsiElementoImpianto)component.getElementoByLinkName(getTipiOrigine().ToArray(), _ListofOrigini[i - 1], false);
 							if (objApp != null && objApp.getNomePiano().Equals(Piano))
 							{
 								// Always uses the candidate's drawmode 1 point, whatever the
@@ -851,7 +851,7 @@ namespace selbeZa
 					{
 						if (!_ListofRecapiti[i - 1].Equals("(non assegnato)"))
 						{
-							objApp = (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), _ListofRecapiti[i - 1], false);
+							objApp = (ICsiElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), _ListofRecapiti[i - 1], false);
 							if (objApp != null && objApp.getNomePiano().Equals(Piano))
 							{
 								point3D pt1 = objApp.getImpiantoPoint(1);
@@ -877,8 +877,8 @@ namespace selbeZa
 		{
 			// pos is ignored. The result is the floor's quota_pc plus own Z(0), for example 3.0 +
 			// 0.2 = 3.2, or Z(0) alone when the floor isn't found.
-			zenlelixObject piano = zenlelixObjectLink.getZenlelixObjectByName(component, "Piano." + Piano);
-			if (piano != null && piano.zenlelixType()==400)
+			csiObject piano = csiObjectLink.getCsiObjectByName(component, "Piano." + Piano);
+			if (piano != null && piano.csiType()==400)
 				return piano.getVarD("quota_pc") + this.getZ(0);
 			return this.getZ(0);
 		}
@@ -887,13 +887,13 @@ namespace selbeZa
 		/// Shifts the first vertex of segments starting at elemMove and the last vertex of those
 		/// ending there by the same delta. A segment with both ends on elemMove gets both ends
 		/// moved. Returns true if any segment changed. Objects of ot_typeDiram must be
-		/// zenlelixFlowSegment, or the cast throws.
+		/// csiFlowSegment, or the cast throws.
 		/// </summary>
-		public static bool updateEstremi(zenlelixComponent component, zenlelixDrawMode mode, int ot_typeDiram, zenlelixProduct elemMove, point3D fromPt, point3D toPt)
+		public static bool updateEstremi(csiComponent component, csiDrawMode mode, int ot_typeDiram, csiProduct elemMove, point3D fromPt, point3D toPt)
 		{
 			bool res = false;
-			zenlelixObject[] orig = component.getObjects(ot_typeDiram, "Origine", elemMove.getLinkName());
-			zenlelixObject[] ends = component.getObjects(ot_typeDiram, "Recapito", elemMove.getLinkName());
+			csiObject[] orig = component.getObjects(ot_typeDiram, "Origine", elemMove.getLinkName());
+			csiObject[] ends = component.getObjects(ot_typeDiram, "Recapito", elemMove.getLinkName());
 
 			if (Object.Equals(orig, null) && Object.Equals(ends, null))
 				return false;
@@ -905,7 +905,7 @@ namespace selbeZa
 			{
 				for (int i = 1; i <= orig.Length; i++)
 				{
-					zenlelixFlowSegment d = (zenlelixFlowSegment)orig[i - 1];
+					csiFlowSegment d = (csiFlowSegment)orig[i - 1];
 					// Refreshes d.coords, which is read on the next line.
 					d.loadCoords(mode.drawmode);
 					if (!Object.Equals(d.coords, null))
@@ -922,7 +922,7 @@ namespace selbeZa
 			{
 				for (int i = 1; i <= ends.Length; i++)
 				{
-					zenlelixFlowSegment d = (zenlelixFlowSegment)ends[i - 1];
+					csiFlowSegment d = (csiFlowSegment)ends[i - 1];
 					d.loadCoords(mode.drawmode);
 					if (!Object.Equals(d.coords, null))
 					{
@@ -949,7 +949,7 @@ namespace selbeZa
 
 		public virtual void onChangeOrigine()
 		{
-			zenlelixObject origine = component.getElementoByLinkName(getTipiOrigine().ToArray(), Origine, false);
+			csiObject origine = component.getElementoByLinkName(getTipiOrigine().ToArray(), Origine, false);
 
 			// la condotta deve iniziare dal punto di partenza dell'elemento origeine
 			// e terminare nella posizione dell'estremo finale precedente a spostamento dell'origine
@@ -961,7 +961,7 @@ namespace selbeZa
 			if (Object.Equals(coords, null))
 				coords = loadCoords(0);
 
-			zenlelixRifInfo rifInfo = getRif(origine);
+			csiRifInfo rifInfo = getRif(origine);
 			// The origin position is offset by the reference info of its drawing.
 			point3D pt2=new point3D(origine.getVarD("X")-rifInfo.x, origine.getVarD("Y")-rifInfo.y);
 			// Read the old last vertex before coords is replaced. Intermediate vertices and Z are
@@ -972,12 +972,12 @@ namespace selbeZa
 			coords[0] = pt2;
 			coords[1] = pt1;
 			saveCoords(0, coords);
-			zenlelixRappresentazioneMultiLinea.expandVertex(this);
+			csiRappresentazioneMultiLinea.expandVertex(this);
 		}
 
 		public virtual void onChangeRecapito()
 		{
-			zenlelixObject recapito = component.getElementoByLinkName(getTipiRecapito().ToArray(), Recapito, false);
+			csiObject recapito = component.getElementoByLinkName(getTipiRecapito().ToArray(), Recapito, false);
 
 			if (Object.Equals(recapito, null))
 				return;
@@ -985,7 +985,7 @@ namespace selbeZa
 			if (Object.Equals(coords, null))
 				coords = loadCoords(0);
 
-			zenlelixRifInfo rifInfo = getRif(recapito);
+			csiRifInfo rifInfo = getRif(recapito);
 			// Keeps the old first vertex; the line is rebuilt the same way as in onChangeOrigine.
 			point3D pt1 = new point3D(coords[0].x, coords[0].y);
 			point3D pt2 = new point3D(recapito.getVarD("X")-rifInfo.x, recapito.getVarD("Y") - rifInfo.y);
@@ -994,7 +994,7 @@ namespace selbeZa
 			coords[0] = pt1;
 			coords[1] = pt2;
 			saveCoords(0, coords);
-			zenlelixRappresentazioneMultiLinea.expandVertex(this);
+			csiRappresentazioneMultiLinea.expandVertex(this);
 
 		}
 
@@ -1008,11 +1008,11 @@ namespace selbeZa
 			List<int> tipi = getTipoElementiInterni();
 			foreach (int type in tipi)
 			{
-				zenlelixObject[] objs = component.getObjects(type, "Link", getLink());
+				csiObject[] objs = component.getObjects(type, "Link", getLink());
 				if (!Object.Equals(objs, null))
 				{
-					foreach (zenlelixObject o in objs)
-						n += component.removeObject(o.zenlelixType(), o.ID);
+					foreach (csiObject o in objs)
+						n += component.removeObject(o.csiType(), o.ID);
 				}
 			}
 			return n;

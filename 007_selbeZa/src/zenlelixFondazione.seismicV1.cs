@@ -5,22 +5,22 @@ using System.Linq;
 using Newtonsoft.Json;
 using d2ActionLibrary;
 using edsLibraryYaLi;
-using zenlelixUtils;
+using csiUtils;
 
 namespace selbeZa
 {
     /// <summary>
     /// Shallow foundation resting on the terrain object (type 113). The bearing-capacity check is
-    /// delegated to the shared zenlelixCalcQlim object (type 3292, index 1).
+    /// delegated to the shared csiCalcQlim object (type 3292, index 1).
     /// </summary>
-    public class zenlelixFondazione : zenlelixElement
+    public class csiFondazione : csiElement
     {
         #region STATIC members
         /// <summary>
         /// Static, so all foundations share it. The first init sets it and initStatic clears it, so
         /// getRif throws NullReferenceException until some foundation has run init.
         /// </summary>
-        public static zenlelixTerritorio territorio = null;
+        public static csiTerritorio territorio = null;
 
         #endregion STATIC members
         public const string catGeotecniche = "G) Caratteristiche geotecniche";
@@ -33,17 +33,17 @@ namespace selbeZa
         public static double _deltaZ = 10;
         public static double _deltaAlfa = 1;
         public static string[] _ListofForme = new string[] { "Rettangolare" };
-        public zenlelixRifInfo rif;
+        public csiRifInfo rif;
 
         /// <summary>
         /// Passes index 0 to the base and does not call init.
         /// </summary>
-        public zenlelixFondazione(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixFondazione(zenlelixComponent component, int index) : base(component, index)
+        public csiFondazione(csiComponent component) : base(component, 0) { }
+        public csiFondazione(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixFondazione(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiFondazione(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -52,13 +52,13 @@ namespace selbeZa
             base.setDefault();
             // The name is assigned after copyFrom, so the new object keeps a fresh name whatever
             // the copy writes.
-            this.copyFrom(this.component.getObject(this.zenlelixType()));
-            setVar("Nome", this.component.getNextName(this.zenlelixType(), ""));
+            this.copyFrom(this.component.getObject(this.csiType()));
+            setVar("Nome", this.component.getNextName(this.csiType(), ""));
         }
         public override void init()
         {
             base.init();
-            if (territorio == null) territorio = (zenlelixTerritorio)component.getObject(113, 1);
+            if (territorio == null) territorio = (csiTerritorio)component.getObject(113, 1);
             // A zero thickness is replaced by 20 on every init, so a thickness of zero never
             // survives init.
             if (this.Spessore == 0) this.Spessore = 20;
@@ -71,12 +71,12 @@ namespace selbeZa
         {
             return "Fondazioni";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 594;
         }
-        public override int zenlelixParent() { return 113; }
-        public override string[] zenlelixParentRelation() { return new string[] { "$ID", "1" }; }
+        public override int csiParent() { return 113; }
+        public override string[] csiParentRelation() { return new string[] { "$ID", "1" }; }
         public override void initStatic()
         {
             territorio = null;
@@ -87,7 +87,7 @@ namespace selbeZa
             return 540;
         }
         #region OGGETTO
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // The z, tilt, axial-load and shear-load lines are added only when their values are
             // non-zero.
@@ -104,12 +104,12 @@ namespace selbeZa
 
             return res;
         }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // The source must be a zenlelixFondazione, otherwise the cast throws
+            base.copyFrom(csiObj);
+            // The source must be a csiFondazione, otherwise the cast throws
             // InvalidCastException.
-            zenlelixFondazione f = (zenlelixFondazione)zenlelixObj;
+            csiFondazione f = (csiFondazione)csiObj;
             Forma = f.Forma;
             Lunghezza = f.Lunghezza;
             Larghezza = f.Larghezza;
@@ -151,12 +151,12 @@ namespace selbeZa
         #endregion
 
         #region RIFERIMENTO TERRENO
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             return territorio.getChildRif();
         }
 
-        public override zenlelixRifInfo getRif(double x, double y)
+        public override csiRifInfo getRif(double x, double y)
         {
             return territorio.getChildRif(x, y);
         }
@@ -170,7 +170,7 @@ namespace selbeZa
         {
             if (varname.Equals("Carlim"))
             {
-                zenlelixCalcQlim v = (zenlelixCalcQlim)this.component.getObject(3292, 1);
+                csiCalcQlim v = (csiCalcQlim)this.component.getObject(3292, 1);
                 if (!object.Equals(v, null))
                 {
                     v.Formula = "Terzaghi";
@@ -183,7 +183,7 @@ namespace selbeZa
                     v.setInclinazioneFond(this.Inclinazione);
                     // The editor opens before Carlim is read, so the returned value is whatever
                     // the calculator holds once ShowDataEdit returns.
-                    zenlelixActionCommand.ShowDataEdit(component, this, v.zenlelixType(), v.ID, true);
+                    csiActionCommand.ShowDataEdit(component, this, v.csiType(), v.ID, true);
                     return v.Carlim;
                 }
             }
@@ -217,7 +217,7 @@ namespace selbeZa
         {
             // The calculator is a single shared object, so each call overwrites the inputs left by
             // the previous foundation.
-            zenlelixCalcQlim v = (zenlelixCalcQlim)this.component.getObject(3292, 1);
+            csiCalcQlim v = (csiCalcQlim)this.component.getObject(3292, 1);
             if (v != null)
             {
                 v.Formula = "Terzaghi";
@@ -235,7 +235,7 @@ namespace selbeZa
         #endregion
 
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -247,17 +247,17 @@ namespace selbeZa
             }
             return ac;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> res = base.getCommands();
+            Dictionary<string, csiActionCommand> res = base.getCommands();
             if (Object.Equals(res, null))
             {
-                res = new Dictionary<string, zenlelixActionCommand>();
+                res = new Dictionary<string, csiActionCommand>();
             }
             // These commands exist only under the "geocalc" extension.
             if (getExt() == "geocalc")
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+                csiActionCommand ac = new csiActionCommand(component, this);
                 ac.bSend2obj = true;
                 // Each command number is res.Count+1 at the moment it is added, so it shifts with
                 // the number of base commands. ExecuteAction therefore matches on titles.
@@ -265,24 +265,24 @@ namespace selbeZa
                 ac.bRefreshView = false;
                 ac.bCADView = true;
                 ac.icon = 169;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = this.ID;
                 ac.title = "Sposta su";
                 // Dictionary.Add throws ArgumentException if the base already has a command with
                 // the same title.
                 res.Add(ac.title, ac);
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.bSend2obj = true;
                 ac.cmd = res.Count + 1;
                 ac.bRefreshView = false;
                 ac.bCADView = true;
                 ac.icon = 170;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = this.ID;
                 ac.title = "Sposta giù";
                 res.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = res.Count + 1;
                 ac.bSend2obj = true;
                 ac.icon = 1215;
@@ -291,7 +291,7 @@ namespace selbeZa
                 ac.bRefreshView = false;
                 res.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = res.Count + 1;
                 ac.bSend2obj = true;
                 ac.icon = 1079;
@@ -300,7 +300,7 @@ namespace selbeZa
                 ac.bRefreshView = false;
                 res.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = res.Count + 1;
                 ac.bSend2obj = true;
                 ac.icon = 1055;
@@ -311,7 +311,7 @@ namespace selbeZa
                 ac.bNoObjAction = true;
                 res.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = res.Count + 1;
                 ac.bSend2obj = true;
                 ac.icon = 1267;
@@ -336,7 +336,7 @@ namespace selbeZa
                 saveCoords(0, coords);
 
                 // sender must implement IEdsCADView, otherwise the cast throws.
-                redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                redraw(((IEdsCADView)sender).getCsiDrawMode());
                 return true;
             }
             else if (cmdtitle.Equals("Sposta giù"))
@@ -345,7 +345,7 @@ namespace selbeZa
                 foreach (point3D coo in coords) coo.z -= _deltaZ;
                 saveCoords(0, coords);
 
-                redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                redraw(((IEdsCADView)sender).getCsiDrawMode());
                 return true;
             }
             else if (cmdtitle.Equals("Aumenta inclinazione"))
@@ -353,25 +353,25 @@ namespace selbeZa
                 // Each click changes the tilt by _deltaAlfa, 1 degree by default. The setter
                 // stores the value as given.
                 this.Inclinazione += _deltaAlfa;
-                redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                redraw(((IEdsCADView)sender).getCsiDrawMode());
                 return true;
             }
             else if (cmdtitle.Equals("Diminuisci inclinazione"))
             {
                 this.Inclinazione -= _deltaAlfa;
-                redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                redraw(((IEdsCADView)sender).getCsiDrawMode());
                 return true;
             }
             else if (cmdtitle.Equals("Verifica"))
             {
                 // Checks all foundations of this type, not only this one. A null list checks
                 // nothing but still reports the action as handled.
-                zenlelixObject[] l = this.component.getObjects(this.zenlelixType());
+                csiObject[] l = this.component.getObjects(this.csiType());
                 if (l != null)
                 {
-                    foreach (zenlelixObject o in l)
+                    foreach (csiObject o in l)
                     {
-                        ((zenlelixFondazione)o).verificaQlim();
+                        ((csiFondazione)o).verificaQlim();
                     }
                 }
                 return true;
@@ -380,7 +380,7 @@ namespace selbeZa
             {
                 // Same inputs as calc("Carlim") but without the loads. Returns true only when the
                 // calculator exists.
-                zenlelixCalcQlim v = (zenlelixCalcQlim)this.component.getObject(3292, 1);
+                csiCalcQlim v = (csiCalcQlim)this.component.getObject(3292, 1);
                 if (!object.Equals(v, null))
                 {
                     v.Formula = "Terzaghi";
@@ -389,16 +389,16 @@ namespace selbeZa
                     v.D = Math.Abs(this.getZ(0));
                     v.H = this.Spessore * 100;
                     v.setInclinazioneFond(this.Inclinazione);
-                    zenlelixActionCommand.ShowDataEdit(component, this, v.zenlelixType(), v.ID, true);
+                    csiActionCommand.ShowDataEdit(component, this, v.csiType(), v.ID, true);
                     return true;
                 }
             }
             // Titles not matched here are passed to the base class.
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            req.ac = new zenlelixActionCommand();
+            req.ac = new csiActionCommand();
             // "rettangolare" maps to command 23 and "circolare" to 143. Any other query leaves cmd
             // at its default.
             if (req.query.Contains("rettangolare")) req.ac.cmd = 23;
@@ -406,22 +406,22 @@ namespace selbeZa
             req.ac.target = req.view;
             // The object at index 0 of this type serves as the new object and is reset through
             // createDataRow and setDefault before use.
-            req.ac.zenlelixObj = this.component.getObject(this.zenlelixType(), 0);
-            req.ac.zenlelixObj.createDataRow();
-            req.ac.zenlelixObj.setDefault();
-            req.ac.ot_type = zenlelixType();
+            req.ac.csiObj = this.component.getObject(this.csiType(), 0);
+            req.ac.csiObj.createDataRow();
+            req.ac.csiObj.setDefault();
+            req.ac.ot_type = csiType();
             req.ac.req = req;
             req.ac.component = this.component;
-            if (req.ac != null && req.ac.zenlelixObj != null)
+            if (req.ac != null && req.ac.csiObj != null)
             {
-                req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                req.ac.csiObj.onBeforeGraphCreate(req);
             }
 
             // A null result from switchCommand counts as success, and only then does
             // onAfterGraphCreate run.
             if (Object.Equals(this.component.switchCommand(req.view, req.ac), null))
             {
-                req.ac.zenlelixObj.onAfterGraphCreate(req);
+                req.ac.csiObj.onAfterGraphCreate(req);
                 return true;
             }
             return false;
@@ -431,7 +431,7 @@ namespace selbeZa
         /// from the first and third Y values, so at least three points are needed. Abs makes pick
         /// order irrelevant: X {2,7}, Y {1,_,4} give 5 by 3.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
             this.setX(mode.drawmode, X[0]);
             this.setY(mode.drawmode, Y[0]);
@@ -439,13 +439,13 @@ namespace selbeZa
             this.Larghezza = Math.Abs(Y[2] - Y[0]);
             return true;
         }
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile s = this.component.getStile(this.Stile);
-            zenlelixShape2D res = new zenlelixShape2D();
+            csiStile s = this.component.getStile(this.Stile);
+            csiShape2D res = new csiShape2D();
             res.setTooltip(this.getTooltip(mode));
-            res.setLink(this.zenlelixType(), this.ID);
-            res.color = zenlelixColor.byLayer;
+            res.setLink(this.csiType(), this.ID);
+            res.color = csiColor.byLayer;
             if (Forma.Contains("circolare"))
             {
                 var circle = res.addCircle(getX(0), getY(0), Raggio, PenStyle.solid, getTooltip(mode), res.color);
@@ -465,7 +465,7 @@ namespace selbeZa
                     // fill colour with red.
                     if (Verifica.Contains("non"))
                     {
-                        rect.color = zenlelixColor.red;
+                        rect.color = csiColor.red;
                     }
                     rect.hatchBlock = s.RiempimentoPianta;
                 }

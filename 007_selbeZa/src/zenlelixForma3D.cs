@@ -8,13 +8,13 @@ namespace selbeZa
     /// A 3D shape of one of the types in _ListofForme. Sizes are stored in metres, and free points
     /// are kept as a flat string in the field "Punti".
     /// </summary>
-    public class zenlelixForma3D : zenlelixObject
+    public class csiForma3D : csiObject
     {
-        public zenlelixForma3D(zenlelixComponent component) : base(component, 0) { }
+        public csiForma3D(csiComponent component) : base(component, 0) { }
         /// <summary>
         /// Builds the shape from a "Tipo;values" string in the format accepted by set.
         /// </summary>
-        public zenlelixForma3D(zenlelixComponent component, string parameters) : base(component, 0)
+        public csiForma3D(csiComponent component, string parameters) : base(component, 0)
         {
             set(parameters);
         }
@@ -22,7 +22,7 @@ namespace selbeZa
         /// <summary>
         /// Only this constructor calls init. The other two leave it to the caller.
         /// </summary>
-        public zenlelixForma3D(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiForma3D(csiComponent component, int index) : base(component, index) { init(); }
 
         public override void setDefault()
         {
@@ -36,7 +36,7 @@ namespace selbeZa
        public override string objectName() { return "Forma3D"; }
         public override string objectListName() { return "Forme3D"; }
 
-        public override int zenlelixType() { return 265; }
+        public override int csiType() { return 265; }
 
         public override bool isSingle() { return true; }
 
@@ -132,9 +132,9 @@ namespace selbeZa
         /// The row is created and the defaults applied before the ID is set. A positive ID is
         /// applied last, and zero or less leaves the ID as it is.
         /// </summary>
-        public static zenlelixForma3D add(zenlelixComponent component, int ID)
+        public static csiForma3D add(csiComponent component, int ID)
         {
-            zenlelixForma3D OT = new zenlelixForma3D(component);
+            csiForma3D OT = new csiForma3D(component);
             OT.createDataRow();
             OT.setDefault();
             if (ID > 0) OT.ID = ID;
@@ -215,14 +215,14 @@ namespace selbeZa
         /// <summary>
         /// Commands are keyed by title, so every title here must be unique.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> d = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand cmd;
+            Dictionary<string, csiActionCommand> d = new Dictionary<string, csiActionCommand>();
+            csiActionCommand cmd;
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = 5;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.drawmode = 1;
             cmd.title = "Disegna 3D";
@@ -254,7 +254,7 @@ namespace selbeZa
 
                 if (context.PropertyDescriptor.Name.Equals("Tipo"))
                 {
-                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(zenlelixForma3D._ListofForme);
+                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(csiForma3D._ListofForme);
                 }
                 return null;
             }

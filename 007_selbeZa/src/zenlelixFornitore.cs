@@ -8,18 +8,18 @@ namespace selbeZa
 	/// Supplier record (type 398). Its materials are movement records of type 537 whose Origine is
 	/// this supplier's link name.
 	/// </summary>
-	public class zenlelixFornitore : zenlelixObject
+	public class csiFornitore : csiObject
 	{
-		public zenlelixFornitore(zenlelixComponent component) :
+		public csiFornitore(csiComponent component) :
 			base(component, 0)
 		{
 		}
-		public zenlelixFornitore(zenlelixComponent component, int index) :
+		public csiFornitore(csiComponent component, int index) :
 			base(component, index)
 		{
 			init();
 		}
-		public zenlelixFornitore(zenlelixComponent component, int index, bool bInit) :
+		public csiFornitore(csiComponent component, int index, bool bInit) :
 			base(component, index)
 		{
 			if (bInit) init();
@@ -103,7 +103,7 @@ namespace selbeZa
 		public override void setDefault()
 		{
 			base.setDefault();
-			copyFrom(component.getObject(zenlelixType()));
+			copyFrom(component.getObject(csiType()));
 		}
 		public override void init()
 		{
@@ -117,7 +117,7 @@ namespace selbeZa
 				_ListofCategoria = new string[] { "generico", "utenze", "muratore", "pavimentista", "fabbro", "falegname",
 				"elettricista", "idraulico", "carpentiere", "materiale edile" };
 		}
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
 		}
 		public override string objectName()
@@ -128,7 +128,7 @@ namespace selbeZa
 		{
 			return "Fornitori";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 398;
 		}
@@ -144,17 +144,17 @@ namespace selbeZa
 		{
 			return "Codice";
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			if (mode == checkMode.insert)
-				if (this.Nominativo.Equals("")) return zenlelixCheck.getFalse("Nominativo non assegnato");
-			return zenlelixCheck.getTrue();
+				if (this.Nominativo.Equals("")) return csiCheck.getFalse("Nominativo non assegnato");
+			return csiCheck.getTrue();
 		}
 		public override string find(object sender, string varname, string value)
 		{
 			if (varname.Equals("Nominativo"))
 			{
-				zenlelixAnagrafica obj = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(
+				csiAnagrafica obj = (csiAnagrafica)csiActionCommand.SelectByListEditor(
 					component.getCmpBase("anagrafica"), this, "Seleziona da lista", 100, "", true, component.getCmpArchivio("anagrafica"), false);
 				if ((!object.Equals(obj, null)) && (!obj.Nominativo.Equals("")))
 				{
@@ -167,18 +167,18 @@ namespace selbeZa
 			}
 			return value;
 		}
-		public zenlelixAnagrafica getAnagrafica()
+		public csiAnagrafica getAnagrafica()
 		{
-			return (zenlelixAnagrafica)component.getObject(100, "Nominativo", this.Nominativo);
+			return (csiAnagrafica)component.getObject(100, "Nominativo", this.Nominativo);
 		}
-		public static void update(zenlelixComponent component)
+		public static void update(csiComponent component)
 		{
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
-			ac = new zenlelixActionCommand(component, this);
+			Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			// cmd follows insertion order: Aggiorna 1, Visualizza/modifica anagrafica 2, Materiali
 			// 3. ExecuteAction resolves against a freshly built dictionary, so the order and
@@ -187,27 +187,27 @@ namespace selbeZa
 			ac.bDataListView = true;
 			ac.bListAction = true;
 			ac.bNoObjAction = true;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title = "Aggiorna";
 			ac.icon = 1087;
 			commands.Add(ac.title, ac);
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			ac.cmd = commands.Count + 1;
 			ac.bDataListView = true;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title = "Visualizza/modifica anagrafica";
 			ac.icon = 452;
 			commands.Add(ac.title, ac);
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			ac.cmd = commands.Count + 1;
 			ac.bDataEditView = true;
 			ac.bDataListView = true;
 			ac.icon = 1181;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title = "Materiali";
 			commands.Add(ac.title, ac);
@@ -218,12 +218,12 @@ namespace selbeZa
 			string sCommand = component.getCommandKey(this.getCommands(), action);
 			if (sCommand.Equals("Aggiorna"))
 			{
-				zenlelixFornitore.update(component);
+				csiFornitore.update(component);
 				return true;
 			}
 			if (sCommand.StartsWith("Visualizza"))
 			{
-				zenlelixActionCommand.ShowDataEdit(component, this, 100, this.Anagrafica);
+				csiActionCommand.ShowDataEdit(component, this, 100, this.Anagrafica);
 			}
 			if (sCommand.StartsWith("Materiali"))
 			{
@@ -231,15 +231,15 @@ namespace selbeZa
 				// this link name. A null link name becomes empty, and single quotes are doubled to
 				// stay inside the literal.
 				string ss = "Risorsa LIKE 'Materiale%' AND Origine='" + (this.getLinkName() ?? "").Replace("'", "''") + "'";
-				zenlelixActionCommand.ShowListEditor(component, this, 537,
+				csiActionCommand.ShowListEditor(component, this, 537,
 					"Materiali", true, ss);
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
-		public static zenlelixFornitore add(zenlelixComponent component, string Nominativo)
+		public static csiFornitore add(csiComponent component, string Nominativo)
 		{
-			zenlelixFornitore obj = new zenlelixFornitore(component, 0);
+			csiFornitore obj = new csiFornitore(component, 0);
 			obj.createDataRow();
 			obj.setDefault();
 			// setDefault runs first, so nothing it sets can overwrite Nominativo.

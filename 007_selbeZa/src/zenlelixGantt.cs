@@ -5,16 +5,16 @@ using System.Windows.Forms;
 
 namespace selbeZa
 {
-    public class zenlelixGantt : zenlelixObject
+    public class csiGantt : csiObject
     {
         public double Xo, Yo;
         public static double hCar = 0.24, hriga;
         public static int numActivities;
 
-        public zenlelixGantt(zenlelixComponent component) : base(component, 0)
+        public csiGantt(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixGantt(zenlelixComponent component, int index) : base(component, index)
+        public csiGantt(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -31,24 +31,24 @@ namespace selbeZa
         {
             return "Gantt";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return zenlelixDef.iGantt;
+            return csiDef.iGantt;
         }
         public override int getIcon(int mode)
         {
-            return zenlelixImageManager._iCommand;
+            return csiImageManager._iCommand;
         }
         public override bool isSingle() { return true; }
-        public override zenlelixRifInfo getChildRif(zenlelixObject elem)
+        public override csiRifInfo getChildRif(csiObject elem)
         {
             // Child origin is the top-left of the graph area. X scale is graph length per day, and
             // Y scale is graph height per activity row. numActivities is set only by draw, so this
             // uses the count from the last draw.
-            zenlelixRifInfo rif = new zenlelixRifInfo(Xo + Lt, Yo - Ht, 0, (double)Lg / (double)Durata, (double)Hg / (double)numActivities, 0);
-            // elem must be a zenlelixWp. The offset is in whole days and is negative when the work
+            csiRifInfo rif = new csiRifInfo(Xo + Lt, Yo - Ht, 0, (double)Lg / (double)Durata, (double)Hg / (double)numActivities, 0);
+            // elem must be a csiWp. The offset is in whole days and is negative when the work
             // package starts before the chart.
-            TimeSpan diff = ((zenlelixWp)elem).DataInizio - DataInizio;
+            TimeSpan diff = ((csiWp)elem).DataInizio - DataInizio;
             // With Lg=300 and Durata=60, sc=5, so a package starting 10 days after the chart sits
             // 50 units right.
             rif.x = rif.x + diff.Days * rif.sc;
@@ -57,35 +57,35 @@ namespace selbeZa
             return rif;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand action = null;
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand action = null;
 
-            action = new zenlelixActionCommand(component, this);
-            action.cmd = zenlelixDef.cmdNEW;
-            action.ot_type = zenlelixDef.iWp;
+            action = new csiActionCommand(component, this);
+            action.cmd = csiDef.cmdNEW;
+            action.ot_type = csiDef.iWp;
             action.order = "Pos";
             action.title = "Wbs";
             action.bDataEditView = true;
             action.bCADView = true;
-            action.icon = zenlelixImageManager._iOption;
+            action.icon = csiImageManager._iOption;
             commands.Add(action.title, action);
 
 
-            action = new zenlelixActionCommand(component, this);
-            action.cmd = zenlelixDef.cmdEDIT;
+            action = new csiActionCommand(component, this);
+            action.cmd = csiDef.cmdEDIT;
             action.title = "Gantt";
-            action.ot_type = zenlelixDef.iGantt;
+            action.ot_type = csiDef.iGantt;
             action.objID = 1;
             action.bDataEditView = true;
-            action.icon = zenlelixImageManager._iCommand;
+            action.icon = csiImageManager._iCommand;
             commands.Add(action.title, action);
 
             return commands;
         }
         //generali
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [DisplayName("Data iniziale")]
         [Description("Data")]
         [Category("A) Generale")]
@@ -131,11 +131,11 @@ namespace selbeZa
             set { setVar("Durata", value); }
         }
         //metodi
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             IEdsCADView cad = mode.cadView();
 
-            cad.addRectangle(zenlelixColor.byLayer, "VUOTO", Xo, Yo - Ht - Hg, Lt + Lg, Ht + Hg, 0);
+            cad.addRectangle(csiColor.byLayer, "VUOTO", Xo, Yo - Ht - Hg, Lt + Lg, Ht + Hg, 0);
             cad.addLine(Xo, Yo - Ht, Xo + Lt + Lg, Yo - Ht);
             cad.addLine(Xo + Lt, Yo, Xo + Lt, Yo - Ht - Hg);
             cad.setTextJustify(HTextJustifyStyle.center, VTextJustifyStyle.baseline);
@@ -194,7 +194,7 @@ namespace selbeZa
             //wbs
 
 
-            zenlelixObject[] POS = component.getObjectsFS(zenlelixDef.iWp, "", "Pos");
+            csiObject[] POS = component.getObjectsFS(csiDef.iWp, "", "Pos");
             if (!Object.Equals(POS, null))
             {
                 // These statics must be set before the packages draw, because their getChildRif

@@ -9,7 +9,7 @@ namespace selbeZa
 	/// The tender object: it stores the tender data and calculates the award by lowest price or by
 	/// most advantageous offer.
 	/// </summary>
-	public class zenlelixGara : zenlelixObject
+	public class csiGara : csiObject
 	{
 		#region datafields
 		public static string[] _ListofCriteri = { "Prezzo più basso", "Offerta economicamente più vantaggiosa" };
@@ -84,21 +84,21 @@ namespace selbeZa
 		const string catRiepilogo = "R) Riepilogo";
 
 		// temporary local objects
-		zenlelixObject[] commissari;
-		zenlelixObject[] partecipanti;
-		zenlelixObject[] elementi;
-		zenlelixObject[] punteggi;
-		zenlelixObject[] punteggiCoppie;
+		csiObject[] commissari;
+		csiObject[] partecipanti;
+		csiObject[] elementi;
+		csiObject[] punteggi;
+		csiObject[] punteggiCoppie;
 		#endregion
 		#region constructors
-		public zenlelixGara(zenlelixComponent component) : base(component, 0)
+		public csiGara(csiComponent component) : base(component, 0)
 		{
 		}
-		public zenlelixGara(zenlelixComponent component, int index) : base(component, index)
+		public csiGara(csiComponent component, int index) : base(component, index)
 		{
 			init();
 		}
-		public zenlelixGara(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiGara(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit == true)
 				init();
@@ -111,13 +111,13 @@ namespace selbeZa
 		{
 		}
 		#endregion
-		#region zenlelixObject override
+		#region csiObject override
 
 		public override string objectName()
 		{
 			return "Gara";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 331;
 		}
@@ -173,8 +173,8 @@ namespace selbeZa
 		{
 			if (varname.Equals("Ente"))
 			{
-				zenlelixAnagrafica an = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(
-												  component, this, "Seleziona da lista anagrafica", (int)zenlelixObjectsType.tpAnagrafica, "", true);
+				csiAnagrafica an = (csiAnagrafica)csiActionCommand.SelectByListEditor(
+												  component, this, "Seleziona da lista anagrafica", (int)csiObjectsType.tpAnagrafica, "", true);
 				// Cancelling the selection returns an empty string, which replaces the current
 				// value. The address fields are then left as they were.
 				if (Equals(an, null) == false)
@@ -189,8 +189,8 @@ namespace selbeZa
 			}
 			else if (varname.Equals("Aggiudicatario"))
 			{
-				zenlelixAnagrafica an = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(
-												  component, this, "Seleziona da lista anagrafica", (int)zenlelixObjectsType.tpAnagrafica, "", true);
+				csiAnagrafica an = (csiAnagrafica)csiActionCommand.SelectByListEditor(
+												  component, this, "Seleziona da lista anagrafica", (int)csiObjectsType.tpAnagrafica, "", true);
 				if (Equals(an, null) == false)
 				{
 					setVar("AggiudicatarioIndirizzo", an.Indirizzo);
@@ -203,9 +203,9 @@ namespace selbeZa
 			}
 			return value;
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> ret = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> ret = new Dictionary<string, csiActionCommand>();
 			return ret;
 		}
 		public override bool ExecuteAction(
@@ -233,7 +233,7 @@ namespace selbeZa
 						// The position of the chosen formula is read before the list is rebuilt,
 						// because the stored text holds the old numbers and would not be found in
 						// the new list. The position is 1-based, and 0 or less falls back to the
-						// first formula. The list is static, so every zenlelixGara and the property
+						// first formula. The list is static, so every csiGara and the property
 						// drop-down share the rebuilt one.
 						_ListofFormuleTempo = getFormuleTempo();
 
@@ -270,17 +270,17 @@ namespace selbeZa
 			if (check()==false) return;
 
 			// cancello tutti gli old data
-			component.clearData((int)zenlelixObjectsType.tpPunteggioACoppieOffertaTecnica);
+			component.clearData((int)csiObjectsType.tpPunteggioACoppieOffertaTecnica);
 			// Creates one row per commissioner, element and unordered pair. For example, 3
 			// commissioners, 2 elements and 4 participants give 3·2·6 = 36 rows. Clearing first
 			// discards any pair scores already entered.
-			foreach(zenlelixObject comm in commissari)
+			foreach(csiObject comm in commissari)
 			{
-				foreach(zenlelixObject el in elementi)
+				foreach(csiObject el in elementi)
 				{
 					for(int i=1;i<=partecipanti.Length;i++)
 					{
-						zenlelixObject part1 = partecipanti[i-1];
+						csiObject part1 = partecipanti[i-1];
 						// Starting at i+1 creates each pair once, with A earlier than B in
 						// participant order. The triangular print relies on that order.
 						for(int j=(i+1);j<=partecipanti.Length;j++)
@@ -288,8 +288,8 @@ namespace selbeZa
 							// evita il confronto fra gli stessi partecipanti
 							if(i!=j)
 							{
-								zenlelixObject part2 = partecipanti[j-1];
-								zenlelixPunteggioACoppieOffertaTecnica punti=new zenlelixPunteggioACoppieOffertaTecnica(component);
+								csiObject part2 = partecipanti[j-1];
+								csiPunteggioACoppieOffertaTecnica punti=new csiPunteggioACoppieOffertaTecnica(component);
 								punti.createDataRow();
 								punti.setDefault();
 								punti.Commissario = comm.getVarS("Nominativo");
@@ -302,8 +302,8 @@ namespace selbeZa
 					}
 				}
 			}
-			int ncreated = component.getDataCount((int)zenlelixObjectsType.tpPunteggioACoppieOffertaTecnica);
-			zenlelixActionCommand.ShowMessage(component,this,"Create "+ncreated+" coppie di confronto");
+			int ncreated = component.getDataCount((int)csiObjectsType.tpPunteggioACoppieOffertaTecnica);
+			csiActionCommand.ShowMessage(component,this,"Create "+ncreated+" coppie di confronto");
 		}
 		/// <summary>
 		/// Crea la matrice dei punteggi per l'offerta tecnica
@@ -313,16 +313,16 @@ namespace selbeZa
 			if (check() == false) return;
 
 			// cancello tutti gli old data
-			component.clearData((int)zenlelixObjectsType.tpPunteggioOffertaTecnica);
+			component.clearData((int)csiObjectsType.tpPunteggioOffertaTecnica);
 			// Creates one empty score row per commissioner, element and participant, replacing any
 			// existing rows.
-			foreach (zenlelixObject comm in commissari)
+			foreach (csiObject comm in commissari)
 			{
-				foreach (zenlelixObject el in elementi)
+				foreach (csiObject el in elementi)
 				{
-					foreach (zenlelixObject part in partecipanti)
+					foreach (csiObject part in partecipanti)
 					{
-						zenlelixPunteggioOffertaTecnica punti = new zenlelixPunteggioOffertaTecnica(component);
+						csiPunteggioOffertaTecnica punti = new csiPunteggioOffertaTecnica(component);
 						punti.createDataRow();
 						punti.setDefault();
 						punti.Commissario = comm.getVarS("Nominativo");
@@ -333,8 +333,8 @@ namespace selbeZa
 				}
 			}
 
-			int ncreated = component.getDataCount((int)zenlelixObjectsType.tpPunteggioOffertaTecnica);
-			zenlelixActionCommand.ShowMessage(component, this, "Create " + ncreated + " voci di punteggio");
+			int ncreated = component.getDataCount((int)csiObjectsType.tpPunteggioOffertaTecnica);
+			csiActionCommand.ShowMessage(component, this, "Create " + ncreated + " voci di punteggio");
 		}
 		public double calcTmin()
 		{
@@ -342,10 +342,10 @@ namespace selbeZa
 			if( Equals(partecipanti, null) || partecipanti.Length==0 )
 				return 0;
 			// The minimum starts from the first participant. The foreach casts every element, so
-			// the array must hold only zenlelixPartecipanteGara.
+			// the array must hold only csiPartecipanteGara.
 			double Tmin= partecipanti[0].getVarI("Durata");
 			
-			foreach(zenlelixPartecipanteGara p in partecipanti)
+			foreach(csiPartecipanteGara p in partecipanti)
 				if(p.Durata<Tmin) Tmin=p.Durata;
 			
 			return Tmin;
@@ -358,7 +358,7 @@ namespace selbeZa
 				return 0;
 			double Pmin= partecipanti[0].getVarD("OffertaEconomica");
 			
-			foreach(zenlelixPartecipanteGara p in partecipanti)
+			foreach(csiPartecipanteGara p in partecipanti)
 				if(p.OffertaEconomica<Pmin) Pmin=p.OffertaEconomica;
 			
 			return Pmin;
@@ -370,7 +370,7 @@ namespace selbeZa
 				return 0;
 			double Pmax= partecipanti[0].getVarD("OffertaEconomica");
 			
-			foreach(zenlelixPartecipanteGara p in partecipanti)
+			foreach(csiPartecipanteGara p in partecipanti)
 				if(p.OffertaEconomica>Pmax) Pmax=p.OffertaEconomica;
 			
 			return Pmax;
@@ -383,23 +383,23 @@ namespace selbeZa
 		/// </summary>
 		public void calcPunteggiACoppie()
 		{
-			punteggiCoppie = component.getObjects((int)zenlelixObjectsType.tpPunteggioACoppieOffertaTecnica);
+			punteggiCoppie = component.getObjects((int)csiObjectsType.tpPunteggioACoppieOffertaTecnica);
 
 			// ripulisco i precedenti punteggi
-			component.clearData((int)zenlelixObjectsType.tpPunteggioOffertaTecnica);
+			component.clearData((int)csiObjectsType.tpPunteggioOffertaTecnica);
 
 			// per ciascun commissario
-			foreach (zenlelixObject comm in commissari)
+			foreach (csiObject comm in commissari)
 			{
-				foreach (zenlelixObject el in elementi)
+				foreach (csiObject el in elementi)
 				{
 					// determino il numero di coppie per l'elemento
 					int count = 0;
 
-					foreach (zenlelixObject part in partecipanti)
+					foreach (csiObject part in partecipanti)
 					{
 						int somma = 0;
-						foreach (zenlelixObject pars in punteggiCoppie)
+						foreach (csiObject pars in punteggiCoppie)
 						{
 							if (pars.getVarS("Commissario").Equals(comm.getVarS("Nominativo")) &&
 								pars.getVarS("ElementoTecnico").Equals(el.getVarS("Descrizione")))
@@ -431,16 +431,16 @@ namespace selbeZa
 						// the number of pairs.
 						if (count < somma) count = somma;
 					}
-					foreach (zenlelixObject part in partecipanti)
+					foreach (csiObject part in partecipanti)
 					{
-						zenlelixPunteggioOffertaTecnica punti = new zenlelixPunteggioOffertaTecnica(component);
+						csiPunteggioOffertaTecnica punti = new csiPunteggioOffertaTecnica(component);
 						punti.createDataRow();
 						punti.setDefault();
 						punti.Commissario = comm.getVarS("Nominativo");
 						punti.Partecipante = part.getVarS("Nominativo");
 						punti.ElementoTecnico = el.getVarS("Descrizione");
 						punti.Punteggi = 0;
-						foreach (zenlelixObject pars in punteggiCoppie)
+						foreach (csiObject pars in punteggiCoppie)
 						{
 							if (pars.getVarS("Commissario").Equals(comm.getVarS("Nominativo")) &&
 								pars.getVarS("ElementoTecnico").Equals(el.getVarS("Descrizione")))
@@ -474,18 +474,18 @@ namespace selbeZa
 					}
 				}
 			}
-			zenlelixActionCommand.ShowMessage(component, this, "Calcolo effettuato con successo");
+			csiActionCommand.ShowMessage(component, this, "Calcolo effettuato con successo");
 		}
 		public void calcDiscrezionale()
 		{
-			zenlelixActionCommand.ShowMessage(component, this, "Calcolo effettuato con successo");
+			csiActionCommand.ShowMessage(component, this, "Calcolo effettuato con successo");
 		}
 		public void calcPunteggioOffertaTempo(int tipo)
 		{
 			double Durata = this.Durata;
 			double Tmin = calcTmin();
 
-			foreach (zenlelixPartecipanteGara p in partecipanti)
+			foreach (csiPartecipanteGara p in partecipanti)
 			{
 				// Only formula 1 is applied, and the result is the bare ratio. Example: Durata
 				// 300, Tmin 240 and Ti 270 give 30/60 = 0.5, and the fastest offer gets 1. Any
@@ -507,7 +507,7 @@ namespace selbeZa
 			double Pb=ImportoGara;
 			double Pmin=calcPmin();
 			double Pmax= calcPmax();
-			foreach (zenlelixPartecipanteGara p in partecipanti)
+			foreach (csiPartecipanteGara p in partecipanti)
 			{
 				double Pi = p.OffertaEconomica;
 
@@ -542,7 +542,7 @@ namespace selbeZa
 		}
 		public void calcPunteggioOffertaTecnica()
 		{
-			punteggi = component.getObjects((int)zenlelixObjectsType.tpPunteggioOffertaTecnica);
+			punteggi = component.getObjects((int)csiObjectsType.tpPunteggioOffertaTecnica);
 			// The position is 1-based, so 1 selects "Confronto a coppie".
 			if(ExtStrings.indexOf( AssegnaCoefficienti, _ListofCriterioCoefficienti)==1)
 				calcPunteggiACoppie();
@@ -550,13 +550,13 @@ namespace selbeZa
 
 			// For each element, PunteggioMax is the best average coefficient over commissioners. A
 			// missing row for a commissioner counts as zero in that average.
-			foreach (zenlelixElementoOffertaTecnica el in elementi)
+			foreach (csiElementoOffertaTecnica el in elementi)
 			{
 				el.PunteggioMax = 0;
-				foreach (zenlelixPartecipanteGara p in partecipanti)
+				foreach (csiPartecipanteGara p in partecipanti)
 				{
 					double punto = 0;
-					foreach (zenlelixPunteggioOffertaTecnica pun in punteggi)
+					foreach (csiPunteggioOffertaTecnica pun in punteggi)
 					{
 						if (pun.Partecipante.Equals(p.Nominativo) &&
 							pun.ElementoTecnico.Equals(el.Descrizione))
@@ -568,11 +568,11 @@ namespace selbeZa
 					if (el.PunteggioMax < punto) el.PunteggioMax = punto;
 				}
 			}
-			foreach (zenlelixPartecipanteGara p in partecipanti)
+			foreach (csiPartecipanteGara p in partecipanti)
 			{
 				double punteggio = 0;
 
-				foreach (zenlelixElementoOffertaTecnica el in elementi)
+				foreach (csiElementoOffertaTecnica el in elementi)
 				{
 					// Elements where no one scored are skipped in the total and reported once per
 					// participant.
@@ -583,7 +583,7 @@ namespace selbeZa
 					}
 					double punto = 0;
 
-					foreach (zenlelixPunteggioOffertaTecnica pun in punteggi)
+					foreach (csiPunteggioOffertaTecnica pun in punteggi)
 					{
 						if (pun.Partecipante.Equals(p.Nominativo) &&
 							pun.ElementoTecnico.Equals(el.Descrizione))
@@ -600,17 +600,17 @@ namespace selbeZa
 				}
 				p.PunteggioOffertaTecnica = punteggio;
 			}
-			component.clearData((int)zenlelixObjectsType.tpPunteggioElementoOffertaTecnica);
+			component.clearData((int)csiObjectsType.tpPunteggioElementoOffertaTecnica);
 
-			foreach (zenlelixPartecipanteGara p in partecipanti)
+			foreach (csiPartecipanteGara p in partecipanti)
 			{
 				double punteggio = 0;
 
-				foreach (zenlelixElementoOffertaTecnica el in elementi)
+				foreach (csiElementoOffertaTecnica el in elementi)
 				{
 					double punto = 0;
 
-					foreach (zenlelixPunteggioOffertaTecnica pun in punteggi)
+					foreach (csiPunteggioOffertaTecnica pun in punteggi)
 					{
 						if (pun.Partecipante.Equals(p.Nominativo) &&
 							pun.ElementoTecnico.Equals(el.Descrizione))
@@ -625,7 +625,7 @@ namespace selbeZa
 
 					// One row per participant and element holds only that element's share, rounded
 					// to 2 decimals. punteggio is reset after each row.
-					zenlelixPunteggioElementoOffertaTecnica row = new zenlelixPunteggioElementoOffertaTecnica(component, 0);
+					csiPunteggioElementoOffertaTecnica row = new csiPunteggioElementoOffertaTecnica(component, 0);
 					row.createDataRow();
 					row.setDefault();
 					row.setVar("Partecipante", p.Nominativo);
@@ -649,7 +649,7 @@ namespace selbeZa
 				quintiInt++;
 
 			// recupero le offerte ordinate per ribasso
-			zenlelixObject[] elenco = component.getObjectsFS(332, "", "Ribasso");
+			csiObject[] elenco = component.getObjectsFS(332, "", "Ribasso");
 
 			// esclude il 10% del numero di partecipanti
 			// dal valore offerta maggiore
@@ -731,7 +731,7 @@ namespace selbeZa
 					setVar("Aggiudicatario", elenco[i-1].getVar("Nominativo"));
 					// The address is copied only when an anagrafica entry has the same Nominativo;
 					// otherwise the previous address fields stay.
-					zenlelixAnagrafica ang =(zenlelixAnagrafica)component.getObject((int)zenlelixObjectsType.tpAnagrafica, "Nominativo", this.Aggiudicatario);
+					csiAnagrafica ang =(csiAnagrafica)component.getObject((int)csiObjectsType.tpAnagrafica, "Nominativo", this.Aggiudicatario);
 					if(ang!=null)
 					{
 						setVar("AggiudicatarioIndirizzo", ang.Indirizzo);
@@ -764,7 +764,7 @@ namespace selbeZa
 
 			// somma i punteggi parziali per stilare
 			// la graduatoria ed indentificare il vincitore
-			foreach (zenlelixPartecipanteGara p in partecipanti)
+			foreach (csiPartecipanteGara p in partecipanti)
 			{
 				// The total is the plain sum of the three partial scores.
 				p.PunteggioTotale = p.PunteggioOffertaTecnica + 
@@ -807,7 +807,7 @@ namespace selbeZa
 			component.clearMessages();
 
 			// recupero la lista completa dei partecipanti
-			partecipanti = component.getObjects((int)zenlelixObjectsType.tpPartecipanteGara);
+			partecipanti = component.getObjects((int)csiObjectsType.tpPartecipanteGara);
 			// controllo generale dell'esistenza dei partecipanti
 			if(Equals(partecipanti,null) || partecipanti.Length==0)
 				component.addMessage("Non ci sono partecipanti");
@@ -817,13 +817,13 @@ namespace selbeZa
 			if (Criterio.Equals(_ListofCriteri[1]))
 			{
 				// recupero la lista completa dei commissari
-				commissari = component.getObjects((int)zenlelixObjectsType.tpCommissarioGara);
+				commissari = component.getObjects((int)csiObjectsType.tpCommissarioGara);
 				// controllo generale dell'esistenza dei commissari
 				if (Equals(commissari, null) || commissari.Length==0)
 					component.addMessage("Non ci sono commissari");
 
 				// recupero la lista completa degli elementi dell'offerta
-				elementi = component.getObjects((int)zenlelixObjectsType.tpElementoOffertaTecnica);
+				elementi = component.getObjects((int)csiObjectsType.tpElementoOffertaTecnica);
 				
 				// controllo generale dell'esistenza degli elementi dell'offerta
 				if (Equals(elementi, null) || elementi.Length == 0)
@@ -833,7 +833,7 @@ namespace selbeZa
 					// controllo che i punti degli elementi dell'offerta tecnica
 					// corrispondano ai punti dell'offerta tecnica
 					int somma = 0;
-					foreach (zenlelixObject el in elementi)
+					foreach (csiObject el in elementi)
 					{
 						somma += el.getVarI("Punti");
 					}
@@ -924,7 +924,7 @@ namespace selbeZa
 			get{return getVarS("CUP");}
 			set{setVar("CUP", value);}
 		}
-		[Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor)),
+		[Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor)),
 		DisplayName("Data"), Description("Data di scadenza"), Category(catAppalto)]
 		public DateTime Data
 		{
@@ -1078,19 +1078,19 @@ namespace selbeZa
 		{
 			// Reading this property also stores the count into its variable. The two properties
 			// below and the Num properties further down work the same way.
-			get{return setVarI("NumPartecipanti",component.getDataCount((int)zenlelixObjectsType.tpPartecipanteGara));}
+			get{return setVarI("NumPartecipanti",component.getDataCount((int)csiObjectsType.tpPartecipanteGara));}
 		}
 		[DisplayName("Commissari"),
 		Description("Numero di commissari"), Category(catRiepilogo)]
 		public int NumCommissari
 		{
-			get{return setVarI("NumCommissari",component.getDataCount((int)zenlelixObjectsType.tpCommissarioGara));}
+			get{return setVarI("NumCommissari",component.getDataCount((int)csiObjectsType.tpCommissarioGara));}
 		}
 		[DisplayName("Elementi dell'offerta tecnica"),
 		Description("Numero di elementi dell'offerta tecnica"), Category(catRiepilogo)]
 		public int NumElementiOffertaTecnica
 		{
-			get{return setVarI("NumElementiOffertaTecnica",component.getDataCount((int)zenlelixObjectsType.tpElementoOffertaTecnica));}
+			get{return setVarI("NumElementiOffertaTecnica",component.getDataCount((int)csiObjectsType.tpElementoOffertaTecnica));}
 		}
 		[Editor(typeof(edsFindObjectEditor), typeof(UITypeEditor))]
 		[Description("Aggiudicatario"), Category(catRiepilogo)]
@@ -1134,7 +1134,7 @@ namespace selbeZa
 		{
 			get{
 				return setVarI("NumEsclusi", component.getDataCount(
-					(int)zenlelixObjectsType.tpPartecipanteGara, "Stato", "Escluso"));
+					(int)csiObjectsType.tpPartecipanteGara, "Stato", "Escluso"));
 			}
 		}
 		[DisplayName("Anomali"),
@@ -1144,7 +1144,7 @@ namespace selbeZa
 			get
 			{
 				return setVarI("NumAnomali", component.getDataCount(
-					(int)zenlelixObjectsType.tpPartecipanteGara, "Stato", "Anomalo"));
+					(int)csiObjectsType.tpPartecipanteGara, "Stato", "Anomalo"));
 			}
 		}
 		#endregion
@@ -1166,23 +1166,23 @@ namespace selbeZa
 			{
 				if (context.PropertyDescriptor.Name == "Metodo")
 				{
-					return new StandardValuesCollection(zenlelixGara._ListofMetodi);
+					return new StandardValuesCollection(csiGara._ListofMetodi);
 				}
 				else if (context.PropertyDescriptor.Name == "Criterio")
 				{
-					return new StandardValuesCollection(zenlelixGara._ListofCriteri);
+					return new StandardValuesCollection(csiGara._ListofCriteri);
 				}
 				else if (context.PropertyDescriptor.Name == "FormulaPrezzo")
 				{
-					return new StandardValuesCollection(zenlelixGara._ListofFormulePrezzo);
+					return new StandardValuesCollection(csiGara._ListofFormulePrezzo);
 				}
 				else if (context.PropertyDescriptor.Name == "FormulaTempo")
 				{
-					return new StandardValuesCollection(zenlelixGara._ListofFormuleTempo);
+					return new StandardValuesCollection(csiGara._ListofFormuleTempo);
 				}
 				else if (context.PropertyDescriptor.Name == "AssegnaCoefficienti")
 				{
-					return new StandardValuesCollection(zenlelixGara._ListofCriterioCoefficienti);
+					return new StandardValuesCollection(csiGara._ListofCriterioCoefficienti);
 				}
 				return null;
 			}
@@ -1191,7 +1191,7 @@ namespace selbeZa
         {
 			string outpath = component.getOutputPath();
             string template = component.getOutputPath() + "gare\\object.Template." + index.ToString() + ".docx";
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
 
 			// visualizzazione diretta del template
 			if(mode == 2)
@@ -1204,10 +1204,10 @@ namespace selbeZa
 			switch (index)
 			{
 				case 1:
-					cmd.PrintProcess(title, new zenlelixPrintDocument.printDocDelegate(printVerbaleAggiudicazione), template, mode);
+					cmd.PrintProcess(title, new csiPrintDocument.printDocDelegate(printVerbaleAggiudicazione), template, mode);
 					break;
 				case 2:
-					cmd.PrintProcess(title, new zenlelixPrintDocument.printDocDelegate(printMatriceTriangolare), template, mode);
+					cmd.PrintProcess(title, new csiPrintDocument.printDocDelegate(printMatriceTriangolare), template, mode);
 					break;
 
 			}
@@ -1218,12 +1218,12 @@ namespace selbeZa
 		{
 			// 0 visualizzo PDF (view)
 			// 1 visualizzo DOCX (edit)
-			zenlelixPrintDocument doc = new zenlelixPrintDocument(
+			csiPrintDocument doc = new csiPrintDocument(
 				component, "Gara", 1);
 			// The view format is used unless mode is 1, in which case the edit format replaces it.
-			doc.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat","pdf"));
+			doc.setFormatExt(csiConfig.getValue("Document.ViewFormat","pdf"));
 			if (mode == 1)
-				doc.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+				doc.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
 			doc.open(template);
 
@@ -1245,7 +1245,7 @@ namespace selbeZa
 		public string printMatriceTriangolare(string template, int mode)
 		{
 			// preparazione data di stampa
-			zenlelixGara gara = this;
+			csiGara gara = this;
 			int ncampi= gara.NumPartecipanti;
 			int ncomm= gara.NumCommissari;
 			int nelem= gara.NumElementiOffertaTecnica;
@@ -1253,22 +1253,22 @@ namespace selbeZa
 			if (ncampi == 0 || ncomm==0 || nelem == 0) return "";
 			int icomm = 1;
 			int ielem=1;
-			component.setCurrentObject((int)zenlelixObjectsType.tpCommissarioGara, icomm);
-			component.setCurrentObject((int)zenlelixObjectsType.tpElementoOffertaTecnica, ielem);
-			zenlelixCommissarioGara curcomm = (zenlelixCommissarioGara)component.getObject((int)zenlelixObjectsType.tpCommissarioGara, icomm);
+			component.setCurrentObject((int)csiObjectsType.tpCommissarioGara, icomm);
+			component.setCurrentObject((int)csiObjectsType.tpElementoOffertaTecnica, ielem);
+			csiCommissarioGara curcomm = (csiCommissarioGara)component.getObject((int)csiObjectsType.tpCommissarioGara, icomm);
 
-			zenlelixObject[] partecipanti =
-				component.getObjects((int)zenlelixObjectsType.tpPartecipanteGara);
-			zenlelixElementoOffertaTecnica curelem = null;
-			zenlelixObject[] punteggicoppie = null;
+			csiObject[] partecipanti =
+				component.getObjects((int)csiObjectsType.tpPartecipanteGara);
+			csiElementoOffertaTecnica curelem = null;
+			csiObject[] punteggicoppie = null;
 			int[] somme = new int[partecipanti.Length];
 			double[] coeff = new double[partecipanti.Length];
 
 			// inizializzazione stampa
-			zenlelixPrintDocument doc = new zenlelixPrintDocument(component, "Gara", 1);
-			doc.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat","pdf"));
+			csiPrintDocument doc = new csiPrintDocument(component, "Gara", 1);
+			doc.setFormatExt(csiConfig.getValue("Document.ViewFormat","pdf"));
 			if (mode == 1)
-				doc.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+				doc.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
 			doc.open(template);
 
@@ -1276,8 +1276,8 @@ namespace selbeZa
 
 			for (int ne = 1; ne <= nelem; ne++)
 			{
-				curelem = (zenlelixElementoOffertaTecnica)component.getObject(
-					(int)zenlelixObjectsType.tpElementoOffertaTecnica, ne);
+				curelem = (csiElementoOffertaTecnica)component.getObject(
+					(int)csiObjectsType.tpElementoOffertaTecnica, ne);
 
 				if (Equals(curelem, null)) continue;
 
@@ -1285,7 +1285,7 @@ namespace selbeZa
 					"Commissario", curcomm.Nominativo,
 					"ElementoTecnico", curelem.Descrizione,true);
 				if (Equals(punteggicoppie, null) || punteggicoppie.Length == 0) continue;
-				component.setCurrentObject((int)zenlelixObjectsType.tpElementoOffertaTecnica, ne);
+				component.setCurrentObject((int)csiObjectsType.tpElementoOffertaTecnica, ne);
 
 				for (int i = 1; i <= ncampi; i++)
 				{
@@ -1311,7 +1311,7 @@ namespace selbeZa
 						doc.setBkTable(1, i, System.Drawing.Color.Gray);
 						if (i > 1)
 						{
-							doc.setTextTable(1, i, zenlelixNumerator.getAAA(i));
+							doc.setTextTable(1, i, csiNumerator.getAAA(i));
 						}
 						else
 						{
@@ -1321,7 +1321,7 @@ namespace selbeZa
 					}
 					for (int i = 2; i <= ncampi; i++)
 					{
-						doc.setTextTable(i, i - 1, zenlelixNumerator.getAAA(i-1));
+						doc.setTextTable(i, i - 1, csiNumerator.getAAA(i-1));
 						for (int j = i; j <= ncampi; j++)
 						{
 							doc.setSingolBorderTable(i, j);
@@ -1329,10 +1329,10 @@ namespace selbeZa
 					}
 					for (int k = 1; k <= punteggicoppie.Length; k++)
 					{
-						zenlelixPunteggioACoppieOffertaTecnica comm = (zenlelixPunteggioACoppieOffertaTecnica)punteggicoppie[k - 1];
+						csiPunteggioACoppieOffertaTecnica comm = (csiPunteggioACoppieOffertaTecnica)punteggicoppie[k - 1];
 						// pos partecipante a
-						int posi = zenlelixComponent.indexOf(comm.PartecipanteA, partecipanti, "Nominativo");
-						int posj = zenlelixComponent.indexOf(comm.PartecipanteB, partecipanti, "Nominativo");
+						int posi = csiComponent.indexOf(comm.PartecipanteA, partecipanti, "Nominativo");
+						int posj = csiComponent.indexOf(comm.PartecipanteB, partecipanti, "Nominativo");
 
 						// This differs from calcPunteggiACoppie: a zero here adds 1 to both
 						// participants, and 1 credits only A.
@@ -1355,15 +1355,15 @@ namespace selbeZa
 							{
 								// The cell sits at row A+1, column B. Because A precedes B, it
 								// lands right of that row's label.
-								doc.setTextTable(posi + 1, posj, zenlelixNumerator.getAAA(posi)+Math.Abs(comm.Punteggio).ToString());
+								doc.setTextTable(posi + 1, posj, csiNumerator.getAAA(posi)+Math.Abs(comm.Punteggio).ToString());
 							}
 							else if (comm.Punteggio < 0)
 							{
-								doc.setTextTable(posi + 1, posj,  zenlelixNumerator.getAAA(posj)+Math.Abs(comm.Punteggio).ToString());
+								doc.setTextTable(posi + 1, posj,  csiNumerator.getAAA(posj)+Math.Abs(comm.Punteggio).ToString());
 							}
 							else if (comm.Punteggio == 0)
 							{
-								doc.setTextTable(posi + 1, posj, zenlelixNumerator.getAAA(posi) + "-" + zenlelixNumerator.getAAA(posj));
+								doc.setTextTable(posi + 1, posj, csiNumerator.getAAA(posi) + "-" + csiNumerator.getAAA(posj));
 							}
 						}
 					}
@@ -1394,7 +1394,7 @@ namespace selbeZa
 
 					for (int i = 2; i <= ncampi+1; i++)
 					{
-						doc.setTextTable(i, 1, zenlelixNumerator.getAAA(i - 1));
+						doc.setTextTable(i, 1, csiNumerator.getAAA(i - 1));
 						doc.setTextTable(i, 2, somme[i - 2].ToString());
 						doc.setTextTable(i, 3, coeff[i - 2].ToString());
 					}

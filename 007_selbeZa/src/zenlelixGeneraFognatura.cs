@@ -7,10 +7,10 @@ namespace selbeZa
 {
     /// <summary>
     /// Generator for a straight run of up to five pipe segments starting at (X, Y) and laid along
-    /// Direzione. Each "Genera" adds new zenlelixCollettoreScarico objects to the component and
+    /// Direzione. Each "Genera" adds new csiCollettoreScarico objects to the component and
     /// keeps nothing that links back to them.
     /// </summary>
-    public class zenlelixGeneraFognatura : zenlelixObject
+    public class csiGeneraFognatura : csiObject
     {
 
 
@@ -436,10 +436,10 @@ namespace selbeZa
         /// <summary>
         /// This overload does not call init(), unlike the indexed constructor below.
         /// </summary>
-        public zenlelixGeneraFognatura(zenlelixComponent component) : base(component,0)
+        public csiGeneraFognatura(csiComponent component) : base(component,0)
         { }
 
-        public zenlelixGeneraFognatura(zenlelixComponent component, int index) : base(component, index)
+        public csiGeneraFognatura(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -458,7 +458,7 @@ namespace selbeZa
             base.setDefault();
             // Starts from the component's stored object of this type. copyFrom brings over X and Y
             // beyond what the base copies.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
 
         public override string objectName()
@@ -466,7 +466,7 @@ namespace selbeZa
             return "GeneraFognatura";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         { 
             return (int)edsType.GENFOG;
         }
@@ -476,14 +476,14 @@ namespace selbeZa
             return true;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // The source must be a zenlelixGeneraFognatura, or the cast throws
+            base.copyFrom(csiObj);
+            // The source must be a csiGeneraFognatura, or the cast throws
             // InvalidCastException.
-            zenlelixGeneraFognatura zenlelixObjE = (zenlelixGeneraFognatura)zenlelixObj;
-            X=zenlelixObjE.X;
-            Y=zenlelixObjE.Y;
+            csiGeneraFognatura csiObjE = (csiGeneraFognatura)csiObj;
+            X=csiObjE.X;
+            Y=csiObjE.Y;
 
         }
 
@@ -494,7 +494,7 @@ namespace selbeZa
             // replaces the current value.
             if (varname.StartsWith("Collettore"))
             {
-                zenlelixTipologia t = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(
+                csiTipologia t = (csiTipologia)csiActionCommand.SelectByListEditor(
                                                     component.getCmpBase("Tipologie"),
                                                     this, "Seleziona da lista",
                                                     208, "Categoria LIKE 'Materiali.Tubazioni%'",
@@ -522,26 +522,26 @@ namespace selbeZa
         /// Both commands are keyed by title, so titles must stay distinct. ExecuteAction dispatches
         /// on the cmdFogna codes set here.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
 
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand command = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand command = new csiActionCommand(component, this);
             command.bSend2obj = true;
             command.cmd = (int)cmdFogna.GENFOG;
             command.bDataEditView = true;
-            command.ot_type = zenlelixType();
+            command.ot_type = csiType();
             command.objID = ID;
             command.icon = (int)TypeSymb.GENERA;
             command.title = "Genera";
 
             commands.Add(command.title, command);
 
-            command = new zenlelixActionCommand(component, this);
+            command = new csiActionCommand(component, this);
             command.bSend2obj = true;
             command.cmd = (int)cmdFogna.RESETGENFOG;
             command.bDataEditView = true;
-            command.ot_type = zenlelixType();
+            command.ot_type = csiType();
             command.objID = ID;
             command.icon = (int)TypeSymb.RESET;
             command.title = "Reset";
@@ -638,7 +638,7 @@ namespace selbeZa
         /// </summary>
         public void makeTratto(point3D pto, double angle, string Nome, double lunghezza, string tipo, double pend, double Utenze, double Ac, double Phi, bool bInverse)
         {
-            zenlelixCollettoreScarico obj = new zenlelixCollettoreScarico(component);
+            csiCollettoreScarico obj = new csiCollettoreScarico(component);
             obj.createDataRow();
             // Defaults are applied before Tipologia, coordinates, Nome and pendenza are written,
             // so those values override the defaults.
@@ -648,7 +648,7 @@ namespace selbeZa
             obj.setVar("Tipologia", tipo);
 
 
-            // The segment always has two vertices at z = 0, so zenlelixGeneraPozzetti finds no
+            // The segment always has two vertices at z = 0, so csiGeneraPozzetti finds no
             // inner vertex on it.
             point3D[] pts = new point3D[2];
 

@@ -8,7 +8,7 @@ namespace selbeZa
     /// <summary>
     /// Places manholes on the inner vertices of the pipes whose names are listed in Collettori.
     /// </summary>
-    public class zenlelixGeneraPozzetti : zenlelixObject
+    public class csiGeneraPozzetti : csiObject
     {
        public static string[] _ListofTipoCollettore;
  
@@ -39,10 +39,10 @@ namespace selbeZa
             set { setVar("Distanza", value); }
         }
 
-        public zenlelixGeneraPozzetti(zenlelixComponent component) : base(component, 0)
+        public csiGeneraPozzetti(csiComponent component) : base(component, 0)
         { }
 
-        public zenlelixGeneraPozzetti(zenlelixComponent component, int index) : base(component, index)
+        public csiGeneraPozzetti(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -66,7 +66,7 @@ namespace selbeZa
             return "GeneraPozzetti";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         { 
             return (int)edsType.GENPOZ;
         
@@ -77,17 +77,17 @@ namespace selbeZa
             return true;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
 
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand command = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand command = new csiActionCommand(component, this);
 
             // commands is still empty here, so cmd is always 1. ExecuteAction looks the command up
             // by title through getCommandKey, not by this number.
             command.cmd = commands.Count + 1;
             command.bSend2obj = true;
-            command.ot_type = zenlelixType();
+            command.ot_type = csiType();
             command.objID = ID;
             command.title = "Genera";
             command.icon = (int)TypeSymb.GENERA;
@@ -113,7 +113,7 @@ namespace selbeZa
             {
                 foreach (string name in vet)
                 {
-                    zenlelixObject obj = component.getObject((int)edsType.FOGNATURA,"Nome", name);
+                    csiObject obj = component.getObject((int)edsType.FOGNATURA,"Nome", name);
                     if (!Equals(obj, null))
                     {
                         generaPozzettiElemento(obj);
@@ -122,20 +122,20 @@ namespace selbeZa
             }
         }
 
-        public bool generaPozzettiElemento(zenlelixObject obj)
+        public bool generaPozzettiElemento(csiObject obj)
         {
-          // The exact runtime type name is compared, so subclasses of zenlelixCollettoreScarico are
+          // The exact runtime type name is compared, so subclasses of csiCollettoreScarico are
           // not handled.
-          if (obj.GetType().Name.Equals("zenlelixCollettoreScarico"))
+          if (obj.GetType().Name.Equals("csiCollettoreScarico"))
           {
-            zenlelixCollettoreScarico tratto = (zenlelixCollettoreScarico)obj;
+            csiCollettoreScarico tratto = (csiCollettoreScarico)obj;
             tratto.coords = tratto.loadCoords(0);
             // Manholes go on coords[1] to coords[Length-2], skipping both ends. Each is labelled
             // with its 1-based vertex position. Example: 4 vertices give manholes at coords[1] and
             // coords[2], labelled "2" and "3". A pipe with two vertices gets none.
             for (int i = 2; i < tratto.coords.Length; i++)
             {
-                zenlelixPozzettoFogna.add(component, tratto.coords[i-1].toScale(.01), tratto.getLink(), i.ToString()); 
+                csiPozzettoFogna.add(component, tratto.coords[i-1].toScale(.01), tratto.getLink(), i.ToString()); 
             }
             return true;
           }
@@ -149,7 +149,7 @@ namespace selbeZa
     {
             if (varname.Equals("Tipologia"))
             {
-            zenlelixTipologia t = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", (int)edsType.TIPOLOGIA, "Categoria='Pozzetti'",true);
+            csiTipologia t = (csiTipologia)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", (int)edsType.TIPOLOGIA, "Categoria='Pozzetti'",true);
             if (!Equals(t, null))
             {
                 return t.Nome;
@@ -180,7 +180,7 @@ namespace selbeZa
        if (key.Equals("Genera"))
         {
             generaPozzettiElementi();
-            IEdsCADView vista = component.getAssociateCADView(zenlelixType());
+            IEdsCADView vista = component.getAssociateCADView(csiType());
             if (!Equals(vista, null))
             { 
                 vista.RefreshView();

@@ -4,28 +4,28 @@ using System.Linq;
 //
 namespace selbeZa
 {
-    public class zenlelixGeneraProfilo : zenlelixObject
+    public class csiGeneraProfilo : csiObject
     {
         /// <summary>
         /// Set by genera to the profile just created; cleared before each new generation.
         /// </summary>
-        public zenlelixProfilo profilo = null;
+        public csiProfilo profilo = null;
 
         /// <summary>
         /// Generazione profilo longitudinale fognatura=1, acquedotto=2, canale=3
         /// </summary>
         public static int tipo = 2;
 
-        public zenlelixGeneraProfilo(zenlelixComponent component) : base(component, 0)
+        public csiGeneraProfilo(csiComponent component) : base(component, 0)
         {
 
         }
 
-        public zenlelixGeneraProfilo(zenlelixComponent component, int index) : base(component, index)
+        public csiGeneraProfilo(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixGeneraProfilo(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiGeneraProfilo(csiComponent component, int index, bool bInit) : base(component, index)
         {
             init();
         }
@@ -52,7 +52,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
 
         public override string objectName()
@@ -60,9 +60,9 @@ namespace selbeZa
             return "GeneraProfilo";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixOType.GeneraProfilo;
+            return (int)csiOType.GeneraProfilo;
         }
 
         public override bool isSingle()
@@ -74,26 +74,26 @@ namespace selbeZa
         /// Commands are keyed by title. "Genera" gets cmd = 2 because one command has already been
         /// added.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> ac = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> ac = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand acmd = new zenlelixActionCommand(component, this);
+            csiActionCommand acmd = new csiActionCommand(component, this);
             acmd.cmd = 1;
             acmd.bDataEditView = true;
-            acmd.ot_type = (int)zenlelixOType.Picchetto;
-            acmd.icon = (int)zenlelixIcon.LineG;
+            acmd.ot_type = (int)csiOType.Picchetto;
+            acmd.icon = (int)csiIcon.LineG;
             acmd.title = "Dati";
             ac.Add(acmd.title, acmd);
 
 
-            acmd = new zenlelixActionCommand(component, this);
+            acmd = new csiActionCommand(component, this);
             acmd.cmd = ac.Count + 1;
             acmd.bDataEditView = true;
             acmd.bSend2obj = true;
-            acmd.ot_type = zenlelixType();
+            acmd.ot_type = csiType();
             acmd.objID = ID;
-            acmd.icon = (int)zenlelixIcon.ImportDxf;
+            acmd.icon = (int)csiIcon.ImportDxf;
             acmd.title = "Genera";
             ac.Add(acmd.title, acmd);
             return ac;
@@ -118,19 +118,19 @@ namespace selbeZa
         /// null. An empty tipologia leaves the element's own default. A named one is stored only
         /// when getTipologia returns an object.
         /// </summary>
-        zenlelixEMTrasporto getElem(point3D[] coords, string tratto, string tipologia)
+        csiEMTrasporto getElem(point3D[] coords, string tratto, string tipologia)
         {
-            zenlelixEMTrasporto em = null;
+            csiEMTrasporto em = null;
             if (tipo == 1)
-                em = zenlelixCollettoreScarico.add(component, tratto, coords);
+                em = csiCollettoreScarico.add(component, tratto, coords);
             if (tipo == 2)
-                em = zenlelixCondotta.add(component, tratto, coords);
+                em = csiCondotta.add(component, tratto, coords);
             if (tipo == 3)
-                em = zenlelixCanale.add(component, tratto, coords);
+                em = csiCanale.add(component, tratto, coords);
 
             if (!tipologia.Equals(""))
             {
-                zenlelixTipologia o = component.getTipologia(tipologia, true);
+                csiTipologia o = component.getTipologia(tipologia, true);
                 if (!object.Equals(o, null))
                     em.setVar("Tipologia", tipologia);
             }
@@ -143,33 +143,33 @@ namespace selbeZa
         public void genera(object sender)
         {
             // Stakes are fetched sorted by Progressiva, so points are added in chainage order.
-            zenlelixObject[] ac = component.getObjectsFS(618, "", "Progressiva");
+            csiObject[] ac = component.getObjectsFS(618, "", "Progressiva");
             if (ac == null || ac.Length == 0)
                 return;
             string curTratto = "";
             string curTipologia = "";
             point3D p;
-            zenlelixEMTrasporto em = null;
+            csiEMTrasporto em = null;
             List<point3D> points = new List<point3D>();
             List<string> tratti = new List<string>();
             //
-            zenlelixDatoProfilo pic = null;
+            csiDatoProfilo pic = null;
             // A profile needs at least two stakes. With fewer, the user is told and nothing is
             // created.
             if (ac.Length < 2)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Impossibile generare il profilo: meno di due picchetti");
+                csiActionCommand.ShowMessage(component, this, "Impossibile generare il profilo: meno di due picchetti");
                 return;
             }
             else
             {
-                pic = (zenlelixDatoProfilo)ac[0];
+                pic = (csiDatoProfilo)ac[0];
                 // The first element takes its name and typology from the first stake. Its actual
                 // name and typology seed curTratto and curTipologia.
                 em = getElem(null, pic.Tratto, pic.Tipologia);
                 if (em == null)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Impossibile generare il profilo");
+                    csiActionCommand.ShowMessage(component, this, "Impossibile generare il profilo");
                     return;
                 }
                 curTratto = em.Nome;
@@ -179,7 +179,7 @@ namespace selbeZa
             for (int n = 1; n <= ac.Length; n++)
             {
                 double altezza = 0, spessore = 0;
-                pic = (zenlelixDatoProfilo)ac[n - 1];
+                pic = (csiDatoProfilo)ac[n - 1];
                 // A non-blank Tratto that differs from the current one closes the open element. A
                 // blank Tratto continues the current element.
                 if (!pic.Tratto.Equals(curTratto) && !pic.Tratto.Trim().Equals(""))
@@ -212,7 +212,7 @@ namespace selbeZa
                 // Every stake also places a topographic point at ground level, Qt, offset from X
                 // by its chainage.
                 p = new point3D(X + pic.Progressiva, Y, pic.Qt);
-                zenlelixPuntoTopografico.add(component, "", p);
+                csiPuntoTopografico.add(component, "", p);
                 if (!object.Equals(em, null) && object.Equals(em.Tipologia, null) == false && object.Equals(em.getTipologia().Forma2D, null) == false)
                 {
                     altezza = em.getTipologia().Forma2D.getAltezza(uSdM_L.m);
@@ -248,12 +248,12 @@ namespace selbeZa
             //
             if (!filter.Equals(""))
             {
-                profilo = zenlelixProfilo.add(component, tipo, Descrizione, filter);
+                profilo = csiProfilo.add(component, tipo, Descrizione, filter);
                 // Y moves up by 10 after each success so that the next generated profile starts
                 // higher.
                 Y += 10;
                 ((IEdsView)sender).RefreshView();
-                zenlelixActionCommand.ShowMessage(component, this, "Profilo <" + profilo.Nome + "> generato con successo");
+                csiActionCommand.ShowMessage(component, this, "Profilo <" + profilo.Nome + "> generato con successo");
             }
         }
 
@@ -309,7 +309,7 @@ namespace selbeZa
             get
             {
                 // Reads the live stake count and stores it, so the shown value is always current.
-                int count = component.getDataCount((int)zenlelixOType.Picchetto);
+                int count = component.getDataCount((int)csiOType.Picchetto);
                 return setVarI("numPicchetti", count);
             }
         }

@@ -6,12 +6,12 @@ using GIS;
 
 namespace selbeZa
 {
-    public class zenlelixGeoControlPoint : zenlelixObject
+    public class csiGeoControlPoint : csiObject
     {
         // Costruttori
-        public zenlelixGeoControlPoint(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixGeoControlPoint(zenlelixComponent component, Int32 index) : base(component, index) { init(); }
-        public zenlelixGeoControlPoint(zenlelixComponent component, Int32 index, Boolean bInit) : base(component, index) { if (bInit) init(); }
+        public csiGeoControlPoint(csiComponent component) : base(component, 0) { }
+        public csiGeoControlPoint(csiComponent component, Int32 index) : base(component, index) { init(); }
+        public csiGeoControlPoint(csiComponent component, Int32 index, Boolean bInit) : base(component, index) { if (bInit) init(); }
 
         #region "Specifiche per oggetto"
         // Evento richiesto alla creazione dell'oggetto
@@ -35,29 +35,29 @@ namespace selbeZa
             return "GeoControlPoint";
         }
         // Determinazione tipo di oggetto
-        public override Int32 zenlelixType() { return 569; }
+        public override Int32 csiType() { return 569; }
         // Attributi oggetto grafico
         public override Int32 getIcon(Int32 mode) { return 460; }
         // Check database
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         #endregion
 
 
         // Attivazioni varie
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             // Keeps at most two decimals, so E 1234.567 and N 50 give "1234.57-50".
             return E.ToString("0.##") + "-" + N.ToString("0.##");
         }
 
         // Operatori
-        public override void copyFrom(zenlelixObject zenlelixObj) // Trasferimento dati da oggetto a oggetto del medesimo tipo
+        public override void copyFrom(csiObject csiObj) // Trasferimento dati da oggetto a oggetto del medesimo tipo
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixGeoControlPoint anObj = (zenlelixGeoControlPoint)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiGeoControlPoint anObj = (csiGeoControlPoint)csiObj;
             Nome   = anObj.Nome;
             E      = anObj.E;
             N      = anObj.N;
@@ -67,7 +67,7 @@ namespace selbeZa
         }
 
         // Funzioni per disegno
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             String aSimb = "puntoCroce.dwg";
 
@@ -75,7 +75,7 @@ namespace selbeZa
 
             // Ritorna il blocco come oggetto Shape2D
             Double aScale = 1.0;
-            zenlelixShape2D aShape = new zenlelixShape2D(this);
+            csiShape2D aShape = new csiShape2D(this);
             // Controlla esistenza blocco
             String aFileName = component.getBlocksPath() + aSimb;
             // A symbol without an extension is read as a folder holding "<name>.xy.dwg". For
@@ -88,42 +88,42 @@ namespace selbeZa
             if (!File.Exists(aFileName)) return null;
             aShape.setBlock(aFileName, aScale, aScale, 0.0, "");
             aShape.setTooltip(getTooltip(mode));
-            aShape.setLink(zenlelixType(), ID);
+            aShape.setLink(csiType(), ID);
             return aShape;
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject aRif = component.getDrawObject(mode.view);
-            mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+            csiObject aRif = component.getDrawObject(mode.view);
+            mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
             // Switches to this object's layer and restores the previous one at the end. Only draw
             // mode 0 draws the block.
             String aLayer = mode.view.changeLayer(objectName());
             if (mode.drawmode == 0)
             {
-                zenlelixRifInfo aRifInfo = getRif(aRif);
-                zenlelixShape2D aShape = getShape2D(mode, aRifInfo);
+                csiRifInfo aRifInfo = getRif(aRif);
+                csiShape2D aShape = getShape2D(mode, aRifInfo);
                 if (!Object.Equals(aShape, null))
                     // Disegna blocco
                     aShape.draw(mode.cadView());
             }
             mode.view.changeLayer(aLayer);
         }
-        public override Boolean newGraphObject(zenlelixObject.zenlelixNewObjectRequest req) // Crea un nuovo oggetto grafico associato all'oggetto
+        public override Boolean newGraphObject(csiObject.csiNewObjectRequest req) // Crea un nuovo oggetto grafico associato all'oggetto
         {
             // Crea il comando per le richieste iniziali
-            zenlelixActionCommand aCmd = new zenlelixActionCommand();
-            aCmd.cmd   = zenlelixCommandManager.ACTION.CMD_NEW;
+            csiActionCommand aCmd = new csiActionCommand();
+            aCmd.cmd   = csiCommandManager.ACTION.CMD_NEW;
             aCmd.target= req.view;
-            aCmd.zenlelixObj= component.getObject(zenlelixType(), 0);  // carica oggetto indice = 0
-            aCmd.zenlelixObj.createDataRow();               // Alloca memoria e crea oggetto
-            aCmd.zenlelixObj.setDefault();                  // Eventuali operazioni iniziali sull'oggetto
-            aCmd.ot_type = zenlelixType();
+            aCmd.csiObj= component.getObject(csiType(), 0);  // carica oggetto indice = 0
+            aCmd.csiObj.createDataRow();               // Alloca memoria e crea oggetto
+            aCmd.csiObj.setDefault();                  // Eventuali operazioni iniziali sull'oggetto
+            aCmd.ot_type = csiType();
             aCmd.component = component;
             // A non-null result from switchCommand is reported as false.
             if (!Object.Equals(component.switchCommand(req.view, aCmd), null)) return false;
             return true;
         }
-        public override Boolean setLocation(zenlelixDrawMode mode, Double X, Double Y, Double Z, ref zenlelixObject.zenlelixNewObjectRequest req, Int32 index)
+        public override Boolean setLocation(csiDrawMode mode, Double X, Double Y, Double Z, ref csiObject.csiNewObjectRequest req, Int32 index)
         {
             Boolean aRes = base.setLocation(mode, X, Y, Z, ref req, index);
             if (!aRes) return aRes;
@@ -134,12 +134,12 @@ namespace selbeZa
         /// Updates the point with this name if one exists, otherwise creates it. A new point starts
         /// at latitude and longitude 0, while an existing one keeps its geographic values.
         /// </summary>
-        public static zenlelixGeoControlPoint add(zenlelixComponent component, string Nome, point3D pt)
+        public static csiGeoControlPoint add(csiComponent component, string Nome, point3D pt)
         {
-            zenlelixGeoControlPoint anObj = (zenlelixGeoControlPoint)component.getObject(569, "Nome", Nome);
+            csiGeoControlPoint anObj = (csiGeoControlPoint)component.getObject(569, "Nome", Nome);
             if (anObj == null)
             {
-                anObj = new zenlelixGeoControlPoint(component);
+                anObj = new csiGeoControlPoint(component);
                 anObj.createDataRow();
                 anObj.setDefault();
                 anObj.Nome = Nome;
@@ -164,27 +164,27 @@ namespace selbeZa
         /// <summary>
         /// Returns null when no point is named P1. getP2 to getP4 do the same for their own names.
         /// </summary>
-        public static point3D getP1(zenlelixComponent component)
+        public static point3D getP1(csiComponent component)
         {
-            zenlelixGeoControlPoint anObj = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P1");
+            csiGeoControlPoint anObj = (csiGeoControlPoint)component.getObject(569, "Nome", "P1");
             if (anObj != null) return new point3D(anObj.E, anObj.N, anObj.Z);
             return null;
         }
-        public static point3D getP2(zenlelixComponent component)
+        public static point3D getP2(csiComponent component)
         {
-            zenlelixGeoControlPoint anObj = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P2");
+            csiGeoControlPoint anObj = (csiGeoControlPoint)component.getObject(569, "Nome", "P2");
             if (anObj != null) return new point3D(anObj.E, anObj.N, anObj.Z);
             return null;
         }
-        public static point3D getP3(zenlelixComponent component)
+        public static point3D getP3(csiComponent component)
         {
-            zenlelixGeoControlPoint anObj = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P3");
+            csiGeoControlPoint anObj = (csiGeoControlPoint)component.getObject(569, "Nome", "P3");
             if (anObj != null) return new point3D(anObj.E, anObj.N, anObj.Z);
             return null;
         }
-        public static point3D getP4(zenlelixComponent component)
+        public static point3D getP4(csiComponent component)
         {
-            zenlelixGeoControlPoint anObj = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P4");
+            csiGeoControlPoint anObj = (csiGeoControlPoint)component.getObject(569, "Nome", "P4");
             if (anObj != null) return new point3D(anObj.E, anObj.N, anObj.Z);
             return null;
         }
@@ -192,13 +192,13 @@ namespace selbeZa
         /// Collects only the P1 to P4 points that exist, in that order, so the array can hold fewer
         /// than four. With bLatLng, x holds latitude and y holds longitude.
         /// </summary>
-        public static point3D[] getBounds(zenlelixComponent component, bool bLatLng)
+        public static point3D[] getBounds(csiComponent component, bool bLatLng)
         {
             List<point3D> aList = new List<point3D>();
-            zenlelixGeoControlPoint aObj;
+            csiGeoControlPoint aObj;
             for (int k = 1; k <= 4; k++)
             {
-                aObj = (zenlelixGeoControlPoint)component.getObject(569, "Nome", "P" + k.ToString());
+                aObj = (csiGeoControlPoint)component.getObject(569, "Nome", "P" + k.ToString());
                 if (aObj != null)
                 {
                     if (!bLatLng) aList.Add(new point3D(aObj.E, aObj.N, aObj.Z));
@@ -213,15 +213,15 @@ namespace selbeZa
         /// geoPoint3D gets latitude and longitude first, then N before E. Returns null when there
         /// are fewer than three points or when calc() fails.
         /// </summary>
-        public static ConversioneWGS84 getConversione(zenlelixComponent component)
+        public static ConversioneWGS84 getConversione(csiComponent component)
         {
-            zenlelixObject[] aList = component.getObjects(569);
+            csiObject[] aList = component.getObjects(569);
             if ((aList == null) || (aList.Length < 3)) return null;
 
             ConversioneWGS84 aMatrix = new ConversioneWGS84();
             for(int i=1; i<=aList.Length; i++)
             {
-                zenlelixGeoControlPoint aObj = (zenlelixGeoControlPoint)aList[i-1];
+                csiGeoControlPoint aObj = (csiGeoControlPoint)aList[i-1];
                 geoPoint3D aPt = new geoPoint3D(aObj.Latitudine, aObj.Longitudine, aObj.N, aObj.E);
                 aMatrix.addPoint(aPt);
             }
@@ -343,7 +343,7 @@ namespace selbeZa
                 {
                     // Follows the same sequence as newGraphObject: the object at index 0, then a
                     // new data row, then the defaults.
-                    zenlelixGeoControlPoint aObj = (zenlelixGeoControlPoint)component.getObject(569, 0);
+                    csiGeoControlPoint aObj = (csiGeoControlPoint)component.getObject(569, 0);
                     aObj.createDataRow();
                     aObj.setDefault();
                     if (aDati.Length >= 4)
@@ -376,11 +376,11 @@ namespace selbeZa
             String aSep = ";";
             StreamWriter aWriter = new StreamWriter(filename);
             aWriter.WriteLine("E,N,Lat,Lon");
-            zenlelixObject[] aList = component.getObjects(569);
+            csiObject[] aList = component.getObjects(569);
             if (!Object.Equals(aList, null))
                 for (int i = 1; i <= aList.Length; i++)
                 {
-                    zenlelixGeoControlPoint aObj = (zenlelixGeoControlPoint)aList[i - 1];
+                    csiGeoControlPoint aObj = (csiGeoControlPoint)aList[i - 1];
                     // "0.##" keeps at most two decimals and drops trailing zeros, so 45.123456 is
                     // written as 45.12 and 12.50 as 12.5. Values on a row are separated by ';'.
                     aWriter.WriteLine(aObj.E.ToString("0.##") + aSep + aObj.N.ToString("0.##") + aSep + aObj.Latitudine.ToString("0.##") + aSep + aObj.Longitudine.ToString("0.##"));

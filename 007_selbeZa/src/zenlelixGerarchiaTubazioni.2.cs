@@ -3,11 +3,11 @@ namespace selbeZa
 	/// <summary>
 	/// Pipe hierarchy, a typology group with its own type code.
 	/// </summary>
-	public class zenlelixGerarchiaTubazioni:zenlelixTipologieGroup
+	public class csiGerarchiaTubazioni:csiTipologieGroup
 	{
-		public zenlelixGerarchiaTubazioni(zenlelixComponent component):base(component){}
-		public zenlelixGerarchiaTubazioni(zenlelixComponent component,int index):base(component,index){}
-		public zenlelixGerarchiaTubazioni(zenlelixComponent component,int index,bool bInit) : base(component, index, bInit)
+		public csiGerarchiaTubazioni(csiComponent component):base(component){}
+		public csiGerarchiaTubazioni(csiComponent component,int index):base(component,index){}
+		public csiGerarchiaTubazioni(csiComponent component,int index,bool bInit) : base(component, index, bInit)
 		{
 			if(bInit) init();
 		}
@@ -31,7 +31,7 @@ namespace selbeZa
 			return "GerarchieTubazioni";
 		}
 		
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 925;
 		}
@@ -43,10 +43,10 @@ namespace selbeZa
 		/// Nome is assigned after setDefault so it overrides the generated name. It still goes
 		/// through the primary-key check, so a duplicate name is rejected.
 		/// </summary>
-		public static zenlelixGerarchiaTubazioni add(zenlelixComponent component,string Nome)
+		public static csiGerarchiaTubazioni add(csiComponent component,string Nome)
 		{
-			zenlelixGerarchiaTubazioni newObj;
-			newObj=new zenlelixGerarchiaTubazioni(component);
+			csiGerarchiaTubazioni newObj;
+			newObj=new csiGerarchiaTubazioni(component);
 			newObj.createDataRow();
 			newObj.setDefault();
 			newObj.Nome=Nome;

@@ -10,7 +10,7 @@ namespace selbeZa
 	/// Project-wide GIS publishing object; isSingle() returns true, so only one is expected per
 	/// model.
 	/// </summary>
-	public class zenlelixGisManager : zenlelixObject
+	public class csiGisManager : csiObject
 	{
         public const string catPubblicazione = "P) Pubblicazione";
 
@@ -19,11 +19,11 @@ namespace selbeZa
         public string password = "<password>";
         public string folderName = "www.gisportal.example/maps";
 
-		public zenlelixGisManager(zenlelixComponent component) : base(component, 0)
+		public csiGisManager(csiComponent component) : base(component, 0)
 		{
 		}
 
-		public zenlelixGisManager(zenlelixComponent component, int index) : base(component, index)
+		public csiGisManager(csiComponent component, int index) : base(component, index)
 		{
 		}
 
@@ -37,14 +37,14 @@ namespace selbeZa
 			return "GisManager";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return (int)edsLibrary.Costanti.CSIOBJ_GISMANAGER;
 		}
 
 		public override int getIcon(int mode)
 		{
-			return (int)zenlelixActionCommand.cmdIcon.iShell;
+			return (int)csiActionCommand.cmdIcon.iShell;
 		}
 
 		public override bool isSingle()
@@ -52,49 +52,49 @@ namespace selbeZa
 			return true;
 		}
 
-		public override Dictionary<string,zenlelixActionCommand> getCommands()
+		public override Dictionary<string,csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands=base.getCommands();
+			Dictionary<string, csiActionCommand> commands=base.getCommands();
 
-            if (Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
+            if (Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
 
-			zenlelixActionCommand cmd=new zenlelixActionCommand(component,this);
+			csiActionCommand cmd=new csiActionCommand(component,this);
 			// Its number is the base command count plus 1, so it moves if the base set changes.
 			// Titles, not numbers, are used in ExecuteAction.
 			cmd.cmd=commands.Count+1;
 			cmd.bSend2obj=true;
-			cmd.ot_type=zenlelixType();
-			cmd.icon=(int)zenlelixActionCommand.cmdIcon.iSave;
+			cmd.ot_type=csiType();
+			cmd.icon=(int)csiActionCommand.cmdIcon.iSave;
 			cmd.title="Pubblica";
 			cmd.bDataEditView=true;
             cmd.bCADView = true;
 			commands.Add(cmd.title,cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
-            cmd.cmd = (int)zenlelixActionCommand.cmdType.cmdLink;
-            cmd.ot_type = zenlelixType();
-            cmd.icon = (int)zenlelixActionCommand.cmdIcon.iSave;
+            cmd = new csiActionCommand(component, this);
+            cmd.cmd = (int)csiActionCommand.cmdType.cmdLink;
+            cmd.ot_type = csiType();
+            cmd.icon = (int)csiActionCommand.cmdIcon.iSave;
             cmd.title = "WebGIS";
             cmd.filename = "http://www.gisviewer.example/getMap.html";
             cmd.bDataEditView = true;
             cmd.bCADView = true;
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             // Number 1 with a different object type opens the GIS vector list rather than acting
             // on this object.
             cmd.cmd = 1;
             cmd.ot_type = (int)edsLibrary.Costanti.CSIOBJ_GISVECTOR;
-            cmd.icon = (int)zenlelixActionCommand.cmdIcon.iSave;
+            cmd.icon = (int)csiActionCommand.cmdIcon.iSave;
             cmd.title = "Vectors";
             cmd.bDataEditView = true;
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
 			cmd.cmd=commands.Count+1;
 			cmd.bSend2obj=true;
-			cmd.ot_type=zenlelixType();
-			cmd.icon=(int)zenlelixActionCommand.cmdIcon.iUpdate;
+			cmd.ot_type=csiType();
+			cmd.icon=(int)csiActionCommand.cmdIcon.iUpdate;
 			cmd.title="Aggiorna";
 			cmd.bDataEditView=true;
 			commands.Add(cmd.title,cmd);

@@ -3,15 +3,15 @@ namespace selbeZa
 	/// <summary>
 	/// Group is a selection with its own type code and names; the storage format is the same.
 	/// </summary>
-	public class zenlelixGroup:zenlelixSelection
+	public class csiGroup:csiSelection
 	{
 	
-		public zenlelixGroup(zenlelixComponent component):base(component){}
-		public zenlelixGroup(zenlelixComponent component,int index):base(component,index){}
+		public csiGroup(csiComponent component):base(component){}
+		public csiGroup(csiComponent component,int index):base(component,index){}
 		/// <summary>
 		/// Both this constructor and the base one call init when bInit is true, so init runs twice.
 		/// </summary>
-		public zenlelixGroup(zenlelixComponent component,int index,bool bInit) : base(component, index, bInit)
+		public csiGroup(csiComponent component,int index,bool bInit) : base(component, index, bInit)
 		{
 			if(bInit) init();
 		}
@@ -35,7 +35,7 @@ namespace selbeZa
 		{
 			return "Gruppi";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 907;
 		}

@@ -7,24 +7,24 @@ namespace selbeZa
     #region progetti modelli idraulici
 
     // HECRAS
-    public class zenlelixHECRAS : zenlelixComponent
+    public class csiHECRAS : csiComponent
     {
         /// <summary>
         /// Component for a HEC-RAS hydraulic model. It registers the river, reach, station,
         /// junction, options and project object types, and builds objects from their type code.
         /// </summary>
-        private zenlelixTerritorio territorio = null;
-        private zenlelixHECRASProject project = null;
-        public zenlelixHECRAS(string path) : base(path, "") { }
+        private csiTerritorio territorio = null;
+        private csiHECRASProject project = null;
+        public csiHECRAS(string path) : base(path, "") { }
         /// <summary>
         /// The base objects and this component's own types are registered before the subcomponents.
         /// Each subcomponent is first bound to this component, then registers its own types, and
         /// only after that is the dataset created.
         /// </summary>
-        public override void registerObjects() { base.registerObjects(); registerObject(new zenlelixHECRASProject(this)); registerObject(new zenlelixHECRASRiver(this)); registerObject(new zenlelixHECRASReach(this));
-            registerObject(new zenlelixHecRasStation(this));
-            registerObject(new zenlelixHecRasJunction(this));
-            registerObject(new zenlelixHECRASOptions(this)); 
+        public override void registerObjects() { base.registerObjects(); registerObject(new csiHECRASProject(this)); registerObject(new csiHECRASRiver(this)); registerObject(new csiHECRASReach(this));
+            registerObject(new csiHecRasStation(this));
+            registerObject(new csiHecRasJunction(this));
+            registerObject(new csiHECRASOptions(this)); 
             if (!Object.Equals(wizardData, null)) wizardData = null;
             foreach (ISubComponent subc in subComponents)
             {
@@ -34,24 +34,24 @@ namespace selbeZa
                     subc.registerObjects();
                 }
             }
-            createDataSet(); warnings = new List<zenlelixObjectMsgLink>(); }
+            createDataSet(); warnings = new List<csiObjectMsgLink>(); }
         public override int getRootImage() { return 177; }
         /// <summary>
         /// Each built object gets its data row at once. Codes not handled here are left to the base
         /// class.
         /// </summary>
-        public override zenlelixObject getObject(int ot_type, int index, bool bInit)
+        public override csiObject getObject(int ot_type, int index, bool bInit)
         {
-            zenlelixObject o = null;
+            csiObject o = null;
             switch (ot_type)
             {
 
-                case 1203: o = new zenlelixHECRASProject(this, index); break;
-                case 1204: o = new zenlelixHECRASRiver(this, index); break;
-                case 1205: o = new zenlelixHECRASReach(this, index); break;
-                case 1206: o = new zenlelixHecRasStation(this, index); break;
-                case 1201: o = new zenlelixHecRasJunction(this, index); break;
-                case 1202: o = new zenlelixHECRASOptions(this, index); break;
+                case 1203: o = new csiHECRASProject(this, index); break;
+                case 1204: o = new csiHECRASRiver(this, index); break;
+                case 1205: o = new csiHECRASReach(this, index); break;
+                case 1206: o = new csiHecRasStation(this, index); break;
+                case 1201: o = new csiHecRasJunction(this, index); break;
+                case 1202: o = new csiHECRASOptions(this, index); break;
 
 
                 default: o = base.getObject(ot_type, index, bInit); break;
@@ -68,7 +68,7 @@ namespace selbeZa
         #region command
         public override void ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(this, sender);
+            csiActionCommand cmd = new csiActionCommand(this, sender);
             switch (action)
             {
 
@@ -94,8 +94,8 @@ namespace selbeZa
         /// <summary>
         /// The single project is assumed to sit at index 1.
         /// </summary>
-        public override zenlelixObject getMainObject() { return getObject(1203, 1); }
-        public zenlelixHECRASProject getProject() { return (zenlelixHECRASProject)getObject(1203, 1); }
+        public override csiObject getMainObject() { return getObject(1203, 1); }
+        public csiHECRASProject getProject() { return (csiHECRASProject)getObject(1203, 1); }
 
     }
     #endregion

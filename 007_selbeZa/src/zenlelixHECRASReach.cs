@@ -12,7 +12,7 @@ namespace selbeZa
     /// A river reach stored as a polyline. Vertices persist as one semicolon-separated string in
     /// the "Coordinate" field, and the coords field caches them as point3D values.
     /// </summary>
-    public class zenlelixHECRASReach : zenlelixObject, IZenlelixPolyline
+    public class csiHECRASReach : csiObject, ICsiPolyline
     {
         /// <summary>
         /// Cache of the vertices. Once it is non-null, loadCoords returns it without rereading the
@@ -21,19 +21,19 @@ namespace selbeZa
         public point3D[] coords;
         public const string catGeneral = "A) General";
 
-        public zenlelixTerritorio map; 
-        public zenlelixHECRASReach(zenlelixComponent component)
+        public csiTerritorio map; 
+        public csiHECRASReach(csiComponent component)
             : base(component)
         {
 
         }
 
-        public zenlelixHECRASReach(zenlelixComponent component, int index)
+        public csiHECRASReach(csiComponent component, int index)
             : base(component, index)
         {
 
         }
-        public zenlelixHECRASReach(zenlelixComponent component, int index, bool bInit)
+        public csiHECRASReach(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
 
@@ -42,14 +42,14 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            this.Name = component.getNextName(zenlelixType(),"Name","");
+            this.Name = component.getNextName(csiType(),"Name","");
         }
         public override void init()
         {
             base.init();
             // getRif and getRif(x, y) both go through this map object, so init must run before any
             // call that converts between absolute and local coordinates.
-            this.map = (zenlelixTerritorio)component.getObject(113,1);
+            this.map = (csiTerritorio)component.getObject(113,1);
         }
         public override string language()
         {
@@ -61,17 +61,17 @@ namespace selbeZa
             return "HECRASReach";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 1205;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return 113;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "$ID", "1" };
         }
@@ -92,9 +92,9 @@ namespace selbeZa
         }
 
 
-        public static zenlelixHECRASReach add(zenlelixComponent component, string Name, string River, point2D[] points)
+        public static csiHECRASReach add(csiComponent component, string Name, string River, point2D[] points)
         {
-            zenlelixHECRASReach reach = new zenlelixHECRASReach(component);
+            csiHECRASReach reach = new csiHECRASReach(component);
 
             reach.createDataRow();
             reach.setDefault();
@@ -107,7 +107,7 @@ namespace selbeZa
             return reach;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             return this.Name + " of " + this.River;
         }
@@ -132,7 +132,7 @@ namespace selbeZa
         /// Each coordinate change goes through the X or Y setter, which translates the whole
         /// polyline.
         /// </summary>
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             syncronize(false);
             this.X += dx;
@@ -143,7 +143,7 @@ namespace selbeZa
         /// <summary>
         /// index is 1-based. The cached array is edited in place and then saved back.
         /// </summary>
-        public virtual void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+        public virtual void moveVertex(csiDrawMode mode, int index, double dx, double dy)
         {
             coords = loadCoords(mode.drawmode);
 
@@ -169,7 +169,7 @@ namespace selbeZa
             coords = Polygon.trasform2Standard(coords);
             saveCoords(0, this.coords);
         }
-        public virtual void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+        public virtual void insertVertex(csiDrawMode mode, int index, double x, double y)
         {
             coords = loadCoords(mode.drawmode);
             if (coords == null)
@@ -177,7 +177,7 @@ namespace selbeZa
                 return;
             }
 
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
             // x and y arrive in absolute coordinates. Subtracting the map reference turns them
             // into the local coordinates that are stored.
             coords = Polygon.insertVertex(coords, index, x - rif.x, y - rif.y);
@@ -185,7 +185,7 @@ namespace selbeZa
             saveCoords(mode.drawmode, coords);
         }
 
-        public virtual void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+        public virtual void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
         {
             coords = loadCoords(mode.drawmode);
             if (coords == null)
@@ -219,7 +219,7 @@ namespace selbeZa
         /// Rotates the vertex order so that vertex index comes first. With 4 vertices and index 3,
         /// the new order is 3, 4, 1, 2. Each point is copied.
         /// </summary>
-        public virtual void setFirstPointVertex(zenlelixDrawMode mode, int index)
+        public virtual void setFirstPointVertex(csiDrawMode mode, int index)
         {
             coords = loadCoords(mode.drawmode);
             if (coords == null)
@@ -238,36 +238,36 @@ namespace selbeZa
             saveCoords(mode.drawmode, listcoords.ToArray());
         }
 
-        public virtual string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+        public virtual string checkOperation(csiDrawMode mode, csiPolylineOperation op)
         {
             return "";
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D shape = new zenlelixShape2D(this);
-            shape.setLink(this.zenlelixType(), this.ID);
+            csiShape2D shape = new csiShape2D(this);
+            shape.setLink(this.csiType(), this.ID);
 
             shape.setTooltip(getTooltip(mode));
-            shape.color = zenlelixColor.acqua;
+            shape.color = csiColor.acqua;
             // The polyline is drawn open, not closed.
-            shape.setPolyline("", zenlelixColor.foreground, loadCoords(mode.drawmode), false, 0.0, "");
+            shape.setPolyline("", csiColor.foreground, loadCoords(mode.drawmode), false, 0.0, "");
 
 
             return shape;
         }
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
-            zenlelixActionCommand cmdroad = new zenlelixActionCommand();
+            csiActionCommand cmdroad = new csiActionCommand();
 
             cmdroad.cmd = (int)edsCADCommand.Add;
             cmdroad.target = req.view;
             // Index 0 is the template object used for a new reach. It gets a fresh data row and
             // defaults before the Add command starts.
-            cmdroad.zenlelixObj = component.getObject(this.zenlelixType(), 0);
-            cmdroad.zenlelixObj.createDataRow();
-            cmdroad.zenlelixObj.setDefault();
-            cmdroad.ot_type = zenlelixType();
+            cmdroad.csiObj = component.getObject(this.csiType(), 0);
+            cmdroad.csiObj.createDataRow();
+            cmdroad.csiObj.setDefault();
+            cmdroad.ot_type = csiType();
             cmdroad.component = this.component;
             // A non-null result from switchCommand is reported as false.
             if (component.switchCommand(req.view, cmdroad) != null)
@@ -278,10 +278,10 @@ namespace selbeZa
             return true;
         }
 
-        public bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+        public bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
         {
             // With a zero reference, X and Y are stored exactly as given.
-            zenlelixRifInfo ref_base = new zenlelixRifInfo(0, 0, 0, 1.0, 0);
+            csiRifInfo ref_base = new csiRifInfo(0, 0, 0, 1.0, 0);
 
             this.coords = new point3D[X.Length];
             for (int i = 1; i <= X.Length; i++)
@@ -325,9 +325,9 @@ namespace selbeZa
             for (int p = 1, i = 1; p <= points.Length; p += 3, i++)
             {
                 // Values are parsed with the component culture and rounded to 6 decimals.
-                double xv = Convert.ToDouble(points[p - 1], component.zenlelixCulture);
-                double yv = Convert.ToDouble(points[p], component.zenlelixCulture);
-                double zv = Convert.ToDouble(points[p + 1], component.zenlelixCulture);
+                double xv = Convert.ToDouble(points[p - 1], component.csiCulture);
+                double yv = Convert.ToDouble(points[p], component.csiCulture);
+                double zv = Convert.ToDouble(points[p + 1], component.csiCulture);
                 coords[i - 1] = new point3D(Math.Round(xv, 6), Math.Round(yv, 6), Math.Round(zv, 6));
             }
             return this.coords;
@@ -357,10 +357,10 @@ namespace selbeZa
             this.coords = coords;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixHECRASReach reach = (zenlelixHECRASReach)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiHECRASReach reach = (csiHECRASReach)csiObj;
 
             setVar("X", reach.X);
             setVar("Y", reach.Y);
@@ -383,11 +383,11 @@ namespace selbeZa
             syncronize(true);
         }
 
-        public override string getLabelCoordsExtra(zenlelixDrawMode mode, double x, double y)
+        public override string getLabelCoordsExtra(csiDrawMode mode, double x, double y)
         {
             int i;
-            zenlelixObject drawObj = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = getRif(drawObj);
+            csiObject drawObj = component.getDrawObject(mode.view);
+            csiRifInfo rif = getRif(drawObj);
 
             // The label is the 1-based index of a vertex that lies within 5 units of the point on
             // both axes. If there is no such vertex, the label is empty.
@@ -399,42 +399,42 @@ namespace selbeZa
             return "";
         }
 
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             return this.map.getChildRif();
         }
-        public override zenlelixRifInfo getRif(double x, double y)
+        public override csiRifInfo getRif(double x, double y)
         {
             return this.map.getChildRif(x, y);
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> map = base.getCommands();
+            Dictionary<string, csiActionCommand> map = base.getCommands();
             if (map == null)
             {
-                map = new Dictionary<string, zenlelixActionCommand>();
+                map = new Dictionary<string, csiActionCommand>();
             }
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)edsCADCommand.Properties;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Properties";
-            cmd.icon = (int)zenlelixIconGraph.Settings;
+            cmd.icon = (int)csiIconGraph.Settings;
             cmd.bCADView = true;
             cmd.bDataListView = true;
             // Command titles are dictionary keys. Dictionary.Add throws if the base class already
             // returned the same title.
             map.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)edsCADCommand.Edit;
             cmd.cmd_cad = (int)edsCADObjCommand.Properties;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Update";
             cmd.icon = 1087;
@@ -443,68 +443,68 @@ namespace selbeZa
             cmd.drawmode = 1;
             map.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)edsCADCommand.Edit;
             cmd.cmd_cad = (int)edsCADObjCommand.Map;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Localize";
-            cmd.icon = (int)zenlelixIconGraph.Locate;
+            cmd.icon = (int)csiIconGraph.Locate;
             cmd.bDataEditView = true;
             cmd.bDataListView = true;
             map.Add(cmd.title, cmd);
 
-            if (!zenlelixConfig.getValue("View2D.Disable", false))
+            if (!csiConfig.getValue("View2D.Disable", false))
             {
-                cmd = new zenlelixActionCommand(component, this);
+                cmd = new csiActionCommand(component, this);
                 cmd.cmd = (int)edsCADCommand.Edit;
                 cmd.cmd_cad = (int)edsCADObjCommand.ChangeLayer;
                 // In ExecuteAction, action -1 writes param3 straight into the stored "Coordinate"
                 // string.
                 cmd.action = -1;
                 cmd.bMultipleAction = false;
-                cmd.ot_type = zenlelixType();
+                cmd.ot_type = csiType();
                 cmd.objID = ID;
                 cmd.title = "Modify shape from polyline";
                 map.Add(cmd.title, cmd);
 
-                cmd = new zenlelixActionCommand(component, this);
+                cmd = new csiActionCommand(component, this);
                 cmd.bSend2obj =true;
                 // In ExecuteAction, -2 is handled by expandVertex and -3 by invertVertex.
                 cmd.cmd = -2;
-                cmd.ot_type = zenlelixType();
+                cmd.ot_type = csiType();
                 cmd.objID = ID;
                 cmd.title = "Grow verticies";
                 cmd.bRefreshView = false;
                 map.Add(cmd.title, cmd);
 
-                cmd = new zenlelixActionCommand(component, this);
+                cmd = new csiActionCommand(component, this);
                 cmd.bSend2obj = true;
                 cmd.cmd = -3;
                 cmd.bRefreshView = false;
-                cmd.ot_type = zenlelixType();
+                cmd.ot_type = csiType();
                 cmd.objID = ID;
                 cmd.title = "Invert Direction";
                 cmd.bRefreshView = false;
                 map.Add(cmd.title, cmd);
 
-                cmd = new zenlelixActionCommand(component, this);
+                cmd = new csiActionCommand(component, this);
                 cmd.cmd = (int)edsCADCommand.Edit;
                 cmd.cmd_cad = (int)edsCADObjCommand.Divide;
                 // ExecuteAction finds this command by its title, so the title "Divide" must stay
                 // as it is.
                 cmd.action = map.Count + 1;
-                cmd.ot_type = zenlelixType();
+                cmd.ot_type = csiType();
                 cmd.objID = ID;
                 cmd.title = "Divide";
                 map.Add(cmd.title, cmd);
             }
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = 26;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = ID;
-            cmd.icon = (int)zenlelixIconGraph.Modify;
+            cmd.icon = (int)csiIconGraph.Modify;
             cmd.title = "Modify shape from table";
             cmd.scala = 100d;
             cmd.scala2 = 1d;
@@ -516,7 +516,7 @@ namespace selbeZa
         }
 
         [DescriptionAttribute("Name"),
-        CategoryAttribute(zenlelixHECRASReach.catGeneral),
+        CategoryAttribute(csiHECRASReach.catGeneral),
         PositionAttribute(1,1,1)]
         [Json(true)]
         public string Name
@@ -532,7 +532,7 @@ namespace selbeZa
             }
         }
         [DescriptionAttribute("River"),
-        CategoryAttribute(zenlelixHECRASReach.catGeneral)]
+        CategoryAttribute(csiHECRASReach.catGeneral)]
         public string River
         {
             get
@@ -555,7 +555,7 @@ namespace selbeZa
         [SdMAttribute(uSdM.m, uSdM.ft)]
         [DisplayName("Length")]
         [DescriptionAttribute("Length of the pipe"),
-        CategoryAttribute(zenlelixHECRASReach.catGeneral)]
+        CategoryAttribute(csiHECRASReach.catGeneral)]
         public double Length
         {
             get
@@ -672,7 +672,7 @@ namespace selbeZa
             }
             return pos;
         }
-        public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+        public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
         {
             // When bLocal is false, x and y are absolute and are converted by subtracting the
             // reference of the view's draw object.
@@ -681,15 +681,15 @@ namespace selbeZa
                 return getNearestVertex(coords, x, y);
             }
 
-            zenlelixObject drawObj = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = getRif(drawObj);
+            csiObject drawObj = component.getDrawObject(mode.view);
+            csiRifInfo rif = getRif(drawObj);
             return getNearestVertex(coords, x - rif.x, y - rif.y);
         }
         /// <summary>
         /// Progressive distance along the reach: the 2D progressive of the nearest vertex, plus the
         /// distance to that vertex times the cosine of the direction of one adjacent segment.
         /// </summary>
-        public double getProgByPoint(zenlelixDrawMode mode, double x, double y, bool bLocal)
+        public double getProgByPoint(csiDrawMode mode, double x, double y, bool bLocal)
         {
             double prog = 0;
             int p = this.getNearestVertex(mode, this.loadCoords(mode.drawmode), x, y, bLocal);
@@ -739,9 +739,9 @@ namespace selbeZa
         /// new object gets 3, 4, 5 and this reach keeps 1, 2, 3. ExecuteAction only calls this when
         /// there are at least 3 vertices.
         /// </summary>
-        public void splitByVertex(zenlelixDrawMode mode, int i)
+        public void splitByVertex(csiDrawMode mode, int i)
         {
-            zenlelixElement e = (zenlelixElement)clone();
+            csiElement e = (csiElement)clone();
             if (e != null)
             {
                 e.setDefault();
@@ -1006,7 +1006,7 @@ namespace selbeZa
         /// "E.". The start is tested first, so an element with both ends on pt is listed once, as
         /// "I.".
         /// </summary>
-        public static string[] getConvergentElements(zenlelixObject[] elements, point3D pt, double prec, string excludeName)
+        public static string[] getConvergentElements(csiObject[] elements, point3D pt, double prec, string excludeName)
         {
             List<string> converg = new List<string>();
 
@@ -1014,7 +1014,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= elements.Length; i++)
                 {
-                    zenlelixElement elem = (zenlelixElement)elements[i - 1];
+                    csiElement elem = (csiElement)elements[i - 1];
                     if (!elem.Nome.Equals(excludeName))
                     {
                         elem.coords = elem.loadCoords(0);
@@ -1043,14 +1043,14 @@ namespace selbeZa
         /// </summary>
         public virtual void makeVertex()
         {
-            zenlelixRifInfo rif = this.getRif();
+            csiRifInfo rif = this.getRif();
             coords = this.loadCoords(0);
             for (int i = 1; i <= coords.Length; i++)
             {
-                zenlelixVertice v = new zenlelixVertice(component);
+                csiVertice v = new csiVertice(component);
                 v.createDataRow();
                 v.setDefault();
-                v.Tipologia = component.getDefaultTipologia(v.zenlelixType()).Nome;
+                v.Tipologia = component.getDefaultTipologia(v.csiType()).Nome;
                 v.Link = this.getLink();
                 v.LinkPos = i.ToString();
                 v.Nome = this.Name + "." + i.ToString();
@@ -1061,14 +1061,14 @@ namespace selbeZa
         }
         public virtual void showVertex()
         {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)edsCADCommand.Show;
             cmd.ot_type = getTypeVertex();
             cmd.title = "Vertici di " + objectName() + "." + this.Name;
             component.switchCommand(cmd);
         }
 
-        public virtual void drawVertex(zenlelixDrawMode mode, bool bOnlyInternal)
+        public virtual void drawVertex(csiDrawMode mode, bool bOnlyInternal)
         {
             int count = component.getDataCount(getTypeVertex());
             // With fewer than two vertex objects, nothing is drawn. bOnlyInternal leaves out the
@@ -1088,7 +1088,7 @@ namespace selbeZa
 
             for (int i = a; i <= b; i++)
             {
-                ((zenlelixVertice)component.getObject(getTypeVertex(), i)).draw(mode);
+                ((csiVertice)component.getObject(getTypeVertex(), i)).draw(mode);
             }
 
         }
@@ -1127,7 +1127,7 @@ namespace selbeZa
         /// Viene richiamata ogni volta che cambia il punti base
         /// Utilizzata dagli elementi che ascoltano il cambiamento del punto base
         /// </summary>
-        public virtual void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public virtual void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             this.UpdateDraw = true;
         }
@@ -1281,10 +1281,10 @@ namespace selbeZa
         {
             get
             {
-                zenlelixRifInfo rif = getRif();
+                csiRifInfo rif = getRif();
                 // The 3D reference is looked up at the absolute position of the base point, then
                 // added to the local X, Y and Z.
-                zenlelixRifInfo rif3D = getRif(X + rif.x, Y + rif.y);
+                csiRifInfo rif3D = getRif(X + rif.x, Y + rif.y);
 
                 double x = rif3D.x + X;
                 double y = rif3D.y + Y;
@@ -1317,7 +1317,7 @@ namespace selbeZa
                 if (this.getNumVertex() < 3)
                 {
                     // A split needs at least 3 vertices, so that each part keeps two.
-                    zenlelixActionCommand.ShowMessage(component, this, "Impossibile dividere elemento con meno di tre vertici");
+                    csiActionCommand.ShowMessage(component, this, "Impossibile dividere elemento con meno di tre vertici");
                     return true;
                 }
                 // param3 has the form "x;y" in local coordinates. An empty param3 falls through to
@@ -1330,7 +1330,7 @@ namespace selbeZa
                         int p = this.getNearestVertex(coords, Convert.ToDouble(xy[0]), Convert.ToDouble(xy[1]));
                         if (p >= 1)
                         {
-                            this.splitByVertex(((IEdsCADView)sender).getZenlelixDrawMode(), p);
+                            this.splitByVertex(((IEdsCADView)sender).getCsiDrawMode(), p);
                             return true;
                         }
                     }
@@ -1352,14 +1352,14 @@ namespace selbeZa
                 if (action == -2)
                 {
                     expandVertex();
-                    zenlelixActionCommand.Redraw(component, sender, zenlelixType(), ID,false);
+                    csiActionCommand.Redraw(component, sender, csiType(), ID,false);
 
                     return true;
                 }
                 if (action == -3)
                 {
                     this.invertVertex();
-                    zenlelixActionCommand.Redraw(component, sender, zenlelixType(), ID, false);
+                    csiActionCommand.Redraw(component, sender, csiType(), ID, false);
                     return true;
                 }
                 if (action == -4)
@@ -1379,11 +1379,11 @@ namespace selbeZa
         }
         #endregion
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject map = this.component.getDrawObject(mode.view);
+            csiObject map = this.component.getDrawObject(mode.view);
 
-            mode.view.addLayer(this.getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(this.getLayerName(mode), csiColor.foreground, 0, true);
             // The previous layer is restored at the end, so drawing this reach leaves the view's
             // current layer unchanged.
             string oldlayer = mode.view.changeLayer(this.getLayerName(mode));
@@ -1394,8 +1394,8 @@ namespace selbeZa
             // The shape is only drawn in draw mode 0.
             if (mode.drawmode == 0)
             {
-                zenlelixRifInfo rif = getRif(map);
-                zenlelixShape2D shape = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(map);
+                csiShape2D shape = getShape2D(mode, rif);
                 if (shape != null)
                 {
                     shape.draw(mode.cadView());

@@ -7,22 +7,22 @@ namespace selbeZa
     /// <summary>
     /// A river, identified by its Name. Reaches refer to it by that name in their River field.
     /// </summary>
-    public class zenlelixHECRASRiver : zenlelixObject
+    public class csiHECRASRiver : csiObject
     {
         
 
-        public zenlelixHECRASRiver(zenlelixComponent component)
+        public csiHECRASRiver(csiComponent component)
             : base(component, 0)
         {
 
         }
 
-        public zenlelixHECRASRiver(zenlelixComponent component, int index)
+        public csiHECRASRiver(csiComponent component, int index)
             : base(component, index)
         {
 
         }
-        public zenlelixHECRASRiver(zenlelixComponent component, int index, bool bInit)
+        public csiHECRASRiver(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
 
@@ -35,10 +35,10 @@ namespace selbeZa
 
         public override string objectListName()
         {
-            return "zenlelixHECRASRivers";
+            return "csiHECRASRivers";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 1204;
         }
@@ -56,34 +56,34 @@ namespace selbeZa
         /// <summary>
         /// Only Name is copied, and the base copyFrom is not called.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixHECRASRiver pari = (zenlelixHECRASRiver)zenlelixObj;
+            csiHECRASRiver pari = (csiHECRASRiver)csiObj;
             this.Name = pari.Name; 
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Duplicate names are rejected only on insert. An empty name is rejected in every
             // mode.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Name", Name) > 0)
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Name", Name) > 0)
             {
-                return zenlelixCheck.getFalse("Name already exists");
+                return csiCheck.getFalse("Name already exists");
             }
             if (Name.Equals(""))
             {
-                return zenlelixCheck.getFalse("Name non valid");
+                return csiCheck.getFalse("Name non valid");
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override string ToString()
         {
             return this.Name;
         }
 
-        public static zenlelixHECRASRiver add(zenlelixComponent component, string Name)
+        public static csiHECRASRiver add(csiComponent component, string Name)
         {
-            zenlelixHECRASRiver pari = new zenlelixHECRASRiver(component);
+            csiHECRASRiver pari = new csiHECRASRiver(component);
 
             pari.createDataRow();
             pari.setDefault();

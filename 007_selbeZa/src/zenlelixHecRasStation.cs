@@ -7,35 +7,35 @@ using System.Linq;
 
 namespace selbeZa
 {
-    public class zenlelixHecRasStation : zenlelixObject, IZenlelixPolyline, IZenlelixObject
+    public class csiHecRasStation : csiObject, ICsiPolyline, ICsiObject
     {
 		public point3D[] coords;
 		public const string catGeneral = "A) General";
-		public zenlelixTerritorio map;
+		public csiTerritorio map;
 
-		public zenlelixHecRasStation(zenlelixComponent component) : base(component)
+		public csiHecRasStation(csiComponent component) : base(component)
 		{
 		}
 
-		public zenlelixHecRasStation(zenlelixComponent component, int index) : base(component, index)
+		public csiHecRasStation(csiComponent component, int index) : base(component, index)
 		{
 		}
 
-		public zenlelixHecRasStation(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiHecRasStation(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 		}
 
 		public override void setDefault()
 		{
 			base.setDefault();
-			this.Name = base.component.getNextName(this.zenlelixType(), "Name", "");
+			this.Name = base.component.getNextName(this.csiType(), "Name", "");
 		}
 
 		public override void init()
 		{
 			base.init();
 			// getRif and PuntoBase rely on map, which is assigned here.
-			this.map = (zenlelixTerritorio) base.component.getObject((int) this.zenlelixParent(), 1);
+			this.map = (csiTerritorio) base.component.getObject((int) this.csiParent(), 1);
 		}
 
 		public override string language()
@@ -48,17 +48,17 @@ namespace selbeZa
 			return "HECRASStation";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int) zenlelixDataType.dt_HECRAS_Station;
+			return (int) csiDataType.dt_HECRAS_Station;
 		}
 
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
-			return (int) zenlelixDataType.dt_territorio;
+			return (int) csiDataType.dt_territorio;
 		}
 
-		public override string[] zenlelixParentRelation()
+		public override string[] csiParentRelation()
 		{
 			return new string[] {
 				"$ID",
@@ -81,11 +81,11 @@ namespace selbeZa
 			return "Name";
 		}
 
-		public static zenlelixHecRasStation add(zenlelixComponent component, string Name, string Reach, point2D[] section, point2D[] points)
+		public static csiHecRasStation add(csiComponent component, string Name, string Reach, point2D[] section, point2D[] points)
         {
             // The row is created before setDefault and the setters, since values and coordinates
             // are written into it and saveCoords does nothing without one.
-            zenlelixHecRasStation e = new zenlelixHecRasStation(component);
+            csiHecRasStation e = new csiHecRasStation(component);
             e.createDataRow();
             e.setDefault();
             // Set after setDefault so that the given name replaces the generated one.
@@ -99,7 +99,7 @@ namespace selbeZa
         }
 
 
-		public override string getTooltip(zenlelixDrawMode mode)
+		public override string getTooltip(csiDrawMode mode)
 		{
 			string[] strArray = new string[] {
 				this.Name,
@@ -130,7 +130,7 @@ namespace selbeZa
 		}
 
 		//MOVIMENTO RELATIVO DEL MULTIPOINT
-		public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+		public override void moveLocation(csiDrawMode mode, double dx, double dy)
 		{
 			this.syncronize(false);
 			this.X += dx;
@@ -139,7 +139,7 @@ namespace selbeZa
 		}
 
 		//MOVIMENTO RELATIVO DI UN VERTICE
-		public virtual void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+		public virtual void moveVertex(csiDrawMode mode, int index, double dx, double dy)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (object.Equals(this.coords, null))
@@ -166,14 +166,14 @@ namespace selbeZa
 		}
 
 		//INSERIMENTO DI UN VERTICE
-		public virtual void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+		public virtual void insertVertex(csiDrawMode mode, int index, double x, double y)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (object.Equals(this.coords, null))
 			{
 				return;
 			}
-			zenlelixRifInfo rif = this.getRif();
+			csiRifInfo rif = this.getRif();
 			// x and y arrive in drawing coordinates and are stored relative to the reference
 			// point.
 			this.coords = Polygon.insertVertex(this.coords, index, x - rif.x, y - rif.y);
@@ -182,7 +182,7 @@ namespace selbeZa
 		}
 
 		//INSERIMENTO DI UN VERTICE RELATIVO
-		public virtual void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+		public virtual void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (object.Equals(this.coords, null))
@@ -211,7 +211,7 @@ namespace selbeZa
 		}
 
 		//SETFIRSTPOINTVERTEX
-		public virtual void setFirstPointVertex(zenlelixDrawMode mode, int index)
+		public virtual void setFirstPointVertex(csiDrawMode mode, int index)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (object.Equals(this.coords, null))
@@ -233,43 +233,43 @@ namespace selbeZa
 		}
 
 		//CHECK DELLE ELABORAZIONI
-		public virtual string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+		public virtual string checkOperation(csiDrawMode mode, csiPolylineOperation op)
 		{
 			return "";
 		}
 
 		//ITERAZIONE CON LA CAD GRAPHICS
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
 		{
-			zenlelixShape2D _zenlelixShape2D = new zenlelixShape2D(this);
-			_zenlelixShape2D.setLink(this.zenlelixType(), this.ID);
-			_zenlelixShape2D.setTooltip(this.getTooltip(mode));
-			_zenlelixShape2D.color = zenlelixColor.green;
-			_zenlelixShape2D.setPolyline("", zenlelixColor.foreground, this.loadCoords(mode.drawmode), false, 0, "");
-			return _zenlelixShape2D;
+			csiShape2D _csiShape2D = new csiShape2D(this);
+			_csiShape2D.setLink(this.csiType(), this.ID);
+			_csiShape2D.setTooltip(this.getTooltip(mode));
+			_csiShape2D.color = csiColor.green;
+			_csiShape2D.setPolyline("", csiColor.foreground, this.loadCoords(mode.drawmode), false, 0, "");
+			return _csiShape2D;
 		}
 
-		public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+		public override bool newGraphObject(csiObject.csiNewObjectRequest req)
 		{
-			zenlelixActionCommand _zenlelixActionCommand = new zenlelixActionCommand();
-			_zenlelixActionCommand.cmd = 16;
-			_zenlelixActionCommand.target = req.view;
-			_zenlelixActionCommand.zenlelixObj = base.component.getObject(this.zenlelixType(), 0);
-			_zenlelixActionCommand.zenlelixObj.createDataRow();
-			_zenlelixActionCommand.zenlelixObj.setDefault();
-			_zenlelixActionCommand.ot_type = this.zenlelixType();
-			_zenlelixActionCommand.component = base.component;
+			csiActionCommand _csiActionCommand = new csiActionCommand();
+			_csiActionCommand.cmd = 16;
+			_csiActionCommand.target = req.view;
+			_csiActionCommand.csiObj = base.component.getObject(this.csiType(), 0);
+			_csiActionCommand.csiObj.createDataRow();
+			_csiActionCommand.csiObj.setDefault();
+			_csiActionCommand.ot_type = this.csiType();
+			_csiActionCommand.component = base.component;
 			// Returns true only when switchCommand gives back null.
-			if (!object.Equals(base.component.switchCommand(req.view, _zenlelixActionCommand), null))
+			if (!object.Equals(base.component.switchCommand(req.view, _csiActionCommand), null))
 			{
 				return false;
 			}
 			return true;
 		}
 
-		public bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+		public bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
 		{
-			zenlelixRifInfo rifInfo = new zenlelixRifInfo(0, 0, 0, 1, 0);
+			csiRifInfo rifInfo = new csiRifInfo(0, 0, 0, 1, 0);
 			this.coords = new point3D[(int)X.Length];
 			// Only X and Y are read, and Y must be at least as long as X. The vertex count follows
 			// X.
@@ -315,9 +315,9 @@ namespace selbeZa
 			int num1 = 1;
 			while (num <= (int)strArrays.Length)
 			{
-				double num2 = Convert.ToDouble(strArrays[num - 1], base.component.zenlelixCulture);
-				double num3 = Convert.ToDouble(strArrays[num], base.component.zenlelixCulture);
-				double num4 = Convert.ToDouble(strArrays[num + 1], base.component.zenlelixCulture);
+				double num2 = Convert.ToDouble(strArrays[num - 1], base.component.csiCulture);
+				double num3 = Convert.ToDouble(strArrays[num], base.component.csiCulture);
+				double num4 = Convert.ToDouble(strArrays[num + 1], base.component.csiCulture);
 				// Values are rounded to six decimals on load, so coordinates read back can differ
 				// slightly from those written.
 				this.coords[num1 - 1] = new point3D(Math.Round(num2, 6), Math.Round(num3, 6), Math.Round(num4, 6));
@@ -357,15 +357,15 @@ namespace selbeZa
 			this.coords = coords;
 		}
 
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
-			// The source must be a zenlelixHECRASReach; any other type fails this cast.
-			zenlelixHECRASReach _zenlelixHECRASReach = (zenlelixHECRASReach)zenlelixObj;
-			this.setVar("X", _zenlelixHECRASReach.X);
-			this.setVar("Y", _zenlelixHECRASReach.Y);
-			this.setVar("Z", _zenlelixHECRASReach.Z);
-			this.coords = _zenlelixHECRASReach.loadCoords(0);
+			base.copyFrom(csiObj);
+			// The source must be a csiHECRASReach; any other type fails this cast.
+			csiHECRASReach _csiHECRASReach = (csiHECRASReach)csiObj;
+			this.setVar("X", _csiHECRASReach.X);
+			this.setVar("Y", _csiHECRASReach.Y);
+			this.setVar("Z", _csiHECRASReach.Z);
+			this.coords = _csiHECRASReach.loadCoords(0);
 			if (!object.Equals(this.coords, null))
 			{
 				this.saveCoords(0, this.coords);
@@ -379,10 +379,10 @@ namespace selbeZa
 			this.syncronize(true);
 		}
 
-		public override string getLabelCoordsExtra(zenlelixDrawMode mode, double x, double y)
+		public override string getLabelCoordsExtra(csiDrawMode mode, double x, double y)
 		{
-			zenlelixObject drawObject = base.component.getDrawObject(mode.view);
-			zenlelixRifInfo rif = this.getRif(drawObject);
+			csiObject drawObject = base.component.getDrawObject(mode.view);
+			csiRifInfo rif = this.getRif(drawObject);
 			int indexVertex = this.getIndexVertex(this.coords, x - rif.x, y - rif.y, 5);
 			if (indexVertex > 0)
 			{
@@ -391,113 +391,113 @@ namespace selbeZa
 			return "";
 		}
 
-		public override zenlelixRifInfo getRif()
+		public override csiRifInfo getRif()
 		{
 			return this.map.getChildRif();
 		}
 
-		public override zenlelixRifInfo getRif(double x, double y)
+		public override csiRifInfo getRif(double x, double y)
 		{
 			return this.map.getChildRif(x, y);
 		}
 
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+			Dictionary<string, csiActionCommand> commands = base.getCommands();
 			if (object.Equals(commands, null))
 			{
-				commands = new Dictionary<string, zenlelixActionCommand>();
+				commands = new Dictionary<string, csiActionCommand>();
 			}
-			zenlelixActionCommand _zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-			_zenlelixActionCommand.cmd = 6;
-			_zenlelixActionCommand.ot_type = this.zenlelixType();
-			_zenlelixActionCommand.objID = this.ID;
-			_zenlelixActionCommand.title = "Properties";
-			_zenlelixActionCommand.icon = 14;
-			_zenlelixActionCommand.bCADView = true;
-			_zenlelixActionCommand.bDataListView = true;
+			csiActionCommand _csiActionCommand = new csiActionCommand(base.component, this);
+			_csiActionCommand.cmd = 6;
+			_csiActionCommand.ot_type = this.csiType();
+			_csiActionCommand.objID = this.ID;
+			_csiActionCommand.title = "Properties";
+			_csiActionCommand.icon = 14;
+			_csiActionCommand.bCADView = true;
+			_csiActionCommand.bDataListView = true;
 			// Titles are the dictionary keys, and Add throws on a duplicate, so the base list must
 			// not already hold these titles.
-			commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
-			_zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-			_zenlelixActionCommand.cmd = 17;
-			_zenlelixActionCommand.cmd_cad = 6;
-			_zenlelixActionCommand.ot_type = this.zenlelixType();
-			_zenlelixActionCommand.objID = this.ID;
-			_zenlelixActionCommand.title = "Update";
-			_zenlelixActionCommand.icon = 1087;
-			_zenlelixActionCommand.bCADView = true;
-			_zenlelixActionCommand.bDataEditView = true;
-			_zenlelixActionCommand.drawmode = 1;
-			commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
-			_zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-			_zenlelixActionCommand.cmd = 17;
-			_zenlelixActionCommand.cmd_cad = 15;
-			_zenlelixActionCommand.ot_type = this.zenlelixType();
-			_zenlelixActionCommand.objID = this.ID;
-			_zenlelixActionCommand.title = "Localize";
-			_zenlelixActionCommand.icon = 10;
-			_zenlelixActionCommand.bDataEditView = true;
-			_zenlelixActionCommand.bDataListView = true;
-			commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
+			commands.Add(_csiActionCommand.title, _csiActionCommand);
+			_csiActionCommand = new csiActionCommand(base.component, this);
+			_csiActionCommand.cmd = 17;
+			_csiActionCommand.cmd_cad = 6;
+			_csiActionCommand.ot_type = this.csiType();
+			_csiActionCommand.objID = this.ID;
+			_csiActionCommand.title = "Update";
+			_csiActionCommand.icon = 1087;
+			_csiActionCommand.bCADView = true;
+			_csiActionCommand.bDataEditView = true;
+			_csiActionCommand.drawmode = 1;
+			commands.Add(_csiActionCommand.title, _csiActionCommand);
+			_csiActionCommand = new csiActionCommand(base.component, this);
+			_csiActionCommand.cmd = 17;
+			_csiActionCommand.cmd_cad = 15;
+			_csiActionCommand.ot_type = this.csiType();
+			_csiActionCommand.objID = this.ID;
+			_csiActionCommand.title = "Localize";
+			_csiActionCommand.icon = 10;
+			_csiActionCommand.bDataEditView = true;
+			_csiActionCommand.bDataListView = true;
+			commands.Add(_csiActionCommand.title, _csiActionCommand);
 			// The View2D.Disable setting hides the four polyline editing commands below.
-			if (!zenlelixConfig.getValue("View2D.Disable", false))
+			if (!csiConfig.getValue("View2D.Disable", false))
 			{
-				_zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-				_zenlelixActionCommand.cmd = 17;
-				_zenlelixActionCommand.cmd_cad = 7;
-				_zenlelixActionCommand.action = -1;
-				_zenlelixActionCommand.bMultipleAction = false;
-				_zenlelixActionCommand.ot_type = this.zenlelixType();
-				_zenlelixActionCommand.objID = this.ID;
-				_zenlelixActionCommand.title = "Modify shape from polyline";
-				commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
+				_csiActionCommand = new csiActionCommand(base.component, this);
+				_csiActionCommand.cmd = 17;
+				_csiActionCommand.cmd_cad = 7;
+				_csiActionCommand.action = -1;
+				_csiActionCommand.bMultipleAction = false;
+				_csiActionCommand.ot_type = this.csiType();
+				_csiActionCommand.objID = this.ID;
+				_csiActionCommand.title = "Modify shape from polyline";
+				commands.Add(_csiActionCommand.title, _csiActionCommand);
 
-				_zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-				_zenlelixActionCommand.bSend2obj = true;
-				_zenlelixActionCommand.cmd = -2;
-				_zenlelixActionCommand.ot_type = this.zenlelixType();
-				_zenlelixActionCommand.objID = this.ID;
-				_zenlelixActionCommand.title = "Grow verticies";
-				_zenlelixActionCommand.bRefreshView = false;
-				commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
-				_zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-				_zenlelixActionCommand.bSend2obj = true;
-				_zenlelixActionCommand.cmd = -3;
-				_zenlelixActionCommand.bRefreshView = false;
-				_zenlelixActionCommand.ot_type = this.zenlelixType();
-				_zenlelixActionCommand.objID = this.ID;
-				_zenlelixActionCommand.title = "Invert Direction";
-				_zenlelixActionCommand.bRefreshView = false;
-				commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
-				_zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-				_zenlelixActionCommand.cmd = 17;
-				_zenlelixActionCommand.cmd_cad = 5;
+				_csiActionCommand = new csiActionCommand(base.component, this);
+				_csiActionCommand.bSend2obj = true;
+				_csiActionCommand.cmd = -2;
+				_csiActionCommand.ot_type = this.csiType();
+				_csiActionCommand.objID = this.ID;
+				_csiActionCommand.title = "Grow verticies";
+				_csiActionCommand.bRefreshView = false;
+				commands.Add(_csiActionCommand.title, _csiActionCommand);
+				_csiActionCommand = new csiActionCommand(base.component, this);
+				_csiActionCommand.bSend2obj = true;
+				_csiActionCommand.cmd = -3;
+				_csiActionCommand.bRefreshView = false;
+				_csiActionCommand.ot_type = this.csiType();
+				_csiActionCommand.objID = this.ID;
+				_csiActionCommand.title = "Invert Direction";
+				_csiActionCommand.bRefreshView = false;
+				commands.Add(_csiActionCommand.title, _csiActionCommand);
+				_csiActionCommand = new csiActionCommand(base.component, this);
+				_csiActionCommand.cmd = 17;
+				_csiActionCommand.cmd_cad = 5;
 				// The action number is the count of commands before this one plus one.
 				// ExecuteAction finds Divide by its title, not by this number.
-				_zenlelixActionCommand.action = commands.Count + 1;
-				_zenlelixActionCommand.ot_type = this.zenlelixType();
-				_zenlelixActionCommand.objID = this.ID;
-				_zenlelixActionCommand.title = "Divide";
-				commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
+				_csiActionCommand.action = commands.Count + 1;
+				_csiActionCommand.ot_type = this.csiType();
+				_csiActionCommand.objID = this.ID;
+				_csiActionCommand.title = "Divide";
+				commands.Add(_csiActionCommand.title, _csiActionCommand);
 			}
 
-            _zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-			_zenlelixActionCommand.cmd = 26;
-			_zenlelixActionCommand.ot_type = this.zenlelixType();
-			_zenlelixActionCommand.objID = this.ID;
-			_zenlelixActionCommand.icon = 264;
-			_zenlelixActionCommand.title = "Modify shape from table";
-			_zenlelixActionCommand.scala = 100;
-			_zenlelixActionCommand.scala2 = 1;
-			_zenlelixActionCommand.text = "metri";
-            _zenlelixActionCommand.bMultipleAction = false;
-            commands.Add(_zenlelixActionCommand.title, _zenlelixActionCommand);
+            _csiActionCommand = new csiActionCommand(base.component, this);
+			_csiActionCommand.cmd = 26;
+			_csiActionCommand.ot_type = this.csiType();
+			_csiActionCommand.objID = this.ID;
+			_csiActionCommand.icon = 264;
+			_csiActionCommand.title = "Modify shape from table";
+			_csiActionCommand.scala = 100;
+			_csiActionCommand.scala2 = 1;
+			_csiActionCommand.text = "metri";
+            _csiActionCommand.bMultipleAction = false;
+            commands.Add(_csiActionCommand.title, _csiActionCommand);
 
             return commands;
 
@@ -600,7 +600,7 @@ namespace selbeZa
 			return num;
 		}
 
-		public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+		public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
 		{
 			if (bLocal)
 			{
@@ -608,13 +608,13 @@ namespace selbeZa
 			}
 			// Drawing coordinates become local ones by subtracting the reference of the current
 			// view's draw object.
-			zenlelixObject drawObject = base.component.getDrawObject(mode.view);
-			zenlelixRifInfo rif = this.getRif(drawObject);
+			csiObject drawObject = base.component.getDrawObject(mode.view);
+			csiRifInfo rif = this.getRif(drawObject);
 			return this.getNearestVertex(coords, x - rif.x, y - rif.y);
 		}
 
 		//RESTITUISCE LA PROGRESSIVA DATA UNA COORDINATA
-		public double getProgByPoint(zenlelixDrawMode mode, double x, double y, bool bLocal)
+		public double getProgByPoint(csiDrawMode mode, double x, double y, bool bLocal)
 		{
 			double prog = 0;
 			int v = this.getNearestVertex(mode, this.loadCoords(mode.drawmode), x, y, bLocal);
@@ -655,25 +655,25 @@ namespace selbeZa
 		}
 
 		//FRAZZIONA NEL PUNTO PRECEDENTE I VERTICI INTERI DALL'INDICE PASSATO
-		public void splitByVertex(zenlelixDrawMode mode, int i)
+		public void splitByVertex(csiDrawMode mode, int i)
 		{
-			zenlelixElement zenlelixElement = (zenlelixElement)this.clone();
-			if (!object.Equals(zenlelixElement, null))
+			csiElement csiElement = (csiElement)this.clone();
+			if (!object.Equals(csiElement, null))
 			{
-				zenlelixElement.setDefault();
-				zenlelixElement.copyFrom(this);
+				csiElement.setDefault();
+				csiElement.copyFrom(this);
 				// Coordinates are read from this station before it is shortened below.
-				zenlelixElement.coords = this.loadCoords(mode.drawmode);
+				csiElement.coords = this.loadCoords(mode.drawmode);
 				List<point3D> point3Ds = new List<point3D>();
 				// The new element takes vertices i to the end and this one keeps 1 to i, so vertex
 				// i belongs to both. With five vertices and i = 3, the new element gets 3,4,5 and
 				// this keeps 1,2,3.
-				for (int j = i; j <= (int)zenlelixElement.coords.Length; j++)
+				for (int j = i; j <= (int)csiElement.coords.Length; j++)
 				{
-					point3Ds.Add(new point3D(zenlelixElement.coords[j - 1]));
+					point3Ds.Add(new point3D(csiElement.coords[j - 1]));
 				}
-				zenlelixElement.saveCoords(mode.drawmode, point3Ds.ToArray());
-				base.component.addNewObject(zenlelixElement);
+				csiElement.saveCoords(mode.drawmode, point3Ds.ToArray());
+				base.component.addNewObject(csiElement);
 				point3Ds.Clear();
 				for (int k = 1; k <= i; k++)
 				{
@@ -919,14 +919,14 @@ namespace selbeZa
 		}
 
 		//RESTITUISCE IL TIPO DEGLI OGGETTI CONVERGENTI AD UN NODO: es. I.nome
-		public static string[] getConvergentElements(zenlelixObject[] elements, point3D pt, double prec, string excludeName)
+		public static string[] getConvergentElements(csiObject[] elements, point3D pt, double prec, string excludeName)
 		{
 			List<string> strs = new List<string>();
 			if (!object.Equals(elements, null))
 			{
 				for (int i = 1; i <= (int)elements.Length; i++)
 				{
-					zenlelixElement coords = (zenlelixElement)elements[i - 1];
+					csiElement coords = (csiElement)elements[i - 1];
 					if (!coords.Nome.Equals(excludeName))
 					{
 						coords.coords = coords.loadCoords(0);
@@ -947,7 +947,7 @@ namespace selbeZa
 		//OGGETTO CHE NUMERA IL VERTICE
 		public virtual int getTypeVertex()
 		{
-			return (int)zenlelixDataType.dt_progrStilesVertici;
+			return (int)csiDataType.dt_progrStilesVertici;
 		}
 
 		//FA IN MODO CHE OGNI VERTICE DELLA POLILINEA DIVENTI UN OGGETTO PROGRSTILEVERTICI
@@ -955,47 +955,47 @@ namespace selbeZa
 		{
 			double num;
 			double num1;
-			zenlelixRifInfo _zenlelixRifInfo = this.getRif();
+			csiRifInfo _csiRifInfo = this.getRif();
 			this.coords = this.loadCoords(0);
 			for (int i = 1; i <= (int)this.coords.Length; i++)
 			{
-				zenlelixVertice _zenlelixVertice = new zenlelixVertice(base.component);
-				_zenlelixVertice.createDataRow();
-				_zenlelixVertice.setDefault();
-				_zenlelixVertice.Tipologia = base.component.getDefaultTipologia(_zenlelixVertice.zenlelixType()).Nome;
-				_zenlelixVertice.Link = this.getLink();
-				_zenlelixVertice.LinkPos = i.ToString();
+				csiVertice _csiVertice = new csiVertice(base.component);
+				_csiVertice.createDataRow();
+				_csiVertice.setDefault();
+				_csiVertice.Tipologia = base.component.getDefaultTipologia(_csiVertice.csiType()).Nome;
+				_csiVertice.Link = this.getLink();
+				_csiVertice.LinkPos = i.ToString();
 				// Names run Name.1, Name.2, ..., and LinkPos holds the same 1-based position.
-				_zenlelixVertice.Nome = string.Concat(this.Name, ".", i.ToString());
-				num = _zenlelixRifInfo.x;
+				_csiVertice.Nome = string.Concat(this.Name, ".", i.ToString());
+				num = _csiRifInfo.x;
 				num1 = this.coords[i - 1].x;
 				// Vertex objects get the absolute position, reference plus local, divided by 100.
 				// Reference x 500 and local x 1500 give X 20.
-				_zenlelixVertice.X = (num + num1) / 100;
-				num = _zenlelixRifInfo.y;
+				_csiVertice.X = (num + num1) / 100;
+				num = _csiRifInfo.y;
 				num1 = this.coords[i - 1].y;
-				_zenlelixVertice.Y = (num + num1) / 100;
-				base.component.addNewObject(_zenlelixVertice);
+				_csiVertice.Y = (num + num1) / 100;
+				base.component.addNewObject(_csiVertice);
 			}
 		}
 
 		//OGGETTO CHE MOSTRA I VERTICI
 		public virtual void showVertex()
 		{
-			zenlelixActionCommand _zenlelixActionCommand = new zenlelixActionCommand(base.component, this);
-			_zenlelixActionCommand.cmd = 1;
-			_zenlelixActionCommand.ot_type = this.getTypeVertex();
-			_zenlelixActionCommand.title = string.Concat(new string[] {
+			csiActionCommand _csiActionCommand = new csiActionCommand(base.component, this);
+			_csiActionCommand.cmd = 1;
+			_csiActionCommand.ot_type = this.getTypeVertex();
+			_csiActionCommand.title = string.Concat(new string[] {
 				"Vertici di ",
 				this.objectName(),
 				".",
 				this.Name
 			});
-			base.component.switchCommand(_zenlelixActionCommand);
+			base.component.switchCommand(_csiActionCommand);
 		}
 
 		//DISEGNO DEI VERTICI
-		public virtual void drawVertex(zenlelixDrawMode mode, bool bOnlyInternal)
+		public virtual void drawVertex(csiDrawMode mode, bool bOnlyInternal)
 		{
 			int dataCount = base.component.getDataCount(this.getTypeVertex());
 			if (dataCount <= 1)
@@ -1011,7 +1011,7 @@ namespace selbeZa
 			}
 			for (int i = num; i <= num1; i++)
 			{
-				((zenlelixVertice)base.component.getObject(this.getTypeVertex(), i)).draw(mode);
+				((csiVertice)base.component.getObject(this.getTypeVertex(), i)).draw(mode);
 			}
 		}
 
@@ -1061,7 +1061,7 @@ namespace selbeZa
 			return item;
 		}
 
-		public virtual void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+		public virtual void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
 		{
 			this.UpdateDraw=true;
 		}
@@ -1284,10 +1284,10 @@ namespace selbeZa
 		{
 			get
 			{
-				zenlelixRifInfo rif = this.getRif();
+				csiRifInfo rif = this.getRif();
 				// The absolute position is the reference found at the base point plus the relative
 				// X, Y and Z, shown with two decimals.
-				zenlelixRifInfo rifInfo = this.getRif(rif.x + this.X, rif.y + this.Y);
+				csiRifInfo rifInfo = this.getRif(rif.x + this.X, rif.y + this.Y);
 				double num = rifInfo.x + this.X;
 				double num1 = rifInfo.y + this.Y;
 				double z = rifInfo.z + this.Z;
@@ -1328,7 +1328,7 @@ namespace selbeZa
 				// Fewer than three vertices is refused with a message and reported as handled.
 				if (this.getNumVertex() < 3)
 				{
-					zenlelixActionCommand.ShowMessage(this.component, this, "Impossibile dividere elemento con meno di tre vertici");
+					csiActionCommand.ShowMessage(this.component, this, "Impossibile dividere elemento con meno di tre vertici");
 					return true;
 				}
 				// param3 holds the picked point as "x;y". An empty param3 falls through to the
@@ -1343,7 +1343,7 @@ namespace selbeZa
 						int nearestVertex = this.getNearestVertex(this.coords, Convert.ToDouble(strArrays[0]), Convert.ToDouble(strArrays[1]));
 						if (nearestVertex >= 1)
 						{
-							this.splitByVertex(((IEdsCADView)sender).getZenlelixDrawMode(), nearestVertex);
+							this.splitByVertex(((IEdsCADView)sender).getCsiDrawMode(), nearestVertex);
 							return true;
 						}
 					}
@@ -1367,13 +1367,13 @@ namespace selbeZa
 				if (action == -2)
 				{
 					this.expandVertex();
-					zenlelixActionCommand.Redraw(this.component, sender, this.zenlelixType(), this.ID, false);
+					csiActionCommand.Redraw(this.component, sender, this.csiType(), this.ID, false);
 					return true;
 				}
 				if (action == -3)
 				{
 					this.invertVertex();
-					zenlelixActionCommand.Redraw(this.component, sender, this.zenlelixType(), this.ID, false);
+					csiActionCommand.Redraw(this.component, sender, this.csiType(), this.ID, false);
 					return true;
 				}
 				if (action == -4)
@@ -1387,10 +1387,10 @@ namespace selbeZa
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
 
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
-			zenlelixObject drawObject = base.component.getDrawObject(mode.view);
-			mode.view.addLayer(this.getLayerName(mode), zenlelixColor.foreground, 0, true);
+			csiObject drawObject = base.component.getDrawObject(mode.view);
+			mode.view.addLayer(this.getLayerName(mode), csiColor.foreground, 0, true);
 			// The previous layer is kept and restored at the end, so drawing leaves the view's
 			// active layer unchanged.
 			string str = mode.view.changeLayer(this.getLayerName(mode));
@@ -1398,11 +1398,11 @@ namespace selbeZa
 			// Only drawmode 0 draws the shape; references are drawn in every mode.
 			if (mode.drawmode == 0)
 			{
-				zenlelixRifInfo rif = this.getRif(drawObject);
-				zenlelixShape2D _zenlelixShape2D = this.getShape2D(mode, rif);
-				if (!object.Equals(_zenlelixShape2D, null))
+				csiRifInfo rif = this.getRif(drawObject);
+				csiShape2D _csiShape2D = this.getShape2D(mode, rif);
+				if (!object.Equals(_csiShape2D, null))
 				{
-					_zenlelixShape2D.draw(mode.cadView());
+					_csiShape2D.draw(mode.cadView());
 				}
 			}
 			mode.view.changeLayer(str);

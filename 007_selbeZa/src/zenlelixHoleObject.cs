@@ -4,14 +4,14 @@ namespace selbeZa
     /// A rectangular opening whose properties each read and write their own named variable on the
     /// base object.
     /// </summary>
-    public class zenlelixHoleObject : zenlelixObject
+    public class csiHoleObject : csiObject
     {
-        public zenlelixHoleObject(zenlelixComponent component) : base(component) {}
+        public csiHoleObject(csiComponent component) : base(component) {}
 
         /// <summary>
         /// Only this constructor calls init; the component-only constructor does not.
         /// </summary>
-        public zenlelixHoleObject(zenlelixComponent component, int index) : base(component, index)
+        public csiHoleObject(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -30,7 +30,7 @@ namespace selbeZa
 
         public override string objectListName() => "Fori";
 
-        public override int zenlelixType() => 161;
+        public override int csiType() => 161;
 
         public override int getIcon(int mode) => 460;
 

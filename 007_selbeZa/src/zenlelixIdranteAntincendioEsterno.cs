@@ -8,25 +8,25 @@ namespace selbeZa
   /// Outdoor fire hydrant. Its coordinates are relative to the territory object, and it can sit on
   /// a vertex of a line or at the end of one or more lines.
   /// </summary>
-  public class zenlelixIdranteAntincendioEsterno : zenlelixBuildingElement
+  public class csiIdranteAntincendioEsterno : csiBuildingElement
   {
     /// <summary>
     /// This constructor skips init(), so territorio stays unset until init() runs, and getRif
     /// dereferences it.
     /// </summary>
-    public zenlelixIdranteAntincendioEsterno(zenlelixComponent component) : base(component)
+    public csiIdranteAntincendioEsterno(csiComponent component) : base(component)
     {
     }
-    public zenlelixIdranteAntincendioEsterno(zenlelixComponent component, int index) : base(component,index)
+    public csiIdranteAntincendioEsterno(csiComponent component, int index) : base(component,index)
     {
       init();
     }
-    public zenlelixIdranteAntincendioEsterno(zenlelixComponent component, int index, bool bInit) : base(component,index)
+    public csiIdranteAntincendioEsterno(csiComponent component, int index, bool bInit) : base(component,index)
     {
       if(bInit){init();}
     }
 
-    zenlelixTerritorio territorio;
+    csiTerritorio territorio;
     /// <summary>
     /// The order is relied on: onChangeTipo maps indexes 0 to 3 to Qmin and Stile, and Tipo
     /// defaults to index 0.
@@ -36,14 +36,14 @@ namespace selbeZa
     public override void setDefault()
     {
       base.setDefault();
-      Nome = component.getNextName(zenlelixType(), "");
+      Nome = component.getNextName(csiType(), "");
     }
     public override void init()
     {
       base.init();
-      // This is the object of type 113, the same type that zenlelixParent returns. getRif takes the
+      // This is the object of type 113, the same type that csiParent returns. getRif takes the
       // reference frame from it.
-      territorio = (zenlelixTerritorio)component.getObject(113, 1);
+      territorio = (csiTerritorio)component.getObject(113, 1);
 
       updateLink();
     }
@@ -55,15 +55,15 @@ namespace selbeZa
     {
       return "IdranteAntincendioEsterno";
     }
-    public override int zenlelixType()
+    public override int csiType()
     {
       return 571;
     }
-    public override int zenlelixParent()
+    public override int csiParent()
     {
       return 113;
     }
-    public override string[] zenlelixParentRelation()
+    public override string[] csiParentRelation()
     {
       return new string[] { "$ID", "1" };
     }
@@ -72,7 +72,7 @@ namespace selbeZa
     {
       return 1230;
     }
-    public override string getTooltip(zenlelixDrawMode mode)
+    public override string getTooltip(csiDrawMode mode)
     {
       string str = "Idrante " + Nome;
 
@@ -107,15 +107,15 @@ namespace selbeZa
       return 0;
     }
 
-    public override zenlelixRifInfo getRif()
+    public override csiRifInfo getRif()
     {
       return territorio.getChildRif();
     }
-    public override zenlelixRifInfo getRif(double x, double y)
+    public override csiRifInfo getRif(double x, double y)
     {
       return territorio.getChildRif(x, y);
     }
-    public override bool isInPiano(zenlelixObject piano)
+    public override bool isInPiano(csiObject piano)
     {
       // The floor is matched by name, with an ordinal, case-sensitive comparison.
       return piano.getVarS("Nome").Equals(Piano);
@@ -133,30 +133,30 @@ namespace selbeZa
       if (drawmode == 0) return new string[] { "Crea idrante sottosuolo", "Crea idrante a muro", "Crea attacco mandata VV.F" };
       return null;
     }
-    public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+    public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
     {
-      if (req.ac.zenlelixObj != null)
+      if (req.ac.csiObj != null)
       {
         // The first matching branch wins. An empty query gives the above-ground hydrant.
         if (req.query.Equals("") || req.query.Contains("soprasuolo"))
         {
-          req.ac.zenlelixObj.setVar("Stile", "IdranteSoprasuolo");
-          req.ac.zenlelixObj.setVar("Tipologia", "Idrante soprasuolo-DN50-2x45");
+          req.ac.csiObj.setVar("Stile", "IdranteSoprasuolo");
+          req.ac.csiObj.setVar("Tipologia", "Idrante soprasuolo-DN50-2x45");
         }
         else if (req.query.Equals("") || req.query.Contains("sottosuolo"))
         {
-          req.ac.zenlelixObj.setVar("Stile", "IdranteSottosuolo");
-          req.ac.zenlelixObj.setVar("Tipologia", "Idrante sottosuolo-DN50-2x45");
+          req.ac.csiObj.setVar("Stile", "IdranteSottosuolo");
+          req.ac.csiObj.setVar("Tipologia", "Idrante sottosuolo-DN50-2x45");
         }
         else if (req.query.Equals("") || req.query.Contains("muro"))
         {
-          req.ac.zenlelixObj.setVar("Stile", "IdranteMuro");
-          req.ac.zenlelixObj.setVar("Tipologia", "UNI45-25i");
+          req.ac.csiObj.setVar("Stile", "IdranteMuro");
+          req.ac.csiObj.setVar("Tipologia", "UNI45-25i");
         }
         else if (req.query.Equals("") || req.query.Contains("VV.F"))
         {
-          req.ac.zenlelixObj.setVar("Stile", "IdranteAttaccoVVF");
-          req.ac.zenlelixObj.setVar("Tipologia", "AttaccoVVF-2p-1idr");
+          req.ac.csiObj.setVar("Stile", "IdranteAttaccoVVF");
+          req.ac.csiObj.setVar("Tipologia", "AttaccoVVF-2p-1idr");
         }
 
         // Defaults of 120 l/min and 20 mH2O apply only where the value is still zero, so values
@@ -170,11 +170,11 @@ namespace selbeZa
       }
     }
 
-    public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+    public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
     {
-      zenlelixElement parent = null;
-      zenlelixObject targetObject = component.getDrawObject(mode.view);
-      zenlelixRifInfo rif = null;
+      csiElement parent = null;
+      csiObject targetObject = component.getDrawObject(mode.view);
+      csiRifInfo rif = null;
       // In drawmode 2 the click does not move the point.
       if (mode.drawmode != 2)
       {
@@ -188,12 +188,12 @@ namespace selbeZa
       {
 
         // The floor is looked up in the floor list (type 400), using the click Y as the Z value.
-        if (targetObject.isSubClassOf("selbeZa.zenlelixImpianto"))
+        if (targetObject.isSubClassOf("selbeZa.csiImpianto"))
         {
-          zenlelixObject piani = component.getObject(400);
+          csiObject piani = component.getObject(400);
           if (piani != null)
           {
-            zenlelixObject piano = piani.selectObject("Z", Y);
+            csiObject piano = piani.selectObject("Z", Y);
             if (piano != null) Piano = piano.getVarS("Nome");
           }
         }
@@ -202,7 +202,7 @@ namespace selbeZa
       else if (mode.drawmode == 0)
       {
         // In plan view the target view is itself a floor when its type is 400.
-        if (targetObject.zenlelixType()== 400)
+        if (targetObject.csiType()== 400)
           Piano = targetObject.getVarS("Nome");
       }
 
@@ -212,11 +212,11 @@ namespace selbeZa
       {
         // Link is known but the vertex is not. First try a vertex within tolerance 10 of the
         // point. A result of 0 means none, so fall back to the nearest vertex.
-        parent = (zenlelixElement)zenlelixObjectLink.getZenlelixObject(component, Link);
+        parent = (csiElement)csiObjectLink.getCsiObject(component, Link);
         if (!object.Equals(parent, null))
         {
-          LinkPos = zenlelixRappresentazioneMultiLinea.getIndexVertex(parent, getX(mode.drawmode), getY(mode.drawmode), 10).ToString();
-          if (LinkPos.Equals("0")) LinkPos = zenlelixRappresentazioneMultiLinea.getNearestVertex((zenlelixProduct)parent, X, Y).ToString();
+          LinkPos = csiRappresentazioneMultiLinea.getIndexVertex(parent, getX(mode.drawmode), getY(mode.drawmode), 10).ToString();
+          if (LinkPos.Equals("0")) LinkPos = csiRappresentazioneMultiLinea.getNearestVertex((csiProduct)parent, X, Y).ToString();
         }
 
       }
@@ -231,37 +231,37 @@ namespace selbeZa
 
       return true;
     }
-    public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+    public override void moveLocation(csiDrawMode mode, double dx, double dy)
     {
-      zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+      csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
     }
-    public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+    public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
     {
       if (object.Equals(getTipologia(), null)) return null;
       double scala = 1;
       string bloccoPianta = "nodo.dwg";
-      zenlelixStile stile = component.getStile(Stile);
+      csiStile stile = component.getStile(Stile);
       if (stile != null && stile.VistaPianta.Equals("Blocco"))
       {
         bloccoPianta = stile.BloccoPianta;
         scala = stile.ScalaBloccoPianta;
       }
 
-      zenlelixShape2D s = new zenlelixShape2D(this);
+      csiShape2D s = new csiShape2D(this);
 
       string tooltip = getTooltip(mode);
 
       //Punto su parent
       if (!Link.Equals("") && !Link.Equals("0") && !LinkPos.Equals("") && !LinkPos.Equals("0"))
       {
-        zenlelixElement linkObject = (zenlelixElement)mode.parent;
+        csiElement linkObject = (csiElement)mode.parent;
         point3D[] pts = linkObject.loadCoords(mode.drawmode);
 
         // LinkPos is a 1-based vertex number, hence pts[index - 1]. Convert.ToInt16 throws on text
         // that is not numeric.
         int index = Convert.ToInt16(LinkPos);
 
-        if (index <= zenlelixRappresentazioneMultiLinea.getNumVertex(linkObject))
+        if (index <= csiRappresentazioneMultiLinea.getNumVertex(linkObject))
         {
           // Snaps the hydrant to the parent vertex. The X and Y setters store the value and call
           // redraw().
@@ -273,7 +273,7 @@ namespace selbeZa
 
       }
 
-      s.setLink(zenlelixType(), ID);                     //tipologia di elemento e ID
+      s.setLink(csiType(), ID);                     //tipologia di elemento e ID
       s.setTooltip(tooltip);
       s.setBlock(getFolderBlock(mode, bloccoPianta), scala, scala, 0, "");  //blocco
       if (getRotZ() != 0)
@@ -284,41 +284,41 @@ namespace selbeZa
       if (Q > 0)
       {
         s.fillmode = "SOLIDO";
-        s.fillcolor = zenlelixColor.acqua;
+        s.fillcolor = csiColor.acqua;
         s.fillTrasparency = 50;
-        s.addCircle(0, 0, 20, PenStyle.solid, getLinkName() + "(20m)", zenlelixColor.acqua);
+        s.addCircle(0, 0, 20, PenStyle.solid, getLinkName() + "(20m)", csiColor.acqua);
 
       }
 
       return s;
     }
-    public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+    public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
     {
-      return zenlelixRappresentazionePunto.getShape3D(this, mode, rif);
+      return csiRappresentazionePunto.getShape3D(this, mode, rif);
     }
-    public override void draw(zenlelixDrawMode mode)
+    public override void draw(csiDrawMode mode)
     {
       // A hydrant on a vertex is drawn only when its parent passes itself as mode.parent, which
       // getShape2D needs to read the vertex coordinates.
       if (!Link.Equals("") && !Link.Equals("0") && !LinkPos.Equals("") && !LinkPos.Equals("0") && object.Equals(mode.parent, null)) return;
 
-      zenlelixObject targetObject = component.getDrawObject(mode.view);
-      mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+      csiObject targetObject = component.getDrawObject(mode.view);
+      mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
       // The previous layer is restored at the end of the method.
       string oldlyname = mode.view.changeLayer(getLayerName(mode));
 
       component.drawReferences(mode, getLink());
       if (mode.drawmode == 0)
       {
-        zenlelixRifInfo rif = getRif(targetObject);
-        zenlelixShape2D s = getShape2D(mode, rif);
+        csiRifInfo rif = getRif(targetObject);
+        csiShape2D s = getShape2D(mode, rif);
         if (!object.Equals(s, null))
           s.draw(mode.cadView());
       }
       else if (mode.drawmode == 1)
       {
-        zenlelixRifInfo rif = getRif(targetObject);
-        zenlelixShape3D s = getShape3D(mode, rif);
+        csiRifInfo rif = getRif(targetObject);
+        csiShape3D s = getShape3D(mode, rif);
         if (!object.Equals(s, null))
           s.drawSolid(mode.cadView());
       }
@@ -326,7 +326,7 @@ namespace selbeZa
       mode.view.changeLayer(oldlyname);
     }
 
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
       if (ac.cmd == 1)
       {
@@ -335,19 +335,19 @@ namespace selbeZa
       return ac;
     }
 
-    public override Dictionary<string, zenlelixActionCommand> getCommands()
+    public override Dictionary<string, csiActionCommand> getCommands()
     {
-      Dictionary<string, zenlelixActionCommand> list = base.getCommands();
-      if (object.Equals(list, null)) list = new Dictionary<string, zenlelixActionCommand>();
+      Dictionary<string, csiActionCommand> list = base.getCommands();
+      if (object.Equals(list, null)) list = new Dictionary<string, csiActionCommand>();
 
-      zenlelixActionCommand ac;
+      csiActionCommand ac;
 
-      zenlelixTipologia tipologia = getTipologia();
+      csiTipologia tipologia = getTipologia();
       if (!object.Equals(tipologia, null))
       {
         // Added only when a tipologia exists. Dictionary.Add throws if the base list already has
         // this title.
-        ac = new zenlelixActionCommand(component, this); ac.cmd = 30; ac.ot_type = tipologia.zenlelixType(); ac.objID = tipologia.ID;
+        ac = new csiActionCommand(component, this); ac.cmd = 30; ac.ot_type = tipologia.csiType(); ac.objID = tipologia.ID;
         ac.title = "Parametri apparecchiatura"; ac.icon = 1057;
         ac.bDataEditView = ac.bDataListView = ac.bCADView = true;
         list.Add(ac.title, ac);
@@ -356,25 +356,25 @@ namespace selbeZa
       return list;
     }
 
-    public override bool isEnabledInView(zenlelixObject view)
+    public override bool isEnabledInView(csiObject view)
     {
-      if (view.zenlelixType() == 400)
+      if (view.csiType() == 400)
       {
-        zenlelixPiano piano = (zenlelixPiano)view;
+        csiPiano piano = (csiPiano)view;
         // On floors that are not marked external, hydrants are not shown.
         if (!piano.bEsterno) return false;
       }
       return true;
     }
-    public bool checkParentEMTrasporto(zenlelixObject objParent)
+    public bool checkParentEMTrasporto(csiObject objParent)
     {
       if (Equals(objParent, null)) return false;
 
-      // IsSubclassOf is false for zenlelixEMTrasporto itself, so only derived types qualify.
-      if (objParent.GetType().IsSubclassOf(Type.GetType("selbeZa.zenlelixEMTrasporto")))
+      // IsSubclassOf is false for csiEMTrasporto itself, so only derived types qualify.
+      if (objParent.GetType().IsSubclassOf(Type.GetType("selbeZa.csiEMTrasporto")))
       {
-        zenlelixEMTrasporto parentEMT = (zenlelixEMTrasporto)objParent;
-        if (parentEMT.getTipoElementiInterni().Contains(zenlelixType())) return true;
+        csiEMTrasporto parentEMT = (csiEMTrasporto)objParent;
+        if (parentEMT.getTipoElementiInterni().Contains(csiType())) return true;
       }
       return false;
     }
@@ -393,12 +393,12 @@ namespace selbeZa
       int[] ot_types = { 573, 124 };
       for (int t = 1; t <= ot_types.Length; t++)
       {
-        zenlelixObject[] objs = component.getObjects(ot_types[t - 1]);
+        csiObject[] objs = component.getObjects(ot_types[t - 1]);
         if (!Equals(objs, null))
         {
           for (int i = 1; i <= objs.Length; i++)
           {
-            zenlelixElement e = (zenlelixElement)objs[i - 1];
+            csiElement e = (csiElement)objs[i - 1];
             e.coords = e.loadCoords(0);
             // Compares in 2D with decimals = 1. A line whose two ends both match is recorded once,
             // as ".I".
@@ -436,7 +436,7 @@ namespace selbeZa
         // Only Tipo gets the list. Because it is exclusive, no other text can be entered.
         if (context.PropertyDescriptor.Name.Equals("Tipo"))
         {
-          return new StandardValuesCollection(zenlelixIdranteAntincendioEsterno._ListofTipo);
+          return new StandardValuesCollection(csiIdranteAntincendioEsterno._ListofTipo);
         }
         return null;
       }
@@ -457,7 +457,7 @@ namespace selbeZa
     [Category("A) Generale")]
     [TypeConverter(typeof(objStringConverter))]
     public string Tipo { get { return getCheckString("Tipo", _ListofTipo[0]); } set { setVar("Tipo", value); onChangeTipo(); } }
-    public static string getLabelPosizione(zenlelixIdranteAntincendioEsterno e)
+    public static string getLabelPosizione(csiIdranteAntincendioEsterno e)
     {
       string str = "isolato";
       if (e.Link.Contains(";"))
@@ -466,7 +466,7 @@ namespace selbeZa
         str = "confluenza di: ";
         for (int l = 1; l <= links.Length; l++)
         {
-          zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(e.component, links[l - 1]);
+          csiObject obj = csiObjectLink.getCsiObject(e.component, links[l - 1]);
           if (!Equals(obj, null))
           {
             str += obj.objectName() + " " + obj.getVarS("Nome");
@@ -476,7 +476,7 @@ namespace selbeZa
       }
       else if (!e.Link.Equals("") && !e.LinkPos.Equals(""))
       {
-        zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(e.component, e.Link);
+        csiObject obj = csiObjectLink.getCsiObject(e.component, e.Link);
         if (!Equals(obj, null))
         {
           str = obj.objectName() + " " + obj.getVarS("Nome") + " su vertice " + e.LinkPos;
@@ -484,11 +484,11 @@ namespace selbeZa
       }
       else if (!e.Link.Equals(""))
       {
-        zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(e.component, e.Link);
+        csiObject obj = csiObjectLink.getCsiObject(e.component, e.Link);
         if (!Equals(obj, null))
         {
           str = obj.objectName() + " " + obj.getVarS("Nome");
-          string obj_pos = zenlelixObjectLink.getPos(e.component, e.Link);
+          string obj_pos = csiObjectLink.getPos(e.component, e.Link);
           // "I" and "E" are the suffixes that findElements writes.
           if (obj_pos.Equals("I")) str = "Estremo iniziale di " + str;
           else if (obj_pos.Equals("E")) str = "Estremo finale di " + str;
@@ -554,10 +554,10 @@ namespace selbeZa
     public double K { get { return setVarD("K", getTipologia().getParameter("Kidr")); } }
     #endregion
 
-    public override zenlelixVerifica getVerifica(int mode)
+    public override csiVerifica getVerifica(int mode)
     {
       string log = "";
-      zenlelixVerifica verifica = new zenlelixVerifica("Verifica soddisfatta", true);
+      csiVerifica verifica = new csiVerifica("Verifica soddisfatta", true);
 
       if (!Disabilitato)
       {

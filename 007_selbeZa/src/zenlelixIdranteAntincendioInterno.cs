@@ -10,7 +10,7 @@ namespace selbeZa
     /// Wall hydrant or hose reel inside the building. It is a terminal fed by branches whose
     /// Recapito is its link name.
     /// </summary>
-    public class zenlelixIdranteAntincendioInterno : zenlelixFlowTerminal
+    public class csiIdranteAntincendioInterno : csiFlowTerminal
     {
         public static string[] _ListofTipoPosizione = new string[] { "Piano", "DiramazioneAntincendio" };
         /// <summary>
@@ -19,9 +19,9 @@ namespace selbeZa
         /// </summary>
         public static string[] _ListofTipo = new string[] {"idrante a muro","naspo"};
 
-        public zenlelixIdranteAntincendioInterno(zenlelixComponent component) : base(component) { }
-        public zenlelixIdranteAntincendioInterno(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixIdranteAntincendioInterno(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiIdranteAntincendioInterno(csiComponent component) : base(component) { }
+        public csiIdranteAntincendioInterno(csiComponent component, int index) : base(component, index) { init(); }
+        public csiIdranteAntincendioInterno(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
         
         public override void init()
         {
@@ -31,7 +31,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
             // New hydrants start unlinked with Qmin 45 l/min and Pmin 15 mca. These values hold
             // until Tipo changes and onChangeTipo overwrites Qmin.
             LinkPos = "(non assegnato)";
@@ -46,7 +46,7 @@ namespace selbeZa
         {
             return @"IdranteAntincendioInterno";
         }
-        public override int zenlelixType()
+        public override int csiType()
         { return 568; }
         public override int getIcon(int mode)
         {
@@ -58,7 +58,7 @@ namespace selbeZa
             // counts and getQe match on it.
             return "Idrante." + Nome;
         }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string rr = "Idrante " + Nome;
             if (Disabilitato)
@@ -73,65 +73,65 @@ namespace selbeZa
             return rr;
         }
         #region Copia
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixIdranteAntincendioInterno zenlelixObjfrom = (zenlelixIdranteAntincendioInterno)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiIdranteAntincendioInterno csiObjfrom = (csiIdranteAntincendioInterno)csiObj;
         }
         #endregion
         #region Verifiche
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.verify)
             {
                 // Verify fails when no branch ends at this hydrant. The name checks run only
                 // outside verify mode.
-                if (getNumDiramazioniEntranti() == 0)  return zenlelixCheck.getFalse("Non ci sono diramazioni entranti");
-                return zenlelixCheck.getTrue();
+                if (getNumDiramazioniEntranti() == 0)  return csiCheck.getFalse("Non ci sono diramazioni entranti");
+                return csiCheck.getTrue();
             }
             else if (mode == checkMode.insert)
             {
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
             }
-            if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
+            if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         #endregion
 
 
 
-        public override zenlelixRifInfo getRif(zenlelixObject objView)
+        public override csiRifInfo getRif(csiObject objView)
         {
             
-            zenlelixObject obj =null;
+            csiObject obj =null;
             if (!Equals(obj, null))
             {
-                if (objView.zenlelixType() == 407)
+                if (objView.csiType() == 407)
                 {
-                    if (obj.zenlelixType() == 407)
+                    if (obj.csiType() == 407)
                     {
-                        zenlelixRifInfo rr = new zenlelixRifInfo(0, 0, 0, 1, 0);
+                        csiRifInfo rr = new csiRifInfo(0, 0, 0, 1, 0);
                         point3D pn = obj.getBasePoint();
                         rr.x += pn.x;
                         rr.y += pn.y;
                         return rr;
                     }
                 }
-                else if ((objView.zenlelixType() == 400) || (objView.zenlelixType() == 408))
+                else if ((objView.csiType() == 400) || (objView.csiType() == 408))
                 {
                     {
-                        if (obj.zenlelixType() == 407)
+                        if (obj.csiType() == 407)
                         {
-                            zenlelixRifInfo rr = obj.getChildRif();
+                            csiRifInfo rr = obj.getChildRif();
                             point3D pn = obj.getBasePoint();
                             rr.x += pn.x;
                             rr.y += pn.y;
                             return rr;
                         }
-                        else if (obj.zenlelixType() == 400)
+                        else if (obj.csiType() == 400)
                         {
-                            zenlelixRifInfo rr = new zenlelixRifInfo(0, 0, 0, 1, 0);
+                            csiRifInfo rr = new csiRifInfo(0, 0, 0, 1, 0);
                             point3D pn = obj.getBasePoint();
                             rr.x += pn.x;
                             rr.y += pn.y;
@@ -141,20 +141,20 @@ namespace selbeZa
                         }
                     }
                 }
-                else if ((objView.zenlelixType() == 113) || (objView.objectName().StartsWith("Imp")))
+                else if ((objView.csiType() == 113) || (objView.objectName().StartsWith("Imp")))
                 {
-                    if (obj.zenlelixType() == 407)
+                    if (obj.csiType() == 407)
                     {
-                        zenlelixRifInfo rr = obj.getChildRif();
+                        csiRifInfo rr = obj.getChildRif();
                         point3D pn = obj.getBasePoint();
                         rr.x += pn.x;
                         rr.y += pn.y;
                         rr.z += pn.z;
                         return rr;
                     }
-                    else if (obj.zenlelixType() == 400)
+                    else if (obj.csiType() == 400)
                     {
-                        zenlelixRifInfo rr = objView.getChildRif();
+                        csiRifInfo rr = objView.getChildRif();
                         point3D pn = obj.getBasePoint();
                         pn.z = obj.getVarD("quota_pc");
                         rr.x += pn.x;
@@ -167,7 +167,7 @@ namespace selbeZa
             return base.getRif(objView);
         }
 
-        public override zenlelixObject getParent()
+        public override csiObject getParent()
         {
             return null;
         }
@@ -192,22 +192,22 @@ namespace selbeZa
         {
             return new string[] { "Crea idrante a muro" };
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if ((ac.cmd == (int)zenlelixActionCommand.commandTipe.cmdReportGrid) && (ac.mode == (int)zenlelixActionCommand.reportGridMode.onCreate))
+            if ((ac.cmd == (int)csiActionCommand.commandTipe.cmdReportGrid) && (ac.mode == (int)csiActionCommand.reportGridMode.onCreate))
             {
                 ac.columns = "Nome;Tipologia;Piano;Disabilitato;Q;H;qidr;Pidr;Pmin";
             }
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cc = base.getCommands();
+            Dictionary<string, csiActionCommand> cc = base.getCommands();
             if (Equals(cc, null))
-                cc = new Dictionary<string, zenlelixActionCommand>();
+                cc = new Dictionary<string, csiActionCommand>();
 
-             zenlelixActionCommand acc;
+             csiActionCommand acc;
              // Only an existing "Aggiorna" command is flagged as an internal element. Without one,
              // the dictionary is returned unchanged.
              if (cc.TryGetValue("Aggiorna",out acc))
@@ -228,27 +228,27 @@ namespace selbeZa
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override bool isEnabledInView(zenlelixObject view)
+        public override bool isEnabledInView(csiObject view)
         {
             // Visible in every view except floors that are not interior.
-            return (view.zenlelixType() != 400) || ((zenlelixPiano)view).bInterno;
+            return (view.csiType() != 400) || ((csiPiano)view).bInterno;
         }
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
                 // An empty query or any query containing "naspo" gives a hose reel. The second
                 // branch is reached only by non-empty queries without "naspo". Queries matching
                 // neither leave style and tipology untouched.
                 if (req.query.Equals("") || req.query.Contains("naspo"))
                 {
-                    req.ac.zenlelixObj.setVar("Stile", "Naspo");
-                    req.ac.zenlelixObj.setVar("Tipologia", "Naspo-20");
+                    req.ac.csiObj.setVar("Stile", "Naspo");
+                    req.ac.csiObj.setVar("Tipologia", "Naspo-20");
                 }
                 else if (req.query.Equals("") || req.query.Contains("Crea idrante a muro"))
                 {
-                    req.ac.zenlelixObj.setVar("Stile", "IdranteMuro");
-                    req.ac.zenlelixObj.setVar("Tipologia", "UNI45-25i");
+                    req.ac.csiObj.setVar("Stile", "IdranteMuro");
+                    req.ac.csiObj.setVar("Tipologia", "UNI45-25i");
                 }
             }        
         }
@@ -259,18 +259,18 @@ namespace selbeZa
 
         }
 
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double result =0;
             return result;
         }
 
-        public IZenlelixElementoImpianto getImpiantoNext()
+        public ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
 
-        public IZenlelixElementoImpianto getImpiantoPrevious()
+        public ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
@@ -304,13 +304,13 @@ namespace selbeZa
         private double getQe()
         {
             // Adds the "Q" field of every branch row ending here. No rows gives 0.
-            zenlelixDataRow[] dr = this.component.getZenlelixDataRows(564, "Recapito", this.getLinkName());
+            csiDataRow[] dr = this.component.getCsiDataRows(564, "Recapito", this.getLinkName());
 
             if (Equals(dr, null)) return 0;
 
             double _q = 0;
 
-            foreach (zenlelixDataRow f in dr)
+            foreach (csiDataRow f in dr)
                 _q += f.getD("Q");
 
             return _q;
@@ -336,17 +336,17 @@ namespace selbeZa
         {
             // Floor level plus the hydrant's own z, e.g. 6.0 + 1.2 = 7.2. Without a floor, z alone
             // is used.
-            zenlelixObject obj = getObjPiano();
+            csiObject obj = getObjPiano();
             if (!Equals(obj, null))
                 return obj.getVarD("quota_pc") + getZ(0);
             return getZ(0);
         }
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             // Moving the hydrant drags the ends of linked branches. Views refresh only when a
             // branch actually changed.
-            if (zenlelixFlowSegment.updateEstremi(component, mode, 564, this, fromPt, toPt))
-                component.UpdateViews(this, new zenlelixRefreshMode(true, true, true), false);
+            if (csiFlowSegment.updateEstremi(component, mode, 564, this, fromPt, toPt))
+                component.UpdateViews(this, new csiRefreshMode(true, true, true), false);
         }
 
         public void onChangeTipo()

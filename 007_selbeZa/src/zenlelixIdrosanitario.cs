@@ -12,24 +12,24 @@ namespace selbeZa
     /// unit DU and drainage branches; "idrosan" uses the load units UCf/UCc/UCfc, supply pressures
     /// and cold/hot water branches. Members check getExt() before touching either set.
     /// </summary>
-    public class zenlelixIdrosanitario : zenlelixFlowTerminal, IZenlelixElementoImpianto
+    public class csiIdrosanitario : csiFlowTerminal, ICsiElementoImpianto
     {
         /// <summary>
         /// This overload passes index 0 and never calls init(), so DU and the UC values are not
         /// filled in.
         /// </summary>
-        public zenlelixIdrosanitario(zenlelixComponent component)
+        public csiIdrosanitario(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixIdrosanitario(zenlelixComponent component, int index)
+        public csiIdrosanitario(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixIdrosanitario(zenlelixComponent component, int index, bool bInit)
+        public csiIdrosanitario(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -41,17 +41,17 @@ namespace selbeZa
             base.setDefault();
             // Copies the values of the existing object of the same type. The name is assigned
             // afterwards, so the name never comes from that copy.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "S");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "S");
         }
 
         public override void init()
         {
             base.init();
-            // _ListofTipo is static on zenlelixDistributionFlowElement, so every init() replaces
+            // _ListofTipo is static on csiDistributionFlowElement, so every init() replaces
             // the list for all elements. Calling init() on another element type, such as a box,
             // swaps in that type's list.
-            zenlelixDistributionFlowElement._ListofTipo = new string[] { "WC 4lt", "WC 6lt", "WC 7.5lt", "WC 9lt", "Bidet", "Vasca", "Doccia", "Lavabo", "Lavello", "Lavatrice 6kg", "Lavatrice 12kg", "Lavastoviglie" };
+            csiDistributionFlowElement._ListofTipo = new string[] { "WC 4lt", "WC 6lt", "WC 7.5lt", "WC 9lt", "Bidet", "Vasca", "Doccia", "Lavabo", "Lavello", "Lavatrice 6kg", "Lavatrice 12kg", "Lavastoviglie" };
             // DU is looked up only while it is zero, so a stored or edited value survives init().
             if (getExt().Equals("reflux") && DU == 0)
             {
@@ -77,9 +77,9 @@ namespace selbeZa
             return "Idrosanitari";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixKey.TYPE_FLOW_IDROSANITARIO;
+            return (int)csiKey.TYPE_FLOW_IDROSANITARIO;
         }
 
         public override int getIcon(int mode)
@@ -120,7 +120,7 @@ namespace selbeZa
             return getTipoCompact() + "." + Nome;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string tt = getTipoCompact() + "." + this.Nome;
             if (getExt().Equals("idrosan"))
@@ -142,13 +142,13 @@ namespace selbeZa
 
         public override bool isRotation(string viewtype)
         {
-            if (viewtype.Equals(zenlelixView.TYPE_PLAN)) return true;
+            if (viewtype.Equals(csiView.TYPE_PLAN)) return true;
             return false;
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            if (mode == zenlelixObject.checkMode.verify)
+            if (mode == csiObject.checkMode.verify)
             {
                 if (getExt().Equals("reflux"))
                 {
@@ -158,30 +158,30 @@ namespace selbeZa
                     // the connections are correct. A fixture passes only with exactly one drainage
                     // branch leaving it.
                     if (DU == 0)
-                        return zenlelixCheck.getFalse("Valore di DU pari a zero");
+                        return csiCheck.getFalse("Valore di DU pari a zero");
                     else if (numCollegamenti == 1)
-                        return zenlelixCheck.getTrue();
+                        return csiCheck.getTrue();
                     else if (numCollegamenti == 0)
-                        return zenlelixCheck.getFalse("Non ci sono diramazioni collegate");
+                        return csiCheck.getFalse("Non ci sono diramazioni collegate");
                     else if (numCollegamenti > 1)
-                        return zenlelixCheck.getFalse("Ci sono più diramazioni collegate");
+                        return csiCheck.getFalse("Ci sono più diramazioni collegate");
                     else
-                        return zenlelixCheck.getFalse("Errore interno");
+                        return csiCheck.getFalse("Errore interno");
                 }
             }
             // Other modes, and water-supply fixtures in verify mode, use the base check.
             return base.getCheck(mode);
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // Throws InvalidCastException if the source is not a zenlelixIdrosanitario. Only Tipo,
+            base.copyFrom(csiObj);
+            // Throws InvalidCastException if the source is not a csiIdrosanitario. Only Tipo,
             // and DU in drainage mode, are copied here; the UC values are not.
-            zenlelixIdrosanitario zenlelixObj2 = (zenlelixIdrosanitario)zenlelixObj;
-            Tipo = zenlelixObj2.Tipo;
+            csiIdrosanitario csiObj2 = (csiIdrosanitario)csiObj;
+            Tipo = csiObj2.Tipo;
             if (getExt().Equals("reflux"))
-                DU = zenlelixObj2.DU;
+                DU = csiObj2.DU;
         }
 
 
@@ -211,9 +211,9 @@ namespace selbeZa
             return value;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == zenlelixKey.CMD_DATAEDIT && ac.mode == zenlelixKey.CMD_DATAEDIT_VIEW)
+            if (ac.cmd == csiKey.CMD_DATAEDIT && ac.mode == csiKey.CMD_DATAEDIT_VIEW)
             {
                 ac.columns = "Nome;Tipo;Piano;UCf;UCc;UCfc;Stile";
             }
@@ -225,7 +225,7 @@ namespace selbeZa
         {
             // A Tipo change recomputes DU or the UC values and returns true, so the base handler
             // never sees it.
-            if (action == zenlelixKey.CMD_VARCHANGED && (param3.Equals("Tipo")))
+            if (action == csiKey.CMD_VARCHANGED && (param3.Equals("Tipo")))
             {
                 onChangeTipo();
                 return true;
@@ -240,8 +240,8 @@ namespace selbeZa
         {
             // With any other getExt() this returns 0, and getNumDiramazioniCollegate then counts
             // nothing.
-            if (getExt().Equals("reflux")) return zenlelixKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA;
-            if (getExt().Equals("idrosan")) return zenlelixKey.TYPE_FLOW_DIRAMAZIONE_IDRICA;
+            if (getExt().Equals("reflux")) return csiKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA;
+            if (getExt().Equals("idrosan")) return csiKey.TYPE_FLOW_DIRAMAZIONE_IDRICA;
             return 0;
         }
 
@@ -280,22 +280,22 @@ namespace selbeZa
 
         #endregion
 
-        #region Metodi IZenlelixElementoImpianto
+        #region Metodi ICsiElementoImpianto
 
-        public override IZenlelixElementoImpianto getImpiantoNext()
+        public override ICsiElementoImpianto getImpiantoNext()
         {
             // Always searches drainage branches, whatever getExt() says. The next element is the
             // branch that starts at this fixture.
-            return (IZenlelixElementoImpianto)component.getObject(zenlelixKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, "Origine", getLinkName());
+            return (ICsiElementoImpianto)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, "Origine", getLinkName());
         }
 
-        public override IZenlelixElementoImpianto getImpiantoPrevious()
+        public override ICsiElementoImpianto getImpiantoPrevious()
         {
             // The previous element is the drainage branch whose Recapito is this fixture.
-            return ((IZenlelixElementoImpianto)component.getObject(zenlelixKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, "Recapito", getLinkName()));
+            return ((ICsiElementoImpianto)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, "Recapito", getLinkName()));
         }
 
-        public override double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public override double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double rv = 0;
             if (getExt().Equals("idrosan"))
@@ -316,43 +316,43 @@ namespace selbeZa
                 {
                     //Arriva fino al livello dei collettori di colonna montante
                     double dh = 0;
-                    IZenlelixElementoImpianto e_next = null;
+                    ICsiElementoImpianto e_next = null;
                     // Walks the cold-water branches upstream, adding each branch's DH, until it
                     // reaches a riser, heat generator or aqueduct well. That source head minus the
                     // summed losses is the result. With well H = 30 and branch losses of 1.2 and
                     // 0.8, the result is 28.
-                    zenlelixDiramazioneIdrico d = (zenlelixDiramazioneIdrico)component.getObject(zenlelixKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", getLinkName(), "Tipo", "acqua fredda");
+                    csiDiramazioneIdrico d = (csiDiramazioneIdrico)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", getLinkName(), "Tipo", "acqua fredda");
                     while (d != null)
                     {
                         dh = dh + d.getImpiantoProperty("DH", dir, end);
                         e_next = d.getOrigine();
                         if (e_next != null)
                         {
-                            if (e_next.zenlelixType() == zenlelixKey.TYPE_FLOW_COLONNA_MONTANTE)
+                            if (e_next.csiType() == csiKey.TYPE_FLOW_COLONNA_MONTANTE)
                             {
                                 // If the source object is not found, the walk goes on past it
                                 // through the branch that delivers to it.
-                                zenlelixColonnaMontante cm = (zenlelixColonnaMontante)component.getObject(e_next.zenlelixType(), "ID", e_next.getObjID().ToString());
+                                csiColonnaMontante cm = (csiColonnaMontante)component.getObject(e_next.csiType(), "ID", e_next.getObjID().ToString());
                                 if (cm != null)
                                 {
                                     double z = 0;
-                                    zenlelixPiano piano = (zenlelixPiano)getObjPiano();
+                                    csiPiano piano = (csiPiano)getObjPiano();
                                     // Without a floor, the riser head is taken at elevation 0.
                                     if (piano != null) z = piano.quota_pc;
                                     return cm.calcQpPiano(z) - dh;
                                 }
                             }
-                            else if (e_next.zenlelixType() == zenlelixKey.TYPE_GENERATORECALORE)
+                            else if (e_next.csiType() == csiKey.TYPE_GENERATORECALORE)
                             {
-                                zenlelixGeneratoreCalore gc = (zenlelixGeneratoreCalore)component.getObject(e_next.zenlelixType(), "ID", e_next.getObjID().ToString());
+                                csiGeneratoreCalore gc = (csiGeneratoreCalore)component.getObject(e_next.csiType(), "ID", e_next.getObjID().ToString());
                                 if (gc != null)
                                 {                                    
                                     return gc.Pacs - dh;
                                 }
                             }
-                            else if (e_next.zenlelixType() == zenlelixKey.TYPE_POZZETTO_ACQUISIZIONE)
+                            else if (e_next.csiType() == csiKey.TYPE_POZZETTO_ACQUISIZIONE)
                             {
-                                zenlelixPozzettoAcquedotto pa = (zenlelixPozzettoAcquedotto)component.getObject(e_next.zenlelixType(), "ID", e_next.getObjID().ToString());
+                                csiPozzettoAcquedotto pa = (csiPozzettoAcquedotto)component.getObject(e_next.csiType(), "ID", e_next.getObjID().ToString());
                                 if (pa != null)
                                 {
                                     return pa.H - dh;
@@ -360,7 +360,7 @@ namespace selbeZa
                             }
                             // Any other origin is an intermediate node, so the walk continues with
                             // the cold branch that feeds it.
-                            d = (zenlelixDiramazioneIdrico)component.getObject(zenlelixKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", e_next.getLinkName(), "Tipo", "acqua fredda");
+                            d = (csiDiramazioneIdrico)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", e_next.getLinkName(), "Tipo", "acqua fredda");
                         }
                         else
                         {
@@ -373,20 +373,20 @@ namespace selbeZa
                 else if (Name.Equals("Hc") && UCc > 0)
                 {
                     double Ph = 0, dh = 0;
-                    IZenlelixElementoImpianto e_next = null;
-                    zenlelixDiramazioneIdrico d = (zenlelixDiramazioneIdrico)component.getObject(zenlelixKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", getLinkName(), "Tipo", "acqua calda");
+                    ICsiElementoImpianto e_next = null;
+                    csiDiramazioneIdrico d = (csiDiramazioneIdrico)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", getLinkName(), "Tipo", "acqua calda");
                     while (d != null)
                     {
                         dh = dh + d.getImpiantoProperty("DH", dir, end);
                         e_next = d.getOrigine();
                         if (e_next == null) break;
-                        if (e_next.zenlelixType() == zenlelixKey.TYPE_GENERATORECALORE)
+                        if (e_next.csiType() == csiKey.TYPE_GENERATORECALORE)
                         {
-                            zenlelixGeneratoreCalore gc = (zenlelixGeneratoreCalore)component.getObject(e_next.zenlelixType(), "ID", e_next.getObjID().ToString());
+                            csiGeneratoreCalore gc = (csiGeneratoreCalore)component.getObject(e_next.csiType(), "ID", e_next.getObjID().ToString());
                             if (gc != null)
                             {
                                 Ph = gc.Pacs;
-                                zenlelixPiano piano = (zenlelixPiano)getObjPiano();
+                                csiPiano piano = (csiPiano)getObjPiano();
                                 // Unlike the cold head, this adds the floor elevation and the
                                 // fixture's Z to the generator pressure. With Pacs 25, quota_pc 3,
                                 // Z 1 and losses of 2, the result is 27.
@@ -394,7 +394,7 @@ namespace selbeZa
                                 return Ph - dh;
                             }
                         }
-                        d = (zenlelixDiramazioneIdrico)component.getObject(zenlelixKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", e_next.getLinkName(), "Tipo", "acqua calda");
+                        d = (csiDiramazioneIdrico)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, "Recapito", e_next.getLinkName(), "Tipo", "acqua calda");
                     }
                     return 0;
                 }
@@ -434,7 +434,7 @@ namespace selbeZa
             int rv = 1;
             if (getExt().Equals("idrosan"))
             {
-                String sistema = zenlelixParser.resolve(component, "Progetto.Sistema");
+                String sistema = csiParser.resolve(component, "Progetto.Sistema");
                 if (sistema.Equals("Sistema I"))
                     rv = 1;
                 else if (sistema.Equals("Sistema II"))
@@ -447,18 +447,18 @@ namespace selbeZa
             return rv;
         }
 
-        public zenlelixImpianto getImpianto()
+        public csiImpianto getImpianto()
         {
             // Assumes the plant is the TYPE_IMPIANTO object at index 1.
-            return (zenlelixImpianto)component.getObject(zenlelixKey.TYPE_IMPIANTO, 1);
+            return (csiImpianto)component.getObject(csiKey.TYPE_IMPIANTO, 1);
         }
 
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            // getVerifica casts this to zenlelixImpiantoIdrico, so the plant must be of that type.
-            var Pmin = ((zenlelixImpiantoIdrico)getImpianto()).Pmin;
-            var Pmax = ((zenlelixImpiantoIdrico)getImpianto()).Pmax;
-            var verifica = new zenlelixVerificaIdraulica();
+            // getVerifica casts this to csiImpiantoIdrico, so the plant must be of that type.
+            var Pmin = ((csiImpiantoIdrico)getImpianto()).Pmin;
+            var Pmax = ((csiImpiantoIdrico)getImpianto()).Pmax;
+            var verifica = new csiVerificaIdraulica();
             verifica.status = "";
             verifica.bResult = true;            
             // Compares the stored Pf and Pc; nothing is recalculated here. Hot pressures are
@@ -491,51 +491,51 @@ namespace selbeZa
             return verifica;
         }
 
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
                 // An empty query defaults to a WC. The branches are tested in order and the first
                 // keyword found wins.
                 if (req.query.Equals("") || req.query.Contains("WC"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "WC 6lt");
-                    req.ac.zenlelixObj.setVar("Stile", "wc40x50");
+                    req.ac.csiObj.setVar("Tipo", "WC 6lt");
+                    req.ac.csiObj.setVar("Stile", "wc40x50");
                 }
                 else if (req.query.Contains("bidet"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Bidet");
-                    req.ac.zenlelixObj.setVar("Stile", "bidet45x65");
+                    req.ac.csiObj.setVar("Tipo", "Bidet");
+                    req.ac.csiObj.setVar("Stile", "bidet45x65");
                 }
                 else if (req.query.Contains("lavabo"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Lavabo");
-                    req.ac.zenlelixObj.setVar("Stile", "lavabo60x55");
+                    req.ac.csiObj.setVar("Tipo", "Lavabo");
+                    req.ac.csiObj.setVar("Stile", "lavabo60x55");
                 }
                 else if (req.query.Contains("doccia"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Doccia");
-                    req.ac.zenlelixObj.setVar("Stile", "doccia80x80");
+                    req.ac.csiObj.setVar("Tipo", "Doccia");
+                    req.ac.csiObj.setVar("Stile", "doccia80x80");
                 }
                 else if (req.query.Contains("vasca"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Vasca");
-                    req.ac.zenlelixObj.setVar("Stile", "vasca180x80");
+                    req.ac.csiObj.setVar("Tipo", "Vasca");
+                    req.ac.csiObj.setVar("Stile", "vasca180x80");
                 }
                 else if (req.query.Contains("lavello"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Lavello");
-                    req.ac.zenlelixObj.setVar("Stile", "lavello150x60");
+                    req.ac.csiObj.setVar("Tipo", "Lavello");
+                    req.ac.csiObj.setVar("Stile", "lavello150x60");
                 }
                 else if (req.query.Contains("lavatrice"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Lavatrice 6kg");
-                    req.ac.zenlelixObj.setVar("Stile", "lavatrice60x60");
+                    req.ac.csiObj.setVar("Tipo", "Lavatrice 6kg");
+                    req.ac.csiObj.setVar("Stile", "lavatrice60x60");
                 }
                 else if (req.query.Contains("lavastoviglie"))
                 {
-                    req.ac.zenlelixObj.setVar("Tipo", "Lavastoviglie");
-                    req.ac.zenlelixObj.setVar("Stile", "lavastoviglie60x60");
+                    req.ac.csiObj.setVar("Tipo", "Lavastoviglie");
+                    req.ac.csiObj.setVar("Stile", "lavastoviglie60x60");
                 }
                 DU = libf_QNere.getDU(Tipo, getSistema());
             }
@@ -555,15 +555,15 @@ namespace selbeZa
             }
         }
 
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             // Moves the ends of the branches attached to this fixture, using the branch type for
             // the current mode. A redraw is flagged only when updateEstremi reports a change.
-            if (getExt().Equals("reflux") && zenlelixFlowSegment.updateEstremi(component, mode, zenlelixKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, this, fromPt, toPt))
+            if (getExt().Equals("reflux") && csiFlowSegment.updateEstremi(component, mode, csiKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, this, fromPt, toPt))
             {
                 UpdateDraw = true;
             }
-            if (getExt().Equals("idrosan") && zenlelixFlowSegment.updateEstremi(component, mode, zenlelixKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, this, fromPt, toPt))
+            if (getExt().Equals("idrosan") && csiFlowSegment.updateEstremi(component, mode, csiKey.TYPE_FLOW_DIRAMAZIONE_IDRICA, this, fromPt, toPt))
             {
                 UpdateDraw = true;
             }

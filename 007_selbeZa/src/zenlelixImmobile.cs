@@ -5,35 +5,35 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixImmobile : zenlelixObject
+    public class csiImmobile : csiObject
     #region Initialize
     {
         /// <summary>
         /// This overload never calls init(); the index overloads do, unless bInit is false.
         /// </summary>
-        public zenlelixImmobile(zenlelixComponent component) : base(component) { }
-        public zenlelixImmobile(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixImmobile(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiImmobile(csiComponent component) : base(component) { }
+        public csiImmobile(csiComponent component, int index) : base(component, index) { init(); }
+        public csiImmobile(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
         public override void init()
         {
         }
         public override string objectName() { return "Immobile"; }
         public override string objectListName() { return "Immobili"; }
-        public override int zenlelixType() { return 412; }
+        public override int csiType() { return 412; }
         public override int getIcon(int mode) { return 194; }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // The duplicate-name check runs only on insert, since an existing record would
             // otherwise count itself.
             if (mode == checkMode.insert)
-                if (this.component.getDataCount(this.zenlelixType(), "Nome", this.Nome) > 0)
-                    return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (this.component.getDataCount(this.csiType(), "Nome", this.Nome) > 0)
+                    return csiCheck.getFalse("Nome già utilizzato");
             
             // The empty-name check applies in every mode.
             if (this.Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         #endregion
 
@@ -41,7 +41,7 @@ namespace selbeZa
         {
             // Units are linked to this building by its name, not its ID, so renaming a building
             // leaves its existing units pointing at the old name.
-            zenlelixObject[] pUU = this.component.getObjects(406, "Immobile", this.Nome);
+            csiObject[] pUU = this.component.getObjects(406, "Immobile", this.Nome);
             if (pUU == null) return 0;
             return pUU.Length;
         }
@@ -50,7 +50,7 @@ namespace selbeZa
         public double getSuperficie()
         {
             double Total = 0;
-            zenlelixObject[] pUU = this.component.getObjects(406, "Immobile", this.Nome);
+            csiObject[] pUU = this.component.getObjects(406, "Immobile", this.Nome);
             if (pUU == null) return 0;
             return Total;
         }
@@ -134,32 +134,32 @@ namespace selbeZa
         }
         #endregion
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> tmp = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand tmpA = null;
+            Dictionary<string, csiActionCommand> tmp = new Dictionary<string, csiActionCommand>();
+            csiActionCommand tmpA = null;
 
-            tmpA = new zenlelixActionCommand(component, this);
+            tmpA = new csiActionCommand(component, this);
             tmpA.cmd = 5;
-            tmpA.ot_type = zenlelixType();
+            tmpA.ot_type = csiType();
             tmpA.objID = ID;
-            tmpA.drawmode = (int)zenlelixDrawMode.Draw3d;
+            tmpA.drawmode = (int)csiDrawMode.Draw3d;
             // The key is the label shown to the user; adding a second command under the same label
             // would throw.
             tmp.Add("Disegna 3D", tmpA);
             return tmp;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixUnitaImmobiliare pUI;
+            csiUnitaImmobiliare pUI;
             int I = 1;
             int N = component.getDataCount(406);
             // Indices run from 1 to N inclusive. The cast throws if any type-406 object is not a
-            // zenlelixUnitaImmobiliare.
+            // csiUnitaImmobiliare.
             while (I <= N)
             {
-                pUI = (zenlelixUnitaImmobiliare)this.component.getObject(406, I);
+                pUI = (csiUnitaImmobiliare)this.component.getObject(406, I);
                 I++;
             }
         }

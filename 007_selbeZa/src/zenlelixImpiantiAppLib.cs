@@ -10,7 +10,7 @@ namespace selbeZa
     /// This is the burglar-alarm inspection checklist. Each Prova property stores one test outcome,
     /// chosen from a fixed list, under its own name.
     /// </summary>
-    public class zenlelixVerificaImpiantoAntifurto : zenlelixVerificaImpianto
+    public class csiVerificaImpiantoAntifurto : csiVerificaImpianto
     {
         private class objStringConverter : StringConverter
         {
@@ -131,16 +131,16 @@ namespace selbeZa
         /// This overload does not call init(), so component defaults are not applied. Use the bInit
         /// overload to choose explicitly.
         /// </summary>
-        public zenlelixVerificaImpiantoAntifurto(zenlelixComponent component) : base(component,0)
+        public csiVerificaImpiantoAntifurto(csiComponent component) : base(component,0)
         {
         }
 
-        public zenlelixVerificaImpiantoAntifurto(zenlelixComponent component, int index) : base(component, index)
+        public csiVerificaImpiantoAntifurto(csiComponent component, int index) : base(component, index)
         {
             init();
         }
 
-        public zenlelixVerificaImpiantoAntifurto(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiVerificaImpiantoAntifurto(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -158,7 +158,7 @@ namespace selbeZa
             return "VerificaImpiantoAntifurto";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             // These type codes identify the object kind to the component and must stay distinct
             // between the two checklists.
@@ -179,19 +179,19 @@ namespace selbeZa
     /// This class inherits all nine Prova checks and their converter from the burglar-alarm
     /// checklist. Only the name, type code and icon differ.
     /// </summary>
-    public class zenlelixVerificaImpiantoAntincendio : zenlelixVerificaImpiantoAntifurto
+    public class csiVerificaImpiantoAntincendio : csiVerificaImpiantoAntifurto
     {
 
-        public zenlelixVerificaImpiantoAntincendio(zenlelixComponent component): base(component,0)
+        public csiVerificaImpiantoAntincendio(csiComponent component): base(component,0)
         {
         }
 
-        public zenlelixVerificaImpiantoAntincendio(zenlelixComponent component, int index) : base(component, index)
+        public csiVerificaImpiantoAntincendio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
 
-        public zenlelixVerificaImpiantoAntincendio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiVerificaImpiantoAntincendio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -209,7 +209,7 @@ namespace selbeZa
             return "VerificaImpiantoAntincendio";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 236;
         }
@@ -226,7 +226,7 @@ namespace selbeZa
     /// This is a tender-committee member whose name is picked from the contacts registry. It can
     /// list that member's score assignments or print the scoring matrices.
     /// </summary>
-    public class zenlelixCommissarioGara : zenlelixObject
+    public class csiCommissarioGara : csiObject
     {
         public class objStringConverter : StringConverter
         {
@@ -244,7 +244,7 @@ namespace selbeZa
             {
                 if (context.PropertyDescriptor.Name == "Nominativo")
                 {
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofAnagrafica);
                 }
                 return null;
             }
@@ -260,16 +260,16 @@ namespace selbeZa
             set { setVar("Nominativo", value); }
         }
 
-        public zenlelixCommissarioGara(zenlelixComponent component) : base(component,0)
+        public csiCommissarioGara(csiComponent component) : base(component,0)
         {
         }
 
-        public zenlelixCommissarioGara(zenlelixComponent component, int index) : base(component, index)
+        public csiCommissarioGara(csiComponent component, int index) : base(component, index)
         {
             init();
         }
 
-        public zenlelixCommissarioGara(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCommissarioGara(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -282,7 +282,7 @@ namespace selbeZa
             base.setDefault();
             // Defaults come from the object the component holds for this same type code, after the
             // base defaults are applied.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
         }
         public override void init()
         {
@@ -296,7 +296,7 @@ namespace selbeZa
             return "CommissarioGara";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 333;
         }
@@ -305,15 +305,15 @@ namespace selbeZa
         {
             return 1114;
         }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixCommissarioGara zenlelixOD = (zenlelixCommissarioGara)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiCommissarioGara csiOD = (csiCommissarioGara)csiObj;
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // A tender-committee member is always reported valid in every check mode.
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override string find(object sender, string varname, string value)
         {
@@ -322,7 +322,7 @@ namespace selbeZa
             // incoming value.
             if (varname.Equals("Nominativo"))
             {
-                zenlelixAnagrafica anagrafica = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", 100, "", true);
+                csiAnagrafica anagrafica = (csiAnagrafica)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", 100, "", true);
                 if (!object.Equals(anagrafica, null))
                 {
                     return anagrafica.Nominativo;
@@ -335,19 +335,19 @@ namespace selbeZa
 
 
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand csiac = null;
+            Dictionary<string, csiActionCommand> commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand csiac = null;
 
 
             // The only command offered is cmd 2, which ExecuteAction handles by printing the
             // matrices. The listing of score assignments is reachable only through action 1.
-            csiac = new zenlelixActionCommand(component, this)
+            csiac = new csiActionCommand(component, this)
             {
                 bSend2obj = true,
                 cmd = 2,
-                ot_type = zenlelixType(),
+                ot_type = csiType(),
                 title = "Visualizza Matrici",
                 bDataEditView = true,
                 bDataListView = true,
@@ -366,7 +366,7 @@ namespace selbeZa
                         // Single quotes in the name are doubled so they cannot end the filter's
                         // string literal, and a null name becomes empty. A name with one
                         // apostrophe, A'B, gives Commissario='A''B'.
-                        zenlelixActionCommand csiac = new zenlelixActionCommand(component, this)
+                        csiActionCommand csiac = new csiActionCommand(component, this)
                         {
                             cmd = 1,
                             ot_type = 335,
@@ -394,9 +394,9 @@ namespace selbeZa
             return false;
         }
 
-        zenlelixAnagrafica getNominativo()
+        csiAnagrafica getNominativo()
         {
-            return (zenlelixAnagrafica)component.getObject(100, "Nominativo", Nominativo);
+            return (csiAnagrafica)component.getObject(100, "Nominativo", Nominativo);
         }
 
     }

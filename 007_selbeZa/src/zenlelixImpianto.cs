@@ -10,7 +10,7 @@ namespace selbeZa
 	/// Building-services system. Modalita ("Schema" or "Modello") decides which draw command is
 	/// offered and whether children are enabled in the 2D schema view.
 	/// </summary>
-	public class zenlelixImpianto:zenlelixDistributionSystem
+	public class csiImpianto:csiDistributionSystem
 	{
         /// <summary>
         /// Index 0 ("Schema") is the fallback that init() writes when no mode is stored.
@@ -20,7 +20,7 @@ namespace selbeZa
         /// Static, so one selection is shared by every system and component in the process. It
         /// stays until a later non-empty "Seleziona elementi" replaces it.
         /// </summary>
-        public static List<zenlelixObjectLink> gruppoSelezione = new List<zenlelixObjectLink>();
+        public static List<csiObjectLink> gruppoSelezione = new List<csiObjectLink>();
 
         /// <summary>
         /// The list is exclusive, so a property named Modalita can only take one of these values.
@@ -41,7 +41,7 @@ namespace selbeZa
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Modalita"))
-                    return new StandardValuesCollection(zenlelixImpianto._ListofModalita);
+                    return new StandardValuesCollection(csiImpianto._ListofModalita);
                 return null;
             }
         }
@@ -51,17 +51,17 @@ namespace selbeZa
         public const string catRisultati = "R) Risultati";
         public const string catStatistiche = "S) Statistiche";
 
-        public zenlelixImpianto(zenlelixComponent component)
+        public csiImpianto(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixImpianto(zenlelixComponent component, int index)
+        public csiImpianto(csiComponent component, int index)
             : base(component, index)
         {
         }
 
-        public zenlelixImpianto(zenlelixComponent component, int index, bool bInit)
+        public csiImpianto(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
         }
@@ -73,7 +73,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            this.Nome = this.component.getNextName(zenlelixType(), "");
+            this.Nome = this.component.getNextName(csiType(), "");
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace selbeZa
             return "Impianti";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 800;
         }
@@ -113,16 +113,16 @@ namespace selbeZa
         /// </summary>
         public override bool isInsertChildren(int drawmode)
         {
-            return drawmode == (int)zenlelixObject.drawMode.viewschema2d;
+            return drawmode == (int)csiObject.drawMode.viewschema2d;
         }
 
         /// <summary>
         /// Only the 2D schema view shows coordinates. "0.##" keeps at most two decimals and drops
         /// trailing zeros: x 4, y 10.0 gives "4,10".
         /// </summary>
-        public override string getLabelCoords(zenlelixDrawMode mode, double x, double y)
+        public override string getLabelCoords(csiDrawMode mode, double x, double y)
         {
-            if (mode.drawmode == (int)zenlelixObject.drawMode.viewschema2d)
+            if (mode.drawmode == (int)csiObject.drawMode.viewschema2d)
                 return x.ToString("0.##") + "," + y.ToString("0.##");
 
             return "";
@@ -188,12 +188,12 @@ namespace selbeZa
         /// The base versions return null. This is what "Verifica" and "Check" run in the
         /// background.
         /// </summary>
-        public virtual List<zenlelixObjectMsgLink> calculate(int mode)
+        public virtual List<csiObjectMsgLink> calculate(int mode)
         {
             return null;
         }
 
-        public virtual List<zenlelixObjectMsgLink> check(int mode)
+        public virtual List<csiObjectMsgLink> check(int mode)
         {
             return null;
         }
@@ -206,7 +206,7 @@ namespace selbeZa
         #endregion
         #region GENERAZIONE
 
-        public virtual void updateDiramazioni(zenlelixDrawMode mode)
+        public virtual void updateDiramazioni(csiDrawMode mode)
         {
         }
 
@@ -217,7 +217,7 @@ namespace selbeZa
         /// <summary>
         /// By default, floors are drawn in both schema views.
         /// </summary>
-        public virtual bool drawPiani(zenlelixDrawMode mode)
+        public virtual bool drawPiani(csiDrawMode mode)
         {
             return true;
         }
@@ -237,9 +237,9 @@ namespace selbeZa
         /// In "Modello" mode the 2D schema is produced by updateSchema() from draw(), so children
         /// are disabled there.
         /// </summary>
-        public override bool isEnabledChild(string child, zenlelixDrawMode mode)
+        public override bool isEnabledChild(string child, csiDrawMode mode)
         {
-            if (mode.drawmode == (int)zenlelixObject.drawMode.viewschema2d && this.Modalita == "Modello")
+            if (mode.drawmode == (int)csiObject.drawMode.viewschema2d && this.Modalita == "Modello")
                 return false;
             return true;
         }
@@ -250,13 +250,13 @@ namespace selbeZa
         /// back to its title, so the order and the Modalita branches must match between the two
         /// calls.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
 
-            zenlelixActionCommand a = new zenlelixActionCommand(this.component, this);
-            a.cmd = (int)zenlelixParse.cmdType.cmdUpdateInternalData;
-            a.ot_type = Convert.ToInt32(this.zenlelixType());
+            csiActionCommand a = new csiActionCommand(this.component, this);
+            a.cmd = (int)csiParse.cmdType.cmdUpdateInternalData;
+            a.ot_type = Convert.ToInt32(this.csiType());
             a.objID = this.ID;
             a.title = "Proprietà";
             a.icon = (int)ecsiIcon.properties;
@@ -264,30 +264,30 @@ namespace selbeZa
             a.bDataListView = true;
             cmds.Add(a.title, a);
 
-            a = new zenlelixActionCommand(this.component, this);
+            a = new csiActionCommand(this.component, this);
             a.bSend2obj = true;
             // The number depends on how many commands precede it. Example: with three base
             // commands, "Proprietà" makes four, so Check gets 5 and Verifica 6.
             a.cmd = cmds.Count + 1;
-            a.ot_type = Convert.ToInt32(this.zenlelixType());
+            a.ot_type = Convert.ToInt32(this.csiType());
             a.icon = 1135;
             a.bDataEditView = true;
             a.bCADView = true;
             a.title = "Check";
             cmds.Add(a.title, a);
 
-            a = new zenlelixActionCommand(this.component, this);
+            a = new csiActionCommand(this.component, this);
             a.bSend2obj = true;
             a.cmd = cmds.Count + 1;
-            a.ot_type = Convert.ToInt32(this.zenlelixType());
+            a.ot_type = Convert.ToInt32(this.csiType());
             a.icon = 1055;
             a.bDataEditView = true;
             a.bCADView = true;
             a.title = "Verifica";
             cmds.Add(a.title, a);
 
-            a = new zenlelixActionCommand(this.component, this);
-            a.cmd = (int)zenlelixParse.cmdType.cmdObject;
+            a = new csiActionCommand(this.component, this);
+            a.cmd = (int)csiParse.cmdType.cmdObject;
             a.ot_type = 400;
             a.title = "Piani";
             a.icon = (int)ecsiIcon.floor;
@@ -297,12 +297,12 @@ namespace selbeZa
 
             if (this.Modalita == "Schema")
             {
-                a = new zenlelixActionCommand(this.component, this);
-                a.cmd = (int)zenlelixParse.cmdType.cmdDraw;
-                a.ot_type = Convert.ToInt32(this.zenlelixType());
+                a = new csiActionCommand(this.component, this);
+                a.cmd = (int)csiParse.cmdType.cmdDraw;
+                a.ot_type = Convert.ToInt32(this.csiType());
                 a.objID = this.ID;
                 a.title = "Disegna schema";
-                a.drawmode = (int)zenlelixObject.drawMode.viewschema2d;
+                a.drawmode = (int)csiObject.drawMode.viewschema2d;
                 a.icon = 1071;
                 a.bDataEditView = true;
                 a.bDataTreeView = false;
@@ -313,19 +313,19 @@ namespace selbeZa
 
             if (this.Modalita == "Modello")
             {
-                a = new zenlelixActionCommand(this.component, this);
-                a.cmd = (int)zenlelixParse.cmdType.cmdDraw;
-                a.ot_type = Convert.ToInt32(this.zenlelixType());
+                a = new csiActionCommand(this.component, this);
+                a.cmd = (int)csiParse.cmdType.cmdDraw;
+                a.ot_type = Convert.ToInt32(this.csiType());
                 a.objID = this.ID;
                 a.title = "Disegna 3D";
-                a.drawmode = (int)zenlelixObject.drawMode.view3d;
+                a.drawmode = (int)csiObject.drawMode.view3d;
                 a.icon = 413;
                 a.bDataEditView = true;
                 a.bDataTreeView = false;
                 cmds.Add(a.title, a);
             }
-            a = new zenlelixActionCommand(this.component, this);
-            a.cmd = (int)zenlelixParse.cmdType.cmdUpdateInternalData;
+            a = new csiActionCommand(this.component, this);
+            a.cmd = (int)csiParse.cmdType.cmdUpdateInternalData;
             a.ot_type = 223;
             a.objID = 1;
             a.title = "Dichiarazione conformità";
@@ -334,7 +334,7 @@ namespace selbeZa
             a.bDataEditView = true;
             a.bDataTreeView = false;
             cmds.Add(a.title, a);
-            a = new zenlelixActionCommand(this.component, this);
+            a = new csiActionCommand(this.component, this);
             // The number shifts by one depending on whether a draw command was added above.
             a.cmd = cmds.Count + 1;
             a.bSend2obj = true;
@@ -344,9 +344,9 @@ namespace selbeZa
             a.bRefreshView = false;
             a.bDataTreeView = false;
             cmds.Add(a.title, a);
-            a = new zenlelixActionCommand(this.component, this);
-            a.cmd = (int)zenlelixParse.cmdType.cmdWizard;
-            a.ot_type = Convert.ToInt32(this.zenlelixType());
+            a = new csiActionCommand(this.component, this);
+            a.cmd = (int)csiParse.cmdType.cmdWizard;
+            a.ot_type = Convert.ToInt32(this.csiType());
             a.objID = this.ID;
             a.title = "Wizard";
             a.icon = 446;
@@ -354,8 +354,8 @@ namespace selbeZa
             cmds.Add(a.title, a);
             if (isComputo())
             {
-                a = new zenlelixActionCommand(this.component, this);
-                a.cmd = (int)zenlelixParse.cmdType.cmdUpdateInternalData;
+                a = new csiActionCommand(this.component, this);
+                a.cmd = (int)csiParse.cmdType.cmdUpdateInternalData;
                 a.ot_type = 248;
                 a.objID = 1;
                 a.icon = 270;
@@ -387,7 +387,7 @@ namespace selbeZa
 
                     foreach (string link in param3.Split(new char[] { ';' }))
                     {
-                        gruppoSelezione.Add(new zenlelixObjectLink(link));
+                        gruppoSelezione.Add(new csiObjectLink(link));
                     }
                 }
                 return true;
@@ -397,17 +397,17 @@ namespace selbeZa
                 IEdsCADView view = (IEdsCADView)sender;
                 if (view != null)
                 {
-                    zenlelixDrawMode drawMode = view.getZenlelixDrawMode();
+                    csiDrawMode drawMode = view.getCsiDrawMode();
                 }
                 else
                 {
-                    zenlelixActionCommand.ShowMessage(this.component, this, "Impossibile eseguire il comando");
+                    csiActionCommand.ShowMessage(this.component, this, "Impossibile eseguire il comando");
                     return true;
                 }
 
                 if (gruppoSelezione.Count == 0)
                 {
-                    zenlelixActionCommand.ShowMessage(this.component, this, "Non ci sono elementi selezionati. Posizionarsi sulla vista del piano ed utilizzare il comando <seleziona elementi>");
+                    csiActionCommand.ShowMessage(this.component, this, "Non ci sono elementi selezionati. Posizionarsi sulla vista del piano ed utilizzare il comando <seleziona elementi>");
                 }
                 else
                 {
@@ -419,14 +419,14 @@ namespace selbeZa
             if (command.Equals("Check"))
             {
                 // Both commands run with mode 0 through CalculateProcess.
-                zenlelixActionCommand a = new zenlelixActionCommand(this.component, sender);
+                csiActionCommand a = new csiActionCommand(this.component, sender);
                 a.CalculateProcess("Check impianto", new executeProcess2DelegateI(this.check), 0);
                 return true;
             }
 
             if (command.Equals("Verifica"))
             {
-                zenlelixActionCommand a = new zenlelixActionCommand(this.component, sender);
+                csiActionCommand a = new csiActionCommand(this.component, sender);
                 a.CalculateProcess("Verifica impianto", new executeProcess2DelegateI(this.calculate), 0);
                 return true;
             }
@@ -437,9 +437,9 @@ namespace selbeZa
         /// <summary>
         /// Exact, case-sensitive comparison against each stored link.
         /// </summary>
-        public static bool InGruppoSelezione(zenlelixComponent component, string link)
+        public static bool InGruppoSelezione(csiComponent component, string link)
         {
-            foreach (zenlelixObjectLink objlink in gruppoSelezione)
+            foreach (csiObjectLink objlink in gruppoSelezione)
             {
                 if (objlink.getLink().Equals(link))
                     return true;
@@ -459,12 +459,12 @@ namespace selbeZa
         public void getResult(string cond)
         {
             //Aggiorna le variabili dell'oggetto a partire dalla condizione 
-            zenlelixObject[] objs = this.component.getObjects(244, "Condizione", cond);
+            csiObject[] objs = this.component.getObjects(244, "Condizione", cond);
             if (objs != null)
             {
-                foreach (zenlelixObject ev in objs)
+                foreach (csiObject ev in objs)
                 {
-                    zenlelixObject obj = zenlelixObjectLink.getZenlelixObjectByName(this.component, ev.Link);
+                    csiObject obj = csiObjectLink.getCsiObjectByName(this.component, ev.Link);
                     if (obj != null)
                     {
                         string varname = ev.getVarS("var");
@@ -490,7 +490,7 @@ namespace selbeZa
             }
         }
 
-        public virtual void updateSchema(zenlelixDrawMode mode)
+        public virtual void updateSchema(csiDrawMode mode)
         {
         }
 
@@ -498,57 +498,57 @@ namespace selbeZa
         /// Order: territory, then floors, then the generated schema, then the elements. Later items
         /// draw over earlier ones.
         /// </summary>
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (this.getExt().Equals("irrigo") &&
                 mode.bShowContainer)
             {
-                zenlelixObject terr = this.component.getTerritorio();
+                csiObject terr = this.component.getTerritorio();
                 if (terr != null)
                 {
                     // The territory is drawn without its children and is never drawn in the 3D
                     // view.
-                    zenlelixDrawMode mode1 = new zenlelixDrawMode(mode.view, mode.drawmode, false, true, mode.viewmode, mode.viewmodeName, mode.viewObjectOptions, mode.qualitymode, mode.bOnlyModified);
+                    csiDrawMode mode1 = new csiDrawMode(mode.view, mode.drawmode, false, true, mode.viewmode, mode.viewmodeName, mode.viewObjectOptions, mode.qualitymode, mode.bOnlyModified);
 
                     if (mode.drawmode != (int)drawMode.view3d)
                         terr.draw(mode1);
                 }
             }
             //disegna i piani appartenenti all'impianto
-            if (mode.drawmode == (int)zenlelixObject.drawMode.viewschema3d || mode.drawmode == (int)zenlelixObject.drawMode.viewschema2d)
+            if (mode.drawmode == (int)csiObject.drawMode.viewschema3d || mode.drawmode == (int)csiObject.drawMode.viewschema2d)
             {
                 if (this.drawPiani(mode))
                 {
-                    zenlelixObject[] objs = this.component.getObjects(400);
+                    csiObject[] objs = this.component.getObjects(400);
                     if (objs != null)
-                        foreach (zenlelixObject o in objs)
+                        foreach (csiObject o in objs)
                             o.draw(mode);
                 }
             }
 
-            if (mode.drawmode == (int)zenlelixObject.drawMode.viewschema2d &&
+            if (mode.drawmode == (int)csiObject.drawMode.viewschema2d &&
                 this.Modalita == "Modello")
             {
                 this.updateSchema(mode);
             }
             //disegna componenti
-            zenlelixDistributionFlowElement.posLogX = 0;
+            csiDistributionFlowElement.posLogX = 0;
             // Reset before any element draws, so every pass starts from the same values.
-            zenlelixDistributionFlowElement.posLogY = 0;
+            csiDistributionFlowElement.posLogY = 0;
 
 
 
             if (mode.bShowChildreen)
             {
                 //Disegna gli elementi dell'impianto
-                List<zenlelixObjectAccess> objs = this.component.getAccessObject(this.zenlelixType());
+                List<csiObjectAccess> objs = this.component.getAccessObject(this.csiType());
                 if (!object.Equals(objs, null))
                 {
                     // Record indices start at 1, so the list is read at i - 1. bDrawShow only
                     // filters the 2D view and bDraw3DShow only the 3D view.
                     for (int i = 1; i <= objs.Count; i++)
                     {
-                        zenlelixObjectAccess objacc = objs[i - 1];
+                        csiObjectAccess objacc = objs[i - 1];
 
                         if (objs[i - 1].bDrawShow || mode.drawmode != (int)drawMode.view2d)
                         {
@@ -556,18 +556,18 @@ namespace selbeZa
                             {
                                 // Used only for the name and label queries below. A null result
                                 // skips the whole type.
-                                zenlelixObject obj = this.component.getObject(objacc.ot_type);
+                                csiObject obj = this.component.getObject(objacc.ot_type);
                                 if (obj != null)
                                 {
                                     for (int j = 1; j <= this.component.getDataCount(objacc.ot_type); j++)
                                     {
-                                        zenlelixObject item = this.component.getObject(objacc.ot_type, j);
+                                        csiObject item = this.component.getObject(objacc.ot_type, j);
                                         mode.view.changeLayer(item.objectListName());
-                                        zenlelixDrawMode mode1 = new zenlelixDrawMode(mode.view, mode.drawmode, objacc.bShowChildreen, objacc.bShowContainer);
+                                        csiDrawMode mode1 = new csiDrawMode(mode.view, mode.drawmode, objacc.bShowChildreen, objacc.bShowContainer);
 
                                         // In the 3D schema view, flow segments are drawn only when
                                         // vertical; all other items are always drawn.
-                                        if (mode.drawmode != (int)zenlelixObject.drawMode.viewschema3d || !item.GetType().IsSubclassOf(typeof(zenlelixFlowSegment)) || ((zenlelixFlowSegment)item).IsVertical())
+                                        if (mode.drawmode != (int)csiObject.drawMode.viewschema3d || !item.GetType().IsSubclassOf(typeof(csiFlowSegment)) || ((csiFlowSegment)item).IsVertical())
                                             item.draw(mode1);
                                     }
                                     if (obj.HasEtichette())
@@ -575,10 +575,10 @@ namespace selbeZa
                                         // Labels (type 260) are matched by element name and by the
                                         // draw mode number as text. They are drawn with the outer
                                         // mode, not the per-type one.
-                                        zenlelixObject[] labels = this.component.getObjects(260, "TipoElemento", obj.objectName(), "LinkView", mode.drawmode.ToString(), false);
+                                        csiObject[] labels = this.component.getObjects(260, "TipoElemento", obj.objectName(), "LinkView", mode.drawmode.ToString(), false);
 
                                         if (labels != null)
-                                            foreach (zenlelixObject item in labels)
+                                            foreach (csiObject item in labels)
                                                 item.draw(mode);
                                     }
                                 }

@@ -9,7 +9,7 @@ namespace selbeZa
     /// fittings, hydrants, wells, pumps and tanks, solves it, writes the results back to each
     /// element, and exposes the report data as grid properties.
     /// </summary>
-    public class zenlelixImpiantoAntincendio : zenlelixImpianto
+    public class csiImpiantoAntincendio : csiImpianto
     {
         private const string catGenerale = "A) Generale";
         private const string catDatiIdranti = "B) Dati idranti";
@@ -62,11 +62,11 @@ namespace selbeZa
         /// This constructor does not call init. registerObjects uses it to create the prototype
         /// instance.
         /// </summary>
-        public zenlelixImpiantoAntincendio(zenlelixComponent component) : base(component, 0)
+        public csiImpiantoAntincendio(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixImpiantoAntincendio(zenlelixComponent component, int index) : base(component, index)
+        public csiImpiantoAntincendio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -74,7 +74,7 @@ namespace selbeZa
         /// <summary>
         /// bInit is not used here, and init always runs.
         /// </summary>
-        public zenlelixImpiantoAntincendio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiImpiantoAntincendio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             init();
         }
@@ -102,14 +102,14 @@ namespace selbeZa
         {
             return "ImpiantiAntincendio";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixProduct.tipo.IMPIANTOANTINCENDIO;
+            return (int)csiProduct.tipo.IMPIANTOANTINCENDIO;
         }
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.tipo.IMPIANTOANTINCENDIO;
+            return (int)csiIcons.tipo.IMPIANTOANTINCENDIO;
         }
 
         /// <summary>
@@ -151,18 +151,18 @@ namespace selbeZa
         /// Registrazione di questo oggetto nel component
         /// </summary>
         /// <param name="component"></param>
-        public static void registerObjects(zenlelixComponent component)
+        public static void registerObjects(csiComponent component)
         {
             // Every type except the plant itself is registered with a default library type, given
             // by a category path and a code.
-            component.registerObject(new zenlelixImpiantoAntincendio(component));
-            component.registerObject(new zenlelixColonnaMontanteAntincendio(component), "Materiali.tubazioni", "AZ50");
-            component.registerObject(new zenlelixDiramazioneAntincendio(component), "Materiali.tubazioni", "AZ50");
-            component.registerObject(new zenlelixValvolaAntincendio(component), "Materiali.valvole", "VAL-DN10");
-            component.registerObject(new zenlelixRaccordoAntincendio(component), "Materiali.tubazioni.raccordi.carico", "Giunto16");
-            component.registerObject(new zenlelixIdranteAntincendioInterno(component), "Materiali.idranti.interni", "UNI45-15i");
-            component.registerObject(new zenlelixPompa(component), "Materiali.apparecchiature.pompe", "Pompa.Default");
-            component.registerObject(new zenlelixVascaAccumulo(component), "Manufatti.vasche", "Vasca.Default");
+            component.registerObject(new csiImpiantoAntincendio(component));
+            component.registerObject(new csiColonnaMontanteAntincendio(component), "Materiali.tubazioni", "AZ50");
+            component.registerObject(new csiDiramazioneAntincendio(component), "Materiali.tubazioni", "AZ50");
+            component.registerObject(new csiValvolaAntincendio(component), "Materiali.valvole", "VAL-DN10");
+            component.registerObject(new csiRaccordoAntincendio(component), "Materiali.tubazioni.raccordi.carico", "Giunto16");
+            component.registerObject(new csiIdranteAntincendioInterno(component), "Materiali.idranti.interni", "UNI45-15i");
+            component.registerObject(new csiPompa(component), "Materiali.apparecchiature.pompe", "Pompa.Default");
+            component.registerObject(new csiVascaAccumulo(component), "Manufatti.vasche", "Vasca.Default");
         }
 
         /// <summary>
@@ -173,41 +173,41 @@ namespace selbeZa
         /// <param name="index"></param>
         /// <param name="bInit"></param>
         /// <returns></returns>
-        public static zenlelixObject getObject(zenlelixComponent component, int ot_type, int index, bool bInit)
+        public static csiObject getObject(csiComponent component, int ot_type, int index, bool bInit)
         {
             // Unknown types return null. A new object gets its data row before it is returned.
-            zenlelixObject object2 = null;
+            csiObject object2 = null;
 
             switch (ot_type)
             {
-                case (int)zenlelixProduct.tipo.IMPIANTOANTINCENDIO:
-                    object2 = new zenlelixImpiantoAntincendio(component, index);
+                case (int)csiProduct.tipo.IMPIANTOANTINCENDIO:
+                    object2 = new csiImpiantoAntincendio(component, index);
                     break;
 
-                case (int)zenlelixProduct.tipo.COLONNAANTINCENDIO:
-                    object2 = new zenlelixColonnaMontanteAntincendio(component, index, bInit);
+                case (int)csiProduct.tipo.COLONNAANTINCENDIO:
+                    object2 = new csiColonnaMontanteAntincendio(component, index, bInit);
                     break;
 
-                case (int)zenlelixProduct.tipo.DIRAMAZIONEANTINCENDIO:
-                    object2 = new zenlelixDiramazioneAntincendio(component, index, bInit);
+                case (int)csiProduct.tipo.DIRAMAZIONEANTINCENDIO:
+                    object2 = new csiDiramazioneAntincendio(component, index, bInit);
                     break;
 
-                case (int)zenlelixProduct.tipo.VALVOLAANTINCENDIO:
-                    object2 = new zenlelixValvolaAntincendio(component, index, bInit);
+                case (int)csiProduct.tipo.VALVOLAANTINCENDIO:
+                    object2 = new csiValvolaAntincendio(component, index, bInit);
                     break;
-                case (int)zenlelixProduct.tipo.RACCORDOCOLLETTORE:
-                    object2 = new zenlelixRaccordoAntincendio(component, index, bInit);
+                case (int)csiProduct.tipo.RACCORDOCOLLETTORE:
+                    object2 = new csiRaccordoAntincendio(component, index, bInit);
                     break;
-                case (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO:
-                    object2 = new zenlelixIdranteAntincendioInterno(component, index, bInit);
-                    break;
-
-                case (int)zenlelixProduct.tipo.POMPA:
-                    object2 = new zenlelixPompa(component, index, bInit);
+                case (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO:
+                    object2 = new csiIdranteAntincendioInterno(component, index, bInit);
                     break;
 
-                case (int)zenlelixProduct.tipo.VASCA:
-                    object2 = new zenlelixVascaAccumulo(component, index, bInit);
+                case (int)csiProduct.tipo.POMPA:
+                    object2 = new csiPompa(component, index, bInit);
+                    break;
+
+                case (int)csiProduct.tipo.VASCA:
+                    object2 = new csiVascaAccumulo(component, index, bInit);
                     break;
 
                 default:
@@ -224,21 +224,21 @@ namespace selbeZa
 
         public override object getWizardData()
         {
-            return new zenlelixWizardDataImpianto(component);
+            return new csiWizardDataImpianto(component);
         }
 
         public override void setWizardData(object data)
         {
-            zenlelixWizardDataImpianto wd = (zenlelixWizardDataImpianto)data;
+            csiWizardDataImpianto wd = (csiWizardDataImpianto)data;
             // All network elements and floors are cleared before the floors are rebuilt from the
             // wizard, so any earlier layout is lost.
-            component.clearData(zenlelixPiano.getType());
-            component.clearData((int)zenlelixProduct.tipo.CONDOTTAACQUEDOTTO);
-            component.clearData((int)zenlelixProduct.tipo.COLONNAANTINCENDIO);
-            component.clearData((int)zenlelixProduct.tipo.SERBATOIO_ACCUMULO);
-            component.clearData((int)zenlelixProduct.tipo.POZZETTOANTINCENDIO);
-            component.clearData((int)zenlelixProduct.tipo.DIRAMAZIONEANTINCENDIO);
-            component.clearData((int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO);
+            component.clearData(csiPiano.getType());
+            component.clearData((int)csiProduct.tipo.CONDOTTAACQUEDOTTO);
+            component.clearData((int)csiProduct.tipo.COLONNAANTINCENDIO);
+            component.clearData((int)csiProduct.tipo.SERBATOIO_ACCUMULO);
+            component.clearData((int)csiProduct.tipo.POZZETTOANTINCENDIO);
+            component.clearData((int)csiProduct.tipo.DIRAMAZIONEANTINCENDIO);
+            component.clearData((int)csiProduct.tipo.POZZETTOACQUEDOTTO);
 
 
             // The first floor is named "PianoTerra" and is both exterior and interior. The others
@@ -249,7 +249,7 @@ namespace selbeZa
                 string pianoName = "Piano" + Convert.ToString(index - 1);
                 if (index == 1)
                     pianoName = "PianoTerra";
-                zenlelixPiano piano = zenlelixPiano.add(component, pianoName, null, -1, 0, 0);
+                csiPiano piano = csiPiano.add(component, pianoName, null, -1, 0, 0);
                 piano.bEsterno = (index == 1);
                 piano.bInterno = true;
             }
@@ -260,20 +260,20 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override List<zenlelixObjectMsgLink> check(int mode)
+        public override List<csiObjectMsgLink> check(int mode)
         {
             int[] invalidElementType = new[] {
-                (int)zenlelixProduct.tipo.CONDOTTAANTINCENDIO,
-                (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO,
-                (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO,
-                (int)zenlelixProduct.tipo.COLONNAANTINCENDIO,
-                (int)zenlelixProduct.tipo.DIRAMAZIONEANTINCENDIO,
-                (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO,
-                (int)zenlelixProduct.tipo.VASCA
+                (int)csiProduct.tipo.CONDOTTAANTINCENDIO,
+                (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO,
+                (int)csiProduct.tipo.POZZETTOACQUEDOTTO,
+                (int)csiProduct.tipo.COLONNAANTINCENDIO,
+                (int)csiProduct.tipo.DIRAMAZIONEANTINCENDIO,
+                (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO,
+                (int)csiProduct.tipo.VASCA
             };
 
             component.executeProcessLabel = "Check elementi";
-            component.executeProcess = (int)zenlelixTaskManager.process.CHECKING_ELEMENTS;
+            component.executeProcess = (int)csiTaskManager.process.CHECKING_ELEMENTS;
             component.clearMessages();
 
             int nTaskCount = 0;
@@ -283,27 +283,27 @@ namespace selbeZa
             {
                 nTaskCount += component.getDataCount(invalidElementType[(i) - 1]);
             }
-            zenlelixDrawMode drawMode = new zenlelixDrawMode();
+            csiDrawMode drawMode = new csiDrawMode();
             int count = 0;
             for (int i = 1; i <= invalidElementType.Length; i++)
             {
                 int objCount = component.getDataCount(invalidElementType[(i) - 1]);
                 for (int j = 1; j <= objCount; j++)
                 {
-                    zenlelixProduct product = (zenlelixProduct)component.getObject(invalidElementType[(i) - 1], j, true);
+                    csiProduct product = (csiProduct)component.getObject(invalidElementType[(i) - 1], j, true);
 
                     if (!product.Disabilitato)
                     {
-                        zenlelixCheck check = product.getCheck(zenlelixObject.checkMode.verify);
+                        csiCheck check = product.getCheck(csiObject.checkMode.verify);
                         if (!Object.Equals(check, null) && !check.bResult)
-                            component.addWarning("Warning: " + product.getLinkName() + " " + check.status, product.zenlelixType(), product.ID);
+                            component.addWarning("Warning: " + product.getLinkName() + " " + check.status, product.csiType(), product.ID);
                         count++;
                         component.executeProcessLabel = "Check elementi (" + Convert.ToString(count) + "/" + Convert.ToString(nTaskCount) + ")";
                         // Progress is CHECKING_ELEMENTS plus the checked share of the
                         // CHECKING_ELEMENTS_PERC band. For example, 5 of 20 elements with a band
                         // of 40 adds 10. Disabled elements are not checked, but they still count
                         // in nTaskCount.
-                        component.executeProcess = (int)zenlelixTaskManager.process.CHECKING_ELEMENTS + Convert.ToInt16((Convert.ToDouble(count) / nTaskCount) * 100 * ((int)zenlelixTaskManager.process.CHECKING_ELEMENTS_PERC / 100.0));
+                        component.executeProcess = (int)csiTaskManager.process.CHECKING_ELEMENTS + Convert.ToInt16((Convert.ToDouble(count) / nTaskCount) * 100 * ((int)csiTaskManager.process.CHECKING_ELEMENTS_PERC / 100.0));
                     }
                 }
 
@@ -314,14 +314,14 @@ namespace selbeZa
             }
             // Either an intake well or a tank must exist. Otherwise a warning is added, but the
             // check still completes.
-            int nPresa = component.getDataCount((int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, "Funzione", "presa");
-            int nVasca = component.getDataCount((int)zenlelixProduct.tipo.VASCA);
+            int nPresa = component.getDataCount((int)csiProduct.tipo.POZZETTOACQUEDOTTO, "Funzione", "presa");
+            int nVasca = component.getDataCount((int)csiProduct.tipo.VASCA);
             component.executeProcessLabel = "Check alimentazione";
             if (nPresa == 0 && nVasca == 0)
                 component.addWarning("Warning: deve esistere almeno un pozzetto di presa o una vasca di accumulo");
 
-            int warnings = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-            int errors = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+            int warnings = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            int errors = component.getCountMessages(csiObjectMsgLink.Tipo.error);
             // The final message reports the totals of all warnings and errors gathered during the
             // check.
             if (warnings > 0 || errors > 0)
@@ -354,7 +354,7 @@ namespace selbeZa
             setVar("Hpompe", 0);
 
 
-            zenlelixObject[] objList = component.getObjects((int)zenlelixProduct.tipo.CONDOTTAANTINCENDIO);
+            csiObject[] objList = component.getObjects((int)csiProduct.tipo.CONDOTTAANTINCENDIO);
             if (!Object.Equals(objList, null))
             {
                 for (int i = 1; i <= objList.Length; i++)
@@ -364,7 +364,7 @@ namespace selbeZa
                     objList[(i) - 1].setVar("DH", 0.0);
                 }
             }
-            objList = component.getObjects((int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO);
+            objList = component.getObjects((int)csiProduct.tipo.POZZETTOACQUEDOTTO);
             if (!Object.Equals(objList, null))
             {
                 for (int i = 1; i <= objList.Length; i++)
@@ -378,7 +378,7 @@ namespace selbeZa
                     }
                 }
             }
-            objList = component.getObjects((int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO);
+            objList = component.getObjects((int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO);
             if (!Object.Equals(objList, null))
             {
                 for (int i = 1; i <= objList.Length; i++)
@@ -387,7 +387,7 @@ namespace selbeZa
                     objList[(i) - 1].setVar("H", 0.0);
                 }
             }
-            objList = component.getObjects((int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO);
+            objList = component.getObjects((int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO);
             if (!Object.Equals(objList, null))
             {
                 for (int i = 1; i <= objList.Length; i++)
@@ -411,7 +411,7 @@ namespace selbeZa
         /// Calcola le portate in ogni ramo
         /// </summary>
         /// <returns></returns>
-        public override List<zenlelixObjectMsgLink> calculate(int mode)
+        public override List<csiObjectMsgLink> calculate(int mode)
         {
             // Calcolato becomes true only at the end. Any early return leaves the plant marked as
             // not calculated.
@@ -420,18 +420,18 @@ namespace selbeZa
             component.clearMessages();
             component.addMessage("Calcolo rete...");
             component.executeProcessLabel = "Calcolo rete";
-            component.executeProcess = (int)zenlelixTaskManager.process.CALCULATING;
+            component.executeProcess = (int)csiTaskManager.process.CALCULATING;
 
-            zenlelixCondottaAntincendio condA = null;
-            zenlelixPozzettoAcquedotto pozzA = null;
-            zenlelixColonnaMontanteAntincendio colM = null;
-            zenlelixDiramazioneAntincendio diramA = null;
-            zenlelixIdranteAntincendioEsterno idranteE = null;
-            zenlelixIdranteAntincendioInterno idranteI = null;
-            zenlelixRaccordoAntincendio raccA = null;
+            csiCondottaAntincendio condA = null;
+            csiPozzettoAcquedotto pozzA = null;
+            csiColonnaMontanteAntincendio colM = null;
+            csiDiramazioneAntincendio diramA = null;
+            csiIdranteAntincendioEsterno idranteE = null;
+            csiIdranteAntincendioInterno idranteI = null;
+            csiRaccordoAntincendio raccA = null;
 
 
-            zenlelixObject[] condList = component.getObjects((int)zenlelixProduct.tipo.CONDOTTAANTINCENDIO);
+            csiObject[] condList = component.getObjects((int)csiProduct.tipo.CONDOTTAANTINCENDIO);
             // A missing pipe list stops the run with a warning. A missing well list stops it with
             // an error. A missing hydrant list only warns.
             if (Object.Equals(condList, null) || condList.Length == 0)
@@ -439,47 +439,47 @@ namespace selbeZa
                 component.addWarning("Error: Non sono presenti condotte impossibile calcolare la rete");
                 return component.messages;
             }
-            zenlelixObject[] pozzList = component.getObjects((int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO);
+            csiObject[] pozzList = component.getObjects((int)csiProduct.tipo.POZZETTOACQUEDOTTO);
             if (Object.Equals(pozzList, null) || pozzList.Length == 0)
             {
                 component.addError("Error: Non sono presenti pozzetti impossibile calcolare la rete");
                 return component.messages;
             }
-            zenlelixObject[] idrantListE = component.getObjects((int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO, "Disabilitato", "False");
+            csiObject[] idrantListE = component.getObjects((int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO, "Disabilitato", "False");
             if (Object.Equals(idrantListE, null) || idrantListE.Length == 0)
             {
                 component.addWarning("Warning: Non sono presenti idranti esterni attivi");
             }
-            zenlelixObject[] idrantListI = component.getObjects((int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO, "Disabilitato", "False");
+            csiObject[] idrantListI = component.getObjects((int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO, "Disabilitato", "False");
             if (Object.Equals(idrantListI, null) || idrantListI.Length == 0)
             {
                 component.addWarning("Warning: Non sono presenti idranti interni attivi");
             }
 
-            zenlelixObject[] colList = component.getObjects((int)zenlelixProduct.tipo.COLONNAANTINCENDIO, false);
+            csiObject[] colList = component.getObjects((int)csiProduct.tipo.COLONNAANTINCENDIO, false);
             Dictionary<string, List<int>> colDic = new Dictionary<string, List<int>>();
             if (!Object.Equals(colList, null))
-                foreach (zenlelixObject co1 in colList)
+                foreach (csiObject co1 in colList)
                 {
                     colDic.Add(co1.getLinkName(), new List<int>());
                 }
             Dictionary<string, List<int>> colDic1 = new Dictionary<string, List<int>>();
             if (!Object.Equals(colList, null))
-                foreach (zenlelixObject co1 in colList)
+                foreach (csiObject co1 in colList)
                 {
                     colDic1.Add(co1.getLinkName(), new List<int>());
                 }
 
-            zenlelixObject[] diramList = component.getObjects((int)zenlelixProduct.tipo.DIRAMAZIONEANTINCENDIO, false);
-            zenlelixObject[] raccList = component.getObjects((int)zenlelixProduct.tipo.RACCORDOCOLLETTORE, false);
+            csiObject[] diramList = component.getObjects((int)csiProduct.tipo.DIRAMAZIONEANTINCENDIO, false);
+            csiObject[] raccList = component.getObjects((int)csiProduct.tipo.RACCORDOCOLLETTORE, false);
 
-            zenlelixObject[] valvList = component.getObjects((int)zenlelixProduct.tipo.VALVOLAANTINCENDIO, false);
+            csiObject[] valvList = component.getObjects((int)csiProduct.tipo.VALVOLAANTINCENDIO, false);
 
             // Ci deve essere o una presa di acquedotto o una vasca di accumulo
-            zenlelixPozzettoAcquedotto pozz = (zenlelixPozzettoAcquedotto)component.getObject((int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, "Funzione", "Presa");
-            zenlelixVascaAccumulo vasca = (zenlelixVascaAccumulo)component.getObject((int)zenlelixProduct.tipo.VASCA, 1);
-            zenlelixCondottaAntincendio condP = null;
-            zenlelixPompa pompP = null;
+            csiPozzettoAcquedotto pozz = (csiPozzettoAcquedotto)component.getObject((int)csiProduct.tipo.POZZETTOACQUEDOTTO, "Funzione", "Presa");
+            csiVascaAccumulo vasca = (csiVascaAccumulo)component.getObject((int)csiProduct.tipo.VASCA, 1);
+            csiCondottaAntincendio condP = null;
+            csiPompa pompP = null;
             // Without an intake well or a tank nothing can feed the network. When both exist, the
             // intake well takes precedence in all later branches.
             if (Object.Equals(pozz, null) && Object.Equals(vasca, null))
@@ -498,7 +498,7 @@ namespace selbeZa
                 component.executeProcessLabel = "Calcolo rete da: " + vasca.getVarS("Nome");
             }
 
-            ImpAnt ia = new ImpAnt(zenlelixTaskManager.test);
+            ImpAnt ia = new ImpAnt(csiTaskManager.test);
             // The same roughness value is given to every node.
             double coeffRug = 0.01;
             ia.CoeffTubiUsati = CoeffTubiUsati;
@@ -508,7 +508,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= condList.Length; i++)
                 {
-                    condA = (zenlelixCondottaAntincendio)condList[(i) - 1];
+                    condA = (csiCondottaAntincendio)condList[(i) - 1];
                     int nodeOrig = 0;
                     int nodeDest = 0;
                     int itratto = 0;
@@ -519,16 +519,16 @@ namespace selbeZa
 
                     // A pipe origin may be a well, an outdoor hydrant or a tank. A pipe
                     // destination may only be a well or an outdoor hydrant.
-                    zenlelixElement oElem = (zenlelixElement)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO, (int)zenlelixProduct.tipo.VASCA }, condA.Origine, false);
+                    csiElement oElem = (csiElement)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO, (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO, (int)csiProduct.tipo.VASCA }, condA.Origine, false);
                     if (oElem != null)
                     {
                         x = oElem.getX(0);
                         y = oElem.getY(0);
                         z = condA.getObjPiano().getVarD("quota_pc");
                         string tipo = "n";
-                        if (oElem.zenlelixType() == (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO)
+                        if (oElem.csiType() == (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO)
                         {
-                            idranteE = (zenlelixIdranteAntincendioEsterno)oElem;
+                            idranteE = (csiIdranteAntincendioEsterno)oElem;
                             if (!oElem.Disabilitato)
                             {
                                 z = condA.getObjPiano().getVarD("quota_pc") + oElem.Z;
@@ -550,7 +550,7 @@ namespace selbeZa
                                 nodeOrig = ia.addNodoQ(x, y, z, 0, coeffRug, oElem.getLinkName());
                             }
                         }
-                        else if (oElem.zenlelixType() == (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO)
+                        else if (oElem.csiType() == (int)csiProduct.tipo.POZZETTOACQUEDOTTO)
                         {
                             // Supply wells and tanks become fixed-head nodes. Delivery wells
                             // become fixed-flow nodes using their Q, and any other well becomes a
@@ -572,7 +572,7 @@ namespace selbeZa
                                 oElem.iCalc = Convert.ToString(nodeOrig);
                             }
                         }
-                        else if (oElem.zenlelixType() == (int)zenlelixProduct.tipo.VASCA)
+                        else if (oElem.csiType() == (int)csiProduct.tipo.VASCA)
                         {
                             z = condA.getObjPiano().getVarD("quota_pc") + oElem.Z;
                             nodeOrig = ia.addNodoH(x, y, z, oElem.getVarD("Livello"), coeffRug, oElem.getLinkName());
@@ -581,17 +581,17 @@ namespace selbeZa
 
                     }
 
-                    zenlelixElement oElem1 = (zenlelixElement)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO }, condA.Recapito, false);
+                    csiElement oElem1 = (csiElement)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO, (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO }, condA.Recapito, false);
                     if (oElem1 != null)
                     {
                         x = oElem1.getX(0);
                         y = oElem1.getY(0);
                         z = condA.getObjPiano().getVarD("quota_pc");
                         string tipo = "n";
-                        if (oElem1.zenlelixType() == (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO)
+                        if (oElem1.csiType() == (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO)
                         {
                             z = condA.getObjPiano().getVarD("quota_pc") + oElem1.Z;
-                            idranteE = (zenlelixIdranteAntincendioEsterno)oElem1;
+                            idranteE = (csiIdranteAntincendioEsterno)oElem1;
                             if (!oElem1.Disabilitato)
                             {
                                 tipo = "e";
@@ -618,7 +618,7 @@ namespace selbeZa
                     // elevation 0, named after the pipe with "_1" or "_2".
                     if (nodeOrig == 0)
                     {
-                        point3D pt1 = zenlelixRappresentazioneMultiLinea.getFirstVertex(condA);
+                        point3D pt1 = csiRappresentazioneMultiLinea.getFirstVertex(condA);
                         x = pt1.x;
                         y = pt1.y;
                         z = 0;
@@ -626,7 +626,7 @@ namespace selbeZa
                     }
                     if (nodeDest == 0)
                     {
-                        point3D pt1 = zenlelixRappresentazioneMultiLinea.getLastVertex(condA);
+                        point3D pt1 = csiRappresentazioneMultiLinea.getLastVertex(condA);
                         x = pt1.x;
                         y = pt1.y;
                         z = 0;
@@ -637,7 +637,7 @@ namespace selbeZa
                     if (khw == 0)
                     {
                         khw = 120;
-                        component.addWarning(new zenlelixObjectMsgLink("Coefficiente C di Hazen-William non corretto: utilizzato default=120", condA.zenlelixType(), condA.ID));
+                        component.addWarning(new csiObjectMsgLink("Coefficiente C di Hazen-William non corretto: utilizzato default=120", condA.csiType(), condA.ID));
                     }
 
                     // Diameter and wall thickness are entered in mm and converted to metres. The
@@ -647,11 +647,11 @@ namespace selbeZa
                     component.addMessage("Condotta: " + condA.Nome + " L=" + ExtConvert.ToString(condA.Lunghezza + condA.La) + "m D=" + Convert.ToString(condA.diametro) + "mm C=" + khw.ToString());
 
                     // controlla se sulla tratta ci sono valvole o pompe
-                    zenlelixObject[] objects = condA.getElementiInterni((int)zenlelixProduct.tipo.POMPA);
+                    csiObject[] objects = condA.getElementiInterni((int)csiProduct.tipo.POMPA);
                     if (!Object.Equals(objects, null) && objects.Length > 0)
                     {
                         condP = condA;
-                        pompP = (zenlelixPompa)objects[0];
+                        pompP = (csiPompa)objects[0];
                         point2D[] curva = pompP.getCurva();
                         if (curva != null)
                         {
@@ -664,7 +664,7 @@ namespace selbeZa
                         {
                             // A pump without a curve aborts the whole calculation, and Calcolato
                             // stays false.
-                            component.addError(new zenlelixObjectMsgLink("Error: La pompa della condotta " + condA.Nome + " non ha una curva corretta", condA.zenlelixType(), condA.ID));
+                            component.addError(new csiObjectMsgLink("Error: La pompa della condotta " + condA.Nome + " non ha una curva corretta", condA.csiType(), condA.ID));
                             return component.messages;
                         }
                     }
@@ -676,7 +676,7 @@ namespace selbeZa
             {
                 for (int i1 = 1; i1 <= diramList.Length; i1++)
                 {
-                    diramA = (zenlelixDiramazioneAntincendio)diramList[(i1) - 1];
+                    diramA = (csiDiramazioneAntincendio)diramList[(i1) - 1];
                     int nijk1 = 0;
                     int nijk2 = 0;
                     int itratto1 = 0;
@@ -685,10 +685,10 @@ namespace selbeZa
                     double qtratto = 0;
                     double leqTot = 0;
 
-                    zenlelixTipologia tipo = diramA.getTipologia();
+                    csiTipologia tipo = diramA.getTipologia();
                     if (Object.Equals(tipo, null) || Object.Equals(tipo.Forma2D, null))
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha tipologia assegnata", diramA.zenlelixType(), diramA.ID));
+                        component.addError(new csiObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha tipologia assegnata", diramA.csiType(), diramA.ID));
                         return component.messages;
                     }
 
@@ -696,17 +696,17 @@ namespace selbeZa
                     // end missing stops the calculation.
                     if (diramA.Origine.Equals("(non assegnato)"))
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha un'origine assegnata", diramA.zenlelixType(), diramA.ID));
+                        component.addError(new csiObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha un'origine assegnata", diramA.csiType(), diramA.ID));
                         return component.messages;
                     }
                     if (diramA.Recapito.Equals("(non assegnato)"))
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha un recapito assegnato", diramA.zenlelixType(), diramA.ID));
+                        component.addError(new csiObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha un recapito assegnato", diramA.csiType(), diramA.ID));
                         return component.messages;
                     }
 
-                    zenlelixElement oElem = (zenlelixElement)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, (int)zenlelixProduct.tipo.COLONNAANTINCENDIO, (int)zenlelixProduct.tipo.RACCORDOCOLLETTORE, (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO }, diramA.Origine, false);
-                    zenlelixDistributionElement elem;
+                    csiElement oElem = (csiElement)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO, (int)csiProduct.tipo.COLONNAANTINCENDIO, (int)csiProduct.tipo.RACCORDOCOLLETTORE, (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO }, diramA.Origine, false);
+                    csiDistributionElement elem;
 
                     if (oElem != null)
                     {
@@ -714,7 +714,7 @@ namespace selbeZa
                         y = oElem.getY(0);
                         z = diramA.getObjPiano().getVarD("quota_pc") + oElem.getZ(0);
                         string tmpName = "p" + oElem.Nome;
-                        if (oElem.zenlelixType() == (int)zenlelixProduct.tipo.COLONNAANTINCENDIO)
+                        if (oElem.csiType() == (int)csiProduct.tipo.COLONNAANTINCENDIO)
                         {
                             // For a branch leaving a riser, the node height is the branch's first
                             // vertex rather than the riser base. The node name carries that height
@@ -736,7 +736,7 @@ namespace selbeZa
                                 if (!listnodes.Contains(nijk1))
                                     listnodes.Add(nijk1);
                         }
-                        else if (oElem.zenlelixType() == (int)zenlelixProduct.tipo.RACCORDOCOLLETTORE)
+                        else if (oElem.csiType() == (int)csiProduct.tipo.RACCORDOCOLLETTORE)
                         {
                             z = diramA.getObjPiano().getVarD("quota_pc") + oElem.getZ(0);
                             tmpName = oElem.getLinkName();
@@ -746,7 +746,7 @@ namespace selbeZa
                             // length. This happens only when the fitting is the origin.
                             leqTot += oElem.getVarD("Leq");
                         }
-                        else if (oElem.zenlelixType() == (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO)
+                        else if (oElem.csiType() == (int)csiProduct.tipo.POZZETTOACQUEDOTTO)
                         {
                             z = diramA.getObjPiano().getVarD("quota_pc") + oElem.getZ(0);
                             tmpName = oElem.getLinkName();
@@ -755,22 +755,22 @@ namespace selbeZa
                         }
 
                     }
-                    elem = (zenlelixDistributionElement)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.RACCORDOCOLLETTORE, (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO }, diramA.Recapito, false);
+                    elem = (csiDistributionElement)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.RACCORDOCOLLETTORE, (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO }, diramA.Recapito, false);
                     if (elem != null)
                     {
                         x = elem.getX(0);
                         y = elem.getY(0);
                         z = diramA.getObjPiano().getVarD("quota_pc");
-                        zenlelixPiano piano = (zenlelixPiano)elem.getObjPiano();
+                        csiPiano piano = (csiPiano)elem.getObjPiano();
                         // When the destination has a floor, its elevation is that floor's ground
                         // level plus the element height. Otherwise the branch floor's ground level
                         // is used.
                         if (piano != null)
                             z = piano.quota_pc + elem.getZ(0);
                         string tmpName = "p" + elem.Nome;
-                        if (elem.zenlelixType() == (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO)
+                        if (elem.csiType() == (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO)
                         {
-                            idranteI = (zenlelixIdranteAntincendioInterno)elem;
+                            idranteI = (csiIdranteAntincendioInterno)elem;
                             if (!elem.Disabilitato)
                             {
                                 // Same conversion as for outdoor hydrants: Qmin and K go from
@@ -787,7 +787,7 @@ namespace selbeZa
                                 nijk2 = ia.addNodoQ(x, y, z, 0, coeffRug, elem.getLinkName());
                             }
                         }
-                        else if (elem.zenlelixType() == (int)zenlelixProduct.tipo.RACCORDOCOLLETTORE)
+                        else if (elem.csiType() == (int)csiProduct.tipo.RACCORDOCOLLETTORE)
                         {
                             nijk2 = ia.addNodoQ(x, y, z, qtratto, coeffRug, elem.getLinkName());
                         }
@@ -798,7 +798,7 @@ namespace selbeZa
                     // stops with an error.
                     if (nijk1 == 0 || nijk2 == 0)
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha origine o recapito corretti", diramA.zenlelixType(), diramA.ID));
+                        component.addError(new csiObjectMsgLink("Error: La diramazione " + diramA.Nome + " non ha origine o recapito corretti", diramA.csiType(), diramA.ID));
                         return component.messages;
                     }
                     double spess = tipo.Forma2D.getSpessore(uSdM_L.mm);
@@ -806,7 +806,7 @@ namespace selbeZa
                     if (khw == 0)
                     {
                         khw = 120;
-                        component.addWarning(new zenlelixObjectMsgLink("Coefficiente C di Hazen-William non corretto: utilizzato default=120", condA.zenlelixType(), condA.ID));
+                        component.addWarning(new csiObjectMsgLink("Coefficiente C di Hazen-William non corretto: utilizzato default=120", condA.csiType(), condA.ID));
                     }
                     // Tiene conto della lunghezza formulaica della diramazione e del contributo dato dai fitting a CARICO TOTALE
                     diramA.lunghezza_calc = diramA.getLunghezza(0);
@@ -824,22 +824,22 @@ namespace selbeZa
 
                 for (int i1 = 1; i1 <= colList.Length; i1++)
                 {
-                    colM = (zenlelixColonnaMontanteAntincendio)colList[(i1) - 1];
+                    colM = (csiColonnaMontanteAntincendio)colList[(i1) - 1];
                     int nijk1 = 0;
                     int nijk2 = 0;
                     int itratto1 = 0;
 
                     if (colM.Origine.Equals("(non assegnato)"))
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La montante " + colM.Nome + " non ha un'origine assegnata", colM.zenlelixType(), colM.ID));
+                        component.addError(new csiObjectMsgLink("Error: La montante " + colM.Nome + " non ha un'origine assegnata", colM.csiType(), colM.ID));
                         return component.messages;
                     }
 
                     double x, y, z;
-                    zenlelixPozzettoAcquedotto poz = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO }, colM.Origine, false);
+                    csiPozzettoAcquedotto poz = (csiPozzettoAcquedotto)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO }, colM.Origine, false);
                     if (Object.Equals(poz, null))
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La montante " + colM.Nome + " non ha un'origine errata", colM.zenlelixType(), colM.ID));
+                        component.addError(new csiObjectMsgLink("Error: La montante " + colM.Nome + " non ha un'origine errata", colM.csiType(), colM.ID));
                         return component.messages;
                     }
                     List<int> listIniz = null;
@@ -849,7 +849,7 @@ namespace selbeZa
                     colDic.TryGetValue(colM.getLinkName(), out listIniz);
                     if (listIniz.Count == 0)
                     {
-                        component.addError(new zenlelixObjectMsgLink("Error: La montante " + colM.Nome + " non ha nessuna diramazione collegata", colM.zenlelixType(), colM.ID));
+                        component.addError(new csiObjectMsgLink("Error: La montante " + colM.Nome + " non ha nessuna diramazione collegata", colM.csiType(), colM.ID));
                         return component.messages;
                     }
                     List<int> listFina = null;
@@ -883,10 +883,10 @@ namespace selbeZa
                         if (nijk1 != nijk2)
                         {
                             // Calcolo la distanza fra i nodi
-                            zenlelixTipologia tipo = colM.getTipologia();
+                            csiTipologia tipo = colM.getTipologia();
                             if (tipo == null || tipo.Forma2D == null)
                             {
-                                component.addError(new zenlelixObjectMsgLink("Error: La montante " + colM.Nome + " non ha nessuna tipologia associata", colM.zenlelixType(), colM.ID));
+                                component.addError(new csiObjectMsgLink("Error: La montante " + colM.Nome + " non ha nessuna tipologia associata", colM.csiType(), colM.ID));
                                 return component.messages;
                             }
                             double spess = tipo.Forma2D.getSpessore(uSdM_L.mm);
@@ -896,7 +896,7 @@ namespace selbeZa
                             if (khw == 0)
                             {
                                 khw = 120;
-                                component.addWarning(new zenlelixObjectMsgLink("Coefficiente C di Hazen-William non corretto: utilizzato default=120", condA.zenlelixType(), condA.ID));
+                                component.addWarning(new csiObjectMsgLink("Coefficiente C di Hazen-William non corretto: utilizzato default=120", condA.csiType(), condA.ID));
                             }
                             itratto1 = ia.addTratto(nijk1, nijk2, d, colM.diametro / 1000, spess / 1000, khw, colM.getLinkName() + "_" + Convert.ToString(i - 1));
                             if (i > 1)
@@ -986,7 +986,7 @@ namespace selbeZa
 
                     // La portata in mandata è quella alla fine del tratto
                     // che rappresenta una pompa o una valvola
-                    zenlelixPompa pompa = (zenlelixPompa)pompP;
+                    csiPompa pompa = (csiPompa)pompP;
                     double qx = condP.getVarD("Qo");
                     // The pump flow is taken from the solved pipe segment whenever the pipe
                     // received a segment index. Otherwise the stored Qo is used.
@@ -1004,7 +1004,7 @@ namespace selbeZa
                             if (AssegnaH)
                             {
                                 component.addMessage("Assegno alla pompa una curva compatibile");
-                                zenlelixTipologia tipo = pompa.getTipologia();
+                                csiTipologia tipo = pompa.getTipologia();
                                 if (tipo == null)
                                 {
                                     component.addError(string.Format("La pompa {0} non ha una tipologia assegnata", pompa.Nome));
@@ -1062,7 +1062,7 @@ namespace selbeZa
             {
                 for (int iCond = 1; iCond <= condList.Length; iCond++)
                 {
-                    condA = (zenlelixCondottaAntincendio)condList[(iCond) - 1];
+                    condA = (csiCondottaAntincendio)condList[(iCond) - 1];
                     if (!condA.iCalc.Equals(""))
                     {
                         // Convert.ToInt16 throws OverflowException when an index exceeds 32767.
@@ -1075,7 +1075,7 @@ namespace selbeZa
                         condA.Qo = ia.getTrattoQ(nCond);
                         condA.setVar("V", ia.getTrattoV(nCond));
 
-                        zenlelixPozzettoAcquedotto pozza = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO }, condA.Origine, false);
+                        csiPozzettoAcquedotto pozza = (csiPozzettoAcquedotto)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO }, condA.Origine, false);
                         if (pozza != null)
                         {
                             // The intake well's flow written here is overwritten later by the node
@@ -1085,15 +1085,15 @@ namespace selbeZa
                             else if (pozza.Funzione.Equals("erogazione"))
                                 pozza.setVar("H", condA.HIni);
                         }
-                        zenlelixElement elem = (zenlelixElement)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO }, condA.Recapito, false);
+                        csiElement elem = (csiElement)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO, (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO }, condA.Recapito, false);
                         if (elem != null)
                         {
-                            if (elem.zenlelixType() == (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO)
+                            if (elem.csiType() == (int)csiProduct.tipo.POZZETTOACQUEDOTTO)
                             {
                                 if (elem.getVarS("Funzione").Equals("erogazione"))
                                     elem.setVar("H", condA.HEnd);
                             }
-                            else if (elem.zenlelixType() == (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOESTERNO)
+                            else if (elem.csiType() == (int)csiProduct.tipo.IDRANTEANTINCENDIOESTERNO)
                             {
                                 elem.setVar("H", condA.HEnd);
                             }
@@ -1106,7 +1106,7 @@ namespace selbeZa
             {
                 for (int iCond = 1; iCond <= diramList.Length; iCond++)
                 {
-                    diramA = (zenlelixDiramazioneAntincendio)diramList[(iCond) - 1];
+                    diramA = (csiDiramazioneAntincendio)diramList[(iCond) - 1];
                     if (!diramA.iCalc.Equals(""))
                     {
                         int nCond = Convert.ToInt16(diramA.iCalc);
@@ -1115,11 +1115,11 @@ namespace selbeZa
                         diramA.Qo = ia.getTrattoQ(nCond);
                         diramA.setVar("V", ia.getTrattoV(nCond));
 
-                        zenlelixProduct orig = (zenlelixProduct)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.POZZETTOACQUEDOTTO, (int)zenlelixProduct.tipo.COLONNAMONTANTE, (int)zenlelixProduct.tipo.RACCORDO }, diramA.Origine, false);
-                        zenlelixProduct recap = (zenlelixProduct)component.getElementoByLinkName(new[] { (int)zenlelixProduct.tipo.RACCORDO, (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO }, diramA.Recapito, false);
+                        csiProduct orig = (csiProduct)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.POZZETTOACQUEDOTTO, (int)csiProduct.tipo.COLONNAMONTANTE, (int)csiProduct.tipo.RACCORDO }, diramA.Origine, false);
+                        csiProduct recap = (csiProduct)component.getElementoByLinkName(new[] { (int)csiProduct.tipo.RACCORDO, (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO }, diramA.Recapito, false);
                         if (recap != null)
                         {
-                            if (recap.zenlelixType() == (int)zenlelixProduct.tipo.IDRANTEANTINCENDIOINTERNO)
+                            if (recap.csiType() == (int)csiProduct.tipo.IDRANTEANTINCENDIOINTERNO)
                             {
                                 recap.setVar("H", diramA.HEnd);
                             }
@@ -1132,7 +1132,7 @@ namespace selbeZa
             {
                 for (int iCond = 1; iCond <= colList.Length; iCond++)
                 {
-                    colM = (zenlelixColonnaMontanteAntincendio)colList[(iCond) - 1];
+                    colM = (csiColonnaMontanteAntincendio)colList[(iCond) - 1];
                     // Qo is reset before the maximum over segments is taken. HIni is not reset
                     // here, so it can only be raised in this loop.
                     colM.Qo = 0;
@@ -1158,7 +1158,7 @@ namespace selbeZa
             {
                 for (int iPoz = 1; iPoz <= pozzList.Length; iPoz++)
                 {
-                    pozzA = (zenlelixPozzettoAcquedotto)pozzList[(iPoz) - 1];
+                    pozzA = (csiPozzettoAcquedotto)pozzList[(iPoz) - 1];
                     if (!pozzA.iCalc.Equals(""))
                     {
                         int nPoz = Convert.ToInt16(pozzA.iCalc);
@@ -1178,7 +1178,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= idrantListI.Length; i++)
                 {
-                    idranteI = (zenlelixIdranteAntincendioInterno)idrantListI[(i) - 1];
+                    idranteI = (csiIdranteAntincendioInterno)idrantListI[(i) - 1];
                     if (!idranteI.iCalc.Equals(""))
                     {
                         int n = Convert.ToInt16(idranteI.iCalc);
@@ -1196,12 +1196,12 @@ namespace selbeZa
 
             // The fitting list is read again, this time without the false argument that was used
             // earlier.
-            raccList = component.getObjects((int)zenlelixProduct.tipo.RACCORDOCOLLETTORE);
+            raccList = component.getObjects((int)csiProduct.tipo.RACCORDOCOLLETTORE);
             if (raccList != null)
             {
                 for (int iRacc = 1; iRacc <= raccList.Length; iRacc++)
                 {
-                    raccA = (zenlelixRaccordoAntincendio)raccList[(iRacc) - 1];
+                    raccA = (csiRaccordoAntincendio)raccList[(iRacc) - 1];
                     if (!raccA.iCalc.Equals(""))
                     {
                         int n = Convert.ToInt16(raccA.iCalc);
@@ -1214,7 +1214,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= idrantListE.Length; i++)
                 {
-                    idranteE = (zenlelixIdranteAntincendioEsterno)idrantListE[(i) - 1];
+                    idranteE = (csiIdranteAntincendioEsterno)idrantListE[(i) - 1];
                     if (!idranteE.iCalc.Equals(""))
                     {
                         int n = Convert.ToInt16(idranteE.iCalc);
@@ -1222,11 +1222,11 @@ namespace selbeZa
                         idranteE.setVar("H", ia.getNodoH(n));
 
                         // verifico
-                        zenlelixVerifica verifica = idranteE.getVerifica(0);
+                        csiVerifica verifica = idranteE.getVerifica(0);
                         // Each outdoor hydrant is checked against its own rules after the
                         // write-back. A failure only adds a warning.
                         if (!Object.Equals(verifica, null) && !verifica.bResult)
-                            component.addWarning("Warning: " + idranteE.getLinkName() + " " + verifica.status, idranteE.zenlelixType(), idranteE.ID);
+                            component.addWarning("Warning: " + idranteE.getLinkName() + " " + verifica.status, idranteE.csiType(), idranteE.ID);
 
                     }
                 }
@@ -1244,8 +1244,8 @@ namespace selbeZa
             {
                 setVar("VolRiserva", vasca.getVarD("Volume"));
                 // The pump flow is stored in l/min. The head is stored as an absolute value.
-                setVar("Qpompe", ((zenlelixPompa)pompP).getVarD("Q") * 60);
-                setVar("Hpompe", Math.Abs(((zenlelixPompa)pompP).getVarD("H")));
+                setVar("Qpompe", ((csiPompa)pompP).getVarD("Q") * 60);
+                setVar("Hpompe", Math.Abs(((csiPompa)pompP).getVarD("H")));
 
                 // Minutes times litres per minute gives litres, and dividing by 1000 gives cubic
                 // metres. For example, 60 min × 240 l/min = 14400 l, which is 14.4 m³.
@@ -1260,11 +1260,11 @@ namespace selbeZa
             else if (tServizio > 0)
                 setVar("Qint", (Vmin - VolRiserva) * 1000 / tServizio);
 
-            component.executeProcess = (int)zenlelixTaskManager.process.TASK_COMPLETE;
+            component.executeProcess = (int)csiTaskManager.process.TASK_COMPLETE;
             component.executeProcessLabel = "";
 
-            int warnings = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-            int errors = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+            int warnings = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            int errors = component.getCountMessages(csiObjectMsgLink.Tipo.error);
             if (warnings > 0 || errors > 0)
                 component.addWarning("WARNING(" + Convert.ToString(warnings) + ") ERROR(" + Convert.ToString(errors) + "): sono presenti warning/errori");
             else
@@ -1278,19 +1278,19 @@ namespace selbeZa
         /// The base "Verifica" and "Disegna schema" commands are removed. "Calcola portate" is
         /// added, keyed by its title, with the next free command number after the removals.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
 
             commands.Remove("Verifica");
             commands.Remove("Disegna schema");
 
-            zenlelixActionCommand command = new zenlelixActionCommand(component, this);
+            csiActionCommand command = new csiActionCommand(component, this);
             command.bSend2obj = true;
             command.cmd = commands.Count + 1;
-            command.ot_type = (int)zenlelixProduct.tipo.IMPIANTOANTINCENDIO;
+            command.ot_type = (int)csiProduct.tipo.IMPIANTOANTINCENDIO;
             command.objID = 1;
-            command.icon = (int)zenlelixIcons.tipo.CALCOLA;
+            command.icon = (int)csiIcons.tipo.CALCOLA;
             command.bDataEditView = true;
             command.bDataListView = true;
             command.title = "Calcola portate";
@@ -1310,7 +1310,7 @@ namespace selbeZa
                 bVerificaIdranti = false;
                 updateIdranti();
                 resetCalcolo();
-                zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+                csiActionCommand command = new csiActionCommand(component, sender);
                 command.CalculateProcess("Calcola portate", new executeProcess2DelegateI(calculate), 0);
                 return true;
             }
@@ -1319,7 +1319,7 @@ namespace selbeZa
                 bVerificaIdranti = true;
                 updateIdranti();
                 resetCalcolo();
-                zenlelixActionCommand command = new zenlelixActionCommand(component, sender);
+                csiActionCommand command = new csiActionCommand(component, sender);
                 command.CalculateProcess("Bilancia rete", new executeProcess2DelegateI(calculate), 0);
                 return true;
             }
@@ -1338,7 +1338,7 @@ namespace selbeZa
                 template = path + component.getModelExt().Substring(1) + "\\object.Template." + Convert.ToString(index) + "b.docx";
             }
 
-            zenlelixActionCommand command = new zenlelixActionCommand(component, this);
+            csiActionCommand command = new csiActionCommand(component, this);
             if (index == 1)
                 command.PrintProcess(title, printRelazioneCalcolo, template, mode);
 
@@ -1350,7 +1350,7 @@ namespace selbeZa
             // An uncalculated plant can still be printed if the user confirms.
             if (!Calcolato)
             {
-                if (!zenlelixActionCommand.ShowQueryYesNo(component, this, "Impianto non calcolato. Proseguire?"))
+                if (!csiActionCommand.ShowQueryYesNo(component, this, "Impianto non calcolato. Proseguire?"))
                     return "";
             }
 
@@ -1358,17 +1358,17 @@ namespace selbeZa
             if (!Object.Equals(component.cmpTipologie, null))
                 component.cmpTipologie.UpdateUtilizzoTipologie();
 
-            zenlelixPrintDocument doc = new zenlelixPrintDocument(component, objectName(), 1);
+            csiPrintDocument doc = new csiPrintDocument(component, objectName(), 1);
             if (!doc.open(template)) return "";
 
             // Mode 0 uses the view format, which defaults to pdf. Any other mode uses the edit
             // format, which defaults to docx.
             if (mode == 0)
-                doc.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+                doc.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
             else
-                doc.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
-            string path = component.getActiveFileName((int)zenlelixUtil.eFileInfo.PATH);
-            string fname2 = component.getActiveFileName((int)zenlelixUtil.eFileInfo.FILENAME);
+                doc.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
+            string path = component.getActiveFileName((int)csiUtil.eFileInfo.PATH);
+            string fname2 = component.getActiveFileName((int)csiUtil.eFileInfo.FILENAME);
             string filename2 = path + fname2 + ".Relazione di calcolo." + doc.formatExt;
 
             doc.open(template);

@@ -1,6 +1,6 @@
 namespace selbeZa{
     /// <summary> Classe dell'oggetto Impianto Elettrico. </summary>
-    public class zenlelixImpiantoElettrico : zenlelixImpianto{
+    public class csiImpiantoElettrico : csiImpianto{
         #region Costanti
         /// <summary> Categoria Statistiche output. </summary>
         private const string catStatistiche = "S) Statistiche";
@@ -11,37 +11,37 @@ namespace selbeZa{
         #endregion
         #region Variabili
         /// <summary> Array dei piani. </summary>
-        private zenlelixObject[] piani;
+        private csiObject[] piani;
         /// <summary> Array dei contatori elettrici. </summary>
-        private zenlelixObject[] contatori;
+        private csiObject[] contatori;
         /// <summary> Array dei quadri elettrici. </summary>
-        private zenlelixObject[] quadri;
+        private csiObject[] quadri;
         /// <summary> Array delle diramazioni elettriche. </summary>
-        private zenlelixObject[] diramazioni;
+        private csiObject[] diramazioni;
         /// <summary> Array delle colonne montanti elettriche. </summary>
-        private zenlelixObject[] montanti;
+        private csiObject[] montanti;
         /// <summary> Array delle scatole di derivazione. </summary>
-        private zenlelixObject[] cassette;
+        private csiObject[] cassette;
         /// <summary> Array dei punti luce. </summary>
-        private zenlelixObject[] puntiluce;
+        private csiObject[] puntiluce;
         /// <summary> Array dei cavi elettrici. </summary>
-        private zenlelixObject[] cavi;
+        private csiObject[] cavi;
         /// <summary> Array di dispositivi elettrici. </summary>
-        private zenlelixObject[] dispositivi;
+        private csiObject[] dispositivi;
         /// <summary> Array dei circuiti elettrici. </summary>
-        private zenlelixObject[] circuiti;
+        private csiObject[] circuiti;
         #endregion
         #region constructor
         /// <summary> Costruttore. </summary>
         /// <param name="component">Componente.</param>
-        public zenlelixImpiantoElettrico(zenlelixComponent component)
+        public csiImpiantoElettrico(csiComponent component)
             : base(component,0)
         { }
 
         /// <summary> Costruttore. </summary>
         /// <param name="component">Componente.</param>
         /// <param name="index">Indice del database.</param>
-        public zenlelixImpiantoElettrico(zenlelixComponent component, int index)
+        public csiImpiantoElettrico(csiComponent component, int index)
             : base(component, index)
         {
 
@@ -51,7 +51,7 @@ namespace selbeZa{
         /// <param name="component">Componente.</param>
         /// <param name="index">Indice del database.</param>
         /// <param name="bInit">Effettua inizializzazione.</param>
-        public zenlelixImpiantoElettrico(zenlelixComponent component, int index, bool bInit)
+        public csiImpiantoElettrico(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             // Only this constructor can run init(), and only when bInit is true. The other two
@@ -64,17 +64,17 @@ namespace selbeZa{
 
         /// <summary> Metodo per registrare gli oggetti nel componente. </summary>
         /// <param name="component">Componente.</param>
-        public static void registerObjects(zenlelixComponent component)
+        public static void registerObjects(csiComponent component)
         {
             // The plant object and the circuit object are registered without a default material.
             // Devices, cables, branches and risers each get a default material path and code.
-            component.registerObject(new zenlelixImpiantoElettrico(component));
-            component.registerObject(new zenlelixDispositivoElettrico(component),"Materiali.impiantoBT.dispositivi", "magnetotermico");
-            component.registerObject(new zenlelixFascioCaviElettrico(component), "Materiali.impiantoBT.cavi", "NVK01");
-            component.registerObject(new zenlelixDiramazioneElettrico(component), "Materiali.impiantoBT.tubazioni", "Guaina16");
+            component.registerObject(new csiImpiantoElettrico(component));
+            component.registerObject(new csiDispositivoElettrico(component),"Materiali.impiantoBT.dispositivi", "magnetotermico");
+            component.registerObject(new csiFascioCaviElettrico(component), "Materiali.impiantoBT.cavi", "NVK01");
+            component.registerObject(new csiDiramazioneElettrico(component), "Materiali.impiantoBT.tubazioni", "Guaina16");
             // Risers share the same default tubing material as branches.
-            component.registerObject(new zenlelixColonnaMontanteElettrico(component), "Materiali.impiantoBT.tubazioni", "Guaina16");
-            component.registerObject(new zenlelixCircuitoElettrico(component));
+            component.registerObject(new csiColonnaMontanteElettrico(component), "Materiali.impiantoBT.tubazioni", "Guaina16");
+            component.registerObject(new csiCircuitoElettrico(component));
         }
 
 
@@ -84,18 +84,18 @@ namespace selbeZa{
         /// <param name="index">Indice dell'oggetto.</param>
         /// <param name="bInit">Effettua l'inizializzazione.</param>
         /// <returns></returns>
-        public static zenlelixObject getObject(zenlelixComponent component, int ot_type, int index, bool bInit)
+        public static csiObject getObject(csiComponent component, int ot_type, int index, bool bInit)
         {
-            zenlelixObject obj = null;
+            csiObject obj = null;
             switch (ot_type)
             {
-                case 534: obj = new zenlelixDispositivoElettrico(component, index); break;
-                case 598: obj = new zenlelixFascioCaviElettrico(component, index); break;
-                case 599: obj = new zenlelixDiramazioneElettrico(component, index); break;
-                case 602: obj = new zenlelixColonnaMontanteElettrico(component, index); break;
-                case 604: obj = new zenlelixCircuitoElettrico(component, index); break;
-                // This code must match zenlelixType(), which returns 814 for this class.
-                case 814: obj = new zenlelixImpiantoElettrico(component, index); break;
+                case 534: obj = new csiDispositivoElettrico(component, index); break;
+                case 598: obj = new csiFascioCaviElettrico(component, index); break;
+                case 599: obj = new csiDiramazioneElettrico(component, index); break;
+                case 602: obj = new csiColonnaMontanteElettrico(component, index); break;
+                case 604: obj = new csiCircuitoElettrico(component, index); break;
+                // This code must match csiType(), which returns 814 for this class.
+                case 814: obj = new csiImpiantoElettrico(component, index); break;
             }
             // An unknown ot_type leaves obj null, so createDataRow is skipped and null is returned
             // to the caller.
@@ -105,7 +105,7 @@ namespace selbeZa{
         }
 
         #endregion
-        #region Properties zenlelixImpiantoElettrico
+        #region Properties csiImpiantoElettrico
         /// <summary> Metodo per ottenere il nome dell'oggetto. </summary>
         /// <returns>Nome.</returns>
         public override string objectName()
@@ -122,7 +122,7 @@ namespace selbeZa{
 
         /// <summary> Metodo per ottenere il tipo dell'oggetto Impianto Elettrico. </summary>
         /// <returns>Tipo dell'oggetto.</returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 814;
         }
@@ -139,7 +139,7 @@ namespace selbeZa{
         /// Sempre false. </summary>
         /// <param name="mode">Modalità di disegno.</param>
         /// <returns>Se può disegnare i piani.</returns>
-        public override bool drawPiani(zenlelixDrawMode mode)
+        public override bool drawPiani(csiDrawMode mode)
         {
             return false;
         }
@@ -154,12 +154,12 @@ namespace selbeZa{
 
         /// <summary> Metodo per ottenere i comandi dell'oggetto Impianto Elettrico. </summary>
         /// <returns>Elenco comandi, nome e classe che richiamano il metodo eseguirne la comanda.</returns>
-        public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+        public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
         {
-            System.Collections.Generic.Dictionary<string, zenlelixActionCommand> list = base.getCommands();
+            System.Collections.Generic.Dictionary<string, csiActionCommand> list = base.getCommands();
             // The base may return null, so an empty dictionary is used in that case.
             if (object.ReferenceEquals(list, null))
-                list = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand>();
+                list = new System.Collections.Generic.Dictionary<string, csiActionCommand>();
             // Dictionary.Remove returns false on a missing key, so this does not throw when the
             // base has no "Disegna 3D" entry.
             list.Remove("Disegna 3D");
@@ -177,11 +177,11 @@ namespace selbeZa{
         {
             string command = component.getCommandKey(getCommands(),action);
             // This is a prefix match, so any command key beginning with "Circuiti" opens the list
-            // editor for type 604, which getObject maps to zenlelixCircuitoElettrico. All other
+            // editor for type 604, which getObject maps to csiCircuitoElettrico. All other
             // commands fall through to the base.
             if (command.StartsWith("Circuiti"))
             {
-                zenlelixActionCommand.ShowListEditor(component, this, 604, "Circuiti", true);
+                csiActionCommand.ShowListEditor(component, this, 604, "Circuiti", true);
                 return true;
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);
@@ -201,7 +201,7 @@ namespace selbeZa{
         /// <param name="mode">Tipo di check da fare.
         /// <para>0) verify.</para></param>
         /// <returns>Messaggi.</returns>
-        public override System.Collections.Generic.List<zenlelixObjectMsgLink> check(int mode)
+        public override System.Collections.Generic.List<csiObjectMsgLink> check(int mode)
         {
             // mode: 0=verify
             int[] listObjects = { 502, 603, 505, 602, 599, 504 };
@@ -218,27 +218,27 @@ namespace selbeZa{
             // without changing that call as well.
             for (int i = 1; i <= listObjects.Length; i++)
                 objectCount += component.getDataCount(listObjects[i - 1]);
-            zenlelixDrawMode dmode = new zenlelixDrawMode();
+            csiDrawMode dmode = new csiDrawMode();
             int objectLoop = 0;
             for (int i = 1; i <= listObjects.Length; i++)
             {
                 int n = component.getDataCount(listObjects[i - 1]);
                 for (int j = 1; j <= n; j++)
                 {
-                    // Every type code in listObjects must give a zenlelixProduct, otherwise this
+                    // Every type code in listObjects must give a csiProduct, otherwise this
                     // cast throws and stops the whole check.
-                    zenlelixProduct obj = (zenlelixProduct)component.getObject(listObjects[i - 1], j, true);
+                    csiProduct obj = (csiProduct)component.getObject(listObjects[i - 1], j, true);
                     // Disabled elements are skipped entirely: they get no check, no warning, and
                     // no step in objectLoop.
                     if (!obj.Disabilitato)
                     {
-                        zenlelixCheck check = obj.getCheck(zenlelixObject.checkMode.verify);
+                        csiCheck check = obj.getCheck(csiObject.checkMode.verify);
                         // A null result means the element has no check. It still counts as
                         // processed below.
                         if (!object.ReferenceEquals(check, null))
                         {
                             if (!check.bResult)
-                                component.addWarning("Warning: " + obj.getTooltip(dmode) + " " + check.status, obj.zenlelixType(), obj.ID);
+                                component.addWarning("Warning: " + obj.getTooltip(dmode) + " " + check.status, obj.csiType(), obj.ID);
                         }
                         objectLoop++;
                         component.executeProcessLabel = "Check elementi (" + objectLoop.ToString() + "/" + objectCount.ToString() + ")";
@@ -258,8 +258,8 @@ namespace selbeZa{
             // Counted after the loop and before the final line is added, so the final line does
             // not count itself. Its text reports both counts even when only one of them is
             // non-zero.
-            int warnings = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-            int errors = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+            int warnings = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            int errors = component.getCountMessages(csiObjectMsgLink.Tipo.error);
             if (warnings > 0 || errors > 0) component.addWarning("WARNING(" + warnings.ToString() + ") ERROR(" + errors.ToString() + "): prima di effettuare il calcolo modificare gli elementi di progetto");
             else
                 component.addWarning("Controllo elementi di progetto superato");
@@ -464,5 +464,5 @@ namespace selbeZa{
             }
         }
         #endregion //Output
-    } // end class zenlelixImpiantoElettrico
+    } // end class csiImpiantoElettrico
 } // end namespace selbeZa

@@ -8,7 +8,7 @@ namespace selbeZa
     /// <summary>
     /// Gestione dell'impianto idrico
     /// </summary>
-    public class zenlelixImpiantoIdrico : zenlelixImpianto
+    public class csiImpiantoIdrico : csiImpianto
     {
         #region Parametri dell'impianto
         /// <summary>
@@ -114,7 +114,7 @@ namespace selbeZa
         [SdM(uSdM.m, uSdM.ft)]
         [Description("Lunghezza delle diramazioni")]
         [Category("E) Elementi")]
-        [TypeConverter(typeof(pellelixLibraryDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Diramazioni
         {
             get {
@@ -162,34 +162,34 @@ namespace selbeZa
         #endregion
 
         #region Variabili di calcolo
-        zenlelixObject[] diramazioni;
-        zenlelixObject[] collettori;
-        zenlelixObject[] montanti;
-        zenlelixObject[] generatori;
-        zenlelixObject[] pozzetti;
-        zenlelixObject[] condotte;
+        csiObject[] diramazioni;
+        csiObject[] collettori;
+        csiObject[] montanti;
+        csiObject[] generatori;
+        csiObject[] pozzetti;
+        csiObject[] condotte;
         #endregion
 
         /// <summary>
-        /// Crea un impianto nel componente zenlelixEditor passato come riferimento
+        /// Crea un impianto nel componente csiEditor passato come riferimento
         /// </summary>
-        /// <param name="component">Riferimento al componente zenlelixEditor</param>
-        public zenlelixImpiantoIdrico(zenlelixComponent component) : base(component, 0) { }
+        /// <param name="component">Riferimento al componente csiEditor</param>
+        public csiImpiantoIdrico(csiComponent component) : base(component, 0) { }
 
         /// <summary>
         /// Recupera l'impianto di indice index
         /// </summary>
-        /// <param name="component">Riferimento al componente zenlelixEditor</param>
+        /// <param name="component">Riferimento al componente csiEditor</param>
         /// <param name="index">Indice dell'impianto</param>
-        public zenlelixImpiantoIdrico(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiImpiantoIdrico(csiComponent component, int index) : base(component, index) { init(); }
 
         /// <summary>
         /// Recupera l'impianto di indice index
         /// </summary>
-        /// <param name="component">Riferimento al componente zenlelixEditor</param>
+        /// <param name="component">Riferimento al componente csiEditor</param>
         /// <param name="index">Indice dell'impianto</param>
         /// <param name="bInit">Inizializza la classe</param>
-        public zenlelixImpiantoIdrico(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+        public csiImpiantoIdrico(csiComponent component, int index, bool bInit) : base(component, index) {
             init();
         }
 
@@ -211,7 +211,7 @@ namespace selbeZa
 
             // This is a static field, so the setting applies to every plant in the process, not
             // only this one.
-            zenlelixEMTrasporto.bLengthAutom = false;
+            csiEMTrasporto.bLengthAutom = false;
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace selbeZa
         /// <returns></returns>
         public override object getWizardData()
         {
-            return new zenlelixWizardDataImpianto(component);
+            return new csiWizardDataImpianto(component);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace selbeZa
         /// <param name="data"></param>
         public override void setWizardData(object data)
         {
-            zenlelixWizardDataImpianto wizardData = (zenlelixWizardDataImpianto)data;
+            csiWizardDataImpianto wizardData = (csiWizardDataImpianto)data;
 
             if (wizardData.mode == 0)
             {
@@ -256,7 +256,7 @@ namespace selbeZa
                 // and so on. Only the first is marked external.
                 string s = "Piano" + (i-1).ToString();
                 if (i == 1) s = "PianoTerra";
-                zenlelixPiano Piano = zenlelixPiano.add(component, s);
+                csiPiano Piano = csiPiano.add(component, s);
                 Piano.bEsterno = (i == 1);
                 Piano.bInterno = true;                
             }
@@ -267,10 +267,10 @@ namespace selbeZa
             {                                
                 for (int i = 1; i <= wizardData.NumMontantiIdrico; i++)
                 {
-                    zenlelixColonnaMontante.addToSchema(component, "");
+                    csiColonnaMontante.addToSchema(component, "");
                 }
 
-                zenlelixPozzettoAcquedotto.addsToSchema(component);
+                csiPozzettoAcquedotto.addsToSchema(component);
             }
         }
 
@@ -297,7 +297,7 @@ namespace selbeZa
         /// Restituisce il tipo indice dell'oggetto
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixType() { return 806; }
+        public override int csiType() { return 806; }
 
         /// <summary>
         /// Indice relativo all'icona da mostrare nella lista delle proprietà
@@ -311,7 +311,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override List<zenlelixObjectMsgLink> check(int mode)
+        public override List<csiObjectMsgLink> check(int mode)
         {
             //Lista degli oggetti da controllare
             int[] iList = new int[] { 411, 480, 479, 463, 124,143};
@@ -325,7 +325,7 @@ namespace selbeZa
             int n = 0; for (int i = 1; i <= iList.Length; i++) { n += component.getDataCount(iList[i - 1]); }
 
             //Verifica la validità degli elementi
-            zenlelixDrawMode dm = new zenlelixDrawMode();
+            csiDrawMode dm = new csiDrawMode();
             int k = 0;
             for (int i=1;i<=iList.Length;i++)
             {
@@ -333,15 +333,15 @@ namespace selbeZa
 
                 for (int c=1;c<=count;c++)
                 {
-                    // Every type in iList is cast to zenlelixProduct. A type added to the list must
+                    // Every type in iList is cast to csiProduct. A type added to the list must
                     // derive from it.
-                    zenlelixProduct a = (zenlelixProduct)component.getObject(iList[i - 1], c);
+                    csiProduct a = (csiProduct)component.getObject(iList[i - 1], c);
                     if (!a.Disabilitato)
                     {
-                        zenlelixCheck check = a.getCheck(zenlelixObject.checkMode.verify);
+                        csiCheck check = a.getCheck(csiObject.checkMode.verify);
                         if (!Equals(check, null) && (!check.bResult))
                         {
-                            component.addWarning("Warning: " + a.getTooltip(dm) + " " + check.status, a.zenlelixType(), a.ID);
+                            component.addWarning("Warning: " + a.getTooltip(dm) + " " + check.status, a.csiType(), a.ID);
                         }
 
                         //Controllo origine uguale a recapito
@@ -349,13 +349,13 @@ namespace selbeZa
                         {
                             if (a.getVarS("Origine").Equals(a.getVarS("Recapito")))
                             {
-                                component.addError(new zenlelixObjectMsgLink("La diramazione "+a.getName()+" ha origine e recapito coincidenti", a.zenlelixType(), a.ID));
+                                component.addError(new csiObjectMsgLink("La diramazione "+a.getName()+" ha origine e recapito coincidenti", a.csiType(), a.ID));
                             }
                         } else if (iList[i - 1] == 124)
                         {
                             if (a.getVarS("Origine").Equals(a.getVarS("Recapito")))
                             {
-                                component.addError(new zenlelixObjectMsgLink("La condotta " + a.getName() + " ha origine e recapito coincidenti", a.zenlelixType(), a.ID));
+                                component.addError(new csiObjectMsgLink("La condotta " + a.getName() + " ha origine e recapito coincidenti", a.csiType(), a.ID));
                             }
                         }
 
@@ -386,8 +386,8 @@ namespace selbeZa
             }
 
             //Conta gli allarmi
-            int nWarn = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-            int nErrors = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+            int nWarn = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            int nErrors = component.getCountMessages(csiObjectMsgLink.Tipo.error);
             // The totals include every warning and error added during this check, including the
             // per-element ones above.
             if ((nWarn > 0) || (nErrors > 0))
@@ -411,7 +411,7 @@ namespace selbeZa
         /// end of a conduit reached from c is the well p, compared by Nome. Conduit ends that do
         /// not resolve to a well end the search on that side.
         /// </summary>
-        public bool isCondottaLinkToPozzetto(zenlelixCondotta c, zenlelixPozzettoAcquedotto p)
+        public bool isCondottaLinkToPozzetto(csiCondotta c, csiPozzettoAcquedotto p)
         {
             // The conduit is marked as visited on entry. In a loop of conduits the search
             // therefore stops instead of coming back to this one; the callers below only recurse
@@ -419,23 +419,23 @@ namespace selbeZa
             _listTree.Add(c.Nome);
 
             //Recupera i pozzetti collegati alla condotta
-            zenlelixPozzettoAcquedotto POri = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int [] { 143 }, c.Origine);
+            csiPozzettoAcquedotto POri = (csiPozzettoAcquedotto)component.getElementoByLinkName(new int [] { 143 }, c.Origine);
             if ((!Equals(POri,null)) && (POri.Nome.Equals(p.Nome))) return true;
 
-            zenlelixPozzettoAcquedotto PRec = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, c.Recapito);
+            csiPozzettoAcquedotto PRec = (csiPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, c.Recapito);
             if ((!Equals(PRec, null)) && (PRec.Nome.Equals(p.Nome))) return true;
 
             //Recupera le condotte collegate ai pozzetti
             if (!Equals(POri, null))
             {
-                zenlelixObject[] la = component.getObjects(124, "Origine", POri.getLinkName());
+                csiObject[] la = component.getObjects(124, "Origine", POri.getLinkName());
                 if (!Equals(la, null))
                 {
-                    foreach (zenlelixObject a in la)
+                    foreach (csiObject a in la)
                     {
                         if (_listTree.IndexOf(a.getVarS("Nome"))==-1)
                         {
-                            if (isCondottaLinkToPozzetto((zenlelixCondotta)a, p)) { return true; }
+                            if (isCondottaLinkToPozzetto((csiCondotta)a, p)) { return true; }
                             _listTree.Add(a.getVarS("Nome"));
                         }
                     }
@@ -444,11 +444,11 @@ namespace selbeZa
                 la = component.getObjects(124, "Recapito", POri.getLinkName());
                 if (!Equals(la, null))
                 {
-                    foreach (zenlelixObject a in la)
+                    foreach (csiObject a in la)
                     {
                         if (_listTree.IndexOf(a.getVarS("Nome"))==-1)
                         {
-                            if (isCondottaLinkToPozzetto((zenlelixCondotta)a, p)) { return true; }
+                            if (isCondottaLinkToPozzetto((csiCondotta)a, p)) { return true; }
                             _listTree.Add(a.getVarS("Nome"));
                         }
                     }
@@ -457,14 +457,14 @@ namespace selbeZa
 
             if (!Equals(PRec, null))
             {
-                zenlelixObject[] la = component.getObjects(124, "Origine", PRec.getLinkName());
+                csiObject[] la = component.getObjects(124, "Origine", PRec.getLinkName());
                 if (!Equals(la, null))
                 {
-                    foreach (zenlelixObject a in la)
+                    foreach (csiObject a in la)
                     {
                         if (_listTree.IndexOf(a.getVarS("Nome"))==-1)
                         {
-                            if (isCondottaLinkToPozzetto((zenlelixCondotta)a, p)) { return true; }
+                            if (isCondottaLinkToPozzetto((csiCondotta)a, p)) { return true; }
                             _listTree.Add(a.getVarS("Nome"));
                         }
                     }
@@ -473,11 +473,11 @@ namespace selbeZa
                 la = component.getObjects(124, "Recapito", PRec.getLinkName());
                 if (!Equals(la, null))
                 {
-                    foreach (zenlelixObject a in la)
+                    foreach (csiObject a in la)
                     {
                         if (_listTree.IndexOf(a.getVarS("Nome"))==-1)
                         {
-                            if (isCondottaLinkToPozzetto((zenlelixCondotta)a, p)) { return true; }
+                            if (isCondottaLinkToPozzetto((csiCondotta)a, p)) { return true; }
                             _listTree.Add(a.getVarS("Nome"));
                         }
                     }
@@ -491,7 +491,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="origine">Descrizione stringa dell'origine nel formato Montante.montante_01</param>
         /// <returns></returns>
-        public zenlelixElement getOrigine(string origine)
+        public csiElement getOrigine(string origine)
         {
             // The reference has the form "Type.Name". A name containing a dot splits into more
             // than two parts and yields null. So does an unrecognised type.
@@ -505,7 +505,7 @@ namespace selbeZa
             else if (sOri[0].Equals("Generatore")) iType = 542;
             else if (sOri[0].Equals("Collettore")) iType = 480;
 
-            if (iType != 0) return (zenlelixElement)component.getObject(iType,"Nome",Nome);
+            if (iType != 0) return (csiElement)component.getObject(iType,"Nome",Nome);
 
             return null;
         }
@@ -515,7 +515,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="recapito">Descrizione stringa del recapito nel formato Montante.montante_01</param>
         /// <returns></returns>
-        public zenlelixElement getRecapito(string recapito)
+        public csiElement getRecapito(string recapito)
         {
             if (recapito.Equals("(non assegnato)")) return null;
             string[] sOri = recapito.Split('.');
@@ -537,7 +537,7 @@ namespace selbeZa
             else if (sOri[0].Length > 8 && sOri[0].Substring(0, 9).Equals("Lavatrice")) iType = 411;
 
 
-            if (iType != 0) return (zenlelixElement)component.getObject(iType, "Nome", Nome);
+            if (iType != 0) return (csiElement)component.getObject(iType, "Nome", Nome);
 
             return null;
         }
@@ -546,14 +546,14 @@ namespace selbeZa
         /// Richiama i commandi dell'impianto
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> list = base.getCommands();
+            Dictionary<string, csiActionCommand> list = base.getCommands();
             
             // Callers always get a dictionary, empty when the base returns null.
             if (Equals(list, null))
             {
-                list = new Dictionary<string, zenlelixActionCommand>();
+                list = new Dictionary<string, csiActionCommand>();
             }            
             
             return list;
@@ -561,7 +561,7 @@ namespace selbeZa
 
         public override string printDocument(int index, string title, int mode)
         {
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            csiActionCommand ac = new csiActionCommand(component, this);
             string path = component.getOutputPath();
             // The template path is the output path, then the model extension without its first
             // character, then "\object.Template.<index>.docx". For example, extension ".xyz" and
@@ -583,10 +583,10 @@ namespace selbeZa
         {
             // The report is built from the first water plant in the project, not necessarily this
             // instance.
-            zenlelixImpiantoIdrico imp = (zenlelixImpiantoIdrico)component.getObject (806, 1);
+            csiImpiantoIdrico imp = (csiImpiantoIdrico)component.getObject (806, 1);
             if (!imp.Calcolato)
             {
-                if (!zenlelixActionCommand.ShowQueryYesNo(component, this, "Impianto non calcolato. Proseguire?")) return "";
+                if (!csiActionCommand.ShowQueryYesNo(component, this, "Impianto non calcolato. Proseguire?")) return "";
             }
 
             component.UpdateUtilizzoTipologie();
@@ -595,11 +595,11 @@ namespace selbeZa
                 component.cmpTipologie.UpdateUtilizzoTipologie();
             }
 
-            zenlelixPrintDocument p = new zenlelixPrintDocument(component, imp.objectName(), 1);
+            csiPrintDocument p = new csiPrintDocument(component, imp.objectName(), 1);
             // Mode 0 uses the view format (default "pdf"); any other mode uses the edit format
             // (default "docx").
-            if (mode == 0) p.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            else p.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            if (mode == 0) p.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            else p.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
             string outputFile = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Relazione di calcolo." + p.formatExt;
 
@@ -633,9 +633,9 @@ namespace selbeZa
         public string printRelazioneMateriali(string template, int mode)
         {
 
-            zenlelixPrintDocument p = new zenlelixPrintDocument(component, "ImpiantoIdrico", 1);
-            if (mode == 0) p.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            else p.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiPrintDocument p = new csiPrintDocument(component, "ImpiantoIdrico", 1);
+            if (mode == 0) p.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            else p.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
             string outputFile = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Relazione dei materiali." + p.formatExt;
 
@@ -667,9 +667,9 @@ namespace selbeZa
 
         public string printDichiarazioneConformità(string template, int mode)
         {
-            zenlelixPrintDocument p = new zenlelixPrintDocument(component, "DichiarazioneConformità", 1);
-            if (mode == 0) p.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
-            else p.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+            csiPrintDocument p = new csiPrintDocument(component, "DichiarazioneConformità", 1);
+            if (mode == 0) p.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
+            else p.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
             string outputFile = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Dichiarazione di conformità." + p.formatExt;
 
@@ -703,7 +703,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode">Modo di esecuzione</param>
         /// <returns></returns>
-        public override List<zenlelixObjectMsgLink> calculate(int mode)
+        public override List<csiObjectMsgLink> calculate(int mode)
         {
             // Calcolato is cleared before the stages and set again after the outcome message on
             // every return. The warning and error counts carry whether the stages passed.
@@ -735,8 +735,8 @@ namespace selbeZa
             component.executeProcessLabel = "";
 
             //Riporta l'esito dei calcoli
-            int nWarn = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-            int nErrors = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+            int nWarn = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            int nErrors = component.getCountMessages(csiObjectMsgLink.Tipo.error);
             if ((nWarn > 0) || (nErrors > 0))
             {
                 component.addWarning("WARNING(" + nWarn.ToString() + ") ERROR(" + nErrors.ToString() + "): sono presenti warning/errori");
@@ -823,7 +823,7 @@ namespace selbeZa
             {
                 for (int i=1;i<=this.pozzetti.Length;i++)
                 {
-                    zenlelixPozzettoAcquedotto p = (zenlelixPozzettoAcquedotto)this.pozzetti[i - 1];
+                    csiPozzettoAcquedotto p = (csiPozzettoAcquedotto)this.pozzetti[i - 1];
                     if (p.Funzione.Equals("presa")) p.setVar("Q", 0);
                     if (p.Funzione.Equals("erogazione"))
                     {
@@ -841,16 +841,16 @@ namespace selbeZa
             {
                 for (int i=1;i<=this.montanti.Length;i++)
                 {
-                    zenlelixColonnaMontante montante = (zenlelixColonnaMontante)this.montanti[i - 1];
+                    csiColonnaMontante montante = (csiColonnaMontante)this.montanti[i - 1];
                     montante.UC = 0;
 
-                    zenlelixObject[] diramazioniListMontante = component.getObjects(479, "Origine", montante.getLinkName());
+                    csiObject[] diramazioniListMontante = component.getObjects(479, "Origine", montante.getLinkName());
                     //Somma le portate delle diramazioni                            
                     if (!Equals(diramazioniListMontante, null))
                     {
                         for (int k = 1; k <= diramazioniListMontante.Length; k++)
                         {
-                            zenlelixDiramazioneIdrico diramazione = (zenlelixDiramazioneIdrico)diramazioniListMontante[k - 1];
+                            csiDiramazioneIdrico diramazione = (csiDiramazioneIdrico)diramazioniListMontante[k - 1];
                             // Cold branches take the plant's UCf, hot ones UCc. Branches of any
                             // other type keep the UC already stored and still add to the riser
                             // total.
@@ -885,23 +885,23 @@ namespace selbeZa
             {
                 for (int i = 1; i <= this.collettori.Length; i++)
                 {
-                    zenlelixCollettoreIdrico collettore = (zenlelixCollettoreIdrico)this.collettori[i - 1];
+                    csiCollettoreIdrico collettore = (csiCollettoreIdrico)this.collettori[i - 1];
                     collettore.UCf = 0;
                     collettore.UCc = 0;
 
-                    zenlelixObject[] diramazioniListCollettori = component.getObjects(479, "Origine", collettore.getLinkName());
+                    csiObject[] diramazioniListCollettori = component.getObjects(479, "Origine", collettore.getLinkName());
                     //Somma le portate delle diramazioni                            
                     if (!Equals(diramazioniListCollettori, null))
                     {
                         for (int k = 1; k <= diramazioniListCollettori.Length; k++)
                         {
-                            zenlelixDiramazioneIdrico diramazione = (zenlelixDiramazioneIdrico)diramazioniListCollettori[k - 1];
+                            csiDiramazioneIdrico diramazione = (csiDiramazioneIdrico)diramazioniListCollettori[k - 1];
                             // On a collector, a branch whose origin equals its destination stops
                             // the whole calculation with an error. Risers and generators have no
                             // such check here.
                             if (diramazione.Origine.Equals(diramazione.Recapito))
                             {
-                                component.addError(new zenlelixObjectMsgLink("La diramazione "+diramazione.Nome + " ha origine e recapito coincidenti", diramazione.zenlelixType() , diramazione.ID));
+                                component.addError(new csiObjectMsgLink("La diramazione "+diramazione.Nome + " ha origine e recapito coincidenti", diramazione.csiType() , diramazione.ID));
                                 return false;
                             }
                             if (diramazione.Tipo.Equals("acqua fredda"))
@@ -936,17 +936,17 @@ namespace selbeZa
             {
                 for (int i = 1; i <= this.generatori.Length; i++)
                 {
-                    zenlelixGeneratoreCalore generatore = (zenlelixGeneratoreCalore)this.generatori[i - 1];
+                    csiGeneratoreCalore generatore = (csiGeneratoreCalore)this.generatori[i - 1];
                     generatore.UC = 0;
                     generatore.Qo = 0;
 
-                    zenlelixObject[] diramazioniList = component.getObjects(479, "Origine", generatore.getLinkName());
+                    csiObject[] diramazioniList = component.getObjects(479, "Origine", generatore.getLinkName());
                     //Somma le portate delle diramazioni                            
                     if (!Equals(diramazioniList, null))
                     {
                         for (int k = 1; k <= diramazioniList.Length; k++)
                         {
-                            zenlelixDiramazioneIdrico diramazione = (zenlelixDiramazioneIdrico)diramazioniList[k - 1];
+                            csiDiramazioneIdrico diramazione = (csiDiramazioneIdrico)diramazioniList[k - 1];
                             // Only hot-water branches are recomputed. Other branches on a
                             // generator add their stored UC and Qo.
                             if (diramazione.Tipo.Equals("acqua calda"))
@@ -974,21 +974,21 @@ namespace selbeZa
             {
                 for (int i = 1; i <= diramazioni.Length; i++)
                 {
-                    zenlelixDiramazioneIdrico diramazione = (zenlelixDiramazioneIdrico)diramazioni[i - 1];
+                    csiDiramazioneIdrico diramazione = (csiDiramazioneIdrico)diramazioni[i - 1];
                     // A branch with no fixture units takes its load from where it ends: a
                     // collector's UCf, or a generator's UC and Qo. Collectors and generators must
                     // therefore be summed above before this loop.
                     if (diramazione.UC == 0)
                     {
-                        IZenlelixElementoImpianto e = diramazione.getRecapito();
-                        zenlelixObject a = component.getObject(e.zenlelixType(), "ID", e.getObjID().ToString());
+                        ICsiElementoImpianto e = diramazione.getRecapito();
+                        csiObject a = component.getObject(e.csiType(), "ID", e.getObjID().ToString());
                         if (!Equals(a, null))
                         {
-                            if (a.zenlelixType() == 480)
+                            if (a.csiType() == 480)
                             {
                                 diramazione.UC = a.getVarD("UCf");
                             }
-                            else if (a.zenlelixType()==542)
+                            else if (a.csiType()==542)
                             {
                                 diramazione.UC = a.getVarD("UC");
                                 diramazione.Qo = a.getVarD("Qo");
@@ -999,8 +999,8 @@ namespace selbeZa
                     //Trasferimento della portata al pozzetto
                     if (diramazione.Origine.StartsWith("Pozzetto"))
                     {
-                        IZenlelixElementoImpianto e = diramazione.getOrigine();
-                        zenlelixObject a = component.getObject(e.zenlelixType(), "ID", e.getObjID().ToString());
+                        ICsiElementoImpianto e = diramazione.getOrigine();
+                        csiObject a = component.getObject(e.csiType(), "ID", e.getObjID().ToString());
                         if (!Equals(a, null)) a.setVar("Q", diramazione.Qo);
                     }
                 }
@@ -1011,7 +1011,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= diramazioni.Length; i++)
                 {
-                    zenlelixDiramazioneIdrico diramazione = (zenlelixDiramazioneIdrico)diramazioni[i - 1];
+                    csiDiramazioneIdrico diramazione = (csiDiramazioneIdrico)diramazioni[i - 1];
 
                     //Calcolo portata istantanea
                     diramazione.Qo = libf_QBianche.calcQDiramazione(diramazione.UC);
@@ -1020,12 +1020,12 @@ namespace selbeZa
                     diramazione.setVar("V", libf_QBianche.calcVmaxDiramazione(diramazione.Qo, diramazione.diametro));
 
                     //Verifica
-                    zenlelixVerifica v = diramazione.getVerifica();
+                    csiVerifica v = diramazione.getVerifica();
                     if (!Equals(v, null))
                     {
                         if (!v.bResult)
                         {
-                            component.addWarning("Warning: " + diramazione.getLinkName() + " " + v.status, diramazione.zenlelixType(), diramazione.ID);
+                            component.addWarning("Warning: " + diramazione.getLinkName() + " " + v.status, diramazione.csiType(), diramazione.ID);
                         }
                     }
                     
@@ -1038,7 +1038,7 @@ namespace selbeZa
             {
                 for (int i=1;i<=this.montanti.Length;i++)
                 {
-                    zenlelixColonnaMontante montante = (zenlelixColonnaMontante)this.montanti[i - 1];
+                    csiColonnaMontante montante = (csiColonnaMontante)this.montanti[i - 1];
 
                     //Calcolo portata istantanea
                     montante.Qo = libf_QBianche.calcQDiramazione(montante.UC);
@@ -1047,12 +1047,12 @@ namespace selbeZa
                     montante.setVar("V", libf_QBianche.calcVmaxDiramazione(montante.Qo, montante.diametro));
 
                     //Verifica
-                    zenlelixVerifica v = montante.getVerifica();
+                    csiVerifica v = montante.getVerifica();
                     if (!Equals(v, null))
                     {
                         if (!v.bResult)
                         {
-                            component.addWarning("Warning: " + montante.getLinkName() + " " + v.status, montante.zenlelixType(), montante.ID);
+                            component.addWarning("Warning: " + montante.getLinkName() + " " + v.status, montante.csiType(), montante.ID);
                         }
                     }
 
@@ -1086,7 +1086,7 @@ namespace selbeZa
                 if (this.pozzetti.Length == 0) { component.addError("Error: Non sono presenti pozzetti impossibile calcolare la rete inferiore"); return false; }
             }
 
-            zenlelixObject[] montanti = component.getObjects(463);
+            csiObject[] montanti = component.getObjects(463);
 
             //Assegna le interferenze di pompaggio dai montanti ai pozzetti
             component.executeProcessLabel = "Assegna Q montanti ai pozzetti";
@@ -1098,8 +1098,8 @@ namespace selbeZa
             {
                 for (int i=1;i<=montanti.Length;i++)
                 {
-                    zenlelixColonnaMontante montante = (zenlelixColonnaMontante)montanti[i - 1];
-                    zenlelixPozzettoAcquedotto pozzo = montante.getOrigine();
+                    csiColonnaMontante montante = (csiColonnaMontante)montanti[i - 1];
+                    csiPozzettoAcquedotto pozzo = montante.getOrigine();
                     if (Equals(pozzo,null)) {
                         component.addError("Warning: la colonna montante " + montante.Nome + " non ha un origine valida");
                     } else
@@ -1115,7 +1115,7 @@ namespace selbeZa
             }
 
             //Recupera i pozzetti di presa
-            zenlelixObject[] pLg = component.getObjects(143, "Funzione", "presa");
+            csiObject[] pLg = component.getObjects(143, "Funzione", "presa");
 
             //Hardy cross per tutti i pozzetti di presa
             if (!Equals(pLg, null))
@@ -1125,7 +1125,7 @@ namespace selbeZa
                 {
                     int waterLink = 0;
                     //Recupera il pozzetto di provenienza
-                    zenlelixPozzettoAcquedotto p = (zenlelixPozzettoAcquedotto)pLg[i-1];
+                    csiPozzettoAcquedotto p = (csiPozzettoAcquedotto)pLg[i-1];
                     component.addMessage("Linea("+p.Nome + "): H[mca]="+p.H.ToString("0.##"));
                     component.executeProcessLabel = "Calcolo linea: " + p.Nome;                    
 
@@ -1140,7 +1140,7 @@ namespace selbeZa
                     {
                         for (int c=1;c<=condotte.Length;c++)
                         {
-                            zenlelixCondotta condotta = (zenlelixCondotta)condotte[c - 1];
+                            csiCondotta condotta = (csiCondotta)condotte[c - 1];
                             _listTree.Clear();
                             // The visited list is shared and static, so it is cleared before each
                             // top-level search. Otherwise conduits seen while testing an earlier
@@ -1152,7 +1152,7 @@ namespace selbeZa
                                 int nRec = 0;
 
                                 //Recupera il nodo o il serbatoio dell'origine della condotta
-                                zenlelixPozzettoAcquedotto Ori = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Origine);
+                                csiPozzettoAcquedotto Ori = (csiPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Origine);
                                 if (!Equals(Ori,null))
                                 {
                                     if (Ori.Funzione.Equals("presa"))
@@ -1172,7 +1172,7 @@ namespace selbeZa
                                 }
 
                                 //Recupera il nodo o il serbatoio del rechapito della condotta
-                                zenlelixPozzettoAcquedotto Rec = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Recapito);
+                                csiPozzettoAcquedotto Rec = (csiPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Recapito);
                                 if (!Equals(Rec, null))
                                 {
                                     if (Rec.Funzione.Equals("presa"))
@@ -1190,17 +1190,17 @@ namespace selbeZa
                                 //Se non esistono recupera una giunzione
                                 if (nOri == 0)
                                 {
-                                    nOri = hdx.addNodoQ(zenlelixRappresentazioneMultiLinea.getFirstVertex(condotta), 0, rugosita, "*");
+                                    nOri = hdx.addNodoQ(csiRappresentazioneMultiLinea.getFirstVertex(condotta), 0, rugosita, "*");
                                 }
 
                                 if (nRec == 0)
                                 {
-                                    nRec = hdx.addNodoQ(zenlelixRappresentazioneMultiLinea.getLastVertex(condotta),  0, rugosita, "*");
+                                    nRec = hdx.addNodoQ(csiRappresentazioneMultiLinea.getLastVertex(condotta),  0, rugosita, "*");
                                 }
 
                                 if (condotta.lunghezza_calc <= 0)
                                 {
-                                    component.addError(new zenlelixObjectMsgLink("Error: la lunghezza della condotta " + condotta.Nome + " non è valida", condotta.zenlelixType(), condotta.ID));
+                                    component.addError(new csiObjectMsgLink("Error: la lunghezza della condotta " + condotta.Nome + " non è valida", condotta.csiType(), condotta.ID));
                                 }
                                 else
                                 {
@@ -1255,7 +1255,7 @@ namespace selbeZa
                         {
                             for (int c=1;c<=condotte.Length;c++)
                             {
-                                zenlelixCondotta condotta = (zenlelixCondotta)condotte[c - 1];
+                                csiCondotta condotta = (csiCondotta)condotte[c - 1];
                                 if (!condotta.Link.Equals(""))
                                 {
                                     // Link holds the segment index returned by addTratto. It is
@@ -1271,7 +1271,7 @@ namespace selbeZa
                                     condotta.Qo = hdx.getTrattoQ(link);
                                     condotta.setVar("V", hdx.getTrattoV(link));
 
-                                    zenlelixPozzettoAcquedotto Ori = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Origine);
+                                    csiPozzettoAcquedotto Ori = (csiPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Origine);
                                     if (!Equals(Ori,null))
                                     {
                                         // An intake well at the origin takes the conduit flow; a
@@ -1286,7 +1286,7 @@ namespace selbeZa
                                             Ori.setVar("H", condotta.HIni);
                                         }
                                     }
-                                    zenlelixPozzettoAcquedotto Rec = (zenlelixPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Recapito);
+                                    csiPozzettoAcquedotto Rec = (csiPozzettoAcquedotto)component.getElementoByLinkName(new int[] { 143 }, condotta.Recapito);
                                     if (!Equals(Rec, null))
                                     {
                                         // Only delivery wells at the destination take a head;
@@ -1310,8 +1310,8 @@ namespace selbeZa
                 {
                     for (int i = 1; i <= montanti.Length; i++)
                     {                        
-                        zenlelixColonnaMontante montante = (zenlelixColonnaMontante)montanti[i - 1];
-                        zenlelixPozzettoAcquedotto pozzo = montante.getOrigine();
+                        csiColonnaMontante montante = (csiColonnaMontante)montanti[i - 1];
+                        csiPozzettoAcquedotto pozzo = montante.getOrigine();
                         if (Equals(pozzo, null))
                         {
                             component.addError("Warning: la colonna montante " + montante.Nome + " non ha un origine valida");
@@ -1339,7 +1339,7 @@ namespace selbeZa
             int count = component.getDataCount(411);
             for (int i=1;i<=count;i++)
             {
-                zenlelixIdrosanitario s = (zenlelixIdrosanitario)component.getObject(411, i);
+                csiIdrosanitario s = (csiIdrosanitario)component.getObject(411, i);
                 
                 // Each fixture takes its cold and hot pressures from the plant before
                 // verification. A failed verification adds a warning, and the method always
@@ -1347,14 +1347,14 @@ namespace selbeZa
                 s.Pf = s.getImpiantoProperty("Pf");
                 s.Pc = s.getImpiantoProperty("Pc");
 
-                zenlelixVerifica v = s.getVerifica();
+                csiVerifica v = s.getVerifica();
 
                 component.executeProcessLabel = "Verifica pressioni alle utenze: " + i.ToString()+"/"+count.ToString();
                 if (!Equals(v, null))
                 {
                     if (!v.bResult)
                     {
-                        component.addWarning("Warning: " + s.getLinkName() + " " + v.status, s.zenlelixType(), s.ID);
+                        component.addWarning("Warning: " + s.getLinkName() + " " + v.status, s.csiType(), s.ID);
                     }
                 }
             }

@@ -2,13 +2,13 @@ using System;
 
 namespace selbeZa
 {
-    public class zenlelixImpiantoInternoRF : zenlelixObject {
+    public class csiImpiantoInternoRF : csiObject {
         public const string catImpianto = "A) Impianto";
         public const string catProtezione = "P) Misure di protezione";
         public const string catMisure = "S) Misure di prevenzione";
 
-        private zenlelixStrutturaRF _str;
-        private zenlelixLineaRF _line;
+        private csiStrutturaRF _str;
+        private csiLineaRF _line;
         /// <summary>
         /// Kept the same length and order as _ListofSPD (7 entries), so each label lines up with
         /// one probability; add or remove an option in both arrays together.
@@ -54,14 +54,14 @@ namespace selbeZa
                                                 {0.08,0.16},
                                                 {0.04,0.1}};
 
-        public zenlelixImpiantoInternoRF(zenlelixComponent component) : base(component) {
+        public csiImpiantoInternoRF(csiComponent component) : base(component) {
         }
 
 
-        public zenlelixImpiantoInternoRF(zenlelixComponent component, int index) : base(component, index) {
+        public csiImpiantoInternoRF(csiComponent component, int index) : base(component, index) {
         }
 
-        public zenlelixImpiantoInternoRF(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+        public csiImpiantoInternoRF(csiComponent component, int index, bool bInit) : base(component, index) {
             if (bInit) init();
         }
 
@@ -77,20 +77,20 @@ namespace selbeZa
             base.setDefault();
             // Copies the settings of an existing object of this type first, then assigns the next
             // free Num.
-            copyFrom(component.getObject(zenlelixType()));
-            Num = Convert.ToInt32(component.getNextName(zenlelixType(), "Num", ""));
+            copyFrom(component.getObject(csiType()));
+            Num = Convert.ToInt32(component.getNextName(csiType(), "Num", ""));
         }
 
         public override string objectName() {
             return "ImpiantoInternoRF";
         }
 
-        public override int zenlelixType() {
+        public override int csiType() {
             return 574;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode) {
-            return zenlelixCheck.getTrue();
+        public override csiCheck getCheck(checkMode mode) {
+            return csiCheck.getTrue();
         }
 
         public override int getIcon(int mode) {
@@ -101,8 +101,8 @@ namespace selbeZa
         /// parameters needs at least 12 entries. Entries 2, 3, 7 and 8 are positions in _ListofSPD,
         /// _ListofCldi, _ListofKs3 and _ListofUw, not labels.
         /// </summary>
-        public static void add(zenlelixComponent component, string[] parameters) {
-            zenlelixImpiantoInternoRF _imp = new zenlelixImpiantoInternoRF(component);
+        public static void add(csiComponent component, string[] parameters) {
+            csiImpiantoInternoRF _imp = new csiImpiantoInternoRF(component);
             _imp.createDataRow();
             _imp.setDefault();
 
@@ -130,8 +130,8 @@ namespace selbeZa
             component.addNewObject(_imp);
         }
 
-        private zenlelixStrutturaRF getStruttura() {
-            return (zenlelixStrutturaRF)component.getObject(560, 1);
+        private csiStrutturaRF getStruttura() {
+            return (csiStrutturaRF)component.getObject(560, 1);
         }
 
         private int getKs1(){
@@ -146,9 +146,9 @@ namespace selbeZa
             return _str.getPEB();
         }
 
-        private zenlelixLineaRF getLinea(){
+        private csiLineaRF getLinea(){
             // Matches the line by its "Num" field against the Linea number, compared as strings.
-            return (zenlelixLineaRF)component.getObject(561, "Num", Linea.ToString());
+            return (csiLineaRF)component.getObject(561, "Num", Linea.ToString());
         }
 
         private double getLrs() {

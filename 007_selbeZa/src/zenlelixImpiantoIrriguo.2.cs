@@ -6,17 +6,17 @@ using System.Data.Odbc;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-using zenlelixSql;
-using zenlelixDraw;
+using csiSql;
+using csiDraw;
 
 namespace selbeZa
 {
 	/// <summary>
-	/// Definizione della classe zenlelixImpiantoIrriguo.
+	/// Definizione della classe csiImpiantoIrriguo.
 	/// </summary>
 	/// <remarks>
 	/// </remarks>
-	public class zenlelixImpiantoIrriguo : zenlelixImpianto
+	public class csiImpiantoIrriguo : csiImpianto
 	{
 		/// <summary>
 		/// Categoria <c>progetto</c>
@@ -26,25 +26,25 @@ namespace selbeZa
 		/// <summary>
 		/// Collezione delle condotte irrigue
 		/// </summary>
-		private zenlelixObject[] condotte = null;
+		private csiObject[] condotte = null;
 
 		/// <summary>
 		/// Collezione dei pozzetti irrigue
 		/// </summary>
-		private zenlelixObject[] pozzetti = null;
+		private csiObject[] pozzetti = null;
 
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixImpiantoIrriguo.
+		/// Inizializzazione di un oggetto di tipo csiImpiantoIrriguo.
 		/// </summary>
-		public zenlelixImpiantoIrriguo(zenlelixComponent component)
+		public csiImpiantoIrriguo(csiComponent component)
 			: base(component, 0)
 		{
 		}
 
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixImpiantoIrriguo.
+		/// Inizializzazione di un oggetto di tipo csiImpiantoIrriguo.
 		/// </summary>
-		public zenlelixImpiantoIrriguo(zenlelixComponent component, int index)
+		public csiImpiantoIrriguo(csiComponent component, int index)
 			: base(component, index)
 		{
 			// This overload always runs init(), so Efficienza gets its default of 80 when the
@@ -53,9 +53,9 @@ namespace selbeZa
 		}
 
 		/// <summary>
-		/// Inizializzazione di un oggetto di tipo zenlelixImpiantoIrriguo.
+		/// Inizializzazione di un oggetto di tipo csiImpiantoIrriguo.
 		/// </summary>
-		public zenlelixImpiantoIrriguo(zenlelixComponent component, int index, bool bInit)
+		public csiImpiantoIrriguo(csiComponent component, int index, bool bInit)
 			: base(component, index)
 		{
 			// init() runs only on request. Without it, Efficienza keeps whatever the row holds,
@@ -71,9 +71,9 @@ namespace selbeZa
 			// The base initialisation runs first so the defaults below act on the loaded
 			// variables.
 			base.init();
-			// This is a static flag on zenlelixEMTrasporto, so it is set for every instance, not
+			// This is a static flag on csiEMTrasporto, so it is set for every instance, not
 			// just this plant.
-			zenlelixEMTrasporto.bLengthAutom = true;
+			csiEMTrasporto.bLengthAutom = true;
 
 			// Zero is taken as "not set". A stored zero efficiency would also make recalc divide
 			// by zero, so it becomes 80 %.
@@ -85,7 +85,7 @@ namespace selbeZa
 		/// </summary>
 		public override object getWizardData()
 		{
-			return new zenlelixWizardDataImpianto(component);
+			return new csiWizardDataImpianto(component);
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace selbeZa
 		/// <returns>Tipo dell'oggetto.</returns>
 		/// <remarks>
 		/// </remarks>
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 817;
 		}
@@ -181,15 +181,15 @@ namespace selbeZa
 		/// <summary>
 		/// Aggiunge i comandi allo scenario.
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> comm = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> comm = new Dictionary<string, csiActionCommand>();
 
-			zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+			csiActionCommand ac = new csiActionCommand(component, this);
 			// "Disegna" is the only command. The dictionary key is the title, so titles must be
 			// unique.
-			ac.cmd = (int)zenlelixActionCommand.cmdObject.cmdGeomObjDraw;
-			ac.ot_type = zenlelixType();
+			ac.cmd = (int)csiActionCommand.cmdObject.cmdGeomObjDraw;
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.title = "Disegna";
 			ac.icon = (int)Icone.Icone.DrawObject;
@@ -206,7 +206,7 @@ namespace selbeZa
 		/// <param name="mode">Modalità 0: stampa preview 1: stampa diretta</param>
 		public override string printDocument(int index, string title, int mode)
 		{
-			zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+			csiActionCommand ac = new csiActionCommand(component, this);
 			string path = component.getOutputPath();
 			// The template path is the output path, plus the model extension without its leading
 			// character, plus "object.Template.<index>.docx". Each printable index needs its own
@@ -214,11 +214,11 @@ namespace selbeZa
 			string template = path + component.getModelExt().Substring(1) + @"\object.Template." + index.ToString() + ".docx";
 			switch (index)
 			{
-				case 1: ac.PrintProcess(title, new zenlelixPrintDocument.printDocDelegate(printRelazioneCalcolo), template, mode); break;
+				case 1: ac.PrintProcess(title, new csiPrintDocument.printDocDelegate(printRelazioneCalcolo), template, mode); break;
 				// Type usage is refreshed before the materials report so the material tables are
 				// current.
-				case 2: component.UpdateUtilizzoTipologie(); ac.PrintProcess(title, new zenlelixPrintDocument.printDocDelegate(printRelazioneMateriali), template, mode); break;
-				case 3: ac.PrintProcess(title, new zenlelixPrintDocument.printDocDelegate(printDichiarazioneConformità), template, mode); break;
+				case 2: component.UpdateUtilizzoTipologie(); ac.PrintProcess(title, new csiPrintDocument.printDocDelegate(printRelazioneMateriali), template, mode); break;
+				case 3: ac.PrintProcess(title, new csiPrintDocument.printDocDelegate(printDichiarazioneConformità), template, mode); break;
 			}
 			// Callers get an empty string whatever the index. An index other than 1, 2 or 3 prints
 			// nothing.
@@ -230,20 +230,20 @@ namespace selbeZa
 		/// </summary>
 		public string printRelazioneCalcolo(string template, int mode)
 		{
-			zenlelixImpiantoGas imp = (zenlelixImpiantoGas)component.getObject(811, 1);
+			csiImpiantoGas imp = (csiImpiantoGas)component.getObject(811, 1);
 			// The user can stop an uncalculated print here. The empty string then means nothing
 			// was produced.
-			if (!imp.Calcolato) if (!zenlelixActionCommand.ShowQueryYesNo(component, this, "Impianto non calcolato. Proseguire?")) return "";
+			if (!imp.Calcolato) if (!csiActionCommand.ShowQueryYesNo(component, this, "Impianto non calcolato. Proseguire?")) return "";
 
 			component.UpdateUtilizzoTipologie();
 			// The separate type component, when present, is refreshed as well, so both sources
 			// match in the report.
 			if (component.cmpTipologie != null) component.cmpTipologie.UpdateUtilizzoTipologie();
 
-			zenlelixPrintDocument pd = new zenlelixPrintDocument(component, imp.objectName(), 1);
+			csiPrintDocument pd = new csiPrintDocument(component, imp.objectName(), 1);
 			// Mode 0 (preview) uses the configured view format, pdf by default. Any other mode
 			// uses the edit format, docx by default.
-			if (mode == 0) pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf")); else pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+			if (mode == 0) pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf")); else pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
 			// The output name is the active file path and name, plus a fixed report title and the
 			// chosen extension.
@@ -285,8 +285,8 @@ namespace selbeZa
 		{
 			// This uses the same pipeline as the calculation report, but without the "not
 			// calculated" prompt.
-			zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "ImpiantoGas", 1);
-			if (mode == 0) pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf")); else pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+			csiPrintDocument pd = new csiPrintDocument(component, "ImpiantoGas", 1);
+			if (mode == 0) pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf")); else pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
 			string fileoutput = component.getActiveFileName(component.activeFileNameFormat.filepath) + component.getActiveFileName(component.activeFileNameFormat.name) + ".Relazione dei materiali." + pd.formatExt;
 
@@ -321,8 +321,8 @@ namespace selbeZa
 		{
 			// The conformity declaration skips block expansion and goes straight from conditional
 			// blocks to tables.
-			zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "DichiarazioneConformità", 1);
-			if (mode == 0) pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf")); else pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+			csiPrintDocument pd = new csiPrintDocument(component, "DichiarazioneConformità", 1);
+			if (mode == 0) pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf")); else pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
 
 			string fileoutput = component.getActiveFileName(component.activeFileNameFormat.filepath) + component.getActiveFileName(component.activeFileNameFormat.name) + ".Dichiarazione di conformità." + pd.formatExt;
 
@@ -377,11 +377,11 @@ namespace selbeZa
 		/// </summary>
 		/// <returns>Ritorna una lista di messaggi.</returns>
 		/// <remarks>
-		/// zenlelixObjectMsgLink.Tipo.ok
-		/// zenlelixObjectMsgLink.Tipo.warning
-		/// zenlelixObjectMsgLink.Tipo.error
+		/// csiObjectMsgLink.Tipo.ok
+		/// csiObjectMsgLink.Tipo.warning
+		/// csiObjectMsgLink.Tipo.error
 		/// </remarks>
-		public override List<zenlelixObjectMsgLink> check(int mode)
+		public override List<csiObjectMsgLink> check(int mode)
 		{
 			// prima fase, effettua il check di tutti gli oggetti
 			int[] elems = { 591, 590, 554, 553, 188, 284, 542, 580 };
@@ -394,29 +394,29 @@ namespace selbeZa
 			// denominator for progress.
 			for (int j = 1; j <= elems.Length; j++) n_elem += component.getDataCount(elems[j - 1]);
 
-			zenlelixDrawMode drawmode = new zenlelixDrawMode();
+			csiDrawMode drawmode = new csiDrawMode();
 
 			for (int i = 0, j = 1; j <= elems.Length; j++)
 			{
 				int n = component.getDataCount(elems[j-1]);
 				for (int k = 1; k <= n; k++)
 				{
-					zenlelixProduct obj = (zenlelixProduct)component.getObject(elems[j-1], k, true);
+					csiProduct obj = (csiProduct)component.getObject(elems[j-1], k, true);
 					// Disabled elements are skipped and not counted in i, so progress may end
 					// below 80 when some are disabled.
 					if (obj.Disabilitato) continue;
-					zenlelixCheck chk = obj.getCheck(zenlelixObject.checkMode.verify);
+					csiCheck chk = obj.getCheck(csiObject.checkMode.verify);
 					// A failed element check is only a warning. The origin/recipient tests below
 					// add errors.
-					if (!object.Equals(chk, null)) if (!chk.bResult) component.addWarning("Warning: " + obj.getTooltip(drawmode) + " " + chk.status, obj.zenlelixType(), obj.ID);
+					if (!object.Equals(chk, null)) if (!chk.bResult) component.addWarning("Warning: " + obj.getTooltip(drawmode) + " " + chk.status, obj.csiType(), obj.ID);
 					// For branches and pipes, identical origin and recipient names are an error.
 					if (elems[j-1] == 554)	// diramazioni
 					{
-						if (obj.getVarS("Origine").Equals(obj.getVarS("Recapito"))) component.addError(new zenlelixObjectMsgLink("La diramazione " + obj.getName()+" ha origine e recapito coincidenti", obj.zenlelixType(), obj.ID));
+						if (obj.getVarS("Origine").Equals(obj.getVarS("Recapito"))) component.addError(new csiObjectMsgLink("La diramazione " + obj.getName()+" ha origine e recapito coincidenti", obj.csiType(), obj.ID));
 					}
 					else if (elems[j-1] == 188)
 					{
-						if (obj.getVarS("Origine").Equals(obj.getVarS("Recapito"))) component.addError(new zenlelixObjectMsgLink("La condotta " + obj.getName()+" ha origine e recapito coincidenti", obj.zenlelixType(), obj.ID));
+						if (obj.getVarS("Origine").Equals(obj.getVarS("Recapito"))) component.addError(new csiObjectMsgLink("La condotta " + obj.getName()+" ha origine e recapito coincidenti", obj.csiType(), obj.ID));
 					}
 					i++;
 					component.executeProcessLabel = "Check elementi (" + i.ToString() + "/" + n_elem.ToString() + ")";
@@ -437,8 +437,8 @@ namespace selbeZa
 			if (!(ns == 1)) component.addWarning("Warning: deve esistere una consegna o un serbatoio");
 			
 			// Conteggio di warning ed errori
-			int cnt_w = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-			int cnt_e = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+			int cnt_w = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+			int cnt_e = component.getCountMessages(csiObjectMsgLink.Tipo.error);
 			// Every warning and error in the collection is counted, including those added above.
 			if ((cnt_w > 0) || (cnt_e > 0)) component.addWarning("WARNING(" + cnt_w.ToString() + ") ERROR(" + cnt_e.ToString() + "): prima di effettuare il calcolo modificare gli elementi di progetto");
 			else component.addWarning("Controllo elementi di progetto superato");
@@ -464,7 +464,7 @@ namespace selbeZa
 		/// <summary>
 		/// Metodo di calcolo vero e proprio
 		/// </summary>
-		public override List<zenlelixObjectMsgLink> calculate(int mode)
+		public override List<csiObjectMsgLink> calculate(int mode)
 		{
 			// Calcolato is cleared first. If an exception interrupts the run, the plant stays
 			// marked as not calculated.
@@ -483,22 +483,22 @@ namespace selbeZa
 
 			// The pipe array is kept in the field so initRisultati can reset it later.
 			condotte = component.getObjects(295, true);
-			zenlelixTerritorio territorio = (zenlelixTerritorio)component.getTerritorio();
+			csiTerritorio territorio = (csiTerritorio)component.getTerritorio();
 			if (condotte != null)
-				foreach (zenlelixCondottaIrrigua l in condotte)
+				foreach (csiCondottaIrrigua l in condotte)
 				{
 					// The origin may be a delivery, a tank or a node element. The recipient may
 					// only be a node element.
-					zenlelixProduct origine = (zenlelixProduct)component.getElementoByLinkName(new int[] { 591, 590, 284 }, l.Origine);
+					csiProduct origine = (csiProduct)component.getElementoByLinkName(new int[] { 591, 590, 284 }, l.Origine);
 					if (origine == null) { component.addWarning("Non esiste: <" + l.Origine + "> nella condotta: " + l.Nome); continue; }
-					zenlelixProduct recapito = (zenlelixProduct)component.getElementoByLinkName(new int[] { 284 }, l.Recapito);
+					csiProduct recapito = (csiProduct)component.getElementoByLinkName(new int[] { 284 }, l.Recapito);
 					if (recapito == null) { component.addWarning("Non esiste: <" + l.Recapito  + "> nella condotta: " + l.Nome); continue; }
 					component.addWarning("Impossibile inserire la condotta: " + l.Nome); continue;
 				}
 
 			component.addMessage(tot_linee.ToString() + " linee di gas");
 
-			int n_err = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+			int n_err = component.getCountMessages(csiObjectMsgLink.Tipo.error);
 			Log.stop();
 			// The log is stopped and saved before the result section, whatever the error count.
 			Log.save();
@@ -514,8 +514,8 @@ namespace selbeZa
 
 			component.executeProcess = 100;
 			component.executeProcessLabel = "";
-			int cnt_w = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-			int cnt_e = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+			int cnt_w = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+			int cnt_e = component.getCountMessages(csiObjectMsgLink.Tipo.error);
 			if ((cnt_w > 0) || (cnt_e > 0)) component.addWarning("WARNING(" + cnt_w.ToString() + ") ERROR(" + cnt_e.ToString() + "): sono presenti warning/errori");
 			else component.addWarning("Verifica eseguita: " + srvPress);
 			// Calcolato is set even when warnings or errors were reported.

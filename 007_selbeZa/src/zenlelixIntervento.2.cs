@@ -4,20 +4,20 @@ namespace selbeZa
     using System.Drawing.Design;
     using System.Linq;
 
-	public class zenlelixIntervento : zenlelixObject
+	public class csiIntervento : csiObject
 	{
 		const string catGenerale  = "A) Generale";
 
-		public zenlelixIntervento (zenlelixComponent component) : base (component, 0)
+		public csiIntervento (csiComponent component) : base (component, 0)
 		{
 		}
 
-        public zenlelixIntervento (zenlelixComponent component, int index) : base (component, index)
+        public csiIntervento (csiComponent component, int index) : base (component, index)
         {
             init ();
         }
 
-        public zenlelixIntervento (zenlelixComponent component, int index, bool bInit) : base (component, index)
+        public csiIntervento (csiComponent component, int index, bool bInit) : base (component, index)
         {
             if (bInit)
                 init ();
@@ -38,9 +38,9 @@ namespace selbeZa
 			return "Intervento";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixObjectType.otEdificio;
+			return (int)csiObjectType.otEdificio;
 		}
 
 		public override int getIcon (int mode)
@@ -51,15 +51,15 @@ namespace selbeZa
 		{
 			return true;
 		}
-		public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+		public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
 		{
-			System.Collections.Generic.Dictionary<string, zenlelixActionCommand> cmds = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand> ();
+			System.Collections.Generic.Dictionary<string, csiActionCommand> cmds = new System.Collections.Generic.Dictionary<string, csiActionCommand> ();
 			return cmds;
 		}
 		public override object getObjectByName(string varname, string name)
 		{
 			if (varname.Equals("Committente") || varname.Equals("ResponsabileLavori") || varname.Equals("Progettista") || varname.Equals("DirettoreLavori") || varname.Equals("Impresa"))
-				return zenlelixAnagrafica.getAnagraficaByNominativo(component, name);
+				return csiAnagrafica.getAnagraficaByNominativo(component, name);
 			return base.getObjectByName(varname, name);
 		}
 
@@ -84,18 +84,18 @@ namespace selbeZa
 		[Editor(typeof (edsFindObjectEditor),typeof (UITypeEditor))]
 		[Description ("Committente")]
 		[Category (catGenerale)]
-		public zenlelixAnagrafica Committente
+		public csiAnagrafica Committente
 		{
-			get { return (zenlelixAnagrafica) component.getObject(100, "Nominativo", getVarS("Committente")); }
+			get { return (csiAnagrafica) component.getObject(100, "Nominativo", getVarS("Committente")); }
 			set { setVar ("Committente", value); }
 		}
 
 		[Editor(typeof (edsFindObjectEditor),typeof (UITypeEditor))]
 		[Description ("Progettista")]
 		[Category (catGenerale)]
-		public zenlelixAnagrafica Progettista
+		public csiAnagrafica Progettista
 		{
-			get { return (zenlelixAnagrafica) component.getObject(100, "Nominativo", getVarS("Progettista")); }
+			get { return (csiAnagrafica) component.getObject(100, "Nominativo", getVarS("Progettista")); }
 			set { setVar ("Progettista", value); }
 		}
 
@@ -103,27 +103,27 @@ namespace selbeZa
 		{
 			if (varname.Equals("Committente") || varname.Equals("Progettista") || varname.Equals("ResponsabileLavori") || varname.Equals("DirettoreLavori") || varname.Equals("Impresa"))
 			{
-				zenlelixAnagrafica obj = (zenlelixAnagrafica) zenlelixActionCommand.SelectByListEditor (component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", (int)zenlelixObjectType.otAnagrafica, "", true, component.getCmpArchivio("anagrafica"), false);
+				csiAnagrafica obj = (csiAnagrafica) csiActionCommand.SelectByListEditor (component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", (int)csiObjectType.otAnagrafica, "", true, component.getCmpArchivio("anagrafica"), false);
 				return (obj != null) ? obj.Nominativo : "";
 			}
 			return value;
 		}
 	}
-	public class zenlelixLavoroEdile : zenlelixObject
+	public class csiLavoroEdile : csiObject
 	{
 		public static System.Data.DataTable _data = null;
 		const string catGenerale  = "A) Generale";
 
-		public zenlelixLavoroEdile (zenlelixComponent component) : base (component, 0)
+		public csiLavoroEdile (csiComponent component) : base (component, 0)
 		{
 		}
 
-        public zenlelixLavoroEdile (zenlelixComponent component, int index) : base (component, index)
+        public csiLavoroEdile (csiComponent component, int index) : base (component, index)
         {
             init ();
         }
 
-        public zenlelixLavoroEdile (zenlelixComponent component, int index, bool bInit) : base (component, index)
+        public csiLavoroEdile (csiComponent component, int index, bool bInit) : base (component, index)
         {
             if (bInit)
                 init ();
@@ -144,9 +144,9 @@ namespace selbeZa
 			return "LavoroEdile";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixObjectType.otCantiere;
+			return (int)csiObjectType.otCantiere;
 		}
 
 		public override int getIcon (int mode)
@@ -160,29 +160,29 @@ namespace selbeZa
 		public override object getObjectByName(string varname, string name)
 		{
 			if (varname.Equals("Committente") || varname.Equals("ResponsabileLavori") || varname.Equals("Progettista") || varname.Equals("DirettoreLavori") || varname.Equals("Impresa"))
-				return zenlelixAnagrafica.getAnagraficaByNominativo(component, name);
+				return csiAnagrafica.getAnagraficaByNominativo(component, name);
 			return base.getObjectByName(varname, name);
 		}
 		public override string find (object sender, string varname, string value)
 		{
 			if (varname.Equals("Committente") || varname.Equals("Progettista") || varname.Equals("ResponsabileLavori") || varname.Equals("DirettoreLavori") || varname.Equals("Impresa"))
 			{
-				zenlelixAnagrafica obj = (zenlelixAnagrafica) zenlelixActionCommand.SelectByListEditor (component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", (int)zenlelixObjectType.otAnagrafica, "", true, component.getCmpArchivio("anagrafica"), false);
+				csiAnagrafica obj = (csiAnagrafica) csiActionCommand.SelectByListEditor (component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", (int)csiObjectType.otAnagrafica, "", true, component.getCmpArchivio("anagrafica"), false);
 				return (obj != null) ? obj.Nominativo : "";
 			}
 			return value;
 		}
-		public override void setPrintObjectOption (int mode, zenlelixPrintDocument print)
+		public override void setPrintObjectOption (int mode, csiPrintDocument print)
 		{
-			print.addFilter ((int)zenlelixObjectType.otLavorazione, "Link='PROGETTO'");
+			print.addFilter ((int)csiObjectType.otLavorazione, "Link='PROGETTO'");
 		}
 
-		public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+		public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
 		{
-			System.Collections.Generic.Dictionary<string, zenlelixActionCommand> cmds = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand> ();
+			System.Collections.Generic.Dictionary<string, csiActionCommand> cmds = new System.Collections.Generic.Dictionary<string, csiActionCommand> ();
 
-			zenlelixActionCommand action = null;
-			action = new zenlelixActionCommand (component, this);
+			csiActionCommand action = null;
+			action = new csiActionCommand (component, this);
 			action.cmd = cmds.Count + 1;
 			action.bSend2obj = true;
 			action.title = "Aggiorna";
@@ -191,30 +191,30 @@ namespace selbeZa
 			cmds.Add (action.title, action);
 
 
-			action = new zenlelixActionCommand (component, this);
+			action = new csiActionCommand (component, this);
 			action.cmd = cmds.Count + 1;
 			action.bSend2obj = true;
-			action.ot_type = (int)zenlelixObjectType.otCronoprogramma;
+			action.ot_type = (int)csiObjectType.otCronoprogramma;
 			action.objID = 1;
 			action.icon = 1318;
 			action.title = "Cronoprogramma";
 			action.bDataEditView = true;
 			cmds.Add (action.title, action);
 
-			action = new zenlelixActionCommand (component, this);
-			action.cmd = (int)zenlelixActionCode.actEditData;
-			action.ot_type = (int)zenlelixObjectType.otCalcUominiGiorno;
+			action = new csiActionCommand (component, this);
+			action.cmd = (int)csiActionCode.actEditData;
+			action.ot_type = (int)csiObjectType.otCalcUominiGiorno;
 			action.objID = 1;
 			action.title = "Calcolo uomini-giorno";
 			action.icon = 452;
 			action.bDataEditView = true;
 			cmds.Add (action.title, action);
 
-			action = new zenlelixActionCommand (component, this);
+			action = new csiActionCommand (component, this);
 			action.cmd = cmds.Count + 1;
 			action.bDataEditView = true;
 			action.bSend2obj = true;
-			action.ot_type = zenlelixType();
+			action.ot_type = csiType();
 			action.objID = ID;
 			action.icon = 345;
 			action.title = "Genera lavorazioni";
@@ -236,8 +236,8 @@ namespace selbeZa
 				// and keeps its rows between calls.
 				if (_data == null)
 					_data = createData ();
-				zenlelixActionCommand.ShowDataSheet(component, this, "Lavorazioni", _data, null);
-				if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Vuoi generare le lavorazioni in automatico"))
+				csiActionCommand.ShowDataSheet(component, this, "Lavorazioni", _data, null);
+				if (csiActionCommand.ShowQueryYesNo(component, this, "Vuoi generare le lavorazioni in automatico"))
 				{
 					generaLavorazioni();
 				}
@@ -253,8 +253,8 @@ namespace selbeZa
 			{
                 // The static type is set before the schedule object is fetched, so the schedule
                 // works on otLavorazione items.
-                zenlelixCronoprogramma.ot_type = (int)zenlelixObjectType.otLavorazione;
-                zenlelixCronoprogramma obj = (zenlelixCronoprogramma)component.getObject ((int)zenlelixObjectType.otCronoprogramma, 1);
+                csiCronoprogramma.ot_type = (int)csiObjectType.otLavorazione;
+                csiCronoprogramma obj = (csiCronoprogramma)component.getObject ((int)csiObjectType.otCronoprogramma, 1);
 				if (obj != null)
 				{
 					obj.Titolo = "LAVORAZIONI DI PROGETTO";
@@ -263,9 +263,9 @@ namespace selbeZa
 					obj.initL ();
 					obj.initH ();
 					obj.inith ();
-					zenlelixActionCommand action_cmd = new zenlelixActionCommand (component, this);
-					action_cmd.cmd = (int)zenlelixActionCode.actEditData;
-					action_cmd.ot_type = (int)zenlelixObjectType.otCronoprogramma;
+					csiActionCommand action_cmd = new csiActionCommand (component, this);
+					action_cmd.cmd = (int)csiActionCode.actEditData;
+					action_cmd.ot_type = (int)csiObjectType.otCronoprogramma;
 					action_cmd.objID = 1;
 					action_cmd.title = "Cronoprogramma";
 					component.switchCommand (action_cmd);
@@ -278,18 +278,18 @@ namespace selbeZa
 		{
 			// Only items linked to "PROGETTO" are included. If there are none, Importo, DataInizio
 			// and Durata keep their previous values.
-			zenlelixObject[] laws = component.getObjects ((int)zenlelixObjectType.otLavorazione, "Link", "PROGETTO");
+			csiObject[] laws = component.getObjects ((int)csiObjectType.otLavorazione, "Link", "PROGETTO");
 			if (laws != null && laws.Length > 0)
 			{
 				// The first item seeds start and end, so the loop never compares against DateTime
 				// default values.
-				zenlelixLavorazione law = (zenlelixLavorazione) laws [0];
+				csiLavorazione law = (csiLavorazione) laws [0];
 				System.DateTime start = law.DataInizio;
 				System.DateTime end = law.DataFine;
 				double importo = 0;
-				foreach (zenlelixObject ob in laws)
+				foreach (csiObject ob in laws)
 				{
-					law = (zenlelixLavorazione) ob;
+					law = (csiLavorazione) ob;
 					if (law.DataInizio < start)
 						start = law.DataInizio;
 					if (law.DataFine > end)
@@ -315,12 +315,12 @@ namespace selbeZa
 			return data;
 		}
 		/// <summary>
-		/// Converts a cost into a number of working days. Without a zenlelixCalcUominiGiorno object
+		/// Converts a cost into a number of working days. Without a csiCalcUominiGiorno object
 		/// it uses cost/500, so 5000 gives 10 days.
 		/// </summary>
 		double funcDurata (double costo)
 		{
-			zenlelixCalcUominiGiorno calc = (zenlelixCalcUominiGiorno) component.getObject((int)zenlelixObjectType.otCalcUominiGiorno, 1);
+			csiCalcUominiGiorno calc = (csiCalcUominiGiorno) component.getObject((int)csiObjectType.otCalcUominiGiorno, 1);
 			if (calc == null)
 				return costo / 500;
 			return calc.calcDurata (costo);
@@ -332,11 +332,11 @@ namespace selbeZa
 		/// </summary>
 		public void generaLavorazioni()
 		{
-			zenlelixWp.fDurata = new funcD2D (funcDurata);
+			csiWp.fDurata = new funcD2D (funcDurata);
 			System.DateTime start = DataInizio;
 			// Existing project items are cleared first, so running this twice does not duplicate
 			// them.
-			component.clearData ((int)zenlelixObjectType.otLavorazione, "LINK", "PROGETTO");
+			component.clearData ((int)csiObjectType.otLavorazione, "LINK", "PROGETTO");
 			System.DateTime end;
 			for (int i = 1; i <= _data.Rows.Count; i++)
 			{
@@ -346,7 +346,7 @@ namespace selbeZa
 				double Costo = System.Convert.ToDouble ((string) r[1]);
 				// The duration is rounded to whole working days. A value of 1 or less makes the
 				// item start and end on the same day.
-				int n = (int) System.Math.Round (zenlelixWp.fDurata(Costo));
+				int n = (int) System.Math.Round (csiWp.fDurata(Costo));
 				end = start;
 				// The start day counts as working day 1 even if it falls on a weekend. Only later
 				// days skip Saturday and Sunday. For example, a Friday start with n=3 ends on
@@ -359,7 +359,7 @@ namespace selbeZa
 						k++;
 				}
 				// Item codes are the 1-based row numbers.
-				zenlelixLavorazione.add (component, i.ToString(), Lav, "Lavori di " + Lav, start, end, Costo);
+				csiLavorazione.add (component, i.ToString(), Lav, "Lavori di " + Lav, start, end, Costo);
 				// The next item starts the calendar day after this one ends, which may be a
 				// weekend day.
 				start = end.AddDays (1);
@@ -384,7 +384,7 @@ namespace selbeZa
 			set { setVar ("Descrizione", value); }
 		}
 
-		[Editor(typeof (zenlelixDateTimeEditor),typeof (System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof (csiDateTimeEditor),typeof (System.Drawing.Design.UITypeEditor))]
 		[DisplayName ("Data di inizio")]
 		[Description ("Data di inizio")]
 		[Category (catGenerale)]
@@ -397,9 +397,9 @@ namespace selbeZa
 		[Editor(typeof (edsFindObjectEditor),typeof (UITypeEditor))]
 		[Description ("Committente")]
 		[Category (catGenerale)]
-		public zenlelixAnagrafica Committente
+		public csiAnagrafica Committente
 		{
-			get { return (zenlelixAnagrafica) component.getObject((int)zenlelixObjectType.otAnagrafica, "Nominativo", getVarS("Committente")); }
+			get { return (csiAnagrafica) component.getObject((int)csiObjectType.otAnagrafica, "Nominativo", getVarS("Committente")); }
 			set { setVar ("Committente", value); }
 		}
 
@@ -407,9 +407,9 @@ namespace selbeZa
 		[DisplayName ("Responsabile dei lavori")]
 		[Description ("Responsabile dei lavori")]
 		[Category (catGenerale)]
-		public zenlelixAnagrafica ResponsabileLavori
+		public csiAnagrafica ResponsabileLavori
 		{
-			get { return (zenlelixAnagrafica) component.getObject((int)zenlelixObjectType.otAnagrafica,  "Nominativo", getVarS("ResponsabileLavori")); }
+			get { return (csiAnagrafica) component.getObject((int)csiObjectType.otAnagrafica,  "Nominativo", getVarS("ResponsabileLavori")); }
 			set { setVar ("ResponsabileLavori", value); }
 		}
 
@@ -438,20 +438,20 @@ namespace selbeZa
 			set { setVar ("UG", value); }
 		}
 	}	
-	public class zenlelixRegistrazioneAddettoCantiere : zenlelixObject
+	public class csiRegistrazioneAddettoCantiere : csiObject
 	{
 		const string catGenerale  = "A) Generale";
 
-		public zenlelixRegistrazioneAddettoCantiere (zenlelixComponent component) : base (component, 0)
+		public csiRegistrazioneAddettoCantiere (csiComponent component) : base (component, 0)
 		{
 		}
 
-        public zenlelixRegistrazioneAddettoCantiere (zenlelixComponent component, int index) : base (component, index)
+        public csiRegistrazioneAddettoCantiere (csiComponent component, int index) : base (component, index)
         {
             init ();
         }
 
-        public zenlelixRegistrazioneAddettoCantiere (zenlelixComponent component, int index, bool bInit) : base (component, index)
+        public csiRegistrazioneAddettoCantiere (csiComponent component, int index, bool bInit) : base (component, index)
         {
             if (bInit)
                 init ();
@@ -474,9 +474,9 @@ namespace selbeZa
 			return "RegistrazioneAddettoCantiere";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixObjectType.otRegistrazioneAddettoCantiere;
+			return (int)csiObjectType.otRegistrazioneAddettoCantiere;
 		}
 
 		public override int getIcon (int mode)
@@ -484,19 +484,19 @@ namespace selbeZa
 			return 478;
 		}
 
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			// The worker is required only on insert. Edits may leave it empty.
-			if (mode == zenlelixObject.checkMode.insert && Addetto.Equals(""))
-				return zenlelixCheck.getFalse("Addetto non assegnato");
-			return zenlelixCheck.getTrue();
+			if (mode == csiObject.checkMode.insert && Addetto.Equals(""))
+				return csiCheck.getFalse("Addetto non assegnato");
+			return csiCheck.getTrue();
 		}
 
 		public override string find (object sender, string varname, string value)
 		{
 			if (varname.Equals("Addetto"))
 			{
-				zenlelixAddetto obj = (zenlelixAddetto) zenlelixActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)zenlelixObjectType.otAddetto, "", true);
+				csiAddetto obj = (csiAddetto) csiActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)csiObjectType.otAddetto, "", true);
 				if (obj != null)
 				{
 					// Choosing a worker copies its current hourly rates into this record. Later
@@ -512,9 +512,9 @@ namespace selbeZa
 				string flt = "Link='CANTIERE'";
 				// Project items are offered whenever any exist. Otherwise the list shows site
 				// items.
-				if (component.getDataCount ((int)zenlelixObjectType.otLavorazione, "Link", "PROGETTO") > 0)
+				if (component.getDataCount ((int)csiObjectType.otLavorazione, "Link", "PROGETTO") > 0)
 					flt = "Link='PROGETTO'";
-				zenlelixActivity obj = (zenlelixActivity) zenlelixActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)zenlelixObjectType.otLavorazione, flt, true);
+				csiActivity obj = (csiActivity) csiActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)csiObjectType.otLavorazione, flt, true);
 				if (obj != null)
 					return obj.Codice;
 				return value;
@@ -525,9 +525,9 @@ namespace selbeZa
 		/// createDataRow comes before setDefault, so the defaults (hOrd = 8) have a row to write
 		/// into. hOrd is then overwritten by the argument.
 		/// </summary>
-		public static zenlelixRegistrazioneAddettoCantiere add (zenlelixComponent component, System.DateTime data, string Codice, double hOrd, double cOrd, double hStr, double cStr, double hAss)
+		public static csiRegistrazioneAddettoCantiere add (csiComponent component, System.DateTime data, string Codice, double hOrd, double cOrd, double hStr, double cStr, double hAss)
 		{
-			zenlelixRegistrazioneAddettoCantiere obj = new zenlelixRegistrazioneAddettoCantiere (component, 0);
+			csiRegistrazioneAddettoCantiere obj = new csiRegistrazioneAddettoCantiere (component, 0);
 			obj.createDataRow ();
 			obj.setDefault ();
 			obj.Data = data;
@@ -552,12 +552,12 @@ namespace selbeZa
 				Cantiere.Rapporto rapporto = new Cantiere.Rapporto ();
 				rapporto.Data = Data;
 				rapporto.addetti.Add(new Cantiere.Addetto(Addetto, hOrd, Lavorazione));
-				zenlelixCantiere.setWbsResourceFromRapporto (component, rapporto);
+				csiCantiere.setWbsResourceFromRapporto (component, rapporto);
 			}
 		}
-		public zenlelixAddetto getAddetto (string Nome)
+		public csiAddetto getAddetto (string Nome)
 		{
-			return (zenlelixAddetto)component.getObject((int)zenlelixObjectType.otAddetto, "Codice", Nome);
+			return (csiAddetto)component.getObject((int)csiObjectType.otAddetto, "Codice", Nome);
 		}
 		/// <summary>
 		/// Expects exactly three values: date, worker code and ordinary hours. Data is assigned
@@ -569,7 +569,7 @@ namespace selbeZa
 			if (parameters.Length == 3)
 			{
 				Data = System.Convert.ToDateTime(parameters[0]);
-				zenlelixAddetto obj = getAddetto (parameters [1]);
+				csiAddetto obj = getAddetto (parameters [1]);
 				if (obj != null)
 				{
 					cOrd = obj.CostoOrd;
@@ -597,16 +597,16 @@ namespace selbeZa
 		/// null when there are no records. Entries follow the order in which each day first appears
 		/// among the records, not date order.
 		/// </summary>
-		public static System.ValueTuple<int, double>[] getCosti (zenlelixComponent component, bool bProgressivo, System.DateTime start)
+		public static System.ValueTuple<int, double>[] getCosti (csiComponent component, bool bProgressivo, System.DateTime start)
 		{
-			zenlelixObject[] objs = component.getObjects ((int)zenlelixObjectType.otRegistrazioneAddettoCantiere);
+			csiObject[] objs = component.getObjects ((int)csiObjectType.otRegistrazioneAddettoCantiere);
 			if (objs == null || objs.Length == 0)
 				return null;
 			System.ValueTuple<int, double>[] results = new System.ValueTuple<int, double>[objs.Length];
 			double totale = 0;
 			for (int i = 1; i <= objs.Length; i++)
 			{
-				zenlelixRegistrazioneAddettoCantiere ob = (zenlelixRegistrazioneAddettoCantiere)objs [i - 1];
+				csiRegistrazioneAddettoCantiere ob = (csiRegistrazioneAddettoCantiere)objs [i - 1];
 				// Days are counted from start, so records before start get negative offsets.
 				results [i - 1].Item1 = (ob.Data - start).Days;
 				totale = ob.getCosto ();
@@ -638,7 +638,7 @@ namespace selbeZa
 			return results1;
 		}
 
-		[Editor(typeof (zenlelixDateTimeEditor),typeof (System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof (csiDateTimeEditor),typeof (System.Drawing.Design.UITypeEditor))]
 		[Description ("Data")]
 		[Category (catGenerale)]
 		public System.DateTime Data
@@ -743,20 +743,20 @@ namespace selbeZa
 			return false;
 		}
 	}
-	public class zenlelixRegistrazioneAttrezzaturaCantiere : zenlelixObject
+	public class csiRegistrazioneAttrezzaturaCantiere : csiObject
 	{
 		const string catGenerale  = "A) Generale";
 
-		public zenlelixRegistrazioneAttrezzaturaCantiere (zenlelixComponent component) : base (component, 0)
+		public csiRegistrazioneAttrezzaturaCantiere (csiComponent component) : base (component, 0)
 		{
 		}
 
-        public zenlelixRegistrazioneAttrezzaturaCantiere (zenlelixComponent component, int index) : base (component, index)
+        public csiRegistrazioneAttrezzaturaCantiere (csiComponent component, int index) : base (component, index)
         {
             init ();
         }
 
-        public zenlelixRegistrazioneAttrezzaturaCantiere (zenlelixComponent component, int index, bool bInit) : base (component, index)
+        public csiRegistrazioneAttrezzaturaCantiere (csiComponent component, int index, bool bInit) : base (component, index)
         {
             if (bInit)
                 init ();
@@ -777,9 +777,9 @@ namespace selbeZa
 			return "RegistrazioneAttrezzaturaCantiere";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixObjectType.otRegistrazioneAttrezzaturaCantiere;
+			return (int)csiObjectType.otRegistrazioneAttrezzaturaCantiere;
 		}
 
 		public override int getIcon (int mode)
@@ -787,32 +787,32 @@ namespace selbeZa
 			return 478;
 		}
 
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			// The equipment is required only on insert.
-			if (mode == zenlelixObject.checkMode.insert && Attrezzatura.Equals(""))
-				return zenlelixCheck.getFalse("Attrezzatura non assegnata");
-			return zenlelixCheck.getTrue();
+			if (mode == csiObject.checkMode.insert && Attrezzatura.Equals(""))
+				return csiCheck.getFalse("Attrezzatura non assegnata");
+			return csiCheck.getTrue();
 		}
 		public override string find (object sender, string varname, string value)
 		{
 			if (varname.Equals("Attrezzatura"))
 			{
-				zenlelixAttrezzatura obj = (zenlelixAttrezzatura) zenlelixActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)zenlelixObjectType.otAttrezzatura, "", true);
+				csiAttrezzatura obj = (csiAttrezzatura) csiActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)csiObjectType.otAttrezzatura, "", true);
 				return (obj != null) ? obj.Codice : "";
 			}
 			else if (varname.Equals("Lavorazione"))
 			{
 				string flt = "Link='CANTIERE'";
-				int n = component.getDataCount ((int)zenlelixObjectType.otLavorazione, "Link", "PROGETTO");
+				int n = component.getDataCount ((int)csiObjectType.otLavorazione, "Link", "PROGETTO");
 				if (n > 0)
 					flt = "Link='PROGETTO'";
-				zenlelixLavorazione obj = (zenlelixLavorazione) zenlelixActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)zenlelixObjectType.otLavorazione, flt, true);
+				csiLavorazione obj = (csiLavorazione) csiActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)csiObjectType.otLavorazione, flt, true);
 				return (obj != null) ? obj.Codice : "";
 			}
 			else if (varname.Equals("Fornitore"))
 			{
-				zenlelixFornitore obj = (zenlelixFornitore) zenlelixActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)zenlelixObjectType.otFornitore, "", true);
+				csiFornitore obj = (csiFornitore) csiActionCommand.SelectByListEditor (component, this, "Seleziona da lista", (int)csiObjectType.otFornitore, "", true);
 				if (obj != null)
 				{
 					return obj.Codice;
@@ -829,7 +829,7 @@ namespace selbeZa
 		{
 			if (varname.Equals("Costo"))
 			{
-				zenlelixAttrezzatura attr = getAttrezzatura(Attrezzatura);
+				csiAttrezzatura attr = getAttrezzatura(Attrezzatura);
 				if (attr != null)
 					return attr.Costo;
 				return value;
@@ -846,7 +846,7 @@ namespace selbeZa
 			if (parameters.Length == 3)
 			{
 				Data = System.Convert.ToDateTime(parameters[0]);
-				zenlelixAttrezzatura obj = getAttrezzatura (parameters [1]);
+				csiAttrezzatura obj = getAttrezzatura (parameters [1]);
 				if (obj != null)
 				{
 					Costo = obj.Costo;
@@ -859,17 +859,17 @@ namespace selbeZa
 			}
 			return false;
 		}
-		public zenlelixAttrezzatura getAttrezzatura (string Nome)
+		public csiAttrezzatura getAttrezzatura (string Nome)
 		{
 			// An empty code or "0" means no equipment, and no lookup is made.
 			if (Nome.Equals("") || Nome.Equals("0"))
 				return null;
-			return (zenlelixAttrezzatura)component.getObject((int)zenlelixObjectType.otAttrezzatura, "Codice", Nome);
+			return (csiAttrezzatura)component.getObject((int)csiObjectType.otAttrezzatura, "Codice", Nome);
 		}
 
-		public zenlelixTipo getTipo()
+		public csiTipo getTipo()
 		{
-			zenlelixAttrezzatura obj = getAttrezzatura(Attrezzatura);
+			csiAttrezzatura obj = getAttrezzatura(Attrezzatura);
 			if (obj == null)
 				return null;
 			return component.getTipo("Attrezzature", obj.Classificazione);
@@ -878,16 +878,16 @@ namespace selbeZa
 		/// Same grouping and cumulative rules as the worker version, using CostoTot (Costo × Qta)
 		/// per record.
 		/// </summary>
-		public static System.ValueTuple<int, double>[] getCosti (zenlelixComponent component, bool bProgressivo, System.DateTime start)
+		public static System.ValueTuple<int, double>[] getCosti (csiComponent component, bool bProgressivo, System.DateTime start)
 		{
-			zenlelixObject[] objs = component.getObjects ((int)zenlelixObjectType.otRegistrazioneAttrezzaturaCantiere);
+			csiObject[] objs = component.getObjects ((int)csiObjectType.otRegistrazioneAttrezzaturaCantiere);
 			if (objs == null || objs.Length == 0)
 				return null;
 			System.ValueTuple<int, double>[] results = new System.ValueTuple<int, double>[objs.Length];
 			double totale = 0;
 			for (int i = 1; i <= objs.Length; i++)
 			{
-				zenlelixRegistrazioneAttrezzaturaCantiere ob = (zenlelixRegistrazioneAttrezzaturaCantiere)objs [i - 1];
+				csiRegistrazioneAttrezzaturaCantiere ob = (csiRegistrazioneAttrezzaturaCantiere)objs [i - 1];
 				results [i - 1].Item1 = (ob.Data - start).Days;
 				totale = ob.CostoTot;
 				results [i - 1].Item2 = totale;
@@ -926,13 +926,13 @@ namespace selbeZa
 				Cantiere.Rapporto rapporto = new Cantiere.Rapporto ();
 				rapporto.Data = Data;
 				rapporto.attrezzature.Add(new Cantiere.Attrezzatura(Attrezzatura, Qta, Lavorazione));
-				zenlelixCantiere.setWbsResourceFromRapporto (component, rapporto);
+				csiCantiere.setWbsResourceFromRapporto (component, rapporto);
 			}
 		}
 
-		public static zenlelixRegistrazioneAttrezzaturaCantiere add (zenlelixComponent component, System.DateTime data, string Codice, double qta, double costo)
+		public static csiRegistrazioneAttrezzaturaCantiere add (csiComponent component, System.DateTime data, string Codice, double qta, double costo)
 		{
-			zenlelixRegistrazioneAttrezzaturaCantiere obj = new zenlelixRegistrazioneAttrezzaturaCantiere (component, 0);
+			csiRegistrazioneAttrezzaturaCantiere obj = new csiRegistrazioneAttrezzaturaCantiere (component, 0);
 			obj.createDataRow ();
 			// Defaults are applied before the arguments, so the given cost overrides any cost set
 			// when the code is assigned.
@@ -945,7 +945,7 @@ namespace selbeZa
 			return obj;
 		}
 
-		[Editor(typeof (zenlelixDateTimeEditor),typeof (System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof (csiDateTimeEditor),typeof (System.Drawing.Design.UITypeEditor))]
 		[Description ("Data")]
 		[Category (catGenerale)]
 		public System.DateTime Data
@@ -969,7 +969,7 @@ namespace selbeZa
 				setVar ("Attrezzatura", value);
 				if (!value.Equals(prev))
 				{
-					zenlelixTipologia tipologia = getTipologia();
+					csiTipologia tipologia = getTipologia();
 					if (tipologia != null)
 						Costo = tipologia.Costo;
 				}
@@ -983,7 +983,7 @@ namespace selbeZa
 			// matches.
 			get
 			{
-				zenlelixAttrezzatura obj = getAttrezzatura (Attrezzatura);
+				csiAttrezzatura obj = getAttrezzatura (Attrezzatura);
 				if (obj != null)
 					return setVarS ("Udm", obj.Udm);
 				return setVarS ("Udm", "");

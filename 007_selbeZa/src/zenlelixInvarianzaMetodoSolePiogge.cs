@@ -5,25 +5,25 @@ using System.Data.Common;
 
 namespace selbeZa
 {
-    #region zenlelixInvarianzaMetodoSolePiogge
+    #region csiInvarianzaMetodoSolePiogge
     /// <summary>
     /// Simplified rain-only check. Critical duration and minimum volume come from the rainfall law
     /// in closed form.
     /// </summary>
-    public class zenlelixInvarianzaMetodoSolePiogge : zenlelixProgettoInvarianzaPiogge
+    public class csiInvarianzaMetodoSolePiogge : csiProgettoInvarianzaPiogge
     {
-        public zenlelixInvarianzaMetodoSolePiogge(zenlelixComponent component)
+        public csiInvarianzaMetodoSolePiogge(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixInvarianzaMetodoSolePiogge(zenlelixComponent component, int index)
+        public csiInvarianzaMetodoSolePiogge(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixInvarianzaMetodoSolePiogge(zenlelixComponent component, int index, bool bInit)
+        public csiInvarianzaMetodoSolePiogge(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -44,7 +44,7 @@ namespace selbeZa
             return "InvarianzaMetodoSolePiogge";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 624;
         }
@@ -110,25 +110,25 @@ namespace selbeZa
     }
     #endregion
 
-    #region zenlelixInvarianzaMetodoSolePioggeLombardia
+    #region csiInvarianzaMetodoSolePioggeLombardia
     /// <summary>
     /// Regional variant in which the rainfall coefficient can come from a GEV growth factor for
     /// return period Tr.
     /// </summary>
-    public class zenlelixInvarianzaMetodoSolePioggeLombardia : zenlelixProgettoInvarianzaLombardiaPiogge
+    public class csiInvarianzaMetodoSolePioggeLombardia : csiProgettoInvarianzaLombardiaPiogge
     {
-        public zenlelixInvarianzaMetodoSolePioggeLombardia(zenlelixComponent component)
+        public csiInvarianzaMetodoSolePioggeLombardia(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixInvarianzaMetodoSolePioggeLombardia(zenlelixComponent component, int index)
+        public csiInvarianzaMetodoSolePioggeLombardia(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixInvarianzaMetodoSolePioggeLombardia(zenlelixComponent component, int index, bool bInit)
+        public csiInvarianzaMetodoSolePioggeLombardia(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -149,7 +149,7 @@ namespace selbeZa
             return "InvarianzaMetodoSolePioggeLombardia";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 609;
         }

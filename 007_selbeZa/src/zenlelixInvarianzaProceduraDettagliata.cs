@@ -5,25 +5,25 @@ using System.Data.Common;
 
 namespace selbeZa
 {
-    #region zenlelixInvarianzaProceduraDettagliata
+    #region csiInvarianzaProceduraDettagliata
     /// <summary>
     /// Detailed check. A Chicago hyetograph and the catchment hydrograph are simulated minute by
     /// minute, outflow is capped at Qu, and the peak stored volume is kept.
     /// </summary>
-    public class zenlelixInvarianzaProceduraDettagliata : zenlelixProgettoInvarianzaPiogge
+    public class csiInvarianzaProceduraDettagliata : csiProgettoInvarianzaPiogge
     {
-        public zenlelixInvarianzaProceduraDettagliata(zenlelixComponent component)
+        public csiInvarianzaProceduraDettagliata(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixInvarianzaProceduraDettagliata(zenlelixComponent component, int index)
+        public csiInvarianzaProceduraDettagliata(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixInvarianzaProceduraDettagliata(zenlelixComponent component, int index, bool bInit)
+        public csiInvarianzaProceduraDettagliata(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -44,7 +44,7 @@ namespace selbeZa
             return "InvarianzaProceduraDettagliata";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 625;
         }
@@ -58,16 +58,16 @@ namespace selbeZa
         /// Restitituisce i comandi accettati
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // Replaces the base command list instead of extending it, so only the flow table
             // command is offered.
-            Dictionary<string, zenlelixActionCommand> Commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand c = null;
+            Dictionary<string, csiActionCommand> Commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand c = null;
 
-            c = new zenlelixActionCommand(component, this);
+            c = new csiActionCommand(component, this);
             c.cmd = (int)cmdControl.cmdUser;
-            c.ot_type = zenlelixAfflussoDeflusso.objType;
+            c.ot_type = csiAfflussoDeflusso.objType;
             c.title = "Afflussi-Deflussi";
             c.icon = 250;
             c.bDataEditView = true; // gestisce direttamente
@@ -101,7 +101,7 @@ namespace selbeZa
 
             double Vinv_max = 0;
 
-            component.clearData(zenlelixAfflussoDeflusso.objType);
+            component.clearData(csiAfflussoDeflusso.objType);
 
             for (int count = 1; count <= Gif_max; count++)
             {
@@ -138,9 +138,9 @@ namespace selbeZa
 
                 // Static flags, set before each add, that shape the row layout of every record
                 // written afterwards.
-                zenlelixAfflussoDeflusso.bInfiltrazione = false;
-                zenlelixAfflussoDeflusso.bUscita = false;
-                zenlelixAfflussoDeflusso.add(component, t * 60, m, m * Phi, t / 60, Q2, Q2x, Q2 * dt * 60, Q2x * dt * 60, Vu_sum_dt_old, Q2_sum_dt_old);
+                csiAfflussoDeflusso.bInfiltrazione = false;
+                csiAfflussoDeflusso.bUscita = false;
+                csiAfflussoDeflusso.add(component, t * 60, m, m * Phi, t / 60, Q2, Q2x, Q2 * dt * 60, Q2x * dt * 60, Vu_sum_dt_old, Q2_sum_dt_old);
             }
             setVar("Vmax_inv", Vinv_max);
             if (Qu > 0)
@@ -201,25 +201,25 @@ namespace selbeZa
     }
     #endregion
 
-    #region zenlelixInvarianzaProceduraDettagliataLombardia
+    #region csiInvarianzaProceduraDettagliataLombardia
     /// <summary>
     /// Regional detailed check. It runs the same simulation with rainfall coefficient aT and
     /// catchment data taken from inv.
     /// </summary>
-    public class zenlelixInvarianzaProceduraDettagliataLombardia : zenlelixProgettoInvarianzaLombardiaPiogge
+    public class csiInvarianzaProceduraDettagliataLombardia : csiProgettoInvarianzaLombardiaPiogge
     {
-        public zenlelixInvarianzaProceduraDettagliataLombardia(zenlelixComponent component)
+        public csiInvarianzaProceduraDettagliataLombardia(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixInvarianzaProceduraDettagliataLombardia(zenlelixComponent component, int index)
+        public csiInvarianzaProceduraDettagliataLombardia(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixInvarianzaProceduraDettagliataLombardia(zenlelixComponent component, int index, bool bInit)
+        public csiInvarianzaProceduraDettagliataLombardia(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -240,7 +240,7 @@ namespace selbeZa
             return "InvarianzaProceduraDettagliataLombardia";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 610;
         }
@@ -254,14 +254,14 @@ namespace selbeZa
         /// Restitituisce i comandi accettati
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> Commands = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand c = null;
+            Dictionary<string, csiActionCommand> Commands = new Dictionary<string, csiActionCommand>();
+            csiActionCommand c = null;
 
-            c = new zenlelixActionCommand(component, this);
+            c = new csiActionCommand(component, this);
             c.cmd = (int)cmdControl.cmdUser;
-            c.ot_type = zenlelixAfflussoDeflusso.objType;
+            c.ot_type = csiAfflussoDeflusso.objType;
             c.title = "Afflussi-Deflussi";
             c.icon = 250;
             c.bDataEditView = true; // gestisce direttamente
@@ -301,7 +301,7 @@ namespace selbeZa
 
             double Vinv_max = 0;
 
-            component.clearData(zenlelixAfflussoDeflusso.objType);
+            component.clearData(csiAfflussoDeflusso.objType);
 
             // Same latch rule as the non-regional procedure. Once inflow exceeds Qu, outflow stays
             // at Qu.
@@ -333,9 +333,9 @@ namespace selbeZa
 
                 if (Vu_sum_dt_old - Q2_sum_dt_old > Vinv_max) Vinv_max = Vu_sum_dt_old - Q2_sum_dt_old;
 
-                zenlelixAfflussoDeflusso.bInfiltrazione = false;
-                zenlelixAfflussoDeflusso.bUscita = false;
-                zenlelixAfflussoDeflusso.add(component, t * 60, m, m * inv.Phi, 0, Q2, Q2x, Q2 * dt * 60, Q2x * dt * 60, Vu_sum_dt_old, Q2_sum_dt_old);
+                csiAfflussoDeflusso.bInfiltrazione = false;
+                csiAfflussoDeflusso.bUscita = false;
+                csiAfflussoDeflusso.add(component, t * 60, m, m * inv.Phi, 0, Q2, Q2x, Q2 * dt * 60, Q2x * dt * 60, Vu_sum_dt_old, Q2_sum_dt_old);
             }
 
             setVar("Vmax_inv", Vinv_max);

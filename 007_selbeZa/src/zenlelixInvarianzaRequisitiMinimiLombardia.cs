@@ -3,25 +3,25 @@ using System.Data.Common;
 
 namespace selbeZa
 {
-    #region zenlelixInvarianzaRequisitiMinimiLombardia
+    #region csiInvarianzaRequisitiMinimiLombardia
     /// <summary>
     /// Minimum-requirement check. Emptying time comes from volume and total discharge, and the
     /// minimum volumes are taken from inv.
     /// </summary>
-    public class zenlelixInvarianzaRequisitiMinimiLombardia : zenlelixProgettoInvarianzaLombardia
+    public class csiInvarianzaRequisitiMinimiLombardia : csiProgettoInvarianzaLombardia
     {
-        public zenlelixInvarianzaRequisitiMinimiLombardia(zenlelixComponent component)
+        public csiInvarianzaRequisitiMinimiLombardia(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixInvarianzaRequisitiMinimiLombardia(zenlelixComponent component, int index)
+        public csiInvarianzaRequisitiMinimiLombardia(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixInvarianzaRequisitiMinimiLombardia(zenlelixComponent component, int index, bool bInit)
+        public csiInvarianzaRequisitiMinimiLombardia(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -42,7 +42,7 @@ namespace selbeZa
             return "InvarianzaRequisitiMinimiLombardia";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 608;
         }

@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace selbeZa
 {
-	public class zenlelixIrrigatore : zenlelixBuildingElement
+	public class csiIrrigatore : csiBuildingElement
 	{
-		private zenlelixTerritorio territorio = null;
+		private csiTerritorio territorio = null;
 
 		/// <summary>
 		/// Order matters, because index 0 is the default and onChangeTipo compares against these
@@ -33,20 +33,20 @@ namespace selbeZa
 			public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 			{
 				if (context.PropertyDescriptor.Name.Equals("Tipo"))
-					return new StandardValuesCollection(zenlelixIrrigatore._ListofTipo);
+					return new StandardValuesCollection(csiIrrigatore._ListofTipo);
 				else if (context.PropertyDescriptor.Name.Equals("TipoAngolo"))
-					return new StandardValuesCollection(zenlelixIrrigatore._ListofTipoAngolo);
+					return new StandardValuesCollection(csiIrrigatore._ListofTipoAngolo);
 				else
 					return null;
 			}
 		}
 
-		public zenlelixIrrigatore(zenlelixComponent component)
+		public csiIrrigatore(csiComponent component)
 			: base(component)
 		{
 		}
 
-		public zenlelixIrrigatore(zenlelixComponent component, int index)
+		public csiIrrigatore(csiComponent component, int index)
 			: base(component, index)
 		{
 			init();
@@ -56,7 +56,7 @@ namespace selbeZa
 		/// bInit false leaves init() undone, so the territory reference stays null until init is
 		/// called.
 		/// </summary>
-		public zenlelixIrrigatore(zenlelixComponent component, int index, bool bInit)
+		public csiIrrigatore(csiComponent component, int index, bool bInit)
 			: base(component, index)
 		{
 			if (bInit)
@@ -67,7 +67,7 @@ namespace selbeZa
 		{
 			base.setDefault();
 
-			Nome = component.getNextName(zenlelixType(), "");
+			Nome = component.getNextName(csiType(), "");
 			Gittata = 20;
 			Qmin = 3;
 			Pmin = 12;
@@ -78,7 +78,7 @@ namespace selbeZa
 		{
 			base.init();
 			// Caches the territory object at index 1, then refreshes the link data.
-			territorio = (zenlelixTerritorio)component.getObject((int)zenlelixObjectTypeList.zenlelixTERRITORIO, 1);
+			territorio = (csiTerritorio)component.getObject((int)csiObjectTypeList.csiTERRITORIO, 1);
 			updateLink();
 		}
 
@@ -92,9 +92,9 @@ namespace selbeZa
 			return "Irrigatori";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixObjectTypeList.zenlelixIRRIGATORE;
+			return (int)csiObjectTypeList.csiIRRIGATORE;
 		}
 
 		public override int getIcon(int mode)
@@ -102,7 +102,7 @@ namespace selbeZa
 			return 1334;
 		}
 
-		public override string getTooltip(zenlelixDrawMode mode)
+		public override string getTooltip(csiDrawMode mode)
 		{
 			string tt = objectName() + " " + Nome;
 			if (Disabilitato) tt += "(disabilitato)";
@@ -130,7 +130,7 @@ namespace selbeZa
 
 		public override string[] getNewObjectList(int drawmode)
 		{
-			if (drawmode == (int)zenlelixDrawModeList.nDisegnaMODE)
+			if (drawmode == (int)csiDrawModeList.nDisegnaMODE)
 			{
 				return new string[] {"Crea irrigatore dinamico",
 									 "Crea irrigatori da nuova linea",
@@ -139,11 +139,11 @@ namespace selbeZa
 			return null;
 		}
 
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
+			base.copyFrom(csiObj);
 			// The cast throws for a different type rather than giving null.
-			zenlelixIrrigatore T = (zenlelixIrrigatore)zenlelixObj;
+			csiIrrigatore T = (csiIrrigatore)csiObj;
 			if (T != null)
 			{
 				setVar("Gittata", T.Gittata);
@@ -155,9 +155,9 @@ namespace selbeZa
 		/// Creates, fills and registers a new sprinkler at pt with the given throw. The default
 		/// values are set first so that the throw passed in overrides the default.
 		/// </summary>
-		public static zenlelixIrrigatore add(zenlelixComponent component, point3D pt, double gittata)
+		public static csiIrrigatore add(csiComponent component, point3D pt, double gittata)
 		{
-			zenlelixIrrigatore T = (zenlelixIrrigatore)component.getObject((int)zenlelixObjectTypeList.zenlelixIRRIGATORE, 0);
+			csiIrrigatore T = (csiIrrigatore)component.getObject((int)csiObjectTypeList.csiIRRIGATORE, 0);
 			T.createDataRow();
 			T.setDefault();
 			T.setVar("X", pt.x);
@@ -171,77 +171,77 @@ namespace selbeZa
 		/// Each branch hands a command to switchCommand. A non-null return means the command is
 		/// still in progress, so false is returned and onAfterGraphCreate is not called here.
 		/// </summary>
-		public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+		public override bool newGraphObject(csiObject.csiNewObjectRequest req)
 		{
 			if (req != null && req.query.Equals("Crea irrigatori da nuova linea")) //Crea irrigatori da nuova linea
 			{
-				req.ac = new zenlelixActionCommand();
-				req.ac.cmd = (int)zenlelixCommandList.zenlelixCOMMAND_NEW_LINEA;
+				req.ac = new csiActionCommand();
+				req.ac.cmd = (int)csiCommandList.csiCOMMAND_NEW_LINEA;
 				req.ac.target = req.view;
-				req.ac.ot_type = zenlelixType();
+				req.ac.ot_type = csiType();
 				req.ac.component = component;
-				req.ac.ot_type = zenlelixType();
+				req.ac.ot_type = csiType();
 				req.ac.req = req;
-				req.ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-				req.ac.zenlelixObj.createDataRow();
-				req.ac.zenlelixObj.setDefault();
-				if (req.ac != null && req.ac.zenlelixObj != null)
-					req.ac.zenlelixObj.onBeforeGraphCreate(req);
+				req.ac.csiObj = component.getObject(csiType(), 0);
+				req.ac.csiObj.createDataRow();
+				req.ac.csiObj.setDefault();
+				if (req.ac != null && req.ac.csiObj != null)
+					req.ac.csiObj.onBeforeGraphCreate(req);
 
 				if (component.switchCommand(req.view, req.ac) != null)
 					return false;
 				else
 				{
-					if (req.ac != null && req.ac.zenlelixObj != null)
-						req.ac.zenlelixObj.onAfterGraphCreate(req);
+					if (req.ac != null && req.ac.csiObj != null)
+						req.ac.csiObj.onAfterGraphCreate(req);
 
 					return true;
 				}
 			}
 			else if (req != null && req.query.Equals("Crea irrigatori da geometria esistente")) //Crea a partire da entità selezionate
 			{
-				zenlelixActionCommand ac1 = new zenlelixActionCommand();
-				ac1.cmd = (int)zenlelixCommandList.ZENLELIX_COMMAND_CREA_DA_ENTITA;
+				csiActionCommand ac1 = new csiActionCommand();
+				ac1.cmd = (int)csiCommandList.CSI_COMMAND_CREA_DA_ENTITA;
 				ac1.target = req.view;
-				ac1.ot_type = zenlelixType();
+				ac1.ot_type = csiType();
 				ac1.component = component;
-				ac1.ot_type = zenlelixType();
+				ac1.ot_type = csiType();
 				ac1.req = req;
-				if (ac1 != null && ac1.zenlelixObj != null)
-					ac1.zenlelixObj.onBeforeGraphCreate(req);
+				if (ac1 != null && ac1.csiObj != null)
+					ac1.csiObj.onBeforeGraphCreate(req);
 				if (component.switchCommand(req.view, ac1) != null)
 					return false;
 				else
 				{
-					if (req.ac != null && req.ac.zenlelixObj != null)
-						req.ac.zenlelixObj.onAfterGraphCreate(req);
+					if (req.ac != null && req.ac.csiObj != null)
+						req.ac.csiObj.onAfterGraphCreate(req);
 
 					return true;
 				}
 			}
 			else
 			{
-				req.ac = new zenlelixActionCommand();
-				req.ac.cmd = (int)zenlelixCommandList.zenlelixCOMMAND_NEW_OGGETTO;
+				req.ac = new csiActionCommand();
+				req.ac.cmd = (int)csiCommandList.csiCOMMAND_NEW_OGGETTO;
 				req.ac.target = req.view;
-				req.ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-				req.ac.zenlelixObj.createDataRow();
-				req.ac.zenlelixObj.setDefault();
-				req.ac.ot_type = zenlelixType();
+				req.ac.csiObj = component.getObject(csiType(), 0);
+				req.ac.csiObj.createDataRow();
+				req.ac.csiObj.setDefault();
+				req.ac.ot_type = csiType();
 				req.ac.req = req;
 				req.ac.component = component;
-				if (req.ac != null && req.ac.zenlelixObj != null)
+				if (req.ac != null && req.ac.csiObj != null)
 				{
 					if (req.objParent != null)
-						req.ac.zenlelixObj.setVar("Link", req.objParent.getLink());
-					req.ac.zenlelixObj.onBeforeGraphCreate(req);
+						req.ac.csiObj.setVar("Link", req.objParent.getLink());
+					req.ac.csiObj.onBeforeGraphCreate(req);
 				}
 				if (component.switchCommand(req.view, req.ac) != null)
 					return false;
 				else
 				{
-					if (req.ac != null && req.ac.zenlelixObj != null)
-						req.ac.zenlelixObj.onAfterGraphCreate(req);
+					if (req.ac != null && req.ac.csiObj != null)
+						req.ac.csiObj.onAfterGraphCreate(req);
 
 					return true;
 				}
@@ -252,7 +252,7 @@ namespace selbeZa
 		/// Keeps both endpoints of the drawn line, which onAfterGraphCreate reads back to place
 		/// sprinklers along it.
 		/// </summary>
-		public override bool setLocation(zenlelixDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
+		public override bool setLocation(csiDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
 		{
 			setX(mode.drawmode, X1);
 			setY(mode.drawmode, Y1);
@@ -265,22 +265,22 @@ namespace selbeZa
 		/// After the multi-point input this object is removed. The sprinklers along the line are
 		/// created in onAfterGraphCreate from the stored endpoints.
 		/// </summary>
-		public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
 		{
 			// Cancella l'oggetto
-			component.removeObject(zenlelixType(), ID);
+			component.removeObject(csiType(), ID);
 			return true;
 		}
 
-		public override void onAfterGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+		public override void onAfterGraphCreate(csiObject.csiNewObjectRequest req)
 		{
 			if (req != null && req.query.Equals("Crea irrigatori da nuova linea")) //Crea irrigatori da nuova linea
 			{
-				string passo = zenlelixActionCommand.getInputNumber(component, this, "Passo", "", "4", 250);
+				string passo = csiActionCommand.getInputNumber(component, this, "Passo", "", "4", 250);
 				if (!passo.Equals(""))
 				{
 					// Crea tutti gli elementi che riesce
-					zenlelixDrawMode mode = ((IEdsCADView)req.view).getZenlelixDrawMode();
+					csiDrawMode mode = ((IEdsCADView)req.view).getCsiDrawMode();
 					double X1 = getX(mode.drawmode);
 					double Y1 = getY(mode.drawmode);
 					double X2 = getX2(mode.drawmode);
@@ -306,28 +306,28 @@ namespace selbeZa
 			}
 		}
 
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
 		{
-			zenlelixShape2D sh = base.getShape2D(mode, rif);
+			csiShape2D sh = base.getShape2D(mode, rif);
 			if (sh != null)
 			{
 				sh.fillmode = "SOLIDO";
-				sh.fillcolor = zenlelixColor.acqua;
+				sh.fillcolor = csiColor.acqua;
 				sh.fillTrasparency = 50;
 
 				// The arc is drawn from angle 0 to the sector angle in radians, with the radius
 				// equal to the throw. A 90 degree sector spans 0 to pi/2.
-				sh.addArc(0, 0, Gittata, 0, getAngolo() * Math.PI / 180, PenStyle.solid, getLinkName() + "(" + Gittata.ToString() + "m)", zenlelixColor.acqua);
+				sh.addArc(0, 0, Gittata, 0, getAngolo() * Math.PI / 180, PenStyle.solid, getLinkName() + "(" + Gittata.ToString() + "m)", csiColor.acqua);
 			}
 
 			return sh;
 		}
 
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
-			if (ac.cmd == (int)zenlelixCommandList.zenlelixCOMMAND_ATTRIBUTI_OGGETTO)
+			if (ac.cmd == (int)csiCommandList.csiCOMMAND_ATTRIBUTI_OGGETTO)
 			{
-				if (ac.mode == (int)zenlelixPropLayoutMode.propListView)
+				if (ac.mode == (int)csiPropLayoutMode.propListView)
 				{
 					ac.columns = "Nome;Tipologia;Lunghezza;Disabilitato;Stile";
 				}
@@ -335,18 +335,18 @@ namespace selbeZa
 			return ac;
 		}
 
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> actions = base.getCommands();
-			if (actions == null) actions = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> actions = base.getCommands();
+			if (actions == null) actions = new Dictionary<string, csiActionCommand>();
 
-			zenlelixActionCommand ac;
-			zenlelixTipologia T = getTipologia();
+			csiActionCommand ac;
+			csiTipologia T = getTipologia();
 			if (T != null)
 			{
-				ac = new zenlelixActionCommand(component, this);
-				ac.cmd = (int)zenlelixCommandList.zenlelixCOMMAND_OPEN_OGGETTO;
-				ac.ot_type = T.zenlelixType();
+				ac = new csiActionCommand(component, this);
+				ac.cmd = (int)csiCommandList.csiCOMMAND_OPEN_OGGETTO;
+				ac.ot_type = T.csiType();
 				ac.objID = T.ID;
 				ac.title = "Parametri apparecchiatura";
 				ac.icon = (int)cBitmap.hourglass;
@@ -379,14 +379,14 @@ namespace selbeZa
 		}
 
 
-		public bool checkParentEMTrasporto(zenlelixObject objParent)
+		public bool checkParentEMTrasporto(csiObject objParent)
 		{
 			if (object.Equals(objParent, null))
 				return false;
-			if (objParent.GetType().IsSubclassOf(Type.GetType("selbeZa.zenlelixEMTrasporto")))
+			if (objParent.GetType().IsSubclassOf(Type.GetType("selbeZa.csiEMTrasporto")))
 			{
-				zenlelixEMTrasporto P = (zenlelixEMTrasporto)objParent;
-				if (P.getTipoElementiInterni().Contains(zenlelixType()))
+				csiEMTrasporto P = (csiEMTrasporto)objParent;
+				if (P.getTipoElementiInterni().Contains(csiType()))
 					return true;
 			}
 			return false;
@@ -402,16 +402,16 @@ namespace selbeZa
 			Link = "";
 			int tipo = 1;
 			point3D pt = getPoint(0);
-			int[] tipi = { (int)zenlelixObjectTypeList.zenlelixCONDOTTA,
-						   (int)zenlelixObjectTypeList.zenlelixPOINT };
+			int[] tipi = { (int)csiObjectTypeList.csiCONDOTTA,
+						   (int)csiObjectTypeList.csiPOINT };
 			for (int i = 1; i <= tipi.Length; i++)
 			{
-				zenlelixObject[] OBJ = component.getObjects(tipi[i - 1]);
+				csiObject[] OBJ = component.getObjects(tipi[i - 1]);
 				if (!object.Equals(OBJ, null))
 				{
 					for (int k = 1; k <= OBJ.Length; k++)
 					{
-						zenlelixElement E = (zenlelixElement)OBJ[k - 1];
+						csiElement E = (csiElement)OBJ[k - 1];
 						E.coords = E.loadCoords(0);
 						// A start match is checked first, so an element whose two ends both match
 						// is listed only once, as ".I".
@@ -440,7 +440,7 @@ namespace selbeZa
 		/// LinkPos set names the vertex it sits on. Otherwise the link suffix tells the start end
 		/// from the end end. An empty Link stays "isolato".
 		/// </summary>
-		public static string getLabelPosizione(zenlelixIrrigatore E)
+		public static string getLabelPosizione(csiIrrigatore E)
 		{
 			String Pos = "isolato";
 			if (E.Link.Contains(";"))
@@ -449,7 +449,7 @@ namespace selbeZa
 				Pos = "confluenza di: ";
 				for (int i = 1; i <= links.Length; i++)
 				{
-					zenlelixObject OBJ = zenlelixObjectLink.getZenlelixObject(E.component, links[i - 1]);
+					csiObject OBJ = csiObjectLink.getCsiObject(E.component, links[i - 1]);
 					if (!object.Equals(OBJ, null))
 					{
 						Pos += OBJ.objectName() + " " + OBJ.getVarS("Nome");
@@ -461,7 +461,7 @@ namespace selbeZa
 			}
 			else if (!E.Link.Equals("") && !E.LinkPos.Equals(""))
 			{
-				zenlelixObject OBJ = zenlelixObjectLink.getZenlelixObject(E.component, E.Link);
+				csiObject OBJ = csiObjectLink.getCsiObject(E.component, E.Link);
 				if (!object.Equals(OBJ, null))
 				{
 					Pos = OBJ.objectName() + " " + OBJ.getVarS("Nome") + " su vertice " + E.LinkPos;
@@ -469,11 +469,11 @@ namespace selbeZa
 			}
 			else if (!E.Link.Equals(""))
 			{
-				zenlelixObject OBJ = zenlelixObjectLink.getZenlelixObject(E.component, E.Link);
+				csiObject OBJ = csiObjectLink.getCsiObject(E.component, E.Link);
 				if (!object.Equals(OBJ, null))
 				{
 					Pos = OBJ.objectName() + " " + OBJ.getVarS("Nome");
-					String Pos1 = zenlelixObjectLink.getPos(E.component, E.Link);
+					String Pos1 = csiObjectLink.getPos(E.component, E.Link);
 					if (Pos1.Equals("I")) Pos = "Estremo iniziale di " + Pos;
 					else if (Pos1.Equals("E")) Pos = "Estremo finale di " + Pos;
 				}
@@ -482,10 +482,10 @@ namespace selbeZa
 			return Pos;
 		}
 
-		public override zenlelixVerifica getVerifica(int mode)
+		public override csiVerifica getVerifica(int mode)
 		{
 			string status = "";
-			zenlelixVerifica verifica = new zenlelixVerifica("Verifica soddisfatta", true);
+			csiVerifica verifica = new csiVerifica("Verifica soddisfatta", true);
 			// A disabled sprinkler always passes the check.
 			if (!Disabilitato)
 			{
@@ -506,7 +506,7 @@ namespace selbeZa
 
 
 		// static definitions
-		public static zenlelixObject[] MakeByLine(zenlelixComponent component, double gittata,
+		public static csiObject[] MakeByLine(csiComponent component, double gittata,
 								   double passo, point3D pt1, point3D pt2)
 		{
 			// A zero spacing would make d / passo infinite, so it returns null instead.
@@ -516,7 +516,7 @@ namespace selbeZa
 			// callers must check for null.
 			if (d > passo)
 			{
-				List<zenlelixObject> items = new List<zenlelixObject>();
+				List<csiObject> items = new List<csiObject>();
 				retta r = new retta(pt1, pt2, true);
 				// The count is rounded rather than truncated, and the first sprinkler goes at pt1
 				// itself. Example: d 10, passo 4 gives n = round(2.5) = 2 under banker's rounding,

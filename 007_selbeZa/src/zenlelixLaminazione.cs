@@ -12,7 +12,7 @@ namespace selbeZa
     /// Green-Ampt infiltration helpers and the "Calcolo volumi" command. Subclasses supply the
     /// inflow, the outflow and the infiltrating area.
     /// </summary>
-    public class zenlelixLaminazione : zenlelixObject
+    public class csiLaminazione : csiObject
     {
         public const string catGenerale = "A) Generale";
         public const string catPortataCostante = "B) Portata costante";
@@ -61,12 +61,12 @@ namespace selbeZa
             }
         }
 
-        public zenlelixLaminazione(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixLaminazione(zenlelixComponent component, int index) : base(component, index)
+        public csiLaminazione(csiComponent component) : base(component, 0) { }
+        public csiLaminazione(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixLaminazione(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiLaminazione(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -96,7 +96,7 @@ namespace selbeZa
         {
             return "Laminazione";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 619;
         }
@@ -269,27 +269,27 @@ namespace selbeZa
         /// Applies only on insert: the name must be non-empty and unused by other objects of the
         /// same type.
         /// </summary>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
             {
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+                return csiCheck.getFalse("Nome già utilizzato");
             }
             if (mode == checkMode.insert && Nome.Equals(""))
             {
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         /// <summary>
         /// Returns a single command. Its title is the dictionary key that ExecuteAction matches,
         /// and 612 is the result-row type that is cleared and listed.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> k = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand cmd = null;
-            cmd = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> k = new Dictionary<string, csiActionCommand>();
+            csiActionCommand cmd = null;
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = k.Count + 1;
             cmd.bSend2obj = true;
             cmd.ot_type = 612;
@@ -308,7 +308,7 @@ namespace selbeZa
         {
             if (name.Equals("@activate"))
             {
-                if (zenlelixAfflussoDeflusso.parent.Equals(getLink()) && component.getDataCount(612) > 0)
+                if (csiAfflussoDeflusso.parent.Equals(getLink()) && component.getDataCount(612) > 0)
                     return false;
             }
             return true;
@@ -319,7 +319,7 @@ namespace selbeZa
         /// </summary>
         public virtual void changeData()
         {
-            zenlelixAfflussoDeflusso.parent = getLink();
+            csiAfflussoDeflusso.parent = getLink();
         }
         /// <summary>
         /// The result list opens only when the calculation returns true; the command counts as
@@ -331,7 +331,7 @@ namespace selbeZa
             {
                 if (recalc("@calc"))
                 {
-                    zenlelixActionCommand.ShowListEditor(component, this, 612, "Afflussi-Deflussi", false);
+                    csiActionCommand.ShowListEditor(component, this, 612, "Afflussi-Deflussi", false);
                 }
                 return true;
             }

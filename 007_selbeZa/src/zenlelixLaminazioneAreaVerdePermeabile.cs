@@ -10,16 +10,16 @@ namespace selbeZa
     /// Detention in a lowered permeable green area. Inflow is stored over AreaPerm and leaves by
     /// Green-Ampt infiltration and by an outflow capped at Qu.
     /// </summary>
-    public class zenlelixLaminazioneAreaVerdePermeabile : zenlelixLaminazione
+    public class csiLaminazioneAreaVerdePermeabile : csiLaminazione
     {
         public const string catAreaPermeabile = "P) Progetto area verde permeabile";
 
-        public zenlelixLaminazioneAreaVerdePermeabile(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixLaminazioneAreaVerdePermeabile(zenlelixComponent component, int index) : base(component, index)
+        public csiLaminazioneAreaVerdePermeabile(csiComponent component) : base(component, 0) { }
+        public csiLaminazioneAreaVerdePermeabile(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixLaminazioneAreaVerdePermeabile(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiLaminazioneAreaVerdePermeabile(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -64,13 +64,13 @@ namespace selbeZa
 
             return ret.ToArray();
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> k = base.getCommands();
+            Dictionary<string, csiActionCommand> k = base.getCommands();
             return k;
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 621;
         }
@@ -87,16 +87,16 @@ namespace selbeZa
         public void initCalc()
         {
             component.clearData(612);
-            zenlelixAfflussoDeflusso.bPioggia = false;
-            zenlelixAfflussoDeflusso.bTirante = true;
-            zenlelixAfflussoDeflusso.bVolume = false;
-            zenlelixAfflussoDeflusso.bInfiltrazione = true;
-            zenlelixAfflussoDeflusso.bUscita = true;
+            csiAfflussoDeflusso.bPioggia = false;
+            csiAfflussoDeflusso.bTirante = true;
+            csiAfflussoDeflusso.bVolume = false;
+            csiAfflussoDeflusso.bInfiltrazione = true;
+            csiAfflussoDeflusso.bUscita = true;
 
             if (TipoQe.Contains("Legge"))
             {
                 bacino = new Bacini();
-                if (TipoLP.Contains(zenlelixLaminazione._ListofTipoLP[0]))
+                if (TipoLP.Contains(csiLaminazione._ListofTipoLP[0]))
                 {
                     bacino.setLeggePioggia(a, n);
                 }
@@ -108,7 +108,7 @@ namespace selbeZa
                 // minute.
                 bacino.setArea(Stot, Phi, Tc / 60);
                 bacino.setDurata(Tp / 60, 1d / 60d);
-                zenlelixAfflussoDeflusso.bPioggia = true;
+                csiAfflussoDeflusso.bPioggia = true;
             }
         }
         /// <summary>
@@ -254,7 +254,7 @@ namespace selbeZa
 
                 setVar("Hmax", Hmax);
                 setVar("Vmax_inv", Vmax_inv);
-                zenlelixActionCommand.ShowMessage(component, this, "Calcolo eseguito. Hmax: " + ExtConvert.ToString(Hmax) + "m Vmax: " + ExtConvert.ToString(Vmax_inv) + "mc");
+                csiActionCommand.ShowMessage(component, this, "Calcolo eseguito. Hmax: " + ExtConvert.ToString(Hmax) + "m Vmax: " + ExtConvert.ToString(Vmax_inv) + "mc");
             }
             return true;
         }
@@ -265,15 +265,15 @@ namespace selbeZa
         public void storeResult(double t, double h, double Qin, double Qinf, double Qout, double VolIn, double VolInf, double VolOut, double SumVolIn, double SumVolInf, double SumVolOut)
         {
             double W = AreaPerm;
-            zenlelixAfflussoDeflusso dx = null;
+            csiAfflussoDeflusso dx = null;
             if (TipoQe.Contains("costante"))
             {
-                dx = zenlelixAfflussoDeflusso.add(component, t, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
+                dx = csiAfflussoDeflusso.add(component, t, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
             }
             else if (TipoQe.Contains("Legge"))
             {
                 double hp = bacino.ietogrammaChicago(t / 60);
-                dx = zenlelixAfflussoDeflusso.add(component, t * 60, hp, hp * Phi, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
+                dx = csiAfflussoDeflusso.add(component, t * 60, hp, hp * Phi, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
             }
             if (dx != null)
             {

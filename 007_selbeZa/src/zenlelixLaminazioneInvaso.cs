@@ -5,7 +5,7 @@ using selbeZa;
 
 namespace selbeZa
 {
-    public class zenlelixLaminazioneInvaso : zenlelixLaminazione
+    public class csiLaminazioneInvaso : csiLaminazione
     {
         // Define categories for the PropertyGrid
         public const string catInvaso = "P) Invaso";
@@ -309,16 +309,16 @@ namespace selbeZa
         /// <summary>
         /// Unlike the other constructors, this one never calls init().
         /// </summary>
-        public zenlelixLaminazioneInvaso(zenlelixComponent component) : base(component, 0)
+        public csiLaminazioneInvaso(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixLaminazioneInvaso(zenlelixComponent component, int index) : base(component, index)
+        public csiLaminazioneInvaso(csiComponent component, int index) : base(component, index)
         {
             init();
         }
 
-        public zenlelixLaminazioneInvaso(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiLaminazioneInvaso(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -340,7 +340,7 @@ namespace selbeZa
             return "LaminazioneInvaso";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)komponent_type.LAMINAZIONE_INVASO;
         }
@@ -350,7 +350,7 @@ namespace selbeZa
             return 1166;
         }
 
-        // Questa funzione serve per filtrare le proprietà visualizzate dal PropertyGrid. (Override della funzione in zenlelixObject)
+        // Questa funzione serve per filtrare le proprietà visualizzate dal PropertyGrid. (Override della funzione in csiObject)
         public override string[] getHideProperties()
         {
             List<string> list = new List<string>(base.getHideProperties());
@@ -399,9 +399,9 @@ namespace selbeZa
         }
 
 
-        public static zenlelixLaminazioneInvaso add(zenlelixComponent component, string Nome)
+        public static csiLaminazioneInvaso add(csiComponent component, string Nome)
         {
-            zenlelixLaminazioneInvaso obj = new zenlelixLaminazioneInvaso(component, 0);
+            csiLaminazioneInvaso obj = new csiLaminazioneInvaso(component, 0);
             obj.createDataRow();
             // setDefault runs only after the data row exists. An empty Nome leaves the name as it
             // is.
@@ -414,23 +414,23 @@ namespace selbeZa
         /// <summary>
         /// Copies only a and n from the rainfall law.
         /// </summary>
-        public void fill(zenlelixLeggePioggia lp)
+        public void fill(csiLeggePioggia lp)
         {
             a = lp.a;
             n = lp.n;
         }
 
         /// <summary>
-        /// These flags are static on zenlelixAfflussoDeflusso, so they are shared by every
+        /// These flags are static on csiAfflussoDeflusso, so they are shared by every
         /// component. Each run sets all five again before storing rows.
         /// </summary>
         public void initCalc()
         {
-            zenlelixAfflussoDeflusso.bPioggia = false;
-            zenlelixAfflussoDeflusso.bTirante = true;
-            zenlelixAfflussoDeflusso.bVolume = true;
-            zenlelixAfflussoDeflusso.bInfiltrazione = false;
-            zenlelixAfflussoDeflusso.bUscita = true;
+            csiAfflussoDeflusso.bPioggia = false;
+            csiAfflussoDeflusso.bTirante = true;
+            csiAfflussoDeflusso.bVolume = true;
+            csiAfflussoDeflusso.bInfiltrazione = false;
+            csiAfflussoDeflusso.bUscita = true;
 
             if (TipoQe.Contains("Legge"))
             {
@@ -449,7 +449,7 @@ namespace selbeZa
                 // The step 1/60 is on the same scale as Tp/60 and Tc/60, and it matches the
                 // one-minute loop in recalc.
                 bacino.setDurata(Tp / 60, 1.0 / 60.0);
-                zenlelixAfflussoDeflusso.bPioggia = true;
+                csiAfflussoDeflusso.bPioggia = true;
             }
         }
 
@@ -526,7 +526,7 @@ namespace selbeZa
             changeData();
             if (name.Equals("@calc"))
             {
-                component.clearData(zenlelixDataType.AFFLUSSO_DEFLUSSO);
+                component.clearData(csiDataType.AFFLUSSO_DEFLUSSO);
 
                 // H is the member field, not a local: storeResult reads it for Htot and W.
                 H = HiniInvaso; //recupero altezza iniziale invaso
@@ -598,7 +598,7 @@ namespace selbeZa
                 } else {
                     setVar("Verifica", "Volume insufficiente");
                 }
-                zenlelixActionCommand.ShowMessage(component, this, "Calcolo eseguito. Vmax: " + ExtConvert.ToString(Vmax_inv) + "=>" + Verifica);
+                csiActionCommand.ShowMessage(component, this, "Calcolo eseguito. Vmax: " + ExtConvert.ToString(Vmax_inv) + "=>" + Verifica);
             }
 
             return true;
@@ -665,18 +665,18 @@ namespace selbeZa
         public void storeResult(double t, double h, double Qin, double Qout, double VolIn, double VolOut, double SumVolIn, double SumVolOut)
         {
             double W = getAreaInvaso();
-            zenlelixAfflussoDeflusso ad = null;
+            csiAfflussoDeflusso ad = null;
             // Constant-inflow rows keep time t. Rainfall-law rows use t*60 and add the Chicago
             // hyetograph intensity and its value times Phi.
             if (TipoQe.Contains("costante"))
             {
-                ad = zenlelixAfflussoDeflusso.add(component, t, h, Qin, Qout, VolIn, VolOut, SumVolIn, SumVolOut);
+                ad = csiAfflussoDeflusso.add(component, t, h, Qin, Qout, VolIn, VolOut, SumVolIn, SumVolOut);
             }
             else
             if (TipoQe.Contains("Legge"))
             {
                 double pg = bacino.ietogrammaChicago(t / 60);
-                ad = zenlelixAfflussoDeflusso.add(component, t*60, pg, pg*Phi, h, Qin, Qout, VolIn, VolOut, SumVolIn, SumVolOut);
+                ad = csiAfflussoDeflusso.add(component, t*60, pg, pg*Phi, h, Qin, Qout, VolIn, VolOut, SumVolIn, SumVolOut);
             }
             if (ad != null)
             {

@@ -6,30 +6,30 @@ using System.Data.Common;
 
 namespace selbeZa
 {
-    #region zenlelixLaminazioneTrinceaInfiltrante
+    #region csiLaminazioneTrinceaInfiltrante
     /// <summary>
     /// Sizes an infiltration trench. Inflow is simulated step by step and the base soaks it up at
     /// rate K. The largest stored volume is then compared with the trench's void volume.
     /// </summary>
-    public class zenlelixLaminazioneTrinceaInfiltrante : zenlelixLaminazione
+    public class csiLaminazioneTrinceaInfiltrante : csiLaminazione
     {
         public const string catTrincea = "P) Progetto trincea infiltrante";
 
         /// <summary>
         /// Unlike the other constructors, this one never calls init().
         /// </summary>
-        public zenlelixLaminazioneTrinceaInfiltrante(zenlelixComponent component)
+        public csiLaminazioneTrinceaInfiltrante(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixLaminazioneTrinceaInfiltrante(zenlelixComponent component, int index)
+        public csiLaminazioneTrinceaInfiltrante(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixLaminazioneTrinceaInfiltrante(zenlelixComponent component, int index, bool bInit)
+        public csiLaminazioneTrinceaInfiltrante(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -50,7 +50,7 @@ namespace selbeZa
             return "LaminazioneTrinceaInfiltrante";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 622;
         }
@@ -67,7 +67,7 @@ namespace selbeZa
             return Props.ToArray();
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             return base.getCommands();
         }
@@ -91,11 +91,11 @@ namespace selbeZa
         {
             // These flags are static, so they shape every flow record added afterwards, not only
             // this object's.
-            zenlelixAfflussoDeflusso.bPioggia = false;
-            zenlelixAfflussoDeflusso.bTirante = false;
-            zenlelixAfflussoDeflusso.bVolume = true;
-            zenlelixAfflussoDeflusso.bInfiltrazione = true;
-            zenlelixAfflussoDeflusso.bUscita = false;
+            csiAfflussoDeflusso.bPioggia = false;
+            csiAfflussoDeflusso.bTirante = false;
+            csiAfflussoDeflusso.bVolume = true;
+            csiAfflussoDeflusso.bInfiltrazione = true;
+            csiAfflussoDeflusso.bUscita = false;
 
             // The catchment is built only for rainfall-law input, and calcQin and storeResult use
             // bacino only on that branch.
@@ -109,7 +109,7 @@ namespace selbeZa
                 // volume.
                 bacino.setDurata(Tp / 60, 1.0 / 60);
 
-                zenlelixAfflussoDeflusso.bPioggia = true;
+                csiAfflussoDeflusso.bPioggia = true;
             }
         }
 
@@ -162,7 +162,7 @@ namespace selbeZa
                 changeData();
 
                 // Removes the previous flow series before new rows are stored.
-                component.clearData(zenlelixAfflussoDeflusso.objType);
+                component.clearData(csiAfflussoDeflusso.objType);
 
                 double Vinv_max = 0;
                 double Qin = 0; double Qinf = 0;
@@ -223,7 +223,7 @@ namespace selbeZa
                 else
                     setVar("Verifica", "Trincea insufficiente");
 
-                zenlelixActionCommand.ShowMessage(component, this, "Calcolo eseguito =>" + Verifica);
+                csiActionCommand.ShowMessage(component, this, "Calcolo eseguito =>" + Verifica);
             }
             return true;
         }
@@ -276,18 +276,18 @@ namespace selbeZa
                                 double SumVolIn, double SumVolInf, double SumVolOut)
         {
             double area = BTrincea * LTrincea;
-            zenlelixAfflussoDeflusso flow = null;
+            csiAfflussoDeflusso flow = null;
             // If TipoQe matches neither mode, nothing is stored and flow stays null.
             if (TipoQe.Contains("costante"))
             {
-                flow = zenlelixAfflussoDeflusso.add(component, t, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
+                flow = csiAfflussoDeflusso.add(component, t, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
             }
             else if (TipoQe.Contains("Legge"))
             {
                 double Im = bacino.ietogrammaChicago(t / 60.0);
                 // This branch stores time multiplied by 60, the gross intensity Im, and its
                 // effective share Im × Phi.
-                flow = zenlelixAfflussoDeflusso.add(component, t * 60, Im, Im * Phi, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
+                flow = csiAfflussoDeflusso.add(component, t * 60, Im, Im * Phi, h, Qin, Qinf, Qout, VolIn, VolInf, VolOut, SumVolIn, SumVolInf, SumVolOut);
             }
             if (flow != null)
             {

@@ -9,14 +9,14 @@ using Google.Maps.Direction;
 namespace selbeZa
 {
 	/// <summary>
-	/// zenlelixLavorazione
+	/// csiLavorazione
 	/// </summary>
-	public class zenlelixLavorazione : zenlelixActivity
+	public class csiLavorazione : csiActivity
 	{
 		//constructors
-		public zenlelixLavorazione(zenlelixComponent component) : base(component, 0) { } // create 
-		public zenlelixLavorazione(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixLavorazione(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+		public csiLavorazione(csiComponent component) : base(component, 0) { } // create 
+		public csiLavorazione(csiComponent component, int index) : base(component, index) { init(); }
+		public csiLavorazione(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
 		public override void init()
 		{
@@ -26,14 +26,14 @@ namespace selbeZa
 		//i virtual
 		public override string objectName() { return "Lavorazione"; }
 		public override string objectListName() { return "Lavorazioni"; }
-		public override int zenlelixType() { return (int)zenlelixTypes.Lavorazione; }
-		public override int getIcon(int mode) { return (int)zenlelixIconsType.Elmetto; }
+		public override int csiType() { return (int)csiTypes.Lavorazione; }
+		public override int getIcon(int mode) { return (int)csiIconsType.Elmetto; }
 		//statics
-		public static new zenlelixWp add(zenlelixComponent component, string codice, string titolo, string descrizione, DateTime DataIni, DateTime DataEnd, double costo)
+		public static new csiWp add(csiComponent component, string codice, string titolo, string descrizione, DateTime DataIni, DateTime DataEnd, double costo)
 		{
 			// The template object is reused: a row is created, defaults are applied, then the
 			// arguments are set.
-			zenlelixLavorazione att = (zenlelixLavorazione)component.getObject((int)zenlelixTypes.Lavorazione);
+			csiLavorazione att = (csiLavorazione)component.getObject((int)csiTypes.Lavorazione);
 			att.createDataRow();
 			att.setDefault();
 			att.Codice = codice;
@@ -55,7 +55,7 @@ namespace selbeZa
 		//virtual IFaseLavoro
 		public override string[] getVarsLevel() { return new string[] { "Opera", "Unità", "Titolo" }; }
 		public override string getVarPos() { return "Pos"; }
-		public override int[] getIconsLevel() { return new int[] { (int)zenlelixIconsType.CascoAlto, (int)zenlelixIconsType.Triangolo, getIcon(0) }; }
+		public override int[] getIconsLevel() { return new int[] { (int)csiIconsType.CascoAlto, (int)csiIconsType.Triangolo, getIcon(0) }; }
 
 		#region basics
 
@@ -63,8 +63,8 @@ namespace selbeZa
 		{
 			int nDeleted = 0;
 			//Costi
-			component.onRemoving((int)zenlelixTypes.ActivityCost, "Link", getLink());
-			nDeleted += component.removeObjects((int)zenlelixTypes.ActivityCost, "Link", getLink());
+			component.onRemoving((int)csiTypes.ActivityCost, "Link", getLink());
+			nDeleted += component.removeObjects((int)csiTypes.ActivityCost, "Link", getLink());
 			return nDeleted;
 		}
 		public override void onAfterInsert(string mode)
@@ -95,7 +95,7 @@ namespace selbeZa
 
 		//command
 		//Imposta elenco campi per default - OVERRIDE in caso contrario
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1 && ac.mode == 0) ac.columns = "Codice;Titolo;Descrizione;DataInizio;DataFine;Durata;Costo;Classificazione";
 			return ac;

@@ -8,24 +8,24 @@ namespace selbeZa
     /// The field-measurement book. It draws stations with their observations and alignments with
     /// their offsets, and lists them as Pregeo data lines.
     /// </summary>
-    public class zenlelixLibrettoMisure : zenlelixObject
+    public class csiLibrettoMisure : csiObject
     {
         private const string catDatiStatistici = "0) Dati statistici";
         private const string catPrecisioni = "9) Quote,Precisioni,Est Media";
-        private zenlelixTerritorio territorio;
+        private csiTerritorio territorio;
         /// <summary>
         /// Uses index 0 and never calls init.
         /// </summary>
-        public zenlelixLibrettoMisure(zenlelixComponent component):base(component,0)
+        public csiLibrettoMisure(csiComponent component):base(component,0)
         {
 
         }
-        public zenlelixLibrettoMisure(zenlelixComponent component, int index)
+        public csiLibrettoMisure(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixLibrettoMisure(zenlelixComponent component, int index, bool bInit)
+        public csiLibrettoMisure(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -51,31 +51,31 @@ namespace selbeZa
             return "LibrettoMisure";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 513;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
-            return zenlelixTerritorio.zenlelixClass;
+            return csiTerritorio.csiClass;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "$ID", "1" };
         }
     
         public override int getIcon(int mode)
         {
-            return zenlelixSystemIcons.LibrettoMisure;
+            return csiSystemIcons.LibrettoMisure;
         }
        
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Always passes, for every mode, delete included. None of the book's data is
             // validated.
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override bool isSingle()
@@ -89,7 +89,7 @@ namespace selbeZa
             {
                 // Tecnico is chosen from the anagrafica list and stored as that entry's
                 // Nominativo. Cancelling returns an empty string rather than the current value.
-                zenlelixAnagrafica a = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", zenlelixAnagrafica.zenlelixClass);
+                csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", csiAnagrafica.csiClass);
                 if (!Equals(a, null))
                     return a.Nominativo;
                 return "";
@@ -97,51 +97,51 @@ namespace selbeZa
             return value;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // Built from scratch, not from base.getCommands, so the book offers only these
             // commands.
-            Dictionary<string, zenlelixActionCommand> lstac = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
-            ac.cmd = zenlelixActionCommand.commandType.ObjInfo;
-            ac.ot_type = zenlelixType();
+            Dictionary<string, csiActionCommand> lstac = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac = new csiActionCommand(component, this);
+            ac.cmd = csiActionCommand.commandType.ObjInfo;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Proprietà";
-            ac.icon = zenlelixSystemIcons.eval;
+            ac.icon = csiSystemIcons.eval;
             ac.bCADView = true;
             ac.bDataListView = true;
             lstac.Add(ac.title, ac);
 
             // Ids follow insertion order. With Disegna: Proprietà 1, Disegna 2, Elabora 3, Dati
             // Pregeo 4. With View2D.Disable set, Elabora becomes 2 and Dati Pregeo 3.
-            if (!zenlelixConfig.getValue("View2D.Disable", false))
+            if (!csiConfig.getValue("View2D.Disable", false))
             {
-                ac = new zenlelixActionCommand(component, this);
-                ac.cmd = zenlelixActionCommand.commandType.DrawObject;
-                ac.ot_type = zenlelixType();
+                ac = new csiActionCommand(component, this);
+                ac.cmd = csiActionCommand.commandType.DrawObject;
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.title = "Disegna";
-                ac.icon = zenlelixSystemIcons.DTM;
+                ac.icon = csiSystemIcons.DTM;
                 lstac.Add(ac.title, ac);
             }
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             ac.cmd = lstac.Count + 1;
             ac.bDataEditView = true;
-            ac.icon = zenlelixSystemIcons.Principale;
-            ac.ot_type = zenlelixType();
+            ac.icon = csiSystemIcons.Principale;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Elabora";
             ac.bDataEditView = true;
             ac.bDataListView = true;
             lstac.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             ac.cmd = lstac.Count + 1;
             ac.bDataEditView = true;
-            ac.icon = zenlelixSystemIcons.Principale;
-            ac.ot_type = zenlelixType();
+            ac.icon = csiSystemIcons.Principale;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Dati Pregeo";
             ac.bDataEditView = true;
@@ -162,8 +162,8 @@ namespace selbeZa
             }
             else if (skey.Contains("Pregeo"))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
-                ac.cmd = zenlelixActionCommand.commandType.ObjMsg;
+                csiActionCommand ac = new csiActionCommand(component, this);
+                ac.cmd = csiActionCommand.commandType.ObjMsg;
                 ac.title = "Dati Pregeo";
                 ac.msglist = getPregeoList();
                 component.switchCommand(ac);
@@ -184,49 +184,49 @@ namespace selbeZa
         /// After the stations, each alignment "4|Origine|Riferimento|0", then its offsets
         /// "5|Punto|Progressiva|Squadro". Every line carries the source object's type and ID.
         /// </summary>
-        public zenlelixObjectMsgLink[] getPregeoList()
+        public csiObjectMsgLink[] getPregeoList()
         {
-            List<zenlelixObjectMsgLink> lst = new List<zenlelixObjectMsgLink>();
-            zenlelixObject[] objs = component.getObjects(zenlelixLMStazioneCelerimetrica.zenlelixClass);
+            List<csiObjectMsgLink> lst = new List<csiObjectMsgLink>();
+            csiObject[] objs = component.getObjects(csiLMStazioneCelerimetrica.csiClass);
             if (!object.Equals(objs, null))
             {
                 for (int n = 1; n <= objs.Length; n++)
                 {
-                    zenlelixLMStazioneCelerimetrica st = (zenlelixLMStazioneCelerimetrica)objs[n - 1];
-                    lst.Add(new zenlelixObjectMsgLink("1|" + st.Punto, st.zenlelixType(), st.ID));
+                    csiLMStazioneCelerimetrica st = (csiLMStazioneCelerimetrica)objs[n - 1];
+                    lst.Add(new csiObjectMsgLink("1|" + st.Punto, st.csiType(), st.ID));
                     // Observations belong to a station by their Stazione value equalling the
                     // station's Punto. Changing a station's point leaves its observations
                     // unmatched.
-                    zenlelixObject[] obsvs = component.getObjects(zenlelixLMOsservazioneCelerimetrica.zenlelixClass, "Stazione", st.Punto);
+                    csiObject[] obsvs = component.getObjects(csiLMOsservazioneCelerimetrica.csiClass, "Stazione", st.Punto);
                     if (!object.Equals(obsvs, null))
                     {
                         for (int n2 = 1; n2 <= obsvs.Length; n2++)
                         {
-                            zenlelixLMOsservazioneCelerimetrica obsv = (zenlelixLMOsservazioneCelerimetrica)obsvs[n2 - 1];
+                            csiLMOsservazioneCelerimetrica obsv = (csiLMOsservazioneCelerimetrica)obsvs[n2 - 1];
                             // Numbers use the default ToString, so the decimal separator follows
                             // the current culture: 12.5 is written "12,5" under an Italian
                             // culture.
-                            lst.Add(new zenlelixObjectMsgLink("2|" + obsv.Punto + "|" + obsv.Azimut.ToString() + "|" + obsv.DistanzaH.ToString(), obsv.zenlelixType(), obsv.ID));
+                            lst.Add(new csiObjectMsgLink("2|" + obsv.Punto + "|" + obsv.Azimut.ToString() + "|" + obsv.DistanzaH.ToString(), obsv.csiType(), obsv.ID));
                         }
                     }
                 }
             }
-            zenlelixObject[] objs1 = component.getObjects(zenlelixLMAllineamento.zenlelixClass);
+            csiObject[] objs1 = component.getObjects(csiLMAllineamento.csiClass);
             if (!object.Equals(objs1, null))
             {
                 for (int n = 1; n <= objs1.Length; n++)
                 {
-                    zenlelixLMAllineamento st = (zenlelixLMAllineamento)objs1[n - 1];
+                    csiLMAllineamento st = (csiLMAllineamento)objs1[n - 1];
                     // The third field of an alignment line is always "0".
-                    lst.Add(new zenlelixObjectMsgLink("4|" + st.Origine + "|" + st.Riferimento + "|" + "0", st.zenlelixType(), st.ID));
+                    lst.Add(new csiObjectMsgLink("4|" + st.Origine + "|" + st.Riferimento + "|" + "0", st.csiType(), st.ID));
                     // Offsets match the alignment by its Nome, not by a point.
-                    zenlelixObject[] obsvs = component.getObjects(zenlelixLMSquadro.zenlelixClass, "Allineamento", st.Nome);
+                    csiObject[] obsvs = component.getObjects(csiLMSquadro.csiClass, "Allineamento", st.Nome);
                     if (!object.Equals(obsvs, null))
                     {
                         for (int n2 = 1; n2 <= obsvs.Length; n2++)
                         {
-                            zenlelixLMSquadro obsv = (zenlelixLMSquadro)obsvs[n2 - 1];
-                            lst.Add(new zenlelixObjectMsgLink("5|" + obsv.Punto + "|" + obsv.Progressiva.ToString() + "|" + obsv.Squadro.ToString(), obsv.zenlelixType(), obsv.ID));
+                            csiLMSquadro obsv = (csiLMSquadro)obsvs[n2 - 1];
+                            lst.Add(new csiObjectMsgLink("5|" + obsv.Punto + "|" + obsv.Progressiva.ToString() + "|" + obsv.Squadro.ToString(), obsv.csiType(), obsv.ID));
                         }
                     }
                 }
@@ -234,7 +234,7 @@ namespace selbeZa
             return lst.ToArray();
         }
 
-        [System.ComponentModel.Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [System.ComponentModel.Description("Data")]
         [System.ComponentModel.Category(catDatiStatistici)]
         public DateTime Data
@@ -346,12 +346,12 @@ namespace selbeZa
 
 
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject o1 = component.getDrawObject(mode.view);
+            csiObject o1 = component.getDrawObject(mode.view);
             // The book's layer is made current and the previous one is restored at the end, so
             // later objects keep drawing on their own layer.
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             string layer = mode.view.changeLayer(getLayerName(mode));
             // In any other draw mode the layer is switched but nothing is drawn.
             if (mode.drawmode == 0)
@@ -362,23 +362,23 @@ namespace selbeZa
             mode.view.changeLayer(layer);
         }
 
-        public void drawStazioni(zenlelixDrawMode mode)
+        public void drawStazioni(csiDrawMode mode)
         {
-            zenlelixObject[] o1 = component.getObjects(zenlelixLMStazioneCelerimetrica.zenlelixClass);
+            csiObject[] o1 = component.getObjects(csiLMStazioneCelerimetrica.csiClass);
             if (!object.Equals(o1, null))
             {
                 for (int n = 1; n <= o1.Length; n++)
                 {
-                    zenlelixLMStazioneCelerimetrica stazione = (zenlelixLMStazioneCelerimetrica)o1[n - 1];
+                    csiLMStazioneCelerimetrica stazione = (csiLMStazioneCelerimetrica)o1[n - 1];
                     stazione.draw(mode);
                     // Each station's observations are drawn right after it, matched by Punto as in
                     // getPregeoList.
-                    zenlelixObject[] o11 = component.getObjects(zenlelixLMOsservazioneCelerimetrica.zenlelixClass, "Stazione", stazione.Punto);
+                    csiObject[] o11 = component.getObjects(csiLMOsservazioneCelerimetrica.csiClass, "Stazione", stazione.Punto);
                     if (!object.Equals(o11, null))
                     {
                         for (int n1 = 1; n1 <= o11.Length; n1++)
                         {
-                            zenlelixLMOsservazioneCelerimetrica obsv = (zenlelixLMOsservazioneCelerimetrica)o11[n1 - 1];
+                            csiLMOsservazioneCelerimetrica obsv = (csiLMOsservazioneCelerimetrica)o11[n1 - 1];
                             obsv.draw(mode);
                         }
                     }
@@ -386,22 +386,22 @@ namespace selbeZa
             }
         }
 
-        public void drawAllineamenti(zenlelixDrawMode mode)
+        public void drawAllineamenti(csiDrawMode mode)
         {
-            zenlelixObject[] o1 = component.getObjects(zenlelixLMAllineamento.zenlelixClass);
+            csiObject[] o1 = component.getObjects(csiLMAllineamento.csiClass);
             if (!object.Equals(o1, null))
             {
                 for (int n = 1; n <= o1.Length; n++)
                 {
-                    zenlelixLMAllineamento stazione = (zenlelixLMAllineamento)o1[n - 1];
+                    csiLMAllineamento stazione = (csiLMAllineamento)o1[n - 1];
                     stazione.draw(mode);
                     // Offsets are matched to the alignment by Nome, as in getPregeoList.
-                    zenlelixObject[] o11 = component.getObjects(zenlelixLMSquadro.zenlelixClass, "Allineamento", stazione.Nome);
+                    csiObject[] o11 = component.getObjects(csiLMSquadro.csiClass, "Allineamento", stazione.Nome);
                     if (!object.Equals(o11, null))
                     {
                         for (int n1 = 1; n1 <= o11.Length; n1++)
                         {
-                            zenlelixLMSquadro obsv = (zenlelixLMSquadro)o11[n1 - 1];
+                            csiLMSquadro obsv = (csiLMSquadro)o11[n1 - 1];
                             obsv.draw(mode);
                         }
                     }

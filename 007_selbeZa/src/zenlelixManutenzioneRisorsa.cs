@@ -8,18 +8,18 @@ namespace selbeZa
 	/// <summary>
 	/// Maintenance record that ties a date and a note to a resource picked from a list.
 	/// </summary>
-	public class zenlelixManutenzioneRisorsa : zenlelixObject
+	public class csiManutenzioneRisorsa : csiObject
 	{
-		public zenlelixManutenzioneRisorsa(zenlelixComponent component)
+		public csiManutenzioneRisorsa(csiComponent component)
 			: base(component)
 		{
 		}
-		public zenlelixManutenzioneRisorsa(zenlelixComponent component, int index)
+		public csiManutenzioneRisorsa(csiComponent component, int index)
 			: base(component, index)
 		{
 			init();
 		}
-		public zenlelixManutenzioneRisorsa(zenlelixComponent component, int index, Boolean bInit)
+		public csiManutenzioneRisorsa(csiComponent component, int index, Boolean bInit)
 			: base(component, index)
 		{
 			if (bInit) init();
@@ -29,7 +29,7 @@ namespace selbeZa
 			base.setDefault();
 			// Starts from the values of an existing object of the same type, copied over the base
 			// defaults.
-			copyFrom(component.getObject(zenlelixType()));
+			copyFrom(component.getObject(csiType()));
 		}
 		public override void init()
 		{
@@ -43,7 +43,7 @@ namespace selbeZa
 		{
 			return "ManutenzioneRisorse";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 645;
 		}
@@ -51,9 +51,9 @@ namespace selbeZa
 		{
 			return 1148;
 		}
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 		public override string[] getHideProperties()
 		{
@@ -65,7 +65,7 @@ namespace selbeZa
 			// Only "Risorsa" opens the selection list; other fields keep the value typed in.
 			if (varname.Equals("Risorsa"))
 			{
-				zenlelixAttrezzatura a = (zenlelixAttrezzatura)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 318, "", true, component, true);
+				csiAttrezzatura a = (csiAttrezzatura)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 318, "", true, component, true);
 				if (a != null) return a.getLinkName();
 				// Cancelling the list clears the field instead of keeping its old value.
 				return "";
@@ -76,9 +76,9 @@ namespace selbeZa
 		/// The data row must exist and defaults must be set before the fields are written, or
 		/// setDefault would overwrite them.
 		/// </summary>
-		public static zenlelixManutenzioneRisorsa add(zenlelixComponent component, DateTime data, string risorsa,string nota)
+		public static csiManutenzioneRisorsa add(csiComponent component, DateTime data, string risorsa,string nota)
 		{
-			zenlelixManutenzioneRisorsa m = new zenlelixManutenzioneRisorsa(component);
+			csiManutenzioneRisorsa m = new csiManutenzioneRisorsa(component);
 			m.createDataRow();
 			m.setDefault();
 			m.Data = data;
@@ -113,13 +113,13 @@ namespace selbeZa
 			get { return this.getVarS("Nota"); }
 			set { this.setVar("Nota", value); }
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-			if (object.Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> commands = base.getCommands();
+			if (object.Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
 			return commands;
 		}
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1)
 			{

@@ -7,7 +7,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixMassettoPendenza : zenlelixBuildingElement
+    public class csiMassettoPendenza : csiBuildingElement
     {
         /// <summary>
         /// This list is separate from the roof-pitch list and is built from four outlet types.
@@ -15,18 +15,18 @@ namespace selbeZa
         /// </summary>
         internal static string[] _ListofRecapiti;
 
-        public zenlelixMassettoPendenza(zenlelixComponent component)
+        public csiMassettoPendenza(csiComponent component)
             : base(component)
         {
         }
 
-        public zenlelixMassettoPendenza(zenlelixComponent component, int index)
+        public csiMassettoPendenza(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixMassettoPendenza(zenlelixComponent component, int index, bool bInit)
+        public csiMassettoPendenza(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -36,8 +36,8 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            this.copyFrom(component.getObject(this.zenlelixType()));
-            Nome = component.getNextName(this.zenlelixType(), "");
+            this.copyFrom(component.getObject(this.csiType()));
+            Nome = component.getNextName(this.csiType(), "");
         }
 
         public override void init()
@@ -61,7 +61,7 @@ namespace selbeZa
             return "Massetti";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 431;
         }
@@ -92,7 +92,7 @@ namespace selbeZa
                 return "";
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string res = "";
 
@@ -104,12 +104,12 @@ namespace selbeZa
             return res;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // The cast assumes the source is also a zenlelixMassettoPendenza. Unlike the roof
+            base.copyFrom(csiObj);
+            // The cast assumes the source is also a csiMassettoPendenza. Unlike the roof
             // pitch, area and thickness are copied here and the floor is not.
-            zenlelixMassettoPendenza obj = (zenlelixMassettoPendenza)zenlelixObj;
+            csiMassettoPendenza obj = (csiMassettoPendenza)csiObj;
 
             this.pendenza = obj.pendenza;
             this.spessore = obj.spessore;
@@ -117,27 +117,27 @@ namespace selbeZa
             this.Recapito = obj.Recapito;
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            zenlelixCheck check = base.getCheck(mode);
+            csiCheck check = base.getCheck(mode);
             if (!check.bResult)
                 return check;
 
             // Unlike the roof pitch, null coordinates pass this check and are left to the area
             // check below.
-            if (mode == zenlelixObject.checkMode.insert && !object.Equals(coords, null) && coords.Length < 3)
-                return zenlelixCheck.getFalse("Coordinate non valide");
+            if (mode == csiObject.checkMode.insert && !object.Equals(coords, null) && coords.Length < 3)
+                return csiCheck.getFalse("Coordinate non valide");
 
             // Zero area blocks every mode except delete.
-            if (mode != zenlelixObject.checkMode.delete && getSuperficie() == 0)
-                return zenlelixCheck.getFalse("La superficie dell'elemento è nulla");
+            if (mode != csiObject.checkMode.delete && getSuperficie() == 0)
+                return csiCheck.getFalse("La superficie dell'elemento è nulla");
 
-            if (mode == zenlelixObject.checkMode.verify)
+            if (mode == csiObject.checkMode.verify)
             {
                 if (this.Recapito.Equals("") || this.Recapito.Equals("(non assegnato)"))
-                    return zenlelixCheck.getFalse("Recapito mancante");
+                    return csiCheck.getFalse("Recapito mancante");
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override string[] getHideProperties()
@@ -166,21 +166,21 @@ namespace selbeZa
                 // Fewer than three vertices returns the passed value. setLocation passes 0, which
                 // then fails the area check.
                 if (coords != null && coords.Length >= 3)
-                    return zenlelixRappresentazioneArea.getSuperficie(coords, 0.01);
+                    return csiRappresentazioneArea.getSuperficie(coords, 0.01);
             }
             return value;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == (int)zenlelixActionCommand.zenlelixAction.toolbar && ac.mode == 0)
+            if (ac.cmd == (int)csiActionCommand.csiAction.toolbar && ac.mode == 0)
                 ac.columns = "Nome;Pendenza;Spessore;Piano;Recapito";
             return ac;
         }
 
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            if (action == (int)zenlelixActionCommand.zenlelixAction.activate)
+            if (action == (int)csiActionCommand.csiAction.activate)
             {
                 // param3 is passed to recalc as a property name. Activate is handled here and
                 // never reaches the base class.
@@ -197,14 +197,14 @@ namespace selbeZa
             return (new List<int> { 429, 546, 547, 116 });
         }
 
-        public IZenlelixElementoImpianto getRecapito()
+        public ICsiElementoImpianto getRecapito()
         {
-            return (IZenlelixElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), this.Recapito);
+            return (ICsiElementoImpianto)component.getElementoByLinkName(getTipiRecapito().ToArray(), this.Recapito);
         }
 
         public void checkRecapiti()
         {
-            zenlelixObject[] objs = null;
+            csiObject[] objs = null;
             List<string> lista = new List<string>();
 
             lista.Add("(non assegnato)");
@@ -214,8 +214,8 @@ namespace selbeZa
                 objs = component.getObjects(csitype);
                 if (!object.Equals(objs, null))
                 {
-                    foreach (zenlelixObject o in objs)
-                        lista.Add(((zenlelixProduct)o).getLinkName());
+                    foreach (csiObject o in objs)
+                        lista.Add(((csiProduct)o).getLinkName());
                 }
             }
 
@@ -233,7 +233,7 @@ namespace selbeZa
             return (getSuperficie() * spessore);
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
         {
             if (base.setLocation(mode, X, Y, Z, ref req, index))
             {
@@ -245,25 +245,25 @@ namespace selbeZa
             return false;
         }
 
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
             this.setVar("Stile", this.objectName());
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             if (mode.drawmode == 0)
             {
-                zenlelixShape2D res = zenlelixRappresentazioneArea.getShape2D(this, mode, rif);
+                csiShape2D res = csiRappresentazioneArea.getShape2D(this, mode, rif);
 
                 // Aggiunge alla pianta la freccia del recapito di scarico
                 if (!this.Recapito.Equals("") && !this.Recapito.Equals("(non assegnato)"))
                 {
-                    point3D bary = zenlelixRappresentazioneArea.getBaricentro(loadCoords(0));
-                    IZenlelixElementoImpianto recapito = this.getRecapito();
+                    point3D bary = csiRappresentazioneArea.getBaricentro(loadCoords(0));
+                    ICsiElementoImpianto recapito = this.getRecapito();
                     if (bary != null && recapito != null)
                     {
-                        zenlelixElement linkobj = (zenlelixElement)component.getObject(recapito.zenlelixType(), "ID", recapito.getObjID().ToString());
+                        csiElement linkobj = (csiElement)component.getObject(recapito.csiType(), "ID", recapito.getObjID().ToString());
                         if (linkobj != null)
                         {
                             // The shape is relative to the first vertex, so the barycentre and
@@ -275,10 +275,10 @@ namespace selbeZa
                                 if (v != null)
                                 {
                                     v = v.toTranslate(-coords[0].x, -coords[0].y, 0);
-                                    zenlelixShape2D.line2D l = res.addLine(bary.x, bary.y, v.x, v.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
+                                    csiShape2D.line2D l = res.addLine(bary.x, bary.y, v.x, v.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
                                     if (l != null)
                                     {
-                                        l.color = zenlelixColor.byLayer;
+                                        l.color = csiColor.byLayer;
                                         l.ps = PenStyle.dash;
                                     }
                                     // The angle is in degrees. The block sits at the midpoint, so
@@ -286,9 +286,9 @@ namespace selbeZa
                                     double angolo = geometry.calcAngle(bary.x, bary.y, v.x, v.y) * 180 / Math.PI;
                                     point3D pm = new point3D((bary.x + v.x) / 2, (bary.y + v.y) / 2);
 
-                                    zenlelixShape2D @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
+                                    csiShape2D @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
                                     if (block != null)
-                                        block.color = zenlelixColor.byLayer;
+                                        block.color = csiColor.byLayer;
                                 }
                             }
                             else if (linkobj.getGeometryType("pianta").Equals("lineare"))
@@ -298,8 +298,8 @@ namespace selbeZa
                                 point3D[] coords = linkobj.loadCoords(mode.drawmode);
                                 if (coords != null && coords.Length >= 2)
                                 {
-                                    zenlelixShape2D.line2D l = null;
-                                    zenlelixShape2D @block = null;
+                                    csiShape2D.line2D l = null;
+                                    csiShape2D @block = null;
 
                                     point3D pm;
                                     double angolo;
@@ -310,7 +310,7 @@ namespace selbeZa
                                     l = res.addLine(bary.x, bary.y, p1.x, p1.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
                                     if (l != null)
                                     {
-                                        l.color = zenlelixColor.byLayer;
+                                        l.color = csiColor.byLayer;
                                         l.ps = PenStyle.dash;
                                     }
                                     angolo = geometry.calcAngle(bary.x, bary.y, p1.x, p1.y) * 180 / Math.PI;
@@ -318,12 +318,12 @@ namespace selbeZa
 
                                     @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
                                     if (block != null)
-                                        block.color = zenlelixColor.byLayer;
+                                        block.color = csiColor.byLayer;
 
                                     l = res.addLine(bary.x, bary.y, p2.x, p2.y, PenStyle.dash, "->>" + Recapito, component.getPrefixLayer() + "INFO");
                                     if (l != null)
                                     {
-                                        l.color = zenlelixColor.byLayer;
+                                        l.color = csiColor.byLayer;
                                         l.ps = PenStyle.dash;
                                     }
                                     angolo = geometry.calcAngle(bary.x, bary.y, p2.x, p2.y) * 180 / Math.PI;
@@ -331,7 +331,7 @@ namespace selbeZa
 
                                     @block = res.addAuxiliaryBlock(pm.x, pm.y, "VDDIM_DEFAULT", 0.30, 0.30, angolo, component.getPrefixLayer() + "INFO");
                                     if (block != null)
-                                        block.color = zenlelixColor.byLayer;
+                                        block.color = csiColor.byLayer;
                                 }
                             }
                         }
@@ -350,12 +350,12 @@ namespace selbeZa
                     this.setX(mode.drawmode, r.NextDouble() * 5);
                     if (!this.Piano.Equals(""))
                     {
-                        zenlelixObject o = this.getObjPiano();
+                        csiObject o = this.getObjPiano();
                         if (o != null)
                             this.setY(mode.drawmode, o.getVarD("quota_pc") + 1);
                     }
                 }
-                return zenlelixRappresentazionePunto.getShape2D(this, mode, rif);
+                return csiRappresentazionePunto.getShape2D(this, mode, rif);
             }
         }
 
@@ -364,9 +364,9 @@ namespace selbeZa
         {
             if (name.Equals("Recapito"))
             {
-                point3D bary = zenlelixRappresentazioneArea.getBaricentro(loadCoords(0));
+                point3D bary = csiRappresentazioneArea.getBaricentro(loadCoords(0));
 
-                IZenlelixElementoImpianto recapito = this.getRecapito();
+                ICsiElementoImpianto recapito = this.getRecapito();
 
                 if (!object.Equals(recapito, null))
                 {
@@ -400,9 +400,9 @@ namespace selbeZa
             {
                 // Only Recapito gets outlet names here. This element has no second outlet.
                 if (context.PropertyDescriptor.Name.Equals("Piano"))
-                    return (new StandardValuesCollection(zenlelixEdificio._ListofPiani));
+                    return (new StandardValuesCollection(csiEdificio._ListofPiani));
                 else if (context.PropertyDescriptor.Name.Equals("Recapito"))
-                    return (new StandardValuesCollection(zenlelixMassettoPendenza._ListofRecapiti));
+                    return (new StandardValuesCollection(csiMassettoPendenza._ListofRecapiti));
                 return null;
             }
         }

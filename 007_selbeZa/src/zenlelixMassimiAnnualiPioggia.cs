@@ -8,7 +8,7 @@ namespace selbeZa
 	/// One record of yearly maximum rainfall depths for one station and one year. Type 5011 is a
 	/// child of station type 5012; its Stazione field is matched to the station's Nome.
 	/// </summary>
-	public class zenlelixMassimiAnnualiPioggia : zenlelixObject
+	public class csiMassimiAnnualiPioggia : csiObject
 	{
 		private const string catGenerale = "A) Generale";
 		private const string catDatiPioggia = "D) Dati pioggia";
@@ -49,12 +49,12 @@ namespace selbeZa
 		/// <summary>
 		/// This constructor skips init, so the shared station list is not refreshed.
 		/// </summary>
-		public zenlelixMassimiAnnualiPioggia(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixMassimiAnnualiPioggia(zenlelixComponent component, int index) : base(component, index)
+		public csiMassimiAnnualiPioggia(csiComponent component) : base(component, 0) { }
+		public csiMassimiAnnualiPioggia(csiComponent component, int index) : base(component, index)
 		{
 			init();
 		}
-		public zenlelixMassimiAnnualiPioggia(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiMassimiAnnualiPioggia(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit) init();
 		}
@@ -69,7 +69,7 @@ namespace selbeZa
 			//-------------------------------------------------------------------
 			// Per la stazione prende quella corrente
 			//-------------------------------------------------------------------
-			zenlelixObject obj = component.getCurrentObject2(5012);
+			csiObject obj = component.getCurrentObject2(5012);
 			// If no station is current, Stazione keeps whatever the base defaults left.
 			if (!System.Object.Equals(obj, null))
 			{
@@ -95,7 +95,7 @@ namespace selbeZa
 			return "MassimiAnnualiPioggia";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 5011;
 		}
@@ -105,11 +105,11 @@ namespace selbeZa
 			return 85;
 		}
 
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
 			return 5012;
 		}
-		public override string[] zenlelixParentRelation()
+		public override string[] csiParentRelation()
 		{
 			string[] relation = new string[2];
 			relation[0] = "Stazione";
@@ -117,9 +117,9 @@ namespace selbeZa
 			return relation;
 		}
 
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		public override bool canLoadExternalData(int mode)
@@ -132,12 +132,12 @@ namespace selbeZa
 			// then the 15 to 60 minute depths.
 			return "Massimi annuali ([Anno;h1;h3;h6;h12;h24;h15m;h30m;h45m;h60m)|*.csv;*.dat;*.txt";
 		}
-		public static zenlelixMassimiAnnualiPioggia add(zenlelixComponent component, string Stazione, int anno, double h1, double h3, double h6, double h12, double h24, double h15m, double h30m, double h45m, double h60m)
+		public static csiMassimiAnnualiPioggia add(csiComponent component, string Stazione, int anno, double h1, double h3, double h6, double h12, double h24, double h15m, double h30m, double h45m, double h60m)
 		{
 			//---------------------------------------------------------------
 			// Alloca nuovo oggetto
 			//---------------------------------------------------------------
-			zenlelixMassimiAnnualiPioggia obj = (zenlelixMassimiAnnualiPioggia)component.getObject(5011, 0);
+			csiMassimiAnnualiPioggia obj = (csiMassimiAnnualiPioggia)component.getObject(5011, 0);
 			obj.createDataRow();
 			// setDefault copies the current station into Stazione, so the explicit setVar after it
 			// must come second to win.
@@ -167,7 +167,7 @@ namespace selbeZa
 			//---------------------------------------------------------------
 			// Cerca la stazione corrente
 			//---------------------------------------------------------------
-			zenlelixStazionePioggia staz = (zenlelixStazionePioggia)component.getCurrentObject2(5012);
+			csiStazionePioggia staz = (csiStazionePioggia)component.getCurrentObject2(5012);
 			if (staz == null) return false;
 
 			//---------------------------------------------------------------
@@ -199,7 +199,7 @@ namespace selbeZa
 				if (items.Length >= 6)
 				{
 					//Alloca nuovo oggetto e lo riempie leggendo dal file
-					zenlelixMassimiAnnualiPioggia obj = (zenlelixMassimiAnnualiPioggia)component.getObject(5011, 0);
+					csiMassimiAnnualiPioggia obj = (csiMassimiAnnualiPioggia)component.getObject(5011, 0);
 					obj.createDataRow();
 					obj.setDefault();
 					// The file has no station column, so every row goes to the current station.
@@ -262,13 +262,13 @@ namespace selbeZa
 			sw.WriteLine("Massimi annuali: Anno;h1;h3;h6;h12;h24;h15m;h30m;h45m;h60m");
 
 			//Ottiene la lista degli oggetti
-			zenlelixObject[] oList = component.getObjects(5011);
+			csiObject[] oList = component.getObjects(5011);
 			if (!System.Object.Equals(oList, null))
 			{
 				//Scorre la lista
 				for (int i = 1; i <= oList.Length; i++)
 				{
-					zenlelixMassimiAnnualiPioggia obj = (zenlelixMassimiAnnualiPioggia)oList[i - 1];
+					csiMassimiAnnualiPioggia obj = (csiMassimiAnnualiPioggia)oList[i - 1];
 
 					// "0.##" keeps at most two decimals: 12.3456 is written as "12.35", 20 as
 					// "20". The decimal separator is the current culture's, because forceCulture

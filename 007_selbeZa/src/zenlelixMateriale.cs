@@ -20,7 +20,7 @@ namespace selbeZa
 	/// Material with code, classification, unit and unit cost. Giacenza is read-only here and is
 	/// written only by calcolaGiacenze through setVar.
 	/// </summary>
-	public class zenlelixMateriale : zenlelixObject
+	public class csiMateriale : csiObject
 	{
 		//------------------------------------------------------------------------------------------
 		static public string _radixName = "M";
@@ -29,7 +29,7 @@ namespace selbeZa
         [Description("Classificazione"), Category("A) Generale"), Editor(typeof(edsFindObjectEditor), typeof(UITypeEditor))]
 		public string Classificazione { get { return getVarS("Classificazione"); } set { setVar("Classificazione", value); } }
         [Description("Descrizione"), Category("A) Generale")]
-		public string Descrizione{ get { string s = getVarS("Descrizione"); if (!s.Equals("")) return s; zenlelixTipo t = component.getTipo("Materiali", Classificazione); if (t == null) t = component.getTipo("Sostanze", Classificazione);if (t != null) return setVarS("Descrizione", t.Descrizione); return setVarS("Descrizione", ""); } set { setVar("Descrizione", value); } }
+		public string Descrizione{ get { string s = getVarS("Descrizione"); if (!s.Equals("")) return s; csiTipo t = component.getTipo("Materiali", Classificazione); if (t == null) t = component.getTipo("Sostanze", Classificazione);if (t != null) return setVarS("Descrizione", t.Descrizione); return setVarS("Descrizione", ""); } set { setVar("Descrizione", value); } }
         [Description("Unità di misura"), Category("A) Generale")]
         public string Udm { get { return getVarS("Udm"); } set { setVar("Udm", value); } }
         [Description("Costo per unità di misura"), Category("A) Generale"), Editor(typeof(edsCalcObjectEditor), typeof(UITypeEditor))]
@@ -43,9 +43,9 @@ namespace selbeZa
         /// giacenze commands are not offered.
         /// </summary>
         static public bool bMovimentazioni = true;
-		public zenlelixMateriale(zenlelixComponent component) : base(component, 0) { }//costruttore con DataRow non definita
-        public zenlelixMateriale(zenlelixComponent component, int index) : base(component, index) { init(); }//costruttore per uno specifico DataRow
-        public zenlelixMateriale(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }//costruttore per uno specifico DataRow
+		public csiMateriale(csiComponent component) : base(component, 0) { }//costruttore con DataRow non definita
+        public csiMateriale(csiComponent component, int index) : base(component, index) { init(); }//costruttore per uno specifico DataRow
+        public csiMateriale(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }//costruttore per uno specifico DataRow
 		//------------------------------------------------------------------------------------------
 		public override void setDefault()
 		{
@@ -53,9 +53,9 @@ namespace selbeZa
 			
 			// Template properties are copied first, so the generated Codice below replaces the
 			// copied one rather than being overwritten by it.
-			copyFrom(component.getObject(zenlelixType()));// copia tutte le proprieta'
+			copyFrom(component.getObject(csiType()));// copia tutte le proprieta'
 
-            Codice = component.getNextName(zenlelixType(),"Codice", _radixName);
+            Codice = component.getNextName(csiType(),"Codice", _radixName);
 		}
 		//------------------------------------------------------------------------------------------
 		public override void init() {base.init();}
@@ -64,7 +64,7 @@ namespace selbeZa
         //------------------------------------------------------------------------------------------
 		public override string objectListName() { return "Materiali"; }
 		//------------------------------------------------------------------------------------------
-		public override int zenlelixType() {return (int)enum_OT_TYPE.OTMateriale;} //tipo di zenlelixObject
+		public override int csiType() {return (int)enum_OT_TYPE.OTMateriale;} //tipo di csiObject
 		//------------------------------------------------------------------------------------------
 		public override int getIcon(int mode) {return (int)enum_OT_ICONS.Materiali;}
         //------------------------------------------------------------------------------------------
@@ -72,10 +72,10 @@ namespace selbeZa
         //------------------------------------------------------------------------------------------
         public override string getPropKeyName() { return "Codice"; }
         //------------------------------------------------------------------------------------------
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-            if (mode == checkMode.insert && Codice.Equals("")) return zenlelixCheck.getFalse("Codice non assegnato");
-			return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && Codice.Equals("")) return csiCheck.getFalse("Codice non assegnato");
+			return csiCheck.getTrue();
 		}
 		//------------------------------------------------------------------------------------------
         public override double calc(object sender, string varname, double value)
@@ -87,7 +87,7 @@ namespace selbeZa
             {
                 if (!Classificazione.Equals(""))
                 {
-                    zenlelixVoceElencoPrezzi v = (zenlelixVoceElencoPrezzi)component.cmpPrezzi.getObject(101, "Articolo", Classificazione);
+                    csiVoceElencoPrezzi v = (csiVoceElencoPrezzi)component.cmpPrezzi.getObject(101, "Articolo", Classificazione);
                     if (v != null) return v.Prezzo;
                 }
             }
@@ -107,7 +107,7 @@ namespace selbeZa
                 if (sModelExt == "studio") {
                     sWhere = "Categoria='Materiali di consumo'";
                     if (component.cmpPrezzi != null) {
-                        zenlelixVoceElencoPrezzi v = (zenlelixVoceElencoPrezzi)zenlelixActionCommand.SelectByListEditor(component.cmpPrezzi, this, "Seleziona da lista", (int)enum_OT_TYPE.OTVocePrezzi, sWhere, true, component.cmpPrezzi, false);
+                        csiVoceElencoPrezzi v = (csiVoceElencoPrezzi)csiActionCommand.SelectByListEditor(component.cmpPrezzi, this, "Seleziona da lista", (int)enum_OT_TYPE.OTVocePrezzi, sWhere, true, component.cmpPrezzi, false);
                         if (v != null) {
                             Descrizione = v.Descrizione;
                             Udm = v.UnMisura;
@@ -116,7 +116,7 @@ namespace selbeZa
                     }
                 } else if (sModelExt == "pos") {
 					sWhere = "Categoria='Sostanze'";
-					zenlelixTipo v = (zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona da lista", (int)enum_OT_TYPE.OTTipo, sWhere, true, null, false);
+					csiTipo v = (csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona da lista", (int)enum_OT_TYPE.OTTipo, sWhere, true, null, false);
 					if (v != null && !v.Nome.Equals("")) {
 						Descrizione = v.Descrizione;
 						return v.Nome;
@@ -130,7 +130,7 @@ namespace selbeZa
 		//------------------------------------------------------------------------------------------
 		public override bool canSaveExternalData(int mode) {return true;}
 		//------------------------------------------------------------------------------------------
-        public override string getTooltip(zenlelixDrawMode drawmode) { return Descrizione; }
+        public override string getTooltip(csiDrawMode drawmode) { return Descrizione; }
         //------------------------------------------------------------------------------------------
         public override string[] getHideProperties()
         {
@@ -145,24 +145,24 @@ namespace selbeZa
             return hide.ToArray();
         }
         //------------------------------------------------------------------------------------------
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 			
-            // The argument must be a zenlelixMateriale, otherwise the cast throws. Giacenza is not
+            // The argument must be a csiMateriale, otherwise the cast throws. Giacenza is not
             // copied.
-            zenlelixMateriale zenlelixDef = (zenlelixMateriale)zenlelixObj;
+            csiMateriale csiDef = (csiMateriale)csiObj;
             
-            Codice = zenlelixDef.Codice;
-            Classificazione = zenlelixDef.Classificazione;
-            Descrizione = zenlelixDef.Descrizione;
-            Udm = zenlelixDef.Udm;
-            Costo = zenlelixDef.Costo;
+            Codice = csiDef.Codice;
+            Classificazione = csiDef.Classificazione;
+            Descrizione = csiDef.Descrizione;
+            Udm = csiDef.Udm;
+            Costo = csiDef.Costo;
         }
 		//------------------------------------------------------------------------------------------
 		public double getInventario(string Ubicazione)
 		{
-			zenlelixObject[] objs = null;
+			csiObject[] objs = null;
 			string sAssociationName = getAssociationName();
 			if (!Ubicazione.Equals(""))
 				objs = component.getObjects((int)enum_OT_TYPE.OTMovimentazioneRisorsa, "Risorsa", sAssociationName, "Ubicazione", Ubicazione, false);
@@ -172,50 +172,50 @@ namespace selbeZa
 			if (Object.Equals(objs, null)) return 0.0;
 
 			double r = 0;
-			foreach(zenlelixObject zenlelixObj in objs)
-				r +=zenlelixObj.getVarD("Quantita");
+			foreach(csiObject csiObj in objs)
+				r +=csiObj.getVarD("Quantita");
 
 			return r;
 		}
 		//------------------------------------------------------------------------------------------
-		public static void calcolaGiacenze(zenlelixComponent component)
+		public static void calcolaGiacenze(csiComponent component)
         {
             // Outside "cantiere" models, stock comes from movements dated up to now. In "cantiere"
             // models it comes from site surveys over the site's date range.
             if (!component.getModelExt().Contains("cantiere"))
             {
-                zenlelixObject[] objs = component.getObjects((int)enum_OT_TYPE.OTMateriale);
+                csiObject[] objs = component.getObjects((int)enum_OT_TYPE.OTMateriale);
                 if (objs != null && objs.Length > 0)
                 {
-                    foreach (zenlelixObject zenlelixObj in objs)
+                    foreach (csiObject csiObj in objs)
                     {
-                        string sAssocLink = zenlelixObj.getLinkName();
+                        string sAssocLink = csiObj.getLinkName();
                         // A null link is treated as empty. Single quotes are doubled so the name
                         // can sit inside the quoted filter.
                         if (sAssocLink == null) sAssocLink = "";
                         double[] res = component.getStatisticData2((int)enum_OT_TYPE.OTMovimentazioneRisorsa, "Quantita", "Risorsa='" + sAssocLink.Replace("'", "''") + "' AND Data<='" + DateTime.Now.ToString() + "'");
                         // Only element 1 of the result is used. A null result leaves the previous
                         // Giacenza unchanged.
-                        if (res != null) zenlelixObj.setVar("Giacenza", res[1]);
+                        if (res != null) csiObj.setVar("Giacenza", res[1]);
                     }
                 }
             }
             else
             {
                 bool bRefresh = true;
-                DateTime[] drange = zenlelixCantiere.getDates(component);
-                zenlelixObject[] mats = component.getObjects((int)enum_OT_TYPE.OTMateriale);
+                DateTime[] drange = csiCantiere.getDates(component);
+                csiObject[] mats = component.getObjects((int)enum_OT_TYPE.OTMateriale);
                 if (mats != null)
                 {
                     // An exception ends the loop silently. Materials after the failing one keep
                     // their previous Giacenza.
                     try
                     {
-                        foreach (zenlelixObject mat in mats)
+                        foreach (csiObject mat in mats)
                         {
                             // This branch keys the survey by Codice, while the other branch
                             // filters movements by link name.
-                            double qta = zenlelixRilevazioniCantiere.calcolaGiacenza(component, drange[0], drange[1], bRefresh, mat.getVarS("Codice"));
+                            double qta = csiRilevazioniCantiere.calcolaGiacenza(component, drange[0], drange[1], bRefresh, mat.getVarS("Codice"));
                             mat.setVar("Giacenza", qta);
                         }
                     }
@@ -224,34 +224,34 @@ namespace selbeZa
             }
         }
         //------------------------------------------------------------------------------------------
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> dictCmd = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
+			Dictionary<string, csiActionCommand> dictCmd = new Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
 
 			string xt = getExt();
 			if (bMovimentazioni && (xt.Equals("impresa") || xt.Equals("cantiere"))) {
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				// cmd numbers follow insertion order, so they shift with the extension.
 				// ExecuteAction therefore resolves commands by title, not by number.
 				ac.cmd = dictCmd.Count + 1; ; ac.bDataEditView = true; ac.bDataListView = true; ac.icon = (int)enum_OT_ICONS.Materiali; ac.bNoObjAction = true;
-				ac.ot_type = zenlelixType(); ac.objID = ID;
+				ac.ot_type = csiType(); ac.objID = ID;
 				ac.title = "Movimentazioni"; dictCmd.Add(ac.title, ac);
 
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				ac.cmd = dictCmd.Count + 1; ; ac.bDataEditView = true; ac.bDataListView = true; ac.icon = (int)enum_OT_ICONS.Refresh; ac.bNoObjAction = true;
-				ac.ot_type = zenlelixType(); ac.objID = ID;
+				ac.ot_type = csiType(); ac.objID = ID;
 				ac.title = "Aggiorna giacenze"; dictCmd.Add(ac.title, ac);
 
 			}
 
 			if (xt.Equals("pos") || (xt.Equals("cantiere"))) {
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				ac.cmd = dictCmd.Count + 1; ; ac.bCADView = true; ac.bDataEditView = true; ac.bDataListView = true; ac.icon = (int)enum_OT_ICONS.Word;
-				ac.ot_type = zenlelixType(); ac.objID = ID;
+				ac.ot_type = csiType(); ac.objID = ID;
 				ac.title = "Visualizza Rischi"; ac.bRefreshView = true; dictCmd.Add(ac.title, ac);
 			}
 
@@ -266,8 +266,8 @@ namespace selbeZa
 			if (sCmdKey.StartsWith("Movimentazioni")) {
 				// The static _Risorsa makes the movement editor's find offer materials. It stays
 				// set for editors opened later.
-				zenlelixMovimentazioneRisorsa._Risorsa = "Materiale";
-				zenlelixActionCommand.ShowListEditor(component, this, (int)enum_OT_TYPE.OTMovimentazioneRisorsa, "Movimentazioni", true);
+				csiMovimentazioneRisorsa._Risorsa = "Materiale";
+				csiActionCommand.ShowListEditor(component, this, (int)enum_OT_TYPE.OTMovimentazioneRisorsa, "Movimentazioni", true);
 				return true;
 			}
 			if (sCmdKey.StartsWith("Aggiorna giacenze")) {
@@ -279,7 +279,7 @@ namespace selbeZa
 				return true;
 			}
 			if (sCmdKey.Contains("Rischi")) {
-				zenlelixTipo t = component.getTipo("Materiali", Classificazione);
+				csiTipo t = component.getTipo("Materiali", Classificazione);
 				if (t == null) t = component.getTipo("Sostanze", Classificazione);
 				if (t != null) {
 					// The hazard document is expected in the safety folder, named after the type's
@@ -289,21 +289,21 @@ namespace selbeZa
 					if (!sFile.Equals("") && File.Exists(sFile)) {
 						sFile = t.printTemplate(sFile, 0);
 						if (File.Exists(sFile)) {
-							zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+							csiActionCommand ac = new csiActionCommand(component, this);
 							ac.ShowDocumentEditor(sFile, false);
 						}
 					} else {
-						zenlelixActionCommand.ShowMessage(component, this, "Impossibile visualizzare il documento rischi");
+						csiActionCommand.ShowMessage(component, this, "Impossibile visualizzare il documento rischi");
 					}
 				} else {
-					zenlelixActionCommand.ShowMessage(component, this, "Classificazione non corretta. Impossibile visualizzare i rischi");
+					csiActionCommand.ShowMessage(component, this, "Classificazione non corretta. Impossibile visualizzare i rischi");
 				}
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
 		//------------------------------------------------------------------------------------------
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			// Only cmd 1 in mode 0 gets columns, and they are chosen by model extension.
 			if (ac.cmd == 1 && ac.mode == 0) {
@@ -318,18 +318,18 @@ namespace selbeZa
 			return ac;
 		}
 		//------------------------------------------------------------------------------------------
-		public static zenlelixMateriale add(zenlelixComponent component, string Nome, string Articolo)
+		public static csiMateriale add(csiComponent component, string Nome, string Articolo)
 		{
-			zenlelixMateriale zenlelixObj = new zenlelixMateriale(component, 0);
+			csiMateriale csiObj = new csiMateriale(component, 0);
             // The data row must exist before setDefault writes into it. Codice and Classificazione
             // are set afterwards so they override the template values and the generated code.
-            zenlelixObj.createDataRow();
-            zenlelixObj.setDefault();
-			zenlelixObj.Codice = Nome;
-			zenlelixObj.Classificazione = Articolo;
-			component.addNewObject(zenlelixObj);
+            csiObj.createDataRow();
+            csiObj.setDefault();
+			csiObj.Codice = Nome;
+			csiObj.Classificazione = Articolo;
+			component.addNewObject(csiObj);
 			
-			return zenlelixObj;
+			return csiObj;
 		}
 		//------------------------------------------------------------------------------------------
 		public override void onBeforePrint(){}

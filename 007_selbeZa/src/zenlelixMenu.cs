@@ -7,7 +7,7 @@ namespace selbeZa
     /// <summary>
     /// Menu per la gestione
     /// </summary>
-    public class zenlelixMenu
+    public class csiMenu
     {
         /// <summary>
         /// Testo del men
@@ -30,7 +30,7 @@ namespace selbeZa
         /// <summary>
         /// Lista dei men figli
         /// </summary>
-        public List<zenlelixMenu> items = new List<zenlelixMenu>();
+        public List<csiMenu> items = new List<csiMenu>();
         /// <summary>
         /// Propriet per abilitare disabilitare un men
         /// </summary>
@@ -42,14 +42,14 @@ namespace selbeZa
         /// Metodo di inizializzazione
         /// </summary>
         /// <param name="menu">Oggetto da inizializzare</param>
-        public zenlelixMenu(zenlelixMenu menu)
+        public csiMenu(csiMenu menu)
         {
             // menu must not be null. The copy gets its own list, but the child menus in it are the
             // same objects as the source's. Changing a child shows in both menus, while adding or
             // removing children affects only one.
             text = menu.text;
             tag = menu.tag;
-            items = new List<zenlelixMenu>(menu.items);
+            items = new List<csiMenu>(menu.items);
             bEnabled = menu.bEnabled;
             // The bitmaps are shared by reference, so disposing one menu's image also affects the
             // copy.
@@ -63,7 +63,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="text">Testo</param>
         /// <param name="tag">Tag</param>
-        public zenlelixMenu(string text, string tag)
+        public csiMenu(string text, string tag)
         {
             this.text = text;
             this.tag = tag;
@@ -74,7 +74,7 @@ namespace selbeZa
         /// <param name="text">Testo</param>
         /// <param name="tag">Tag</param>
         /// <param name="items">elementi del men</param>
-        public zenlelixMenu(string text, string tag, zenlelixMenu[] items)
+        public csiMenu(string text, string tag, csiMenu[] items)
         {
             this.text = text;
             this.tag = tag;
@@ -89,7 +89,7 @@ namespace selbeZa
         /// <param name="text">Testo</param>
         /// <param name="tag">Tag</param>
         /// <param name="image">Immagine</param>
-        public zenlelixMenu(string text, string tag, Bitmap image)
+        public csiMenu(string text, string tag, Bitmap image)
         {
             this.text = text;
             this.tag = tag;
@@ -102,7 +102,7 @@ namespace selbeZa
         /// <param name="text">Testo</param>
         /// <param name="tag">Tag</param>
         /// <param name="image">Immagine</param>
-        public zenlelixMenu(string text, string tag, Bitmap image, Bitmap large_image)
+        public csiMenu(string text, string tag, Bitmap image, Bitmap large_image)
         {
             this.text = text;
             this.tag = tag;
@@ -117,7 +117,7 @@ namespace selbeZa
         /// <param name="text">Testo</param>
         /// <param name="tag">Tag</param>
         /// <param name="image">Immagine</param>
-        public zenlelixMenu(string text, string tag, string tooltip, Bitmap image, Bitmap large_image)
+        public csiMenu(string text, string tag, string tooltip, Bitmap image, Bitmap large_image)
         {
             this.text = text;
             this.tag = tag;
@@ -131,14 +131,14 @@ namespace selbeZa
         /// <param name="text">Testo</param>
         /// <param name="tag">Tag</param>
         /// <param name="image">Immagine</param>
-        public zenlelixMenu(string text, string tag, Bitmap image, string url)
+        public csiMenu(string text, string tag, Bitmap image, string url)
         {
             this.text = text;
             this.tag = tag;
             this.image = image;
             this.url = url;
         }
-        public zenlelixMenu(string text, string tag, Bitmap image, Bitmap large_image, string url)
+        public csiMenu(string text, string tag, Bitmap image, Bitmap large_image, string url)
         {
             this.text = text;
             this.tag = tag;
@@ -146,7 +146,7 @@ namespace selbeZa
             this.large_image = large_image;
             this.url = url;
         }
-        public zenlelixMenu(string text, string tag, string url)
+        public csiMenu(string text, string tag, string url)
         {
             this.text = text;
             this.tag = tag;

@@ -19,12 +19,12 @@ namespace selbeZa
 	/// One stock movement of a resource. Its Quantita values are what getInventario and
 	/// calcolaGiacenze add up.
 	/// </summary>
-	public class zenlelixMovimentazioneRisorsa : zenlelixObject
+	public class csiMovimentazioneRisorsa : csiObject
 	{
 		//------------------------------------------------------------------------------------------
 		static public bool bUbicazione = false;
 		/// <summary>
-		/// Static state set by the caller before opening an editor, for example by zenlelixMateriale
+		/// Static state set by the caller before opening an editor, for example by csiMateriale
 		/// for "Materiale". It is shared by every instance.
 		/// </summary>
 		static public string _Risorsa = "";
@@ -44,15 +44,15 @@ namespace selbeZa
         [Description("Nota"), Category("A) Generale"), Editor(typeof(edsTextEditor), typeof(UITypeEditor))]
         public string Nota { get { return getVarS("Nota"); } set { setVar("Nota", value); } }
 		//------------------------------------------------------------------------------------------
-		public zenlelixMovimentazioneRisorsa(zenlelixComponent component) : base(component, 0) { }//costruttore con DataRow non definita
-		public zenlelixMovimentazioneRisorsa(zenlelixComponent component, int index) : base(component, index) { init(); }//costruttore per uno specifico DataRow
-		public zenlelixMovimentazioneRisorsa(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }//costruttore per uno specifico DataRow
+		public csiMovimentazioneRisorsa(csiComponent component) : base(component, 0) { }//costruttore con DataRow non definita
+		public csiMovimentazioneRisorsa(csiComponent component, int index) : base(component, index) { init(); }//costruttore per uno specifico DataRow
+		public csiMovimentazioneRisorsa(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }//costruttore per uno specifico DataRow
 		//------------------------------------------------------------------------------------------
 		public override void setDefault()
 		{
 			base.setDefault();
 			
-			copyFrom(component.getObject(zenlelixType()));// copia tutte le proprieta'
+			copyFrom(component.getObject(csiType()));// copia tutte le proprieta'
 		}
 		//------------------------------------------------------------------------------------------
 		public override void init()
@@ -67,13 +67,13 @@ namespace selbeZa
         //------------------------------------------------------------------------------------------
 		public override string objectListName() { return "MovimentazioneRisorse"; }
 		//------------------------------------------------------------------------------------------
-		public override int zenlelixType() {return (int)enum_OT_TYPE.OTMovimentazioneRisorsa;} //tipo di zenlelixObject
+		public override int csiType() {return (int)enum_OT_TYPE.OTMovimentazioneRisorsa;} //tipo di csiObject
 		//------------------------------------------------------------------------------------------
 		public override int getIcon(int mode) {return (int)enum_OT_ICONS.MovimentazioneRisorsa;}
 		//------------------------------------------------------------------------------------------
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 		//------------------------------------------------------------------------------------------
 		public override string[] getHideProperties()
@@ -94,17 +94,17 @@ namespace selbeZa
 				// A selection is offered only when _Risorsa is "Materiale". Otherwise, and on a
 				// cancelled pick, the field becomes an empty string instead of keeping its value.
 				if (_Risorsa.Equals("Materiale")) {
-					zenlelixMateriale zenlelixObj = (zenlelixMateriale)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", (int)enum_OT_TYPE.OTMateriale, "", true, component, true);
+					csiMateriale csiObj = (csiMateriale)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", (int)enum_OT_TYPE.OTMateriale, "", true, component, true);
 					// The link name is stored because it is the key the stock calculations filter
 					// on.
-					if (zenlelixObj != null && !zenlelixObj.Codice.Equals("")) return zenlelixObj.getLinkName();
+					if (csiObj != null && !csiObj.Codice.Equals("")) return csiObj.getLinkName();
 				}
 				return "";
 
 			} else if (varname.Equals("Origine")) {
 				if (_Risorsa.Equals("Materiale")) {
-					zenlelixFornitore zenlelixObj = (zenlelixFornitore)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", (int)enum_OT_TYPE.OTFornitore, "", true, component, true);
-					if (zenlelixObj != null) return zenlelixObj.getLinkName();
+					csiFornitore csiObj = (csiFornitore)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", (int)enum_OT_TYPE.OTFornitore, "", true, component, true);
+					if (csiObj != null) return csiObj.getLinkName();
 				}
 				return "";
 
@@ -112,52 +112,52 @@ namespace selbeZa
 			return value;
 		}
 		//------------------------------------------------------------------------------------------
-		public static zenlelixMovimentazioneRisorsa add(zenlelixComponent component, DateTime data, string risorsa, double qta, string ubicazione) {
-			zenlelixMovimentazioneRisorsa zenlelixObj = new zenlelixMovimentazioneRisorsa(component, 0);
-            zenlelixObj.createDataRow();
-            zenlelixObj.setDefault();
-			zenlelixObj.Data = data;
-			zenlelixObj.Quantita = qta;
+		public static csiMovimentazioneRisorsa add(csiComponent component, DateTime data, string risorsa, double qta, string ubicazione) {
+			csiMovimentazioneRisorsa csiObj = new csiMovimentazioneRisorsa(component, 0);
+            csiObj.createDataRow();
+            csiObj.setDefault();
+			csiObj.Data = data;
+			csiObj.Quantita = qta;
 			// Written through setVar because Ubicazione has no setter.
-			zenlelixObj.setVar("Risorsa", risorsa);
-			zenlelixObj.setVar("Ubicazione", ubicazione);
-			component.addNewObject(zenlelixObj);
+			csiObj.setVar("Risorsa", risorsa);
+			csiObj.setVar("Ubicazione", ubicazione);
+			component.addNewObject(csiObj);
 			
-			return zenlelixObj;
+			return csiObj;
 		}
 		//------------------------------------------------------------------------------------------
-		public static zenlelixMovimentazioneRisorsa update(zenlelixComponent component, DateTime data, string risorsa, double qta, string ubicazione) {
+		public static csiMovimentazioneRisorsa update(csiComponent component, DateTime data, string risorsa, double qta, string ubicazione) {
 			// Every movement record of this type is removed, not only those of risorsa. Afterwards
 			// the single new movement is the only one left.
 			component.clearData((int)enum_OT_TYPE.OTMovimentazioneRisorsa);
-			zenlelixMovimentazioneRisorsa zenlelixObj = new zenlelixMovimentazioneRisorsa(component, 0);
-            zenlelixObj.createDataRow();
-            zenlelixObj.setDefault();
-			zenlelixObj.Data = data;
-			zenlelixObj.Quantita = qta;
-			zenlelixObj.setVar("Risorsa", risorsa);
-			zenlelixObj.setVar("Ubicazione", ubicazione);
-			component.addNewObject(zenlelixObj);
+			csiMovimentazioneRisorsa csiObj = new csiMovimentazioneRisorsa(component, 0);
+            csiObj.createDataRow();
+            csiObj.setDefault();
+			csiObj.Data = data;
+			csiObj.Quantita = qta;
+			csiObj.setVar("Risorsa", risorsa);
+			csiObj.setVar("Ubicazione", ubicazione);
+			component.addNewObject(csiObj);
 			
-			return zenlelixObj;
+			return csiObj;
 		}
 		//------------------------------------------------------------------------------------------
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> dictCmd = base.getCommands();
-			if (Object.Equals(dictCmd, null)) dictCmd = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
+			Dictionary<string, csiActionCommand> dictCmd = base.getCommands();
+			if (Object.Equals(dictCmd, null)) dictCmd = new Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
 			
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			// cmd is fixed at 12 rather than taken from the dictionary count.
-			ac.cmd = 12; ac.ot_type = zenlelixType(); ac.objID = ID; ac.title = "Grafici"; ac.icon = (int)enum_OT_ICONS.Graph; ac.bDataListView = true; ac.bNoObjAction = true; ac.bListAction = true;
+			ac.cmd = 12; ac.ot_type = csiType(); ac.objID = ID; ac.title = "Grafici"; ac.icon = (int)enum_OT_ICONS.Graph; ac.bDataListView = true; ac.bNoObjAction = true; ac.bListAction = true;
 			dictCmd.Add(ac.title, ac);
 
 
 			return dictCmd;
 		}
 		//------------------------------------------------------------------------------------------
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1 && ac.mode == 0) {
 				ac.columns = "Data;Risorsa;Quantita;Ubicaione;Nota";
@@ -169,25 +169,25 @@ namespace selbeZa
 		{
 			return new string[]{"Movimentazione", "Giacenza" };
 		}
-		public override zenlelixChartData getChartData(zenlelixChartMode mode)
+		public override csiChartData getChartData(csiChartMode mode)
 		{
-			zenlelixChartData zenlelixChart = new zenlelixChartData();
+			csiChartData csiChart = new csiChartData();
 			// Mode 1 builds the movement chart and mode 2 the stock chart. Any other mode returns
 			// a chart with no series.
 			if (mode.mode == 1) {
-				zenlelixChart.Title = "Movimentazione risorsa";
-				zenlelixSeriesDataChart series = new zenlelixSeriesDataChart("1","t", "Materiale.M1", zenlelixChartType.Column);
+				csiChart.Title = "Movimentazione risorsa";
+				csiSeriesDataChart series = new csiSeriesDataChart("1","t", "Materiale.M1", csiChartType.Column);
 				series.addPoint(0, 10);series.addPoint(5, 20);series.addPoint(10, 5);
-				zenlelixChart.addSeries(series);
+				csiChart.addSeries(series);
 				
 			} else if (mode.mode == 2) {
-				zenlelixChart.Title = "Giacenza risorsa";
-				zenlelixSeriesDataChart series = new zenlelixSeriesDataChart("1","t", "Materiale.M1", zenlelixChartType.Column);
+				csiChart.Title = "Giacenza risorsa";
+				csiSeriesDataChart series = new csiSeriesDataChart("1","t", "Materiale.M1", csiChartType.Column);
 				series.addPoint(0, 10);series.addPoint(5, 30);series.addPoint(10, 35);
-				zenlelixChart.addSeries(series);
+				csiChart.addSeries(series);
 				
 			}
-			return zenlelixChart;
+			return csiChart;
 		}
 		//------------------------------------------------------------------------------------------
 	}

@@ -8,23 +8,23 @@ namespace selbeZa
     /// A node of the plane frame. It holds a restraint type, an optional point load given by name,
     /// and the displacements u, v and fi.
     /// </summary>
-    public class zenlelixNodoStruttura:zenlelixElement
+    public class csiNodoStruttura:csiElement
     {
         private const string catGenerale = "A) Generale";
         private const string catSpostamenti = "S) Spostamenti";
-        private zenlelixStruttura struttura = null;
+        private csiStruttura struttura = null;
 
-        public zenlelixNodoStruttura(zenlelixComponent component):base(component,0)
+        public csiNodoStruttura(csiComponent component):base(component,0)
         {
         }
 
-        public zenlelixNodoStruttura(zenlelixComponent component, int index):base(component,index)
+        public csiNodoStruttura(csiComponent component, int index):base(component,index)
         {
             // Unlike the bar, this constructor always runs init.
             init();
         }
 
-        public zenlelixNodoStruttura(zenlelixComponent component, int index,bool bInit):base(component,index)
+        public csiNodoStruttura(csiComponent component, int index,bool bInit):base(component,index)
         {
             if (bInit) init();
         }
@@ -34,7 +34,7 @@ namespace selbeZa
             base.init();
             // getRif relies on this cached structure, so a node built without init has no
             // structure to refer to.
-            struttura = (zenlelixStruttura2D)component.getObject((int)zenlelixTypes.cosiStruttura,1);
+            struttura = (csiStruttura2D)component.getObject((int)csiTypes.cosiStruttura,1);
 
             Tipologia = "";
         }
@@ -43,7 +43,7 @@ namespace selbeZa
         {
             base.setDefault();
 
-            Nome = component.getNextName(zenlelixType(),"");
+            Nome = component.getNextName(csiType(),"");
 
             Stile = "NodoStruttura";
 
@@ -56,33 +56,33 @@ namespace selbeZa
         }
 
 
-       public override int zenlelixType()
+       public override int csiType()
         {
-            return (int)zenlelixTypes.cosiNodoStruttura;
+            return (int)csiTypes.cosiNodoStruttura;
         }
 
 
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.NodoStruttura;
+            return (int)csiIcons.NodoStruttura;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
-            return (int)zenlelixTypes.cosiStruttura;
+            return (int)csiTypes.cosiStruttura;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "$ID", "1" };
         }
 
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             string strTip ="Nodo "+ Nome;
             // Only the exact text "Appoggio" counts as a support. Any restraint containing an
@@ -92,11 +92,11 @@ namespace selbeZa
             return strTip;
         }
 
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             return struttura.getChildRif();
         }
-        public override zenlelixRifInfo getRif(double x,double y)
+        public override csiRifInfo getRif(double x,double y)
         {
             return struttura.getChildRif(x,y);
         }
@@ -115,7 +115,7 @@ namespace selbeZa
         {
             if (varname.StartsWith("TipoCarico"))
             {
-                zenlelixCaricoNodoStruttura ogg = (zenlelixCaricoNodoStruttura)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona carico", (int)zenlelixTypes.cosiCaricoNodoStruttura, "", true);
+                csiCaricoNodoStruttura ogg = (csiCaricoNodoStruttura)csiActionCommand.SelectByListEditor(component, this, "Seleziona carico", (int)csiTypes.cosiCaricoNodoStruttura, "", true);
                 if (ogg != null)
                 {
                     return ogg.Nome;
@@ -146,8 +146,8 @@ namespace selbeZa
         /// <summary>
         /// Verifica se l'oggetto si trova nel piano
         /// </summary>
-        /// <param name="piano">oggetto coispondete al piano (zenlelixFloor)</param>
-        public override bool isInPiano(zenlelixObject piano)
+        /// <param name="piano">oggetto coispondete al piano (csiFloor)</param>
+        public override bool isInPiano(csiObject piano)
         {
             return true;
         }
@@ -161,23 +161,23 @@ namespace selbeZa
         /// Returns the first node lying within prec on both axes, or null. If several nodes
         /// qualify, the order of getObjects decides which one is returned.
         /// </summary>
-        public static zenlelixNodoStruttura find(zenlelixComponent component, point3D pt, double prec)
+        public static csiNodoStruttura find(csiComponent component, point3D pt, double prec)
         {
-            zenlelixObject[] nodi = component.getObjects((int)zenlelixTypes.cosiNodoStruttura);
+            csiObject[] nodi = component.getObjects((int)csiTypes.cosiNodoStruttura);
             if (nodi != null)
             {
-                foreach (zenlelixObject nodo in nodi)
+                foreach (csiObject nodo in nodi)
                 {
-                    point3D pt_nodo = new point3D(((zenlelixElement)nodo).getX(0),((zenlelixElement)nodo).getY(0));
+                    point3D pt_nodo = new point3D(((csiElement)nodo).getX(0),((csiElement)nodo).getY(0));
                     if (Math.Abs(pt_nodo.x - pt.x) <= prec && Math.Abs(pt_nodo.y - pt.y) <= prec) 
-                        return (zenlelixNodoStruttura)nodo;
+                        return (csiNodoStruttura)nodo;
                 }
             }
             return null;
         }
 
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -187,10 +187,10 @@ namespace selbeZa
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> l_cmds = base.getCommands();
-            if (object.Equals(l_cmds, null)) l_cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> l_cmds = base.getCommands();
+            if (object.Equals(l_cmds, null)) l_cmds = new Dictionary<string, csiActionCommand>();
 
             return l_cmds;
         }
@@ -202,16 +202,16 @@ namespace selbeZa
 
         }
 
-        public static zenlelixNodoStruttura add(zenlelixComponent component, string Name, point3D pt)
+        public static csiNodoStruttura add(csiComponent component, string Name, point3D pt)
         {
-            zenlelixNodoStruttura nodo;
+            csiNodoStruttura nodo;
 
             // A node already within 0.1 of the point is returned as it is, and Name is then
             // ignored.
             nodo = find(component, pt, 0.1);
             if(nodo!=null) return nodo;
 
-            nodo = new zenlelixNodoStruttura(component);
+            nodo = new csiNodoStruttura(component);
             nodo.createDataRow();
             nodo.setDefault();
             // An empty Name keeps the name generated by setDefault.
@@ -224,10 +224,10 @@ namespace selbeZa
            
         }
 
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
 
-            if(req.ac.zenlelixObj!=null)
+            if(req.ac.csiObj!=null)
             {
                 Stile = "NodoStruttura";
                 // An empty query, the default creation mode, makes a support. The restraint and
@@ -247,15 +247,15 @@ namespace selbeZa
         }
 
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D shape = base.getShape2D(mode, rif);
+            csiShape2D shape = base.getShape2D(mode, rif);
             if (shape != null && !TipoCarico.Equals(""))
             {
                 double altezzaValori = 0.05;
                 double lunghezzaForza = 0.5;
 
-                zenlelixCaricoNodoStruttura tipoCarico = (zenlelixCaricoNodoStruttura)this.component.getObject((int)zenlelixTypes.cosiCaricoNodoStruttura, "Nome", TipoCarico);
+                csiCaricoNodoStruttura tipoCarico = (csiCaricoNodoStruttura)this.component.getObject((int)csiTypes.cosiCaricoNodoStruttura, "Nome", TipoCarico);
                 if (tipoCarico != null)
                 {
                     if (tipoCarico.Fx != 0)
@@ -320,8 +320,8 @@ namespace selbeZa
             {
                 // All existing nodes and nodal loads are deleted before reading, and only when the
                 // file exists. An import therefore replaces the whole node set.
-                component.clearData((int)zenlelixTypes.cosiNodoStruttura);
-                component.clearData((int)zenlelixTypes.cosiCaricoNodoStruttura);
+                component.clearData((int)csiTypes.cosiNodoStruttura);
+                component.clearData((int)csiTypes.cosiCaricoNodoStruttura);
                 System.IO.FileInfo info = new System.IO.FileInfo(filename);
                 long prog = info.Length;
                 System.IO.StreamReader read = new System.IO.StreamReader(filename);
@@ -365,7 +365,7 @@ namespace selbeZa
 
                     if (!(val.Length < 3))
                     {
-                        zenlelixNodoStruttura nodo = (zenlelixNodoStruttura)component.getObject((int)zenlelixTypes.cosiNodoStruttura, 0);
+                        csiNodoStruttura nodo = (csiNodoStruttura)component.getObject((int)csiTypes.cosiNodoStruttura, 0);
                         nodo.createDataRow();
                         nodo.setDefault();
                         nodo.Nome = Name;
@@ -383,10 +383,10 @@ namespace selbeZa
                         // the node, so that the node's TipoCarico already resolves.
                         if(Fx!=0 || Fy!=0)
                         {
-                            zenlelixCaricoNodoStruttura carico = (zenlelixCaricoNodoStruttura)component.getObject((int)zenlelixTypes.cosiCaricoNodoStruttura, 0);
+                            csiCaricoNodoStruttura carico = (csiCaricoNodoStruttura)component.getObject((int)csiTypes.cosiCaricoNodoStruttura, 0);
                             carico.createDataRow();
                             carico.setDefault();
-                            carico.Nome=component.getNextName((int)zenlelixTypes.cosiCaricoNodoStruttura,"");
+                            carico.Nome=component.getNextName((int)csiTypes.cosiCaricoNodoStruttura,"");
                             carico.Fx = Fx;
                             carico.Fy = Fy;
                             component.addNewObject(carico);
@@ -406,7 +406,7 @@ namespace selbeZa
 
         [System.ComponentModel.DisplayName("Vincolo")]
         [System.ComponentModel.Description("Tipo di vincolo\nLa struttura deve essere isostatica ed avere ad esempio: un appoggio ed un carrelloY\nI nodi interni alla struttura non devono essere vincolati (liberi)")]
-        [System.ComponentModel.Category(zenlelixNodoStruttura.catGenerale)]
+        [System.ComponentModel.Category(csiNodoStruttura.catGenerale)]
         [System.ComponentModel.TypeConverter(typeof(objStringConverter))]
         public string TipoVincolo
         {
@@ -417,7 +417,7 @@ namespace selbeZa
 
         [System.ComponentModel.Editor(typeof(edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor)), System.ComponentModel.DisplayName("Carichi")]
         [System.ComponentModel.Description("Tipo di carico nodale")]
-        [System.ComponentModel.Category(zenlelixNodoStruttura.catGenerale)]
+        [System.ComponentModel.Category(csiNodoStruttura.catGenerale)]
         public string TipoCarico
         {
             get { return getVarS("TipoCarico"); }
@@ -426,27 +426,27 @@ namespace selbeZa
 
         [System.ComponentModel.DisplayName("u")]
         [System.ComponentModel.Description("Valore dello spostamento lungo x")]
-        [System.ComponentModel.Category(zenlelixNodoStruttura.catSpostamenti)]
+        [System.ComponentModel.Category(csiNodoStruttura.catSpostamenti)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         public double u
         {
             get { return getVarD("u"); }
         }
         [System.ComponentModel.DisplayName("v")]
         [System.ComponentModel.Description("Valore dello spostamento lungo y")]
-        [System.ComponentModel.Category(zenlelixNodoStruttura.catSpostamenti)]
+        [System.ComponentModel.Category(csiNodoStruttura.catSpostamenti)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         public double v
         {
             get { return getVarD("v"); }
         }
         [System.ComponentModel.DisplayName("fi")]
         [System.ComponentModel.Description("Valore della rotazione nel piano XY")]
-        [System.ComponentModel.Category(zenlelixNodoStruttura.catSpostamenti)]
+        [System.ComponentModel.Category(csiNodoStruttura.catSpostamenti)]
         [System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
-        [DecimalAttribute(zenlelixDecimalAttributes.decCentesimi)]
+        [DecimalAttribute(csiDecimalAttributes.decCentesimi)]
         public double fi
         {
             get { return getVarD("fi"); }

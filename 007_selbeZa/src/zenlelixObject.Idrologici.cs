@@ -7,7 +7,7 @@ namespace selbeZa
     /// <summary>
     /// Deflusso stradale
     /// </summary>    
-    public class zenlelixCalcDeflussoStradale : zenlelixCalcObject
+    public class csiCalcDeflussoStradale : csiCalcObject
     {
         /// <summary>
         /// The "A)", "B)" and "C)" prefixes make the property grid's alphabetical category sort
@@ -18,7 +18,7 @@ namespace selbeZa
         /// <summary>
         /// This constructor always uses index 0 and does not call init.
         /// </summary>
-        public zenlelixCalcDeflussoStradale(zenlelixComponent component) : base(component, 0)
+        public csiCalcDeflussoStradale(csiComponent component) : base(component, 0)
         {
         }
         /// <summary>
@@ -26,7 +26,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="component">Componente proprietario</param>
         /// <param name="index">Indice oggetto</param>
-        public zenlelixCalcDeflussoStradale(zenlelixComponent component, int index) : base(component, index)
+        public csiCalcDeflussoStradale(csiComponent component, int index) : base(component, index)
         {
         }
         /// <summary>
@@ -35,7 +35,7 @@ namespace selbeZa
         /// <param name="component">componente</param>
         /// <param name="index">indice</param>
         /// <param name="bInit">init</param>
-        public zenlelixCalcDeflussoStradale(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiCalcDeflussoStradale(csiComponent component, int index, bool bInit) : base(component, index)
         {
             // init runs only when requested, so the other constructors leave the object
             // uninitialised.
@@ -50,9 +50,9 @@ namespace selbeZa
             base.setDefault();
             // Inputs start as a copy of the object the component returns for this type. Any value
             // still zero after the copy is then replaced by the fixed default below.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
             // The name is assigned after the copy, so the copied object's name is not reused.
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
             // Zero means "not set" here, so an input of exactly zero is always replaced. The
             // defaults are 65 mm/h, 100 m, 8 m, 1 % and 2.5 %.
             if (j == 0) j = 65;
@@ -73,7 +73,7 @@ namespace selbeZa
         /// tipo oggetto
         /// </summary>
         /// <returns>int</returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             // This number is the key used by getDataCount, getObject and getNextName for this
             // class.
@@ -93,17 +93,17 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
             if (mode == checkMode.insert)
             {
                 // On insert the name must be unique among objects of this type and must not be
                 // empty. The uniqueness test runs first.
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già utilizzato");
-                if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non assegnato");
-                zenlelixCheck.getTrue();
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già utilizzato");
+                if (Nome.Equals("")) return csiCheck.getFalse("Nome non assegnato");
+                csiCheck.getTrue();
             }
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         /// <summary>
         /// Esegue il comando indicato
@@ -126,7 +126,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="ac"></param>
         /// <returns></returns>
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if ((ac.cmd == 1) && (ac.mode == 0))
             {
@@ -201,7 +201,7 @@ namespace selbeZa
     /// <summary>
     /// Oggetto AfflussoDeflusso.
     /// </summary>    
-    public class zenlelixAfflussoDeflusso : zenlelixObject
+    public class csiAfflussoDeflusso : csiObject
     {
         /// <summary>
         /// These flags are static, so they are shared by every AfflussoDeflusso in the process.
@@ -215,7 +215,7 @@ namespace selbeZa
         public static bool bUscita = false;
         public static string parent = "";
         public static string data = "";
-        public zenlelixAfflussoDeflusso(zenlelixComponent component) : base(component, 0)
+        public csiAfflussoDeflusso(csiComponent component) : base(component, 0)
         {
         }
         /// <summary>
@@ -223,9 +223,9 @@ namespace selbeZa
         /// </summary>
         /// <param name="component">Componente proprietario</param>
         /// <param name="index">Indice oggetto</param>
-        public zenlelixAfflussoDeflusso(zenlelixComponent component, int index) : base(component, index)
+        public csiAfflussoDeflusso(csiComponent component, int index) : base(component, index)
         {
-            // Unlike the two-argument constructor of zenlelixCalcDeflussoStradale, this one always
+            // Unlike the two-argument constructor of csiCalcDeflussoStradale, this one always
             // runs init.
             init();
         }
@@ -235,7 +235,7 @@ namespace selbeZa
         /// <param name="component">componente</param>
         /// <param name="index">indice</param>
         /// <param name="bInit">init</param>
-        public zenlelixAfflussoDeflusso(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiAfflussoDeflusso(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -266,7 +266,7 @@ namespace selbeZa
         /// tipo oggetto
         /// </summary>
         /// <returns>int</returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 612;
         }
@@ -284,9 +284,9 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override string[] getHideProperties()
         {
@@ -320,10 +320,10 @@ namespace selbeZa
         /// <param name="SumVin">Volume entrato</param>
         /// <param name="SumVout">Volume uscito</param>
         /// <returns>AfflussoDeflusso</returns>
-        public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double it, double it_netta, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
+        public static csiAfflussoDeflusso add(csiComponent component, double t, double it, double it_netta, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
         {
             // The one-argument constructor uses index 0 and does not call init.
-            zenlelixAfflussoDeflusso cad = new zenlelixAfflussoDeflusso(component);
+            csiAfflussoDeflusso cad = new csiAfflussoDeflusso(component);
             cad.createDataRow();
             // The row and its defaults are set up before any setVar call, so the defaults cannot
             // overwrite the step values written below.
@@ -369,9 +369,9 @@ namespace selbeZa
         /// <param name="SumVinf">Volume infiltrato</param>
         /// <param name="SumVout">Volume uscito</param>
         /// <returns>AfflussoDeflusso</returns>
-        public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double it, double it_netta, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
+        public static csiAfflussoDeflusso add(csiComponent component, double t, double it, double it_netta, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
         {
-            zenlelixAfflussoDeflusso cad = new zenlelixAfflussoDeflusso(component);
+            csiAfflussoDeflusso cad = new csiAfflussoDeflusso(component);
             cad.createDataRow();
             cad.setDefault();
             cad.setVar("t", t);
@@ -399,9 +399,9 @@ namespace selbeZa
         /// This overload has no rainfall arguments, so it and it_netta are not written and keep
         /// whatever setDefault left.
         /// </summary>
-        public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
+        public static csiAfflussoDeflusso add(csiComponent component, double t, double h, double Qin, double Qout, double Vin, double Vout, double SumVin, double SumVout)
         {
-            zenlelixAfflussoDeflusso cad = new zenlelixAfflussoDeflusso(component);
+            csiAfflussoDeflusso cad = new csiAfflussoDeflusso(component);
             cad.createDataRow();
             cad.setDefault();
             cad.setVar("t", t);
@@ -422,9 +422,9 @@ namespace selbeZa
         /// This is the no-rainfall variant with infiltration. it and it_netta are not written, and
         /// SumDV subtracts SumVinf as in the rainfall version.
         /// </summary>
-        public static zenlelixAfflussoDeflusso add(zenlelixComponent component, double t, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
+        public static csiAfflussoDeflusso add(csiComponent component, double t, double h, double Qin, double Qinf, double Qout, double Vin, double Vinf, double Vout, double SumVin, double SumVinf, double SumVout)
         {
-            zenlelixAfflussoDeflusso cad = new zenlelixAfflussoDeflusso(component);
+            csiAfflussoDeflusso cad = new csiAfflussoDeflusso(component);
             cad.createDataRow();
             cad.setDefault();
             cad.setVar("t", t);
@@ -449,7 +449,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="ac"></param>
         /// <returns></returns>
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if ((ac.cmd == 1) && (ac.mode == 0))
             {
@@ -477,14 +477,14 @@ namespace selbeZa
         /// Get Chart Commands
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // Commands are keyed by title, so each title must be unique within the dictionary.
-            Dictionary<string, zenlelixActionCommand> commandList = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac = null;
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixActionCommand.command.CMD_GRAPH;
-            ac.ot_type = zenlelixType();
+            Dictionary<string, csiActionCommand> commandList = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac = null;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiActionCommand.command.CMD_GRAPH;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Grafici";
             ac.icon = 250;
@@ -512,14 +512,14 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
-            zenlelixChartData cData = new zenlelixChartData();
-            zenlelixSeriesDataChart lsData = null;
-            // 612 is this class's own zenlelixType(), so the charts read every AfflussoDeflusso
+            csiChartData cData = new csiChartData();
+            csiSeriesDataChart lsData = null;
+            // 612 is this class's own csiType(), so the charts read every AfflussoDeflusso
             // step held by the component, not only this one. If the type number changes, this call
             // must change with it.
-            zenlelixObject[] s = component.getObjects(612);
+            csiObject[] s = component.getObjects(612);
             string[] list = getChartList();
             if (list == null || list.Length == 0 || mode.mode > list.Length) return (cData);
             // mode.mode is a 1-based position in getChartList(), so the valid range is 1 to
@@ -536,68 +536,68 @@ namespace selbeZa
             if (s == null) return (cData);
             if (type.Equals("i"))
             {
-                lsData = new zenlelixSeriesDataChart("1", "t[min]", "i/i netta[mm/h]", zenlelixChartType.Column);
+                lsData = new csiSeriesDataChart("1", "t[min]", "i/i netta[mm/h]", csiChartType.Column);
                 // The x value is the 1-based position of the step in the list returned by
                 // getObjects, not the stored t.
                 for (int i = 1; i <= s.Length; i++)
                 {
-                    lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("it"));
+                    lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("it"));
                 }
                 cData.addSeries(lsData);
                 // Each chart numbers its series "1", "2", "3" in the order they are added.
-                lsData = new zenlelixSeriesDataChart("2", "t[min]", "i/i netta[mm/h]", zenlelixChartType.Column);
+                lsData = new csiSeriesDataChart("2", "t[min]", "i/i netta[mm/h]", csiChartType.Column);
                 for (int i = 1; i <= s.Length; i++)
                 {
-                    lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("it_netta"));
+                    lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("it_netta"));
                 }
                 cData.addSeries(lsData);
             }
             else if (type.Equals("Q"))
             {
-                lsData = new zenlelixSeriesDataChart("1", "t[min]", "Qin[mc/s]", zenlelixChartType.Line);
+                lsData = new csiSeriesDataChart("1", "t[min]", "Qin[mc/s]", csiChartType.Line);
                 for (int i = 1; i <= s.Length; i++)
                 {
-                    lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("Qin"));
+                    lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("Qin"));
                 }
                 cData.addSeries(lsData);
-                lsData = new zenlelixSeriesDataChart("2", "t[min]", "Qout[mc/s]", zenlelixChartType.Line);
+                lsData = new csiSeriesDataChart("2", "t[min]", "Qout[mc/s]", csiChartType.Line);
                 for (int i = 1; i <= s.Length; i++)
                 {
-                    lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("Qout"));
+                    lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("Qout"));
                 }
                 cData.addSeries(lsData);
                 // A third series is added only when infiltration is enabled, so the chart has two
                 // or three series.
                 if (bInfiltrazione)
                 {
-                    lsData = new zenlelixSeriesDataChart("3", "t[min]", "Qinf[mc/s]", zenlelixChartType.Line);
+                    lsData = new csiSeriesDataChart("3", "t[min]", "Qinf[mc/s]", csiChartType.Line);
                     for (int i = 1; i <= s.Length; i++)
                     {
-                        lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("Qinf"));
+                        lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("Qinf"));
                     }
                     cData.addSeries(lsData);
                 }
             }
             else if (type.Equals("V"))
             {
-                lsData = new zenlelixSeriesDataChart("1", "t[min]", "Vin[mc/s]", zenlelixChartType.FastLine);
+                lsData = new csiSeriesDataChart("1", "t[min]", "Vin[mc/s]", csiChartType.FastLine);
                 for (int i = 1; i <= s.Length; i++)
                 {
-                    lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("Vin"));
+                    lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("Vin"));
                 }
                 cData.addSeries(lsData);
-                lsData = new zenlelixSeriesDataChart("2", "t[min]", "Vout[mc/s]", zenlelixChartType.FastLine);
+                lsData = new csiSeriesDataChart("2", "t[min]", "Vout[mc/s]", csiChartType.FastLine);
                 for (int i = 1; i <= s.Length; i++)
                 {
-                    lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("Vout"));
+                    lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("Vout"));
                 }
                 cData.addSeries(lsData);
                 if (bInfiltrazione)
                 {
-                    lsData = new zenlelixSeriesDataChart("3", "t[min]", "Vinf[mc/s]", zenlelixChartType.FastLine);
+                    lsData = new csiSeriesDataChart("3", "t[min]", "Vinf[mc/s]", csiChartType.FastLine);
                     for (int i = 1; i <= s.Length; i++)
                     {
-                        lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("Vinf"));
+                        lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("Vinf"));
                     }
                     cData.addSeries(lsData);
                 }
@@ -608,10 +608,10 @@ namespace selbeZa
                 // can show either one or both.
                 if (bVolume)
                 {
-                    lsData = new zenlelixSeriesDataChart("1", "t[min]", "W[mc]", zenlelixChartType.FastLine);
+                    lsData = new csiSeriesDataChart("1", "t[min]", "W[mc]", csiChartType.FastLine);
                     for (int i = 1; i <= s.Length; i++)
                     {
-                        lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("W"));
+                        lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("W"));
                     }
                     cData.addSeries(lsData);
                 }
@@ -619,10 +619,10 @@ namespace selbeZa
                 // when bVolume and bTirante are both on.
                 if (bTirante)
                 {
-                    lsData = new zenlelixSeriesDataChart("2", "t[min]", "h[m]", zenlelixChartType.FastLine);
+                    lsData = new csiSeriesDataChart("2", "t[min]", "h[m]", csiChartType.FastLine);
                     for (int i = 1; i <= s.Length; i++)
                     {
-                        lsData.addPoint(i, ((zenlelixObject)s[i - 1]).getVarD("h"));
+                        lsData.addPoint(i, ((csiObject)s[i - 1]).getVarD("h"));
                     }
                     cData.addSeries(lsData);
                 }

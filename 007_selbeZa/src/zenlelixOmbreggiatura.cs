@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixOmbreggiatura : zenlelixObject
+    public class csiOmbreggiatura : csiObject
     {
         // Tabelle di valori
         public static string[] _ListofTipo = new string[] { "Ostruzione", "Aggetto verticale", "Aggetto orizzontale" };
@@ -37,14 +37,14 @@ namespace selbeZa
             set { setVar("Angolo", value); }
         }
         
-        public zenlelixOmbreggiatura(zenlelixComponent component) : base(component, 0) { }
+        public csiOmbreggiatura(csiComponent component) : base(component, 0) { }
 
-        public zenlelixOmbreggiatura(zenlelixComponent component, int index) : base(component, index) { }
+        public csiOmbreggiatura(csiComponent component, int index) : base(component, index) { }
 
         /// <summary>
         /// Only this overload calls init(), and only when bInit is true.
         /// </summary>
-        public zenlelixOmbreggiatura(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiOmbreggiatura(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -62,7 +62,7 @@ namespace selbeZa
             return "Ombreggiatura";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 527;
         }
@@ -73,9 +73,9 @@ namespace selbeZa
         }
 
         // ridefinire questa funzione per indicare che l'oggetto utilizza la ridefinizione della funzione getCheck()
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace selbeZa
    /// Material options of a project: the concrete class with strengths taken from its catalogue
    /// type, the mix limits, the steel grade and the cover.
    /// </summary>
-   public class zenlelixOpzioniMateriali : zenlelixObject
+   public class csiOpzioniMateriali : csiObject
    {
       public const string catCls = "B) Calcestruzzo";
       public static string[] _ListofTipiCalcestruzzo = null;
@@ -22,12 +22,12 @@ namespace selbeZa
       /// This constructor skips init, so the default concrete and its derived strengths are not
       /// loaded.
       /// </summary>
-      public zenlelixOpzioniMateriali(zenlelixComponent component)
+      public csiOpzioniMateriali(csiComponent component)
          : base(component, 0)
       {
       }
 
-      public zenlelixOpzioniMateriali(zenlelixComponent component, int index)
+      public csiOpzioniMateriali(csiComponent component, int index)
          : base(component, index)
       {
          init();
@@ -36,7 +36,7 @@ namespace selbeZa
       /// <summary>
       /// With bInit false the object stays as the base constructor left it.
       /// </summary>
-      public zenlelixOpzioniMateriali(zenlelixComponent component, int index, bool bInit)
+      public csiOpzioniMateriali(csiComponent component, int index, bool bInit)
          : base(component, index)
       {
          if (bInit)
@@ -69,7 +69,7 @@ namespace selbeZa
       {
          return "OpzioniMateriali";
       }
-      public override int zenlelixType()
+      public override int csiType()
       {
          return 3147;
       }
@@ -102,7 +102,7 @@ namespace selbeZa
       {
          if (varname.Equals("Calcestruzzo"))
          {
-            zenlelixTipo tc = ((zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Selezionare il calcestruzzo", 262, "Categoria='Calcestruzzi'", true));
+            csiTipo tc = ((csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Selezionare il calcestruzzo", 262, "Categoria='Calcestruzzi'", true));
             if (tc != null && !tc.Nome.Equals(""))
             {
                onChangeCls(tc);
@@ -113,7 +113,7 @@ namespace selbeZa
          }
          else if (varname.Equals("Acciaio"))
          {
-            zenlelixTipo ta = ((zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Selezionare il tipo di acciaio", 262, "Categoria='Acciai.ca'", true));
+            csiTipo ta = ((csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Selezionare il tipo di acciaio", 262, "Categoria='Acciai.ca'", true));
             if (ta != null && !ta.Nome.Equals(""))
             {
                onChangeAcciaio(ta);
@@ -124,13 +124,13 @@ namespace selbeZa
          }
          return value;
       }
-      public override void copyFrom(zenlelixObject zenlelixObj)
+      public override void copyFrom(csiObject csiObj)
       {
-         base.copyFrom(zenlelixObj);
+         base.copyFrom(csiObj);
 
-         // zenlelixObj must be a zenlelixOpzioniMateriali. Otherwise om is null and the first setVar
+         // csiObj must be a csiOpzioniMateriali. Otherwise om is null and the first setVar
          // throws.
-         zenlelixOpzioniMateriali om = zenlelixObj as zenlelixOpzioniMateriali;
+         csiOpzioniMateriali om = csiObj as csiOpzioniMateriali;
 
          setVar("Calcestruzzo", om.Calcestruzzo);
          // The derived strengths are copied as stored values, not recomputed from the concrete
@@ -155,7 +155,7 @@ namespace selbeZa
       /// Copies the strengths from the concrete type. A missing type blanks all four, so none keeps
       /// a value from the previous class.
       /// </summary>
-      void onChangeCls(zenlelixTipo t)
+      void onChangeCls(csiTipo t)
       {
          if (t != null)
          {
@@ -173,19 +173,19 @@ namespace selbeZa
          }
       }
 
-      void onChangeAcciaio(zenlelixTipo t)
+      void onChangeAcciaio(csiTipo t)
       {
       }
 
       /// <summary>
       /// Looked up by the current name on every call; nothing is cached.
       /// </summary>
-      public zenlelixTipo getCls()
+      public csiTipo getCls()
       {
          return component.getTipo("Calcestruzzi", Calcestruzzo);
       }
 
-      public zenlelixTipo getAcciaio()
+      public csiTipo getAcciaio()
       {
          return component.getTipo("Acciai", Acciaio);
       }
@@ -196,7 +196,7 @@ namespace selbeZa
       /// <summary>
       /// Position puts the concrete name first, ahead of the four derived values.
       /// </summary>
-      [Description("Calcestruzzo"), Category(zenlelixOpzioniMateriali.catCls)]
+      [Description("Calcestruzzo"), Category(csiOpzioniMateriali.catCls)]
       [Editor(typeof(edsFindObjectEditor), typeof(UITypeEditor)), Position(-1, 1, 1)]
       public string Calcestruzzo
       {
@@ -207,54 +207,54 @@ namespace selbeZa
       /// <summary>
       /// Rck, fck, fctk and Ecm have no setter. They change only through onChangeCls or copyFrom.
       /// </summary>
-      [Description("Resistenza caratteristica cubica a compressione"), Category(zenlelixOpzioniMateriali.catCls), Position(-1, 1, 2)]
+      [Description("Resistenza caratteristica cubica a compressione"), Category(csiOpzioniMateriali.catCls), Position(-1, 1, 2)]
       public double Rck { get { return getVarD("Rck"); } }
 
-      [Description("Resistenza caratteristica cilindrica a compressione"), Category(zenlelixOpzioniMateriali.catCls), Position(-1, 1, 3)]
+      [Description("Resistenza caratteristica cilindrica a compressione"), Category(csiOpzioniMateriali.catCls), Position(-1, 1, 3)]
       public double fck { get { return getVarD("fck"); } }
 
-      [Description("Resistenza caratteristica cilindrica a trazione"), Category(zenlelixOpzioniMateriali.catCls), Position(-1, 1, 4)]
+      [Description("Resistenza caratteristica cilindrica a trazione"), Category(csiOpzioniMateriali.catCls), Position(-1, 1, 4)]
       public double fctk { get { return getVarD("fctk"); } }
 
-      [Description("Modulo elastico"), Category(zenlelixOpzioniMateriali.catCls), Position(-1, 1, 5)]
+      [Description("Modulo elastico"), Category(csiOpzioniMateriali.catCls), Position(-1, 1, 5)]
       public double Ecm { get { return getVarD("Ecm"); } }
 
-      [Description("Classe di esposizione"), Category(zenlelixOpzioniMateriali.catCls)]
+      [Description("Classe di esposizione"), Category(csiOpzioniMateriali.catCls)]
       public string Esposizione
       {
          get { return getCheckString("Esposizione", ""); }
          set { setVar("Esposizione", value); }
       }
 
-      [Description("Classe di consistenza"), Category(zenlelixOpzioniMateriali.catCls)]
+      [Description("Classe di consistenza"), Category(csiOpzioniMateriali.catCls)]
       public string Consistenza
       {
          get { return getCheckString("Consistenza", ""); }
          set { setVar("Consistenza", value); }
       }
 
-      [Description("Diametro massimo inerti"), Category(zenlelixOpzioniMateriali.catCls), SdMAttribute(uSdM.mm, uSdM.inch)]
+      [Description("Diametro massimo inerti"), Category(csiOpzioniMateriali.catCls), SdMAttribute(uSdM.mm, uSdM.inch)]
       public double Dmax
       {
          get { return getVarD("Dmax"); }
          set { setVar("Dmax", value); }
       }
 
-      [Description("Quantità minima di cemento per mc"), Category(zenlelixOpzioniMateriali.catCls), SdMAttribute(uSdM.kg, uSdM.kg)]
+      [Description("Quantità minima di cemento per mc"), Category(csiOpzioniMateriali.catCls), SdMAttribute(uSdM.kg, uSdM.kg)]
       public double CementoMin
       {
          get { return getVarD("CementoMin"); }
          set { setVar("CementoMin", value); }
       }
 
-      [Description("Rapporto acqua cemento A/C"), Category(zenlelixOpzioniMateriali.catCls)]
+      [Description("Rapporto acqua cemento A/C"), Category(csiOpzioniMateriali.catCls)]
       public double ACmax
       {
          get { return getVarD("ACmax"); }
          set { setVar("ACmax", value); }
       }
 
-      [Description("Tipologia di acciaio"), Category(zenlelixOpzioniMateriali.catFeB)]
+      [Description("Tipologia di acciaio"), Category(csiOpzioniMateriali.catFeB)]
       [Editor(typeof(edsFindObjectEditor), typeof(UITypeEditor)), Position(-1, 1, 0)]
       public string Acciaio
       {
@@ -262,7 +262,7 @@ namespace selbeZa
          set { setVar("Acciaio", value); }
       }
 
-      [Description("Copriferro nominale"), Category(zenlelixOpzioniMateriali.catFeB), SdMAttribute(uSdM.mm, uSdM.inch)]
+      [Description("Copriferro nominale"), Category(csiOpzioniMateriali.catFeB), SdMAttribute(uSdM.mm, uSdM.inch)]
       public double Copriferro
       {
          get { return getVarD("Copriferro"); }

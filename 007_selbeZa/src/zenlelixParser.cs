@@ -9,15 +9,15 @@ namespace selbeZa
     /// name, the filters and, in one path, the component. The order of calls therefore changes the
     /// results.
     /// </summary>
-    public class zenlelixParser
+    public class csiParser
     {
-        private zenlelixComponent component;
+        private csiComponent component;
         /// <summary>
         /// Entity name mapped to the 1-based record index used when resolving that entity.
         /// </summary>
         private Dictionary<String, int> objects;
         /// <summary>
-        /// Type of the current entity. 0 means none, and getZenlelixTypeByName returns 0 for unknown
+        /// Type of the current entity. 0 means none, and getCsiTypeByName returns 0 for unknown
         /// names.
         /// </summary>
         private int ot_type = 0;
@@ -26,7 +26,7 @@ namespace selbeZa
         /// use it; setCurrent leaves it unchanged.
         /// </summary>
         private int index = 0;
-        private zenlelixObject zenlelixObj = null;
+        private csiObject csiObj = null;
         private string filterPropName = "";
         private string filterPropValue = "";
         private string filterPropName2 = "";
@@ -35,28 +35,28 @@ namespace selbeZa
         private string filterOp2 = "=";
         private string filterG = "";
 
-        public zenlelixParser(zenlelixComponent component)
+        public csiParser(csiComponent component)
         {
             this.component = component;
             this.objects = new Dictionary<string, int>();
         }
 
-        public zenlelixParser(zenlelixObject obj)
+        public csiParser(csiObject obj)
         {
             this.component = obj.component;
             this.objects = new Dictionary<string, int>();
             this.setObject(obj);
         }
 
-        public void setObject(zenlelixObject obj)
+        public void setObject(csiObject obj)
         {
             this.component = obj.component;
-            this.zenlelixObj = obj;
+            this.csiObj = obj;
 
-            this.ot_type = obj.zenlelixType();
+            this.ot_type = obj.csiType();
             this.index = obj.index;
 
-            string obj_name = this.zenlelixObj.objectName();
+            string obj_name = this.csiObj.objectName();
             // Each object name maps to one record index, so a later object of the same type
             // replaces the earlier one.
             if (!this.objects.ContainsKey(obj_name))
@@ -65,7 +65,7 @@ namespace selbeZa
                 this.objects[obj_name] = this.index;
         }
 
-        public void setComponent(zenlelixComponent component)
+        public void setComponent(csiComponent component)
         {
             this.component = component;
         }
@@ -305,7 +305,7 @@ namespace selbeZa
             // indices from 1 to getDataCount; a new name is added without a range check.
             int old_current_index = 0;
 
-            this.ot_type = this.component.getZenlelixTypeByName(objName);
+            this.ot_type = this.component.getCsiTypeByName(objName);
             if (this.ot_type == 0)
                 return false;
 
@@ -327,7 +327,7 @@ namespace selbeZa
         /*Risolve una variabile a livello di testo
          Esempi:
          - Testo -> Testo (statico)
-         - Account.Name -> Zenlelix (per esempio il nome dell'account)
+         - Account.Name -> Csi (per esempio il nome dell'account)
          - Provini.Count -> 9
          - Area.Altezza -> 0 (perchè il pvement non ha come proprietà l'altezza)
          - Pavement.Altezza -> Prova per la tesi (perchè la proprietà è memorizzata nella sotto registrazione alfanumerica)
@@ -344,8 +344,8 @@ namespace selbeZa
             int index = 0;
             short decimalPlaces = -1;
 
-            zenlelixObject obj = null;
-            zenlelixObject attZenlelixObj = null;
+            csiObject obj = null;
+            csiObject attCsiObj = null;
 
             String curEntity;
             String curProp;
@@ -356,7 +356,7 @@ namespace selbeZa
             // type leaves the token unchanged.
             if ((tokens.Length == 2) && (tokens[0].Equals("List")))
             {
-                this.ot_type = this.component.getZenlelixTypeByName(tokens[1]);
+                this.ot_type = this.component.getCsiTypeByName(tokens[1]);
                 if (this.ot_type > 0) //Lista
                 {
                     return "";
@@ -468,16 +468,16 @@ namespace selbeZa
                     curProp = curProp.Substring(0, p2);
                 }
 
-                this.ot_type = this.component.getZenlelixTypeByName(curEntity);
+                this.ot_type = this.component.getCsiTypeByName(curEntity);
                 if (this.ot_type == 0)
                     return var;
             }
             else if (tokens.Length == 3)
             {
                 curEntity = tokens[0];
-                string attZenlelixCurEntity = tokens[1];
+                string attCsiCurEntity = tokens[1];
 
-                this.ot_type = this.component.getZenlelixTypeByName(curEntity);
+                this.ot_type = this.component.getCsiTypeByName(curEntity);
                 if (this.ot_type == 0)
                     return var;
 
@@ -494,24 +494,24 @@ namespace selbeZa
                     return var;
 
                 //Prelevo il sotto oggetto
-                attZenlelixObj = (zenlelixObject)obj.getPropertyObject(attZenlelixCurEntity);
-                if (attZenlelixObj == null)
+                attCsiObj = (csiObject)obj.getPropertyObject(attCsiCurEntity);
+                if (attCsiObj == null)
                     return var;
 
-                curEntity = attZenlelixObj.objectName();
+                curEntity = attCsiObj.objectName();
                 curProp = tokens[2];
 
-                this.ot_type = this.component.getZenlelixTypeByName(curEntity);
+                this.ot_type = this.component.getCsiTypeByName(curEntity);
                 if (this.ot_type == 0)
                     return var;
 
                 //Devo impostare la correntè su entità x e passare su y
                 //x.setCurrent(y)
-                this.setCurrent(curEntity, attZenlelixObj.index);
+                this.setCurrent(curEntity, attCsiObj.index);
                 // The setCurrent call above registers the sub-object's record under its own name,
                 // so the lookup below finds it. An index of -1 means curProp is not a regular
                 // property of the sub-object.
-                index = attZenlelixObj.getPropertyIndex(curProp);
+                index = attCsiObj.getPropertyIndex(curProp);
             }
             else
             {
@@ -547,7 +547,7 @@ namespace selbeZa
                 else if (index == -1 && ot_type == 208)
                 {
                     //Nuova sintassi --> non c'è + fiddle su tipologie
-                    var = ((zenlelixTipologia)attZenlelixObj).getParameterS(curProp);
+                    var = ((csiTipologia)attCsiObj).getParameterS(curProp);
                 }
                 else
                 {
@@ -602,18 +602,18 @@ namespace selbeZa
 
             String trasform = "";
 
-            zenlelixObject obj = null;
-            zenlelixObject attZenlelixObj = null;
+            csiObject obj = null;
+            csiObject attCsiObj = null;
 
             String curEntity;
             String curProp;
-            zenlelixDataRow row = null;
+            csiDataRow row = null;
 
             string[] tokens = var.Split('.');
 
             if ((tokens.Length == 2) && (tokens[0].Equals("List")))
             {
-                this.ot_type = this.component.getZenlelixTypeByName(tokens[1]);
+                this.ot_type = this.component.getCsiTypeByName(tokens[1]);
                 if (this.ot_type > 0) //Lista
                 {
                     return "";
@@ -642,7 +642,7 @@ namespace selbeZa
                     Object oSimulation = this.component.getObject(this.component.getSimulationType(), 1);
                     if (oSimulation != null)
                     {
-                        zenlelixSimulazione simulation = (zenlelixSimulazione)oSimulation;
+                        csiSimulazione simulation = (csiSimulazione)oSimulation;
                         return simulation.DataCorrente.ToShortTimeString();
                     }
                     else
@@ -848,16 +848,16 @@ namespace selbeZa
                     }
                 }
 
-                this.ot_type = this.component.getZenlelixTypeByName(curEntity);
+                this.ot_type = this.component.getCsiTypeByName(curEntity);
                 if (this.ot_type == 0)
                     return var;
             }
             else if (tokens.Length == 3) //Tipologia.Punti.X
             {
                 curEntity = tokens[0];
-                string attZenlelixCurEntity = tokens[1];
+                string attCsiCurEntity = tokens[1];
 
-                this.ot_type = this.component.getZenlelixTypeByName(curEntity);
+                this.ot_type = this.component.getCsiTypeByName(curEntity);
                 if (this.ot_type == 0)
                     return var;
 
@@ -872,15 +872,15 @@ namespace selbeZa
                     return var;
 
                 //Prelevo il sotto oggetto
-                attZenlelixObj = (zenlelixObject)obj.getPropertyObject(attZenlelixCurEntity);
-                if (attZenlelixObj == null)
+                attCsiObj = (csiObject)obj.getPropertyObject(attCsiCurEntity);
+                if (attCsiObj == null)
                     return var;
 
                 // The component is replaced by the sub-object's and stays replaced for later calls
                 // on this parser.
-                this.component = attZenlelixObj.component;
+                this.component = attCsiObj.component;
 
-                curEntity = attZenlelixObj.objectName();
+                curEntity = attCsiObj.objectName();
                 curProp = tokens[2];
 
                 //Vedo se contiene il delimitatore dei decimali
@@ -909,16 +909,16 @@ namespace selbeZa
 
                 }
 
-                this.ot_type = this.component.getZenlelixTypeByName(curEntity);
+                this.ot_type = this.component.getCsiTypeByName(curEntity);
                 if (this.ot_type == 0)
                     return var;
 
                 //Devo impostare la correntè su entità x e passare su y
                 //x.setCurrent(y)
-                this.setCurrent(curEntity, attZenlelixObj.index);
+                this.setCurrent(curEntity, attCsiObj.index);
                 // The setCurrent call above makes the record lookup below find the sub-object. An
                 // index of -1 together with type 208 sends the value to getParameterS.
-                index = attZenlelixObj.getPropertyIndex(curProp);
+                index = attCsiObj.getPropertyIndex(curProp);
             }
             else
             {
@@ -947,7 +947,7 @@ namespace selbeZa
             try
             {
                 // A failing or null row lookup returns the name unchanged, without a warning.
-                row = this.component.getZenlelixDataRow(this.ot_type, current_index);
+                row = this.component.getCsiDataRow(this.ot_type, current_index);
             }
             catch
             {
@@ -980,11 +980,11 @@ namespace selbeZa
                 }
                 else
                 {
-                    zenlelixObject attObj = null;
+                    csiObject attObj = null;
                     if (index == -1 && ot_type == 208)
                     {
                         //Nuova sintassi --> non c'è + fiddle su tipologie
-                        var = ((zenlelixTipologia)attZenlelixObj).getParameterS(curProp);
+                        var = ((csiTipologia)attCsiObj).getParameterS(curProp);
                     }
                     else
                     {
@@ -1010,10 +1010,10 @@ namespace selbeZa
                                 else if (ot_type == 208)
                                 {
                                     //Nuova sintassi --> non c'è + fiddle su tipologie
-                                    attZenlelixObj = this.component.getObject(this.ot_type, current_index, false);
-                                    if (attZenlelixObj != null)
+                                    attCsiObj = this.component.getObject(this.ot_type, current_index, false);
+                                    if (attCsiObj != null)
                                     {
-                                        var = ((zenlelixTipologia)attZenlelixObj).getParameterS(curProp);
+                                        var = ((csiTipologia)attCsiObj).getParameterS(curProp);
                                     }
                                 }
                             }
@@ -1182,7 +1182,7 @@ namespace selbeZa
             string prop = tokens[1];
 
             // This local shadows the field; only the setCurrent call below changes the field.
-            int ot_type = this.component.getZenlelixTypeByName(name);
+            int ot_type = this.component.getCsiTypeByName(name);
             if (ot_type == 0)
                 return false;
 
@@ -1318,30 +1318,30 @@ namespace selbeZa
 
         }
 
-        public static string resolve(zenlelixComponent component, string var)
+        public static string resolve(csiComponent component, string var)
         {
             // A fresh parser has no type selected, so one- and three-part names come back
             // unchanged.
-            zenlelixParser q = new zenlelixParser(component);
+            csiParser q = new csiParser(component);
             return q.parse_var(var);
         }
 
-        public static double resolveD(zenlelixComponent component, string var)
+        public static double resolveD(csiComponent component, string var)
         {
-            zenlelixParser q = new zenlelixParser(component);
+            csiParser q = new csiParser(component);
             return Convert.ToDouble(q.parse_var(var));
         }
 
-        public static int resolveI(zenlelixComponent component, string var)
+        public static int resolveI(csiComponent component, string var)
         {
-            zenlelixParser q = new zenlelixParser(component);
+            csiParser q = new csiParser(component);
             // Convert.ToInt32 throws on an unresolved name or non-integer text.
             return Convert.ToInt32(q.parse_var(var));
         }
 
-        public static bool resolveB(zenlelixComponent component, string var)
+        public static bool resolveB(csiComponent component, string var)
         {
-            zenlelixParser q = new zenlelixParser(component);
+            csiParser q = new csiParser(component);
             string sResult = q.parse_var(var);
             if (sResult != null)
             {
@@ -1352,11 +1352,11 @@ namespace selbeZa
             return false;
         }
 
-        public static double resolveExpression(zenlelixComponent component, zenlelixObject element, string expression)
+        public static double resolveExpression(csiComponent component, csiObject element, string expression)
         {
             double value = 0;
 
-            zenlelixParser q = new zenlelixParser(component);
+            csiParser q = new csiParser(component);
             // Selecting the element makes one-part names refer to its properties and its record.
             q.setCurrent(element.objectName(), element.index);
 

@@ -4,14 +4,14 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Microsoft.Win32;
 using selbeZa;
-using zenlelixIFC;
+using csiIFC;
 
 namespace selbeZa
 {
     /// <summary>
     /// One bidder in the tender, with its economic offer, derived discount, duration and scores.
     /// </summary>
-    public class zenlelixPartecipanteGara : zenlelixObject
+    public class csiPartecipanteGara : csiObject
         {
 
 		private const string catPartecipante = "A) Partecipante";
@@ -19,11 +19,11 @@ namespace selbeZa
 		private const string catOffertaTecnica = "C) Offerta tecnica";
 		private const string catPunteggi = "P) Punteggi";
 
-		private zenlelixGara gara = null;
+		private csiGara gara = null;
 		
-		public zenlelixPartecipanteGara(zenlelixComponent component) : base(component, 0) { }
-            public zenlelixPartecipanteGara(zenlelixComponent component, int index) : base(component, index) { init(); }
-            public zenlelixPartecipanteGara(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiPartecipanteGara(csiComponent component) : base(component, 0) { }
+            public csiPartecipanteGara(csiComponent component, int index) : base(component, index) { init(); }
+            public csiPartecipanteGara(csiComponent component, int index, bool bInit) : base(component, index)
 			{
 			if(bInit) init();
 			}
@@ -31,7 +31,7 @@ namespace selbeZa
             public override void setDefault()
             {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
 			}
 
             public override void init()
@@ -39,12 +39,12 @@ namespace selbeZa
 			component.updateAnagrafica("Nominativo",false);
 			// Caches the single tender object (type 331, index 1). The visibility and recalc logic
 			// below rely on it and do nothing while it is null.
-			gara = (zenlelixGara) component.getObject(331,1);
+			gara = (csiGara) component.getObject(331,1);
 			}
 
             public override string objectName() { return "PartecipanteGara"; }
 
-            public override int zenlelixType()
+            public override int csiType()
             {
             return 332;
             }
@@ -54,15 +54,15 @@ namespace selbeZa
                 return 1113;
             }
 
-            public override void copyFrom(zenlelixObject zenlelixObj)
+            public override void copyFrom(csiObject csiObj)
             {
-            base.copyFrom(zenlelixObj);
-            zenlelixPartecipanteGara zenlelixO = (zenlelixPartecipanteGara) zenlelixObj;
+            base.copyFrom(csiObj);
+            csiPartecipanteGara csiO = (csiPartecipanteGara) csiObj;
             }
 
-			public override zenlelixCheck getCheck(checkMode mode)
+			public override csiCheck getCheck(checkMode mode)
 				{
-				return zenlelixCheck.getTrue();
+				return csiCheck.getTrue();
 				}
 
             public override int getArchivioMode(string key)
@@ -108,7 +108,7 @@ namespace selbeZa
 				{
 				// Lets the user pick the bidder from the registry list. The chosen record's
 				// province is copied here too.
-				zenlelixAnagrafica A = (zenlelixAnagrafica) zenlelixActionCommand.SelectByListEditor(
+				csiAnagrafica A = (csiAnagrafica) csiActionCommand.SelectByListEditor(
 					component,
 					this, 
 					"Seleziona da lista anagrafica",
@@ -147,7 +147,7 @@ namespace selbeZa
 			double ribasso = 0.0;
 			// Unlike gara, this looks the tender up again on every call, so the discount follows
 			// the current tender amount.
-			zenlelixGara A = (zenlelixGara) component.getObject(331,1);
+			csiGara A = (csiGara) component.getObject(331,1);
 			if(!Object.Equals(A, null))
 				{
 				// A zero tender amount yields a 0 discount instead of a division by zero. Example:

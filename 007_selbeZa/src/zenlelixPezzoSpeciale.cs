@@ -6,7 +6,7 @@ namespace selbeZa
   /// <summary>
   /// Special pipe fitting (bend or tee) of type 153, listed as "PezziSpeciali".
   /// </summary>
-  public class zenlelixPezzoSpeciale : zenlelixElementoInterno
+  public class csiPezzoSpeciale : csiElementoInterno
   {
     #region Editor+GetStandardValuesProperties
     private class objStringConverter : StringConverter
@@ -25,7 +25,7 @@ namespace selbeZa
       {
         if (context.PropertyDescriptor.Name.Equals("Tipo"))
         {
-          return new StandardValuesCollection(zenlelixPezzoSpeciale._ListofTipo);
+          return new StandardValuesCollection(csiPezzoSpeciale._ListofTipo);
         }
         return null;
       }
@@ -48,13 +48,13 @@ namespace selbeZa
 
     #endregion
 
-    public zenlelixPezzoSpeciale(zenlelixComponent component) : base(component)
+    public csiPezzoSpeciale(csiComponent component) : base(component)
     {
     }
     /// <summary>
     /// init() is called here whatever the value of bInit.
     /// </summary>
-    public zenlelixPezzoSpeciale(zenlelixComponent component, int index, bool bInit) : base(component,index,bInit)
+    public csiPezzoSpeciale(csiComponent component, int index, bool bInit) : base(component,index,bInit)
     {
       init();
     }
@@ -76,7 +76,7 @@ namespace selbeZa
     {
       return "PezziSpeciali";
     }
-    public override int zenlelixType()
+    public override int csiType()
     {
       return 153;
     }
@@ -84,7 +84,7 @@ namespace selbeZa
     {
       return 1129;
     }
-    public override string getTooltip(zenlelixDrawMode drawmode)
+    public override string getTooltip(csiDrawMode drawmode)
     {
       return Tipo + " " + Nome;
     }
@@ -97,7 +97,7 @@ namespace selbeZa
       lst.AddRange(new string[] { "X2", "Y2", "Piano" });
       return lst.ToArray();
     }
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
       if (ac.cmd == 1)
       {
@@ -105,11 +105,11 @@ namespace selbeZa
       }
       return ac;
     }
-    public override bool canDraw(zenlelixDrawMode mode)
+    public override bool canDraw(csiDrawMode mode)
     {
       // In plan view, fittings are drawn only while the shared static flag on
-      // zenlelixCondottaPressione is set. In every other mode they are always drawn.
-      if (mode.drawmode == 0 && !zenlelixCondottaPressione.bVisualizzaPezziSpeciali)
+      // csiCondottaPressione is set. In every other mode they are always drawn.
+      if (mode.drawmode == 0 && !csiCondottaPressione.bVisualizzaPezziSpeciali)
         return false;
       else
         return true;

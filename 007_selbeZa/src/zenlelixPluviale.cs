@@ -11,23 +11,23 @@ namespace selbeZa
     /// the design flow Qo with Qmax, which is the smaller of the pipe capacity and the inlet
     /// capacity.
     /// </summary>
-    public class zenlelixPluviale : zenlelixFlowSegment
+    public class csiPluviale : csiFlowSegment
     {
         public static string[] _ListofTipoImbocco = new string[] { "conico", "arrotondato", "a spigoli vivi" };
         public static double W = 100; //altezza idrica rif [mm]
         public static double coeffRiemp = 0.33; //coeff di riempimento
         
         //Constructor
-        public zenlelixPluviale(zenlelixComponent component)
+        public csiPluviale(csiComponent component)
             : base(component)
         {
         }
-        public zenlelixPluviale(zenlelixComponent component, int index)
+        public csiPluviale(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixPluviale(zenlelixComponent component, int index, bool bInit)
+        public csiPluviale(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -45,13 +45,13 @@ namespace selbeZa
             // back to De. With De 100 the default Do is 160.
             Do = 1.6 * De;
             CoeffScarico = 1;
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
         //Properties
         public override string objectName() { return "Pluviale"; }
         public override string objectListName() { return "Pluviali"; }
-        public override int zenlelixType() { return 429; }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override int csiType() { return 429; }
+        public override string getTooltip(csiDrawMode mode)
         {
             string txt = "";
             txt += objectName() + " " + Nome;
@@ -61,10 +61,10 @@ namespace selbeZa
             return txt;
         }
         public override int getIcon(int mode) { return 1023; }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixPluviale v = (zenlelixPluviale)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiPluviale v = (csiPluviale)csiObj;
             Recapito = v.Recapito;
             Qo = v.Qo;
             SupAccessoria = v.SupAccessoria;
@@ -78,9 +78,9 @@ namespace selbeZa
             return (l.ToArray());
         }
         //controlli
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            zenlelixCheck check = null;
+            csiCheck check = null;
             // The base check runs only outside verify mode. In verify mode only the delivery and
             // minimum-diameter rules apply.
             if (mode != checkMode.verify)
@@ -93,33 +93,33 @@ namespace selbeZa
 
             if (mode == checkMode.verify)
             {
-                if (Recapito.Equals("") || Recapito.Equals("(non assegnato)")) return (zenlelixCheck.getFalse("Recapito mancante"));
+                if (Recapito.Equals("") || Recapito.Equals("(non assegnato)")) return (csiCheck.getFalse("Recapito mancante"));
             }
 
 
 
             if (mode == checkMode.verify)
             {
-                if (De < 80 || De<80) { return (zenlelixCheck.getFalse("Diametro inferiore a quello minimo Dn80")); }
+                if (De < 80 || De<80) { return (csiCheck.getFalse("Diametro inferiore a quello minimo Dn80")); }
             }
 
 
 
-            return (zenlelixCheck.getTrue());
+            return (csiCheck.getTrue());
         }
         //Comportamento delle tabelle
         public List<int> getTipiRecapito()
         {
-            return (new List<int> { zenlelixPozzettoFogna._ZENLELIX_TYPE, zenlelixMassettoPendenza._ZENLELIX_TYPE, 114 });
+            return (new List<int> { csiPozzettoFogna._CSI_TYPE, csiMassettoPendenza._CSI_TYPE, 114 });
         }
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
             return (true);
         }
         public override bool IsVertical() { return true; }
         public override void checkRecapiti()
         {
-            zenlelixObject[] objs = null;
+            csiObject[] objs = null;
             List<string> l = new List<string>();
             l.Add("(non assegnato)");
             foreach (int tipo in getTipiRecapito())
@@ -127,9 +127,9 @@ namespace selbeZa
                 objs = component.getObjects(tipo, false);
                 if (!Equals(objs, null))
                 {
-                    foreach (zenlelixObject o in objs)
+                    foreach (csiObject o in objs)
                     {
-                        l.Add(((zenlelixProduct)o).getLinkName());
+                        l.Add(((csiProduct)o).getLinkName());
                     }
                 }
             }
@@ -138,14 +138,14 @@ namespace selbeZa
             _ListofRecapiti = l.ToArray();
         }
         //Comportamento della tabella e dei quadranti
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
                 ac.columns = "Nome;" + "Tipologia;" + "SupServita;" + "Recapito";
             return (ac);
         }
         //Aggregazione
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
             if (this.Tipologia.Equals("") || this.Tipologia.Equals("0"))
                 this.setVar("Tipologia", "PE110");
@@ -154,16 +154,16 @@ namespace selbeZa
         }
         //Metodi di funzionamento
 
-        public static zenlelixPluviale addToSchema(zenlelixComponent component, string Nome)
+        public static csiPluviale addToSchema(csiComponent component, string Nome)
         {
             double minHeight = 0.3;
             double minDepth = 1.0;
-            zenlelixPluviale tbl = (zenlelixPluviale)component.getObject(zenlelixPluviale._ZENLELIX_TYPE, 0);
+            csiPluviale tbl = (csiPluviale)component.getObject(csiPluviale._CSI_TYPE, 0);
             tbl.createDataRow();
             tbl.setDefault();
             if (!Nome.Equals("")) tbl.Nome = Nome;
-            int index = component.getDataCount(zenlelixPluviale._ZENLELIX_TYPE);
-            zenlelixObject[] pozzetti = component.getObjects(zenlelixPiano._ZENLELIX_TYPE);
+            int index = component.getDataCount(csiPluviale._CSI_TYPE);
+            csiObject[] pozzetti = component.getObjects(csiPiano._CSI_TYPE);
             // With no floors this returns null before addNewObject, after a data row has already
             // been created and defaulted above.
             if (pozzetti == null || pozzetti.Length == 0) return (null);
@@ -187,17 +187,17 @@ namespace selbeZa
         }
 
         //eventi
-        public override List<zenlelixObjectEvent> getListener()
+        public override List<csiObjectEvent> getListener()
         {
-            List<zenlelixObjectEvent> l = base.getListener();
-            l.Add(new zenlelixObjectEvent(event_type.changeProperty, zenlelixType(), zenlelixPozzettoFogna._ZENLELIX_TYPE, "Nome"));
+            List<csiObjectEvent> l = base.getListener();
+            l.Add(new csiObjectEvent(event_type.changeProperty, csiType(), csiPozzettoFogna._CSI_TYPE, "Nome"));
             return (l);
         }
-        public override void onEvent(zenlelixObjectEvent objEvent)
+        public override void onEvent(csiObjectEvent objEvent)
         {
             switch (objEvent.ot_type_event)
             {
-                case zenlelixPozzettoFogna._ZENLELIX_TYPE:
+                case csiPozzettoFogna._CSI_TYPE:
                     {
                         switch (objEvent.type)
                         {
@@ -223,9 +223,9 @@ namespace selbeZa
             }
         }
         //verifiche
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica ver = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica ver = new csiVerificaIdraulica();
             //Aggiorno lo stato diunzionale
             ver.Qp = this.Qo;
             ver.Qmax = calcQmax();
@@ -259,11 +259,11 @@ namespace selbeZa
             double sup = 0;
             int tipo;
             //Superficie massetti
-            tipo = zenlelixMassettoPendenza._ZENLELIX_TYPE;
+            tipo = csiMassettoPendenza._CSI_TYPE;
 
             for (int n = 1; n <= component.getDataCount(tipo); n++)
             {
-                zenlelixMassettoPendenza mass = (zenlelixMassettoPendenza)component.getObject(tipo, n);
+                csiMassettoPendenza mass = (csiMassettoPendenza)component.getObject(tipo, n);
                 //Se il massetto ha un recapito
                 if (mass.Recapito.Equals(getLinkName()))
                 {
@@ -271,11 +271,11 @@ namespace selbeZa
                 }
             }
             //Superficie falde tetto
-            tipo = zenlelixFaldaTetto._ZENLELIX_TYPE;
+            tipo = csiFaldaTetto._CSI_TYPE;
 
             for (int n = 1; n <= component.getDataCount(tipo); n++)
             {
-                zenlelixFaldaTetto falda = (zenlelixFaldaTetto)component.getObject(tipo, n);
+                csiFaldaTetto falda = (csiFaldaTetto)component.getObject(tipo, n);
                 //Se la falda ha un recapito
                 if (falda.Recapito.Equals(getLinkName()))
                 {
@@ -283,11 +283,11 @@ namespace selbeZa
                 }
             }
             //presenti canali nel pianocorrente
-            tipo = zenlelixCanalePluviale._ZENLELIX_TYPE;
+            tipo = csiCanalePluviale._CSI_TYPE;
 
             for (int n = 1; n <= component.getDataCount(tipo); n++)
             {
-                zenlelixCanalePluviale v = (zenlelixCanalePluviale)component.getObject(tipo, n);
+                csiCanalePluviale v = (csiCanalePluviale)component.getObject(tipo, n);
                 //Se il canale ha un recapito
                 if (v.Recapito.Equals(getLinkName()))
                 {
@@ -295,11 +295,11 @@ namespace selbeZa
                 }
             }
             //presenti scarichi pluviali nel pianocorrente
-            tipo = zenlelixScaricoPluviale._ZENLELIX_TYPE;
+            tipo = csiScaricoPluviale._CSI_TYPE;
 
             for (int n = 1; n <= component.getDataCount(tipo); n++)
             {
-                zenlelixScaricoPluviale v = (zenlelixScaricoPluviale)component.getObject(tipo, n);
+                csiScaricoPluviale v = (csiScaricoPluviale)component.getObject(tipo, n);
                 //Se lo scarico ha un recapito
                 if (v.Recapito.Equals(getLinkName()))
                 {
@@ -371,7 +371,7 @@ namespace selbeZa
             get {
                 string val =  getVarS("TipoImbocco");
                 // An empty or "0" value is replaced by the first inlet type and persisted on read.
-                if (val.Equals("0") || val.Equals("")) { val = zenlelixPluviale._ListofTipoImbocco[0]; setVar("TipoImbocco", val); }
+                if (val.Equals("0") || val.Equals("")) { val = csiPluviale._ListofTipoImbocco[0]; setVar("TipoImbocco", val); }
                 return (val);
             }
             set { setVar("TipoImbocco", value); } 
@@ -385,7 +385,7 @@ namespace selbeZa
             get
             {
                 double d = 0;
-                zenlelixTipologia t = getTipologia();
+                csiTipologia t = getTipologia();
                 if (!Equals(t, null))
                 {
                     if (t.Forma2D.Tipo.Equals("Rettangolare"))
@@ -445,7 +445,7 @@ namespace selbeZa
             // The gutter whose Recapito is this downpipe supplies the water head, the inlet
             // coefficient and the throttling coefficient. If there is no gutter, or any of the
             // three is zero, all three fall back together to W, 1 and 1.
-            zenlelixCanalePluviale dir = (zenlelixCanalePluviale)component.getObject(zenlelixCanalePluviale._ZENLELIX_TYPE, "Recapito", getLinkName(), false);
+            csiCanalePluviale dir = (csiCanalePluviale)component.getObject(csiCanalePluviale._CSI_TYPE, "Recapito", getLinkName(), false);
             if (!Equals(dir, null))
             {
                 Wif = dir.W;
@@ -478,8 +478,8 @@ namespace selbeZa
             // These statics are overwritten before the capacities are computed, because
             // calcQpluviale reads coeffRiemp and the fallback in calcQimbocco reads W. Both are
             // shared by all downpipes and keep the values from the last call.
-            W = zenlelixParser.resolveD(component, "ImpiantoScaricoAcqueMeteoriche.Wimbocco");
-            coeffRiemp = zenlelixParser.resolveD(component, "ImpiantoScaricoAcqueMeteoriche.GradoRiempPluviali");
+            W = csiParser.resolveD(component, "ImpiantoScaricoAcqueMeteoriche.Wimbocco");
+            coeffRiemp = csiParser.resolveD(component, "ImpiantoScaricoAcqueMeteoriche.GradoRiempPluviali");
 
 
 
@@ -499,7 +499,7 @@ namespace selbeZa
         {
             // hp is divided by 3600 (seconds in an hour) and multiplied by the served area. For
             // example, hp 36 over area 100 gives 1.
-            return (zenlelixParser.resolveD(component, "ImpiantoScaricoAcqueMeteoriche.hp")/3600*getSupServita() );
+            return (csiParser.resolveD(component, "ImpiantoScaricoAcqueMeteoriche.hp")/3600*getSupServita() );
 
         }
         //Fine Rules functions

@@ -8,20 +8,20 @@ namespace selbeZa
     /// Pump element. Its flow–head curve comes from the "Q", "H" and "CurvaPompa" parameters of its
     /// tipologia, not from the element itself.
     /// </summary>
-    public class zenlelixPompa : zenlelixElementoInterno
+    public class csiPompa : csiElementoInterno
     {
-        public zenlelixPompa(zenlelixComponent component) 
+        public csiPompa(csiComponent component) 
             : base(component)
         {
         }
-        public zenlelixPompa(zenlelixComponent component, int index) 
+        public csiPompa(csiComponent component, int index) 
             : base(component, index)
         {
         }
         /// <summary>
         /// Unlike the pressurised tank, init runs only when bInit is true.
         /// </summary>
-        public zenlelixPompa(zenlelixComponent component, int index, bool bInit) 
+        public csiPompa(csiComponent component, int index, bool bInit) 
             : base(component, index, bInit)
         {
             if (bInit)
@@ -38,7 +38,7 @@ namespace selbeZa
         {
             return "Pompa";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 148;
         }
@@ -59,7 +59,7 @@ namespace selbeZa
         /// "Verifica idraulica" view. In every other 2D case on "acq" the curve range is shown
         /// instead.
         /// </summary>
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string tt = objectName() + " " + Nome;
             if (Disabilitato)
@@ -85,20 +85,20 @@ namespace selbeZa
         /// Commands are keyed by title. Dictionary.Add throws if the base list already holds
         /// "Parametri pompa" or "Curva pompa".
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> list = base.getCommands();
+            Dictionary<string, csiActionCommand> list = base.getCommands();
             if (Object.Equals(list, null))
             {
-                list = new Dictionary<string, zenlelixActionCommand>();
+                list = new Dictionary<string, csiActionCommand>();
             }
-            zenlelixActionCommand ac;
-            zenlelixTipologia tip = getTipologia();
+            csiActionCommand ac;
+            csiTipologia tip = getTipologia();
             if (tip != null)
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 30;
-                ac.ot_type = tip.zenlelixType();
+                ac.ot_type = tip.csiType();
                 ac.objID = tip.ID;
                 ac.title = "Parametri pompa";
                 ac.icon = 1057;
@@ -108,9 +108,9 @@ namespace selbeZa
                 list.Add(ac.title, ac);
             }
             // "Curva pompa" is always offered; "Parametri pompa" only when a tipologia exists.
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = 12;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Curva pompa";
             ac.icon = 250;
@@ -121,7 +121,7 @@ namespace selbeZa
             return list;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {
@@ -132,9 +132,9 @@ namespace selbeZa
         /// <summary>
         /// An empty Nome keeps the name assigned by setDefault.
         /// </summary>
-        public static zenlelixPompa add(zenlelixComponent component, string Nome, string Link, string LinkPos)
+        public static csiPompa add(csiComponent component, string Nome, string Link, string LinkPos)
         {
-            zenlelixPompa ot = new zenlelixPompa(component, 0);
+            csiPompa ot = new csiPompa(component, 0);
             ot.createDataRow();
             ot.setDefault();
             if (!Nome.Equals(""))
@@ -151,7 +151,7 @@ namespace selbeZa
         {
             double x, y;
             List<point2D> punti = new List<point2D>();
-            zenlelixTipologia ptip = getTipologia();
+            csiTipologia ptip = getTipologia();
             if (Equals(ptip, null) ||
                 ptip.Nome == "(non assegnato)")
             {
@@ -335,7 +335,7 @@ namespace selbeZa
         {
             return new string[] { "Q-H" };
         }
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
             point2D[] punti = getCurva();
             // An empty curve gives no chart at all rather than an empty series.
@@ -344,11 +344,11 @@ namespace selbeZa
             {
                 return null;
             }
-            zenlelixChartData cData = new zenlelixChartData();
-            zenlelixSeriesDataChart s = null;
+            csiChartData cData = new csiChartData();
+            csiSeriesDataChart s = null;
             cData.Title = "Curva della pompa Q-H";
 
-            s = new zenlelixSeriesDataChart("Q-H", "Q[l/s]", "H[m]", zenlelixChartType.Line);
+            s = new csiSeriesDataChart("Q-H", "Q[l/s]", "H[m]", csiChartType.Line);
             for (int i = 1; i <= punti.Length; i++)
             {
                 s.addPoint(punti[i - 1].x, punti[i - 1].y);

@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixPonteTermico : zenlelixObject
+    public class csiPonteTermico : csiObject
     {
         // Tabelle di valori
         public static string[] _ListofTipo = new string[] { "Lineare", "Puntuale" };
@@ -50,11 +50,11 @@ namespace selbeZa
             set { setVar("Lunghezza", value); }
         }
 
-        public zenlelixPonteTermico(zenlelixComponent component) : base(component, 0) { }
+        public csiPonteTermico(csiComponent component) : base(component, 0) { }
 
-        public zenlelixPonteTermico(zenlelixComponent component, int index) : base(component, index) { }
+        public csiPonteTermico(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixPonteTermico(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiPonteTermico(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -72,7 +72,7 @@ namespace selbeZa
             return "PonteTermico";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             // Type number of the record. getStatisticData2 and getDataCount filter on this value,
             // so it must stay unique.
@@ -85,9 +85,9 @@ namespace selbeZa
         }
 
         // ridefinire questa funzione per indicare che l'oggetto utilizza la ridefinizione della funzione getCheck()
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public double getPsi(int tipo)
@@ -99,9 +99,9 @@ namespace selbeZa
         {
             if (varname.Equals("Tipologia"))
             {
-                // Same selector as zenlelixElementoDisperdente: a list of type-208 objects.
+                // Same selector as csiElementoDisperdente: a list of type-208 objects.
                 // Cancelling returns "" and clears Tipologia; other variables keep their value.
-                zenlelixTipologia tipo = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 208, "", true);
+                csiTipologia tipo = (csiTipologia)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 208, "", true);
                 if (!Object.Equals(tipo, null))
                 {
                     return tipo.Nome;

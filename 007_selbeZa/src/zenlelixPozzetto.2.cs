@@ -7,10 +7,10 @@ using System.Collections.Generic;
 
 namespace selbeZa
 {
-	public class zenlelixPozzetto: zenlelixBuildingElement, IZenlelixElementoImpianto, IZenlelixPolyline
+	public class csiPozzetto: csiBuildingElement, ICsiElementoImpianto, ICsiPolyline
 	{
-		public static zenlelixTerritorio territorio = null;
-		public static zenlelixRifInfo rif = null;
+		public static csiTerritorio territorio = null;
+		public static csiRifInfo rif = null;
 
         public static string[] _ListofFunzione = null;
 		public static bool bHautom=false;
@@ -22,21 +22,21 @@ namespace selbeZa
         public static double quotaRif = 0;
 		
 		//new constructor must be added, do not remove any constructor
-        public zenlelixPozzetto(zenlelixComponent component): base(component) {}
-        public zenlelixPozzetto(zenlelixComponent component, int index): base(component, index) {}
+        public csiPozzetto(csiComponent component): base(component) {}
+        public csiPozzetto(csiComponent component, int index): base(component, index) {}
         //accepts init parameter
-        public zenlelixPozzetto(zenlelixComponent component,int index,bool bInit): base(component, index){ if(bInit) init();}
+        public csiPozzetto(csiComponent component,int index,bool bInit): base(component, index){ if(bInit) init();}
 
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "");
 		}
 
         public override void init() {
             base.init();
-			if(territorio==null) territorio = (zenlelixTerritorio)component.getObject(113, 1);
+			if(territorio==null) territorio = (csiTerritorio)component.getObject(113, 1);
         }
         public override void initStatic() {
             territorio = null;
@@ -47,20 +47,20 @@ namespace selbeZa
         //returns the object list name
         public override string objectListName(){ return "Pozzetti";}
         //returns the cpp type of class
-        public override int zenlelixType() { return 123; }
+        public override int csiType() { return 123; }
         //returns the owner cpp type of class
-        public override int zenlelixParent() { return 113; }
+        public override int csiParent() { return 113; }
         //for owner cpp type of class, returns the column name of the relation, and its value
-        public override string[] zenlelixParentRelation() { 
+        public override string[] csiParentRelation() { 
             return new string[] {"$ID","1"};
         }
         //returns the icon for list mode
         public override int getIcon(int mode) { return 465; }
         //copy from other object
         //this function can copy only objects of the same type
-        public override void copyFrom(zenlelixObject zenlelixObj) {
-            base.copyFrom(zenlelixObj); 
-            zenlelixPozzetto pz = (zenlelixPozzetto)zenlelixObj;
+        public override void copyFrom(csiObject csiObj) {
+            base.copyFrom(csiObj); 
+            csiPozzetto pz = (csiPozzetto)csiObj;
             Funzione = pz.Funzione;
             Link = pz.Link;
             LinkPos = pz.LinkPos;
@@ -83,41 +83,41 @@ namespace selbeZa
             return lst.ToArray();
         }
         //------------------------------------------------
-        //return the ZENLELIX object Check
+        //return the CSI object Check
         //mode is a CHECKMODE constant or custom value
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            zenlelixCheck obj = base.getCheck(mode);
+            csiCheck obj = base.getCheck(mode);
             if (!obj.bResult) return obj;
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         //return true if the point is in Piano
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
             return piano.getVarS("Nome").Equals(Piano);
         }
         public override bool isGis()
         {
-            if (!zenlelixTaskManager.app.getFlagGIS(getExt())) return false;
-            return zenlelixGeoreferenziazione.canGeoreference(component);
+            if (!csiTaskManager.app.getFlagGIS(getExt())) return false;
+            return csiGeoreferenziazione.canGeoreference(component);
         }
         public override void updateObjByGIS(point3D toPt)
         {
-            zenlelixGeoreferenziazione.updateObjByGIS(component, this, toPt);
+            csiGeoreferenziazione.updateObjByGIS(component, this, toPt);
         }
         public override void updateObjByCAD(point3D toPt)
         {
-            zenlelixGeoreferenziazione.updateObjByCAD(component, this, toPt);
+            csiGeoreferenziazione.updateObjByCAD(component, this, toPt);
         }
         public override bool useTags() { return true; }
         public override double getRotZ() { return rotZ; }
         public override void setRotZ(double rotZ) { setVar("rotZ", rotZ); }
 
-        public double getDx(zenlelixDrawMode mode)
+        public double getDx(csiDrawMode mode)
         {
             return 0;
         }
-        public double getDy(zenlelixDrawMode mode)
+        public double getDy(csiDrawMode mode)
         {
             return 0;
         }
@@ -129,12 +129,12 @@ namespace selbeZa
         private point3D[] getSezione(double prog)
         {
             double hy = 0.4;
-            zenlelixTipologia tp = getTipologia();
+            csiTipologia tp = getTipologia();
             point3D[] ret = null;
             double altezza, px, py, pz;
             if (tp != null && !Tipologia.Equals(""))
             {
-                zenlelixForma2D fr = tp.Forma2D;
+                csiForma2D fr = tp.Forma2D;
                 if (fr != null) hy = fr.getAltezza(uSdM_L.m);
             }
             ret = new point3D[4];
@@ -157,20 +157,20 @@ namespace selbeZa
             return ret;
         }
         //return the 2D representation
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D ret = new zenlelixShape2D(this);
+            csiShape2D ret = new csiShape2D(this);
             string tooltip = getTooltip(mode);
             double scale = 1;
             string name = "pozzetto.dwg";
             //----
-            zenlelixStile _stile = component.getStile(Stile);
+            csiStile _stile = component.getStile(Stile);
             if (_stile != null)
             {
                 name = _stile.getBloccoName(mode, "pozzetto.dwg");
                 scale = _stile.getScalaBlocco(mode, 5);
             }
-            if (Funzione.Equals("presa")) ret.color = selbeZa.zenlelixColor.acqua;
+            if (Funzione.Equals("presa")) ret.color = selbeZa.csiColor.acqua;
             string fullpath = component.getBlocksPath() + name;
             // A style block with no extension names a folder of variants: "xy" for the plan view,
             // "xy.inactive" for a disabled chamber, and "symbol" for the other views.
@@ -192,7 +192,7 @@ namespace selbeZa
             {
                 // The cast assumes Link resolves to an existing object; an unresolved link gives a
                 // null product and loadCoords on the next line fails.
-                zenlelixProduct pr = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+                csiProduct pr = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 point3D[] coords = pr.loadCoords(mode.drawmode);
                 // LinkPos encodes where the chamber sits on the linked pipe: a leading 'p' means a
                 // chainage ("p12.5" is 12.5 m along the pipe), a leading 'v' or a bare number
@@ -200,8 +200,8 @@ namespace selbeZa
                 if (LinkPos[0] == 'p')
                 {
                     double prog = Convert.ToDouble(LinkPos.Substring(1));
-                    point3D P = zenlelixRappresentazioneMultiLinea.getPointByProg(pr, prog);
-                    retta r = zenlelixRappresentazioneMultiLinea.getTangenteByProg(pr, prog);
+                    point3D P = csiRappresentazioneMultiLinea.getPointByProg(pr, prog);
+                    retta r = csiRappresentazioneMultiLinea.getTangenteByProg(pr, prog);
                     // The chamber takes the pipe's direction at that chainage, so the block lines
                     // up with the pipe; with no tangent the previous rotation is kept.
                     if (r != null) setRotZ(r.incl);
@@ -220,8 +220,8 @@ namespace selbeZa
                     int vtx = Convert.ToInt16(LinkPos2);
                     // A vertex past the end of the pipe, for example after vertices were removed,
                     // hides the chamber instead of indexing out of range.
-                    if (vtx > zenlelixRappresentazioneMultiLinea.getNumVertex(pr)) return null;
-                    setRotZ(zenlelixRappresentazioneMultiLinea.getRotZVertex(pr, vtx));
+                    if (vtx > csiRappresentazioneMultiLinea.getNumVertex(pr)) return null;
+                    setRotZ(csiRappresentazioneMultiLinea.getRotZVertex(pr, vtx));
                     // coords is 0-based while the vertex index is 1-based, so vertex 1 reads
                     // coords[0].
                     X = coords[vtx - 1].x;
@@ -230,7 +230,7 @@ namespace selbeZa
                 }
             }
             //--------
-            ret.setLink(zenlelixType(), ID);
+            ret.setLink(csiType(), ID);
             ret.setTooltip(tooltip);
             //------ 
             if (getRotZ() != 0) ret.rotate(component.getAlfaTXT(getRotZ()));
@@ -240,19 +240,19 @@ namespace selbeZa
         //------------------------------------------------
         //return the 2D representation
         //but the representation is for sezione viewmode
-        public zenlelixShape2D getShape2D_XZ(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public csiShape2D getShape2D_XZ(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixTipologia tip = getTipologia();
+            csiTipologia tip = getTipologia();
             if (tip == null) return null;
             //primo ritorno la forma della tipologia
-            zenlelixShape2D ret = tip.getShape2D(mode, null);
+            csiShape2D ret = tip.getShape2D(mode, null);
             ret.setTooltip(getTooltip(mode));
-            ret.setLink(zenlelixType(), ID);
+            ret.setLink(csiType(), ID);
 
             if (!Link.Equals("") && !LinkPos.Equals(""))
             {
                 ret.setTooltip("Pozzetto " + LinkPos);
-                zenlelixProduct pr = (zenlelixProduct)mode.parent;
+                csiProduct pr = (csiProduct)mode.parent;
                 point3D[] coords = pr.loadCoords(mode.drawmode);
                 // In the profile view LinkPos is read as a bare vertex number; a 'p' or 'v' prefix
                 // makes Convert.ToInt16 throw here.
@@ -266,25 +266,25 @@ namespace selbeZa
             return ret;
         }
         //return the 3D object
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
-            return selbeZa.zenlelixRappresentazionePunto.getShape3D(this,mode,rif);
+            return selbeZa.csiRappresentazionePunto.getShape3D(this,mode,rif);
         }
-        //draw object into zenlelixDrawMode
-        public override void draw(zenlelixDrawMode mode)
+        //draw object into csiDrawMode
+        public override void draw(csiDrawMode mode)
         {
 			//moved to graph	
 			if(!Link.Equals("") && !Link.Equals("0") && !LinkPos.Equals("") && !LinkPos.Equals("0") && object.Equals(mode.parent,null)) return;
-			zenlelixObject view = component.getDrawObject(mode.view);
+			csiObject view = component.getDrawObject(mode.view);
             string layer = this.getLayerName(mode);
-            mode.view.addLayer(layer, selbeZa.zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layer, selbeZa.csiColor.foreground, 0, true);
             string oldlayer = mode.view.changeLayer(layer);
             //draw references
             if (mode.drawmode != 10)
 				component.drawReferences(mode, getLink());
             if (mode.drawmode == 0 || mode.drawmode == 4)
             {                
-                zenlelixShape2D shape2D = getShape2D(mode, null);
+                csiShape2D shape2D = getShape2D(mode, null);
                 if (shape2D != null) shape2D.draw(mode.view as edsCADLib.IEdsCADView);
             }
             else if (mode.drawmode == 1)
@@ -292,7 +292,7 @@ namespace selbeZa
                 // The static rif is built once from the view and then reused by every later 3D
                 // draw.
                 if (rif == null) rif = getRif(view);
-                zenlelixShape3D shape3D = getShape3D(mode, rif);
+                csiShape3D shape3D = getShape3D(mode, rif);
                 if (shape3D != null) shape3D.drawSolid(mode.view as edsCADLib.IEdsCADView);
             }
             else if (mode.drawmode == 2)
@@ -308,7 +308,7 @@ namespace selbeZa
                 mode.view.setLink(getLink());
                 System.Drawing.Bitmap imgBitmap = null;
                 //---
-    			zenlelixStile _stile = component.getStile(Stile);
+    			csiStile _stile = component.getStile(Stile);
                 if (_stile != null && !_stile.ImmagineMappa.Equals(""))
                 {
                     try
@@ -323,15 +323,15 @@ namespace selbeZa
             mode.view.changeLayer(oldlayer);			
 		}
         //disegna il profilo
-        public void drawProfilo(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public void drawProfilo(csiDrawMode mode, csiRifInfo rif)
         {
             point3D[] coords = null;
-            zenlelixPozzetto.rif = rif;
+            csiPozzetto.rif = rif;
             // In automatic mode the height is recomputed, and the ground level stored, every time
             // the profile is drawn.
             if (bHautom) this.Altezza = calcAltezzaAutom();
             string tooltip = getTooltip(mode);
-            zenlelixProduct pr = this.getElemento();
+            csiProduct pr = this.getElemento();
             if (this.isInterno())
             {
                 // -1 marks that no chainage was found, and then nothing is drawn.
@@ -339,7 +339,7 @@ namespace selbeZa
                 if (isOnVertice())
                 {
                     int v = getVertice();
-                    prg = zenlelixRappresentazioneMultiLinea.getProg(pr, v);
+                    prg = csiRappresentazioneMultiLinea.getProg(pr, v);
                     tooltip = tooltip + "\r\n su vertice " + v.ToString() + "\r\ndi " + pr.objectName() + "." + pr.Nome;
                 }
                 else
@@ -358,22 +358,22 @@ namespace selbeZa
             if (coords != null)
             {
                 mode.view.setTooltip(tooltip);
-                mode.view.setLink(zenlelixType(), ID);
-                (mode.view as edsCADLib.IEdsCADView).polyline3DStart(selbeZa.zenlelixColor.grey, "/", coords.Length);
+                mode.view.setLink(csiType(), ID);
+                (mode.view as edsCADLib.IEdsCADView).polyline3DStart(selbeZa.csiColor.grey, "/", coords.Length);
                 foreach (point3D pt in coords) (mode.view as edsCADLib.IEdsCADView).polyline3DAdd(pt.x, pt.y, pt.z);
                 (mode.view as edsCADLib.IEdsCADView).polyline3DEnd(true);
             }
         }
         //-----------------------------------
-        //return the current ZENLELIX Rif
-        public override zenlelixRifInfo getRif()
+        //return the current CSI Rif
+        public override csiRifInfo getRif()
         {
 			return territorio.getChildRif();
         }
         //-----------------------------------
         //for position and insertion
-        //return the relative ZENLELIX Rif of the Xpos and Ypos (using sc)
-        public override zenlelixRifInfo getRif(double x, double y)
+        //return the relative CSI Rif of the Xpos and Ypos (using sc)
+        public override csiRifInfo getRif(double x, double y)
         {
 			return territorio.getChildRif(x, y);
         }
@@ -381,7 +381,7 @@ namespace selbeZa
         //return the absolute point of object
         public override point3D getAbsPoint()
         {
-            zenlelixRifInfo rif = new zenlelixRifInfo(0, 0, 0, 1, 0);
+            csiRifInfo rif = new csiRifInfo(0, 0, 0, 1, 0);
             // With no terrain loaded, the identity reference (origin 0, scale 1) is used, so the
             // absolute point equals the base point plus Z.
             if (territorio != null) rif = getRif(territorio);
@@ -396,31 +396,31 @@ namespace selbeZa
         {
             return getPoint(0);
         }
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req) 
+        public override void onBeforeGraphCreate(csiNewObjectRequest req) 
         {            
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
-                req.ac.zenlelixObj.setVar("Stile", "" + this.objectName());
+                req.ac.csiObj.setVar("Stile", "" + this.objectName());
             }
         }
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
-            zenlelixActionCommand cmd = new zenlelixActionCommand();
+            csiActionCommand cmd = new csiActionCommand();
             cmd.cmd = 8;
             cmd.target = req.view;
-            cmd.zenlelixObj = component.getObject(zenlelixType(), 0);
-            cmd.zenlelixObj.createDataRow();
-            cmd.zenlelixObj.setDefault();
-            cmd.ot_type = zenlelixType();
+            cmd.csiObj = component.getObject(csiType(), 0);
+            cmd.csiObj.createDataRow();
+            cmd.csiObj.setDefault();
+            cmd.ot_type = csiType();
             // A chamber created from a pipe that accepts chambers as inner elements is linked to
             // that pipe from the start.
-            if(this.checkParentEMTrasporto(req.objParent)) cmd.zenlelixObj.setVar("Link", req.objParent.getLink());
+            if(this.checkParentEMTrasporto(req.objParent)) cmd.csiObj.setVar("Link", req.objParent.getLink());
 			cmd.component = component;
-            if (cmd.zenlelixObj != null && cmd.zenlelixObj != null)
+            if (cmd.csiObj != null && cmd.csiObj != null)
             {
-                req.ac = new zenlelixActionCommand();
-                req.ac.zenlelixObj = cmd.zenlelixObj;
-                cmd.zenlelixObj.onBeforeGraphCreate(req);
+                req.ac = new csiActionCommand();
+                req.ac.csiObj = cmd.csiObj;
+                cmd.csiObj.onBeforeGraphCreate(req);
             }
             // A non-null result from switchCommand means the command was taken over, so false
             // tells the caller the object was not created here.
@@ -428,53 +428,53 @@ namespace selbeZa
             return true;
         }
         //muove l'oggetto da dx,dy relativamente alla posizione attuale
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
-            selbeZa.zenlelixRappresentazionePunto.moveLocation(this,mode,dx,dy);
+            selbeZa.csiRappresentazionePunto.moveLocation(this,mode,dx,dy);
         }
         //cambia la localitazione
         //mette input ovunque ubicato
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiNewObjectRequest req, int index)
         {
-            zenlelixProduct pr = null;
-            zenlelixObject view = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = null;
+            csiProduct pr = null;
+            csiObject view = component.getDrawObject(mode.view);
+            csiRifInfo rif = null;
             if (mode.drawmode == 0)
             {
                 rif = getRif(view);
                 this.X = X;
                 this.Y = Y;
                 // View type 400 is a floor, and placing a chamber on it assigns that floor.
-                if (view.zenlelixType() == 400) this.Piano = view.getName();
-                if (isGis()) zenlelixGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
+                if (view.csiType() == 400) this.Piano = view.getName();
+                if (isGis()) csiGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
             }
             else if (mode.drawmode == 10)
             {
                 setX(mode.drawmode, X); //so aggancio X a quello geografico
                 setY(mode.drawmode, Y);    //so aggancio Y a quello geografico           
                 this.Z = Z;
-                zenlelixGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
+                csiGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
             }
             else if (mode.drawmode == 4)
             {
                 this.XLog = X;
                 this.YLog = Y;
-                zenlelixObject _piani = component.getObject(400);
+                csiObject _piani = component.getObject(400);
                 if (_piani != null)
                 {
                     // In the logical view the floor is the one whose Z matches the clicked Y.
-                    zenlelixObject piano = _piani.selectObject("Z", Y);
+                    csiObject piano = _piani.selectObject("Z", Y);
                     if (piano != null) this.Piano = piano.getVarS("Nome");
                 }
             }
             else if (mode.drawmode == 2)
             {
-				if(view.zenlelixType()==5026)
+				if(view.csiType()==5026)
 				{
-					if(!Link.Equals("")) pr=(zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component,Link);
+					if(!Link.Equals("")) pr=(csiProduct)csiObjectLink.getCsiObject(component,Link);
 					if(!object.Equals(pr,null))
 					{
-						zenlelixProfilo pfl=(zenlelixProfilo)view;
+						csiProfilo pfl=(csiProfilo)view;
 						// Element [1] of getProgElem is the chainage at which this pipe starts in
 						// the profile; subtracting it gives the chainage local to the pipe.
 						double prg0=pfl.getProgElem(pr)[1];
@@ -483,7 +483,7 @@ namespace selbeZa
 						pr.coords=pr.loadCoords(mode.drawmode);
 						// Only a click close enough to an existing vertex moves the chamber there,
 						// and LinkPos is then stored as a bare vertex number.
-						int vtx=zenlelixRappresentazioneMultiLinea.getVertexByProg(pr, prog, false, zenlelixEMTrasporto.tolleranzaXYselezione);
+						int vtx=csiRappresentazioneMultiLinea.getVertexByProg(pr, prog, false, csiEMTrasporto.tolleranzaXYselezione);
 						if(vtx>0 && vtx<=pr.coords.Length)
 						{
 							this.X=pr.coords[vtx-1].x;
@@ -498,21 +498,21 @@ namespace selbeZa
             // asked for.
             if (!Link.Equals("") && !Link.Equals("0") && LinkPos.Equals(""))
             {
-                selbeZa.zenlelixObject _pr = zenlelixObjectLink.getZenlelixObject(component, Link);
-				pr=(zenlelixProduct)_pr;
+                selbeZa.csiObject _pr = csiObjectLink.getCsiObject(component, Link);
+				pr=(csiProduct)_pr;
                 if (!object.Equals(pr,null))
                 {
-					if(view.zenlelixType()==5026)
+					if(view.csiType()==5026)
 					{
-						zenlelixProfilo pfl=(zenlelixProfilo)view;
+						csiProfilo pfl=(csiProfilo)view;
 						// The suggested value is the clicked chainage on the whole profile, not
 						// reduced by the pipe's start chainage.
-						string prog0=zenlelixActionCommand.getInputNumber(component, this, "progressiva", "", pfl.invPrfX(X).ToString("0.##"), 0);
+						string prog0=csiActionCommand.getInputNumber(component, this, "progressiva", "", pfl.invPrfX(X).ToString("0.##"), 0);
 						if(!prog0.Equals(""))
 						{
 							double prog=Convert.ToDouble(prog0);
 							LinkPos="p"+prog.ToString("0.##");
-							point3D P=zenlelixRappresentazioneMultiLinea.getPointByProg(pr,prog);
+							point3D P=csiRappresentazioneMultiLinea.getPointByProg(pr,prog);
 							this.X=P.x;
 							this.Y=P.y;
 						}
@@ -521,16 +521,16 @@ namespace selbeZa
 					else
 					{
 						//Prima di inserire vertice controlla se gli sta troppo vicino
-						LinkPos = zenlelixRappresentazioneMultiLinea.getIndexVertex(pr, this.X, this.Y,zenlelixEMTrasporto.tolleranzaXYselezione).ToString();
+						LinkPos = csiRappresentazioneMultiLinea.getIndexVertex(pr, this.X, this.Y,csiEMTrasporto.tolleranzaXYselezione).ToString();
 						if (LinkPos.Equals("0"))
 						{
-							double prog = zenlelixRappresentazioneMultiLinea.getProgByPoint(pr, mode,this.X, this.Y, true);
-							string prog0 = zenlelixActionCommand.getInputNumber(component, this, "progressiva", "", prog.ToString("0.##"), 0);
+							double prog = csiRappresentazioneMultiLinea.getProgByPoint(pr, mode,this.X, this.Y, true);
+							string prog0 = csiActionCommand.getInputNumber(component, this, "progressiva", "", prog.ToString("0.##"), 0);
 							if(!prog0.Equals(""))
 							{
 								prog=Convert.ToDouble(prog0);
 								LinkPos = "p"+prog.ToString("0.##");
-								point3D P = zenlelixRappresentazioneMultiLinea.getPointByProg(pr, prog);
+								point3D P = csiRappresentazioneMultiLinea.getPointByProg(pr, prog);
 								this.X = P.x;
 								this.Y = P.y;
 							}
@@ -543,11 +543,11 @@ namespace selbeZa
             else findElements();
             return true;
         }   
-        public void prevPos(zenlelixDrawMode mode)
+        public void prevPos(csiDrawMode mode)
         {
             if (this.isInterno())
             {
-                zenlelixProduct pr = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+                csiProduct pr = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 if (!object.Equals(pr, null))
                 {
                     point3D[] coords = pr.loadCoords(mode.drawmode);
@@ -583,11 +583,11 @@ namespace selbeZa
                 }
             }
         }
-        public void nextPos(zenlelixDrawMode mode)
+        public void nextPos(csiDrawMode mode)
         {
             if (this.isInterno())
             {
-			    zenlelixProduct pr = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+			    csiProduct pr = (csiProduct)csiObjectLink.getCsiObject(component, Link);
                 if (!object.Equals(pr, null))
                 {
                     point3D[] coords = pr.loadCoords(mode.drawmode);
@@ -618,45 +618,45 @@ namespace selbeZa
             }
         }
         //cambia la localitazione
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
         {
             if (this.isInterno())
             {
                 if (mode.drawmode == 2)
                 {
-                    zenlelixObject view = mode.view.getObjectDraw() as zenlelixObject;
-                    if (view.zenlelixType() == 5026)
+                    csiObject view = mode.view.getObjectDraw() as csiObject;
+                    if (view.csiType() == 5026)
                     {
                         //cambio quello discreto!!
-                        zenlelixProfilo pfl = view as zenlelixProfilo;
+                        csiProfilo pfl = view as csiProfilo;
                         // A drag in the profile uses the midpoint of its first two X values as the
                         // new position.
                         double X1 = (X[1] + X[0]) / 2;
                         double xx = pfl.invPrfX(X1);
-                        zenlelixProduct acq = this.getElemento();
+                        csiProduct acq = this.getElemento();
                         if (acq != null)
                         {
                             double[] prg0 = pfl.getProgElem(acq);
                             xx -= prg0[1];
                             // A position beyond the pipe length is ignored. A position before the
                             // start is not checked.
-                            if (xx <= zenlelixRappresentazioneMultiLinea.getLunghezza(acq))
+                            if (xx <= csiRappresentazioneMultiLinea.getLunghezza(acq))
                             {
                                 this.LinkPos = "p" + xx.ToString("0.##");
-                                this.setPoint(mode.drawmode, zenlelixRappresentazioneMultiLinea.getPointByProg(acq, xx));
+                                this.setPoint(mode.drawmode, csiRappresentazioneMultiLinea.getPointByProg(acq, xx));
                                 pfl.redraw(mode);
                             }
                         }
                     }
                 }
             }
-            else zenlelixActionCommand.ShowMessage(this.component, this, "Impossibile spostare un pozzetto esterno");
+            else csiActionCommand.ShowMessage(this.component, this, "Impossibile spostare un pozzetto esterno");
             return true;
         }
-        public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+        public void setFirstPointVertex(csiDrawMode mode, int index)
         {
         }
-        public void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+        public void moveVertex(csiDrawMode mode, int index, double dx, double dy)
         {
         }
         public void removeVertex(int index)
@@ -667,36 +667,36 @@ namespace selbeZa
             return null;
         }
         //index is 1 based
-        public void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+        public void insertVertex(csiDrawMode mode, int index, double x, double y)
         {
         }
         //index is 1 based
-        public void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+        public void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
         {
         }
         public void invertVertex()
         {
         }
-        public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+        public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
         {
             return 0;
         }
         //return if the operation is possible or not
-        public string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op) { return ""; }
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op) { return ""; }
         public double getLunghezza(bool b3D) { return 0; }
         public point3D getImpiantoPoint(int drawmode)
         {
             return new point3D(getX(drawmode), getY(drawmode), getZ(drawmode));
         }
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             return 0;
         }
-        public IZenlelixElementoImpianto getImpiantoNext()
+        public ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
-        public IZenlelixElementoImpianto getImpiantoPrevious()
+        public ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
@@ -711,7 +711,7 @@ namespace selbeZa
         /// A chamber at pipe ends drags the connected ends and any nearby ends along with it. A
         /// chamber on a pipe is relinked to the vertex or chainage under its new point.
         /// </summary>
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             //aggiorna anche la progressiva
             if (!this.isInterno())
@@ -719,25 +719,25 @@ namespace selbeZa
                 //aggiorna punto collegato
                 updateElementiCollegati(mode, fromPt, toPt);
                 //aggiorna punto vicino
-                updateElementiVicini(mode, fromPt, toPt, zenlelixEMTrasporto.tolleranzaXYselezione);
+                updateElementiVicini(mode, fromPt, toPt, csiEMTrasporto.tolleranzaXYselezione);
                 //ricerco i nuovi elementi se non erano collegati
                 if (this.Link.Equals("")) findElements();
             }
             else
             {
                 //aggiorna il link                
-                zenlelixProduct pr = this.getElemento();
+                csiProduct pr = this.getElemento();
                 if (pr == null) return;
-                string LinkPos = zenlelixRappresentazioneMultiLinea.getIndexVertex(pr, toPt.x, toPt.y, zenlelixEMTrasporto.tolleranzaXYselezione).ToString();
+                string LinkPos = csiRappresentazioneMultiLinea.getIndexVertex(pr, toPt.x, toPt.y, csiEMTrasporto.tolleranzaXYselezione).ToString();
                 if (LinkPos.Equals("0"))
                 {
-                    double prog = zenlelixRappresentazioneMultiLinea.getProgByPoint(pr, mode,toPt.x, toPt.y, true);
+                    double prog = csiRappresentazioneMultiLinea.getProgByPoint(pr, mode,toPt.x, toPt.y, true);
                     // A chainage of 0 or less, at the start or outside the pipe, leaves LinkPos
                     // and the point unchanged.
                     if (prog > 0)
                     {
                         this.LinkPos = "p" + prog.ToString("0.##");
-                        this.setPoint(mode.drawmode, zenlelixRappresentazioneMultiLinea.getPointByProg(pr, prog));
+                        this.setPoint(mode.drawmode, csiRappresentazioneMultiLinea.getPointByProg(pr, prog));
                     }
                 }
                 else this.LinkPos = "v" + LinkPos;
@@ -760,7 +760,7 @@ namespace selbeZa
 		{
             rif = rif;
             double prog = 0,dZ=0,Z,salto=0,numsalti=0;
-			zenlelixProduct ac=null;
+			csiProduct ac=null;
 			
 			if(this.isInterno())
 			{
@@ -777,16 +777,16 @@ namespace selbeZa
                     vt = Convert.ToInt16(LinkPos);
                     if (vt >= 1 && vt <= ac.coords.Length) { }
                     else return 0;
-                    prog = zenlelixRappresentazioneMultiLinea.getProg(ac, vt);
+                    prog = csiRappresentazioneMultiLinea.getProg(ac, vt);
                 }
                 else
                 {
-                    (ac as zenlelixEMTrasporto).checkElementiInterni();
+                    (ac as csiEMTrasporto).checkElementiInterni();
                     LinkPos = LinkPos.Substring(1);
                     prog = Convert.ToDouble(LinkPos);
                     // For a chainage, the vertex found within 1 m decides whether drops are
                     // counted by vertex or by chainage.
-                    vt = zenlelixRappresentazioneMultiLinea.getVertexByProg(ac, prog, false, 1);
+                    vt = csiRappresentazioneMultiLinea.getVertexByProg(ac, prog, false, 1);
                 }
 
                 // qtA - coords[0].z is the gap between ground and pipe at the start vertex. The
@@ -794,18 +794,18 @@ namespace selbeZa
                 double qtA = territorio.getZ(ac.coords[0].x, ac.coords[0].y);
 
                 double dqAE = qtA - ac.coords[0].z;
-                dZ = (ac as zenlelixEMTrasporto).getDZ(prog);
+                dZ = (ac as csiEMTrasporto).getDZ(prog);
 
                 Z = territorio.getZ(X, Y);
                 double hStrada = 0;
                 if (ac.Tipologia != null)
                 {
-                    zenlelixForma2D fr = ac.getTipologia().Forma2D;
+                    csiForma2D fr = ac.getTipologia().Forma2D;
                     if (fr != null) hStrada = fr.getAltezza(uSdM_L.m);
                 }
-                (ac as zenlelixEMTrasporto).checkElementiInterni();
-                if (vt > 0) numsalti = (ac as zenlelixEMTrasporto).getNumSalti(vt);
-                else numsalti = (ac as zenlelixEMTrasporto).getNumSalti(prog);
+                (ac as csiEMTrasporto).checkElementiInterni();
+                if (vt > 0) numsalti = (ac as csiEMTrasporto).getNumSalti(vt);
+                else numsalti = (ac as csiEMTrasporto).getNumSalti(prog);
                 salto =(Z - (dqAE + dZ)) + hStrada + DHAutom+numsalti;
 			}
 			else
@@ -824,13 +824,13 @@ namespace selbeZa
             setVar("qt", Z);
             return salto + prog;
 		}
-        public zenlelixProduct getElemento()
+        public csiProduct getElemento()
         {
             //I - calcolo acqua
-            if (!Link.Equals("")) return (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, Link);
+            if (!Link.Equals("")) return (csiProduct)csiObjectLink.getCsiObject(component, Link);
             return null;
         }
-        public static string getLabelPosizione(zenlelixPozzetto e)
+        public static string getLabelPosizione(csiPozzetto e)
         {
             string msg = "isolato";
             // Several links separated by ';' mean the chamber sits where pipes meet. Links that no
@@ -842,7 +842,7 @@ namespace selbeZa
 
                 for (int i = 1; i <= items.Length; i++)
                 {
-                    zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(e.component, items[i - 1]);
+                    csiObject obj = csiObjectLink.getCsiObject(e.component, items[i - 1]);
                     if (!object.Equals(obj, null))
                     {
                         msg += obj.objectName() + " " + obj.getVarS("Nome");
@@ -852,7 +852,7 @@ namespace selbeZa
             }
             else if (!e.Link.Equals("") && !e.LinkPos.Equals(""))
             {
-                zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(e.component, e.Link);
+                csiObject obj = csiObjectLink.getCsiObject(e.component, e.Link);
                 if (!object.Equals(obj, null))
                 {
                     string LinkPos = e.LinkPos;
@@ -870,30 +870,30 @@ namespace selbeZa
             }
             else if (!e.Link.Equals(""))
             {
-                zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(e.component, e.Link);
+                csiObject obj = csiObjectLink.getCsiObject(e.component, e.Link);
                 if (!object.Equals(obj, null))
                 {
                     msg = obj.objectName() + " " + obj.getVarS("Nome");
                     // getPos reads the ".I" or ".E" suffix written by findElements, marking the
                     // start or end of the pipe.
-                    string pos = zenlelixObjectLink.getPos(e.component, e.Link);
+                    string pos = csiObjectLink.getPos(e.component, e.Link);
                     if (pos.Equals("I")) msg = "Estremo iniziale di " + msg;
                     else if (pos.Equals("E")) msg = "Estremo finale di " + msg;
                 }
             }
             // With network nodes in use, an isolated chamber shows an empty position label.
-            if (msg == "isolato" && zenlelixParser.resolveB(e.component, "Acquedotto.usaNodi")) msg = "";
+            if (msg == "isolato" && csiParser.resolveB(e.component, "Acquedotto.usaNodi")) msg = "";
             return msg;
         }
         //find the nearest point
-        public static zenlelixPozzetto find(zenlelixComponent component, int ot_type, point3D pt, double prec)
+        public static csiPozzetto find(csiComponent component, int ot_type, point3D pt, double prec)
         {
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (!object.Equals(objs, null))
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixPozzetto e = (zenlelixPozzetto)objs[i - 1];
+                    csiPozzetto e = (csiPozzetto)objs[i - 1];
                     double d = Math.Sqrt(Math.Pow(e.X - pt.x, 2) + Math.Pow(e.Y - pt.y, 2));
                     if (d < prec) return e;
                 }
@@ -915,12 +915,12 @@ namespace selbeZa
             int[] elTrasp = { 115, 124, 295 };
             for (int iEl = 1; iEl <= elTrasp.Length; iEl++)
             {
-                zenlelixObject[] elementi = component.getObjects(elTrasp[iEl-1]);
+                csiObject[] elementi = component.getObjects(elTrasp[iEl-1]);
                 if (!object.Equals(elementi, null))
                 {
                     for (int ie = 1; ie <= elementi.Length; ie++)
                     {
-                        zenlelixProduct e = (zenlelixProduct)elementi[ie-1];
+                        csiProduct e = (csiProduct)elementi[ie-1];
                         e.coords = e.loadCoords(0);
                         if (e.coords == null || e.coords.Length < 2) continue;
                         //-----------------------------
@@ -942,7 +942,7 @@ namespace selbeZa
         public double getQt()
         {
             double qt = 0;
-			if(territorio==null) territorio=(zenlelixTerritorio)component.getTerritorio();
+			if(territorio==null) territorio=(csiTerritorio)component.getTerritorio();
 			if (territorio != null) qt = territorio.getZ(X, Y);
             return qt;
         }
@@ -954,17 +954,17 @@ namespace selbeZa
             double max = -1000000000;
             foreach (string s in z)
             {
-                zenlelixEMTrasporto e = (zenlelixEMTrasporto)selbeZa.zenlelixObjectLink.getZenlelixObject(component, s);
+                csiEMTrasporto e = (csiEMTrasporto)selbeZa.csiObjectLink.getCsiObject(component, s);
                 if (e != null)
                 {
                     double hStrada = 0;
                     if (e.Tipologia != null)
                     {
-                        zenlelixForma2D fr = e.getTipologia().Forma2D;
+                        csiForma2D fr = e.getTipologia().Forma2D;
                         if (fr != null) hStrada = fr.getAltezza(uSdM_L.m);
                     }
                     e.coords = e.loadCoords(0);
-                    string pos = zenlelixObjectLink.getPos(component, s);
+                    string pos = csiObjectLink.getPos(component, s);
                     if (pos.Equals("I"))
                     {
                         if ((e.coords[0].z + hStrada) > max) max = e.coords[0].z + hStrada;
@@ -975,7 +975,7 @@ namespace selbeZa
                         e.checkElementiInterni();
                         // At a pipe end, the drops along the whole pipe (up to its last vertex)
                         // are added to the end level.
-                        double numsalti = e.getNumSalti(zenlelixRappresentazioneMultiLinea.getNumVertex(e));
+                        double numsalti = e.getNumSalti(csiRappresentazioneMultiLinea.getNumVertex(e));
                         if ((e.coords[e.coords.Length - 1].z + hStrada + numsalti) > max) max = e.coords[e.coords.Length - 1].z + hStrada + numsalti;
                     }
                 }
@@ -983,20 +983,20 @@ namespace selbeZa
             if (max == -1000000000) max = 0;
             return max;
         }
-        public bool checkParentEMTrasporto(zenlelixObject objParent)
+        public bool checkParentEMTrasporto(csiObject objParent)
         {
             if (object.Equals(objParent, null)) return false;
             // Type.GetType takes the full type name. This accepts only subclasses, not
-            // zenlelixEMTrasporto itself.
-            if (objParent.GetType().IsSubclassOf(Type.GetType("selbeZa.zenlelixEMTrasporto")))
+            // csiEMTrasporto itself.
+            if (objParent.GetType().IsSubclassOf(Type.GetType("selbeZa.csiEMTrasporto")))
             {
-                zenlelixEMTrasporto em = (zenlelixEMTrasporto)objParent;
-                if (em.getTipoElementiInterni().Contains(this.zenlelixType())) return true;
+                csiEMTrasporto em = (csiEMTrasporto)objParent;
+                if (em.getTipoElementiInterni().Contains(this.csiType())) return true;
             }
             return false;
         }
         //returns true if updated something
-        public bool updateElementiVicini(zenlelixDrawMode mode, point3D fromPt, point3D toPt, double prec)
+        public bool updateElementiVicini(csiDrawMode mode, point3D fromPt, point3D toPt, double prec)
         {
             bool updated = false;
             // Only these two pipe types are moved with the chamber. Each pipe moves at most one
@@ -1007,7 +1007,7 @@ namespace selbeZa
                 for (int ie = 1; ie <= component.getDataCount(_ot_type[ot - 1]); ie++)
                 {
                     bool update = false;
-                    zenlelixEMTrasporto e = (zenlelixEMTrasporto)component.getObject(_ot_type[ot - 1], ie,false);
+                    csiEMTrasporto e = (csiEMTrasporto)component.getObject(_ot_type[ot - 1], ie,false);
                     e.coords = e.loadCoords(0);
                     if (!object.Equals(e.coords, null))
                     {
@@ -1032,7 +1032,7 @@ namespace selbeZa
             }
             return updated;
         }
-        public void updateElementiCollegati(zenlelixDrawMode mode, point3D ptFrom, point3D ptTo)
+        public void updateElementiCollegati(csiDrawMode mode, point3D ptFrom, point3D ptTo)
         {
             if (!Link.Equals(""))
             {
@@ -1043,11 +1043,11 @@ namespace selbeZa
 					string[] items=Link.Split(';');
 					for(int i=1;i<=items.Length;i++)
 					{
-						zenlelixProduct acq=(zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component,items[i-1]);
+						csiProduct acq=(csiProduct)csiObjectLink.getCsiObject(component,items[i-1]);
 						if(!object.Equals(acq,null))
 						{
 							point3D[] coords=acq.loadCoords(0);
-							string pos=zenlelixObjectLink.getPos(component,items[i-1]);		
+							string pos=csiObjectLink.getPos(component,items[i-1]);		
 							if(pos.Equals("I")) coords[0]=new point3D(ptTo);
 							else if(pos.Equals("E")) coords[coords.Length-1]=new point3D(ptTo);
 							acq.saveCoords(0,coords);
@@ -1057,7 +1057,7 @@ namespace selbeZa
 				}
 				else
 				{
-					zenlelixProduct pr=(zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component,Link);
+					csiProduct pr=(csiProduct)csiObjectLink.getCsiObject(component,Link);
 					if(!object.Equals(pr,null))
 					{
 						point3D[] coords=pr.loadCoords(mode.drawmode);
@@ -1083,7 +1083,7 @@ namespace selbeZa
 				string[] items = Link.Split(';');
                 for (int i = 1; i <= items.Length; i++)
                 {
-					zenlelixObject acq=zenlelixObjectLink.getZenlelixObject(component,items[i-1]);
+					csiObject acq=csiObjectLink.getCsiObject(component,items[i-1]);
 					if(!object.Equals(acq,null))
 					{
 						if(!newLink.Equals("")) newLink+=";";
@@ -1092,7 +1092,7 @@ namespace selbeZa
 				}
 				Link = newLink;
 			}
-			else if(!Link.Equals("") && object.Equals(zenlelixObjectLink.getZenlelixObject(component,Link),null))
+			else if(!Link.Equals("") && object.Equals(csiObjectLink.getCsiObject(component,Link),null))
 			{
 				// A single link that no longer resolves clears both the link and the position, so
 				// stale positions do not remain.
@@ -1208,24 +1208,24 @@ namespace selbeZa
         }
         //------------------------------------------------
         //toolbar disabilitati
-        public override bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        public override bool isEnabledCommand(string title, csiDrawMode mode)
         {
             if (title != null)
             {
                 if (title.Equals("Crea immissione") && mode.drawmode == 2) return false;
                 if (title.Equals("Disegna profilo") && mode.drawmode == 2) return false;
                 if (title.Equals("Etichette") && mode.drawmode == 2) return false;
-                //nel view mode definizione profili il ZENLELIX_CMD è a 0, mentre negli altri viemodes è selbeZa.CMD_NEW
+                //nel view mode definizione profili il CSI_CMD è a 0, mentre negli altri viemodes è selbeZa.CMD_NEW
                 if (title.Equals("Insert") && mode.viewmodeName.Equals("Definizione profili")) return false;
             }
             return base.isEnabledCommand(title, mode);
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-            if (object.Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
+            if (object.Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
             string ext = getExt();
-            zenlelixActionCommand actCmd;
+            csiActionCommand actCmd;
             if (ext.Equals("fgn") || ext.Equals("prffgn") || ext.Equals("acq") || ext.Equals("prfacq")||ext.Equals("irrnet"))
             {
                 // The generic update is hidden for these network types, and "Aggiorna
@@ -1234,7 +1234,7 @@ namespace selbeZa
             }
             if (ext.Equals("fgn") || ext.Equals("prffgn") || ext.Equals("acq") || ext.Equals("prfacq")|| ext.Equals("irrnet"))
             {
-                actCmd = new zenlelixActionCommand(component,this);			
+                actCmd = new csiActionCommand(component,this);			
                 actCmd.bSend2obj=true;
                 // Command ids follow the order in which commands are added, so the numbering
                 // depends on what base.getCommands returned.
@@ -1242,7 +1242,7 @@ namespace selbeZa
                 actCmd.bCADView = true;
                 actCmd.bDataEditView = true;
                 actCmd.icon = 461;
-                actCmd.ot_type=zenlelixType();
+                actCmd.ot_type=csiType();
                 actCmd.objID=ID;
                 actCmd.title = "Aggiorna collegamenti";
                 actCmd.bRefreshView = false;
@@ -1251,13 +1251,13 @@ namespace selbeZa
                 //--------------------------------
                 if (!LinkPos.Equals("") && LinkPos.Contains("p"))
                 {
-                    actCmd = new zenlelixActionCommand(component,this);			
+                    actCmd = new csiActionCommand(component,this);			
                     actCmd.bSend2obj=true;
                     actCmd.cmd = commands.Count + 1;
                     actCmd.bCADView = true;
                     actCmd.bDataEditView = true;
                     actCmd.icon = 1288;
-                    actCmd.ot_type=zenlelixType();
+                    actCmd.ot_type=csiType();
                     actCmd.objID=ID;
                     actCmd.title = "Modifica progressiva";
                     actCmd.bRefreshView = false;
@@ -1284,13 +1284,13 @@ namespace selbeZa
                     double prog=ExtConvert.ToDouble(str);
                     // The typed text is stored as given after the 'p', without being formatted
                     // like the other chainages.
-                    str=zenlelixActionCommand.getInputNumber(component,this,"Nuova progressiva[m]:","[0,1000]",str,250);
+                    str=csiActionCommand.getInputNumber(component,this,"Nuova progressiva[m]:","[0,1000]",str,250);
                     if(!str.Equals(""))
                     {
                         LinkPos="p"+str;
                         try
 						{
-							zenlelixObject dummy=zenlelixObjectLink.getZenlelixObject(component,Link);
+							csiObject dummy=csiObjectLink.getCsiObject(component,Link);
 							if(dummy!=null) dummy.redraw((edsCADLib.IEdsCADView)sender);
 						}
 						catch{}
@@ -1301,14 +1301,14 @@ namespace selbeZa
             else if(key.Contains("precedente vertice") || key.Contains("riduci"))
             {
                 // Only a CAD view supplies its own draw mode. Otherwise a default mode is built.
-                if (sender.GetType().Name.Equals("edsCADView")) this.prevPos(((edsCADLib.IEdsCADView)sender).getZenlelixDrawMode());
-                else this.prevPos(new zenlelixDrawMode());
+                if (sender.GetType().Name.Equals("edsCADView")) this.prevPos(((edsCADLib.IEdsCADView)sender).getCsiDrawMode());
+                else this.prevPos(new csiDrawMode());
                 return true;
             }
             else if(key.Contains("prossimo vertice") || key.Contains("aumenta"))
             {
-                if (sender.GetType().Name.Equals("edsCADView")) this.nextPos(((edsCADLib.IEdsCADView)sender).getZenlelixDrawMode());
-                else this.nextPos(new zenlelixDrawMode());
+                if (sender.GetType().Name.Equals("edsCADView")) this.nextPos(((edsCADLib.IEdsCADView)sender).getCsiDrawMode());
+                else this.nextPos(new csiDrawMode());
                 return true;
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);
@@ -1329,7 +1329,7 @@ namespace selbeZa
             {
                 // The drop-down of functions comes from the shared static list, and free text is
                 // not accepted.
-                if (context.PropertyDescriptor.Name.Equals("Funzione")) return new StandardValuesCollection(zenlelixPozzetto._ListofFunzione);
+                if (context.PropertyDescriptor.Name.Equals("Funzione")) return new StandardValuesCollection(csiPozzetto._ListofFunzione);
                 return null;
             }
         }

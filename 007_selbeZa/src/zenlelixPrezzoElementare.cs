@@ -8,11 +8,11 @@ namespace selbeZa
     /// A unit price identified by Articolo. It can be imported from CSV, XML or XPWE and exported
     /// to CSV.
     /// </summary>
-    public class zenlelixPrezzoElementare : zenlelixObject
+    public class csiPrezzoElementare : csiObject
     {
-        public zenlelixPrezzoElementare(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixPrezzoElementare(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixPrezzoElementare(zenlelixComponent component, int index, bool bIndex) : base(component, index)
+        public csiPrezzoElementare(csiComponent component) : base(component, 0) { }
+        public csiPrezzoElementare(csiComponent component, int index) : base(component, index) { init(); }
+        public csiPrezzoElementare(csiComponent component, int index, bool bIndex) : base(component, index)
         {
             if (bIndex) init();
         }
@@ -33,7 +33,7 @@ namespace selbeZa
         {
             return Descrizione;
         }
-        public override int zenlelixType() { return 131; }
+        public override int csiType() { return 131; }
         public override int getIcon(int mode) { return 259; }
 
         public override bool canLoadExternalData(int mode)
@@ -61,14 +61,14 @@ namespace selbeZa
         /// On insert an Articolo already in use is rejected. An empty Articolo is rejected in every
         /// mode.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Articolo", Articolo) > 0)
-                return zenlelixCheck.getFalse("Nome articolo già utilizzato");
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Articolo", Articolo) > 0)
+                return csiCheck.getFalse("Nome articolo già utilizzato");
             if (Articolo.Equals(""))
-                return zenlelixCheck.getFalse("Articolo non assegnato");
+                return csiCheck.getFalse("Articolo non assegnato");
 
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override object[] getClassObjects(object selObjParent, bool bArchivio)
@@ -88,13 +88,13 @@ namespace selbeZa
         /// perc of -100 sets prices to 0. The result is always true, and a null list changes
         /// nothing.
         /// </summary>
-        public static bool updatePrezzi(zenlelixComponent component, string filter, double perc)
+        public static bool updatePrezzi(csiComponent component, string filter, double perc)
         {
-            zenlelixObject[] l_PrezziElementari = component.getObjects(131, filter);
+            csiObject[] l_PrezziElementari = component.getObjects(131, filter);
 
             if (l_PrezziElementari != null)
             {
-                foreach (zenlelixObject prezzoElementare in l_PrezziElementari)
+                foreach (csiObject prezzoElementare in l_PrezziElementari)
                 {
                     double pp = prezzoElementare.getVarD("Prezzo");
                     if (perc > 0d)
@@ -112,11 +112,11 @@ namespace selbeZa
             return true;
         }
 
-        public static void backupPrezzi(zenlelixComponent component)
+        public static void backupPrezzi(csiComponent component)
         {
         }
 
-        public static void restorePrezzi(zenlelixComponent component)
+        public static void restorePrezzi(csiComponent component)
         {
 
         }
@@ -125,12 +125,12 @@ namespace selbeZa
         /// Looks up an existing price by Articolo. If one is found, only its other fields are
         /// replaced, so calling again with the same Nome never creates a duplicate.
         /// </summary>
-        public static zenlelixPrezzoElementare add(zenlelixComponent component, string Nome, string Categoria, string Descrizione, string udm, double prezzo)
+        public static csiPrezzoElementare add(csiComponent component, string Nome, string Categoria, string Descrizione, string udm, double prezzo)
         {
-            zenlelixPrezzoElementare cambioVarioTabella = (zenlelixPrezzoElementare)component.getObject(131, "Articolo", Nome);
+            csiPrezzoElementare cambioVarioTabella = (csiPrezzoElementare)component.getObject(131, "Articolo", Nome);
             if (cambioVarioTabella == null)
             {
-                cambioVarioTabella = new zenlelixPrezzoElementare(component);
+                cambioVarioTabella = new csiPrezzoElementare(component);
                 cambioVarioTabella.createDataRow();
                 cambioVarioTabella.setDefault();
                 cambioVarioTabella.Articolo = Nome;
@@ -178,19 +178,19 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Two passes. The super-categories become zenlelixCategoriaElemento objects, then the
-        /// price-list items become zenlelixVoceElencoPrezzi objects, and no zenlelixPrezzoElementare
+        /// Two passes. The super-categories become csiCategoriaElemento objects, then the
+        /// price-list items become csiVoceElencoPrezzi objects, and no csiPrezzoElementare
         /// is created. setDefault is not called and existing entries are not checked.
         /// </summary>
         public void loadXPWE(string filename)
         {
-            zenlelixObject ot;
+            csiObject ot;
             XmlDocument doc = new XmlDocument();
             doc.Load(filename);
             XmlNodeList nodes = doc.SelectNodes("PweDocumento/PweDatiGenerali/PweDGCapitoliCategorie/PweDGSuperCategorie/DGSuperCategorieItem");
             foreach (XmlNode node in nodes)
             {
-                ot = new zenlelixCategoriaElemento(component);
+                ot = new csiCategoriaElemento(component);
                 ot.createDataRow();
                 // Copies only the attributes and child elements whose name matches a property.
                 // Children are copied after attributes, so a child wins over an attribute with the
@@ -210,7 +210,7 @@ namespace selbeZa
             nodes = doc.SelectNodes("PweDocumento/PweMisurazioni/PweElencoPrezzi/EPItem");
             foreach (XmlNode node in nodes)
             {
-                ot = new zenlelixVoceElencoPrezzi(component);
+                ot = new csiVoceElencoPrezzi(component);
                 ot.createDataRow();
                 foreach (XmlAttribute attr in node.Attributes)
                 {
@@ -267,7 +267,7 @@ namespace selbeZa
                 {
                     // Unlike add, this does not look up an existing Articolo, so re-importing adds
                     // new objects.
-                    zenlelixPrezzoElementare pr = new zenlelixPrezzoElementare(component, 0);
+                    csiPrezzoElementare pr = new csiPrezzoElementare(component, 0);
                     if (!(pr == null))
                     {
                         pr.createDataRow();
@@ -325,12 +325,12 @@ namespace selbeZa
             // renumbers the rows.
             TextWriter tw = new StreamWriter(filename);
             tw.WriteLine("#EDS-PREZZI ELEMENTARI: Categoria;Descrizione;UDM;Prezzo");
-            zenlelixObject[] objs = component.getObjects(131, filter);
+            csiObject[] objs = component.getObjects(131, filter);
             if (objs != null)
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixPrezzoElementare pr = (zenlelixPrezzoElementare)objs[i - 1];
+                    csiPrezzoElementare pr = (csiPrezzoElementare)objs[i - 1];
                     // "0.##" keeps at most two decimals in the current culture: 12.5 is written as
                     // "12.5" and 3 as "3".
                     tw.WriteLine(pr.Categoria + ";" + pr.Descrizione + ";" + pr.UnMisura + ";" + pr.Prezzo.ToString("0.##"));
@@ -365,7 +365,7 @@ namespace selbeZa
 
                 if (context.PropertyDescriptor.Name.Equals("Categoria"))
                 {
-                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(zenlelixPrezzoElementare._ListofCategorie);
+                    return new System.ComponentModel.TypeConverter.StandardValuesCollection(csiPrezzoElementare._ListofCategorie);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("UnMisura"))
                 {

@@ -9,7 +9,7 @@ namespace selbeZa
 	/// property is get-only, so the grid shows them read-only and values are set only through
 	/// setVar.
 	/// </summary>
-	public class zenlelixProbabilitaPioggia : zenlelixObject
+	public class csiProbabilitaPioggia : csiObject
 	{
 		private const string catGenerale = "A) Generale";
 		private const string catMassimiGiornalieri = "B) Massimi giornalieri";
@@ -48,12 +48,12 @@ namespace selbeZa
 		/// <summary>
 		/// This constructor skips init, so _ListofStazioni may still be null.
 		/// </summary>
-		public zenlelixProbabilitaPioggia(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixProbabilitaPioggia(zenlelixComponent component, int index) : base(component, index)
+		public csiProbabilitaPioggia(csiComponent component) : base(component, 0) { }
+		public csiProbabilitaPioggia(csiComponent component, int index) : base(component, index)
 		{
 			init();
 		}
-		public zenlelixProbabilitaPioggia(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiProbabilitaPioggia(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit) init();
 		}
@@ -68,7 +68,7 @@ namespace selbeZa
 			//-------------------------------------------------------------------
 			// Per la stazione prende quella corrente
 			//-------------------------------------------------------------------
-			zenlelixObject obj = component.getCurrentObject2(5012);
+			csiObject obj = component.getCurrentObject2(5012);
 			if (!System.Object.Equals(obj, null)) {
 				setVar("Stazione", obj.getVarS("Nome"));
 			}
@@ -92,7 +92,7 @@ namespace selbeZa
 			return "ProbabilitaPioggia";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 5034;
 		}
@@ -102,20 +102,20 @@ namespace selbeZa
 			return 1143;
 		}
 
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
 			return 5012;
 		}
-		public override string[] zenlelixParentRelation()
+		public override string[] csiParentRelation()
 		{
 			string[] relation = new string[2];
 			relation[0] = "Stazione";
 			relation[1] = "Nome";
 			return relation;
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		//---------------------------------------------------------------------------------

@@ -6,11 +6,11 @@ namespace selbeZa {
 	/// <summary>
 	/// Schema di confronto tra due componenti
 	/// </summary>
-    public class zenlelixProductComparer : IComparer<zenlelixProduct> {
+    public class csiProductComparer : IComparer<csiProduct> {
 		/// <summary>
 		/// The type code picks the comparison: 'S' string, 'D' double, 'I' int.
 		/// </summary>
-		public zenlelixProductComparer(string varname,char type) {
+		public csiProductComparer(string varname,char type) {
             this.varname = varname;
             this.type = type;
         }
@@ -22,7 +22,7 @@ namespace selbeZa {
 		/// Effettua il confronto sulle variabili di tipo string, double, int. 
 		/// Il nome delle variabili di confronto è specificata in costruzione ed il tipo in type.
 		/// </summary>
-		public int Compare(zenlelixProduct x, zenlelixProduct y) {
+		public int Compare(csiProduct x, csiProduct y) {
 			// String values are compared with culture-sensitive CompareTo.
 			if (type == 'S') {
                     return x.getVarS(varname).CompareTo(y.getVarS(varname));

@@ -1,15 +1,15 @@
 namespace selbeZa
 {
    /// <summary>
-   /// Steel section type. It adds only its name, list name and type code to zenlelixObject.
+   /// Steel section type. It adds only its name, list name and type code to csiObject.
    /// </summary>
-   public class zenlelixProfilato : zenlelixObject
+   public class csiProfilato : csiObject
    {
-      public zenlelixProfilato(zenlelixComponent component)
+      public csiProfilato(csiComponent component)
          : base(component, 0)
       { }
 
-      public zenlelixProfilato(zenlelixComponent component, int index)
+      public csiProfilato(csiComponent component, int index)
          : base(component, index)
       { }
 
@@ -24,7 +24,7 @@ namespace selbeZa
          return "Profilati";
       }
 
-      public override int zenlelixType()
+      public override int csiType()
       {
          return 283;
       }

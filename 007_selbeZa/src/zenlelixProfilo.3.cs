@@ -5,7 +5,7 @@ using Google.Maps;
 
 namespace selbeZa
 {
-    public partial class zenlelixProfilo : zenlelixAnnotation, IZenlelixPolyline
+    public partial class csiProfilo : csiAnnotation, ICsiPolyline
     {
         #region progetto
 
@@ -14,14 +14,14 @@ namespace selbeZa
         /// legend elements into one ViewOption. The selected elements are drawn with it, then the
         /// livellette (Livellette profiles only), then structures linked to profile elements.
         /// </summary>
-        public void drawProgetto(zenlelixDrawMode mode)
+        public void drawProgetto(csiDrawMode mode)
         {
             // Everything drawn after this, including by the objects below, goes on the profile's
             // .progetto layer.
-            cadView.addLayer(component.getPrefixLayer() + objectName() + ".progetto", zenlelixColor.foreground, 0, true);
+            cadView.addLayer(component.getPrefixLayer() + objectName() + ".progetto", csiColor.foreground, 0, true);
             cadView.changeLayer(component.getPrefixLayer() + objectName() + ".progetto");
             ViewOption options = new ViewOption(this.component, this);
-            zenlelixElementoCartiglio elemCarDatiProfilo = getElemCartiglio("QuoteFP");
+            csiElementoCartiglio elemCarDatiProfilo = getElemCartiglio("QuoteFP");
             if (elemCarDatiProfilo != null)
             {
                 // Each quote line takes its visibility, colour and style from its legend element.
@@ -30,56 +30,56 @@ namespace selbeZa
                 options.colFP = elemCarDatiProfilo.Colore;
                 // The pen style is the position of TipoLinea in _ListofTipoLinea minus one, so
                 // that list must keep the PenStyle order.
-                options.psFP = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.psFP = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("QuoteAP");
             if (elemCarDatiProfilo != null)
             {
                 options.bAsseProgetto = !elemCarDatiProfilo.Disabilitato;
                 options.colAP = elemCarDatiProfilo.Colore;
-                options.psAP = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.psAP = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("QuoteCP");
             if (elemCarDatiProfilo != null)
             {
                 options.bCieloProgetto = !elemCarDatiProfilo.Disabilitato;
                 options.colCP = elemCarDatiProfilo.Colore;
-                options.psCP = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.psCP = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("QuoteFS");
             if (elemCarDatiProfilo != null)
             {
                 options.bFondoScavo = !elemCarDatiProfilo.Disabilitato;
                 options.colFS = elemCarDatiProfilo.Colore;
-                options.psFS = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.psFS = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("h");
             if (elemCarDatiProfilo != null)
             {
                 options.bh = !elemCarDatiProfilo.Disabilitato;
                 options.colh = elemCarDatiProfilo.Colore;
-                options.psh = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.psh = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("hu");
             if (elemCarDatiProfilo != null)
             {
                 options.bhu = !elemCarDatiProfilo.Disabilitato;
                 options.colhu = elemCarDatiProfilo.Colore;
-                options.pshu = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.pshu = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("hc");
             if (elemCarDatiProfilo != null)
             {
                 options.bhc = !elemCarDatiProfilo.Disabilitato;
                 options.colhc = elemCarDatiProfilo.Colore;
-                options.pshc = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.pshc = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("Ht");
             if (elemCarDatiProfilo != null)
             {
                 options.bHt = !elemCarDatiProfilo.Disabilitato;
                 options.colHt = elemCarDatiProfilo.Colore;
-                options.psHt = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, zenlelixComponent._ListofTipoLinea) - 1);
+                options.psHt = (PenStyle)(ExtStrings.indexOf(elemCarDatiProfilo.TipoLinea, csiComponent._ListofTipoLinea) - 1);
             }
             elemCarDatiProfilo = getElemCartiglio("QuotePZ");
             if (elemCarDatiProfilo != null)
@@ -97,17 +97,17 @@ namespace selbeZa
 
             if (Elementi != null)
             {
-                foreach (zenlelixObjectInSelection os in Elementi)
+                foreach (csiObjectInSelection os in Elementi)
                 {
-                    zenlelixObject obj = os.getZenlelixObject(component);
+                    csiObject obj = os.getCsiObject(component);
                     if (obj != null)
                     {
-                        // IsSubclassOf is false for zenlelixEMTrasporto itself, so only derived
+                        // IsSubclassOf is false for csiEMTrasporto itself, so only derived
                         // types take this branch. The other branches compare exact types, so their
                         // subclasses do not match.
-                        if (obj.GetType().IsSubclassOf(Type.GetType("selbeZa.zenlelixEMTrasporto")))
+                        if (obj.GetType().IsSubclassOf(Type.GetType("selbeZa.csiEMTrasporto")))
                         {
-                            zenlelixEMTrasporto emTrasporto = (zenlelixEMTrasporto)obj;
+                            csiEMTrasporto emTrasporto = (csiEMTrasporto)obj;
                             emTrasporto.profiloViewOptions = options;
                             // mode is shared by every draw in this loop, so viewObjectOptions
                             // stays set for whatever is drawn afterwards.
@@ -115,35 +115,35 @@ namespace selbeZa
                             emTrasporto.draw(mode);
 
                         }
-                        else if (obj.GetType().Name.Equals("zenlelixProfilo"))
+                        else if (obj.GetType().Name.Equals("csiProfilo"))
                         {
-                            // Every zenlelixProfilo in the selection triggers drawIntersezioni
+                            // Every csiProfilo in the selection triggers drawIntersezioni
                             // again.
                             drawIntersezioni(mode);
                         }
-                        else if (obj.GetType().Equals(Type.GetType("selbeZa.zenlelixTrinceaScavo")))
+                        else if (obj.GetType().Equals(Type.GetType("selbeZa.csiTrinceaScavo")))
                         {
-                            zenlelixTrinceaScavo trincea = (zenlelixTrinceaScavo)obj;
+                            csiTrinceaScavo trincea = (csiTrinceaScavo)obj;
                             trincea.profiloViewOptions = options;
                             mode.viewObjectOptions = options;
                             trincea.draw(mode);
                         }
-                        else if (obj.GetType().Equals(Type.GetType("selbeZa.zenlelixRPCondotta")))
+                        else if (obj.GetType().Equals(Type.GetType("selbeZa.csiRPCondotta")))
                         {
-                            zenlelixRPTratto rp = (zenlelixRPTratto)obj;
+                            csiRPTratto rp = (csiRPTratto)obj;
                             mode.viewObjectOptions = options;
                             rp.draw(mode);
                         }
-                        else if (obj.GetType().Equals(Type.GetType("selbeZa.zenlelixRDTratto")))
+                        else if (obj.GetType().Equals(Type.GetType("selbeZa.csiRDTratto")))
                         {
-                            zenlelixRDTratto rd = (zenlelixRDTratto)obj;
+                            csiRDTratto rd = (csiRDTratto)obj;
                             mode.viewObjectOptions = options;
                             rd.draw(mode);
                         }
                     }
                 }
             }
-            if (Tipo == (int)zenlelixProfili.TipiProfilo.Livellette)
+            if (Tipo == (int)csiProfili.TipiProfilo.Livellette)
             {
                 drawLivellette(mode);
             }
@@ -151,13 +151,13 @@ namespace selbeZa
             // structures below see this profile as parent.
             mode.parent = this;
 
-            zenlelixObject[] objects = null;
-            if (Tipo == (int)zenlelixProfili.TipiProfilo.Fognatura)
+            csiObject[] objects = null;
+            if (Tipo == (int)csiProfili.TipiProfilo.Fognatura)
             {
-                objects = component.getObjects((int)zenlelixEM.TipiEM.PozzettoFognario);
+                objects = component.getObjects((int)csiEM.TipiEM.PozzettoFognario);
                 if (objects != null)
                 {
-                    foreach (zenlelixObject o in objects)
+                    foreach (csiObject o in objects)
                     {
                         bool flagIsElemProfilo = false;
                         // Link is a list of object links separated by ';'. The structure is drawn
@@ -176,7 +176,7 @@ namespace selbeZa
                                     // the lookup.
                                     sLinks = sLinks.Replace(".I", "");
                                     sLinks = sLinks.Replace(".E", "");
-                                    zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, sLinks);
+                                    csiObject obj = csiObjectLink.getCsiObject(component, sLinks);
                                     if (obj != null && isElemProfilo(obj))
                                     {
                                         flagIsElemProfilo = true;
@@ -193,7 +193,7 @@ namespace selbeZa
                                     {
                                         if (this.GenerazionePic.Equals("Sezioni"))
                                         {
-                                            zenlelixSezioneTracciato ts = (zenlelixSezioneTracciato)zenlelixSezioneTracciato.findPNear(component, getLink( ), Math.Round(aStart[1], 2), 3);
+                                            csiSezioneTracciato ts = (csiSezioneTracciato)csiSezioneTracciato.findPNear(component, getLink( ), Math.Round(aStart[1], 2), 3);
 
                                             // With Sezioni as the source, a manhole with no
                                             // cross-section found near its chainage is not drawn
@@ -202,38 +202,38 @@ namespace selbeZa
                                             {
                                                 if (ts.PosLivelloSuperiore.Equals("Terreno"))
                                                 {
-                                                    ((zenlelixPozzettoFogna)o).draw(mode);
+                                                    ((csiPozzettoFogna)o).draw(mode);
                                                 }
                                                 else
                                                 {
                                                     // bNotUseQt and quotaRif are static, so they apply
-                                                    // to every zenlelixPozzetto drawn while they are set.
+                                                    // to every csiPozzetto drawn while they are set.
                                                     // The flag is cleared right after the draw, but
                                                     // quotaRif keeps its value. A PosLivelloSuperiore
                                                     // other than the three references leaves the
                                                     // previous quotaRif in use.
-                                                    zenlelixPozzetto.bNotUseQt = true;
+                                                    csiPozzetto.bNotUseQt = true;
                                                     if (ts.PosLivelloSuperiore.Equals("Riferimento 1"))
                                                     {
-                                                        zenlelixPozzetto.quotaRif = ts.Rif1_quota;
+                                                        csiPozzetto.quotaRif = ts.Rif1_quota;
                                                     }
                                                     else if (ts.PosLivelloSuperiore.Equals("Riferimento 2"))
                                                     {
-                                                        zenlelixPozzetto.quotaRif = ts.Rif2_quota;
+                                                        csiPozzetto.quotaRif = ts.Rif2_quota;
                                                     }
                                                     else if (ts.PosLivelloSuperiore.Equals("Riferimento 3"))
                                                     {
-                                                        zenlelixPozzetto.quotaRif = ts.Rif3_quota;
+                                                        csiPozzetto.quotaRif = ts.Rif3_quota;
                                                     }
-                                                    ((zenlelixPozzettoFogna)o).draw(mode);
+                                                    ((csiPozzettoFogna)o).draw(mode);
 
-                                                    zenlelixPozzetto.bNotUseQt = false;
+                                                    csiPozzetto.bNotUseQt = false;
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            ((zenlelixPozzettoFogna)o).draw(mode);
+                                            ((csiPozzettoFogna)o).draw(mode);
                                         }
                                     }
                                 }
@@ -242,10 +242,10 @@ namespace selbeZa
                     }
                 }
 
-                objects = component.getObjects((int)zenlelixEM.TipiEM.Sollevamento);
+                objects = component.getObjects((int)csiEM.TipiEM.Sollevamento);
                 if (objects != null)
                 {
-                    foreach (zenlelixObject o in objects)
+                    foreach (csiObject o in objects)
                     {
                         bool flagIsElemProfilo = false;
                         string sLinks = o.getVarS("Link");
@@ -259,7 +259,7 @@ namespace selbeZa
                                     sLinks = aLink[k - 1];
                                     sLinks = sLinks.Replace(".I", "");
                                     sLinks = sLinks.Replace(".E", "");
-                                    zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, sLinks);
+                                    csiObject obj = csiObjectLink.getCsiObject(component, sLinks);
                                     if (isElemProfilo(obj))
                                     {
                                         flagIsElemProfilo = true;
@@ -268,17 +268,17 @@ namespace selbeZa
                                 }
                                 if (flagIsElemProfilo && Math.Round(getProgElem(o)[1], 2) >= 0)
                                 {
-                                    ((zenlelixSollevamento)o).draw(mode);
+                                    ((csiSollevamento)o).draw(mode);
                                 }
                             }
                         }
                     }
                 }
 
-                objects = component.getObjects((int)zenlelixEM.TipiEM.Scaricatore);
+                objects = component.getObjects((int)csiEM.TipiEM.Scaricatore);
                 if (objects != null)
                 {
-                    foreach (zenlelixObject o in objects)
+                    foreach (csiObject o in objects)
                     {
                         bool flagIsElemProfilo = false;
                         string sLinks = o.getVarS("Link");
@@ -292,7 +292,7 @@ namespace selbeZa
                                     sLinks = aLink[k - 1];
                                     sLinks = sLinks.Replace(".I", "");
                                     sLinks = sLinks.Replace(".E", "");
-                                    zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, sLinks);
+                                    csiObject obj = csiObjectLink.getCsiObject(component, sLinks);
                                     if (isElemProfilo(obj))
                                     {
                                         flagIsElemProfilo = true;
@@ -301,7 +301,7 @@ namespace selbeZa
                                 }
                                 if (flagIsElemProfilo && Math.Round(getProgElem(o)[1], 2) >= 0)
                                 {
-                                    ((zenlelixScaricatore)o).draw(mode);
+                                    ((csiScaricatore)o).draw(mode);
                                 }
                             }
                         }
@@ -309,12 +309,12 @@ namespace selbeZa
                 }
             }
 
-            if (Tipo == (int)zenlelixProfili.TipiProfilo.Acquedotto)
+            if (Tipo == (int)csiProfili.TipiProfilo.Acquedotto)
             {
-                objects = component.getObjects((int)zenlelixEM.TipiEM.PozzettoAcquedotto);
+                objects = component.getObjects((int)csiEM.TipiEM.PozzettoAcquedotto);
                 if (objects != null)
                 {
-                    foreach (zenlelixObject o in objects)
+                    foreach (csiObject o in objects)
                     {
                         bool flagIsElemProfilo = false;
                         string sLinks = o.getVarS("Link");
@@ -328,7 +328,7 @@ namespace selbeZa
                                     sLinks = aLink[k - 1];
                                     sLinks = sLinks.Replace(".I", "");
                                     sLinks = sLinks.Replace(".E", "");
-                                    zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, sLinks);
+                                    csiObject obj = csiObjectLink.getCsiObject(component, sLinks);
                                     if (obj != null && isElemProfilo(obj))
                                     {
                                         flagIsElemProfilo = true;
@@ -337,7 +337,7 @@ namespace selbeZa
                                 }
                                 if (flagIsElemProfilo == true && Math.Round(getProgElem(o)[1], 2) >= 0)
                                 {
-                                    ((zenlelixPozzettoAcquedotto)o).draw(mode);
+                                    ((csiPozzettoAcquedotto)o).draw(mode);
                                 }
                             }
                         }
@@ -349,12 +349,12 @@ namespace selbeZa
         /// <summary>
         /// Draws the livellette whose Profilo field equals this profile's Nome.
         /// </summary>
-        public void drawLivellette(zenlelixDrawMode mode)
+        public void drawLivellette(csiDrawMode mode)
         {
-            zenlelixObject[] objects = component.getObjects((int)zenlelixEM.TipiEM.Livelletta, "Profilo", Nome, true);
+            csiObject[] objects = component.getObjects((int)csiEM.TipiEM.Livelletta, "Profilo", Nome, true);
             if (objects != null && objects.Length > 0)
             {
-                foreach (zenlelixObject livellettaO in objects)
+                foreach (csiObject livellettaO in objects)
                 {
                     livellettaO.draw(mode);
                 }
@@ -368,21 +368,21 @@ namespace selbeZa
         /// Draws the legend strip row by row. Disabled rows are skipped, and each enabled row is
         /// sent on by its element Tipo.
         /// </summary>
-        public void drawCartiglioProfilo(zenlelixDrawMode mode, ViewOption options)
+        public void drawCartiglioProfilo(csiDrawMode mode, ViewOption options)
         {
             double yPos;
             double txHei = 0.3;
             getHCrt();
 
-            cadView.addLayer(component.getPrefixLayer() + objectName() + ".cartiglio", zenlelixColor.foreground, 0, true);
+            cadView.addLayer(component.getPrefixLayer() + objectName() + ".cartiglio", csiColor.foreground, 0, true);
             cadView.changeLayer(component.getPrefixLayer() + objectName() + ".cartiglio");
-            cadView.setColor(zenlelixColor.byLayer);
+            cadView.setColor(csiColor.byLayer);
             cadView.setTextHeight(txHei);
             cadView.setTextJustify(HTextJustifyStyle.def, VTextJustifyStyle.def);
             for (int i = 1; i <= Cartiglio.Length; i = (i + 1))
             {
                 yPos = getQuotaCartiglio(i);
-                zenlelixDataRow cart = Cartiglio[i - 1];
+                csiDataRow cart = Cartiglio[i - 1];
                 if (!cart.getB("Disabilitato"))
                 {
                     double rowHeight = cart.getD("AltezzaRiga");
@@ -404,7 +404,7 @@ namespace selbeZa
                     cadView.addLine(ScostaPrf, yPos, ScostaPrf + LIni + LCrt + FLPrf + LEnd, yPos);
                     cadView.addLine(ScostaPrf, yPos + rowHeight, ScostaPrf + LIni + LCrt + FLPrf + LEnd, yPos + rowHeight);
 
-                    eCrt = (zenlelixElementoCartiglio)component.getObject((int)zenlelixProfili.TipiOggettiProfilo.ElementoCartiglio, "ID", cart.getI("ID").ToString());
+                    eCrt = (csiElementoCartiglio)component.getObject((int)csiProfili.TipiOggettiProfilo.ElementoCartiglio, "ID", cart.getI("ID").ToString());
                     // Idro and Sezioni rows are drawn here and then also fall into the final else
                     // below, so drawPicCartiglio runs for them too. None of its types match them,
                     // so there it only resets ProgIni and eCrt.Prog and leaves the rotation at 0.
@@ -515,7 +515,7 @@ namespace selbeZa
         /// ticks and separators are always drawn. Returns early when the element is disabled or
         /// there are no stations.
         /// </summary>
-        public void drawPicCartiglio(zenlelixDrawMode mode, ViewOption options, zenlelixElementoCartiglio eCrt, double yPos)
+        public void drawPicCartiglio(csiDrawMode mode, ViewOption options, csiElementoCartiglio eCrt, double yPos)
         {
             double x, xnext;
 
@@ -891,7 +891,7 @@ namespace selbeZa
         /// <param name="options">the profile options.</param>
         /// <param name="eCrt">the current cover.</param>
         /// <param name="yPos">the y position of the cover.</param>
-        public void drawElemCartiglio(zenlelixDrawMode mode, ViewOption options, zenlelixElementoCartiglio eCrt, double yPos)
+        public void drawElemCartiglio(csiDrawMode mode, ViewOption options, csiElementoCartiglio eCrt, double yPos)
         {
             // Labels each selected element of an allowed type across its own span, from its start
             // chainage to start plus length, rather than at each station. Nothing is drawn without
@@ -934,14 +934,14 @@ namespace selbeZa
                 ProgIni = datiPicchetti[0].Progressiva;
                 eCrt.Prog = 0;
                 int nCheck = 0;
-                foreach (zenlelixObjectInSelection os in Elementi)
+                foreach (csiObjectInSelection os in Elementi)
                 {
-                    zenlelixObject obji = os.getZenlelixObject(component);
+                    csiObject obji = os.getCsiObject(component);
 
-                    if (obji != null && getElemTypes( ).Contains(obji.zenlelixType( )))
+                    if (obji != null && getElemTypes( ).Contains(obji.csiType( )))
                     {
-                        IZenlelixPolyline pobji = (IZenlelixPolyline)obji;
-                        zenlelixTipologia Tipo = obji.getTipologia();
+                        ICsiPolyline pobji = (ICsiPolyline)obji;
+                        csiTipologia Tipo = obji.getTipologia();
                         
                         if (Tipo != null) {
                             Tipo.Forma2D.getDiametro(uSdM_L.m);
@@ -973,9 +973,9 @@ namespace selbeZa
                         }
                         // Idro text comes from getIdroInfo and may have several lines. Tubi and
                         // Sezioni use the type description as a single line.
-                        if (s.Equals("Idro") && obji.GetType().IsSubclassOf(typeof(zenlelixEMTrasporto)))
+                        if (s.Equals("Idro") && obji.GetType().IsSubclassOf(typeof(csiEMTrasporto)))
                         {
-                            pezzi = ((zenlelixEMTrasporto)obji).getIdroInfo();
+                            pezzi = ((csiEMTrasporto)obji).getIdroInfo();
                         }
 
                         if (pezzi != null && pezzi.Length == 1)

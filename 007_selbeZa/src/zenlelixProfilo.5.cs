@@ -5,7 +5,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-	public partial class zenlelixProfilo : zenlelixAnnotation, IZenlelixPolyline
+	public partial class csiProfilo : csiAnnotation, ICsiPolyline
 	{
 		public static string[] _ListofTipoGenerazionePicchetti = new string[] { "Vertici", "Sezioni"};
 
@@ -51,13 +51,13 @@ namespace selbeZa
 			public int tipo_profilo;
 			public string profilo = "";
 
-			public zenlelixObjectLink link;
+			public csiObjectLink link;
 			public Dictionary<string, double> qints;
-			public zenlelixSezioneTracciato sez;
+			public csiSezioneTracciato sez;
 
-			public zenlelixStile simbolo1;
-			public zenlelixStile simbolo2;
-			public zenlelixStile simbolo3;
+			public csiStile simbolo1;
+			public csiStile simbolo2;
+			public csiStile simbolo3;
 
 			public double[] Ql;
 			public double[] Descrizioni;
@@ -74,7 +74,7 @@ namespace selbeZa
 				RifQuota = new double[3];
 			}
 
-			public string getTooltip(zenlelixComponent component)
+			public string getTooltip(csiComponent component)
 			{
 				string m = "";
 
@@ -99,7 +99,7 @@ namespace selbeZa
 					{
 						foreach (dataPic cg in confluenzeIn)
 						{
-							zenlelixObject o = cg.link.getZenlelixObject(component);
+							csiObject o = cg.link.getCsiObject(component);
 							// Every confluence stake needs a link that resolves to an object,
 							// because its name is read here.
 							m += "\r\n immissione del profilo " + cg.profilo + " (" + o.getVarS("Nome") + ") Qp=" + cg.Qfp.ToString("0.##");
@@ -110,7 +110,7 @@ namespace selbeZa
 					{
 						foreach (dataPic cg in confluenzeOut)
 						{
-							zenlelixObject o = cg.link.getZenlelixObject(component);
+							csiObject o = cg.link.getCsiObject(component);
 							m += "\r\n scarichi del profilo " + cg.profilo + " (" + o.getVarS("Nome") + ") Qp=" + cg.Qfp.ToString("0.##");
 						}
 					}
@@ -200,7 +200,7 @@ namespace selbeZa
 			component.addMessage("GENERAZIONE TRATTI");
 			component.clearData((int)eTypeEletti.TRATT_PROF, "Profilo", Nome);
 
-			Picchetti = component.getZenlelixDataRows((int)eTypeEletti.PIC_PROF, "Profilo", Nome);
+			Picchetti = component.getCsiDataRows((int)eTypeEletti.PIC_PROF, "Profilo", Nome);
 			if (Picchetti == null) return;
 
 			// Only consecutive pairs are used, so a single stake gives no segment. i == Length
@@ -209,8 +209,8 @@ namespace selbeZa
 			{
 				if (i < Picchetti.Length)
 				{
-					zenlelixDataRow pic1 = Picchetti[i - 1];
-					zenlelixDataRow pic2 = Picchetti[i];
+					csiDataRow pic1 = Picchetti[i - 1];
+					csiDataRow pic2 = Picchetti[i];
 
 					// GENERO TRATTI
 					double p1 = pic1.getD("Progressiva");
@@ -221,7 +221,7 @@ namespace selbeZa
 					// skipped, and that distance is not added to Ltot.
 					if (Math.Abs(p2 - p1) >= 0.01)
 					{
-						zenlelixTrattoProfilo t = new zenlelixTrattoProfilo(component);
+						csiTrattoProfilo t = new csiTrattoProfilo(component);
 						t.createDataRow();
 						t.setDefault();
 						t.setVar("Profilo", Nome);
@@ -240,8 +240,8 @@ namespace selbeZa
 						// that progressive, when there is one.
 						if (getExt() == "prf")
 						{
-							zenlelixLivellettaProfilo liv1 = zenlelixLivellettaProfilo.find(component, Nome, p1);
-							zenlelixLivellettaProfilo liv2 = zenlelixLivellettaProfilo.find(component, Nome, p2);
+							csiLivellettaProfilo liv1 = csiLivellettaProfilo.find(component, Nome, p1);
+							csiLivellettaProfilo liv2 = csiLivellettaProfilo.find(component, Nome, p2);
 
 							if (liv1 != null)
 							{
@@ -274,13 +274,13 @@ namespace selbeZa
 			// back on before Vscavo and Vriporto are read below.
 			component.setSyncronize(false);
 
-			zenlelixObject[] oo = component.getObjects((int)eTypeEletti.TRATT_PROF, "Profilo", Nome);
+			csiObject[] oo = component.getObjects((int)eTypeEletti.TRATT_PROF, "Profilo", Nome);
 			if (oo == null) return;
 
 			for (int i = 1; i <= oo.Length; i++)
 			{
 				//Calcolo volumi
-				((zenlelixTrattoProfilo)oo[i-1]).calcolaVolumi();
+				((csiTrattoProfilo)oo[i-1]).calcolaVolumi();
 				// Progress spreads the volume step over 20..100. With 4 segments each one adds 20,
 				// so i=4 gives 20 + 80 = 100.
 				double cp = (80.0 / (double)oo.Length) * (double)i;
@@ -300,16 +300,16 @@ namespace selbeZa
 				oo = component.getObjects((int)eTypeEletti.MAP_SEZT);
 				if (oo != null)
 				{
-					foreach (zenlelixObject o in oo)
+					foreach (csiObject o in oo)
 					{
-						zenlelixSezioneTracciato ss = o as zenlelixSezioneTracciato;
+						csiSezioneTracciato ss = o as csiSezioneTracciato;
 						ss.setVar("AreaScavo", 0);
 						ss.setVar("AreaRiporto", 0);
 
 						// A section is matched as the start stake of a segment first. Only when
 						// none starts there is it matched as an end stake, which covers the last
 						// section.
-						zenlelixTrattoProfilo tt = (zenlelixTrattoProfilo)component.getObject((int)eTypeEletti.TRATT_PROF, "PicIni", ss.Nome);
+						csiTrattoProfilo tt = (csiTrattoProfilo)component.getObject((int)eTypeEletti.TRATT_PROF, "PicIni", ss.Nome);
 						if (tt != null)
 						{
 							// A positive start area counts as cut. Zero or negative counts as fill
@@ -319,7 +319,7 @@ namespace selbeZa
 						}
 						else
 						{
-							tt = (zenlelixTrattoProfilo)component.getObject((int)eTypeEletti.TRATT_PROF, "PicEnd", ss.Nome);
+							tt = (csiTrattoProfilo)component.getObject((int)eTypeEletti.TRATT_PROF, "PicEnd", ss.Nome);
 							if (tt != null)
 							{
 								if (tt.AreaEnd > 0) ss.setVar("AreaScavo", tt.AreaEnd);
@@ -337,10 +337,10 @@ namespace selbeZa
 		/// Runs stakes, segments and volumes in order and returns the messages at the first
 		/// failure, so no later step runs on partial data. Progress goes 0, 10, 20, then 100.
 		/// </summary>
-		public List<zenlelixObjectMsgLink> calculate2(int mode)
+		public List<csiObjectMsgLink> calculate2(int mode)
 		{
 			// Legge dati dal territorio
-			territorio = (zenlelixTerritorio)component.getTerritorio();
+			territorio = (csiTerritorio)component.getTerritorio();
 
 			component.clearMessages();
 			component.executeProcess = 0;
@@ -415,12 +415,12 @@ namespace selbeZa
 		/// <summary>
 		/// Stake data are rebuilt from the sections before the statistics are taken.
 		/// </summary>
-		public List<zenlelixObjectMsgLink> calculateStat(int mode)
+		public List<csiObjectMsgLink> calculateStat(int mode)
 		{
 			calcDatiPicchettiBySezioni();
 
 			// Legge dati dal territorio
-			territorio = (zenlelixTerritorio)component.getTerritorio();
+			territorio = (csiTerritorio)component.getTerritorio();
 
 			component.clearMessages();
 			component.executeProcess = 0;
@@ -494,7 +494,7 @@ namespace selbeZa
 		/// </summary>
 		public void makeTavola(bool bPlanimetria, bool bProfilo, bool bSezioni)
 		{
-			zenlelixTavola t = zenlelixTavola.add(component, "", "");
+			csiTavola t = csiTavola.add(component, "", "");
 			if (t != null)
 			{
 				double sx = 0;
@@ -504,20 +504,20 @@ namespace selbeZa
 
 				if (bPlanimetria)
 				{
-					zenlelixVista.add(component, t.getLink(), objectName(), ID, getName(), "0", "", sx, sy, 0.01, 0.01, 0);
+					csiVista.add(component, t.getLink(), objectName(), ID, getName(), "0", "", sx, sy, 0.01, 0.01, 0);
 				}
 
 				if (bProfilo)
 				{
 					sy = sy - 50;
-					zenlelixVista.add(component, t.getLink(), objectName(), ID, getName(), "2", "", sx, sy, 1.0, 1.0, 0);
+					csiVista.add(component, t.getLink(), objectName(), ID, getName(), "2", "", sx, sy, 1.0, 1.0, 0);
 				}
 
 				if (bSezioni)
 				{
 					sy = sy - 100;
 
-					zenlelixObject[] oo = null;
+					csiObject[] oo = null;
 
 					// Type 4 finds sections through the first element only. With no elements it
 					// adds no section views.
@@ -527,7 +527,7 @@ namespace selbeZa
 						{
 							// Profilo generico con ELEMENTI
 
-							zenlelixObjectInSelection el = Elementi[0];
+							csiObjectInSelection el = Elementi[0];
 
 							oo = component.getObjectsFS((int)eTypeEletti.MAP_SEZT, "LinkET='" + el.getLink() + "'", "Progressiva");
 						}
@@ -540,9 +540,9 @@ namespace selbeZa
 
 					if (oo != null)
 					{
-						foreach (zenlelixObject o in oo)
+						foreach (csiObject o in oo)
 						{
-							zenlelixVista.add(component, t.getLink(), o.objectName(), o.ID, o.getName(), "3", "", sx, sy, 1.0, 1.0, 0);
+							csiVista.add(component, t.getLink(), o.objectName(), o.ID, o.getName(), "3", "", sx, sy, 1.0, 1.0, 0);
 
 							// Each section view moves 25 along x while y stays fixed. Three
 							// sections land at x 0, 25 and 50.
@@ -553,7 +553,7 @@ namespace selbeZa
 				}
 
 				// The sheet is opened even when no view was added.
-				zenlelixActionCommand.ShowCAD(component, this, t.zenlelixType(), t.ID, 0);
+				csiActionCommand.ShowCAD(component, this, t.csiType(), t.ID, 0);
 			}
 		}
 
@@ -561,7 +561,7 @@ namespace selbeZa
 
 		[CategoryAttribute("A) Generale"), DescriptionAttribute("Elementi del gruppo"),
 		Position(0, -1, 0), Browsable(false)]
-		public zenlelixObjectInSelection[] Elementi
+		public csiObjectInSelection[] Elementi
 		{
 			get
 			{
@@ -572,7 +572,7 @@ namespace selbeZa
 				string[] ll = l.Split(new char[] { ';' });
 				if (ll.Length == 0) return null;
 
-				zenlelixObjectInSelection[] r = new zenlelixObjectInSelection[ll.Length];
+				csiObjectInSelection[] r = new csiObjectInSelection[ll.Length];
 
 				for (int i = 1; i <= ll.Length; i++)
 				{
@@ -593,7 +593,7 @@ namespace selbeZa
 							int ot = Convert.ToInt32(l2[0]);
 							int oi = Convert.ToInt32(l2[1]);
 
-							zenlelixObject o = component.getObject(ot, "ID", oi.ToString());
+							csiObject o = component.getObject(ot, "ID", oi.ToString());
 							// Fill types not found in the component are also looked up in the
 							// typology set.
 							if (Object.Equals(o, null) && ot == ((int)eTypeEletti.TIP_RIEMP))
@@ -607,7 +607,7 @@ namespace selbeZa
 
 							if (!Object.Equals(o, null))
 							{
-								r[i - 1] = new zenlelixObjectInSelection(
+								r[i - 1] = new csiObjectInSelection(
 									o.objectName() + "." + o.getName(), ot, oi, 0);
 							}
 						}
@@ -635,7 +635,7 @@ namespace selbeZa
 
 		[CategoryAttribute("A) Generale"), DescriptionAttribute("Elementi del gruppo"),
 		DisplayName("Elementi trasversali"), Browsable(false)]
-		public zenlelixObjectInSelection[] ElementiT
+		public csiObjectInSelection[] ElementiT
 		{
 			get
 			{
@@ -813,7 +813,7 @@ namespace selbeZa
 				// get no list.
 				if (context.PropertyDescriptor.Name.Equals("BloccoVertice"))
 				{
-					return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofBlocks);
+					return new TypeConverter.StandardValuesCollection(csiComponent._ListofBlocks);
 				}
 				else if (context.PropertyDescriptor.Name.Equals("GenerazionePic"))
 				{
@@ -824,12 +824,12 @@ namespace selbeZa
 			}
 		}
 
-		public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+		public void setFirstPointVertex(csiDrawMode mode, int index)
 		{
-			zenlelixRappresentazioneArea.setFirstPointVertex(this, mode, index);
+			csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
 		}
 
-		public void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+		public void moveVertex(csiDrawMode mode, int index, double dx, double dy)
 		{
 			throw new NotImplementedException();
 		}
@@ -844,12 +844,12 @@ namespace selbeZa
 			throw new NotImplementedException();
 		}
 
-		public void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+		public void insertVertex(csiDrawMode mode, int index, double x, double y)
 		{
 			throw new NotImplementedException();
 		}
 
-		public void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+		public void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
 		{
 			throw new NotImplementedException();
 		}
@@ -859,19 +859,19 @@ namespace selbeZa
 			throw new NotImplementedException();
 		}
 
-		public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+		public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
 		{
 			throw new NotImplementedException();
 		}
 
-		public string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+		public string checkOperation(csiDrawMode mode, csiPolylineOperation op)
 		{
 			throw new NotImplementedException();
 		}
 
 		public double getLunghezza(bool b3D)
 		{
-			return zenlelixRappresentazioneMultiLinea.getLunghezza(this);
+			return csiRappresentazioneMultiLinea.getLunghezza(this);
 		}
 
 		public class trattoCrt
@@ -887,8 +887,8 @@ namespace selbeZa
 
 		public class ViewOption
 		{
-			private zenlelixComponent component;
-			private zenlelixProfilo profilo;
+			private csiComponent component;
+			private csiProfilo profilo;
 
 			public bool bAsseProgetto;
 			public bool bFondoScavo;
@@ -904,11 +904,11 @@ namespace selbeZa
 			public bool bPiezometriche = true;
 			public bool bLivellette = false;
 
-			public zenlelixColor colFP;
-			public zenlelixColor colAP;
-			public zenlelixColor colCP;
-			public zenlelixColor colFS;
-			public zenlelixColor colSC;
+			public csiColor colFP;
+			public csiColor colAP;
+			public csiColor colCP;
+			public csiColor colFS;
+			public csiColor colSC;
 
 			public PenStyle psFP;
 			public PenStyle psAP;
@@ -916,22 +916,22 @@ namespace selbeZa
 			public PenStyle psFS;
 			public PenStyle psSC;
 
-			public zenlelixColor colhu;
+			public csiColor colhu;
 			public PenStyle pshu;
 
-			public zenlelixColor colhc;
+			public csiColor colhc;
 			public PenStyle pshc;
 
-			public zenlelixColor colHt;
+			public csiColor colHt;
 			public PenStyle psHt;
 
-			public zenlelixColor colh;
+			public csiColor colh;
 			public PenStyle psh;
 
-			public zenlelixColor colPz;
+			public csiColor colPz;
 			public PenStyle psPz;
 
-			public ViewOption(zenlelixComponent component, zenlelixProfilo profilo)
+			public ViewOption(csiComponent component, csiProfilo profilo)
 			{
 				this.component = component;
 				this.profilo = profilo;
@@ -942,11 +942,11 @@ namespace selbeZa
 					if (profilo.Tipo == 3) bCieloProgetto = false;
 				}
 
-				colFP = zenlelixColor.foreground;
-				colAP = zenlelixColor.foreground;
-				colCP = zenlelixColor.foreground;
-				colFS = zenlelixColor.foreground;
-				colPz = zenlelixColor.foreground;
+				colFP = csiColor.foreground;
+				colAP = csiColor.foreground;
+				colCP = csiColor.foreground;
+				colFS = csiColor.foreground;
+				colPz = csiColor.foreground;
 
 				psFP = PenStyle.solid;
 				psAP = PenStyle.solid;

@@ -13,7 +13,7 @@ using DocumentFormat.OpenXml.Drawing;
 
 namespace selbeZa
 {
-    public partial class zenlelixProfilo : zenlelixAnnotation, IZenlelixPolyline, IZenlelixObject, IGroup
+    public partial class csiProfilo : csiAnnotation, ICsiPolyline, ICsiObject, IGroup
     {
         const string catGenerale = "A) Generale";
         const string catCartiglio = "B) Cartiglio";
@@ -34,37 +34,37 @@ namespace selbeZa
         double zeppaX = 0.0, zeppaY = 0.0;
         double ScostaPrf = 0.0;
  
-        zenlelixDataRow[] Picchetti = null;
-        zenlelixDataRow[] Cartiglio = null;
+        csiDataRow[] Picchetti = null;
+        csiDataRow[] Cartiglio = null;
         int i_daPic = 0;
         int i_aPic = 0;
         int curTrattoProfilo = 1;
-        zenlelixElementoCartiglio eCrt = null;
-        zenlelixTerritorio territorio = null;
+        csiElementoCartiglio eCrt = null;
+        csiTerritorio territorio = null;
 
         List<dataPic> datiPicchetti = null;
 
-        zenlelixObject currentElement = null;
-        IZenlelixPolyline currentIElement = null;
+        csiObject currentElement = null;
+        ICsiPolyline currentIElement = null;
         public bool bIntersezioni = false;
         
         //  init : carica i dati e assegna i valori default e i valori salvati
-        public zenlelixProfilo(zenlelixComponent component) : base(component) { }
+        public csiProfilo(csiComponent component) : base(component) { }
 
-        public zenlelixProfilo(zenlelixComponent component, int index)
+        public csiProfilo(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixProfilo(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiProfilo(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if(bInit)
                 init();
         }
 
         dataPic picPrec = null;
-        zenlelixPicchettoProfilo pic_prec = null;
+        csiPicchettoProfilo pic_prec = null;
         
         bool bLunghezze3D = false;
 
@@ -73,9 +73,9 @@ namespace selbeZa
             base.setDefault();
 
             //  CARICA DATI dal modello
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
 
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         //  carica ext di default
             if (ScalaDistanze == 0) { ScalaDistanze = 2000; }
             if (ScalaQuote == 0) { ScalaQuote = 200; }
@@ -94,7 +94,7 @@ namespace selbeZa
             base.init();
 
             datiPicchetti = new List<dataPic>();
-            territorio = (zenlelixTerritorio)component.getObject((int)enumObjectType.OTTerritorio, 1);
+            territorio = (csiTerritorio)component.getObject((int)enumObjectType.OTTerritorio, 1);
 
             if (Scala == 0) Scala = 100;
 
@@ -116,7 +116,7 @@ namespace selbeZa
             return Nome;
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)enumObjectType.OTProfilo;
         }
@@ -158,31 +158,31 @@ namespace selbeZa
                 return null;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            zenlelixProfilo zenlelixOb = (zenlelixProfilo)zenlelixObj;
-            if (zenlelixOb != null)
+            csiProfilo csiOb = (csiProfilo)csiObj;
+            if (csiOb != null)
             {
-                ScalaDistanze = zenlelixOb.ScalaDistanze;
-                ScalaQuote    = zenlelixOb.ScalaQuote;
-                Fondamentale  = zenlelixOb.Fondamentale;
-                FondamentalePressioni = zenlelixOb.FondamentalePressioni;
-                LIni = zenlelixOb.LIni;
-                LCrt = zenlelixOb.LCrt;
-                LEnd = zenlelixOb.LEnd;
-                Scala = zenlelixOb.Scala;
-                StartNum = zenlelixOb.StartNum;
+                ScalaDistanze = csiOb.ScalaDistanze;
+                ScalaQuote    = csiOb.ScalaQuote;
+                Fondamentale  = csiOb.Fondamentale;
+                FondamentalePressioni = csiOb.FondamentalePressioni;
+                LIni = csiOb.LIni;
+                LCrt = csiOb.LCrt;
+                LEnd = csiOb.LEnd;
+                Scala = csiOb.Scala;
+                StartNum = csiOb.StartNum;
             }
         }
 
-        public override string getViewName(zenlelixDrawMode mode)
+        public override string getViewName(csiDrawMode mode)
         {
             string path = component.getActiveFileName((int)enumAFN.FNDir) + component.getActiveFileName((int)enumAFN.FNNameDir);
             if (mode.drawmode == (int)enumDrawMode.DMTracciato)
@@ -194,7 +194,7 @@ namespace selbeZa
                 return path + "." + objectName() + "." + getName() + ".dwg";
         }
 
-        public override string getLayerName(zenlelixDrawMode mode)
+        public override string getLayerName(csiDrawMode mode)
         {
             if (mode != null)
             {
@@ -219,7 +219,7 @@ namespace selbeZa
 
         bool bSezioniScavo = false;
 
-        public override double[] getBounds(zenlelixDrawMode mode)
+        public override double[] getBounds(csiDrawMode mode)
         {
             if (mode.drawmode == (int)enumDrawMode.DMTracciato)
                 return getBoundsTracciato();
@@ -231,9 +231,9 @@ namespace selbeZa
         }
 
    
-        public override zenlelixRifInfo getChildRif(zenlelixObject elem)
+        public override csiRifInfo getChildRif(csiObject elem)
         {
-            zenlelixRifInfo rif = new zenlelixRifInfo(0,0,0,1,0);
+            csiRifInfo rif = new csiRifInfo(0,0,0,1,0);
 
             rif.sc = 1 / ScalaDistanze * 100;
             rif.x = LIni + LCrt + ProgIni / ScalaDistanze * 100;
@@ -249,7 +249,7 @@ namespace selbeZa
         }
 
 #if !MOBILE
-        public override string getLabelCoords(zenlelixDrawMode mode, double x, double y)
+        public override string getLabelCoords(csiDrawMode mode, double x, double y)
         {
         //  calcola XPrf, YPrf dai valori X, Y (layout x, y)
             if (mode.drawmode == (int)enumDrawMode.DMProfilo)
@@ -267,8 +267,8 @@ namespace selbeZa
         {
             List<string> listV = new List<string>();
 
-            if (drawmode == (int)enumDrawMode.DMProfilo && zenlelixComponent.bRealTime) listV.Add("Real time");
-            if (drawmode == (int)enumDrawMode.DMProfilo && zenlelixComponent.bAmbienteSimulazione) listV.Add("Simulazione");
+            if (drawmode == (int)enumDrawMode.DMProfilo && csiComponent.bRealTime) listV.Add("Real time");
+            if (drawmode == (int)enumDrawMode.DMProfilo && csiComponent.bAmbienteSimulazione) listV.Add("Simulazione");
 
             if (listV.Count > 0)
             {
@@ -345,7 +345,7 @@ namespace selbeZa
                 if (ot_elem == 0) break;
                 for(int i = 1; i <= splitEL.Length; i++)
                 {
-                    zenlelixObject el = component.getObject(ot_elem, "Nome", splitEL[i - 1]);
+                    csiObject el = component.getObject(ot_elem, "Nome", splitEL[i - 1]);
                     if (el != null)
                     {
                         if (!Elem.Equals("")) Elem += ";";
@@ -358,7 +358,7 @@ namespace selbeZa
                 double.TryParse(tokens[3], out Fond);
 
             //  definisce e aggiunge
-                zenlelixProfilo p = (zenlelixProfilo)add(component, Tipo, NomeP, Elem);
+                csiProfilo p = (csiProfilo)add(component, Tipo, NomeP, Elem);
                 p.ScalaDistanze = ScalaX;
                 p.ScalaQuote = ScalaY;
                 p.Fondamentale = Fond;
@@ -374,7 +374,7 @@ namespace selbeZa
             return true;
         }
 
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             string tt = "";
 
@@ -421,7 +421,7 @@ namespace selbeZa
 
 #if !MOBILE
 
-        public override string getTooltipInfinityLine(zenlelixDrawMode drawmode, string mode, double x, double y)
+        public override string getTooltipInfinityLine(csiDrawMode drawmode, string mode, double x, double y)
         {
             if (mode.Equals("-")) return "Quota: " + Math.Round(invPrfY(y), 2).ToString() + "m";
             else if (mode.Equals("|")) return "Prog: " + Math.Round(invPrfX(x), 2).ToString() + "m";
@@ -436,11 +436,11 @@ namespace selbeZa
 
             if (Tipo != 0)
             {
-                zenlelixObject[] objs = getObjects();    //  spool/gruppo
+                csiObject[] objs = getObjects();    //  spool/gruppo
                 if (objs != null && objs.Length > 0)
                 {
-                    foreach (zenlelixObject elem in objs)
-                        l += ((zenlelixProduct)elem).getLunghezza(drawmode);
+                    foreach (csiObject elem in objs)
+                        l += ((csiProduct)elem).getLunghezza(drawmode);
                 }
             }
             else return base.getLunghezza(drawmode);
@@ -448,9 +448,9 @@ namespace selbeZa
             return l;
         }
 
-        public int getPos(zenlelixProduct elem)
+        public int getPos(csiProduct elem)
         {
-            zenlelixObjectInSelection[] elements = getElements();        //  prodotto
+            csiObjectInSelection[] elements = getElements();        //  prodotto
             if (elements != null)
             {
                 for (int i = 1; i <= elements.Length; i++)
@@ -459,10 +459,10 @@ namespace selbeZa
             return 0;
         }
 
-        public void insertElement(int pos, zenlelixObjectInSelection e)
+        public void insertElement(int pos, csiObjectInSelection e)
         {
         //  ci sono altri componenti
-            List<zenlelixObjectInSelection> l = new List<zenlelixObjectInSelection>();
+            List<csiObjectInSelection> l = new List<csiObjectInSelection>();
             l.AddRange(Elementi);  
 
             l.Insert(pos - 1, e);  
@@ -470,9 +470,9 @@ namespace selbeZa
             saveElements(l.ToArray());
         }
 
-        public void addElement(zenlelixObjectInSelection e)
+        public void addElement(csiObjectInSelection e)
         {
-            List<zenlelixObjectInSelection> l = new List<zenlelixObjectInSelection>();
+            List<csiObjectInSelection> l = new List<csiObjectInSelection>();
             l.AddRange(Elementi);
 
             l.Add(e);
@@ -480,24 +480,24 @@ namespace selbeZa
             saveElements(l.ToArray());
         }
 
-        public void saveElements(zenlelixObjectInSelection[] list)
+        public void saveElements(csiObjectInSelection[] list)
         {
             Elementi = list;
         }
 
-        public zenlelixObjectInSelection[] getElements()
+        public csiObjectInSelection[] getElements()
         {
             return Elementi;
         }
 
-        public zenlelixObject[] getObjects()
+        public csiObject[] getObjects()
         {
-            zenlelixObjectInSelection[]  elements = getElements();
+            csiObjectInSelection[]  elements = getElements();
             if (elements != null)
             {
-                List<zenlelixObject> objs = new List<zenlelixObject>();
-                foreach (zenlelixObjectInSelection elem in elements)
-                    objs.Add(elem.getZenlelixObject(component));
+                List<csiObject> objs = new List<csiObject>();
+                foreach (csiObjectInSelection elem in elements)
+                    objs.Add(elem.getCsiObject(component));
 
                 if (objs.Count > 0) return objs.ToArray();
             }
@@ -589,7 +589,7 @@ namespace selbeZa
             if (tipi == null) return;
             for (int i = 1; i <= sel.Length; i++)
             {
-                zenlelixObjectLink lnk = new zenlelixObjectLink(sel[i - 1]);
+                csiObjectLink lnk = new csiObjectLink(sel[i - 1]);
                 if (!tipi.Contains(lnk.ot_type)) return;
             }
 
@@ -607,7 +607,7 @@ namespace selbeZa
             if (tipi == null) return;
             for (int i = 1; i <= sel.Length; i++)
             {
-                zenlelixObjectLink lnk = new zenlelixObjectLink(sel[i - 1]);
+                csiObjectLink lnk = new csiObjectLink(sel[i - 1]);
                 if (!tipi.Contains(lnk.ot_type)) return;
             }
 
@@ -632,26 +632,26 @@ namespace selbeZa
                                     (int)enumObjectType.OTCollettore, (int)enumObjectType.OTWell};
         }
 
-        public bool isElemProfilo(zenlelixObject obj)
+        public bool isElemProfilo(csiObject obj)
         {
-            foreach (zenlelixObjectInSelection e in Elementi)
-                if (e.ot_type == obj.zenlelixType() && e.objID == obj.ID) return true;
+            foreach (csiObjectInSelection e in Elementi)
+                if (e.ot_type == obj.csiType() && e.objID == obj.ID) return true;
             return false;
         }
 
         public bool isElemProfilo(int ot_type, int ID)
         {
-            foreach (zenlelixObjectInSelection e in Elementi)
+            foreach (csiObjectInSelection e in Elementi)
                 if (e.ot_type == ot_type && e.objID == ID) return true;
             return false;
         }
 
-        public zenlelixObject getPrecElemento(zenlelixObject obj)
+        public csiObject getPrecElemento(csiObject obj)
         {
             for (int i = 1; i <= Elementi.Length; i++)
             {
-                zenlelixObjectInSelection elem = Elementi[i - 1];
-                if (elem != null && elem.ot_type == obj.zenlelixType() && elem.objID == obj.ID)
+                csiObjectInSelection elem = Elementi[i - 1];
+                if (elem != null && elem.ot_type == obj.csiType() && elem.objID == obj.ID)
                 {
                     if (i > 1)
                     {
@@ -665,12 +665,12 @@ namespace selbeZa
             return null;
         }
 
-        public zenlelixObject getSuccElemento(zenlelixObject obj)
+        public csiObject getSuccElemento(csiObject obj)
         {
             for (int i = 1; i <= Elementi.Length; i++)
             {
-                zenlelixObjectInSelection elem = Elementi[i - 1];
-                if (elem != null && elem.ot_type == obj.zenlelixType() && elem.objID == obj.ID)
+                csiObjectInSelection elem = Elementi[i - 1];
+                if (elem != null && elem.ot_type == obj.csiType() && elem.objID == obj.ID)
                 {
                     if (i < Elementi.Length)
                     {
@@ -684,36 +684,36 @@ namespace selbeZa
             return null;
         }
 
-        public double getProgIni(zenlelixObject elem)
+        public double getProgIni(csiObject elem)
         {
             double prog = 0;
 
-            foreach (zenlelixObject prod in getObjects())
+            foreach (csiObject prod in getObjects())
             {
                 if (prod.isEqual(elem)) return prog;          
-                else prog += ((zenlelixProduct)prod).getLunghezza(0);
+                else prog += ((csiProduct)prod).getLunghezza(0);
             }
 
             return 0;
         }
 
-        public double[] getProgElem(zenlelixObject elem)
+        public double[] getProgElem(csiObject elem)
         {
             double[] p = new double[2];
         //  inizializza con la progressiva di inizio profilo
             p[1] = p[0] = StartProg;
         //  cerca l'elemento con l'esatto spostamento
-            zenlelixObject elemProg = null;
-            if (getElemTypes().Contains(elem.zenlelixType()))
+            csiObject elemProg = null;
+            if (getElemTypes().Contains(elem.csiType()))
             {
                 elemProg = elem;
             }
             else
-            if (getInternalElemTypes().Contains(elem.zenlelixType()))
+            if (getInternalElemTypes().Contains(elem.csiType()))
             {
             //  prende l'elemento opposto
                 if (!elem.getVarS(enumCostantiVertice.LinkPos).Equals(""))
-                    elemProg = zenlelixObjectLink.getZenlelixObject(component, elem.getVarS(enumCostantiVertice.Link));
+                    elemProg = csiObjectLink.getCsiObject(component, elem.getVarS(enumCostantiVertice.Link));
                 else
                 {
                     string li = elem.getVarS(enumCostantiVertice.Link);
@@ -722,12 +722,12 @@ namespace selbeZa
                         string[] sli = li.Split(';');
                         foreach(string l in sli)
                         {
-                            zenlelixProduct link_dn = (zenlelixProduct)zenlelixObjectLink.getZenlelixObject(component, l);
-                            string linkpos_str = zenlelixObjectLink.getPos(component, l);
+                            csiProduct link_dn = (csiProduct)csiObjectLink.getCsiObject(component, l);
+                            string linkpos_str = csiObjectLink.getPos(component, l);
                             if (link_dn != null && isElemProfilo(link_dn))
                             {
                                 elemProg = link_dn;
-                                if(linkpos_str.Equals("E")) p[0] += zenlelixRappresentazioneMultiLinea.getLunghezza(link_dn, bLunghezze3D);
+                                if(linkpos_str.Equals("E")) p[0] += csiRappresentazioneMultiLinea.getLunghezza(link_dn, bLunghezze3D);
                                 break;
                             }
                         }
@@ -740,9 +740,9 @@ namespace selbeZa
         //  calcola la progressiva
             p[1] = p[0];
 
-            foreach (zenlelixObjectInSelection el in Elementi)
+            foreach (csiObjectInSelection el in Elementi)
             {
-                zenlelixObject obj = el.getZenlelixObject(component);
+                csiObject obj = el.getCsiObject(component);
                 if(obj == null)
                 {
                     continue;
@@ -751,9 +751,9 @@ namespace selbeZa
                 {
                     break;
                 }
-                if (getElemTypes().Contains(obj.zenlelixType()))
+                if (getElemTypes().Contains(obj.csiType()))
                 {
-                    IZenlelixPolyline op = obj as IZenlelixPolyline;
+                    ICsiPolyline op = obj as ICsiPolyline;
                     if (op != null)
                         p[1] += op.getLunghezza(true);
                 }
@@ -762,24 +762,24 @@ namespace selbeZa
             return p;
         }
 
-        public double getAlphaElem(zenlelixObject elem)
+        public double getAlphaElem(csiObject elem)
         {
             double alpha = 0;
             return alpha;
         }
 
-        public zenlelixObject getElemByProg(double global_prog, out double local_prog)
+        public csiObject getElemByProg(double global_prog, out double local_prog)
         {
             double tot = 0;
             local_prog = 0;
-            zenlelixObject ob = null;
+            csiObject ob = null;
             for (int i = 1; i <= Elementi.Length; i++)
             {
             //  prodotti della lista
-                zenlelixObject currentPrd = Elementi[i - 1].getZenlelixObject(component);
-                if (currentPrd != null && currentPrd.GetType().IsSubclassOf(Type.GetType("selbeZa.zenlelixProduct")))
+                csiObject currentPrd = Elementi[i - 1].getCsiObject(component);
+                if (currentPrd != null && currentPrd.GetType().IsSubclassOf(Type.GetType("selbeZa.csiProduct")))
                 {
-                    double temp_l = Math.Round(((zenlelixProduct)currentPrd).getLunghezza(0), 2);
+                    double temp_l = Math.Round(((csiProduct)currentPrd).getLunghezza(0), 2);
                     if (tot + temp_l >= global_prog)
                     {
                         local_prog = global_prog - tot;
@@ -796,14 +796,14 @@ namespace selbeZa
         }
 
         //  CLASS ELEMENTI
-        private zenlelixObjectInSelection[] decodeElements(string s)
+        private csiObjectInSelection[] decodeElements(string s)
         {
             if (s.Equals("")) return null;
 
             string[] sel = s.Split(new char[] { ';' });
             if (sel == null || sel.Length == 0) return null;
 
-            zenlelixObjectInSelection[] el = new zenlelixObjectInSelection[sel.Length];
+            csiObjectInSelection[] el = new csiObjectInSelection[sel.Length];
             for (int i = 1; i <= sel.Length; i++)
             {
                 if (sel[i - 1].Equals("0")) el[i - 1] = null;
@@ -814,16 +814,16 @@ namespace selbeZa
                     {
                         int ot_type = Convert.ToInt32(link[0]);
                         int id = Convert.ToInt32(link[1]);
-                        zenlelixObject co = component.getObject(ot_type, "ID", id.ToString());
+                        csiObject co = component.getObject(ot_type, "ID", id.ToString());
                         if (Object.Equals(co, null) && ot_type == (int)enumObjectType.OTCampiELE && !Object.Equals(component.cmpTipologie, null)) co = component.cmpTipologie.getObject(ot_type, "ID", id.ToString());
-                        if (!Object.Equals(co, null)) el[i - 1] = new zenlelixObjectInSelection(co.objectName() + "." + co.getName(), ot_type, id, 0);
+                        if (!Object.Equals(co, null)) el[i - 1] = new csiObjectInSelection(co.objectName() + "." + co.getName(), ot_type, id, 0);
                     }
                 }
             }
             return el;
         }  
 
-        private string encodeElements(zenlelixObjectInSelection[] elements)
+        private string encodeElements(csiObjectInSelection[] elements)
         {
             string sel = "";
             for (int i = 1; i <= elements.Length; i++)

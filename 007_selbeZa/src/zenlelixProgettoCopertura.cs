@@ -4,13 +4,13 @@ using System.Collections.Generic;
 
 namespace selbeZa
 {
-    public class zenlelixProgettoCopertura
+    public class csiProgettoCopertura
     {
         /// <summary>
         /// Splits the outline into numX by numY equal rectangular panels at z = 0, filling each row
         /// along x before moving up in y. Needs at least three coordinates.
         /// </summary>
-        public static void generaMassetti(zenlelixComponent component, zenlelixPiano piano, point3D[] coords, Int32 numX, Int32 numY)
+        public static void generaMassetti(csiComponent component, csiPiano piano, point3D[] coords, Int32 numX, Int32 numY)
         {
             // Without a floor nothing is added.
             if (piano == null) return;
@@ -26,7 +26,7 @@ namespace selbeZa
             for (int j = 1; j <= numY; j++)
                 for (int i = 1; i <= numX; i++)
                 {
-                    zenlelixMassettoPendenza massetto = new zenlelixMassettoPendenza(component);
+                    csiMassettoPendenza massetto = new csiMassettoPendenza(component);
                     massetto.createDataRow();
                     massetto.setDefault();
                     massetto.Piano = piano.Nome;
@@ -49,7 +49,7 @@ namespace selbeZa
         /// <summary>
         /// Adds two pitches meeting at a ridge parallel to x at mid-depth.
         /// </summary>
-        public static void generaTetto2Falde(zenlelixComponent component, zenlelixPiano piano, point3D[] coords, double hColmo, double lCornicione, double hGronda)
+        public static void generaTetto2Falde(csiComponent component, csiPiano piano, point3D[] coords, double hColmo, double lCornicione, double hGronda)
         {
             if (piano == null) return;
             List<point3D> coordsFalda = new List<point3D>();
@@ -62,7 +62,7 @@ namespace selbeZa
             double z = hGronda;
             
             //1a falda
-            zenlelixFaldaTetto falda = new zenlelixFaldaTetto(component);
+            csiFaldaTetto falda = new csiFaldaTetto(component);
             falda.createDataRow();
             falda.setDefault();
             falda.pendenza = 1;
@@ -78,7 +78,7 @@ namespace selbeZa
             component.addNewObject(falda);
 
             //2a falda
-            falda = new zenlelixFaldaTetto(component);
+            falda = new csiFaldaTetto(component);
             falda.createDataRow();
             falda.Nome=falda.ID.ToString();
             falda.setDefault();
@@ -96,7 +96,7 @@ namespace selbeZa
         /// <summary>
         /// Adds four pitches with the overhang on all sides.
         /// </summary>
-        public static void generaTetto4Falde(zenlelixComponent component, zenlelixPiano piano, point3D[] coords, double hColmo, double lCornicione, double hGronda)
+        public static void generaTetto4Falde(csiComponent component, csiPiano piano, point3D[] coords, double hColmo, double lCornicione, double hGronda)
         {
             if (piano == null) return;
             List<point3D> coordsFalda = new List<point3D>();
@@ -111,7 +111,7 @@ namespace selbeZa
             if (dimX < dimY) dc = dimX / 4;
 
             //1a falda
-            zenlelixFaldaTetto falda = new zenlelixFaldaTetto(component);
+            csiFaldaTetto falda = new csiFaldaTetto(component);
             falda.createDataRow();
             falda.Nome = falda.ID.ToString();
             falda.setDefault();
@@ -138,7 +138,7 @@ namespace selbeZa
             component.addNewObject(falda);
 
             //2a falda
-            falda = new zenlelixFaldaTetto(component);
+            falda = new csiFaldaTetto(component);
             falda.createDataRow();
             falda.Nome = falda.ID.ToString();
             falda.setDefault();
@@ -162,7 +162,7 @@ namespace selbeZa
             component.addNewObject(falda);
 
             //3a falda
-            falda = new zenlelixFaldaTetto(component);
+            falda = new csiFaldaTetto(component);
             falda.createDataRow();
             falda.Nome = falda.ID.ToString();
             falda.setDefault();
@@ -186,7 +186,7 @@ namespace selbeZa
             component.addNewObject(falda);
 
             //4a falda
-            falda = new zenlelixFaldaTetto(component);
+            falda = new csiFaldaTetto(component);
             falda.createDataRow();
             falda.Nome = falda.ID.ToString();
             falda.setDefault();

@@ -10,14 +10,14 @@ namespace selbeZa
 	/// Project data for one detention basin (isSingle returns true). Stot and Phi are not edited
 	/// here; update() rebuilds them from the area objects.
 	/// </summary>
-	public class zenlelixProgettoInvarianza : zenlelixObject
+	public class csiProgettoInvarianza : csiObject
 	{
 		/// <summary>
 		/// This overload skips init(), so the defaults for mu, mu_bazin and to_max are not applied.
 		/// </summary>
-		public zenlelixProgettoInvarianza(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixProgettoInvarianza(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixProgettoInvarianza(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiProgettoInvarianza(csiComponent component) : base(component, 0) { }
+		public csiProgettoInvarianza(csiComponent component, int index) : base(component, index) { init(); }
+		public csiProgettoInvarianza(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit)
 				init();
@@ -260,19 +260,19 @@ namespace selbeZa
 		}
 		public override string getDataEditTemplate(int mode)
 		{
-			component.setCurrentObject(this.zenlelixType(), index);
+			component.setCurrentObject(this.csiType(), index);
 			int type = 1;
-			if (zenlelixType() == 624)
+			if (csiType() == 624)
 				type = 2;
-			else if (zenlelixType() == 625)
+			else if (csiType() == 625)
 				type = 3;
 			// v selects Progetto.<v>.docx, one template per outlet type. The index comes from the
 			// Lombardia list, which holds the same strings in the same order.
-			int v = ExtStrings.indexOf(Svuotamento, zenlelixProgettoInvarianzaLombardia._ListofTipoSvuotamento);
+			int v = ExtStrings.indexOf(Svuotamento, csiProgettoInvarianzaLombardia._ListofTipoSvuotamento);
 			var tempFileName = component.getOutputPath() + component.getModelExt().Substring(1) + @"\Progetto." + v.ToString() + ".docx";
 			try
 			{
-				zenlelixPrintDocument prOut = new zenlelixPrintDocument(component, objectName(), index);
+				csiPrintDocument prOut = new csiPrintDocument(component, objectName(), index);
 				prOut.setFormatExt("docx");
 				// The expanded report overwrites Progetto.docx on every call. A failed open or any
 				// exception returns an empty path.
@@ -299,11 +299,11 @@ namespace selbeZa
 			double S = 0;
 			double Phixt = 0;
 			// Aggiorno Parametri
-			zenlelixObject[] obj = component.getObjects(530);
+			csiObject[] obj = component.getObjects(530);
 			// A null result leaves Stot and Phi at their previous values.
 			if (obj != null)
 			{
-				foreach (zenlelixObject ob in obj)
+				foreach (csiObject ob in obj)
 				{
 					S += ob.getVarD("Superficie");
 					// Phi is the area-weighted mean coefficient: 1000 m² at 0.9 and 3000 m² at 0.3
@@ -361,10 +361,10 @@ namespace selbeZa
 			double S = 0;
 			double Phixt = 0;
 			// Aggiorno Parametri
-			zenlelixObject[] obj = component.getObjects(530);
+			csiObject[] obj = component.getObjects(530);
 			if (obj != null)
 			{
-				foreach (zenlelixObject ob in obj)
+				foreach (csiObject ob in obj)
 				{
 					S += ob.getVarD("Superficie");
 					Phixt += ob.getVarD("Superficie") * ob.getVarD("Phi");

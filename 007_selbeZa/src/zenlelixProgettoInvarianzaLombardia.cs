@@ -9,11 +9,11 @@ namespace selbeZa
 	/// Lombardy variant. Qmax and Vmin come from the linked verification object inv, and recalc
 	/// fills Vmin, Qu and to.
 	/// </summary>
-	public class zenlelixProgettoInvarianzaLombardia : zenlelixObject
+	public class csiProgettoInvarianzaLombardia : csiObject
 	{
-		public zenlelixProgettoInvarianzaLombardia(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixProgettoInvarianzaLombardia(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixProgettoInvarianzaLombardia(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiProgettoInvarianzaLombardia(csiComponent component) : base(component, 0) { }
+		public csiProgettoInvarianzaLombardia(csiComponent component, int index) : base(component, index) { init(); }
+		public csiProgettoInvarianzaLombardia(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit)
 				init();
@@ -25,7 +25,7 @@ namespace selbeZa
 		public const string catProgetto = "P) Progetto";
 		public const string catVerifica = "V) Verifica";
 
-		public zenlelixVerificaInvarianzaLombardia inv;
+		public csiVerificaInvarianzaLombardia inv;
 
 		public override void setDefault()
 		{
@@ -36,7 +36,7 @@ namespace selbeZa
 			base.init();
 			// The cast throws if the object found there is of another type. Qmax is copied from
 			// inv because this class exposes no setter for it.
-			inv = (zenlelixVerificaInvarianzaLombardia) component.getObject(607, 1);
+			inv = (csiVerificaInvarianzaLombardia) component.getObject(607, 1);
 			setVar("Qmax", inv.Qmax);
 			// Defaults are written only over zero, so values the user entered are kept.
 			if (mu == 0)
@@ -241,20 +241,20 @@ namespace selbeZa
 		}
 		public override string getDataEditTemplate(int mode)
 		{
-			component.setCurrentObject(this.zenlelixType(), index);
+			component.setCurrentObject(this.csiType(), index);
 			// recalc runs first so the report shows current Vmin, Qu and to.
 			recalc("");
 			int type = 1;
-			if (zenlelixType() == 609)
+			if (csiType() == 609)
 				type = 2;
-			else if (zenlelixType() == 610)
+			else if (csiType() == 610)
 				type = 3;
 			// v picks Progetto.<v>.docx, in the order of _ListofTipoSvuotamento.
 			int v = ExtStrings.indexOf( Svuotamento, _ListofTipoSvuotamento);
 			var tempFileName = component.getOutputPath() + component.getModelExt().Substring(1) + @"\Progetto." + v.ToString() + ".docx";
 			try
 			{
-				zenlelixPrintDocument prOut = new zenlelixPrintDocument(component, objectName(), index);
+				csiPrintDocument prOut = new csiPrintDocument(component, objectName(), index);
 				prOut.setFormatExt("docx");
 				prOut.open(tempFileName);
 				prOut.expandTables(true);

@@ -8,9 +8,9 @@ namespace selbeZa
     /// <summary>
     /// Single project object of a sewer network component. It holds the design flow parameters,
     /// launches the manhole, slope, cover and static-load processes, and caches the network
-    /// statistics computed by the owning zenlelixFgnNet.
+    /// statistics computed by the owning csiFgnNet.
     /// </summary>
-    public class zenlelixProgettoReteFognatura : zenlelixObject
+    public class csiProgettoReteFognatura : csiObject
     {
         #region statici
         #region categorie
@@ -40,16 +40,16 @@ namespace selbeZa
 
         /// <summary>
         /// Typed copy of the owning component. Every constructor casts, so the component must be a
-        /// zenlelixFgnNet or construction throws InvalidCastException.
+        /// csiFgnNet or construction throws InvalidCastException.
         /// </summary>
-        zenlelixFgnNet _component=null;
+        csiFgnNet _component=null;
         /// <summary>
         /// This overload skips init(), so the selection and hierarchy lists keep whatever values
         /// they already have.
         /// </summary>
-        public zenlelixProgettoReteFognatura(zenlelixComponent component) : base(component, 0) { _component = (zenlelixFgnNet)component; }
-        public zenlelixProgettoReteFognatura(zenlelixComponent component, int index) : base(component, index) { _component = (zenlelixFgnNet)component; init(); }
-        public zenlelixProgettoReteFognatura(zenlelixComponent component, int index, bool bInit) : base(component, index) { _component = (zenlelixFgnNet)component; init(); }
+        public csiProgettoReteFognatura(csiComponent component) : base(component, 0) { _component = (csiFgnNet)component; }
+        public csiProgettoReteFognatura(csiComponent component, int index) : base(component, index) { _component = (csiFgnNet)component; init(); }
+        public csiProgettoReteFognatura(csiComponent component, int index, bool bInit) : base(component, index) { _component = (csiFgnNet)component; init(); }
 
         /// <summary>
         /// Rebuilds the choice lists from the current component data. It runs after base.init() so
@@ -64,10 +64,10 @@ namespace selbeZa
             List<string> Plist = new List<string>();
             // A null result means there are no profiles, and the selection list is then left
             // untouched.
-            zenlelixObject[] profs = component.getObjects(5026);
+            csiObject[] profs = component.getObjects(5026);
             if (!Object.Equals(profs, null))
             {
-                foreach (zenlelixObject prof in profs)
+                foreach (csiObject prof in profs)
                 {
                     // Profiles whose name starts with '_' are left out of the list. An empty name
                     // makes the index throw IndexOutOfRangeException.
@@ -92,7 +92,7 @@ namespace selbeZa
         }
 
         public override string objectName() { return "ProgettoReteFognatura"; }
-        public override int zenlelixType() { return 3169; }
+        public override int csiType() { return 3169; }
         public override bool isSingle() { return true; }
         /// <summary>
         /// Hides properties that do not apply. Gerarchia needs the FGN.7 flag, and the step only
@@ -101,7 +101,7 @@ namespace selbeZa
         public override String[] getHideProperties()
         {
             List<string> hide = new List<string>();
-            if (!zenlelixActionCommand.CheckFlag(component, this, "FGN.7", false))
+            if (!csiActionCommand.CheckFlag(component, this, "FGN.7", false))
                 hide.Add("Gerarchia");
             if (!PosizionePozzetti.Equals("Progressiva"))
                 hide.Add("PassoPozzetti");
@@ -115,45 +115,45 @@ namespace selbeZa
         /// the codes of the later ones. ExecuteAction resolves the command by its title key, not by
         /// the code.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> c = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> c = new Dictionary<string, csiActionCommand>();
+            csiActionCommand ac = new csiActionCommand(component, this);
             ac.cmd = c.Count + 1; ac.bSend2obj = true;
-            ac.ot_type = zenlelixType(); ac.title = "Aggiorna"; ac.icon = 1087;
+            ac.ot_type = csiType(); ac.title = "Aggiorna"; ac.icon = 1087;
             ac.bDataEditView = true; c.Add(ac.title, ac);
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = 62; ac.ot_type = zenlelixType(); ac.title = "Esplora dati"; ac.icon = 320;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = 62; ac.ot_type = csiType(); ac.title = "Esplora dati"; ac.icon = 320;
             ac.bDataEditView = true; c.Add(ac.title, ac);
-            if (zenlelixTaskManager.isEI())
+            if (csiTaskManager.isEI())
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1; ac.ot_type = 156;
                 ac.icon = 1325;
                 ac.title = "Configurazioni"; ac.bDataEditView = true; c.Add(ac.title, ac);
             }
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = c.Count + 1; ac.bSend2obj = true; ac.bCADView = true; ac.bDataEditView = true;
             ac.icon = 465; ac.title = "Posizionamento pozzetti"; c.Add(ac.title, ac);
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = c.Count + 1; ac.bSend2obj = true; ac.bCADView = true; ac.bDataEditView = true;
             ac.icon = 1324; ac.title = "Calcolo pendenze"; c.Add(ac.title, ac);
 
             // Hierarchy management appears only when both the EI mode and the FGN.7 flag are on,
             // matching the condition that shows the Gerarchia property.
-            if (zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("FGN.7")) {
-                ac = new zenlelixActionCommand(component, this);
+            if (csiTaskManager.isEI() && csiTaskManager.app.getFlag("FGN.7")) {
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 91; ac.filter = "Categoria like 'Materiali.Tubazioni.%'"; ac.bDataEditView = true;
                 ac.icon = 1197; ac.ot_type = 208; ac.ot_type2 = 925;
                 ac.title = "Gestione Gerarchie"; c.Add(ac.title, ac);
             }
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = c.Count + 1; ac.bSend2obj = true; ac.bCADView = true; ac.bDataEditView = true;
             ac.icon = 1335; ac.title = "Verifica ricoprimenti"; c.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = c.Count + 1; ac.bSend2obj = true; ac.bCADView = true; ac.bDataEditView = true;
             ac.icon = 1119; ac.title = "Verifiche statiche"; c.Add(ac.title, ac);
 
@@ -177,39 +177,39 @@ namespace selbeZa
             }
             else if (k.Contains("pozzetti"))
             {
-                if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Inserire automaticamente i pozzetti in: " + Selezione + "?"))
+                if (csiActionCommand.ShowQueryYesNo(component, this, "Inserire automaticamente i pozzetti in: " + Selezione + "?"))
                 {
-                    zenlelixActionCommand.CalculateProcess(component, this, "Posizionamento pozzetti", new executeProcess2DelegateI(_component.posizionamento_pozzetti), 0);
+                    csiActionCommand.CalculateProcess(component, this, "Posizionamento pozzetti", new executeProcess2DelegateI(_component.posizionamento_pozzetti), 0);
                 }
                 return true;
             }
             else if (k.Contains("pendenze"))
             {
-                if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Calcolare le pendenze in: " + Selezione + "?"))
+                if (csiActionCommand.ShowQueryYesNo(component, this, "Calcolare le pendenze in: " + Selezione + "?"))
                 {
-                    zenlelixActionCommand.CalculateProcess(component, this, "Calcolo pendenze", new executeProcess2DelegateI(((zenlelixFgnNet)component).calcolo_pendenze), 0);
+                    csiActionCommand.CalculateProcess(component, this, "Calcolo pendenze", new executeProcess2DelegateI(((csiFgnNet)component).calcolo_pendenze), 0);
                 }
                 return true;
             }
             else if (k.Contains("Allineamento"))
             {
-                if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Allineare i collettori in: " + Selezione + "?"))
-                    zenlelixActionCommand.CalculateProcess(component, this, "Allineamento collettori", new executeProcess2DelegateI(_component.allineamento_collettori), 0);
+                if (csiActionCommand.ShowQueryYesNo(component, this, "Allineare i collettori in: " + Selezione + "?"))
+                    csiActionCommand.CalculateProcess(component, this, "Allineamento collettori", new executeProcess2DelegateI(_component.allineamento_collettori), 0);
                 return true;
             }
             else if (k.Equals("Verifica ricoprimenti"))
             {
                 // Unlike the other processes, the cover check starts without asking for
                 // confirmation.
-                zenlelixActionCommand.CalculateProcess(component, this, "Verifica ricoprimenti", new executeProcess2DelegateI(_component.verificaRicoprimenti), 0);
+                csiActionCommand.CalculateProcess(component, this, "Verifica ricoprimenti", new executeProcess2DelegateI(_component.verificaRicoprimenti), 0);
                 return true;
             }
             else if (k.Equals("Verifiche statiche"))
             {
                 // The confirmation text warns that previous static checks are deleted before new
                 // ones are set up.
-                if(zenlelixActionCommand.ShowQueryYesNo(component, this, "Eliminare le verifiche statiche precedenti e predisporre nuove verifiche?"))
-                    zenlelixActionCommand.CalculateProcess(component, this, "Verifiche statiche", new executeProcess2DelegateI(((zenlelixFgnNet)component).verificheStatiche), 0);
+                if(csiActionCommand.ShowQueryYesNo(component, this, "Eliminare le verifiche statiche precedenti e predisporre nuove verifiche?"))
+                    csiActionCommand.CalculateProcess(component, this, "Verifiche statiche", new executeProcess2DelegateI(((csiFgnNet)component).verificheStatiche), 0);
                 return true;
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);
@@ -225,7 +225,7 @@ namespace selbeZa
             // For "Abitanti" the value is read from the territory at coordinate set 0, and any
             // value passed in is ignored.
             if (varname.Contains("Abitanti"))
-                return ((zenlelixTerritorio)component.getTerritorio()).getNumAbitanti(component.getTerritorio().loadCoords(0));
+                return ((csiTerritorio)component.getTerritorio()).getNumAbitanti(component.getTerritorio().loadCoords(0));
             else
                 return value;
         }

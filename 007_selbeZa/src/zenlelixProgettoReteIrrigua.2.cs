@@ -1,4 +1,4 @@
-using zenlelix.Map;
+using csi.Map;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 
 namespace selbeZa
 {
-  public class zenlelixProgettoReteIrrigua : zenlelixObject
+  public class csiProgettoReteIrrigua : csiObject
   {
     #region categorie
 
@@ -18,7 +18,7 @@ namespace selbeZa
 
     #endregion categorie
 
-    private zenlelixIrrNet _component;
+    private csiIrrNet _component;
 
     #region Lista di selezione
 
@@ -43,9 +43,9 @@ namespace selbeZa
         // Chooses the allowed values by property name; any property other than the two listed gets
         // null and therefore no drop-down list.
         if (context.PropertyDescriptor.Name.Equals("Selezione"))
-          return new TypeConverter.StandardValuesCollection(zenlelixProgettoReteIrrigua._ListofSelezione);
+          return new TypeConverter.StandardValuesCollection(csiProgettoReteIrrigua._ListofSelezione);
         else if (context.PropertyDescriptor.Name.Equals("PosizionePozzetti"))
-          return new TypeConverter.StandardValuesCollection(zenlelixProgettoReteIrrigua._ListofCriterioPozzetti);
+          return new TypeConverter.StandardValuesCollection(csiProgettoReteIrrigua._ListofCriterioPozzetti);
         else
           return null;
       }
@@ -57,19 +57,19 @@ namespace selbeZa
     /// This constructor skips init, so the selection list, the step default and the statistics are
     /// not prepared; only _component is set.
     /// </summary>
-    public zenlelixProgettoReteIrrigua(zenlelixComponent component)
+    public csiProgettoReteIrrigua(csiComponent component)
      : base(component, 0)
     {
-      _component = (zenlelixIrrNet)component;
+      _component = (csiIrrNet)component;
     }
 
-    public zenlelixProgettoReteIrrigua(zenlelixComponent component, int index)
+    public csiProgettoReteIrrigua(csiComponent component, int index)
       : base(component, index)
     {
       init();
     }
 
-    public zenlelixProgettoReteIrrigua(zenlelixComponent component, int index, bool bInit)
+    public csiProgettoReteIrrigua(csiComponent component, int index, bool bInit)
       : base(component, index)
     {
       if (bInit)
@@ -79,7 +79,7 @@ namespace selbeZa
     public override void init()
     {
       base.init();
-      _component = (zenlelixIrrNet)component;
+      _component = (csiIrrNet)component;
 
       // A step of zero would make progressive placement meaningless, so 25 is applied when nothing
       // has been stored yet.
@@ -90,10 +90,10 @@ namespace selbeZa
       // underscore, each shown as "profilo <name>". A name that is empty makes the [0] index
       // throw.
       List<String> sz = new List<string>();
-      zenlelixObject[] obj = component.getObjects(5026);
+      csiObject[] obj = component.getObjects(5026);
       if (obj != null)
       {
-        foreach (zenlelixObject o in obj)
+        foreach (csiObject o in obj)
           if (o.getVarS("Nome")[0] != '_')
             sz.Add("profilo " + o.getVarS("Nome"));
       }
@@ -108,10 +108,10 @@ namespace selbeZa
         _ListofSelezione = sz.ToArray();
       }
 
-      // Assumes object 5033 at index 0 exists and is a zenlelixReteIrrigua; otherwise the cast
+      // Assumes object 5033 at index 0 exists and is a csiReteIrrigua; otherwise the cast
       // fails or a null reference is dereferenced. The result is stored in a static field shared
       // across instances.
-      zenlelixParametroConfigurazione._ListofTipoElemento = ((zenlelixReteIrrigua)component.getObject(5033, 0)).getConfigurationElementsForModify();
+      csiParametroConfigurazione._ListofTipoElemento = ((csiReteIrrigua)component.getObject(5033, 0)).getConfigurationElementsForModify();
 
       // Statistics are recomputed at every init, so the read-only counters reflect the current
       // network as soon as the object is set up.
@@ -132,7 +132,7 @@ namespace selbeZa
       return "ProgettoReteIrrigua";
     }
 
-    public override int zenlelixType()
+    public override int csiType()
     {
       return 3333;
     }
@@ -153,7 +153,7 @@ namespace selbeZa
       // first set of coordinates; other variables return the value unchanged.
       if (varname.Contains("Abitanti"))
       {
-        return ((zenlelixTerritorio)component.getTerritorio()).getNumAbitanti(component.getTerritorio().loadCoords(0));
+        return ((csiTerritorio)component.getTerritorio()).getNumAbitanti(component.getTerritorio().loadCoords(0));
       }
       return value;
     }
@@ -184,13 +184,13 @@ namespace selbeZa
           tipo = getDefaultClass("Tipologia").ToString();
 
         String exp = "Elemento='PozzettoAcquedotto'";
-        zenlelixTipologia item = null;
+        csiTipologia item = null;
         if (component.getFileInfo().tipotipologie.Equals("misto"))
-          item = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona", 208, exp, true, component.getCmpArchivio("tipologie"), false);
+          item = (csiTipologia)csiActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona", 208, exp, true, component.getCmpArchivio("tipologie"), false);
         else if (component.getFileInfo().tipotipologie.Equals("condiviso") && component.cmpTipologie != null)
-          item = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 208, exp, true);
+          item = (csiTipologia)csiActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 208, exp, true);
         else
-          item = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona", 208, exp, true);
+          item = (csiTipologia)csiActionCommand.SelectByListEditor(component, this, "Seleziona", 208, exp, true);
 
         // Keeps the current value when the user cancels or picks an entry with an empty name.
         if (item != null && !item.Nome.Equals(""))
@@ -206,29 +206,29 @@ namespace selbeZa
     /// Configurazioni entry is added; ExecuteAction resolves commands by title rather than id, so
     /// reordering shifts ids but not dispatch.
     /// </summary>
-    public override Dictionary<string, zenlelixActionCommand> getCommands()
+    public override Dictionary<string, csiActionCommand> getCommands()
     {
-      Dictionary<string, zenlelixActionCommand> dic = new Dictionary<string, zenlelixActionCommand>();
-      zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+      Dictionary<string, csiActionCommand> dic = new Dictionary<string, csiActionCommand>();
+      csiActionCommand cmd = new csiActionCommand(component, this);
       cmd.cmd = dic.Count + 1;
       cmd.bSend2obj = true;
-      cmd.ot_type = zenlelixType();
+      cmd.ot_type = csiType();
       cmd.title = "Aggiorna";
       cmd.icon = 1087;
       cmd.bDataEditView = true;
       dic.Add(cmd.title, cmd);
 
-      cmd = new zenlelixActionCommand(component, this);
+      cmd = new csiActionCommand(component, this);
       cmd.cmd = 62;
-      cmd.ot_type = zenlelixType();
+      cmd.ot_type = csiType();
       cmd.title = "Esplora dati";
       cmd.icon = 320;
       cmd.bDataEditView = true;
       dic.Add(cmd.title, cmd);
 
-      if (zenlelixTaskManager.isEI())
+      if (csiTaskManager.isEI())
       {
-        cmd = new zenlelixActionCommand(component, this);
+        cmd = new csiActionCommand(component, this);
         cmd.cmd = 1;
         cmd.ot_type = 156;
         cmd.icon = 264;
@@ -237,7 +237,7 @@ namespace selbeZa
         dic.Add(cmd.title, cmd);
       }
 
-      cmd = new zenlelixActionCommand(component, this);
+      cmd = new csiActionCommand(component, this);
       cmd.cmd = dic.Count + 1;
       cmd.bSend2obj = true;
       cmd.bCADView = true;
@@ -246,7 +246,7 @@ namespace selbeZa
       cmd.title = "Posizionamento pozzetti";
       dic.Add(cmd.title, cmd);
 
-      cmd = new zenlelixActionCommand(component, this);
+      cmd = new csiActionCommand(component, this);
       cmd.cmd = dic.Count + 1;
       cmd.bSend2obj = true;
       cmd.bCADView = true;
@@ -255,7 +255,7 @@ namespace selbeZa
       cmd.title = "Posizionamento blocchi";
       dic.Add(cmd.title, cmd);
 
-      if (zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("ACQ.7"))
+      if (csiTaskManager.isEI() && csiTaskManager.app.getFlag("ACQ.7"))
       {
       }
 
@@ -270,21 +270,21 @@ namespace selbeZa
 
       if (kcmd.Equals("Posizionamento blocchi"))
       {
-        ((zenlelixIrrNet)component).posizionamentoBlocchiAncoraggio(Selezione.Equals(_ListofSelezione[1]));
+        ((csiIrrNet)component).posizionamentoBlocchiAncoraggio(Selezione.Equals(_ListofSelezione[1]));
         return true;
       }
       else if (kcmd.Equals("Calcola erogazioni automatiche"))
       {
-        ((zenlelixIrrNet)component).calcolaErogazionePozzetti(Selezione.Equals(_ListofSelezione[1]));
+        ((csiIrrNet)component).calcolaErogazionePozzetti(Selezione.Equals(_ListofSelezione[1]));
         return true;
       }
       else if (kcmd.Equals("Posizionamento pozzetti"))
       {
         // Placement runs only after the user confirms, and through CalculateProcess instead of
         // being called directly.
-        if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Inserire automaticamente i pozzetti in: " + Selezione + "?"))
+        if (csiActionCommand.ShowQueryYesNo(component, this, "Inserire automaticamente i pozzetti in: " + Selezione + "?"))
         {
-          zenlelixActionCommand.CalculateProcess(component, this, "Posizionamento pozzetti", new executeProcess2DelegateI(((zenlelixIrrNet)component).posizionamento_pozzetti), 0);
+          csiActionCommand.CalculateProcess(component, this, "Posizionamento pozzetti", new executeProcess2DelegateI(((csiIrrNet)component).posizionamento_pozzetti), 0);
         }
         return true;
       }

@@ -10,7 +10,7 @@ namespace selbeZa
     /// Single project object (isSingle is true). It holds the slab-level settings, registers the
     /// related objects and builds the two reports.
     /// </summary>
-    public class zenlelixProgettoSolaioLC : zenlelixObject
+    public class csiProgettoSolaioLC : csiObject
     {
         //
         // Metodi pubblici
@@ -18,7 +18,7 @@ namespace selbeZa
 
         // --- Costruttore
 
-        public zenlelixProgettoSolaioLC(zenlelixComponent component) :
+        public csiProgettoSolaioLC(csiComponent component) :
             base(component)
         {
         }
@@ -27,7 +27,7 @@ namespace selbeZa
         /// This constructor always runs init. The component-only constructor above skips it and is
         /// used for registration.
         /// </summary>
-        public zenlelixProgettoSolaioLC(zenlelixComponent component, int index) :
+        public csiProgettoSolaioLC(csiComponent component, int index) :
             base(component, index)
         {
             // Inizializza l'oggetto corrente
@@ -37,7 +37,7 @@ namespace selbeZa
         /// <summary>
         /// bInit lets a caller create the object without reloading the schema list.
         /// </summary>
-        public zenlelixProgettoSolaioLC(zenlelixComponent component, int index, bool bInit) :
+        public csiProgettoSolaioLC(csiComponent component, int index, bool bInit) :
             base(component, index)
         {
             // Inizializza l'oggetto corrente
@@ -55,7 +55,7 @@ namespace selbeZa
             component.updateAnagrafica("Nominativo", false);
 
             // Imposta la lista dei nominativi di schema presenti nel progetto corrente
-            _ListofSchema = component.fillStringList(_ListofSchema, zenlelixSezioneSolaioLC.ot_type, "Nome", true);
+            _ListofSchema = component.fillStringList(_ListofSchema, csiSezioneSolaioLC.ot_type, "Nome", true);
         }
 
         /// <summary>
@@ -77,27 +77,27 @@ namespace selbeZa
 
         // --- Registrazione degli oggetti
 
-        public static void registerObjects(zenlelixComponent component)
+        public static void registerObjects(csiComponent component)
         {
             // Registrazione dell'oggetto ProgettoSolaio
-            component.registerObject(new zenlelixProgettoSolaioLC(component));
+            component.registerObject(new csiProgettoSolaioLC(component));
 
             // Registrazione degli oggetti ancillari
-            component.registerObject(new zenlelixSezioneSolaioLC(component));
-            component.registerObject(new zenlelixTrattoSezioneSolaioLC(component));
-            component.registerObject(new zenlelixGeneraSolaio(component));
-            component.registerObject(new zenlelixOpzioniStampaSolaio(component));
-            component.registerObject(new zenlelixOpzioniMateriali(component));
+            component.registerObject(new csiSezioneSolaioLC(component));
+            component.registerObject(new csiTrattoSezioneSolaioLC(component));
+            component.registerObject(new csiGeneraSolaio(component));
+            component.registerObject(new csiOpzioniStampaSolaio(component));
+            component.registerObject(new csiOpzioniMateriali(component));
 
             // Registrazione degli oggetti esterni
-            component.registerObject(new zenlelixCarico(component));
+            component.registerObject(new csiCarico(component));
 
             // Registrazione degli oggetti in sola lettura
-            component.registerObject(new zenlelixSezioneCalcoloSolaioLC(component));
-            component.registerObject(new zenlelixSezioneVerificaSolaioLC(component));
-            component.registerObject(new zenlelixSezioneVerificaSolaioLCSLU(component));
-            component.registerObject(new zenlelixSezioneVerificaSolaioLCSLE(component));
-            component.registerObject(new zenlelixFasciaSezioneSolaioLC(component));
+            component.registerObject(new csiSezioneCalcoloSolaioLC(component));
+            component.registerObject(new csiSezioneVerificaSolaioLC(component));
+            component.registerObject(new csiSezioneVerificaSolaioLCSLU(component));
+            component.registerObject(new csiSezioneVerificaSolaioLCSLE(component));
+            component.registerObject(new csiFasciaSezioneSolaioLC(component));
         }
 
         /// <summary>
@@ -105,54 +105,54 @@ namespace selbeZa
         /// SLU/SLE types receive bInit; the others use their own constructor defaults. Unknown
         /// types return null before any data row is created.
         /// </summary>
-        public static zenlelixObject getObject(zenlelixComponent component, int ot_type, int index, bool bInit)
+        public static csiObject getObject(csiComponent component, int ot_type, int index, bool bInit)
         {
             // Seleziona la tipologia di oggetto richiesto
-            zenlelixObject o;
+            csiObject o;
             switch (ot_type)
             {
                 // Oggetto corrente
-                case zenlelixProgettoSolaioLC.ot_type:
+                case csiProgettoSolaioLC.ot_type:
                     // This constructor always runs init, whatever bInit says.
-                    o = new zenlelixProgettoSolaioLC(component, index);
+                    o = new csiProgettoSolaioLC(component, index);
                     break;
                 // Oggetti ancillari
-                case zenlelixSezioneSolaioLC.ot_type:
-                    o = new zenlelixSezioneSolaioLC(component, index, bInit);
+                case csiSezioneSolaioLC.ot_type:
+                    o = new csiSezioneSolaioLC(component, index, bInit);
                     break;
-                case zenlelixTrattoSezioneSolaioLC.ot_type:
-                    o = new zenlelixTrattoSezioneSolaioLC(component, index);
+                case csiTrattoSezioneSolaioLC.ot_type:
+                    o = new csiTrattoSezioneSolaioLC(component, index);
                     break;
                 // Oggetti in sola lettura
-                case zenlelixSezioneCalcoloSolaioLC.ot_type:
-                    o = new zenlelixSezioneCalcoloSolaioLC(component, index, bInit);
+                case csiSezioneCalcoloSolaioLC.ot_type:
+                    o = new csiSezioneCalcoloSolaioLC(component, index, bInit);
                     break;
-                case zenlelixSezioneVerificaSolaioLC.ot_type:
-                    o = new zenlelixSezioneVerificaSolaioLC(component, index, bInit);
+                case csiSezioneVerificaSolaioLC.ot_type:
+                    o = new csiSezioneVerificaSolaioLC(component, index, bInit);
                     break;
                 // Oggetti in sola lettura SLU e SLE
-                case zenlelixSezioneVerificaSolaioLCSLU.ot_type:
-                    o = new zenlelixSezioneVerificaSolaioLCSLU(component, index, bInit);
+                case csiSezioneVerificaSolaioLCSLU.ot_type:
+                    o = new csiSezioneVerificaSolaioLCSLU(component, index, bInit);
                     break;
-                case zenlelixSezioneVerificaSolaioLCSLE.ot_type:
-                    o = new zenlelixSezioneVerificaSolaioLCSLE(component, index, bInit);
+                case csiSezioneVerificaSolaioLCSLE.ot_type:
+                    o = new csiSezioneVerificaSolaioLCSLE(component, index, bInit);
                     break;
                 // Fasce piene
-                case zenlelixFasciaSezioneSolaioLC.ot_type:
-                    o = new zenlelixFasciaSezioneSolaioLC(component, index);
+                case csiFasciaSezioneSolaioLC.ot_type:
+                    o = new csiFasciaSezioneSolaioLC(component, index);
                     break;
-                case zenlelixGeneraSolaio.ot_type:
-                    o = new zenlelixGeneraSolaio(component, index);
+                case csiGeneraSolaio.ot_type:
+                    o = new csiGeneraSolaio(component, index);
                     break;
-                case zenlelixOpzioniStampaSolaio.ot_type:
-                    o = new zenlelixOpzioniStampaSolaio(component, index);
+                case csiOpzioniStampaSolaio.ot_type:
+                    o = new csiOpzioniStampaSolaio(component, index);
                     break;
-                case zenlelixOpzioniMateriali.ot_type:
-                    o = new zenlelixOpzioniMateriali(component, index);
+                case csiOpzioniMateriali.ot_type:
+                    o = new csiOpzioniMateriali(component, index);
                     break;
                 // Oggetti esterni
-                case zenlelixCarico.ot_type:
-                    o = new zenlelixCarico(component, index);
+                case csiCarico.ot_type:
+                    o = new csiCarico(component, index);
                     break;
                 // Oggetti non gestiti
                 default:
@@ -171,7 +171,7 @@ namespace selbeZa
         public override string printDocument(int index, string title, int mode)
         {
             // Inizializza la procedura
-            zenlelixActionCommand ll = new zenlelixActionCommand(component, this);
+            csiActionCommand ll = new csiActionCommand(component, this);
             // Substring(1) drops the first character of the model extension. For index 2 the path
             // ends in "\object.Template.2.docx".
             string templateFileName = component.getOutputPath() + component.getModelExt().Substring(1) + "\\object.Template." + index + ".docx";
@@ -181,11 +181,11 @@ namespace selbeZa
             {
                 case 1:
                     // Aggiorna la lista dello schema e controlla la presenza di schemi assegnati
-                    _ListofSchema = component.fillStringList(_ListofSchema, zenlelixSezioneSolaioLC.ot_type, "Nome", false);
+                    _ListofSchema = component.fillStringList(_ListofSchema, csiSezioneSolaioLC.ot_type, "Nome", false);
                     // With no schemas the command ends at once, before any prompt.
                     if (_ListofSchema == null || _ListofSchema.Length == 0)
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti schemi nel progetto");
+                        csiActionCommand.ShowMessage(component, this, "Non sono presenti schemi nel progetto");
                         return "";
                     }
 
@@ -193,23 +193,23 @@ namespace selbeZa
                     if (_ListofSchema.Length == 1)
                     {
                         // Assegna l'unico schema di solaio presente nel progetto
-                        zenlelixSezioneSolaio.NomeSchema = _ListofSchema[0];
+                        csiSezioneSolaio.NomeSchema = _ListofSchema[0];
                     }
                     else
                     {
                         // Verifica che il nome schema sia non nullo e presente nella lista delle sezioni di solaio
-                        if (zenlelixSezioneSolaio.NomeSchema.Equals("") || zenlelixSezioneSolaio.NomeSchema.Equals("(non assegnato)"))
+                        if (csiSezioneSolaio.NomeSchema.Equals("") || csiSezioneSolaio.NomeSchema.Equals("(non assegnato)"))
                         {
                             // Assegna il primo schema presente nella lista dei solai
-                            zenlelixSezioneSolaio.NomeSchema = _ListofSchema[0];
+                            csiSezioneSolaio.NomeSchema = _ListofSchema[0];
                         }
 
                         // Inserisce la lista degli schemi in input alla sezione di solaio
-                        zenlelixSezioneSolaio.NomeSchema = zenlelixActionCommand.getInputList(component, this, "Selezionare lo schema", _ListofSchema, zenlelixSezioneSolaio.NomeSchema, 300);
+                        csiSezioneSolaio.NomeSchema = csiActionCommand.getInputList(component, this, "Selezionare lo schema", _ListofSchema, csiSezioneSolaio.NomeSchema, 300);
                         // An empty answer from the list means the user cancelled.
-                        if (zenlelixSezioneSolaio.NomeSchema.Equals(""))
+                        if (csiSezioneSolaio.NomeSchema.Equals(""))
                         {
-                            zenlelixActionCommand.ShowMessage(component, this, "Comando annullato");
+                            csiActionCommand.ShowMessage(component, this, "Comando annullato");
                             return "";
                         }
                     }
@@ -227,10 +227,10 @@ namespace selbeZa
         public string printRelazioneCalcolo(string template, int mode)
         {
             // Recupero dei dati
-            zenlelixSezioneSolaioLC s = (zenlelixSezioneSolaioLC)component.getObject(zenlelixSezioneSolaioLC.ot_type, "Nome", zenlelixSezioneSolaio.NomeSchema);
+            csiSezioneSolaioLC s = (csiSezioneSolaioLC)component.getObject(csiSezioneSolaioLC.ot_type, "Nome", csiSezioneSolaio.NomeSchema);
             if (object.Equals(s, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Assegnare lo schema di calcolo nella scheda opzioni progetto");
+                csiActionCommand.ShowMessage(component, this, "Assegnare lo schema di calcolo nella scheda opzioni progetto");
                 return "";
             }
 
@@ -253,13 +253,13 @@ namespace selbeZa
             }
 
             // Avvia la stampa
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "SezioneSolaioLC", s.index);
+            csiPrintDocument pd = new csiPrintDocument(component, "SezioneSolaioLC", s.index);
             // Mode 0 selects the view format (pdf by default); any other mode selects the edit
             // format (docx by default).
             if (mode == 0)
-                pd.formatExt = zenlelixConfig.getValue("Document.ViewFormat", "pdf");
+                pd.formatExt = csiConfig.getValue("Document.ViewFormat", "pdf");
             else
-                pd.formatExt = zenlelixConfig.getValue("Document.EditFormat", "docx");
+                pd.formatExt = csiConfig.getValue("Document.EditFormat", "docx");
             string outw = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Relazione di calcolo." + pd.formatExt;
 
             // Processa la lista delle sezioni
@@ -288,19 +288,19 @@ namespace selbeZa
         public string printRelazioneMateriali(string template, int mode)
         {
             // Recupero dei dati
-            zenlelixSezioneSolaioLC s = (zenlelixSezioneSolaioLC)component.getObject(zenlelixSezioneSolaioLC.ot_type, "Nome", zenlelixSezioneSolaio.NomeSchema);
+            csiSezioneSolaioLC s = (csiSezioneSolaioLC)component.getObject(csiSezioneSolaioLC.ot_type, "Nome", csiSezioneSolaio.NomeSchema);
             if (object.Equals(s, null))
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Assegnare lo schema di calcolo nella scheda opzioni progetto");
+                csiActionCommand.ShowMessage(component, this, "Assegnare lo schema di calcolo nella scheda opzioni progetto");
                 return "";
             }
 
             // Avvia la stampa
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "SezioneSolaioLC", s.index);
-            pd.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+            csiPrintDocument pd = new csiPrintDocument(component, "SezioneSolaioLC", s.index);
+            pd.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
             // Here only mode 1 selects the edit format; every other mode keeps the view format.
             if (mode == 1)
-                pd.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                pd.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             string outw = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Relazione materiali." + pd.formatExt;
 
             // Processa la lista delle sezioni
@@ -349,7 +349,7 @@ namespace selbeZa
             return cc.ToString();
         }
 
-        public void printCombCondCalcolo(zenlelixSezioneSolaioLC schema, string template)
+        public void printCombCondCalcolo(csiSezioneSolaioLC schema, string template)
         {
             // Recupero dei dati di stampa
             int nCombinazioni = 5;
@@ -366,7 +366,7 @@ namespace selbeZa
                     schema.getRisultatiDiCalcolo(cc, cp);
 
                     // Avvia la stampa
-                    zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "SezioneSolaioLC", schema.index);
+                    csiPrintDocument pd = new csiPrintDocument(component, "SezioneSolaioLC", schema.index);
                     pd.formatExt = "docx";
                     // When a template cannot be opened, that pass writes no file and the loop goes
                     // on.
@@ -379,7 +379,7 @@ namespace selbeZa
                 }
         }
 
-        public void printCombCalcolo(zenlelixSezioneSolaioLC schema, string template)
+        public void printCombCalcolo(csiSezioneSolaioLC schema, string template)
         {
             string templateFileName = "";
             int nCombinazioni = 5;
@@ -404,7 +404,7 @@ namespace selbeZa
                 schema.getRisultatiDiCalcolo(cc, 1);
 
                 // Avvia la stampa
-                zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "SezioneSolaioLC", schema.index);
+                csiPrintDocument pd = new csiPrintDocument(component, "SezioneSolaioLC", schema.index);
                 pd.formatExt = "docx";
 
                 // For "ver" the files are: cc 1 gives _a1, _c1, _d1; cc 2 gives _c2; cc 3 gives
@@ -513,11 +513,11 @@ namespace selbeZa
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Progettista"))
                 {
-                    return new StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new StandardValuesCollection(csiComponent._ListofAnagrafica);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Committente"))
                 {
-                    return new StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new StandardValuesCollection(csiComponent._ListofAnagrafica);
                 }
                 // Lista dei tipi di ambiente e di armatura
                 else if (context.PropertyDescriptor.Name.Equals("SLF_ambiente"))
@@ -749,16 +749,16 @@ namespace selbeZa
             set { setVar("tab2_6_I", value); }
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // Chiama la lista dei comandi base
-            Dictionary<string, zenlelixActionCommand> list = base.getCommands();
+            Dictionary<string, csiActionCommand> list = base.getCommands();
             // A null list from the base class is replaced, so the additions below always have a
             // target.
-            if (object.Equals(list, null)) list = new Dictionary<string, zenlelixActionCommand>();
+            if (object.Equals(list, null)) list = new Dictionary<string, csiActionCommand>();
 
             // Aggiunge il comando dei dati di progetto
-            zenlelixActionCommand newcmd = new zenlelixActionCommand(component, this);
+            csiActionCommand newcmd = new csiActionCommand(component, this);
             newcmd.cmd = 6;
             newcmd.ot_type = 3131;
             newcmd.objID = 1;
@@ -771,9 +771,9 @@ namespace selbeZa
             list.Add(newcmd.title, newcmd);
 
             // Aggiunge il comando delle opzioni materiali
-            newcmd = new zenlelixActionCommand(component, this);
+            newcmd = new csiActionCommand(component, this);
             newcmd.cmd = 6;
-            newcmd.ot_type = zenlelixOpzioniMateriali.ot_type;
+            newcmd.ot_type = csiOpzioniMateriali.ot_type;
             newcmd.objID = 1;
             newcmd.icon = 390;
             newcmd.title = "Opzioni materiali";
@@ -782,7 +782,7 @@ namespace selbeZa
             list.Add(newcmd.title, newcmd);
 
             // Aggiunge il comando di gestione delle combinazioni di carico per verifiche strutturali
-            newcmd = new zenlelixActionCommand(component, this);
+            newcmd = new csiActionCommand(component, this);
             newcmd.cmd = 1;
             newcmd.ot_type = 139;
             newcmd.icon = 361;
@@ -791,7 +791,7 @@ namespace selbeZa
             list.Add(newcmd.title, newcmd);
 
             // TABELLA DEI COEFFICIENTI DI SICUREZZA DELLE COMBINAZIONI DI CARICO
-            newcmd = new zenlelixActionCommand(component, this);
+            newcmd = new csiActionCommand(component, this);
             // The number depends on how many commands exist at this point: the base ones plus the
             // three added above. Inserting another command earlier shifts it.
             newcmd.cmd = list.Count + 1;
@@ -819,7 +819,7 @@ namespace selbeZa
                 DataTable tb25I = NTC18.getTableTab2_5_I(tab2_5_I);
 
                 // Permette la modifica della tabella utente
-                if (tb25I != null && zenlelixActionCommand.ShowDataSheet(component, this, "tab 2.5.I", tb25I))
+                if (tb25I != null && csiActionCommand.ShowDataSheet(component, this, "tab 2.5.I", tb25I))
                 {
                     // The edited table is written back only when the sheet returns true. A null
                     // table skips the editor, but the action still counts as handled.
@@ -835,7 +835,7 @@ namespace selbeZa
                 DataTable tb26I = NTC18.getTableTab2_6_I(tab2_6_I);
 
                 // Permette la modifica della tabella utente
-                if (tb26I != null && zenlelixActionCommand.ShowDataSheet(component, this, "tab 2.6.I", tb26I))
+                if (tb26I != null && csiActionCommand.ShowDataSheet(component, this, "tab 2.6.I", tb26I))
                 {
                     tab2_6_I = NTC18.getDataTab2_6_I(tb26I);
                 }
@@ -856,7 +856,7 @@ namespace selbeZa
             if (varname.Equals("Committente") || varname.Equals("Progettista"))
             {
                 // Richiama la lista anagrafica per la selezione del nominativo
-                zenlelixAnagrafica schemalist = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100,
+                csiAnagrafica schemalist = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100,
                     "", false, component.getCmpArchivio("anagrafica"));
 
                 // Assegna il nominativo selezionato dall'utente
@@ -875,7 +875,7 @@ namespace selbeZa
             return 35;
         }
 
-        public override int zenlelixType() { return ot_type; }
+        public override int csiType() { return ot_type; }
         public override bool isSingle() { return true; }
         public override string objectName() { return ot_name; }
         public const string ot_name = "ProgettoSolaioLC";

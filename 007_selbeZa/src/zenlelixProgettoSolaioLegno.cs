@@ -11,7 +11,7 @@ namespace selbeZa
 	/// Single project object for a timber floor. It keeps the NTC18 coefficient tables 2.5.I, 2.6.I
 	/// and 4.4.III as serialized strings on the object.
 	/// </summary>
-	public class zenlelixProgettoSolaioLegno : zenlelixObject
+	public class csiProgettoSolaioLegno : csiObject
 	{
 		public const string catCalcolo = "D) Calcolo";
 
@@ -25,9 +25,9 @@ namespace selbeZa
 
 		#region START_EDITABLE
 
-		public zenlelixProgettoSolaioLegno(zenlelixComponent component)	: base(component, 0)
+		public csiProgettoSolaioLegno(csiComponent component)	: base(component, 0)
 		{}
-		public zenlelixProgettoSolaioLegno(zenlelixComponent component, int index)	: base(component, index)
+		public csiProgettoSolaioLegno(csiComponent component, int index)	: base(component, index)
 		{
 			init();
 		}
@@ -38,7 +38,7 @@ namespace selbeZa
 			// Se non esiste la tabella con l'anagrafica la creo
 			component.updateAnagrafica("Nominativo", false);
 
-            _ListofSchema = component.fillStringList(_ListofSchema, (int)zenlelixTypeManager.ot_type.SLU_LEGNO, "Nome", true);
+            _ListofSchema = component.fillStringList(_ListofSchema, (int)csiTypeManager.ot_type.SLU_LEGNO, "Nome", true);
 
             // "0" or an empty string means the table was never set. It is then filled with the
             // default table from NTC18 and stored in serialized form.
@@ -61,28 +61,28 @@ namespace selbeZa
 			base.setDefault();
 		}
 
-		static public void registerObjects(zenlelixComponent component)
+		static public void registerObjects(csiComponent component)
 		{
 			// Oggetti primari
-			component.registerObject(new zenlelixProgettoSolaioLegno(component));
+			component.registerObject(new csiProgettoSolaioLegno(component));
 
 			// aggiungi qui gli oggetti del solaio
 
-			component.registerObject(new zenlelixResistenzaFuocoSolaioLegno(component));
+			component.registerObject(new csiResistenzaFuocoSolaioLegno(component));
 
-			component.registerObject(new zenlelixCarico(component));
-			component.registerObject(new zenlelixCaricoElementare(component));
-			component.registerObject(new zenlelixSezioneSolaioLegno(component));
-			component.registerObject(new zenlelixSezioneCalcoloSolaioLC(component));
-			component.registerObject(new zenlelixSezioneVerificaSolaioLC(component));
-            component.registerObject(new zenlelixSezioneVerificaSolaioLCSLU(component));
-            component.registerObject(new zenlelixSezioneVerificaSolaioLCSLE(component));
-            component.registerObject(new zenlelixSezioneVerificaSolaioLegnoFUOCO(component));
-            component.registerObject(new zenlelixTrattoSezioneSolaio(component));
+			component.registerObject(new csiCarico(component));
+			component.registerObject(new csiCaricoElementare(component));
+			component.registerObject(new csiSezioneSolaioLegno(component));
+			component.registerObject(new csiSezioneCalcoloSolaioLC(component));
+			component.registerObject(new csiSezioneVerificaSolaioLC(component));
+            component.registerObject(new csiSezioneVerificaSolaioLCSLU(component));
+            component.registerObject(new csiSezioneVerificaSolaioLCSLE(component));
+            component.registerObject(new csiSezioneVerificaSolaioLegnoFUOCO(component));
+            component.registerObject(new csiTrattoSezioneSolaio(component));
 
-			component.registerObject(new zenlelixCalcAzioniVento(component));
-			component.registerObject(new zenlelixCalcAzioniSisma(component));
-			component.registerObject(new zenlelixCalcAzioniNeve(component));
+			component.registerObject(new csiCalcAzioniVento(component));
+			component.registerObject(new csiCalcAzioniSisma(component));
+			component.registerObject(new csiCalcAzioniNeve(component));
 		}
 
 		/// <summary>
@@ -90,24 +90,24 @@ namespace selbeZa
 		/// without bInit always run their initialisation, and the data row is created only after
 		/// construction.
 		/// </summary>
-		static public zenlelixObject getObject(zenlelixComponent component, int ot_type, int index, bool bInit)
+		static public csiObject getObject(csiComponent component, int ot_type, int index, bool bInit)
 		{
-			zenlelixObject newObject;
+			csiObject newObject;
 			switch (ot_type)
 			{
-				case 3246: newObject = new zenlelixResistenzaFuocoSolaioLegno(component, index, bInit); break;
-				case 579: newObject = new zenlelixSezioneSolaioLegno(component, index, bInit); break;
-				case 626: newObject = new zenlelixSezioneCalcoloSolaioLegno(component, index, bInit); break;
-				case 633: newObject = new zenlelixSezioneVerificaSolaioLegno(component, index, bInit); break;
-                case 636: newObject = new zenlelixSezioneVerificaSolaioLegnoSLU(component, index, bInit); break;
-                case 635: newObject = new zenlelixSezioneVerificaSolaioLegnoSLE(component, index, bInit); break;
-                case 593: newObject = new zenlelixSezioneVerificaSolaioLegnoFUOCO(component, index, bInit); break;
-                case 462: newObject = new zenlelixTrattoSezioneSolaio(component, index); break;
-                case 3273: newObject = new zenlelixCalcAzioniVento(component, index); break;
-                case 3275: newObject = new zenlelixCalcAzioniSisma(component, index); break;
-                case 3274: newObject = new zenlelixCalcAzioniNeve(component, index); break;
-                case 136: newObject = new zenlelixCarico(component, index); break;
-                case 199: newObject = new zenlelixCaricoElementare(component, index); break;
+				case 3246: newObject = new csiResistenzaFuocoSolaioLegno(component, index, bInit); break;
+				case 579: newObject = new csiSezioneSolaioLegno(component, index, bInit); break;
+				case 626: newObject = new csiSezioneCalcoloSolaioLegno(component, index, bInit); break;
+				case 633: newObject = new csiSezioneVerificaSolaioLegno(component, index, bInit); break;
+                case 636: newObject = new csiSezioneVerificaSolaioLegnoSLU(component, index, bInit); break;
+                case 635: newObject = new csiSezioneVerificaSolaioLegnoSLE(component, index, bInit); break;
+                case 593: newObject = new csiSezioneVerificaSolaioLegnoFUOCO(component, index, bInit); break;
+                case 462: newObject = new csiTrattoSezioneSolaio(component, index); break;
+                case 3273: newObject = new csiCalcAzioniVento(component, index); break;
+                case 3275: newObject = new csiCalcAzioniSisma(component, index); break;
+                case 3274: newObject = new csiCalcAzioniNeve(component, index); break;
+                case 136: newObject = new csiCarico(component, index); break;
+                case 199: newObject = new csiCaricoElementare(component, index); break;
                 default: return null;
             }
 
@@ -121,9 +121,9 @@ namespace selbeZa
 			return "ProgettoSolaioLegno";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixTypeManager.ot_type.SLU_LEGNO_PRO;
+			return (int)csiTypeManager.ot_type.SLU_LEGNO_PRO;
 		}
 
 		public override bool isSingle()
@@ -133,7 +133,7 @@ namespace selbeZa
 
 		public override int getIcon(int mode)
 		{
-			return (int)zenlelixIcon.icon.infrastruttura;
+			return (int)csiIcon.icon.infrastruttura;
 		}
 
 		#endregion END_EDITABLE
@@ -143,57 +143,57 @@ namespace selbeZa
 		/// Add throw. The three coefficient commands are numbered by the current count, e.g. with
 		/// no base commands they get 2, 3 and 4.
 		/// </summary>
-		public override Dictionary<string,zenlelixActionCommand> getCommands()
+		public override Dictionary<string,csiActionCommand> getCommands()
 		{
-			Dictionary<string,zenlelixActionCommand> cmds = base.getCommands();
-			if (Object.Equals(cmds, null)) cmds = new Dictionary<string,zenlelixActionCommand>();
+			Dictionary<string,csiActionCommand> cmds = base.getCommands();
+			if (Object.Equals(cmds, null)) cmds = new Dictionary<string,csiActionCommand>();
 
 			// Aggiungo i comandi
-			zenlelixActionCommand ac;
-			ac = new zenlelixActionCommand(component, this);
+			csiActionCommand ac;
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 6; 
-			ac.ot_type = (int)zenlelixTypeManager.ot_type.PROGETTO;
+			ac.ot_type = (int)csiTypeManager.ot_type.PROGETTO;
 			ac.objID = 1;
-			ac.icon = (int)zenlelixIcon.icon.infrastruttura;
+			ac.icon = (int)csiIcon.icon.infrastruttura;
 			ac.title = "Dati progetto";
 			ac.bDataTreeView = false;
 			ac.bDataEditView = true;
 			cmds.Add(ac.title, ac);
 
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = cmds.Count + 1;
 			ac.bSend2obj = true;
 			ac.bDataTreeView = false;
 			ac.bDataEditView = true;
-			ac.icon = (int)zenlelixIcon.icon.infrastruttura_tab;
+			ac.icon = (int)csiIcon.icon.infrastruttura_tab;
 			ac.title = "Coefficienti di sicurezza azioni";
 			cmds.Add(ac.title, ac);
 
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = cmds.Count + 1;
 			ac.bSend2obj = true;
 			ac.bDataTreeView = false;
 			ac.bDataEditView = true;
-			ac.icon = (int)zenlelixIcon.icon.infrastruttura_tab;
+			ac.icon = (int)csiIcon.icon.infrastruttura_tab;
 			ac.title = "Coefficienti di sicurezza combinazioni";
 			cmds.Add(ac.title, ac);
 
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = cmds.Count + 1;
 			ac.bSend2obj = true;
 			ac.bDataTreeView = false;
 			ac.bDataEditView = true;
-			ac.icon = (int)zenlelixIcon.icon.infrastruttura_tab;
+			ac.icon = (int)csiIcon.icon.infrastruttura_tab;
 			ac.title = "Coefficienti di sicurezza materiali";
 			cmds.Add(ac.title, ac);
 
-			if (zenlelixActionCommand.CheckFlag(component, this, "BIM", false))
+			if (csiActionCommand.CheckFlag(component, this, "BIM", false))
 			{
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.cmd = 6; 
-				ac.ot_type = (int)zenlelixTypeManager.ot_type.BIM;
+				ac.ot_type = (int)csiTypeManager.ot_type.BIM;
 				ac.objID = 1;
-				ac.icon = (int)zenlelixIcon.icon.bim;
+				ac.icon = (int)csiIcon.icon.bim;
 				ac.title = "BIM";
 				ac.bDataTreeView = false;
 				ac.bDataEditView = true;
@@ -218,7 +218,7 @@ namespace selbeZa
                 
                 if (cc != null)
                 {
-                    if (zenlelixActionCommand.ShowDataSheet(component, this, "tab 2.5.I", cc, null))
+                    if (csiActionCommand.ShowDataSheet(component, this, "tab 2.5.I", cc, null))
                     {
                         this.tab2_5_I = NTC18.getDataTab2_5_I(cc);
                     }
@@ -232,7 +232,7 @@ namespace selbeZa
                 
                 if (cc != null)
                 {
-                    if (zenlelixActionCommand.ShowDataSheet(component, this, "tab 2.6.I", cc, null))
+                    if (csiActionCommand.ShowDataSheet(component, this, "tab 2.6.I", cc, null))
                     {
                         this.tab2_6_I = NTC18.getDataTab2_6_I(cc);
                     }
@@ -247,7 +247,7 @@ namespace selbeZa
                 if (cc != null)
                 {
                     string[] prop = new string[] { "WIDTH_COL=1;100" };
-                    if (zenlelixActionCommand.ShowDataSheet(component, this, "tab 4.4.III", cc, prop))
+                    if (csiActionCommand.ShowDataSheet(component, this, "tab 4.4.III", cc, prop))
                     {
                         this.tab4_4_III = NTC18.getDataTab4_4_III(cc);
                     }
@@ -298,33 +298,33 @@ namespace selbeZa
         {
             string outputPath = component.getOutputPath();
             string template = outputPath + component.getModelExt().Substring(1) + "\\object.Template." + index + ".docx";
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            csiActionCommand ac = new csiActionCommand(component, this);
             if (index == 1)
             {
-                _ListofSchema = component.fillStringList(_ListofSchema, (int)zenlelixTypeManager.ot_type.SLU_LEGNO, "Nome", false);
+                _ListofSchema = component.fillStringList(_ListofSchema, (int)csiTypeManager.ot_type.SLU_LEGNO, "Nome", false);
                 // With no schemas, printing stops. With exactly one, it is used without asking.
                 // With several, the user chooses, and the choice is preset to the first when none
                 // is assigned.
                 if (Object.Equals(_ListofSchema, null) || _ListofSchema.Length == 0)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti schemi nel progetto");
+                    csiActionCommand.ShowMessage(component, this, "Non sono presenti schemi nel progetto");
                     return "";
                 }
                 else if (_ListofSchema.Length == 1)
                 {
-                    zenlelixSezioneSolaio.NomeSchema = _ListofSchema[0];
+                    csiSezioneSolaio.NomeSchema = _ListofSchema[0];
                 }
                 else
                 {
-                    if (zenlelixSezioneSolaio.NomeSchema.Equals("") || zenlelixSezioneSolaio.NomeSchema.Equals("(non assegnato)"))
+                    if (csiSezioneSolaio.NomeSchema.Equals("") || csiSezioneSolaio.NomeSchema.Equals("(non assegnato)"))
                     {
-                        zenlelixSezioneSolaio.NomeSchema = _ListofSchema[0];
+                        csiSezioneSolaio.NomeSchema = _ListofSchema[0];
                     }
-                    zenlelixSezioneSolaio.NomeSchema = zenlelixActionCommand.getInputList(component, this, "Selezionare lo schema", _ListofSchema, zenlelixSezioneSolaio.NomeSchema, 300);
+                    csiSezioneSolaio.NomeSchema = csiActionCommand.getInputList(component, this, "Selezionare lo schema", _ListofSchema, csiSezioneSolaio.NomeSchema, 300);
                     // An empty choice means the user cancelled the list.
-                    if (zenlelixSezioneSolaio.NomeSchema.Equals(""))
+                    if (csiSezioneSolaio.NomeSchema.Equals(""))
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Comando annullato");
+                        csiActionCommand.ShowMessage(component, this, "Comando annullato");
                         return "";
                     }
                 }
@@ -341,7 +341,7 @@ namespace selbeZa
         /// </summary>
         public string printRelazioneCalcolo(string template, int mode)
         {
-            zenlelixSezioneSolaioLegno solaio = (zenlelixSezioneSolaioLegno)component.getObject((int)zenlelixTypeManager.ot_type.SLU_LEGNO, "Nome", zenlelixSezioneSolaio.NomeSchema);
+            csiSezioneSolaioLegno solaio = (csiSezioneSolaioLegno)component.getObject((int)csiTypeManager.ot_type.SLU_LEGNO, "Nome", csiSezioneSolaio.NomeSchema);
             if (Object.Equals(solaio, null)) return "";
             // The template name gets suffix "a" for "semplice" orditura and "b" for any other
             // value.
@@ -355,7 +355,7 @@ namespace selbeZa
             // rebuilds the spans from scratch.
             solaio.Combinazione = 1;
 
-            component.clearData((int)zenlelixTypeManager.ot_type.TRATTO_SOLAIO);
+            component.clearData((int)csiTypeManager.ot_type.TRATTO_SOLAIO);
             try
             {
                 solaio.calculate();
@@ -375,21 +375,21 @@ namespace selbeZa
             }
             catch { return ""; }
 
-            zenlelixPrintDocument pd = new zenlelixPrintDocument(component, "SezioneSolaio", solaio.index);
+            csiPrintDocument pd = new csiPrintDocument(component, "SezioneSolaio", solaio.index);
             // Viewing (mode 0) uses the configured view format, pdf by default; editing uses the
             // edit format, docx by default.
             if (mode == 0)
             {
-                pd.formatExt = zenlelixConfig.getValue("Document.ViewFormat", "pdf");
+                pd.formatExt = csiConfig.getValue("Document.ViewFormat", "pdf");
             }
             else
             {
-                pd.formatExt = zenlelixConfig.getValue("Document.EditFormat", "docx");
+                pd.formatExt = csiConfig.getValue("Document.EditFormat", "docx");
             }
-            string fn_out = component.getActiveFileName(zenlelixComponent.PathType.Root) + component.getActiveFileName(zenlelixComponent.PathType.Prj) + ".Relazione." + pd.formatExt;
+            string fn_out = component.getActiveFileName(csiComponent.PathType.Root) + component.getActiveFileName(csiComponent.PathType.Prj) + ".Relazione." + pd.formatExt;
 
             // Imposto dei filtri sulla tabella caricoElementare che avranno effetto solo sulla stampa
-            pd.AddBaseFilter((int)zenlelixTypeManager.ot_type.CARICO_ELEMENTARE, defFilter);
+            pd.AddBaseFilter((int)csiTypeManager.ot_type.CARICO_ELEMENTARE, defFilter);
 
             pd.open(template);
 
@@ -444,11 +444,11 @@ namespace selbeZa
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Progettista"))
                 {
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofAnagrafica);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Committente"))
                 {
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofAnagrafica);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofAnagrafica);
                 }
 
                 return null;

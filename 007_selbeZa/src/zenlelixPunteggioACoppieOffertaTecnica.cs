@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Microsoft.Win32;
 using selbeZa;
-using zenlelixIFC;
+using csiIFC;
 
 namespace selbeZa
 	{
@@ -12,16 +12,16 @@ namespace selbeZa
 	/// One pairwise comparison made by an evaluator between bidders A and B on one technical
 	/// element.
 	/// </summary>
-	public class zenlelixPunteggioACoppieOffertaTecnica : zenlelixObject
+	public class csiPunteggioACoppieOffertaTecnica : csiObject
 		{
-			public zenlelixPunteggioACoppieOffertaTecnica (zenlelixComponent component) : base (component, 0) { }
-			public zenlelixPunteggioACoppieOffertaTecnica (zenlelixComponent component, int index) : base (component, index) { init(); }
-			public zenlelixPunteggioACoppieOffertaTecnica (zenlelixComponent component, int index, bool bInit) : base (component, index) { if(bInit) init(); }
+			public csiPunteggioACoppieOffertaTecnica (csiComponent component) : base (component, 0) { }
+			public csiPunteggioACoppieOffertaTecnica (csiComponent component, int index) : base (component, index) { init(); }
+			public csiPunteggioACoppieOffertaTecnica (csiComponent component, int index, bool bInit) : base (component, index) { if(bInit) init(); }
 
 			public override void setDefault()
 			{
 					base.setDefault();
-					copyFrom(component.getObject(zenlelixType()));
+					copyFrom(component.getObject(csiType()));
 			}
 
 			public override void init()
@@ -32,7 +32,7 @@ namespace selbeZa
 					return "PunteggioACoppieOffertaTecnica"; 
 			}
 
-			public override int zenlelixType()
+			public override int csiType()
 			{
 					return 337;
 			}
@@ -42,29 +42,29 @@ namespace selbeZa
 					return 1116;
 			}
 
-			public override void copyFrom(zenlelixObject zenlelixObj)
+			public override void copyFrom(csiObject csiObj)
 			{
-					base.copyFrom(zenlelixObj);
-					zenlelixPunteggioACoppieOffertaTecnica zenlelixO = (zenlelixPunteggioACoppieOffertaTecnica) zenlelixObj;
+					base.copyFrom(csiObj);
+					csiPunteggioACoppieOffertaTecnica csiO = (csiPunteggioACoppieOffertaTecnica) csiObj;
 			}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 			{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 			}
 
 			
-		private zenlelixGara getGara()
+		private csiGara getGara()
 			{
-			return (zenlelixGara) component.getObject(331,1);		
+			return (csiGara) component.getObject(331,1);		
 			}
 
 		
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 				{
-				Dictionary<string, zenlelixActionCommand> actionCollection = new Dictionary<string, zenlelixActionCommand>();
-				zenlelixActionCommand A = null;
-				A = new zenlelixActionCommand(component, this);
+				Dictionary<string, csiActionCommand> actionCollection = new Dictionary<string, csiActionCommand>();
+				csiActionCommand A = null;
+				A = new csiActionCommand(component, this);
 				// A list-level action that does not need a selected row, and it is dispatched back
 				// to this object as command 1.
 				A.bSend2obj = true;
@@ -80,7 +80,7 @@ namespace selbeZa
 				
 		public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
 			{
-			zenlelixGara A;
+			csiGara A;
 			switch(action)
 				{
 				case 1:

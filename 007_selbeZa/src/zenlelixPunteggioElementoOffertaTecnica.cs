@@ -2,23 +2,23 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Microsoft.Win32;
 using selbeZa;
-using zenlelixIFC;
+using csiIFC;
 
 namespace selbeZa
 	{
 	/// <summary>
 	/// The score one bidder received on one technical element.
 	/// </summary>
-	public class zenlelixPunteggioElementoOffertaTecnica : zenlelixObject
+	public class csiPunteggioElementoOffertaTecnica : csiObject
 		{
-			public zenlelixPunteggioElementoOffertaTecnica (zenlelixComponent component) : base (component, 0) { }
-			public zenlelixPunteggioElementoOffertaTecnica (zenlelixComponent component, int index) : base (component, index) { init(); }
-			public zenlelixPunteggioElementoOffertaTecnica (zenlelixComponent component, int index, bool bInit) : base (component, index) { if(bInit) init(); }
+			public csiPunteggioElementoOffertaTecnica (csiComponent component) : base (component, 0) { }
+			public csiPunteggioElementoOffertaTecnica (csiComponent component, int index) : base (component, index) { init(); }
+			public csiPunteggioElementoOffertaTecnica (csiComponent component, int index, bool bInit) : base (component, index) { if(bInit) init(); }
 
 			public override void setDefault()
 			{
 					base.setDefault();
-					copyFrom(component.getObject(zenlelixType()));
+					copyFrom(component.getObject(csiType()));
 			}
 
 			public override void init()
@@ -30,7 +30,7 @@ namespace selbeZa
 					return "PunteggioElementoOffertaTecnica"; 
 			}
 
-			public override int zenlelixType()
+			public override int csiType()
 			{
 					// This type number is distinct from 335, although both classes share icon
 					// 1117.
@@ -42,15 +42,15 @@ namespace selbeZa
 					return 1117;
 			}
 
-			public override void copyFrom(zenlelixObject zenlelixObj)
+			public override void copyFrom(csiObject csiObj)
 			{
-					base.copyFrom(zenlelixObj);
-					zenlelixPunteggioElementoOffertaTecnica zenlelixO = (zenlelixPunteggioElementoOffertaTecnica) zenlelixObj;
+					base.copyFrom(csiObj);
+					csiPunteggioElementoOffertaTecnica csiO = (csiPunteggioElementoOffertaTecnica) csiObj;
 			}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 			{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 			}
 
 		// proprieta'

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Microsoft.Win32;
 using selbeZa;
-using zenlelixIFC;
+using csiIFC;
 using System.IO;
 
 namespace selbeZa
@@ -13,18 +13,18 @@ namespace selbeZa
 /// One evaluator's score for one bidder on one element. Rows can be imported and exported as
 /// semicolon-separated text.
 /// </summary>
-public class zenlelixPunteggioOffertaTecnica : zenlelixObject
+public class csiPunteggioOffertaTecnica : csiObject
     {
-    public zenlelixPunteggioOffertaTecnica(zenlelixComponent component) : base(component, 0) { }
-	public zenlelixPunteggioOffertaTecnica(zenlelixComponent component, int index) : base(component, index) { init(); }
-	public zenlelixPunteggioOffertaTecnica(zenlelixComponent component, int index, bool bInit) : base(component, index) 
+    public csiPunteggioOffertaTecnica(csiComponent component) : base(component, 0) { }
+	public csiPunteggioOffertaTecnica(csiComponent component, int index) : base(component, index) { init(); }
+	public csiPunteggioOffertaTecnica(csiComponent component, int index, bool bInit) : base(component, index) 
 	{
 	if(bInit) init();
 	}
 	public override void setDefault()
 	{
 	base.setDefault();
-	copyFrom(component.getObject(zenlelixType()));
+	copyFrom(component.getObject(csiType()));
 	}
 	public override void init()
 	{}
@@ -32,7 +32,7 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 	{ 
 	return "PunteggioOffertaTecnica"; 
 	}
-	public override int zenlelixType()
+	public override int csiType()
 	{
 	return 335;
 	}
@@ -40,24 +40,24 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 	{
 	return 1117;
 	}
-	public override void copyFrom(zenlelixObject zenlelixObj)
+	public override void copyFrom(csiObject csiObj)
 	{
-	base.copyFrom(zenlelixObj);
-	zenlelixPunteggioOffertaTecnica zenlelixO = (zenlelixPunteggioOffertaTecnica) zenlelixObj;
+	base.copyFrom(csiObj);
+	csiPunteggioOffertaTecnica csiO = (csiPunteggioOffertaTecnica) csiObj;
 	}
-	public override zenlelixCheck getCheck(checkMode mode)
+	public override csiCheck getCheck(checkMode mode)
 	{
-	return zenlelixCheck.getTrue();
+	return csiCheck.getTrue();
 	}
 	
-	public override Dictionary<string, zenlelixActionCommand> getCommands()
+	public override Dictionary<string, csiActionCommand> getCommands()
 		{
-		Dictionary<string, zenlelixActionCommand> actionCollection = new Dictionary<string, zenlelixActionCommand>();
-		zenlelixActionCommand A = null;
-		A = new zenlelixActionCommand(component, this);
+		Dictionary<string, csiActionCommand> actionCollection = new Dictionary<string, csiActionCommand>();
+		csiActionCommand A = null;
+		A = new csiActionCommand(component, this);
 		A.bSend2obj = true;
 		A.cmd = 1;
-		A.ot_type = zenlelixType();
+		A.ot_type = csiType();
 		A.title = "Crea punteggi";
 		A.bDataEditView = true;
 		A.bDataListView = true;
@@ -68,7 +68,7 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 		
 	public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
 	{
-	zenlelixGara G;
+	csiGara G;
 	switch(action)
 		{
 		case 1:
@@ -86,9 +86,9 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 	return false;
 	}
 	
-	private zenlelixGara getGara()
+	private csiGara getGara()
 	{
-	return (zenlelixGara) component.getObject(331,1);
+	return (csiGara) component.getObject(331,1);
 	}
 	
 	public override bool canLoadExternalData(int mode)
@@ -113,14 +113,14 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 	int r = 1;
 	// Existing scores are removed before parsing, so a failing read leaves the set partly loaded
 	// rather than restored.
-	component.clearData(zenlelixType());
+	component.clearData(csiType());
 	while(!Object.Equals(l, null))
 		{
 		string[] A1 = l.Split(';');
 		if(!Object.Equals(A1, null))
 			if(A1.Length == 4)
 				{
-				zenlelixPunteggioOffertaTecnica B = new zenlelixPunteggioOffertaTecnica(component, 0);
+				csiPunteggioOffertaTecnica B = new csiPunteggioOffertaTecnica(component, 0);
 				B.createDataRow();
 				B.setDefault();
 				B.Commissario = A1[0];
@@ -130,7 +130,7 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 				// the one used on export. A malformed number throws with the thread culture still
 				// switched.
 				System.Globalization.CultureInfo oldCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-				System.Threading.Thread.CurrentThread.CurrentCulture = component.zenlelixCulture;
+				System.Threading.Thread.CurrentThread.CurrentCulture = component.csiCulture;
 				B.Punteggio = Convert.ToDouble(A1[3]);
 				System.Threading.Thread.CurrentThread.CurrentCulture = oldCulture;
 				component.addNewObject(B);
@@ -157,14 +157,14 @@ public class zenlelixPunteggioOffertaTecnica : zenlelixObject
 	StreamWriter EXP = new StreamWriter(filename);
 	// Header line that the import skips.
 	EXP.WriteLine("File Punteggi formato: Commissario;ElementoTecnico;Partecipante;Punteggio");
-	zenlelixObject[] A = component.getObjects(zenlelixType());
+	csiObject[] A = component.getObjects(csiType());
 	if(!Object.Equals(A, null))
 		{
 		for(int r = 1;r <= A.Length;r++)
 			{
-			zenlelixPunteggioOffertaTecnica S = (zenlelixPunteggioOffertaTecnica) A[r-1];
+			csiPunteggioOffertaTecnica S = (csiPunteggioOffertaTecnica) A[r-1];
 			// Punteggio is written with the current thread culture, while import parses with
-			// component.zenlelixCulture. The round trip only matches when the two agree.
+			// component.csiCulture. The round trip only matches when the two agree.
 			EXP.WriteLine(S.Commissario + ";" + S.ElementoTecnico + ";" + S.Partecipante + ";" + S.Punteggio.ToString());
 			}
 		}

@@ -3,38 +3,38 @@ using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Drawing;
 using System.Linq;
-using zenlelixCad;
+using csiCad;
 using System.ComponentModel;
 using System.IO;
 
 namespace selbeZa
 {
-    public class zenlelixPuntoTopografico : zenlelixAnnotation
+    public class csiPuntoTopografico : csiAnnotation
     {
         /// <summary>
         /// Shared by every instance and every component. init fills these only while they are null,
         /// and initStatic resets them. Without that reset, a second component would keep using the
         /// first one's territory.
         /// </summary>
-        public static zenlelixTerritorio territorio = null;
-        public static zenlelixRifInfo rif = null;
+        public static csiTerritorio territorio = null;
+        public static csiRifInfo rif = null;
         public static double tolleranzaXYselezione = 0.1;
 
         public static string[] _ListofTipo = new string[] { "generico", "stazione", "battuto", "fiduciale" };
 
-        public zenlelixPuntoTopografico(zenlelixComponent component)
+        public csiPuntoTopografico(csiComponent component)
             : base(component, 0)
         {
 
         }
 
-        public zenlelixPuntoTopografico(zenlelixComponent component, int index)
+        public csiPuntoTopografico(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixPuntoTopografico(zenlelixComponent component, int index, bool bInit)
+        public csiPuntoTopografico(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -44,8 +44,8 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
-            setVar("Nome", component.getNextName(zenlelixType(), ""));
+            copyFrom(component.getObject(csiType()));
+            setVar("Nome", component.getNextName(csiType(), ""));
             setVar("Tipologia", "");
             setVar("Tipo", "generico");
         }
@@ -53,7 +53,7 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-            if (territorio == null) territorio = (zenlelixTerritorio)component.getObject(113, 1);
+            if (territorio == null) territorio = (csiTerritorio)component.getObject(113, 1);
             if (Tipo == "") setVar("Tipo", _ListofTipo[0]);
         }
 
@@ -69,9 +69,9 @@ namespace selbeZa
         public override string objectName() { return "PuntoTopografico"; }
         public override string getNewCommand() { return "pt"; }
         public override string objectListName() { return "PuntiTopografici"; }
-        public override int zenlelixType() { return 523; }
-        public override int zenlelixParent() { return 113; }
-        public override string[] zenlelixParentRelation() { return new string[] { "$ID", "1" }; }
+        public override int csiType() { return 523; }
+        public override int csiParent() { return 113; }
+        public override string[] csiParentRelation() { return new string[] { "$ID", "1" }; }
         public override object getDefaultClass(string tipo)
         {
             if (tipo.Equals("Punto"))
@@ -89,10 +89,10 @@ namespace selbeZa
         // 
         //------------------------------------------------
         // get the tooltip of the object
-        public override string getTooltip(zenlelixDrawMode drawmode) { return Nome + " (" + getZ(0).ToString("0.##") + ")"; }
+        public override string getTooltip(csiDrawMode drawmode) { return Nome + " (" + getZ(0).ToString("0.##") + ")"; }
         // informazioni di riferimento dell'oggetto
-        public override zenlelixRifInfo getRif() { return territorio.getChildRif(); }
-        public override zenlelixRifInfo getRif(double x, double y) { return territorio.getChildRif(x, y); }
+        public override csiRifInfo getRif() { return territorio.getChildRif(); }
+        public override csiRifInfo getRif(double x, double y) { return territorio.getChildRif(x, y); }
 
         // le proprietà nascoste
         public override string[] getHideProperties()
@@ -153,41 +153,41 @@ namespace selbeZa
             // from X/Y, and .latlng files recompute X/Y from Lat/Lng.
             if (isGis())
             {
-                zenlelixObject[] objs = component.getObjects(zenlelixType());
+                csiObject[] objs = component.getObjects(csiType());
                 if (objs != null)
-                    foreach (zenlelixObject obj in objs)
+                    foreach (csiObject obj in objs)
                     {
                         if (filename.EndsWith(".xyz"))
-                            zenlelixGeoreferenziazione.updateObjByCAD(component, obj, new point3D(obj.getVarD("X"), obj.getVarD("Y"), obj.getVarD("Z")));
+                            csiGeoreferenziazione.updateObjByCAD(component, obj, new point3D(obj.getVarD("X"), obj.getVarD("Y"), obj.getVarD("Z")));
                         else if (filename.EndsWith(".latlng"))
-                            zenlelixGeoreferenziazione.updateObjByGIS(component, obj, new point3D(obj.getVarD("Lat"), obj.getVarD("Lng"), obj.getVarD("Z")));
+                            csiGeoreferenziazione.updateObjByGIS(component, obj, new point3D(obj.getVarD("Lat"), obj.getVarD("Lng"), obj.getVarD("Z")));
                     }
             }
         }
         public override bool isGis()
         {
-            return zenlelixTaskManager.app.getFlagGIS(getExt())
-                && zenlelixGeoreferenziazione.canGeoreference(component);
+            return csiTaskManager.app.getFlagGIS(getExt())
+                && csiGeoreferenziazione.canGeoreference(component);
         }
         public override void updateObjByGIS(point3D toPt)
         {
-            zenlelixGeoreferenziazione.updateObjByGIS(component, this, toPt);
+            csiGeoreferenziazione.updateObjByGIS(component, this, toPt);
         }
         public override void updateObjByCAD(point3D toPt)
         {
-            zenlelixGeoreferenziazione.updateObjByCAD(component, this, toPt);
+            csiGeoreferenziazione.updateObjByCAD(component, this, toPt);
         }
-        public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+        public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
         {
-            System.Collections.Generic.Dictionary<string, zenlelixActionCommand> list = base.getCommands();
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            System.Collections.Generic.Dictionary<string, csiActionCommand> list = base.getCommands();
+            csiActionCommand ac = new csiActionCommand(component, this);
 
             // cmd is numbered after the base commands, so its value depends on how many entries
             // the base class returned. ExecuteAction therefore dispatches on the title text rather
             // than the number.
             ac.cmd = list.Count + 1;
             ac.bSend2obj = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Crea punti da modello";
             ac.bRefreshView = true;
@@ -201,11 +201,11 @@ namespace selbeZa
             // gets the next number, after the model-points command.
             if (isGis())
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
 
                 ac.cmd = list.Count + 1;
                 ac.bSend2obj = true;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.title = "Acquisisci elevazioni online";
                 ac.bRefreshView = true;
@@ -217,7 +217,7 @@ namespace selbeZa
 
             return list;
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             switch (ac.cmd)
             {
@@ -268,9 +268,9 @@ namespace selbeZa
         // rappresentazione grafica
 
         // rappresentazione 2D
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile st = component.getStile(Stile);
+            csiStile st = component.getStile(Stile);
             string blockname = "puntoCroce.dwg";
             double blockscale = 1.0;
             if (st != null)
@@ -282,7 +282,7 @@ namespace selbeZa
                 }
             }
 
-            zenlelixShape2D shape = new zenlelixShape2D(this);
+            csiShape2D shape = new csiShape2D(this);
             // An empty or unassigned block name draws nothing. This is checked after a style has
             // had the chance to replace the default cross block.
             if (blockname.Equals("") || blockname.Equals("(non assegnato)")) return null;
@@ -297,25 +297,25 @@ namespace selbeZa
                 if (!System.IO.File.Exists(filename)) return null;
                 shape.setBlock(filename, blockscale, blockscale, 0.0, "");
                 shape.setTooltip(getTooltip(mode));
-                shape.setLink(zenlelixType(), ID);
+                shape.setLink(csiType(), ID);
                 // Position is scaled by _xyCm() before translating, so the block lands in the
                 // view's drawing units.
                 shape.translate(getX(0) * _xyCm(), getY(0) * _xyCm());
             }
             return shape;
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject obj = component.getDrawObject(mode.view);
+            csiObject obj = component.getDrawObject(mode.view);
             string layername = getLayerName(mode);
-            mode.view.addLayer(layername, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layername, csiColor.foreground, 0, true);
             string oldlayername = mode.view.changeLayer(layername);
             if (mode.drawmode == 0)
             {
                 // The cached static rif is resolved on the first draw only and reused afterwards,
                 // until initStatic clears it.
                 if (rif == null) rif = getRif(obj);
-                zenlelixShape2D shape = getShape2D(mode, rif);
+                csiShape2D shape = getShape2D(mode, rif);
                 if (shape != null) shape.draw(mode.cadView());
             }
             else if (mode.drawmode == 10)
@@ -323,7 +323,7 @@ namespace selbeZa
                 mode.view.setTooltip(getTooltip(mode));
                 mode.view.setLink(getLink());
                 Bitmap img = null;
-                zenlelixStile st = component.getStile(Stile);
+                csiStile st = component.getStile(Stile);
                 if (st != null)
                     if (!st.ImmagineMappa.Equals(""))
                     {
@@ -343,19 +343,19 @@ namespace selbeZa
             // on this object's layer.
             mode.view.changeLayer(oldlayername);
         }
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
-            zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+            csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
         }
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            return zenlelixRappresentazionePunto.newGraphObject(this, req);
+            return csiRappresentazionePunto.newGraphObject(this, req);
         }
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
             // aggancia alla quota del rilievo esistente
-            zenlelixObject objrild = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = getRif(objrild);
+            csiObject objrild = component.getDrawObject(mode.view);
+            csiRifInfo rif = getRif(objrild);
 
             // oppure crea nuovo
             setX(mode.drawmode, X);
@@ -378,7 +378,7 @@ namespace selbeZa
             // chiede la quota se richiesta esplicitamente
             if(req != null && req.bQuery && req.query.Equals("Crea con quota"))
             {
-                string zs = zenlelixActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(getZ(mode.drawmode)), 100);
+                string zs = csiActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(getZ(mode.drawmode)), 100);
                 // An empty reply leaves the territory-derived Z in place instead of setting it to
                 // zero.
                 if (!zs.Equals(""))
@@ -391,20 +391,20 @@ namespace selbeZa
             if (mode.drawmode == 0)
             {
                 if (isGis())
-                    zenlelixGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
+                    csiGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
             }
             else if (mode.drawmode == 10)
             {
-                zenlelixGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
+                csiGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
             }
 
             return true;
         }
 
         // statici
-        public static zenlelixPuntoTopografico add(zenlelixComponent component, string Name, point3D pt)
+        public static csiPuntoTopografico add(csiComponent component, string Name, point3D pt)
         {
-            zenlelixPuntoTopografico obj;
+            csiPuntoTopografico obj;
             // When bCheckNear is set, a point within tolleranzaXYselezione in XY is reused rather
             // than duplicated. The existing point keeps its own Name and Z, and the pt.z passed in
             // is discarded.
@@ -415,7 +415,7 @@ namespace selbeZa
                     return obj;
             }
 
-            obj = new zenlelixPuntoTopografico(component);
+            obj = new csiPuntoTopografico(component);
             obj.createDataRow();
             obj.setDefault();
             if (!Name.Equals("")) obj.Nome = Name;
@@ -432,14 +432,14 @@ namespace selbeZa
         /// the result depends on list order. With prec 0.1, a point at (0.06, 0.08) from pt has
         /// distance 0.1 and is not matched.
         /// </summary>
-        public static zenlelixPuntoTopografico find(zenlelixComponent component, point3D pt, double prec)
+        public static csiPuntoTopografico find(csiComponent component, point3D pt, double prec)
         {
-            zenlelixObject[] objs = component.getObjects(523);
+            csiObject[] objs = component.getObjects(523);
             if (!Equals(objs, null))
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixPuntoTopografico pt1 = (zenlelixPuntoTopografico)objs[i - 1];
+                    csiPuntoTopografico pt1 = (csiPuntoTopografico)objs[i - 1];
                     double dls = Math.Sqrt(Math.Pow(pt1.getX(0) - pt.x, 2) + Math.Pow(pt1.getY(0) - pt.y, 2));
                     if (dls < prec)
                         return pt1;
@@ -447,9 +447,9 @@ namespace selbeZa
             }
             return null;
         }
-        public static zenlelixPuntoTopografico find(zenlelixComponent component, string Nome)
+        public static csiPuntoTopografico find(csiComponent component, string Nome)
         {
-            return (zenlelixPuntoTopografico)component.getObject(523, "Nome", Nome);
+            return (csiPuntoTopografico)component.getObject(523, "Nome", Nome);
         }
 
         private class objStringConverter : StringConverter
@@ -487,21 +487,21 @@ namespace selbeZa
         }
     }
 
-    public class zenlelixTriangoloTopografico : zenlelixAnnotation
+    public class csiTriangoloTopografico : csiAnnotation
     {
         public static List<Polygon> _poligons;
 
-        private zenlelixTerritorio territorio = null;
-        public zenlelixTriangoloTopografico(zenlelixComponent component)
+        private csiTerritorio territorio = null;
+        public csiTriangoloTopografico(csiComponent component)
             : base(component, 0)
         {
         }
-        public zenlelixTriangoloTopografico(zenlelixComponent component, int index)
+        public csiTriangoloTopografico(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixTriangoloTopografico(zenlelixComponent component, int index, bool bInit)
+        public csiTriangoloTopografico(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -514,18 +514,18 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-            territorio = (zenlelixTerritorio)component.getObject(113, 1);
+            territorio = (csiTerritorio)component.getObject(113, 1);
         }
         public override string objectName() { return "TriangoloTopografico"; }
         public override string objectListName() { return "Triangolazione"; }
-        public override int zenlelixType() { return 500; }
-        public override int zenlelixParent() { return 113; }
+        public override int csiType() { return 500; }
+        public override int csiParent() { return 113; }
         public override int getIcon(int mode) { return 1155; }
-        public override zenlelixRifInfo getRif() { return territorio.getChildRif(); }
-        public override zenlelixRifInfo getRif(double x, double y) { return territorio.getChildRif(x, y); }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiRifInfo getRif() { return territorio.getChildRif(); }
+        public override csiRifInfo getRif(double x, double y) { return territorio.getChildRif(x, y); }
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override string[] getHideProperties()
         {
@@ -546,17 +546,17 @@ namespace selbeZa
             tt += "\nSup=" + Superficie.ToString("0.##") + " Vol=" + Volume.ToString("0.##");
             return tt;
         }
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            return zenlelixRappresentazioneArea.newGraphObject(this, req);
+            return csiRappresentazioneArea.newGraphObject(this, req);
         }
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            return zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+            return csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
         }
-        public static zenlelixTriangoloTopografico add(zenlelixComponent component, point3D pt1, point3D pt2, point3D pt3, string link)
+        public static csiTriangoloTopografico add(csiComponent component, point3D pt1, point3D pt2, point3D pt3, string link)
         {
-            zenlelixTriangoloTopografico tr = new zenlelixTriangoloTopografico(component);
+            csiTriangoloTopografico tr = new csiTriangoloTopografico(component);
             tr.createDataRow();
             tr.setDefault();
             // Each vertex is copied, so later changes to the caller's points do not move the
@@ -574,7 +574,7 @@ namespace selbeZa
         }
 
         // overriding del comando
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             switch (ac.cmd)
             {
@@ -585,15 +585,15 @@ namespace selbeZa
             }
             return ac;
         }
-        public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+        public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
         {
-            System.Collections.Generic.Dictionary<string, zenlelixActionCommand> list = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand>();
+            System.Collections.Generic.Dictionary<string, csiActionCommand> list = new System.Collections.Generic.Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            csiActionCommand ac = new csiActionCommand(component, this);
             // Only the "Proprietà" command is listed. The "Calcola" branch in ExecuteAction is
             // reached only if the command key returns that title.
             ac.cmd = 6;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Proprietà";
             ac.icon = 14;
@@ -613,7 +613,7 @@ namespace selbeZa
             }
             return false;
         }
-        public static bool Load(zenlelixComponent component, string filename, string format)
+        public static bool Load(csiComponent component, string filename, string format)
         {
             // All existing triangles are removed before the file is even opened, so a load that
             // fails leaves the set empty or partial.
@@ -638,7 +638,7 @@ namespace selbeZa
                     tmps = tmp.Split(' ');
                     if (Equals(tmps, null) || tmps.Length < 4) { sr.Close(); return false; }
 
-                    zenlelixTriangoloTopografico item = (zenlelixTriangoloTopografico)component.getObject(500, 0);
+                    csiTriangoloTopografico item = (csiTriangoloTopografico)component.getObject(500, 0);
                     item.createDataRow();
                     item.setDefault();
                     // Tokens 1 to 3 are parsed, which still validates them as integers, but their
@@ -658,12 +658,12 @@ namespace selbeZa
         /// The list is built only once, while it is null; clearPolygons must be called to force a
         /// rebuild. The objects fetched here are not turned into polygons, so the list stays empty.
         /// </summary>
-        public static void checkPolygons(zenlelixComponent component)
+        public static void checkPolygons(csiComponent component)
         {
             if (Equals(_poligons, null))
             {
                 _poligons = new List<Polygon>();
-                zenlelixObject[] objs = component.getObjects(500);
+                csiObject[] objs = component.getObjects(500);
             }
         }
         public static void clearPolygons()
@@ -685,13 +685,13 @@ namespace selbeZa
             {
                 point3D[] pts = loadCoords(0);
                 if (pts != null)
-                    return zenlelixRappresentazioneArea.getSuperficie(pts, 0.001);
+                    return csiRappresentazioneArea.getSuperficie(pts, 0.001);
             }
             return value;
         }
         public override double getSuperficie()
         {
-            return zenlelixRappresentazioneArea.getSuperficie(loadCoords(0), 0.001);
+            return csiRappresentazioneArea.getSuperficie(loadCoords(0), 0.001);
         }
         public void calcVolumi()
         {
@@ -705,7 +705,7 @@ namespace selbeZa
             coords = loadCoords(0);
             return (coords[0].z + coords[1].z + coords[2].z) / 3;
         }
-        public static Polygon findByPoint(zenlelixComponent component, double x, double y)
+        public static Polygon findByPoint(csiComponent component, double x, double y)
         {
             checkPolygons(component);
             point3D pt = new point3D(x, y, 0);
@@ -765,19 +765,19 @@ namespace selbeZa
         //**********************************************************************/
         // Rappresentazione grafica
         //**********************************************************************/
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (mode == null) return;
-            zenlelixObject obj = component.getDrawObject(mode.view);
+            csiObject obj = component.getDrawObject(mode.view);
             string layername = getLayerName(mode);
-            mode.view.addLayer(layername, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layername, csiColor.foreground, 0, true);
             string oldlayername = mode.view.changeLayer(layername);
             if (mode.drawmode == 0)
             {
                     // lo disegna come poligono tratteggiato
-                    zenlelixColor color = zenlelixColor.grey;
+                    csiColor color = csiColor.grey;
                     string hatch="VUOTO";
-                    zenlelixStile st = component.getStile(Stile);
+                    csiStile st = component.getStile(Stile);
                     if (st != null)
                     {
                         color = st.ColoreRiempimentoPianta;
@@ -800,18 +800,18 @@ namespace selbeZa
         }
     }
 
-    public class zenlelixDatiSondaggio : zenlelixObject
+    public class csiDatiSondaggio : csiObject
     {
-        public zenlelixDatiSondaggio(zenlelixComponent component) : base(component, 0)
+        public csiDatiSondaggio(csiComponent component) : base(component, 0)
         {
 
         }
 
-        public zenlelixDatiSondaggio(zenlelixComponent component, int index) : base(component, index)
+        public csiDatiSondaggio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixDatiSondaggio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiDatiSondaggio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -828,11 +828,11 @@ namespace selbeZa
 
         public override string objectName() { return "DatiSondaggio"; }
         public override string objectListName() { return "DatiSondaggio"; }
-        public override int zenlelixType() { return 176; }
+        public override int csiType() { return 176; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override int getIcon(int mode) { return 264; }
         /// <summary>
@@ -852,24 +852,24 @@ namespace selbeZa
         }
     }
 
-    public class zenlelixSondaggio : zenlelixAnnotation
+    public class csiSondaggio : csiAnnotation
     {
-        public static zenlelixTerritorio territorio;
-        public static zenlelixRifInfo rif;
+        public static csiTerritorio territorio;
+        public static csiRifInfo rif;
 
-        public zenlelixSondaggio(zenlelixComponent component)
+        public csiSondaggio(csiComponent component)
             : base(component, 0)
         {
 
         }
 
-        public zenlelixSondaggio(zenlelixComponent component, int index)
+        public csiSondaggio(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixSondaggio(zenlelixComponent component, int index, bool bInit)
+        public csiSondaggio(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -879,15 +879,15 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
-            setVar("Nome", component.getNextName(zenlelixType(), "Sondaggio"));
+            copyFrom(component.getObject(csiType()));
+            setVar("Nome", component.getNextName(csiType(), "Sondaggio"));
             Tipologia = "";
         }
 
         public override void init()
         {
             base.init();
-            if (territorio == null) territorio = (zenlelixTerritorio)component.getTerritorio();
+            if (territorio == null) territorio = (csiTerritorio)component.getTerritorio();
         }
 
         //------------------------------------------------
@@ -895,15 +895,15 @@ namespace selbeZa
         //------------------------------------------------
         public override string objectName() { return "Sondaggio"; }
         public override string objectListName() { return "Sondaggi"; }
-        public override int zenlelixType() { return 175; }
+        public override int csiType() { return 175; }
         public override int getIcon(int mode) { return 1075; }
-        public override int zenlelixParent() { return 113; }
-        public override string[] zenlelixParentRelation() { return new string[] { "$ID", "1" }; }
+        public override int csiParent() { return 113; }
+        public override string[] csiParentRelation() { return new string[] { "$ID", "1" }; }
         //------------------------------------------------
         // 
         //------------------------------------------------
         // get the tooltip of the object
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // f(x,y) Z
             string tt = Nome + " (" + ((ExtConvert.ToString(territorio.getZ(X, Y, uSdM.cm, false)+Z))) + ")";
@@ -925,15 +925,15 @@ namespace selbeZa
             return attributes.ToArray();
         }
         // informazioni di riferimento dell'oggetto
-        public override zenlelixRifInfo getRif() { return territorio.getChildRif(); }
-        public override zenlelixRifInfo getRif(double x, double y) { return territorio.getChildRif(x, y); }
-        public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+        public override csiRifInfo getRif() { return territorio.getChildRif(); }
+        public override csiRifInfo getRif(double x, double y) { return territorio.getChildRif(x, y); }
+        public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
         {
-            System.Collections.Generic.Dictionary<string, zenlelixActionCommand> list = base.getCommands();
+            System.Collections.Generic.Dictionary<string, csiActionCommand> list = base.getCommands();
             // The base may return null, so an empty dictionary is created before the layer command
             // is added.
-            if (Equals(list, null)) list = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            if (Equals(list, null)) list = new System.Collections.Generic.Dictionary<string, csiActionCommand>();
+            csiActionCommand ac = new csiActionCommand(component, this);
 
             ac.cmd = 1;
             // This command opens objects of type 134, the soil layers, and not boreholes.
@@ -947,7 +947,7 @@ namespace selbeZa
 
             return list;
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             switch (ac.cmd)
             {
@@ -957,26 +957,26 @@ namespace selbeZa
             }
             return ac;
         }
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req,
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req,
             int index)
         {
-            return zenlelixRappresentazionePunto.setLocation(this, mode, X, Y, Z);
+            return csiRappresentazionePunto.setLocation(this, mode, X, Y, Z);
         }
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
-            zenlelixRappresentazionePunto.moveLocation(this, mode, dx, dy);
+            csiRappresentazionePunto.moveLocation(this, mode, dx, dy);
         }
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            return zenlelixRappresentazionePunto.newGraphObject(this, req);
+            return csiRappresentazionePunto.newGraphObject(this, req);
         }
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
             // Gives the new graphic object the "Sondaggio" style before it is created, but only
             // when a target object is attached to the request.
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
-                req.ac.zenlelixObj.setVar("Stile", "Sondaggio");
+                req.ac.csiObj.setVar("Stile", "Sondaggio");
             }
         }
 
@@ -987,16 +987,16 @@ namespace selbeZa
         /// match when z lies between the previous hf and their own hf, both ends inclusive. A z
         /// exactly on a boundary therefore goes to the deeper layer.
         /// </summary>
-        public zenlelixStratoTerreno getStratoByZ(double z)
+        public csiStratoTerreno getStratoByZ(double z)
         {
-            zenlelixStratoTerreno strato = null;
+            csiStratoTerreno strato = null;
           
-            zenlelixObject[] objs = component.getObjects(134, "Sondaggio", Nome);
+            csiObject[] objs = component.getObjects(134, "Sondaggio", Nome);
             if (objs != null)
             {
-                foreach (zenlelixObject obj in objs)
+                foreach (csiObject obj in objs)
                 {
-                    zenlelixStratoTerreno st = (zenlelixStratoTerreno)obj;
+                    csiStratoTerreno st = (csiStratoTerreno)obj;
                     if (strato != null)
                     {
                         // Both bounds are inclusive. With previous hf 2.0 and current hf 5.0, a z
@@ -1018,13 +1018,13 @@ namespace selbeZa
         }
 
         // rappresentazione 2D
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            return zenlelixRappresentazionePunto.getShape2D(this, mode, rif);
+            return csiRappresentazionePunto.getShape2D(this, mode, rif);
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixRappresentazionePunto.draw2D(this, mode);
+            csiRappresentazionePunto.draw2D(this, mode);
         }
 
         //**********************************************************************/

@@ -9,15 +9,15 @@ namespace selbeZa {
 /// Electrical panel, object type 505. Its devices are the type-534 objects whose "Alloggiamento"
 /// value equals this panel's link name.
 /// </summary>
-public class zenlelixQuadroElettrico : zenlelixFlowController
+public class csiQuadroElettrico : csiFlowController
 {
-    public zenlelixQuadroElettrico(zenlelixComponent component) : base(component) { }
+    public csiQuadroElettrico(csiComponent component) : base(component) { }
 
-    public zenlelixQuadroElettrico(zenlelixComponent component, int index) : base(component, index) {
+    public csiQuadroElettrico(csiComponent component, int index) : base(component, index) {
         init();
     }
 
-    public zenlelixQuadroElettrico(zenlelixComponent component, int index, bool bInit)
+    public csiQuadroElettrico(csiComponent component, int index, bool bInit)
         : base(component, index) {
         if (bInit) init();
     }
@@ -26,8 +26,8 @@ public class zenlelixQuadroElettrico : zenlelixFlowController
         base.setDefault();
         // The name is set after copyFrom, so the generated name is the one kept whatever the
         // type-505 template holds.
-        copyFrom(component.getObject(zenlelixType()));
-        Nome = component.getNextName(zenlelixType(), "");
+        copyFrom(component.getObject(csiType()));
+        Nome = component.getNextName(csiType(), "");
     }
 
     public override void init() {
@@ -42,7 +42,7 @@ public class zenlelixQuadroElettrico : zenlelixFlowController
         return "Quadri elettrici";
     }
 
-    public override int zenlelixType() {
+    public override int csiType() {
         return 505;
     }
 
@@ -56,13 +56,13 @@ public class zenlelixQuadroElettrico : zenlelixFlowController
         return S.ToArray();
     }
 
-    public override void copyFrom(zenlelixObject zenlelixObj)
+    public override void copyFrom(csiObject csiObj)
     {
-        base.copyFrom(zenlelixObj);
-        var R = (zenlelixQuadroElettrico)zenlelixObj;
+        base.copyFrom(csiObj);
+        var R = (csiQuadroElettrico)csiObj;
     }
 
-    public override string getTooltip(zenlelixDrawMode mode) {
+    public override string getTooltip(csiDrawMode mode) {
         string tp = "";
         // Z is shown with at most two decimals, e.g. 3.456 becomes "3.46" and 3.0 becomes "3".
         tp = objectName() + "." + Nome + " Z=" + getZ(mode.drawmode).ToString("0.##");
@@ -86,15 +86,15 @@ public class zenlelixQuadroElettrico : zenlelixFlowController
         return P.ToArray();
     }
 
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) {
+    public override csiActionCommand checkActionCommand(csiActionCommand ac) {
         if (ac.cmd == 1 && ac.mode == 0) ac.columns = "Nome;Tipologia";
         return ac;
     }
 
-    public override Dictionary<string, zenlelixActionCommand> getCommands() {
-        Dictionary<string, zenlelixActionCommand> r = base.getCommands();
-        if (object.Equals(r, null)) r = new Dictionary<string, zenlelixActionCommand>();
-        zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+    public override Dictionary<string, csiActionCommand> getCommands() {
+        Dictionary<string, csiActionCommand> r = base.getCommands();
+        if (object.Equals(r, null)) r = new Dictionary<string, csiActionCommand>();
+        csiActionCommand ac = new csiActionCommand(component, this);
         // This command takes the number one past the count of base commands.
         ac.cmd = r.Count + 1;
         ac.bSend2obj = true;
@@ -108,7 +108,7 @@ public class zenlelixQuadroElettrico : zenlelixFlowController
         // Dictionary.Add throws ArgumentException if a base command already has the title
         // "Circuiti".
         r.Add(ac.title, ac);
-        ac = new zenlelixActionCommand(component, this);
+        ac = new csiActionCommand(component, this);
         ac.cmd = 110;
         ac.ot_type = 534;
         ac.text = "Alloggiamento";
@@ -126,7 +126,7 @@ public class zenlelixQuadroElettrico : zenlelixFlowController
         // Any command whose title starts with "Circuiti" opens the list editor for type 604. Every
         // other action goes to the base class.
         if (key.StartsWith("Circuiti")) {
-            zenlelixActionCommand.ShowListEditor(component, this, 604, "Circuiti", true);
+            csiActionCommand.ShowListEditor(component, this, 604, "Circuiti", true);
             return true;
         }
         return base.ExecuteAction(sender, action, param1, param2, param3);

@@ -4,7 +4,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-	public class zenlelixRDBacino  : zenlelixObject, IZenlelixPolyline
+	public class csiRDBacino  : csiObject, ICsiPolyline
 	{
 		#region Categorie
 		private const string catGenerale = "A) Generale";
@@ -35,16 +35,16 @@ namespace selbeZa
 		#endregion
 		
 		#region Constructor Methods
-		public zenlelixRDBacino(zenlelixComponent component) : base(component)
+		public csiRDBacino(csiComponent component) : base(component)
 		{
 		}
-		public zenlelixRDBacino(zenlelixComponent component, int index) : base(component, index)
+		public csiRDBacino(csiComponent component, int index) : base(component, index)
 		{
 		}
-		public zenlelixRDBacino(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiRDBacino(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			//Solo in questa forma seguente init viene chiamata! Lo richiamo solo da qui e non
-			//anche da zenlelixObject, altrimenti si innesca il costruttore giusto ma poi la chiama 2 volte!!!
+			//anche da csiObject, altrimenti si innesca il costruttore giusto ma poi la chiama 2 volte!!!
 			if (bInit) init();
 		}
 		#endregion
@@ -58,9 +58,9 @@ namespace selbeZa
 		{
 			base.setDefault();
 			//Inizializzazioni
-			this.Nome = component.getNextName(this.zenlelixType(), "Nome", "");
+			this.Nome = component.getNextName(this.csiType(), "Nome", "");
 			this.setVar("Stile", "Bacino");
-			this.copyFrom(component.getObject(this.zenlelixType())); 
+			this.copyFrom(component.getObject(this.csiType())); 
 
 			//Carico gli attributi correlati agli IDTable (!= null necessario se parte da Project!!!)
 			_ListofRecapito = new string[]{"(non assegnato)"};
@@ -82,9 +82,9 @@ namespace selbeZa
 		}
 		public override string objectName() { return "RDBacino"; }
 		public override string objectListName() { return "Bacini"; }
-		public override int zenlelixType() { return 1004; }
-		public override int zenlelixParent() { return 5076; }
-		public override string[] zenlelixParentRelation() { return new string[]{"$ID","1"}; }
+		public override int csiType() { return 1004; }
+		public override int csiParent() { return 5076; }
+		public override string[] csiParentRelation() { return new string[]{"$ID","1"}; }
 		public override int getIcon(int mode) { return 1207; }
 		
 		public override string getName()
@@ -146,7 +146,7 @@ namespace selbeZa
 			this.coords = coords;
 		}
 
-		public override string getTooltip(zenlelixDrawMode mode)
+		public override string getTooltip(csiDrawMode mode)
 		{
 			string s = this.objectGoodName()+"."+this.Nome;
 			if (!this.Descrizione.Equals("")) s = s + "\n"+this.Descrizione;
@@ -156,13 +156,13 @@ namespace selbeZa
 			return s;
 		}
 
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			// The duplicate-name test applies only when inserting. An empty name is rejected in
 			// every mode.
-			if (mode == zenlelixObject.checkMode.insert && component.getDataCount(this.zenlelixType(), "Name", this.Nome) > 0) return zenlelixCheck.getFalse("Name already present");  
-			if (Nome.Equals("")) return zenlelixCheck.getFalse("Name missing");
-			return zenlelixCheck.getTrue();
+			if (mode == csiObject.checkMode.insert && component.getDataCount(this.csiType(), "Name", this.Nome) > 0) return csiCheck.getFalse("Name already present");  
+			if (Nome.Equals("")) return csiCheck.getFalse("Name missing");
+			return csiCheck.getTrue();
 		}
 
 		/// <summary>
@@ -172,7 +172,7 @@ namespace selbeZa
 		public override string[] getHideProperties()
 		{
 			List<string> props = new List<string>(base.getHideProperties());
-			bool bSimul = ((zenlelixRetiDeflusso)component).IsSimulation();
+			bool bSimul = ((csiRetiDeflusso)component).IsSimulation();
 
 			if (!bSimul)
 			{  
@@ -183,7 +183,7 @@ namespace selbeZa
                 //Risultati
                 props.AddRange(new string[] { "ResPioggia", "ResDeflusso", "ResInfiltrazione", "ResEvaporazione" });
                 //Nascondo Tc
-                if (zenlelixParser.resolve(component, "RDRete.MetodoCalcolo").Contains("Invaso")) props.AddRange(new string[] { "Tr"});
+                if (csiParser.resolve(component, "RDRete.MetodoCalcolo").Contains("Invaso")) props.AddRange(new string[] { "Tr"});
                 else props.AddRange(new string[] { "Wp"});
 			}
 			else
@@ -202,14 +202,14 @@ namespace selbeZa
 		}
 		 
 		/// <summary>
-		/// The argument must be a zenlelixRDBacino, or the cast throws. Nome, Area, coordinates and
+		/// The argument must be a csiRDBacino, or the cast throws. Nome, Area, coordinates and
 		/// results are not copied.
 		/// </summary>
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
 			//Con il copy from imposto le cose comuni, ma non il nome che deve essere diverso
-			zenlelixRDBacino el;
-			el = (zenlelixRDBacino)zenlelixObj;
+			csiRDBacino el;
+			el = (csiRDBacino)csiObj;
 			this.Stile = el.Stile;
 			this.Descrizione = el.Descrizione;
 			this.Tag = el.Tag; 
@@ -242,7 +242,7 @@ namespace selbeZa
 		{
 			if (varname.Equals("Area"))
 			{
-                return zenlelixRappresentazioneArea.getSuperficie(this.loadCoords(0),0.01);
+                return csiRappresentazioneArea.getSuperficie(this.loadCoords(0),0.01);
 			}
 			return value;
 		}
@@ -255,9 +255,9 @@ namespace selbeZa
 		/// setDefault must come before the assignments, because its template copy would overwrite
 		/// them.
 		/// </summary>
-		public static zenlelixRDBacino add(zenlelixComponent component,string Nome,string Pioggia, string Recapito, System.Collections.Generic.List<point3D> vertices)
+		public static csiRDBacino add(csiComponent component,string Nome,string Pioggia, string Recapito, System.Collections.Generic.List<point3D> vertices)
 		{ 
-			zenlelixRDBacino el = new zenlelixRDBacino(component);
+			csiRDBacino el = new csiRDBacino(component);
 			
 			el.createDataRow();
 			el.setDefault();
@@ -277,36 +277,36 @@ namespace selbeZa
 		/// Commands are keyed by title. Dictionary.Add throws if the base list already holds the
 		/// same title.
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> _actions = base.getCommands();
-			if (Object.Equals(_actions, null)) _actions = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
+			Dictionary<string, csiActionCommand> _actions = base.getCommands();
+			if (Object.Equals(_actions, null)) _actions = new Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
             
 			//Editor Proprietà/////////////////////////////////////////////////////
-			ac = new zenlelixActionCommand(component, this);
-			ac.cmd = 6; ac.ot_type = this.zenlelixType(); ac.objID = this.ID; ac.title = "Proprietà";
+			ac = new csiActionCommand(component, this);
+			ac.cmd = 6; ac.ot_type = this.csiType(); ac.objID = this.ID; ac.title = "Proprietà";
 			ac.icon = (int)iconWE.pencil_go; ac.bCADView = true; ac.bDataListView = true;
 			_actions.Add(ac.title, ac);
 
 			//Editor Aggiorna///////////////////////////////////////////////////////
-			ac = new zenlelixActionCommand(component, this);
-			ac.cmd = 17; ac.cmd_cad = 6; ac.ot_type = this.zenlelixType(); ac.objID = this.ID; ac.title = "Aggiorna";
+			ac = new csiActionCommand(component, this);
+			ac.cmd = 17; ac.cmd_cad = 6; ac.ot_type = this.csiType(); ac.objID = this.ID; ac.title = "Aggiorna";
 			ac.icon = (int)iconWE.refresh; ac.bCADView = true; ac.bDataEditView = true;
-            ac.drawmode = (int)zenlelixDrawMode.Mode.change;
+            ac.drawmode = (int)csiDrawMode.Mode.change;
 			_actions.Add(ac.title, ac);
 
             //Localizza///////////////////////////////////////////////////////
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = 17; ac.cmd_cad = 15; ac.ot_type = this.zenlelixType(); ac.objID = this.ID; ac.title = "Localizza";
+            ac = new csiActionCommand(component, this);
+            ac.cmd = 17; ac.cmd_cad = 15; ac.ot_type = this.csiType(); ac.objID = this.ID; ac.title = "Localizza";
             ac.icon = (int)iconWE.arrow_right; ac.bDataEditView = true; ac.bDataListView = true;
             _actions.Add(ac.title, ac);
 
             //GRAFICO ////////////////////////////////////////////////////
-            if (((zenlelixRetiDeflusso)component).IsSimulation())
+            if (((csiRetiDeflusso)component).IsSimulation())
             {
-                ac = new zenlelixActionCommand(component, this);
-                ac.cmd = 12; ac.ot_type = this.zenlelixType(); ac.objID = this.ID; ac.title = "Grafico";
+                ac = new csiActionCommand(component, this);
+                ac.cmd = 12; ac.ot_type = this.csiType(); ac.objID = this.ID; ac.title = "Grafico";
                 ac.icon = (int)iconWE.chart_curve; ac.bDataEditView = true; ac.bCADView = true; ac.bDataListView = true; ac.bGISView = true;
                 _actions.Add(ac.title, ac);
             }
@@ -315,18 +315,18 @@ namespace selbeZa
 
 		public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
 		{
-			Dictionary<string, zenlelixActionCommand> _commands = this.component.getCommandKey(this.getCommands(), action);
+			Dictionary<string, csiActionCommand> _commands = this.component.getCommandKey(this.getCommands(), action);
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
 
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			// Columns for the list view. Without simulation they follow the same Invaso rule as
 			// getHideProperties.
 			if (ac.cmd == 1)
 			{
-                if (!((zenlelixRetiDeflusso)component).IsSimulation()) {
-                    if (zenlelixParser.resolve(component, "RDRete.MetodoCalcolo").Contains("Invaso")) ac.columns = "Nome;Recapito;Area;Phi;Wp";
+                if (!((csiRetiDeflusso)component).IsSimulation()) {
+                    if (csiParser.resolve(component, "RDRete.MetodoCalcolo").Contains("Invaso")) ac.columns = "Nome;Recapito;Area;Phi;Wp";
                     else ac.columns = "Nome;Recapito;Area;Phi;Tr";
                 }
                 else ac.columns = "Nome;Recapito;Area;Larghezza;Pendenza;PercAreaImp";
@@ -336,7 +336,7 @@ namespace selbeZa
 
 		#endregion
 
-		#region Metodi IZenlelixPolyline 
+		#region Metodi ICsiPolyline 
 		/// <summary>
 		/// Replaces the whole outline with a two-point line.
 		/// </summary>
@@ -350,7 +350,7 @@ namespace selbeZa
 		/// <summary>
 		/// index is 1-based. A value outside 1..Length throws.
 		/// </summary>
-		public virtual void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+		public virtual void moveVertex(csiDrawMode mode, int index, double dx, double dy)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (Object.Equals(this.coords, null)) return;
@@ -369,11 +369,11 @@ namespace selbeZa
 		/// <summary>
 		/// x and y are absolute, so the reference point is subtracted to store local coordinates.
 		/// </summary>
-		public virtual void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+		public virtual void insertVertex(csiDrawMode mode, int index, double x, double y)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (Object.Equals(this.coords, null)) return;
-            zenlelixRifInfo rif = this.getRif();
+            csiRifInfo rif = this.getRif();
             this.coords = Polygon.insertVertex(this.coords, index, x - rif.x, y - rif.y);
             this.coords = Polygon.trasform2Standard(this.coords);
             this.saveCoords(mode.drawmode, this.coords);
@@ -382,7 +382,7 @@ namespace selbeZa
 		/// The new point is offset from the existing vertex at index, which is already local, so no
 		/// reference point is subtracted. An index outside 1..Length does nothing.
 		/// </summary>
-		public virtual void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+		public virtual void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
 		{
 			this.coords = this.loadCoords(mode.drawmode);
 			if (Object.Equals(this.coords, null)) return;
@@ -406,7 +406,7 @@ namespace selbeZa
 		/// Rotates the ring so vertex index comes first. With 4 vertices and index 3, the order
 		/// becomes 3,4,1,2. Index 1 leaves it unchanged.
 		/// </summary>
-		public virtual void setFirstPointVertex(zenlelixDrawMode mode, int index)
+		public virtual void setFirstPointVertex(csiDrawMode mode, int index)
 		{
             this.coords = this.loadCoords(mode.drawmode);
 			if (Object.Equals(this.coords, null)) return;
@@ -416,7 +416,7 @@ namespace selbeZa
             this.saveCoords(mode.drawmode, newvertices.ToArray());
 		}
 
-		public virtual string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+		public virtual string checkOperation(csiDrawMode mode, csiPolylineOperation op)
 		{
 			//Non effettuo nessun controllo di base ma posso farlo sulla specifica
 			return "";
@@ -425,9 +425,9 @@ namespace selbeZa
 		/// <summary>
 		/// The reference point is all zeros, so no offset is applied. Z is ignored.
 		/// </summary>
-		public bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+		public bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
 		{
-            zenlelixRifInfo rif = new zenlelixRifInfo(0, 0, 0, 1, 0);
+            csiRifInfo rif = new csiRifInfo(0, 0, 0, 1, 0);
             this.coords = new point3D[X.Length];
             for (int i = 1; i <= X.Length; i++)
                 this.coords[i - 1] = new point3D(X[i - 1] - rif.x, Y[i - 1] - rif.y);
@@ -436,9 +436,9 @@ namespace selbeZa
             // mode, the GIS side drives the update.
             if (mode.drawmode == 0)
             {
-                if (this.isGis()) zenlelixGeoreferenziazione.updateObjByCAD(this.component, this, this.coords);
+                if (this.isGis()) csiGeoreferenziazione.updateObjByCAD(this.component, this, this.coords);
             }
-            else if (mode.drawmode == (int)zenlelixDrawMode.Mode.setgis) zenlelixGeoreferenziazione.updateObjByGIS(this.component, this, this.coords);
+            else if (mode.drawmode == (int)csiDrawMode.Mode.setgis) csiGeoreferenziazione.updateObjByGIS(this.component, this, this.coords);
 
 			return true;
 		}
@@ -447,33 +447,33 @@ namespace selbeZa
 		/// Acts only for CAD mode 0 and setgis. Z is forced to 0. After the outline is stored,
 		/// Area, Pioggia and Recapito are filled from it.
 		/// </summary>
-		public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
 		{
             //Solo per mode.drawmode 0 o 10 ON CAD AUTORE o ON GIS AUTORE
-            zenlelixRifInfo rif = this.getRif();
-            if (mode.drawmode == 0 || mode.drawmode == (int)zenlelixDrawMode.Mode.setgis) 
+            csiRifInfo rif = this.getRif();
+            if (mode.drawmode == 0 || mode.drawmode == (int)csiDrawMode.Mode.setgis) 
             {
                 this.loadCoords(mode.drawmode); this.coords = new point3D[X.Length];
                 for (int i = 1; i <= X.Length; i++) this.coords[i - 1] = new point3D(X[i - 1], Y[i - 1], 0);
                 this.saveCoords(mode.drawmode, this.coords);
                 if (mode.drawmode == 0)
                 {
-                    if (this.isGis()) zenlelixGeoreferenziazione.updateObjByCAD(this.component, this, this.coords);
+                    if (this.isGis()) csiGeoreferenziazione.updateObjByCAD(this.component, this, this.coords);
                 }
-                else if (mode.drawmode == (int)zenlelixDrawMode.Mode.setgis) zenlelixGeoreferenziazione.updateObjByGIS(this.component, this, this.coords);
+                else if (mode.drawmode == (int)csiDrawMode.Mode.setgis) csiGeoreferenziazione.updateObjByGIS(this.component, this, this.coords);
                 // Area is taken from the outline just saved, not from X and Y directly.
-                setVar("Area", zenlelixRappresentazioneArea.getSuperficie(this.loadCoords(0), 0.01));
+                setVar("Area", csiRappresentazioneArea.getSuperficie(this.loadCoords(0), 0.01));
                 // Pioggia becomes the name of the first object of type 1003, when one exists.
                 if (this.component.getDataCount(1003) > 0) { 
-                    zenlelixRDPioggia pio = (zenlelixRDPioggia)this.component.getObject(1003, 1);
+                    csiRDPioggia pio = (csiRDPioggia)this.component.getObject(1003, 1);
                     if (!Object.Equals(pio, null)) this.Pioggia = pio.Nome;
                 }
-                // Recapito becomes the type-1001 node that zenlelixRDNodo.find returns for the
+                // Recapito becomes the type-1001 node that csiRDNodo.find returns for the
                 // centroid with the value 10. When no node is found, Recapito is kept.
-                point3D pt = zenlelixRappresentazioneArea.getBaricentro(this.loadCoords(0));
+                point3D pt = csiRappresentazioneArea.getBaricentro(this.loadCoords(0));
                 if (!Object.Equals(pt, null))
                 {
-                    zenlelixRDNodo nodo = zenlelixRDNodo.find(component, 1001, pt, 10);
+                    csiRDNodo nodo = csiRDNodo.find(component, 1001, pt, 10);
                     if (!Object.Equals(nodo, null)) this.Recapito = nodo.Nome;
                 }
             }
@@ -484,39 +484,39 @@ namespace selbeZa
 		/// Returns false when switchCommand returns an object, and true when it returns null.
 		/// onAfterGraphCreate runs on both paths.
 		/// </summary>
-		public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+		public override bool newGraphObject(csiObject.csiNewObjectRequest req)
 		{
-			zenlelixActionCommand ac = new zenlelixActionCommand();
+			csiActionCommand ac = new csiActionCommand();
 			ac.cmd = 24; ac.target = req.view;
-			ac.zenlelixObj = this.component.getObject(this.zenlelixType(), 0);
-			ac.zenlelixObj.createDataRow(); ac.zenlelixObj.setDefault();
-			ac.ot_type = this.zenlelixType(); ac.component = this.component;
+			ac.csiObj = this.component.getObject(this.csiType(), 0);
+			ac.csiObj.createDataRow(); ac.csiObj.setDefault();
+			ac.ot_type = this.csiType(); ac.component = this.component;
 			if (this.component.switchCommand(req.view, ac) != null)
 			{ this.onAfterGraphCreate(req); return false; }
 			else { this.onAfterGraphCreate(req); return true; }
 		}
 
-		public override void onAfterGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+		public override void onAfterGraphCreate(csiObject.csiNewObjectRequest req)
 		{ return; }
 
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
 		{  
-			return zenlelixRappresentazioneArea.getShape2D(this,mode,rif);
+			return csiRappresentazioneArea.getShape2D(this,mode,rif);
 		}
 
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
-			zenlelixObject zenlelixRif = this.component.getDrawObject(mode.view);
+			csiObject csiRif = this.component.getDrawObject(mode.view);
 			// Switches to this object's layer, creating it if needed. The previous layer is
 			// restored at the end.
-			mode.view.addLayer(this.getLayerName(mode), zenlelixColor.foreground, 0, true); string currentlayer = mode.view.changeLayer(this.getLayerName(mode));
+			mode.view.addLayer(this.getLayerName(mode), csiColor.foreground, 0, true); string currentlayer = mode.view.changeLayer(this.getLayerName(mode));
 			this.component.drawReferences(mode, this.getLink());
 
 			// References are drawn in any mode, but the shape itself only in view mode.
-			if (mode.drawmode == (int)zenlelixDrawMode.Mode.view)
+			if (mode.drawmode == (int)csiDrawMode.Mode.view)
 			{ 
-				zenlelixRifInfo rif = this.getRif(zenlelixRif);
-                zenlelixShape2D shape = this.getShape2D(mode, rif);
+				csiRifInfo rif = this.getRif(csiRif);
+                csiShape2D shape = this.getShape2D(mode, rif);
                 if (shape!=null) shape.draw(mode.cadView());
 			}
 			mode.view.changeLayer(currentlayer);
@@ -528,9 +528,9 @@ namespace selbeZa
             // The order must match getChartData: mode 1 is Pioggia through mode 4 Evaporazione.
             return new string[] { "Pioggia", "Deflusso", "Infiltrazione", "Evaporazione" };
         }
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
-            zenlelixChartData data = null;
+            csiChartData data = null;
             if (mode.mode == 1) data = this.component.getSimulChartData(mode, this, "ResPioggia");
             else if (mode.mode == 2) data = this.component.getSimulChartData(mode, this, "ResDeflusso");
             else if (mode.mode == 3) data = this.component.getSimulChartData(mode, this, "ResInfiltrazione");
@@ -545,7 +545,7 @@ namespace selbeZa
 		public virtual bool isGis()
         {
             // Both the application GIS flag and component georeferencing must be enabled.
-            return zenlelixTaskManager.app.getFlagGIS(this.getExt()) && zenlelixGeoreferenziazione.canGeoreference(this.component);
+            return csiTaskManager.app.getFlagGIS(this.getExt()) && csiGeoreferenziazione.canGeoreference(this.component);
         }
 
         public virtual double getLunghezza()
@@ -613,11 +613,11 @@ namespace selbeZa
 			}
 			return index;
 		}
-		public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+		public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
 		{
 			if (bLocal) return getNearestVertex(coords, x, y);
-			zenlelixObject zenlelixRif = this.component.getDrawObject(mode.view);
-			zenlelixRifInfo rif = this.getRif(zenlelixRif);
+			csiObject csiRif = this.component.getDrawObject(mode.view);
+			csiRifInfo rif = this.getRif(csiRif);
 			// Non-local input is shifted by the draw object's reference point before searching.
 			return getNearestVertex(coords, x - rif.x, y - rif.y);
 		}
@@ -626,7 +626,7 @@ namespace selbeZa
 		/// next vertex for the first vertex and the previous one for the last. For an inner vertex
 		/// it uses whichever neighbour the point is closer to. Returns 0 when no vertex is found.
 		/// </summary>
-		public double getProgByPoint(zenlelixDrawMode mode, double x, double y, bool bLocal)
+		public double getProgByPoint(csiDrawMode mode, double x, double y, bool bLocal)
 		{
 			double sk = 0;
 			int n = getNearestVertex(mode, this.loadCoords(mode.drawmode), x, y, bLocal);
@@ -658,9 +658,9 @@ namespace selbeZa
 		/// Vertex i ends up in both parts. With 5 vertices and i=3, the new element gets 3,4,5 and
 		/// this one keeps 1,2,3.
 		/// </summary>
-		public void splitByVertex(zenlelixDrawMode mode, int i)
+		public void splitByVertex(csiDrawMode mode, int i)
 		{
-			zenlelixElement newelem = (zenlelixElement)this.clone();
+			csiElement newelem = (csiElement)this.clone();
 			if (!Object.Equals(newelem, null))
 			{
 				// setDefault runs before copyFrom so that the copied values win.
@@ -816,17 +816,17 @@ namespace selbeZa
 		}
 		/// <summary>
 		/// Names start with "I." when the start vertex matches pt and "E." when the end vertex
-		/// matches. The start is tested first. Every element must be a zenlelixElement, and each
+		/// matches. The start is tested first. Every element must be a csiElement, and each
 		/// one's coords cache is reloaded.
 		/// </summary>
-		public static string[] getConvergentElements(zenlelixObject[] elements, point3D pt, double prec, string excludeName)
+		public static string[] getConvergentElements(csiObject[] elements, point3D pt, double prec, string excludeName)
 		{
 			List<string> res = new List<string>();
 			if (!Object.Equals(elements, null))
 			{
 				for (int i = 1; i <= elements.Length; i++)
 				{
-					zenlelixElement el = (zenlelixElement)elements[i - 1];
+					csiElement el = (csiElement)elements[i - 1];
 					if (!el.Nome.Equals(excludeName))
 					{
 						el.coords = el.loadCoords(0);
@@ -847,14 +847,14 @@ namespace selbeZa
 		/// </summary>
 		public virtual void makeVertex()
 		{
-			zenlelixRifInfo rif = this.getRif();
+			csiRifInfo rif = this.getRif();
 			this.coords = this.loadCoords(0);
 			for (int i = 1; i <= this.coords.Length; i++)
 			{
-				zenlelixVertice vertex = new zenlelixVertice(this.component);
+				csiVertice vertex = new csiVertice(this.component);
 				vertex.createDataRow();
 				vertex.setDefault();
-				vertex.Tipologia = this.component.getDefaultTipologia(vertex.zenlelixType()).Nome;
+				vertex.Tipologia = this.component.getDefaultTipologia(vertex.csiType()).Nome;
 				vertex.Link = this.getLink();
 				vertex.LinkPos = i.ToString();
 				vertex.Nome = this.Nome + "." + i.ToString();
@@ -865,7 +865,7 @@ namespace selbeZa
 		}
 		public virtual void showVertex()
 		{
-			zenlelixActionCommand ac = new zenlelixActionCommand(this.component, this);
+			csiActionCommand ac = new csiActionCommand(this.component, this);
 			ac.cmd = 1; ac.ot_type = this.getTypeVertex();
 			ac.title = "Vertici di " + this.objectGoodName() + "." + this.Nome;
 			this.component.switchCommand(ac);
@@ -874,7 +874,7 @@ namespace selbeZa
 		/// Draws vertex-type objects 1..count, skipping the first and last with bOnlyInternal.
 		/// Fewer than two objects draws nothing.
 		/// </summary>
-		public virtual void drawVertex(zenlelixDrawMode mode, bool bOnlyInternal)
+		public virtual void drawVertex(csiDrawMode mode, bool bOnlyInternal)
 		{
 			int num = this.component.getDataCount(this.getTypeVertex());
 			if (num <= 1) return;
@@ -883,7 +883,7 @@ namespace selbeZa
 			{ inizio = 2; fine = num - 1; }
 			for (int i = inizio; i <= fine; i++)
 			{
-				zenlelixVertice ver = (zenlelixVertice)this.component.getObject(this.getTypeVertex(), i);
+				csiVertice ver = (csiVertice)this.component.getObject(this.getTypeVertex(), i);
 				ver.draw(mode);
 			}
 		}
@@ -908,7 +908,7 @@ namespace selbeZa
             }
             return bounds;
         }
-		public virtual void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+		public virtual void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
 		{
 			this.UpdateDraw = true;
 		}

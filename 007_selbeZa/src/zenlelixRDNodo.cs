@@ -5,7 +5,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-	public class zenlelixRDNodo : zenlelixObject
+	public class csiRDNodo : csiObject
 	{
 		static string[] _ListofStili = null;
         private const string catGenerale = "A) Generale";
@@ -15,9 +15,9 @@ namespace selbeZa
         private const string catVasca= "D) Vasca";
 		private const string catRisultati = "R) Risultati";
 
-        public zenlelixRDNodo(zenlelixComponent component) : base(component) { }
-        public zenlelixRDNodo(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixRDNodo(zenlelixComponent component, int index, bool bInit) : base(component, index) 
+        public csiRDNodo(csiComponent component) : base(component) { }
+        public csiRDNodo(csiComponent component, int index) : base(component, index) { init(); }
+		public csiRDNodo(csiComponent component, int index, bool bInit) : base(component, index) 
 		{
 			if (bInit) init();
 		}
@@ -28,13 +28,13 @@ namespace selbeZa
 			public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
 			{
 				if (context.PropertyDescriptor.Name.Equals("Stile"))
-					return new TypeConverter.StandardValuesCollection(zenlelixRDNodo._ListofStili);
+					return new TypeConverter.StandardValuesCollection(csiRDNodo._ListofStili);
 				else if (context.PropertyDescriptor.Name.Equals("Tipo"))
-					return new TypeConverter.StandardValuesCollection(zenlelixRDNodo._ListofTipo);
+					return new TypeConverter.StandardValuesCollection(csiRDNodo._ListofTipo);
 				else if (context.PropertyDescriptor.Name.Equals("QScar"))
-					return new TypeConverter.StandardValuesCollection(zenlelixRDNodo._ListofQScar);
+					return new TypeConverter.StandardValuesCollection(csiRDNodo._ListofQScar);
 				else if (context.PropertyDescriptor.Name.Equals("FormaVasca"))
-					return new TypeConverter.StandardValuesCollection(zenlelixRDNodo._ListofForma);
+					return new TypeConverter.StandardValuesCollection(csiRDNodo._ListofForma);
 				else
 					return null;
 			}
@@ -45,7 +45,7 @@ namespace selbeZa
         public override void setDefault()
 		{ 
             base.setDefault();
-            Nome = component.getNextName(zenlelixType(), "Nome", "");
+            Nome = component.getNextName(csiType(), "Nome", "");
             Stile = "Nodo";
 
         }
@@ -60,10 +60,10 @@ namespace selbeZa
         }
         public override string objectName() { return "RDNodo"; }
         public override string objectListName() { return "Nodi"; }
-        public override int zenlelixType() { return (int)uOBJ.RDNODO; }
+        public override int csiType() { return (int)uOBJ.RDNODO; }
         public override int getIcon(int mode) { return (int)uICO.RDNODO; }
         public override string getPropKeyName() { return "Nome"; }
-        public override string getTooltip(zenlelixDrawMode mode) 
+        public override string getTooltip(csiDrawMode mode) 
         {
             string ret = objectGoodName() + "." + Nome + " Z=" + Elevazione.ToString("0.##");
 			double[] dati = getDatiArea();
@@ -74,7 +74,7 @@ namespace selbeZa
         {
             List<string> hide = new List<string>(base.getHideProperties());
 
-			zenlelixRetiDeflusso rd = (zenlelixRetiDeflusso)component;
+			csiRetiDeflusso rd = (csiRetiDeflusso)component;
 			bool sim = (rd).IsSimulation();
 			if (!sim)
 			{
@@ -114,37 +114,37 @@ namespace selbeZa
 		public override string getNewObjectName() { return "Crea nodo"; }
         public override string[] getNewObjectList(int drawmode) 
 		{
-			zenlelixRetiDeflusso rd = (zenlelixRetiDeflusso)component;
+			csiRetiDeflusso rd = (csiRetiDeflusso)component;
 			if (rd.IsSimulation()) return new string[]{"Crea nodo vasca", "Crea nodo scaricatore", "Crea nodo emissario"} ;
 			return new string[]{"Crea nodo vasca", "Crea nodo scaricatore"} ; 
 		}
-		public static zenlelixRDNodo find(zenlelixComponent component, int ot_type, point3D pt, double prec)
+		public static csiRDNodo find(csiComponent component, int ot_type, point3D pt, double prec)
 		{
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (!Object.Equals(objs, null))
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixRDNodo obj = (zenlelixRDNodo)objs[i - 1];
+                    csiRDNodo obj = (csiRDNodo)objs[i - 1];
                     double dist = Math.Sqrt(Math.Pow(obj.X - pt.x, 2) + Math.Pow(obj.Y - pt.y, 2));
                     if (dist < prec) return obj;
                 }
             }
 			return null;
 		}
-		public static zenlelixRDNodo find(zenlelixComponent component, string Nome)
+		public static csiRDNodo find(csiComponent component, string Nome)
 		{
-			return (zenlelixRDNodo)component.getObject((int)uOBJ.RDNODO, "Nome", Nome);
+			return (csiRDNodo)component.getObject((int)uOBJ.RDNODO, "Nome", Nome);
 		}
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                return zenlelixCheck.getFalse("Nome già presente");
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+                return csiCheck.getFalse("Nome già presente");
             else if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome mancante");
+                return csiCheck.getFalse("Nome mancante");
             else
-                return zenlelixCheck.getTrue();
+                return csiCheck.getTrue();
         }
 
         public virtual void setZ(double z) { }
@@ -152,13 +152,13 @@ namespace selbeZa
 
 		public virtual bool isGis()
 		{
-			return zenlelixTaskManager.app.getFlagGIS(this.getExt()) && zenlelixGeoreferenziazione.canGeoreference(component);
+			return csiTaskManager.app.getFlagGIS(this.getExt()) && csiGeoreferenziazione.canGeoreference(component);
 		}
 
 		#region new
-        public static zenlelixRDNodo add(zenlelixComponent component, string Nome, double X, double Y, string Description, string Tag, double InvertEl, double MaxDepth, double InitialDepth, double SurchargeDepth, double PondedArea)
+        public static csiRDNodo add(csiComponent component, string Nome, double X, double Y, string Description, string Tag, double InvertEl, double MaxDepth, double InitialDepth, double SurchargeDepth, double PondedArea)
 		{
-			zenlelixRDNodo nodo = new zenlelixRDNodo(component);
+			csiRDNodo nodo = new csiRDNodo(component);
 			nodo.createDataRow();
 			nodo.setDefault();
 			nodo.Nome = Nome;
@@ -183,10 +183,10 @@ namespace selbeZa
 			double sup = 0;
 
 			// Aree di scarico
-			zenlelixObject[] areas = this.component.getObjects((int)uOBJ.RDBACINO, "Scarico", this.Nome);
+			csiObject[] areas = this.component.getObjects((int)uOBJ.RDBACINO, "Scarico", this.Nome);
 			if (areas != null && areas.Length > 0)
 			{
-				foreach (zenlelixRDBacino a in areas)
+				foreach (csiRDBacino a in areas)
 					sup += a.Area;
 			}
 			return new double[] { sup, 0d };
@@ -305,15 +305,15 @@ namespace selbeZa
 		#endregion
 
 		#region Transformation et Draw
-		public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+		public override void moveLocation(csiDrawMode mode, double dx, double dy)
 		{
 			X += dx;
 			Y += dy;
 		}
-		public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiNewObjectRequest req, int index)
         {
-            zenlelixObject layer = component.getDrawObject(mode.view);
-            if (mode.drawmode == (int)zenlelixDrawMode.cad) // CAD
+            csiObject layer = component.getDrawObject(mode.view);
+            if (mode.drawmode == (int)csiDrawMode.cad) // CAD
             {
                 setX(mode.drawmode, X);
                 setY(mode.drawmode, Y);
@@ -324,10 +324,10 @@ namespace selbeZa
                 setZ(z );
 
 				if (isGis())
-					zenlelixGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
+					csiGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
 
             }
-            if (mode.drawmode == (int)zenlelixDrawMode.gis) // GIS
+            if (mode.drawmode == (int)csiDrawMode.gis) // GIS
             {
                 setX(mode.drawmode, X);
                 setY(mode.drawmode, Y);
@@ -335,7 +335,7 @@ namespace selbeZa
 
                 setZ(z);
 
-				zenlelixGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
+				csiGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
             }
 
             if (req != null && req.bQuery && (req.query.Equals("Crea da entità") || req.query.Equals("Crea da layer")))
@@ -350,7 +350,7 @@ namespace selbeZa
             }
             if (req != null && req.bQuery && req.query.Equals("Crea con quota"))
             {
-                string z = zenlelixActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(getZ()), 100);
+                string z = csiActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(getZ()), 100);
                 if (!z.Equals(""))
                 {
                     setZ(ExtConvert.ToDouble(z));
@@ -359,39 +359,39 @@ namespace selbeZa
             }
             return true;
         }
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
-            req.ac = new zenlelixActionCommand();
+            req.ac = new csiActionCommand();
             req.ac.cmd = (int)uCMD.CAD_NEW_OBJECT;
             req.ac.target = req.view;
-            req.ac.zenlelixObj = component.getObject(this.zenlelixType(), 0);
-            req.ac.zenlelixObj.createDataRow();
-            req.ac.zenlelixObj.setDefault();
-            req.ac.ot_type = this.zenlelixType();
+            req.ac.csiObj = component.getObject(this.csiType(), 0);
+            req.ac.csiObj.createDataRow();
+            req.ac.csiObj.setDefault();
+            req.ac.ot_type = this.csiType();
             req.ac.req = req;
             req.ac.component = component;
 
-            if (req.ac != null && req.ac.zenlelixObj != null)
-                req.ac.zenlelixObj.onBeforeGraphCreate(req);
+            if (req.ac != null && req.ac.csiObj != null)
+                req.ac.csiObj.onBeforeGraphCreate(req);
 
             component.switchCommand(req.view, req.ac);
 
-            if (req.ac != null && req.ac.zenlelixObj != null)
-                req.ac.zenlelixObj.onAfterGraphCreate(req);
+            if (req.ac != null && req.ac.csiObj != null)
+                req.ac.csiObj.onAfterGraphCreate(req);
 
             return true;
         }
-        public void updateLink(zenlelixDrawMode mode)
+        public void updateLink(csiDrawMode mode)
         {
             string Nome = this.Nome;
             string filterNome = Nome.Replace("'", "''");
             int[] types = new int[] { (int)uOBJ.RDCONDOTTO};
 			for (int i = 1; i <= types.Length; i++)
 			{
-				zenlelixObject[] objs = component.getObjectsFS(types[i - 1], "Origine='" + filterNome + "' OR Recapito='" + filterNome + "'", "");
+				csiObject[] objs = component.getObjectsFS(types[i - 1], "Origine='" + filterNome + "' OR Recapito='" + filterNome + "'", "");
 				if (objs != null)
 				{
-					foreach (zenlelixObject obj in objs)
+					foreach (csiObject obj in objs)
 					{
 						if (obj.getVarS("Origine").Equals(Nome))
 						{
@@ -418,7 +418,7 @@ namespace selbeZa
 			}
         }
 
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
             if (req.query != null)
             {
@@ -443,10 +443,10 @@ namespace selbeZa
                 }
             }
         }
-        public override void onAfterGraphCreate(zenlelixNewObjectRequest req)
+        public override void onAfterGraphCreate(csiNewObjectRequest req)
         {
             string z = "0";
-            z = zenlelixActionCommand.getInputNumber(component, this, "Elevazione", "", z, 250);
+            z = csiActionCommand.getInputNumber(component, this, "Elevazione", "", z, 250);
             if (z != string.Empty)
             {
                 Elevazione=Convert.ToDouble(z);
@@ -454,14 +454,14 @@ namespace selbeZa
             }
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            if (cmds == null) cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            if (cmds == null) cmds = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+            csiActionCommand cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)uCMD.DATA_OBJECT_PROP;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = this.ID;
             cmd.title = "Proprietà";
             cmd.icon = (int)uICO.PROP;
@@ -469,10 +469,10 @@ namespace selbeZa
             cmd.bDataListView = true;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)uCMD.CROSS_ONOBJECT;
             cmd.cmd_cad = (int)uCMD.SET_DATA;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = this.ID;
             cmd.title = "Aggiorna";
             cmd.icon = (int)uICO.UPDATE;
@@ -481,10 +481,10 @@ namespace selbeZa
             cmd.drawmode = 1;
             cmds.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = (int)uCMD.CROSS_ONOBJECT;
             cmd.cmd_cad = (int)uCMD.TO_DRAW;
-            cmd.ot_type = zenlelixType();
+            cmd.ot_type = csiType();
             cmd.objID = this.ID;
             cmd.title = "Localizza";
             cmd.icon = (int)uICO.LOC;
@@ -492,10 +492,10 @@ namespace selbeZa
             cmd.bDataListView = true;
             cmds.Add(cmd.title, cmd); 
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = (int)uCMD.DATA_LIST;
             cmd.bRO = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = this.ID;
 			cmd.mode = 0;
 			cmd.title = "Tutti i nodi";
@@ -507,10 +507,10 @@ namespace selbeZa
 			cmd.filter = "";
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = (int)uCMD.DATA_LIST;
             cmd.bRO = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = this.ID;
 			cmd.mode = 1;
 			cmd.title = "Nodi pozzetto";
@@ -522,10 +522,10 @@ namespace selbeZa
 			cmd.filter = "Tipo='pozzetto'";
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = (int)uCMD.DATA_LIST;
             cmd.bRO = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = this.ID;
 			cmd.mode = 2;
 			cmd.title = "Nodi vasca";
@@ -537,10 +537,10 @@ namespace selbeZa
 			cmd.filter = "Tipo='vasca'";
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = (int)uCMD.DATA_LIST;
             cmd.bRO = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = this.ID;
 			cmd.mode = 3;
 			cmd.title = "Nodi scaricatori";
@@ -552,10 +552,10 @@ namespace selbeZa
 			cmd.filter = "Tipo='scaricatore'";
 			cmds.Add(cmd.title, cmd);
 
-			cmd = new zenlelixActionCommand(component, this);
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = (int)uCMD.DATA_LIST;
             cmd.bRO = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = this.ID;
 			cmd.mode = 4;
 			cmd.title = "Nodi emissari";
@@ -567,13 +567,13 @@ namespace selbeZa
 			cmd.filter = "Tipo='emissario'";
 			cmds.Add(cmd.title, cmd);
 
-			zenlelixRetiDeflusso rd = (zenlelixRetiDeflusso)component;
+			csiRetiDeflusso rd = (csiRetiDeflusso)component;
 			bool sim = (rd).IsSimulation();
 			if (sim)
 			{
-				cmd = new zenlelixActionCommand(component, this);
+				cmd = new csiActionCommand(component, this);
 				cmd.cmd = (int)uCMD.LOAD;
-				cmd.ot_type = zenlelixType();
+				cmd.ot_type = csiType();
 				cmd.objID = this.ID;
 				cmd.title = "Grafico";
 				cmd.icon = (int)uICO.LOAD2;
@@ -586,7 +586,7 @@ namespace selbeZa
 			return cmds;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == (int)uCMD.DATA_LIST)
             {
@@ -604,9 +604,9 @@ namespace selbeZa
             return ac;
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile stile = component.getStile(Stile);
+            csiStile stile = component.getStile(Stile);
             string block = "SwmmNode.dwg";
 			double scale = 1;
             if (stile != null)
@@ -618,45 +618,45 @@ namespace selbeZa
                 }
             }
 
-            zenlelixShape2D shape = new zenlelixShape2D(this);
+            csiShape2D shape = new csiShape2D(this);
 
             if (block.Equals("") || block.Equals("(non assegnato)")) return null;
 			else
 			{
-				if (mode.drawmode == (int)zenlelixDrawMode.cad)
+				if (mode.drawmode == (int)csiDrawMode.cad)
 				{
 					string file = component.getBlocksPath() + block;
 					if (System.IO.Path.GetExtension(block).Equals(""))  file = component.getBlocksPath() + block + "\\" + block + ".xy.dwg";
 					if (!System.IO.File.Exists(file)) return null;
 					shape.setBlock(file, scale, scale, 0, "");
                     shape.setTooltip(getTooltip(mode));
-                    shape.setLink(zenlelixType(), ID);
+                    shape.setLink(csiType(), ID);
                     shape.translate(X, Y);
 				}
 			}
 			return shape;
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject layer = component.getDrawObject(mode.view);
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            csiObject layer = component.getDrawObject(mode.view);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             string oldlayer = mode.view.changeLayer(getLayerName(mode));
 
             component.drawReferences(mode, getLink());
 
-			if (mode.drawmode == (int)zenlelixDrawMode.cad)
+			if (mode.drawmode == (int)csiDrawMode.cad)
 			{
-				zenlelixRifInfo rif = getRif(layer);
-				zenlelixShape2D sh = (zenlelixShape2D)getShape2D(mode, rif);
+				csiRifInfo rif = getRif(layer);
+				csiShape2D sh = (csiShape2D)getShape2D(mode, rif);
 				if (!Object.Equals(sh, null))
                     sh.draw(mode.cadView());
 			}
-			else if (mode.drawmode == (int)zenlelixDrawMode.gis)
+			else if (mode.drawmode == (int)csiDrawMode.gis)
 			{
 				mode.view.setTooltip(getTooltip(mode));
 				mode.view.setLink(getLink());
 				System.Drawing.Bitmap bm = null;
-				zenlelixStile s = component.getStile(this.Stile);
+				csiStile s = component.getStile(this.Stile);
 				if (s != null && !s.ImmagineMappa.Equals(""))
 				{
 					try
@@ -666,7 +666,7 @@ namespace selbeZa
                     }
 					catch { }
 				}
-				mode.gisView().addPoint(getX((int)zenlelixDrawMode.gis), getY((int)zenlelixDrawMode.gis), bm);
+				mode.gisView().addPoint(getX((int)csiDrawMode.gis), getY((int)csiDrawMode.gis), bm);
 			}
             mode.view.changeLayer(oldlayer);
         }
@@ -678,9 +678,9 @@ namespace selbeZa
 				"Livello", "Carico", "Volume", "Afflusso laterale", "Afflusso totale", "Overflow"
 		};
 		}
-		public override zenlelixChartData getChartData(zenlelixChartMode mode)
+		public override csiChartData getChartData(csiChartMode mode)
 		{
-			zenlelixChartData dat = null;
+			csiChartData dat = null;
 			if (mode.mode == 1)
 				dat = component.getSimulChartData(mode, this, "ResLivello");
 			else if (mode.mode == 2)

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing.Design;
-using zenlelixObjType = selbeZa.zenlelixType;
+using csiObjType = selbeZa.csiType;
 
 namespace selbeZa
 {
@@ -10,14 +10,14 @@ namespace selbeZa
 	/// <summary>
 	/// Tratto di rete di deflusso
 	/// </summary>	
-	public class zenlelixRDTratto : zenlelixObject, IZenlelixPolyline, IZenlelixObject, IZenlelixSezIdr
+	public class csiRDTratto : csiObject, ICsiPolyline, ICsiObject, ICsiSezIdr
 	{
 		/// <summary>
 		/// Static, so it is shared by every segment instance. It is reassigned from the component
 		/// on init, getTooltip and recalc; when components are mixed, the last one to assign it
 		/// wins.
 		/// </summary>
-		static zenlelixRDRete rete;								// thread di Rete
+		static csiRDRete rete;								// thread di Rete
 		/// <summary>
 		/// Cache of the last coordinates loaded or saved. Many methods read it without reloading,
 		/// so it must be refreshed (loadCoords) after the stored string changes.
@@ -66,13 +66,13 @@ namespace selbeZa
 				else return null;
 			}
 		}
-		public zenlelixRDTratto(zenlelixComponent component) : base(component) {}		
-		public zenlelixRDTratto(zenlelixComponent component, int index) : base(component, index) {}
+		public csiRDTratto(csiComponent component) : base(component) {}		
+		public csiRDTratto(csiComponent component, int index) : base(component, index) {}
 		/// <summary>
 		/// bInit lets a caller skip init when it will fill the object itself, as add() and
 		/// newGraphObject do through setDefault.
 		/// </summary>
-		public zenlelixRDTratto(zenlelixComponent component, int index, Boolean bInit) : base(component, index) { if (bInit) init(); }		
+		public csiRDTratto(csiComponent component, int index, Boolean bInit) : base(component, index) { if (bInit) init(); }		
 
 		/// <summary>
 		/// Assegna un insieme di valori di default all'oggetto
@@ -83,7 +83,7 @@ namespace selbeZa
 			
 			// getNextName is asked for the next free value of the "Nome" field for this type,
 			// which keeps new segments clear of the uniqueness check in getCheck.
-			Nome = component.getNextName(zenlelixType(), "Nome", "");			
+			Nome = component.getNextName(csiType(), "Nome", "");			
 			Lunghezza = 100;
 			Forma = SWMM._ListofShapesRD[0];
 			Stile = "Tratto";
@@ -98,7 +98,7 @@ namespace selbeZa
 
 			// The style list is rebuilt on every init and filtered to styles whose element is this
 			// object name. A stored style that is not in the list is replaced by "Tratto".
-			_ListofStili = component.fillStringList(_ListofStili, (int)zenlelixObjType.Ext_Stile, "Nome", "Elemento", objectName(), true);			
+			_ListofStili = component.fillStringList(_ListofStili, (int)csiObjType.Ext_Stile, "Nome", "Elemento", objectName(), true);			
 			if (Stile.Equals("") || Stile.Equals("(non assegnato)")) setVar("Stile", "Tratto");
 			
 			// Zero is treated as "never set", so a segment saved with a real zero roughness or
@@ -108,7 +108,7 @@ namespace selbeZa
 			
 			// Only assigned when still null, so the first component to init fixes the shared
 			// network reference.
-			if (rete == null) rete = (zenlelixRDRete)component.getMainObject();
+			if (rete == null) rete = (csiRDRete)component.getMainObject();
 		}
 
 		/// <summary>
@@ -120,17 +120,17 @@ namespace selbeZa
 		// ---------------------------------------------------------------
 		//                               classe
 		// ---------------------------------------------------------------
-		public override int zenlelixType() { return (int)zenlelixObjType.RD_Tratto; }		
-		public override int zenlelixParent() { return (int)zenlelixObjType.RD_Rete; }
-		public override string[] zenlelixParentRelation() { return new string[] { "$ID", "1" }; }
+		public override int csiType() { return (int)csiObjType.RD_Tratto; }		
+		public override int csiParent() { return (int)csiObjType.RD_Rete; }
+		public override string[] csiParentRelation() { return new string[] { "$ID", "1" }; }
 
 		/// <summary>
 		/// Icona rappresentativa
 		/// </summary>
-		public override int getIcon(int mode) { return (int)zenlelixIcon.RD_Tratto; }
+		public override int getIcon(int mode) { return (int)csiIcon.RD_Tratto; }
 
 		/// <summary>
-		/// Nome visibile dell'oggetto utilizzato nelle grid zenlelixDataEditor e al pari di quello definito in getPropName()
+		/// Nome visibile dell'oggetto utilizzato nelle grid csiDataEditor e al pari di quello definito in getPropName()
 		/// </summary>
 		public override string getName() { return Nome; }
 
@@ -142,7 +142,7 @@ namespace selbeZa
 		// ---------------------------------------------------------------
 		//                            rappresentazione
 		// ---------------------------------------------------------------
-		public override string getTooltip(zenlelixDrawMode mode)
+		public override string getTooltip(csiDrawMode mode)
 		{
 			rete = getRete();
 
@@ -183,7 +183,7 @@ namespace selbeZa
 		{
 			// The formula type is read from the main network object on every call, so a change to
 			// the network formula takes effect at the next section build.
-			sezIdr.TipoFormulaPL tipoFormula = (component.getMainObject() as zenlelixRDRete).getTipoFormula();
+			sezIdr.TipoFormulaPL tipoFormula = (component.getMainObject() as csiRDRete).getTipoFormula();
 			switch (Forma)
 			{
 				case "Circolare": return new sezCirc("X", Altezza, tipoFormula, Scabrezza);
@@ -229,7 +229,7 @@ namespace selbeZa
 		{
 			// The extra create entries only exist in simulation mode; otherwise the right-click
 			// menu gets no list.
-			if ((component as zenlelixRetiDeflusso).IsSimulation()) return new string[] { "Crea tratto pompa", "Crea tratto valvola" };
+			if ((component as csiRetiDeflusso).IsSimulation()) return new string[] { "Crea tratto pompa", "Crea tratto valvola" };
 			return null;
 		}
 
@@ -266,13 +266,13 @@ namespace selbeZa
 			{
 				object obj;
 				double x, y, z;
-				obj = Convert.ToDouble(str[i - 1], component.zenlelixCulture);
+				obj = Convert.ToDouble(str[i - 1], component.csiCulture);
 				// Each value is rounded to 6 decimals, so coordinates parsed from the same string
 				// always compare equal.
 				x = Math.Round((double)obj, 6);
-				obj = Convert.ToDouble(str[i], component.zenlelixCulture);
+				obj = Convert.ToDouble(str[i], component.csiCulture);
 				y = Math.Round((double)obj, 6);
-				obj = Convert.ToDouble(str[i + 1], component.zenlelixCulture);
+				obj = Convert.ToDouble(str[i + 1], component.csiCulture);
 				z = Math.Round((double)obj, 6);
 
 				coords[j - 1] = new point3D(x, y, z);
@@ -293,7 +293,7 @@ namespace selbeZa
 			{
 				if (i > 1) strStringCoord += ";";
 				// ToString() uses the current culture, while loadCoords parses with
-				// component.zenlelixCulture. Both cultures must agree on the decimal separator, and
+				// component.csiCulture. Both cultures must agree on the decimal separator, and
 				// it must not be ';', or the string cannot be read back.
 				strStringCoord += coords[i - 1].x.ToString() + ";" + coords[i - 1].y.ToString() + ";" + coords[i - 1].z.ToString();
 			}
@@ -309,10 +309,10 @@ namespace selbeZa
 		/// <summary>
 		/// Restituisce una stringa extra rappresentativa delle coordinate
 		///</summary>
-		public override string getLabelCoordsExtra(zenlelixDrawMode mode, double x, double y)
+		public override string getLabelCoordsExtra(csiDrawMode mode, double x, double y)
 		{
-			zenlelixObject obj = component.getDrawObject(mode.view);
-			zenlelixRifInfo rif = getRif(obj);
+			csiObject obj = component.getDrawObject(mode.view);
+			csiRifInfo rif = getRif(obj);
 			
 			// Tolerance 5 is in the same units as the stored coordinates, which are offset by the
 			// drawing reference point. Index 0 means no match, so no label is shown.
@@ -324,10 +324,10 @@ namespace selbeZa
 		/// <summary>
 		/// Copia un tratto a partire da un oggetto studiolibrary
 		/// </summary>
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
-			zenlelixRDTratto copyobj = (zenlelixRDTratto)zenlelixObj;
+			base.copyFrom(csiObj);
+			csiRDTratto copyobj = (csiRDTratto)csiObj;
 
 			setVar("X", copyobj.X);
 			setVar("Y", copyobj.Y);
@@ -362,14 +362,14 @@ namespace selbeZa
 		/// <summary>
 		/// Verifica di validità dell'oggetto
 		/// </summary>
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			// The duplicate-name check only runs on insert, because during an edit the object's
 			// own row would count as the duplicate.
-			if (mode == zenlelixObject.checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già presente");
-			if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome mancante");
+			if (mode == csiObject.checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già presente");
+			if (Nome.Equals("")) return csiCheck.getFalse("Nome mancante");
 
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		/// <summary>
@@ -379,7 +379,7 @@ namespace selbeZa
 		{
 			if (varname.Equals("Origine") || varname.Equals("Recapito"))
 			{
-				zenlelixObject obj = zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona nodo", (int)zenlelixObjType.RD_Nodo, "", true);
+				csiObject obj = csiActionCommand.SelectByListEditor(component, this, "Seleziona nodo", (int)csiObjType.RD_Nodo, "", true);
 				if (obj != null) return obj.getVarS("Nome");
 				else return value;
 			}
@@ -387,18 +387,18 @@ namespace selbeZa
 		}
 
 		// ---------------------------------------------------------------
-		//                        metodi IZenlelixObject
+		//                        metodi ICsiObject
 		// ---------------------------------------------------------------
 		
 		/// <summary>
 		/// Imposta la posizione dell'oggetto
 		/// </summary>			
-		public bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+		public bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
 		{
 			// Node search tolerance of 1 in the units of the scaled point below.
 			double prec = 1;
 			// Identity reference, so X and Y are stored as given without offset.
-			zenlelixRifInfo rif = new zenlelixRifInfo(0, 0, 0, 1, 0);
+			csiRifInfo rif = new csiRifInfo(0, 0, 0, 1, 0);
 
 			//Memorizza coordinate polilinea
 			coords = new point3D[X.Length];
@@ -406,29 +406,29 @@ namespace selbeZa
 			saveCoords(mode.drawmode, coords);
 
 			if (mode.drawmode == 0) {
-				if (isGis()) zenlelixGeoreferenziazione.updateObjByCAD(component, this, coords);
+				if (isGis()) csiGeoreferenziazione.updateObjByCAD(component, this, coords);
 			}
 			else if (mode.drawmode == 10) {
-				zenlelixGeoreferenziazione.updateObjByGIS(component, this, coords);
+				csiGeoreferenziazione.updateObjByGIS(component, this, coords);
 			}
 
 			if (coords != null && coords.Length > 1)
 			{
 				coords = loadCoords(0);
 
-				zenlelixObject obj = null;
+				csiObject obj = null;
 				// Stored coordinates are scaled by 0.01 before the node search (for example, 12345
 				// becomes 123.45). Nodes are located in units 100 times larger than the stored
 				// coordinates, matching the /100 in makeVertex.
-				obj = zenlelixRDNodo.find(component, (int)zenlelixObjType.RD_Nodo, coords[0].toScale(0.01, 1), prec);
+				obj = csiRDNodo.find(component, (int)csiObjType.RD_Nodo, coords[0].toScale(0.01, 1), prec);
 				if (obj != null) Origine = obj.getVarS("Nome");
 				// This indexes with the length of the input X rather than the reloaded coords. The
 				// two agree only when loadCoords(0) returns as many vertices as were passed in.
-				obj = zenlelixRDNodo.find(component, (int)zenlelixObjType.RD_Nodo, coords[X.Length - 1].toScale(0.01, 1), prec);
+				obj = csiRDNodo.find(component, (int)csiObjType.RD_Nodo, coords[X.Length - 1].toScale(0.01, 1), prec);
 				if (obj != null) Recapito = obj.getVarS("Nome");
 			}
 
-			zenlelixRDRete rete = (zenlelixRDRete)component.getObject((int)zenlelixObjType.RD_Rete, 1);
+			csiRDRete rete = (csiRDRete)component.getObject((int)csiObjType.RD_Rete, 1);
 			// Length is recomputed from the polyline only when the network has automatic length
 			// enabled; otherwise the user-entered Lunghezza is kept.
 			if (rete!=null && rete.LungCalcAutom) Lunghezza = geometry.calcLenPolilinea(loadCoords(0));
@@ -439,9 +439,9 @@ namespace selbeZa
 		/// <summary>
 		/// Imposta la nuova posizione dell'oggetto
 		/// </summary>			
-		public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+		public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
 		{
-			zenlelixRifInfo rif = getRif();
+			csiRifInfo rif = getRif();
 
 			if (mode.drawmode == 0 || mode.drawmode == 10)
 			{
@@ -459,7 +459,7 @@ namespace selbeZa
 				if (prevcoords != null && X.Length == prevcoords.Length && (X[0] != prevcoords[0].x || Y[0] != prevcoords[0].y))
 				{
 					//Muove nodo origine                    
-					zenlelixRDNodo nodo = zenlelixRDNodo.find(component, Origine);
+					csiRDNodo nodo = csiRDNodo.find(component, Origine);
 					if (nodo != null)
 					{
 						nodo.X = X[0];
@@ -472,7 +472,7 @@ namespace selbeZa
 				if (prevcoords != null && X.Length == prevcoords.Length && (X[X.Length - 1] != prevcoords[X.Length - 1].x || Y[X.Length - 1] != prevcoords[X.Length - 1].y))
 				{
 					//Muove nodo recapito                    
-					zenlelixRPNodo nodo = zenlelixRPNodo.find(component, Recapito);
+					csiRPNodo nodo = csiRPNodo.find(component, Recapito);
 					if (nodo != null)
 					{
 						nodo.X = X[X.Length - 1];
@@ -482,14 +482,14 @@ namespace selbeZa
 					}
 				}
 
-				zenlelixRDRete rete = (zenlelixRDRete)component.getObject((int)zenlelixObjType.RD_Rete, 1);
+				csiRDRete rete = (csiRDRete)component.getObject((int)csiObjType.RD_Rete, 1);
 				if (rete!=null && rete.LungCalcAutom) Lunghezza = geometry.calcLenPolilinea(loadCoords(mode.drawmode));
 
 				if (mode.drawmode == 0) {
-					if (isGis()) zenlelixGeoreferenziazione.updateObjByCAD(component, this, coords);
+					if (isGis()) csiGeoreferenziazione.updateObjByCAD(component, this, coords);
 				}
 				else if (mode.drawmode == 10) {
-					zenlelixGeoreferenziazione.updateObjByGIS(component, this, coords);
+					csiGeoreferenziazione.updateObjByGIS(component, this, coords);
 				}
 
 				// No previous geometry means the segment is being created, so its end nodes are
@@ -502,9 +502,9 @@ namespace selbeZa
 					if (coords != null && coords.Length >= 2)
 					{
 						int n = coords.Length;
-						zenlelixRDNodo node1 = zenlelixRDNodo.find(component, (int)zenlelixObjType.RD_Nodo, new point3D(coords[0].x, coords[0].y), prec);
+						csiRDNodo node1 = csiRDNodo.find(component, (int)csiObjType.RD_Nodo, new point3D(coords[0].x, coords[0].y), prec);
 						if (node1 != null) Origine = node1.Nome;
-						zenlelixRDNodo node2 = zenlelixRDNodo.find(component, (int)zenlelixObjType.RD_Nodo, new point3D(coords[n - 1].x, coords[n - 1].y), prec);
+						csiRDNodo node2 = csiRDNodo.find(component, (int)csiObjType.RD_Nodo, new point3D(coords[n - 1].x, coords[n - 1].y), prec);
 						if (node2 != null) Recapito = node2.Nome;
 					}
 					redraw();
@@ -517,16 +517,16 @@ namespace selbeZa
 		/// <summary>
 		/// Genera le polilinea che rappresentano il grafo del tratto
 		/// </summary>		
-		public override Boolean newGraphObject(zenlelixNewObjectRequest req)
+		public override Boolean newGraphObject(csiNewObjectRequest req)
 		{
-			zenlelixActionCommand acNewObject = new zenlelixActionCommand();
+			csiActionCommand acNewObject = new csiActionCommand();
 			acNewObject.cmd = 16;
 			acNewObject.target = req.view;
 			// Item 0 of this type serves as the template object for the new-object command.
-			acNewObject.zenlelixObj = component.getObject(zenlelixType(), 0);
-			acNewObject.zenlelixObj.createDataRow();
-			acNewObject.zenlelixObj.setDefault();
-			acNewObject.ot_type = zenlelixType();			
+			acNewObject.csiObj = component.getObject(csiType(), 0);
+			acNewObject.csiObj.createDataRow();
+			acNewObject.csiObj.setDefault();
+			acNewObject.ot_type = csiType();			
 			acNewObject.component = component;
 			// A non-null result from switchCommand is treated as failure to start creation.
 			if (component.switchCommand(req.view, acNewObject) != null) return false;		
@@ -545,9 +545,9 @@ namespace selbeZa
 		}
 
 		//-----------------------------------------------------
-		//                IZenlelixPolyline
+		//                ICsiPolyline
 		//-----------------------------------------------------
-		#region IZenlelixPolyline
+		#region ICsiPolyline
 	   
 		/// <summary>
 		/// Cambia il punto base dell'oggetto secondo il punto passato
@@ -562,7 +562,7 @@ namespace selbeZa
 		/// <summary>
 		/// Sposta l'oggetto di dx e dy
 		/// </summary>
-		public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+		public override void moveLocation(csiDrawMode mode, double dx, double dy)
 		{
 			syncronize(false);
 			X += dx;
@@ -573,7 +573,7 @@ namespace selbeZa
         /// <summary>
         /// Sposta il vertice della polilinea
         /// </summary>
-        public virtual void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy) {
+        public virtual void moveVertex(csiDrawMode mode, int index, double dx, double dy) {
 			coords = loadCoords(mode.drawmode);
 			if (Equals(coords, null)) return;
 			// index is 1-based and is not range-checked, so an index of 0 or past the end throws.
@@ -597,10 +597,10 @@ namespace selbeZa
 		/// <summary>
 		/// Inserisce il vertice dopo quello indicato
 		/// </summary>
-		public virtual void insertVertex(zenlelixDrawMode mode, int index, double x, double y) {
+		public virtual void insertVertex(csiDrawMode mode, int index, double x, double y) {
 			coords = loadCoords(mode.drawmode);
 			if (Equals(coords, null)) return;
-			zenlelixRifInfo rif = getRif();
+			csiRifInfo rif = getRif();
 			coords = Polygon.insertVertex(coords, index, x - rif.x, y - rif.y);
 			coords = Polygon.trasform2Standard(coords);
 			saveCoords(mode.drawmode, coords);
@@ -609,7 +609,7 @@ namespace selbeZa
 		/// <summary>
 		/// Inserisce il vertice dopo quello posizionando in modo relativo
 		/// </summary>
-		public virtual void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy) {
+		public virtual void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy) {
 			coords = loadCoords(mode.drawmode);
 			if (Equals(coords, null)) return;
 			// 1-based index; out of range is ignored silently.
@@ -636,7 +636,7 @@ namespace selbeZa
 		/// <summary>
 		/// Imposta il vertice di partenza nell'elenco delle coordinate
 		/// </summary>
-		public virtual void setFirstPointVertex(zenlelixDrawMode mode, int index) {
+		public virtual void setFirstPointVertex(csiDrawMode mode, int index) {
 			coords = loadCoords(mode.drawmode);
 			if (Equals(coords, null)) return;
 			
@@ -657,7 +657,7 @@ namespace selbeZa
 		/// <summary>
 		/// Verifica se esiste un operazione fra tutti gli oggetti selezionati
 		/// </summary>
-		public virtual String checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+		public virtual String checkOperation(csiDrawMode mode, csiPolylineOperation op)
 		{
 			return "";
 		}
@@ -665,108 +665,108 @@ namespace selbeZa
 		/// <summary>
 		/// Restituisce l'oggetto nodo origine
 		/// </summary>
-		public zenlelixObject getNode1() { return component.getObject((int)zenlelixObjType.RD_Nodo, "Nome", Origine); }
+		public csiObject getNode1() { return component.getObject((int)csiObjType.RD_Nodo, "Nome", Origine); }
 
 		/// <summary>
 		/// Restituisce l'oggetto nodo recapito
 		/// </summary>
-		public zenlelixObject getNode2() { return component.getObject((int)zenlelixObjType.RD_Nodo, "Nome", Recapito); }
+		public csiObject getNode2() { return component.getObject((int)csiObjType.RD_Nodo, "Nome", Recapito); }
 
 		#endregion
 		
 		//---------------------------------------------------------------------
 		//                        Interfaccia utente
 		//---------------------------------------------------------------------        
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> list = base.getCommands();
-			if (list == null) list = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> list = base.getCommands();
+			if (list == null) list = new Dictionary<string, csiActionCommand>();
 
 			//proprietà
-			zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+			csiActionCommand ac = new csiActionCommand(component, this);
 			ac.cmd = 6;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.title = "Proprietà";
-			ac.icon = (int)zenlelixIcon.dsFormProp;
+			ac.icon = (int)csiIcon.dsFormProp;
 			ac.bCADView = true;
 			ac.bDataListView = true;
 			list.Add(ac.title, ac);
 
 			//aggiorna
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 17;
 			ac.cmd_cad = 6;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.title = "Aggiorna";
-			ac.icon = (int)zenlelixIcon.dsFormToolArticolo;
+			ac.icon = (int)csiIcon.dsFormToolArticolo;
 			ac.bCADView = true;
 			ac.bDataEditView = true;
 			ac.drawmode = 1;
 			list.Add(ac.title, ac);
 
 			//localizza
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 17;
 			ac.cmd_cad = 15;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.title = "Localizza";
-			ac.icon = (int)zenlelixIcon.dsFormToolLocalizza;
+			ac.icon = (int)csiIcon.dsFormToolLocalizza;
 			ac.bDataEditView = true;
 			ac.bDataListView = true;
 			list.Add(ac.title, ac);
 
-			if (!zenlelixConfig.getValue("View2D.Disable", false))
+			if (!csiConfig.getValue("View2D.Disable", false))
 			{
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.cmd = 17;
 				ac.cmd_cad = 7;
 				ac.action = -1;
 				ac.bMultipleAction = false;
-				ac.ot_type = zenlelixType();
+				ac.ot_type = csiType();
 				ac.objID = ID;
 				ac.title = "Modifica forma da polilinea";
 				list.Add(ac.title, ac);
 
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				ac.cmd = -2;
-				ac.ot_type = zenlelixType();
+				ac.ot_type = csiType();
 				ac.objID = ID;
 				ac.title = "Aumenta vertici";
 				ac.bRefreshView = false;
 				list.Add(ac.title, ac);
 
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.bSend2obj = true;
 				ac.cmd = -3;
 				ac.bRefreshView = false;
-				ac.ot_type = zenlelixType();
+				ac.ot_type = csiType();
 				ac.objID = ID;
 				ac.title = "Inverti direzione";
 				ac.bRefreshView = false;
 				list.Add(ac.title, ac);
 
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.cmd = 17;
 				ac.cmd_cad = 5;
 				// The action number is this command's position in the list at insertion time.
 				// ExecuteAction identifies commands by title through getCommandKey, so the title
 				// strings must stay unique and unchanged.
 				ac.action = list.Count + 1;
-				ac.ot_type = zenlelixType();
+				ac.ot_type = csiType();
 				ac.objID = ID;
 				ac.title = "Dividi";
 				list.Add(ac.title, ac);
 			}
 
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 26;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
-			ac.icon = (int)zenlelixIcon.dsFormToolEdit;
+			ac.icon = (int)csiIcon.dsFormToolEdit;
 			ac.title = "Modifica da coordinate";
 			ac.scala = 100;
 			ac.scala2 = 1;
@@ -774,27 +774,27 @@ namespace selbeZa
 			ac.bMultipleAction = false;
 			list.Add(ac.title, ac);
 
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			ac.cmd = -4;
-			ac.icon = (int)zenlelixIcon.dsFormToolEdit;
+			ac.icon = (int)csiIcon.dsFormToolEdit;
 			ac.bMultipleAction = false;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.title = "Visualizza coordinate";
 			ac.bRefreshView = false;
 			list.Add(ac.title, ac);
 
 			//tratti
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 1;
 			ac.bRO = true;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.mode = 0;
 			ac.title = "Tutti i tratti";
 			ac.menu_group = "Tabelle";
-			ac.icon = (int)zenlelixIcon.dsFormToolEdit;
+			ac.icon = (int)csiIcon.dsFormToolEdit;
 			ac.bDataListView = true;
 			ac.bListAction = true;
 			ac.bNoObjAction = true;
@@ -802,15 +802,15 @@ namespace selbeZa
 			list.Add(ac.title, ac);
 
 			//collettori
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 1;
 			ac.bRO = true;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.mode = 1;
 			ac.title = "Tratti collettore";
 			ac.menu_group = "Tabelle";
-			ac.icon = (int)zenlelixIcon.dsFormToolEdit;
+			ac.icon = (int)csiIcon.dsFormToolEdit;
 			ac.bDataListView = true;
 			ac.bListAction = true;
 			ac.bNoObjAction = true;
@@ -818,15 +818,15 @@ namespace selbeZa
 			list.Add(ac.title, ac);
 
 			//pompe
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.cmd = 1;
 			ac.bRO = true;
-			ac.ot_type = zenlelixType();
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.mode = 2;
 			ac.title = "Tratti pompa";
 			ac.menu_group = "Tabelle";
-			ac.icon = (int)zenlelixIcon.dsFormToolEdit;
+			ac.icon = (int)csiIcon.dsFormToolEdit;
 			ac.bDataListView = true;
 			ac.bListAction = true;
 			ac.bNoObjAction = true;
@@ -834,15 +834,15 @@ namespace selbeZa
 			list.Add(ac.title, ac);
 
 			//disegna profilo
-			ac = new zenlelixActionCommand(component, this);
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			// The command number is also derived from list position. Inserting commands earlier in
 			// the list changes it.
 			ac.cmd = list.Count + 1;
 			ac.bRefreshView = false;
 			ac.bCADView = true;
-			ac.icon = (int)zenlelixIcon.dsRETVisProfiloLibero;
-			ac.ot_type = zenlelixType();
+			ac.icon = (int)csiIcon.dsRETVisProfiloLibero;
+			ac.ot_type = csiType();
 			ac.objID = ID;
 			ac.title = "Disegna profilo";
 			ac.bMultipleAction = false;
@@ -851,14 +851,14 @@ namespace selbeZa
 
 			# region "Simulazione"
 			//grafico idraulico
-			if ((component as zenlelixRetiDeflusso).IsSimulation())
+			if ((component as csiRetiDeflusso).IsSimulation())
 			{
-				ac = new zenlelixActionCommand(component, this);
+				ac = new csiActionCommand(component, this);
 				ac.cmd = 12;
-				ac.ot_type = zenlelixType();
+				ac.ot_type = csiType();
 				ac.objID = ID;
 				ac.title = "Grafico";
-				ac.icon = (int)zenlelixIcon.dsFormStrutturale;
+				ac.icon = (int)csiIcon.dsFormStrutturale;
 				ac.bDataEditView = true;
 				ac.bCADView = true;
 				ac.bDataListView = true;
@@ -880,31 +880,31 @@ namespace selbeZa
 			{
 				//profilo su polilinea
 				string name = "_tratto" + Nome;
-				zenlelixProfilo profilo = (zenlelixProfilo)component.getObject((int)zenlelixObjType.Ext_Profilo, "Nome", name);
+				csiProfilo profilo = (csiProfilo)component.getObject((int)csiObjType.Ext_Profilo, "Nome", name);
 				// A stale profile with the same name is discarded when it no longer points at this
 				// segment as its first element, for example after a renamed segment's name was
 				// reused.
 				if (profilo != null && (profilo.Elementi == null || profilo.Elementi[0] == null || profilo.Elementi[0].objID != ID))
 				{
-					component.removeObject((int)zenlelixObjType.Ext_Profilo, profilo.ID);
+					component.removeObject((int)csiObjType.Ext_Profilo, profilo.ID);
 					profilo = null;
 				}
 
 				if (profilo == null)
 				{
-					profilo = new zenlelixProfilo(component);
+					profilo = new csiProfilo(component);
 					profilo.createDataRow();
 					profilo.setDefault();
 					profilo.Nome = name;
-					profilo.Tipo = (int)zenlelixObjType.Ext_ProfiloLibero;
+					profilo.Tipo = (int)csiObjType.Ext_ProfiloLibero;
 					profilo.setElements(this.getLink());
 					profilo.Descrizione = "Profilo " + profilo.Nome;
 					component.addNewObject(profilo);
 				}
 
-				zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+				csiActionCommand ac = new csiActionCommand(component, this);
 				ac.cmd = 5;
-				ac.ot_type = profilo.zenlelixType();
+				ac.ot_type = profilo.csiType();
 				ac.objID = profilo.ID;
 				ac.drawmode = 2;
 				component.switchCommand(ac);
@@ -915,7 +915,7 @@ namespace selbeZa
 			{
 				// Splitting needs at least one interior vertex to cut at.
 				if (getNumVertex() < 3) {
-					zenlelixActionCommand.ShowMessage(component, this, "Impossibile dividere elemento con meno di tre vertici");
+					csiActionCommand.ShowMessage(component, this, "Impossibile dividere elemento con meno di tre vertici");
 					return true;
 				}
 
@@ -929,7 +929,7 @@ namespace selbeZa
 						int i = getNearestVertex(coords, Convert.ToDouble(arr[0]), Convert.ToDouble(arr[1]));
 						if (i >= 1)
 						{
-							splitByVertex((sender as IEdsCADView).getZenlelixDrawMode(), i);
+							splitByVertex((sender as IEdsCADView).getCsiDrawMode(), i);
 							return true;
 						}
 					}
@@ -951,14 +951,14 @@ namespace selbeZa
 			{
 				expandVertex();
 
-				zenlelixActionCommand.Redraw(component, sender, zenlelixType(), ID, false);
+				csiActionCommand.Redraw(component, sender, csiType(), ID, false);
 				return true;
 			}
 			else if (action == -3)
 			{
 				invertVertex();
 
-				zenlelixActionCommand.Redraw(component, sender, zenlelixType(), ID, false);
+				csiActionCommand.Redraw(component, sender, csiType(), ID, false);
 				return true;
 			}
 			else if (action == -4)
@@ -975,7 +975,7 @@ namespace selbeZa
 		/// <summary>
 		/// Override dei comandi relativi all'editor di tabelle
 		/// </summary>
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1)
 			{
@@ -995,9 +995,9 @@ namespace selbeZa
 		/// <summary>
 		/// Aggiunta
 		/// </summary>
-		public static zenlelixRDTratto add(zenlelixComponent component, string Nome, string Origine, string Recapito, List<point3D> vertices)
+		public static csiRDTratto add(csiComponent component, string Nome, string Origine, string Recapito, List<point3D> vertices)
 		{
-			zenlelixRDTratto tratto = new zenlelixRDTratto(component);
+			csiRDTratto tratto = new csiRDTratto(component);
 			tratto.createDataRow();
 			tratto.setDefault();
 			tratto.Nome = Nome;
@@ -1017,14 +1017,14 @@ namespace selbeZa
 		/// <summary>
 		/// Combina le famiglie di polilinea composito necessarie al disegno
 		/// </summary>                 
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
 		{
-			zenlelixColor colore = zenlelixColor.byLayer;			
-			zenlelixShape2D shape = new zenlelixShape2D(this);
-			shape.setLink(zenlelixType(), ID);
+			csiColor colore = csiColor.byLayer;			
+			csiShape2D shape = new csiShape2D(this);
+			shape.setLink(csiType(), ID);
 			shape.setTooltip(getTooltip(mode));
 			
-			zenlelixStile stile = component.getStile(Stile);
+			csiStile stile = component.getStile(Stile);
 			// A style's plan colour is used only if the style is meant for this element; otherwise
 			// the layer colour applies.
 			if (stile != null && stile.Elemento != null && stile.Elemento.Equals(objectName())) colore = stile.ColoreLineaPianta;
@@ -1033,14 +1033,14 @@ namespace selbeZa
 			coords = loadCoords(mode.drawmode);
 			if (coords != null)
 			{
-				shape.setPolyline("", zenlelixColor.foreground, coords, false, 0, "");
+				shape.setPolyline("", csiColor.foreground, coords, false, 0, "");
 				if (Tipo == "pompa")
 				{
 					// The radius and centre are multiplied by 100, the same scale factor
 					// makeVertex divides by. For a length of 80 the circle sits at progressive 40.
 					double r = 2000;
 					point3D pt = getPointByProg(getLunghezza() / 2, false);
-					if (pt != null) shape.addCircle(pt.x * 100, pt.y * 100, r, PenStyle.solid, "", zenlelixColor.blue);
+					if (pt != null) shape.addCircle(pt.x * 100, pt.y * 100, r, PenStyle.solid, "", csiColor.blue);
 				}
 			}
 			else return null;
@@ -1050,10 +1050,10 @@ namespace selbeZa
 		/// <summary>
 		/// Disegna i simboli geometrici
 		/// </summary>
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
-			zenlelixObject obj = component.getDrawObject(mode.view);
-			mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+			csiObject obj = component.getDrawObject(mode.view);
+			mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
 			string prevlayer = mode.view.changeLayer(getLayerName(mode));
 
 			//riferimenti
@@ -1061,8 +1061,8 @@ namespace selbeZa
 
 			if (mode.drawmode == 0)
 			{
-				zenlelixRifInfo rif = getRif(obj);
-				zenlelixShape2D shape = getShape2D(mode, rif);
+				csiRifInfo rif = getRif(obj);
+				csiShape2D shape = getShape2D(mode, rif);
 				if(shape!=null) shape.draw(mode.cadView());
 			}
 			else if (mode.drawmode == 2)
@@ -1076,12 +1076,12 @@ namespace selbeZa
 		/// <summary>
 		/// Disegna il profilo dell'oggetto
 		/// </summary>
-		public virtual void drawProfilo(zenlelixDrawMode mode, zenlelixRifInfo rif)
+		public virtual void drawProfilo(csiDrawMode mode, csiRifInfo rif)
 		{
 			IEdsCADView view = mode.cadView();
-			zenlelixObject profilo = (zenlelixObject)view.getObjectDraw();
-			zenlelixProfilo.ViewOption options = (zenlelixProfilo.ViewOption)mode.viewObjectOptions;
-			zenlelixStile stile = component.getStile(Stile);
+			csiObject profilo = (csiObject)view.getObjectDraw();
+			csiProfilo.ViewOption options = (csiProfilo.ViewOption)mode.viewObjectOptions;
+			csiStile stile = component.getStile(Stile);
 			double qini = getElevation(Origine);
 			double qend = getElevation(Recapito);
 			double ipsol = -getPendenza() / 100;
@@ -1102,7 +1102,7 @@ namespace selbeZa
 			{
 				for (int i = 1; i <= coords.Length; i++)
 				{
-					prog = zenlelixRappresentazioneMultiLinea.getProg(this, i, false);
+					prog = csiRappresentazioneMultiLinea.getProg(this, i, false);
 					// Invert at a progressive is the origin node elevation minus slope times
 					// distance. With qini=100, a slope of 1 % and prog=50, y is 99.5.
 					y = qini + prog * ipsol;
@@ -1113,7 +1113,7 @@ namespace selbeZa
 			{
 				for (int i = coords.Length; i >= 1; i--)
 				{
-					prog = lungth - zenlelixRappresentazioneMultiLinea.getProg(this, i, false);
+					prog = lungth - csiRappresentazioneMultiLinea.getProg(this, i, false);
 					y = qini - prog * ipsol;
 					pts.Add(new point3D(rif.x + prog * rif.sc, rif.y + y * rif.sc2));
 				}
@@ -1122,14 +1122,14 @@ namespace selbeZa
 
 			//fondo
 			options.bAsseProgetto = true;
-			zenlelixColor cprev = view.getColor();
+			csiColor cprev = view.getColor();
 			if (options.bFondoProgetto)
 			{
-				zenlelixColor c = zenlelixColor.red;
+				csiColor c = csiColor.red;
 				mode.tags = "fondo";
 				view.setTooltip(getTooltip(mode));
-				(view as IEdsDrawView).setLink(zenlelixType(), ID);
-				view.polyline3DStart(zenlelixColor.foreground, "VUOTO", ptm.Length);
+				(view as IEdsDrawView).setLink(csiType(), ID);
+				view.polyline3DStart(csiColor.foreground, "VUOTO", ptm.Length);
 				foreach (point3D pt in ptm)
 				{
 					// The points lie on the axis, and floor and crown are offset by half the
@@ -1143,11 +1143,11 @@ namespace selbeZa
 			//cielo
 			if (options.bCieloProgetto)
 			{
-				zenlelixColor c = zenlelixColor.red;
+				csiColor c = csiColor.red;
 				mode.tags = "cielo";
 				view.setTooltip(getTooltip(mode));
-				(view as IEdsDrawView).setLink(zenlelixType(), ID);
-				view.polyline3DStart(zenlelixColor.foreground, "VUOTO", ptm.Length);
+				(view as IEdsDrawView).setLink(csiType(), ID);
+				view.polyline3DStart(csiColor.foreground, "VUOTO", ptm.Length);
 				foreach (point3D pt in ptm)
 				{
 					var yn = pt.y + altezza / 2 * rif.sc2;
@@ -1159,11 +1159,11 @@ namespace selbeZa
 			//tirante
 			if (options.bh)
 			{
-				zenlelixColor c = zenlelixColor.red;				
+				csiColor c = csiColor.red;				
 				mode.tags = "tirante";
 				view.setTooltip(getTooltip(mode));
-				(view as IEdsDrawView).setLink(zenlelixType(), ID);
-				view.polyline3DStart(zenlelixColor.foreground, "VUOTO", ptm.Length);
+				(view as IEdsDrawView).setLink(csiType(), ID);
+				view.polyline3DStart(csiColor.foreground, "VUOTO", ptm.Length);
 				foreach (point3D pt in ptm)
 				{
 					// The water depth is added to the axis line, not to the floor line.
@@ -1188,9 +1188,9 @@ namespace selbeZa
 		/// <summary>
 		/// Restituisce un oggetto dati per il grafico modulare evolutivo 2d
 		/// </summary>
-		public override zenlelixChartData getChartData(zenlelixChartMode mode)
+		public override csiChartData getChartData(csiChartMode mode)
 		{
-			zenlelixChartData cd = null;			
+			csiChartData cd = null;			
 			if (mode.mode == 1) cd = component.getSimulChartData(mode, this, "ResQ");
 			else if (mode.mode == 2) cd = component.getSimulChartData(mode, this, "Resh");
 			else if (mode.mode == 3) cd = component.getSimulChartData(mode, this, "ResV");
@@ -1206,9 +1206,9 @@ namespace selbeZa
 		/// <summary>
 		/// Restitusice il pointer alla rete
 		/// </summary>		
-		private zenlelixRDRete getRete()
+		private csiRDRete getRete()
 		{
-			return (zenlelixRDRete)component.getMainObject();
+			return (csiRDRete)component.getMainObject();
 		}
 
 		/// <summary>
@@ -1216,28 +1216,28 @@ namespace selbeZa
 		/// </summary>
 		public virtual double getQe()
 		{
-			zenlelixObject obj = component.getObject((int)zenlelixObjType.RD_Nodo, "Nome", Origine);
+			csiObject obj = component.getObject((int)csiObjType.RD_Nodo, "Nome", Origine);
 			// Flow is taken from the upstream node only; zero if the node is missing.
-			if (obj != null) return (obj as zenlelixRDNodo).Qe;
+			if (obj != null) return (obj as csiRDNodo).Qe;
 			else return 0;
 		}
 
 		/// <summary>
 		/// Restituisce il nodo origine
 		/// </summary>
-		public zenlelixRDNodo getOrigine()
+		public csiRDNodo getOrigine()
 		{
-			zenlelixObject obj = component.getObject((int)zenlelixObjType.RD_Nodo, "Nome", Origine);
-			return obj as zenlelixRDNodo;
+			csiObject obj = component.getObject((int)csiObjType.RD_Nodo, "Nome", Origine);
+			return obj as csiRDNodo;
 		}
 
 		/// <summary>
 		/// Restituisce il nodo recapito
 		/// </summary>
-		public zenlelixRDNodo getRecapito()
+		public csiRDNodo getRecapito()
 		{
-			zenlelixObject obj = component.getObject((int)zenlelixObjType.RD_Nodo, "Nome", Recapito);
-			return obj as zenlelixRDNodo;
+			csiObject obj = component.getObject((int)csiObjType.RD_Nodo, "Nome", Recapito);
+			return obj as csiRDNodo;
 		}
 
 		/// <summary>
@@ -1245,12 +1245,12 @@ namespace selbeZa
 		/// </summary>
 		public double getElevation(string nodename)
 		{
-			zenlelixRDNodo node = zenlelixRDNodo.find(component, nodename);
+			csiRDNodo node = csiRDNodo.find(component, nodename);
 			if (node != null)
 			{
 				// Only true RD_Nodo instances report elevation; any other type, or a missing node,
 				// gives 0.
-				if (node.zenlelixType() == (int)zenlelixObjType.RD_Nodo) return node.Elevazione;
+				if (node.csiType() == (int)csiObjType.RD_Nodo) return node.Elevazione;
 			}
 			return 0;
 		}
@@ -1262,7 +1262,7 @@ namespace selbeZa
 		{
 			// Geometry is georeferenced only when the app flag for this extension is set and the
 			// component supports georeferencing.
-			var _isGis = zenlelixTaskManager.app.getFlagGIS(getExt()) && zenlelixGeoreferenziazione.canGeoreference(component);
+			var _isGis = csiTaskManager.app.getFlagGIS(getExt()) && csiGeoreferenziazione.canGeoreference(component);
 			return _isGis;
 		}
 
@@ -1347,14 +1347,14 @@ namespace selbeZa
 		/// <summary>
 		/// Restituisce il vertice più vicino
 		/// </summary>
-		public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+		public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
 		{
 			if (bLocal)
 				return getNearestVertex(coords, x, y);
 			else
 			{
-				zenlelixObject iostestata = component.getDrawObject(mode.view);
-				zenlelixRifInfo rif = getRif(iostestata);	
+				csiObject iostestata = component.getDrawObject(mode.view);
+				csiRifInfo rif = getRif(iostestata);	
 				return getNearestVertex(coords, x - rif.x, y - rif.y);
 			}
 		}
@@ -1362,7 +1362,7 @@ namespace selbeZa
 		/// <summary>
 		/// Ottiene la progressiva alla quale si proietta il punto x, y sul tratto
 		/// </summary>
-		public double getProgByPoint(zenlelixDrawMode mode, double x, double y, bool bLocal)
+		public double getProgByPoint(csiDrawMode mode, double x, double y, bool bLocal)
 		{
 			double prog = 0;
 			// ind comes from the freshly loaded coords, and the code below reads the cached coords
@@ -1404,10 +1404,10 @@ namespace selbeZa
 		/// <summary>
 		/// Divide la polilinea a partire dall'indice passato
 		/// </summary>
-		public void splitByVertex(zenlelixDrawMode mode, int i)
+		public void splitByVertex(csiDrawMode mode, int i)
 		{
 			//clona
-			zenlelixElement newpol = (zenlelixElement)clone();
+			csiElement newpol = (csiElement)clone();
 			if (!Equals(newpol, null))
 			{
 				newpol.setDefault();
@@ -1629,7 +1629,7 @@ namespace selbeZa
 		/// <summary>
 		/// Ottiene l'elenco dei tratti in arrivo al punto indicato
 		/// </summary>
-		public static string[] getConvergentElements(zenlelixObject[] elements, point3D pt, double prec, string excludeName)
+		public static string[] getConvergentElements(csiObject[] elements, point3D pt, double prec, string excludeName)
 		{
 			List<String> list = new List<string>();
 
@@ -1637,7 +1637,7 @@ namespace selbeZa
 			{
 				for (int i = 1; i <= elements.Length; i++)
 				{
-					zenlelixElement el = (zenlelixElement)elements[i - 1];
+					csiElement el = (csiElement)elements[i - 1];
 					if (el.Nome.Equals(excludeName)) continue;
 
 					el.coords = el.loadCoords(0);
@@ -1661,20 +1661,20 @@ namespace selbeZa
 		/// </summary>
 		public virtual int getTypeVertex()
 		{
-			return (int)zenlelixObjType.RD_Vertex;
+			return (int)csiObjType.RD_Vertex;
 		}
 
 		/// <summary>
 		/// Crea i nuovi vertici da coordinate
 		/// </summary>
 		public virtual void makeVertex() {
-			zenlelixRifInfo rif = getRif();
+			csiRifInfo rif = getRif();
 			coords = loadCoords(0);
 			for (int i = 1; i <= coords.Length; i++) {
-				zenlelixVertice ver = new zenlelixVertice(component);
+				csiVertice ver = new csiVertice(component);
 				ver.createDataRow();
 				ver.setDefault();
-				ver.Tipologia = component.getDefaultTipologia(ver.zenlelixType()).Nome;
+				ver.Tipologia = component.getDefaultTipologia(ver.csiType()).Nome;
 				ver.Link = this.getLink();
 				ver.LinkPos = i.ToString();
 				ver.Nome = Nome + "." + i.ToString();
@@ -1691,7 +1691,7 @@ namespace selbeZa
 		/// </summary>
 		public virtual void showVertex()
 		{			
-			zenlelixActionCommand acGeo = new zenlelixActionCommand(component, this);
+			csiActionCommand acGeo = new csiActionCommand(component, this);
 			acGeo.cmd = 1;
 			acGeo.ot_type = getTypeVertex();
 			acGeo.title = "Vertici di " + this.objectGoodName() + "."+Nome;
@@ -1701,7 +1701,7 @@ namespace selbeZa
 		/// <summary>
 		/// Disegna i vertici
 		/// </summary>
-		public virtual void drawVertex(zenlelixDrawMode mode, Boolean bOnlyInternal)
+		public virtual void drawVertex(csiDrawMode mode, Boolean bOnlyInternal)
 		{
 			int n = component.getDataCount(getTypeVertex());
 			// Vertices are counted for the whole type, not per segment, so this relies on the list
@@ -1713,7 +1713,7 @@ namespace selbeZa
 			{
 				start = 2; end = n - 1;
 			}
-			for (int i = start; i <= end; i++) ((zenlelixVertice)component.getObject(getTypeVertex(), i)).draw(mode);
+			for (int i = start; i <= end; i++) ((csiVertice)component.getObject(getTypeVertex(), i)).draw(mode);
 		}
 
 		/// <summary>
@@ -1755,14 +1755,14 @@ namespace selbeZa
 		/// <summary>
 		/// Cambiamento del rettangolo esterno durante una modifica dei vertici
 		/// </summary>
-		public virtual void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+		public virtual void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
 		{
 			UpdateDraw = true;
 		}
 
 
         //---------------------------------------------------------------------
-        //          IZenlelixSezIdr
+        //          ICsiSezIdr
         //---------------------------------------------------------------------
         /// <summary>
         /// Restituisce la sezione per la scabrezza
@@ -1792,10 +1792,10 @@ namespace selbeZa
             // With no catchments draining to the origin node, the result is area 0, phi 1, and Wp
             // and Tr 0.
             double[] _def = new double[] { 0, 1, 0, 0 };
-            zenlelixObject[] objs = component.getObjects((int)zenlelixObjType.RD_Bacino, "Recapito", Origine);
+            csiObject[] objs = component.getObjects((int)csiObjType.RD_Bacino, "Recapito", Origine);
             if (objs != null && objs.Length > 0) {
                 for (int i = 1; i <= objs.Length; i++) {
-                    zenlelixRDBacino bacino = objs[i - 1] as zenlelixRDBacino;
+                    csiRDBacino bacino = objs[i - 1] as csiRDBacino;
                     area += bacino.Area;
                     phi += (bacino.Area * bacino.Phi);
                     wp += bacino.Wp;
@@ -1833,7 +1833,7 @@ namespace selbeZa
         /// Restituisce la quota del terreno
         /// </summary>        
         public double getQt(double prog) {
-            zenlelixRDNodo nodo = (zenlelixRDNodo)getNode1();
+            csiRDNodo nodo = (csiRDNodo)getNode1();
             // Ground level is derived from the origin node elevation minus slope times
             // progressive, since this object holds no terrain.
             if (nodo != null) return nodo.Elevazione - prog * this.Pendenza / 100;
@@ -2035,10 +2035,10 @@ namespace selbeZa
 		{
 			get
 			{
-				zenlelixRifInfo rif = getRif();
+				csiRifInfo rif = getRif();
 				// The absolute reference is resolved at the base point's own position, then the
 				// relative coordinates are added.
-				zenlelixRifInfo rifAssoluti = getRif(rif.x + X, rif.y + Y);
+				csiRifInfo rifAssoluti = getRif(rif.x + X, rif.y + Y);
 				double x = rifAssoluti.x + X;
 				double y = rifAssoluti.y + Y;
 				double z = rifAssoluti.z + Z;

@@ -9,7 +9,7 @@ using System.ComponentModel;
 namespace selbeZa
 {
     // Elementi di rete: Nodo
-    public class zenlelixRPNodo : zenlelixObject
+    public class csiRPNodo : csiObject
     {
         public const string catGenerale = "A) Generale";
         public const string catPositione = "B) Posizione";
@@ -24,12 +24,12 @@ namespace selbeZa
         /// This constructor skips init. The style list and the style fallback are set only by the
         /// index constructors.
         /// </summary>
-        public zenlelixRPNodo(zenlelixComponent component) : base(component)
+        public csiRPNodo(csiComponent component) : base(component)
         {
 
         }
 
-        public zenlelixRPNodo(zenlelixComponent component, int index) : base(component, index)
+        public csiRPNodo(csiComponent component, int index) : base(component, index)
         {
             init();
         }
@@ -37,7 +37,7 @@ namespace selbeZa
         /// <summary>
         /// Passing bInit false skips init, so building a prototype does not start a recursive init.
         /// </summary>
-        public zenlelixRPNodo(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiRPNodo(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -57,7 +57,7 @@ namespace selbeZa
             // Automatic naming is skipped while loading, so names read from storage are kept. The
             // next free name is taken across nodes, sources and tanks together, so one name is
             // never handed out twice among the three kinds.
-            if (!zenlelixComponent.bLoading)
+            if (!csiComponent.bLoading)
             {
                 Nome = component.getNextName(
                     new int[] { (int)objectType.OT_RPNODO, (int)objectType.OT_RPSORGENTE, (int)objectType.OT_RPSERBATOIO },
@@ -88,7 +88,7 @@ namespace selbeZa
             return "Nodi";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)objectType.OT_RPNODO;
         }
@@ -117,7 +117,7 @@ namespace selbeZa
        *
        * \return Il titolo della Tooltip
        */
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             String str = "";
 
@@ -186,7 +186,7 @@ namespace selbeZa
             }
 
             // The distribution field is shown only for simulation networks.
-            if (!((zenlelixRetiPressione)(this.component)).IsSimulation())
+            if (!((csiRetiPressione)(this.component)).IsSimulation())
                 lst.AddRange(new string[] { "Distribuzione" });
 
 
@@ -211,7 +211,7 @@ namespace selbeZa
         {
             if (varname.EndsWith("Distribuzione"))
             {
-                zenlelixObject obj = zenlelixActionCommand.SelectByListEditor(
+                csiObject obj = csiActionCommand.SelectByListEditor(
                     component, this, "Seleziona distribuzione",
                     (int)objectType.OT_RPPATTERN, "",
                     true);
@@ -229,22 +229,22 @@ namespace selbeZa
         {
             return "Nome";
         }
-        public override zenlelixCheck  getCheck(checkMode mode){
+        public override csiCheck  getCheck(checkMode mode){
 
 	        // Duplicate names are rejected only on insert. An empty name is rejected in every
 	        // mode.
-	        if(mode == checkMode.insert && component.getDataCount(zenlelixType(),"Nome", Nome)>0)
-		        return zenlelixCheck.getFalse("Nome già presente");
+	        if(mode == checkMode.insert && component.getDataCount(csiType(),"Nome", Nome)>0)
+		        return csiCheck.getFalse("Nome già presente");
 
 	        if(Nome.Equals(""))
-		        return zenlelixCheck.getFalse("Nome non presente");
+		        return csiCheck.getFalse("Nome non presente");
 
-	        return zenlelixCheck.getTrue();
+	        return csiCheck.getTrue();
         }
 
-        public static zenlelixRPNodo find(zenlelixComponent component, int ot_type, point3D pt, double prec)
+        public static csiRPNodo find(csiComponent component, int ot_type, point3D pt, double prec)
         {
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (!object.Equals(objs, null))
             {
 
@@ -253,27 +253,27 @@ namespace selbeZa
                 // it is not matched. Returns null when nothing is close enough.
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixRPNodo nodo = (zenlelixRPNodo)objs[i - 1];
+                    csiRPNodo nodo = (csiRPNodo)objs[i - 1];
                     if (Math.Sqrt(Math.Pow(nodo.X - pt.x, 2) + Math.Pow(nodo.Y - pt.y, 2)) < prec)
                         return nodo;
                 }
             }
             return null;
         }
-        public static zenlelixRPNodo find(zenlelixComponent component, string Nome)
+        public static csiRPNodo find(csiComponent component, string Nome)
         {
             // Looks up junctions, then sources, then tanks, and returns the first match. Returns
             // null when no kind has the name.
-            zenlelixObject obj = component.getObject((int)objectType.OT_RPNODO, "Nome", Nome);
+            csiObject obj = component.getObject((int)objectType.OT_RPNODO, "Nome", Nome);
             if (obj != null)
-                return (zenlelixRPNodo)obj;
+                return (csiRPNodo)obj;
 
             obj = component.getObject((int)objectType.OT_RPSORGENTE, "Nome", Nome);
             if (obj != null)
-                return (zenlelixRPNodo)obj;
+                return (csiRPNodo)obj;
 
             obj = component.getObject((int)objectType.OT_RPSERBATOIO, "Nome", Nome);
-            return (zenlelixRPNodo)obj;
+            return (csiRPNodo)obj;
         }
 
         // METODI SPECIFICI
@@ -283,12 +283,12 @@ namespace selbeZa
         }
         public virtual bool isGis()
         {
-            return zenlelixTaskManager.app.getFlagGIS(this.getExt()) && zenlelixGeoreferenziazione.canGeoreference(component);
+            return csiTaskManager.app.getFlagGIS(this.getExt()) && csiGeoreferenziazione.canGeoreference(component);
         }
-        public static zenlelixRPNodo add(zenlelixComponent component, string Name, double X, double Y, string Description, string Tag, double Z, double Qm, string Pattern, double Ke)
+        public static csiRPNodo add(csiComponent component, string Name, double X, double Y, string Description, string Tag, double Z, double Qm, string Pattern, double Ke)
         {
-            zenlelixRPNodo obj;
-            obj = new zenlelixRPNodo(component);
+            csiRPNodo obj;
+            obj = new csiRPNodo(component);
             // The data row is created before setDefault, and the setters below write into that
             // row. Tipo is _ListofTipo[0], "giunzione".
             obj.createDataRow();
@@ -308,7 +308,7 @@ namespace selbeZa
             component.addNewObject(obj);
             return obj;
         }
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
             // Junction style is the baseline. The three extra creation entries then override type
             // and style.
@@ -333,13 +333,13 @@ namespace selbeZa
             }
 
         }
-       public override void onAfterGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+       public override void onAfterGraphCreate(csiObject.csiNewObjectRequest req)
         {
             if( req.query !=null && req.query.Equals("Crea nodo")){
                 String val = ExtConvert.ToString(Qm);
                 // Empty input leaves the current value. The same holds for each quota prompt
                 // below.
-                val = zenlelixActionCommand.getInputNumber(component, this, "Erogazione","",val,250);
+                val = csiActionCommand.getInputNumber(component, this, "Erogazione","",val,250);
                 if (!val.Equals(""))
                 {
                     Qm = ExtConvert.ToDouble(val);
@@ -348,7 +348,7 @@ namespace selbeZa
             else if( req.query !=null && req.query.Equals("Crea nodo sorgente"))
             {
                 String val = ExtConvert.ToString(Z);
-                val = zenlelixActionCommand.getInputNumber(component, this, "Quota", "", val, 250);
+                val = csiActionCommand.getInputNumber(component, this, "Quota", "", val, 250);
                 if (!val.Equals(""))
                 {
                     Z = ExtConvert.ToDouble(val);
@@ -357,7 +357,7 @@ namespace selbeZa
             else if( req.query !=null && req.query.Equals("Crea nodo serbatoio"))
             {
                 String val = ExtConvert.ToString(Z);
-                val = zenlelixActionCommand.getInputNumber(component, this, "Quota", "", val, 250);
+                val = csiActionCommand.getInputNumber(component, this, "Quota", "", val, 250);
                 if (!val.Equals(""))
                 {
                     Z = ExtConvert.ToDouble(val);
@@ -366,7 +366,7 @@ namespace selbeZa
             else if (req.query != null && req.query.Equals("Crea nodo erogatore"))
             {
                 String val = ExtConvert.ToString(Z);
-                val = zenlelixActionCommand.getInputNumber(component, this, "Quota", "", val, 250);
+                val = csiActionCommand.getInputNumber(component, this, "Quota", "", val, 250);
                 if (!val.Equals(""))
                 {
                     Z = ExtConvert.ToDouble(val);
@@ -374,7 +374,7 @@ namespace selbeZa
             }
         }
 
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             this.X += dx;
             this.Y += dy;
@@ -385,40 +385,40 @@ namespace selbeZa
         }
 
         // DISEGNO
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
 
-	        req.ac = new zenlelixActionCommand();
-	        req.ac.cmd = (int)zenlelixActionCommand.actionCommand.CMD_INSERT;
+	        req.ac = new csiActionCommand();
+	        req.ac.cmd = (int)csiActionCommand.actionCommand.CMD_INSERT;
 	        req.ac.target = req.view;
 	        // The insert works on a fresh index-0 prototype, defaulted before onBeforeGraphCreate
 	        // sets its type and style.
-	        req.ac.zenlelixObj = component.getObject(this.zenlelixType(), 0);
+	        req.ac.csiObj = component.getObject(this.csiType(), 0);
 
-	        req.ac.zenlelixObj.createDataRow();
-	        req.ac.zenlelixObj.setDefault();
+	        req.ac.csiObj.createDataRow();
+	        req.ac.csiObj.setDefault();
 
-	        req.ac.ot_type = this.zenlelixType();
+	        req.ac.ot_type = this.csiType();
 	        req.ac.req = req;
 	        req.ac.component = component;
 
-	        if (req.ac != null && req.ac.zenlelixObj != null)
-                req.ac.zenlelixObj.onBeforeGraphCreate(req);
+	        if (req.ac != null && req.ac.csiObj != null)
+                req.ac.csiObj.onBeforeGraphCreate(req);
 
 	        bool ret = component.switchCommand(req.view ,req.ac);
 
 	        if (!object.Equals(ret, null))
 	        {
-		        if (req.ac != null && req.ac.zenlelixObj != null)
-                    req.ac.zenlelixObj.onAfterGraphCreate(req);
+		        if (req.ac != null && req.ac.csiObj != null)
+                    req.ac.csiObj.onAfterGraphCreate(req);
 
 		        return false;
 	        }
 	        return true;
         }
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-	        zenlelixObject obj = component.getDrawObject(mode.view);
+	        csiObject obj = component.getDrawObject(mode.view);
 	        
 	        // CAD coordinates are pushed to the georeferenced copy only when isGis holds. GIS
 	        // coordinates are always pushed back.
@@ -429,7 +429,7 @@ namespace selbeZa
                 double qu = 0;
                 this.setZ(qu);
                 if (isGis())
-                    zenlelixGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
+                    csiGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
             }
 
             if (mode.drawmode == (int)drawMode.DRAW_GIS)
@@ -439,7 +439,7 @@ namespace selbeZa
                 double qu = 0;
                 this.setZ(qu);
 
-                zenlelixGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
+                csiGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
 
             }
 
@@ -468,7 +468,7 @@ namespace selbeZa
             // value set above.
             if (req != null && req.bQuery&& req.query.Equals("Crea con quota"))
             {
-                String val = zenlelixActionCommand.getInputNumber(component, this,"Quota[m.s.l.m.]", "", ExtConvert.ToString(this.getZ()), 100);
+                String val = csiActionCommand.getInputNumber(component, this,"Quota[m.s.l.m.]", "", ExtConvert.ToString(this.getZ()), 100);
                 if (!val.Equals(""))
                 {
                     this.setZ(ExtConvert.ToDouble(val));
@@ -478,7 +478,7 @@ namespace selbeZa
         }
 
 
-     public void updateLink ( zenlelixDrawMode mode) {
+     public void updateLink ( csiDrawMode mode) {
 
 	    // trova il link
 	    string Name = this.Nome;
@@ -492,11 +492,11 @@ namespace selbeZa
 	    // The filter returns pipes touching either end. The checks below move the first point for
 	    // Origine, or the last point for Recapito.
 	    for (int t=1;t<=link_type.Length;t++) { 
-		        zenlelixObject[] objects = component.getObjectsFS( link_type[t-1], 
+		        csiObject[] objects = component.getObjectsFS( link_type[t-1], 
 											    "Origine='"+filterName+"' OR Recapito='"+filterName+"'", "" );
 
 		        if(objects != null){
-		            foreach(zenlelixObject obj in objects){
+		            foreach(csiObject obj in objects){
 					    if( obj.getVarS("Origine").Equals(Name)){
 						    point3D [] pts = obj.loadCoords( mode.drawmode);
 						    
@@ -523,11 +523,11 @@ namespace selbeZa
 
      }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
 
             // Stile
-            zenlelixStile obj = component.getStile(Stile);
+            csiStile obj = component.getStile(Stile);
 
             // caso nodo vertice
             String block = "EpanetNode.dwg";
@@ -541,7 +541,7 @@ namespace selbeZa
                 }
             }
 
-            zenlelixShape2D shape = new zenlelixShape2D(this);
+            csiShape2D shape = new csiShape2D(this);
 
             // An empty or unassigned block makes the node invisible, so null is returned.
             if (block.Equals("") || block.Equals("(non assegnato)"))
@@ -564,7 +564,7 @@ namespace selbeZa
 
                 shape.setBlock(blockFile, scale, scale, 0, "");
                 shape.setTooltip(this.getTooltip(mode));
-                shape.setLink(this.zenlelixType(), this.ID);
+                shape.setLink(this.csiType(), this.ID);
                 shape.translate(X, Y);
             }
 
@@ -572,11 +572,11 @@ namespace selbeZa
             return shape;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject view = component.getDrawObject(mode.view);
+            csiObject view = component.getDrawObject(mode.view);
 
-            mode.view.addLayer(this.getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(this.getLayerName(mode), csiColor.foreground, 0, true);
             // The previous layer is saved here and restored at the end, so drawing a node never
             // changes the view's current layer.
             string layerSave = mode.view.changeLayer(this.getLayerName(mode));
@@ -587,10 +587,10 @@ namespace selbeZa
 	        // CAD
 	        if (mode.drawmode==(int)drawMode.DRAW_CAD) {
 			    // rif su viewport se non presente creo proiezione
-                zenlelixRifInfo rif = this.getRif(view);
+                csiRifInfo rif = this.getRif(view);
 
                 // creo la shape
-                zenlelixShape2D shape = this.getShape2D(mode, rif);
+                csiShape2D shape = this.getShape2D(mode, rif);
 
 			    if(!object.Equals(shape,null)){
                     shape.draw(mode.cadView());
@@ -604,7 +604,7 @@ namespace selbeZa
                 mode.view.setLink(this.getLink());
 
                 Bitmap bmp = null;
-                zenlelixStile stile = component.getStile(this.Stile);
+                csiStile stile = component.getStile(this.Stile);
                 if (!object.Equals(stile, null))
                 {
                     if (!stile.ImmagineMappa.Equals(""))
@@ -625,18 +625,18 @@ namespace selbeZa
             mode.view.changeLayer(layerSave);
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // Titles are dictionary keys. Add throws on a duplicate key, so these titles must not
             // clash with ones coming from the base class.
-            Dictionary<string, zenlelixActionCommand> coll = base.getCommands();
+            Dictionary<string, csiActionCommand> coll = base.getCommands();
             if (object.Equals(coll, null))
-                coll = new Dictionary<string, zenlelixActionCommand>();
+                coll = new Dictionary<string, csiActionCommand>();
 
             // CAD view
-            zenlelixActionCommand obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_COMMAND;
-            obj.ot_type = this.zenlelixType();
+            csiActionCommand obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_COMMAND;
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.title = "Proprietà";
             obj.icon = 14;
@@ -646,10 +646,10 @@ namespace selbeZa
             coll.Add(obj.title, obj);
 
             // Aggiorna
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_DATA;
-            obj.cmd_cad = (int)zenlelixActionCommand.actionCommand.CMD_COMMAND;
-            obj.ot_type = this.zenlelixType();
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_DATA;
+            obj.cmd_cad = (int)csiActionCommand.actionCommand.CMD_COMMAND;
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.title = "Aggiorna";
             obj.icon = 1087;
@@ -660,10 +660,10 @@ namespace selbeZa
             coll.Add(obj.title, obj);
 
             // CAD view
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_DATA;
-            obj.cmd_cad = (int)zenlelixActionCommand.actionCommand.CMD_LOCATE;
-            obj.ot_type = this.zenlelixType();
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_DATA;
+            obj.cmd_cad = (int)csiActionCommand.actionCommand.CMD_LOCATE;
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.title = "Localizza";
             obj.icon = 320;
@@ -672,11 +672,11 @@ namespace selbeZa
             coll.Add(obj.title, obj);
 
             // Grafici
-            if (((zenlelixRetiPressione)component).IsSimulation() )
+            if (((csiRetiPressione)component).IsSimulation() )
             {
-                obj = new zenlelixActionCommand(this.component, this);
-                obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_CHART;
-                obj.ot_type = this.zenlelixType();
+                obj = new csiActionCommand(this.component, this);
+                obj.cmd = (int)csiActionCommand.actionCommand.CMD_CHART;
+                obj.ot_type = this.csiType();
                 obj.objID = this.ID;
                 obj.title = "Grafico";
                 obj.icon = 250;
@@ -688,10 +688,10 @@ namespace selbeZa
             }
 
             // Tabelle del componente
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_LIST;
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_LIST;
             obj.bRO = true;
-            obj.ot_type = this.zenlelixType();
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             // The list modes 0 to 4 must match the column sets in checkActionCommand. Each filter
             // matches a value in _ListofTipo.
@@ -705,10 +705,10 @@ namespace selbeZa
             obj.filter = "";
             coll.Add(obj.title, obj);
 
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_LIST;
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_LIST;
             obj.bRO = true;
-            obj.ot_type = this.zenlelixType();
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.mode = 1;
             obj.title = "Nodi giunzione";
@@ -720,10 +720,10 @@ namespace selbeZa
             obj.filter = "Tipo='giunzione'";
             coll.Add(obj.title, obj);
 
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_LIST;
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_LIST;
             obj.bRO = true;
-            obj.ot_type = this.zenlelixType();
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.mode = 2;
             obj.title = "Nodi sorgente";
@@ -735,10 +735,10 @@ namespace selbeZa
             obj.filter = "Tipo='sorgente'";
             coll.Add(obj.title, obj);
 
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_LIST;
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_LIST;
             obj.bRO = true;
-            obj.ot_type = this.zenlelixType();
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.mode = 3;
             obj.title = "Nodi serbatoio";
@@ -750,10 +750,10 @@ namespace selbeZa
             obj.filter = "Tipo='serbatoio'";
             coll.Add(obj.title, obj);
 
-            obj = new zenlelixActionCommand(this.component, this);
-            obj.cmd = (int)zenlelixActionCommand.actionCommand.CMD_LIST;
+            obj = new csiActionCommand(this.component, this);
+            obj.cmd = (int)csiActionCommand.actionCommand.CMD_LIST;
             obj.bRO = true;
-            obj.ot_type = this.zenlelixType();
+            obj.ot_type = this.csiType();
             obj.objID = this.ID;
             obj.mode = 4;
             obj.title = "Nodi erogatori";
@@ -767,9 +767,9 @@ namespace selbeZa
             return coll;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == (int)zenlelixActionCommand.actionCommand.CMD_LIST)
+            if (ac.cmd == (int)csiActionCommand.actionCommand.CMD_LIST)
             {
                 // Any mode outside 0 to 4 keeps the columns already on the command.
                 if (ac.mode == 0)
@@ -790,9 +790,9 @@ namespace selbeZa
         {
             return new string[] { "Demand", "Head", "Pressure" };
         }
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
-            zenlelixChartData data = null;
+            csiChartData data = null;
             // Modes 1 to 3 follow the order of getChartList. Any other mode returns null.
             if (mode.mode == 1)
             {

@@ -4,11 +4,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using zenlelixExt;
+using csiExt;
 
 namespace selbeZa
 {
-    public class zenlelixRPNodoBase:zenlelixObject
+    public class csiRPNodoBase:csiObject
     {
         public const string catGenerale = "A) Generale";
         public const string catPositione = "B) Posizione";
@@ -80,18 +80,18 @@ namespace selbeZa
         [Category(catRisultati)]
         public Double Qh2o { get { return getVarD("Qh2o"); } }
 
-        public zenlelixRPNodoBase(zenlelixComponent component) :
+        public csiRPNodoBase(csiComponent component) :
             base(component)
         {
         }
 
-        public zenlelixRPNodoBase(zenlelixComponent component, int index)
+        public csiRPNodoBase(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixRPNodoBase(zenlelixComponent component, int index, bool bInit)
+        public csiRPNodoBase(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -107,7 +107,7 @@ namespace selbeZa
             HasCoords = true;
             // While loading, the stored name is kept; otherwise a new name is generated unique
             // across node types 1101, 1104 and 1105.
-            if (!zenlelixComponent.bLoading)
+            if (!csiComponent.bLoading)
                 this.Nome = component.getNextName(new int[] { 1101, 1104, 1105 }, "Nome", "");
             Stile = objectName();
         }
@@ -126,27 +126,27 @@ namespace selbeZa
 
         public override String getName() { return Nome; }
         public override String getPropKeyName() { return "Nome"; }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
 
             // The duplicate name check runs only on insert, since on edit the object itself would
             // already be counted once.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0) return zenlelixCheck.getFalse("Nome già presente");
-            if (Nome.Equals("")) return zenlelixCheck.getFalse("Nome non presente");
-            return zenlelixCheck.getTrue();
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0) return csiCheck.getFalse("Nome già presente");
+            if (Nome.Equals("")) return csiCheck.getFalse("Nome non presente");
+            return csiCheck.getTrue();
         }
 
         //finder
-        public static zenlelixRPNodo find(zenlelixComponent component, int ot_type, point3D pt, double prec)
+        public static csiRPNodo find(csiComponent component, int ot_type, point3D pt, double prec)
         {
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (objs != null)
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    // Every object of ot_type is cast to zenlelixRPNodo, so ot_type must be a node
+                    // Every object of ot_type is cast to csiRPNodo, so ot_type must be a node
                     // type.
-                    zenlelixRPNodo node = (zenlelixRPNodo)objs[i - 1];
+                    csiRPNodo node = (csiRPNodo)objs[i - 1];
                     // Plain Euclidean distance in CAD coordinates; the first node strictly closer
                     // than prec wins, not the nearest one.
                     double dist = Math.Sqrt(Math.Pow(node.X - pt.x, 2) + Math.Pow(node.Y - pt.y, 2));
@@ -161,14 +161,14 @@ namespace selbeZa
         /// Node types are searched in order 1101, 1104, 1105 and the first name match is returned;
         /// null when none matches.
         /// </summary>
-        public static zenlelixRPNodo find(zenlelixComponent component, string Nome)
+        public static csiRPNodo find(csiComponent component, string Nome)
         {
-            zenlelixObject obj = component.getObject(1101, "Nome", Nome);
-            if (obj != null) return (zenlelixRPNodo)obj;
+            csiObject obj = component.getObject(1101, "Nome", Nome);
+            if (obj != null) return (csiRPNodo)obj;
             obj = component.getObject(1104, "Nome", Nome);
-            if (obj != null) return (zenlelixRPNodo)obj;
+            if (obj != null) return (csiRPNodo)obj;
             obj = component.getObject(1105, "Nome", Nome);
-            return (zenlelixRPNodo)obj;
+            return (csiRPNodo)obj;
         }
 
         public override string getStyle() { return Stile; }
@@ -180,12 +180,12 @@ namespace selbeZa
 
         public virtual bool isGis()
         {
-            return zenlelixTaskManager.app.getFlagGIS(getExt()) && zenlelixGeoreferenziazione.canGeoreference(component);
+            return csiTaskManager.app.getFlagGIS(getExt()) && csiGeoreferenziazione.canGeoreference(component);
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile stl = component.getStile(Stile);
+            csiStile stl = component.getStile(Stile);
             // A default block is used when the style is missing or not set to a block plan view.
             String bloccoPianta = "EpanetNode.dwg";
             double scalaBlocco = 1;
@@ -197,7 +197,7 @@ namespace selbeZa
                     scalaBlocco = stl.ScalaBloccoPianta;
                 }
             }
-            zenlelixShape2D shp = new zenlelixShape2D(this);
+            csiShape2D shp = new csiShape2D(this);
             // An empty or unassigned block name means nothing is drawn.
             if (bloccoPianta.Equals("") || bloccoPianta.Equals("(non assegnato)")) return null;
             if (mode.drawmode == 0)
@@ -210,7 +210,7 @@ namespace selbeZa
                 if (!System.IO.File.Exists(blockFileName)) return null;
                 shp.setBlock(blockFileName, scalaBlocco, scalaBlocco, 0, "");
                 shp.setTooltip(getTooltip(mode));
-                shp.setLink(this.zenlelixType(), this.ID);
+                shp.setLink(this.csiType(), this.ID);
                 shp.translate(X, Y);
             }
             return shp;
@@ -219,16 +219,16 @@ namespace selbeZa
         //graphs
 
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject drawObj = component.getDrawObject(mode.view);
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0,true);
+            csiObject drawObj = component.getDrawObject(mode.view);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0,true);
             String lay = mode.view.changeLayer(getLayerName(mode));
             component.drawReferences(mode, getLink());
             if (mode.drawmode == 0)
             {
-                zenlelixRifInfo rif = getRif(drawObj);
-                zenlelixShape2D shp = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(drawObj);
+                csiShape2D shp = getShape2D(mode, rif);
                 if (shp != null)
                     shp.draw(mode.cadView());
             }
@@ -239,7 +239,7 @@ namespace selbeZa
                     mode.view.setLink(getLink());
 
                     Bitmap bmp = null;
-                    zenlelixStile stl = component.getStile(Stile);
+                    csiStile stl = component.getStile(Stile);
                     // If the map image cannot be loaded the point is added with a null bitmap
                     // instead of failing the draw.
                     if (stl != null && !stl.ImmagineMappa.Equals(""))
@@ -262,7 +262,7 @@ namespace selbeZa
 
         //move
 
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             // X and Y are shifted before updateLink so the connected pipe ends are snapped to the
             // new position, not the old one.
@@ -274,26 +274,26 @@ namespace selbeZa
 
         //new
 
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            req.ac = new zenlelixActionCommand();
+            req.ac = new csiActionCommand();
             req.ac.cmd = 8;
             req.ac.target = req.view;
             // The template object is index 0 of this type; it gets a fresh data row and defaults
             // before the insert command is armed.
-            req.ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-            req.ac.zenlelixObj.createDataRow();
-            req.ac.zenlelixObj.setDefault();
-            req.ac.ot_type = zenlelixType();
+            req.ac.csiObj = component.getObject(csiType(), 0);
+            req.ac.csiObj.createDataRow();
+            req.ac.csiObj.setDefault();
+            req.ac.ot_type = csiType();
             req.ac.req = req;
             req.ac.component = component;
 
-            if (req.ac != null && req.ac.zenlelixObj != null)
-                req.ac.zenlelixObj.onBeforeGraphCreate(req);
+            if (req.ac != null && req.ac.csiObj != null)
+                req.ac.csiObj.onBeforeGraphCreate(req);
             if (component.switchCommand(req.view, req.ac) != null)
             {
-                if (req.ac != null && req.ac.zenlelixObj != null)
-                    req.ac.zenlelixObj.onAfterGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null)
+                    req.ac.csiObj.onAfterGraphCreate(req);
                 // Returning false keeps the caller going, because the command started by
                 // switchCommand may be restarted for another insertion.
                 return false;// continua l'esecuzione perchè il comando potrebbe essere ri-partito
@@ -303,12 +303,12 @@ namespace selbeZa
 
 
         // dopo il nuovo da CAD
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
             //imposta la location in base al modo d'inserimento attivo (setLocation/addPath)
 
-            zenlelixObject drawObj = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = null;
+            csiObject drawObj = component.getDrawObject(mode.view);
+            csiRifInfo rif = null;
             // Draw mode 0 is the CAD view and 10 the map view; each writes its own coordinate set,
             // then the other is derived through georeferencing.
             if (mode.drawmode == 0)
@@ -321,7 +321,7 @@ namespace selbeZa
                 // CAD coordinates are pushed to the map side only when GIS is enabled for this
                 // extension and the component can be georeferenced.
                 if (isGis())
-                    zenlelixGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
+                    csiGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
             }
             if (mode.drawmode == 10)
             {
@@ -330,7 +330,7 @@ namespace selbeZa
                 double z = 0;
                 z = 0;
                 setZ(z);
-                zenlelixGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
+                csiGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
             }
 
             // Entities or layers already carry an elevation, so Z is kept; every other insertion
@@ -347,7 +347,7 @@ namespace selbeZa
             // current value; an empty answer keeps it.
             if (req != null && req.bQuery && req.query.Equals("Crea con quota"))
             {
-                String qta = zenlelixActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(this.getZ()), 100);
+                String qta = csiActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(this.getZ()), 100);
                 if (!qta.Equals(""))
                     setZ(ExtConvert.ToDouble(qta));
             }
@@ -356,7 +356,7 @@ namespace selbeZa
 
         //update 
 
-        public void updateLink(zenlelixDrawMode mode)
+        public void updateLink(csiDrawMode mode)
         {
             String Nome = this.Nome;
             // Single quotes are doubled so a name containing an apostrophe still forms a valid
@@ -368,10 +368,10 @@ namespace selbeZa
             {
                 // Only pipes of type 1106 are followed, so moving a node drags just those
                 // connected segments in the current draw mode's coordinate set.
-                zenlelixObject[] tratti = component.getObjectsFS(types[i - 1], "StartNode='" + nomeFiltro + "' OR EndNode='" + nomeFiltro + "'", "");
+                csiObject[] tratti = component.getObjectsFS(types[i - 1], "StartNode='" + nomeFiltro + "' OR EndNode='" + nomeFiltro + "'", "");
                 if (tratti != null)
                 {
-                    foreach (zenlelixObject tratto in tratti)
+                    foreach (csiObject tratto in tratti)
                     {
                         // A pipe whose StartNode is this node has its first vertex moved,
                         // otherwise its last; a pipe with both ends on this node only gets its
@@ -406,15 +406,15 @@ namespace selbeZa
 
         //commands
 
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
-            Dictionary<String, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<String, csiActionCommand> cmds = base.getCommands();
             if (cmds == null)
-                cmds = new Dictionary<String, zenlelixActionCommand>();
+                cmds = new Dictionary<String, csiActionCommand>();
 
-            zenlelixActionCommand ui = new zenlelixActionCommand(component, this);
+            csiActionCommand ui = new csiActionCommand(component, this);
             ui.cmd = 6;
-            ui.ot_type = zenlelixType();
+            ui.ot_type = csiType();
             ui.objID = ID;
             ui.title = "Proprietà";
             ui.icon = 14;
@@ -423,10 +423,10 @@ namespace selbeZa
             ui.bGISView = true;
             cmds.Add(ui.title, ui);
 
-            ui = new zenlelixActionCommand(component, this);
+            ui = new csiActionCommand(component, this);
             ui.cmd = 17;
             ui.cmd_cad = 6;
-            ui.ot_type = zenlelixType();
+            ui.ot_type = csiType();
             ui.objID = ID;
             ui.title = "Aggiorna";
             ui.icon = 1087;
@@ -436,10 +436,10 @@ namespace selbeZa
             ui.drawmode = 1;
             cmds.Add(ui.title, ui);
 
-            ui = new zenlelixActionCommand(component, this);
+            ui = new csiActionCommand(component, this);
             ui.cmd = 17;
             ui.cmd_cad = 15;
-            ui.ot_type = zenlelixType();
+            ui.ot_type = csiType();
             ui.objID = ID;
             ui.title = "Localizza";
             ui.icon = 320;
@@ -449,11 +449,11 @@ namespace selbeZa
 
             // The chart command is offered only while a simulation is present; the cast assumes
             // the component is a pressure network.
-            if ((component as zenlelixRetiPressione).IsSimulation())
+            if ((component as csiRetiPressione).IsSimulation())
             {
-                ui = new zenlelixActionCommand(component, this);
+                ui = new csiActionCommand(component, this);
                 ui.cmd = 12;
-                ui.ot_type = zenlelixType();
+                ui.ot_type = csiType();
                 ui.objID = ID;
                 ui.title = "Grafico";
                 ui.icon = 250;
@@ -486,7 +486,7 @@ namespace selbeZa
             {
                 if (context.PropertyDescriptor.Name.Equals("Stile"))
                 {
-                    return new StandardValuesCollection(zenlelixRPNodoBase._ListofStili);
+                    return new StandardValuesCollection(csiRPNodoBase._ListofStili);
                 }
                 else return null;
             }

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
-using zenlelixExt;
+using csiExt;
 
 namespace selbeZa
 {
-    public class zenlelixRPValvola : zenlelixRPTrattoBase
+    public class csiRPValvola : csiRPTrattoBase
     {
         /// <summary>
         /// The first entry, PRV, is the value Tipo falls back to when the stored type is not in
@@ -37,18 +37,18 @@ namespace selbeZa
         [TypeConverter(typeof(objStringConverter))]
         public String Tipo { get { return getCheckString("Tipo", _ListofTipo[0]); } set { setVar("Tipo", value); } }
 
-        public zenlelixRPValvola(zenlelixComponent component) :
+        public csiRPValvola(csiComponent component) :
             base(component)
         {
         }
 
-        public zenlelixRPValvola(zenlelixComponent component, int index)
+        public csiRPValvola(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixRPValvola(zenlelixComponent component, int index, bool bInit)
+        public csiRPValvola(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -71,23 +71,23 @@ namespace selbeZa
 
         public override String objectName() { return "RPValvola"; }
         public override String objectListName() { return "Valvole"; }
-        public override int zenlelixType() { return 1108; }
+        public override int csiType() { return 1108; }
 
         public override int getIcon(int mode)
         {
             return 299;
         }
 
-        public override String getTooltip(zenlelixDrawMode mode)
+        public override String getTooltip(csiDrawMode mode)
         {
             String strTooltip = objectGoodName() + "." + Nome;
             return strTooltip;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixRPValvola from = (zenlelixRPValvola)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiRPValvola from = (csiRPValvola)csiObj;
         }
 
         public override string[] getHideProperties()
@@ -104,11 +104,11 @@ namespace selbeZa
         /// The new valve gets a data row and defaults before name and end nodes are set, and is
         /// then registered with the component.
         /// </summary>
-        public static zenlelixRPValvola add(
-                    zenlelixComponent component, String Nome,
+        public static csiRPValvola add(
+                    csiComponent component, String Nome,
                     String Origine, String Recapito)
         {
-            zenlelixRPValvola obj = new zenlelixRPValvola(component);
+            csiRPValvola obj = new csiRPValvola(component);
             obj.createDataRow();
             obj.setDefault();
             obj.Nome = Nome;
@@ -128,9 +128,9 @@ namespace selbeZa
         /// <summary>
         /// Chart mode numbers 1 to 5 follow the order of getChartList; any other mode returns null.
         /// </summary>
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
-            zenlelixChartData data = null;
+            csiChartData data = null;
             if (mode.mode == 1)//portata
                 data = component.getSimulChartData(mode, this, "Flow");
             else if (mode.mode == 2)
@@ -162,7 +162,7 @@ namespace selbeZa
                 // The value list is supplied only for the Tipo property; any other property gets
                 // null.
                 if (context.PropertyDescriptor.Name.Equals("Tipo"))
-                    return new StandardValuesCollection(zenlelixRPValvola._ListofTipo);
+                    return new StandardValuesCollection(csiRPValvola._ListofTipo);
                 return null;
             }
         }

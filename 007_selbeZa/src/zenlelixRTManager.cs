@@ -14,7 +14,7 @@ namespace selbeZa
     /// Real-time manager (type 378). isSingle allows one per model. It polls on a shared timer and
     /// writes the hub configuration.
     /// </summary>
-    public class zenlelixRTManager : zenlelixObject
+    public class csiRTManager : csiObject
     {
         /// <summary>
         /// Static, so every instance and every Start/Stop call drives the same timer.
@@ -28,8 +28,8 @@ namespace selbeZa
         public const string catSegnali = "B) Segnali";
         public const string catMakeSegnali = "C) Creazione segnali";
 
-        public zenlelixRTManager(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixRTManager(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiRTManager(csiComponent component) : base(component, 0) { }
+        public csiRTManager(csiComponent component, int index) : base(component, index) { init(); }
        
         #region inherited
  
@@ -44,7 +44,7 @@ namespace selbeZa
           }
         
         public override string objectName() { return "RTManager"; }
-        public override int zenlelixType() { return 378; }
+        public override int csiType() { return 378; }
         public override int getIcon(int mode) { return (int)mResources.RTManager; }
 
         public override bool isSingle() { return true; }
@@ -60,10 +60,10 @@ namespace selbeZa
         /// Counts signals whose Tipo is exactly "analogico", recomputed and cached on each read.
         /// </summary>
         [DisplayName("Segnali analogici"), Description("Numero di segnali analogici"), Category(catSegnali)]
-        public int NumAnalogici { get { return this.setVarI("NumAnalogici",component.getDataCount(zenlelixType_Signal,"Tipo","analogico" )); } }
+        public int NumAnalogici { get { return this.setVarI("NumAnalogici",component.getDataCount(csiType_Signal,"Tipo","analogico" )); } }
 
         [DisplayName("Segnali digitali"), Description("Numero di segnali digitali"), Category(catSegnali)]
-        public int NumDigitali { get { return this.setVarI("NumDigitali", component.getDataCount(zenlelixType_Signal,"Tipo","digitale")); } }
+        public int NumDigitali { get { return this.setVarI("NumDigitali", component.getDataCount(csiType_Signal,"Tipo","digitale")); } }
 
         /// <summary>
         /// Read-only here. Start and Stop reset it to 0, and each tick adds Polling.
@@ -77,44 +77,44 @@ namespace selbeZa
         /// the base returns. "Esplora dati" uses the fixed cmdExploreData and is not handled in
         /// ExecuteAction.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
             if (object.Equals(cmds, null))
-                cmds = new Dictionary<string, zenlelixActionCommand>();
+                cmds = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand ac = new zenlelixActionCommand(this.component, this);
+            csiActionCommand ac = new csiActionCommand(this.component, this);
             ac.cmd = cmds.Count+1;
             ac.bSend2obj = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = this.ID;
             ac.title = "Start";
             ac.icon = 304;
             ac.bDataEditView = true;
             cmds.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(this.component, this);
+            ac = new csiActionCommand(this.component, this);
             ac.cmd = cmds.Count + 1;
             ac.bSend2obj = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = this.ID;
             ac.title = "Stop";
             ac.icon = 304;
             ac.bDataEditView = true;
             cmds.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(this.component, this);
+            ac = new csiActionCommand(this.component, this);
             ac.cmd = (int)cmdType.cmdExploreData;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.title = "Esplora dati";
             ac.icon = (int)mResources.ExploreData;
             ac.bDataEditView = true;
             cmds.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = cmds.Count + 1;
             ac.bSend2obj = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = this.ID;
             ac.title = "Salva configurazione Hub";
            cmds.Add(ac.title, ac);
@@ -168,11 +168,11 @@ namespace selbeZa
             {
                 w.WriteLine("#Configurazione Hub: ");
               
-                // foreach casts every object to zenlelixSignal.
-                zenlelixObject[] objs = component.getObjects(zenlelixType_Signal);
+                // foreach casts every object to csiSignal.
+                csiObject[] objs = component.getObjects(csiType_Signal);
                 if (!object.Equals(objs, null))
                 {
-                    foreach (zenlelixSignal signal in objs)
+                    foreach (csiSignal signal in objs)
                     {
               
                         w.WriteLine(signal.Origine);
@@ -192,7 +192,7 @@ namespace selbeZa
                if (Polling >0)
                   Start();
                 else
-                  zenlelixActionCommand.ShowMessage(component,this,"Polling=0");  
+                  csiActionCommand.ShowMessage(component,this,"Polling=0");  
                 return true;
             }
             if (cmd.Equals("Stop"))  

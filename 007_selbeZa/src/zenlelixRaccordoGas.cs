@@ -7,17 +7,17 @@ namespace selbeZa
     /// A gas fitting. Its link name "RaccordoGas.&lt;Nome&gt;" is the form listed as a branch
     /// origin or recapito.
     /// </summary>
-    public class zenlelixRaccordoGas : zenlelixFlowFitting
+    public class csiRaccordoGas : csiFlowFitting
     {
-        public zenlelixRaccordoGas(zenlelixComponent component) : base(component){
+        public csiRaccordoGas(csiComponent component) : base(component){
         }
 
-        public zenlelixRaccordoGas(zenlelixComponent component, int index): base(component, index)
+        public csiRaccordoGas(csiComponent component, int index): base(component, index)
         {
             init();
         }
         
-        public zenlelixRaccordoGas(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiRaccordoGas(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -31,7 +31,7 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-	        Nome = component.getNextName(zenlelixType(), "");
+	        Nome = component.getNextName(csiType(), "");
         }
 
         public override string objectName()
@@ -43,9 +43,9 @@ namespace selbeZa
             return "RaccordiGas";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixType_v4.Gas_Raccordo;
+            return (int)csiType_v4.Gas_Raccordo;
         }
         
         public override int getIcon(int mode)
@@ -82,15 +82,15 @@ namespace selbeZa
         /// does), gets style RaccordoT. Other queries leave Stile untouched. The match is
         /// case-sensitive.
         /// </summary>
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
                 if ( req.query.Equals("") || req.query.Contains("raccordo a T"))
-                    req.ac.zenlelixObj.setVar("Stile", "RaccordoT");
+                    req.ac.csiObj.setVar("Stile", "RaccordoT");
             }
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
 	        if (ac.cmd == (int)cmdToControler.request_grid && ac.mode == 0)
 	            ac.columns = "Nome;Tipologia";
@@ -103,7 +103,7 @@ namespace selbeZa
         /// </summary>
         public int getTipoDiramazione()
         {
-            return (int)zenlelixType_v4.Gas_Diramazione;
+            return (int)csiType_v4.Gas_Diramazione;
 	    }
 
     }

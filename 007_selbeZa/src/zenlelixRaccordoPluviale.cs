@@ -5,19 +5,19 @@ namespace selbeZa
     /// Fitting on the rainwater path. Branch lookups from it target gutters, because
     /// getTipoDiramazione returns the gutter type.
     /// </summary>
-    public class zenlelixRaccordoPluviale:zenlelixFlowFitting
+    public class csiRaccordoPluviale:csiFlowFitting
     {
         //Constructor
-        public zenlelixRaccordoPluviale(zenlelixComponent component)
+        public csiRaccordoPluviale(csiComponent component)
             : base(component)
         {
         }
-        public zenlelixRaccordoPluviale(zenlelixComponent component, int index)
+        public csiRaccordoPluviale(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixRaccordoPluviale(zenlelixComponent component, int index, bool bInit)
+        public csiRaccordoPluviale(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -34,9 +34,9 @@ namespace selbeZa
         //Properties
         public override string objectName() { return "RaccordoPluviale"; }
         public override string objectListName() { return "RaccordoPluviale"; }
-        public override int zenlelixType() { return 592; }
+        public override int csiType() { return 592; }
         public override int getIcon(int mode) { return 1068; }
-        public int getTipoDiramazione() { return zenlelixCanalePluviale._ZENLELIX_TYPE; }
+        public int getTipoDiramazione() { return csiCanalePluviale._CSI_TYPE; }
        
     }
 }

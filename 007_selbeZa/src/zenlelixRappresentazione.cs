@@ -5,28 +5,28 @@ namespace selbeZa
     /// <summary>
     /// The base versions move nothing and report success, and rotation only stores the angle.
     /// </summary>
-    public class zenlelixRappresentazione
+    public class csiRappresentazione
     {
-        public zenlelixRappresentazione(zenlelixObject elem)
+        public csiRappresentazione(csiObject elem)
         {
             this.elem = elem;
         }
 
-        protected zenlelixObject elem;
+        protected csiObject elem;
         public point3D[] coords;
 
         /// <summary>
         /// 0f is a float literal widened to double, so the base offset is exactly zero.
         /// </summary>
-        public virtual double getDx(zenlelixDrawMode mode) => 0f;
-        public virtual double getDy(zenlelixDrawMode mode) => 0f;
-        public virtual bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z) => true;
-        public virtual bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z) => true;
-        public virtual void moveLocation(zenlelixDrawMode mode, double dx, double dy) {}
+        public virtual double getDx(csiDrawMode mode) => 0f;
+        public virtual double getDy(csiDrawMode mode) => 0f;
+        public virtual bool setLocation(csiDrawMode mode, double X, double Y, double Z) => true;
+        public virtual bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z) => true;
+        public virtual void moveLocation(csiDrawMode mode, double dx, double dy) {}
         /// <summary>
         /// The angle goes to rotZ; coords are left as they are.
         /// </summary>
-        public virtual void rotate(zenlelixDrawMode mode, double angle) => elem.setVar("rotZ", angle);
+        public virtual void rotate(csiDrawMode mode, double angle) => elem.setVar("rotZ", angle);
 
         public virtual point3D getBasePoint() =>
             new point3D(elem.getVarD("X"), elem.getVarD("Y"), elem.getVarD("Z"));
@@ -35,7 +35,7 @@ namespace selbeZa
 
         public point3D getPoint() => getBasePoint();
 
-        public virtual point3D[] loadCoords(zenlelixDrawMode mode)
+        public virtual point3D[] loadCoords(csiDrawMode mode)
         {
             // Once loaded, coords is returned for any mode, including drawmode 4.
             if (coords != null)
@@ -87,7 +87,7 @@ namespace selbeZa
         /// This always writes Coordinate, even for drawmode 4. The cache then points to the given
         /// array itself, not a copy.
         /// </summary>
-        public virtual void saveCoords(zenlelixDrawMode mode, point3D[] coords)
+        public virtual void saveCoords(csiDrawMode mode, point3D[] coords)
         {
             string str = "";
             for (int i = 1; i <= coords.Length; i++)

@@ -4,13 +4,13 @@ using System.Linq;
 
 namespace selbeZa
 {
-    public class zenlelixRappresentazioneArea : zenlelixRappresentazione
+    public class csiRappresentazioneArea : csiRappresentazione
     {
 
-        public zenlelixRappresentazioneArea(zenlelixObject elem) : base(elem)
+        public csiRappresentazioneArea(csiObject elem) : base(elem)
         {
         }
-        public static void createRectangle(zenlelixProduct elem, double B, double H)
+        public static void createRectangle(csiProduct elem, double B, double H)
         {
             // For positive B and H, the corners run counterclockwise from the origin and are
             // stored in drawmode 0.
@@ -21,7 +21,7 @@ namespace selbeZa
             elem.coords[3] = new point3D(0, H, 0);
             elem.saveCoords(0, elem.coords);
         }
-        public static void createRectangle(zenlelixProduct elem, double X, double Y, double B, double H)
+        public static void createRectangle(csiProduct elem, double X, double Y, double B, double H)
         {
             elem.coords = new point3D[4];
             elem.coords[0] = new point3D(X + 0, Y + 0, 0);
@@ -30,19 +30,19 @@ namespace selbeZa
             elem.coords[3] = new point3D(X + 0, Y + H, 0);
             elem.saveCoords(0, elem.coords);
         }
-        public static bool newGraphObject(zenlelixProduct elem, zenlelixObject.zenlelixNewObjectRequest req)
+        public static bool newGraphObject(csiProduct elem, csiObject.csiNewObjectRequest req)
         {
             if (!object.Equals(req, null) && req.query.Equals("Crea da polilinee"))
             {
-                zenlelixActionCommand actCad = new zenlelixActionCommand();
-                actCad.cmd = ZenlelixActionList.cmd_selectGisPolilinea_CAD_mode;
+                csiActionCommand actCad = new csiActionCommand();
+                actCad.cmd = CsiActionList.cmd_selectGisPolilinea_CAD_mode;
                 actCad.target = req.view;
-                actCad.ot_type = elem.zenlelixType();
+                actCad.ot_type = elem.csiType();
                 actCad.component = elem.component;
-                actCad.ot_type = elem.zenlelixType();
+                actCad.ot_type = elem.csiType();
                 actCad.req = req;
-                if (!object.Equals(actCad, null) && !object.Equals(actCad.zenlelixObj, null))
-                    actCad.zenlelixObj.onBeforeGraphCreate(req);
+                if (!object.Equals(actCad, null) && !object.Equals(actCad.csiObj, null))
+                    actCad.csiObj.onBeforeGraphCreate(req);
 
                 if (!object.Equals(elem.component.switchCommand(req.view, actCad), null))
                     return false;
@@ -50,15 +50,15 @@ namespace selbeZa
             }
             else if (!object.Equals(req, null) && req.query.Equals("Crea da entità"))
             {
-                zenlelixActionCommand actCad = new zenlelixActionCommand();
-                actCad.cmd = ZenlelixActionList.cmd_selectGisEntita_CAD_mode;
+                csiActionCommand actCad = new csiActionCommand();
+                actCad.cmd = CsiActionList.cmd_selectGisEntita_CAD_mode;
                 actCad.target = req.view;
-                actCad.ot_type = elem.zenlelixType();
+                actCad.ot_type = elem.csiType();
                 actCad.component = elem.component;
-                actCad.ot_type = elem.zenlelixType();
+                actCad.ot_type = elem.csiType();
                 actCad.req = req;
-                if (!object.Equals(actCad, null) && !object.Equals(actCad.zenlelixObj, null))
-                    actCad.zenlelixObj.onBeforeGraphCreate(req);
+                if (!object.Equals(actCad, null) && !object.Equals(actCad.csiObj, null))
+                    actCad.csiObj.onBeforeGraphCreate(req);
 
                 if (!object.Equals(elem.component.switchCommand(req.view, actCad), null))
                     return false;
@@ -67,31 +67,31 @@ namespace selbeZa
             else
             {
                 // This branch reads req.view and req.query, so req must not be null here.
-                req.ac = new zenlelixActionCommand();
-                req.ac.cmd = ZenlelixActionList.cmd_selectGisAndCreateObj_CAD_mode;
+                req.ac = new csiActionCommand();
+                req.ac.cmd = CsiActionList.cmd_selectGisAndCreateObj_CAD_mode;
                 req.ac.target = req.view;
-                req.ac.zenlelixObj = elem.component.getObject(elem.zenlelixType());
-                req.ac.zenlelixObj.createDataRow();
-                req.ac.zenlelixObj.setDefault();
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.csiObj = elem.component.getObject(elem.csiType());
+                req.ac.csiObj.createDataRow();
+                req.ac.csiObj.setDefault();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
                 req.ac.component = elem.component;
 
-                if (!object.Equals(req.ac, null) && !object.Equals(req.ac.zenlelixObj, null))
-                    req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (!object.Equals(req.ac, null) && !object.Equals(req.ac.csiObj, null))
+                    req.ac.csiObj.onBeforeGraphCreate(req);
 
                 // switchCommand returning non-null means the command was not started. In that case
                 // false is returned, and onAfterGraphCreate runs only on success.
                 if (!object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
-                req.ac.zenlelixObj.onAfterGraphCreate(req);
+                req.ac.csiObj.onAfterGraphCreate(req);
                 return true;
             }
         }
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
         }
-        public static bool setLocation(zenlelixProduct elem, zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, bool bRif)
+        public static bool setLocation(csiProduct elem, csiDrawMode mode, double[] X, double[] Y, double[] Z, bool bRif)
         {
             point3D[] points = new point3D[X.Length];
             if (bRif == true)
@@ -99,7 +99,7 @@ namespace selbeZa
                 // With bRif, the reference offset is subtracted so that stored coordinates are
                 // relative to it. Y, and Z when given, must have at least X.Length items. A null Z
                 // stores z = 0.
-                zenlelixRifInfo rif = elem.getRif();
+                csiRifInfo rif = elem.getRif();
                 if (!object.Equals(null, Z))
                 {
                     for (int i = 1; i <= X.Length; i++)
@@ -135,21 +135,21 @@ namespace selbeZa
             elem.saveCoords(mode.drawmode, points);
             // After saving, the other representation is updated from the one just edited. The
             // CAD-to-object update runs only for elements that also have a GIS form.
-            if (mode.drawmode == ZenlelixConstants.drawmode_gis)
+            if (mode.drawmode == CsiConstants.drawmode_gis)
                 elem.updateObjByGIS();
-            else if (mode.drawmode == ZenlelixConstants.drawmode_cad && elem.isGis() == true)
+            else if (mode.drawmode == CsiConstants.drawmode_cad && elem.isGis() == true)
                 elem.updateObjByCAD();
             return true;
         }
 
-        public static zenlelixShape2D getShape2D(zenlelixObject elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape2D getShape2D(csiObject elem, csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile stile = elem.component.getStile(elem.getVarS(zenlelixConst.cs_stile));
-            zenlelixShape2D sh = new zenlelixShape2D(elem);
+            csiStile stile = elem.component.getStile(elem.getVarS(csiConst.cs_stile));
+            csiShape2D sh = new csiShape2D(elem);
             sh.setTooltip(elem.getTooltip(mode));
-            sh.setLink(elem.zenlelixType(), elem.ID);
-            zenlelixColor colorBordo = zenlelixColor.foreground;
-            zenlelixColor colorRiemp = zenlelixColor.foreground;
+            sh.setLink(elem.csiType(), elem.ID);
+            csiColor colorBordo = csiColor.foreground;
+            csiColor colorRiemp = csiColor.foreground;
             string Riempimento = "VUOTO";
             string RiempUtente = "";
             double RiempScala = 1;
@@ -198,7 +198,7 @@ namespace selbeZa
                 sh.translate(points[0].x, points[0].y);
             return sh;
         }
-        public static void moveVertex(zenlelixProduct elem, zenlelixDrawMode mode, int index, double dx, double dy)
+        public static void moveVertex(csiProduct elem, csiDrawMode mode, int index, double dx, double dy)
         {
             point3D[] points = elem.loadCoords(mode.drawmode);
             if (object.Equals(points, null))
@@ -207,14 +207,14 @@ namespace selbeZa
             points[index - 1].y += dy;
             elem.saveCoords(mode.drawmode, points);
         }
-        public static void getCommands(zenlelixProduct elem, Dictionary<string, zenlelixActionCommand> commands)
+        public static void getCommands(csiProduct elem, Dictionary<string, csiActionCommand> commands)
         {
-            zenlelixActionCommand selCom;
+            csiActionCommand selCom;
 
-            selCom = new zenlelixActionCommand(elem.component, elem);
-            selCom.cmd = ZenlelixActionList.cmd_ExecuteCommand;
-            selCom.cmd_cad = ZenlelixActionList.cmd_ExecCmd_EditArea;
-            selCom.ot_type = elem.zenlelixType();
+            selCom = new csiActionCommand(elem.component, elem);
+            selCom.cmd = CsiActionList.cmd_ExecuteCommand;
+            selCom.cmd_cad = CsiActionList.cmd_ExecCmd_EditArea;
+            selCom.ot_type = elem.csiType();
             selCom.objID = elem.ID;
             selCom.icon = 264;
             selCom.title = "Edita";
@@ -223,33 +223,33 @@ namespace selbeZa
             // throws ArgumentException.
             commands.Add(selCom.title, selCom);
 
-            selCom = new zenlelixActionCommand(elem.component, elem);
-            selCom.cmd = ZenlelixActionList.cmd_ExecuteCommand;
-            selCom.cmd_cad = ZenlelixActionList.cmd_ExecCmd_RicreaArea;
+            selCom = new csiActionCommand(elem.component, elem);
+            selCom.cmd = CsiActionList.cmd_ExecuteCommand;
+            selCom.cmd_cad = CsiActionList.cmd_ExecCmd_RicreaArea;
             // action numbers follow the position in the dictionary: with an empty dictionary,
             // "Ricrea" gets 2 and "Ridefinisci da entità" gets 3.
             selCom.action = commands.Count + 1;
-            selCom.ot_type = elem.zenlelixType();
+            selCom.ot_type = elem.csiType();
             selCom.objID = elem.ID;
             selCom.title = "Ricrea";
             selCom.bRefreshView = false;
             selCom.menu_group = "Geometria";
             commands.Add(selCom.title, selCom);
 
-            selCom = new zenlelixActionCommand(elem.component, elem);
-            selCom.cmd = ZenlelixActionList.cmd_ExecuteCommand;
-            selCom.cmd_cad = ZenlelixActionList.cmd_ExecCmd_ChangecoordFromObj;
+            selCom = new csiActionCommand(elem.component, elem);
+            selCom.cmd = CsiActionList.cmd_ExecuteCommand;
+            selCom.cmd_cad = CsiActionList.cmd_ExecCmd_ChangecoordFromObj;
             selCom.action = commands.Count + 1;
-            selCom.ot_type = elem.zenlelixType();
+            selCom.ot_type = elem.csiType();
             selCom.objID = elem.ID;
             selCom.title = "Ridefinisci da entità";
             selCom.bRefreshView = false;
             selCom.menu_group = "Geometria";
             commands.Add(selCom.title, selCom);
 
-            selCom = new zenlelixActionCommand(elem.component, elem);
-            selCom.cmd = ZenlelixActionList.cmd_vertex_changeAllCoords;
-            selCom.ot_type = elem.zenlelixType();
+            selCom = new csiActionCommand(elem.component, elem);
+            selCom.cmd = CsiActionList.cmd_vertex_changeAllCoords;
+            selCom.ot_type = elem.csiType();
             selCom.objID = elem.ID;
             selCom.icon = 264;
             selCom.title = "Modifica forma da coordinate";
@@ -258,7 +258,7 @@ namespace selbeZa
             selCom.bMultipleAction = false;
             commands.Add(selCom.title, selCom);
         }
-        public static bool ExecuteAction(zenlelixProduct elem, string key, object sender, int param1, int param2, string param3)
+        public static bool ExecuteAction(csiProduct elem, string key, object sender, int param1, int param2, string param3)
         {
             if (key.Equals("Infittisci i vertici"))
             {
@@ -287,33 +287,33 @@ namespace selbeZa
             }
             return false;
         }
-        public static void draw(zenlelixProduct elem, zenlelixDrawMode mode, bool bRif)
+        public static void draw(csiProduct elem, csiDrawMode mode, bool bRif)
         {
             point3D[] points = elem.loadCoords(mode.drawmode);
             if (object.Equals(points, null))
                 return;
-            zenlelixObject layer = elem.component.getDrawObject(mode.view);
-            mode.view.addLayer(elem.getLayerName(mode), zenlelixColor.foreground, 0, true);
+            csiObject layer = elem.component.getDrawObject(mode.view);
+            mode.view.addLayer(elem.getLayerName(mode), csiColor.foreground, 0, true);
             // The previous layer name is kept so that it can be restored at the end. When there
             // are no coordinates, the method returns before any layer change.
             string lname = mode.view.changeLayer(elem.getLayerName(mode));
-            if (mode.drawmode == ZenlelixConstants.drawmode_cad)
+            if (mode.drawmode == CsiConstants.drawmode_cad)
             {
 
-                zenlelixRifInfo rif = null;
+                csiRifInfo rif = null;
                 if (bRif == true)
                     rif = elem.getRif(layer);
 
-                zenlelixShape2D sh = elem.getShape2D(mode, rif);
+                csiShape2D sh = elem.getShape2D(mode, rif);
                 if (sh != null)
                     sh.draw(mode.cadView());
             }
-            else if (mode.drawmode == ZenlelixConstants.drawmode_gis)
+            else if (mode.drawmode == CsiConstants.drawmode_gis)
             {
-                zenlelixColor Colore = zenlelixColor.grey;
-                zenlelixColor Colore2 = zenlelixColor.grey;
+                csiColor Colore = csiColor.grey;
+                csiColor Colore2 = csiColor.grey;
                 double Spessore = 0;
-                zenlelixStile stile = elem.component.getStile(elem.Stile);
+                csiStile stile = elem.component.getStile(elem.Stile);
                 if (!object.Equals(stile, null))
                 {
                     Colore = stile.ColoreMappa;
@@ -329,7 +329,7 @@ namespace selbeZa
             mode.view.changeLayer(lname);
         }
 
-        public virtual void drawVertex(zenlelixDrawMode mode, bool bOnlyInternal)
+        public virtual void drawVertex(csiDrawMode mode, bool bOnlyInternal)
         {
             int cnt = elem.component.getDataCount(getTypeVertex());
             if (cnt <= 1)
@@ -345,7 +345,7 @@ namespace selbeZa
             }
             for (int i = i1; i <= i2; i++)
             {
-                zenlelixVertice v = (zenlelixVertice)elem.component.getObject(getTypeVertex(), i);
+                csiVertice v = (csiVertice)elem.component.getObject(getTypeVertex(), i);
                 v.draw(mode);
             }
         }
@@ -385,7 +385,7 @@ namespace selbeZa
             return getLunghezza(null, true);
         }
 
-        public virtual double getLunghezza(zenlelixDrawMode mode, bool b3D)
+        public virtual double getLunghezza(csiDrawMode mode, bool b3D)
         {
             double len = 0.0;
             // Coordinates are loaded once and kept in the coords field, so later calls reuse them
@@ -412,7 +412,7 @@ namespace selbeZa
 
             return geometry.calcGeometriaPoligono(points);
         }
-        public double getProgByPoint(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+        public double getProgByPoint(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
         {
             // -100 is the "not found" result, so callers must not treat it as a distance.
             double res = -100.0;
@@ -480,7 +480,7 @@ namespace selbeZa
 
             return res;
         }
-        public static void removeVertex(zenlelixProduct elem, int index)
+        public static void removeVertex(csiProduct elem, int index)
         {
             point3D[] points = elem.loadCoords(0);
             if (object.Equals(points, null))
@@ -492,19 +492,19 @@ namespace selbeZa
             points = Polygon.trasform2Standard(points);
             elem.saveCoords(0, points);
         }
-        public virtual void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+        public virtual void insertVertex(csiDrawMode mode, int index, double x, double y)
         {
             coords = loadCoords(mode);
             if (object.Equals(coords, null))
                 return;
-            zenlelixRifInfo rif = elem.getRif();
+            csiRifInfo rif = elem.getRif();
             // x and y arrive as absolute positions and are stored relative to the reference. The
             // result is then brought back into standard form.
             coords = Polygon.insertVertex(coords, index, x - rif.x, y - rif.y);
             coords = Polygon.trasform2Standard(coords);
             saveCoords(mode, coords);
         }
-        public virtual void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+        public virtual void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
         {
             coords = loadCoords(mode);
             if (object.Equals(coords, null))
@@ -518,7 +518,7 @@ namespace selbeZa
             coords = Polygon.insertVertex(coords, index, x, y);
             saveCoords(mode, coords);
         }
-        public virtual void invertVertex(zenlelixDrawMode mode)
+        public virtual void invertVertex(csiDrawMode mode)
         {
             coords = loadCoords(mode);
             Array.Reverse(coords);
@@ -526,7 +526,7 @@ namespace selbeZa
         }
         public int getIndexVertex(double x, double y, double eps)
         {
-            zenlelixRifInfo rif = elem.getRif();
+            csiRifInfo rif = elem.getRif();
             coords = loadCoords(null);
             if (object.Equals(coords, null) || coords.Length == 0)
                 return 0;
@@ -572,11 +572,11 @@ namespace selbeZa
         /// mode and bLocal are not used. The search runs on the given coordinates or on the loaded
         /// ones.
         /// </summary>
-        public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+        public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
         {
             return getNearestVertex(coords, x, y);
         }
-        public static void setFirstPointVertex(zenlelixProduct elem, zenlelixDrawMode mode, int index)
+        public static void setFirstPointVertex(csiProduct elem, csiDrawMode mode, int index)
         {
             point3D[] points = elem.loadCoords(mode.drawmode);
             if (object.Equals(points, null))
@@ -592,9 +592,9 @@ namespace selbeZa
             elem.saveCoords(mode.drawmode, newp.ToArray());
         }
 
-        public zenlelixProduct splitByVertex(zenlelixDrawMode mode, int i)
+        public csiProduct splitByVertex(csiDrawMode mode, int i)
         {
-            zenlelixProduct elem2 = (zenlelixProduct)elem.clone();
+            csiProduct elem2 = (csiProduct)elem.clone();
             if (!object.Equals(elem2, null))
             {
                 elem2.setDefault();
@@ -691,7 +691,7 @@ namespace selbeZa
                 return null;
             return coords[coords.Length - 1];
         }
-        public static point3D getVertex(zenlelixProduct elem, int i)
+        public static point3D getVertex(csiProduct elem, int i)
         {
             point3D[] p = elem.loadCoords(0);
             if (object.Equals(p, null))
@@ -729,7 +729,7 @@ namespace selbeZa
             }
             saveCoords(null, pts.ToArray());
         }
-        public static double getAlfaR(zenlelixProduct elem, int v1, int v2)
+        public static double getAlfaR(csiProduct elem, int v1, int v2)
         {
             if (v1 == 0 || v2 == 0)
                 return 0.0;
@@ -747,18 +747,18 @@ namespace selbeZa
         }
         public virtual int getTypeVertex()
         {
-            return ZenlelixConstants.cs_ot_vertice;
+            return CsiConstants.cs_ot_vertice;
         }
         public virtual void makeVertex()
         {
-            zenlelixRifInfo rif = elem.getRif();
+            csiRifInfo rif = elem.getRif();
             coords = loadCoords(null);
             for (int i = 1; i <= coords.Length; i++)
             {
-                zenlelixVertice v = new zenlelixVertice(elem.component);
+                csiVertice v = new csiVertice(elem.component);
                 v.createDataRow();
                 v.setDefault();
-                v.Tipologia = elem.component.getDefaultTipologia(v.zenlelixType()).Nome;
+                v.Tipologia = elem.component.getDefaultTipologia(v.csiType()).Nome;
                 v.Link = elem.getLink();
                 // LinkPos and the name suffix carry the 1-based position, so the third vertex is
                 // named "<name>.3".
@@ -774,13 +774,13 @@ namespace selbeZa
         }
         public virtual void showVertex()
         {
-            zenlelixActionCommand cmd = new zenlelixActionCommand(elem.component, this);
-            cmd.cmd = ZenlelixActionList.cmd_OpenList;
+            csiActionCommand cmd = new csiActionCommand(elem.component, this);
+            cmd.cmd = CsiActionList.cmd_OpenList;
             cmd.ot_type = getTypeVertex();
             cmd.title = "Vertici di " + elem.objectName() + "." + elem.getName();
             elem.component.switchCommand(cmd);
         }
-        public virtual zenlelixProduct splitByProg(zenlelixDrawMode mode, double prog, double PREC)
+        public virtual csiProduct splitByProg(csiDrawMode mode, double prog, double PREC)
         {
             // prog must lie strictly inside the outline, at least PREC away from both ends.
             // Otherwise one of the two pieces would be empty or a single point.
@@ -798,7 +798,7 @@ namespace selbeZa
                 index = this.addVertexByProg(mode, prog, true) + 1;
                 if (index > 1)
                 {
-                    zenlelixProduct prod1 = splitByVertex(mode, index - 1);
+                    csiProduct prod1 = splitByVertex(mode, index - 1);
                     return prod1;
                 }
                 else
@@ -811,7 +811,7 @@ namespace selbeZa
         }
 
 
-        public int addVertexByProg(zenlelixDrawMode mode, double prog, bool b3D)
+        public int addVertexByProg(csiDrawMode mode, double prog, bool b3D)
         {
             List<point3D> newp = new List<point3D>();
             int index = 0;
@@ -965,15 +965,15 @@ namespace selbeZa
             // always 0.
             return new point3D(r[1], r[2], 0);
         }
-        public virtual string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+        public virtual string checkOperation(csiDrawMode mode, csiPolylineOperation op)
         {
             return "";
         }
 
-        public virtual string getLabelCoordsExtra(zenlelixDrawMode mode, double x, double y)
+        public virtual string getLabelCoordsExtra(csiDrawMode mode, double x, double y)
         {
-            zenlelixObject dr = elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(dr);
+            csiObject dr = elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(dr);
             int idx = getIndexVertex(x - rif.x, y - rif.y, 5);
             if (idx > 0)
                 return "" + idx;
@@ -982,20 +982,20 @@ namespace selbeZa
         }
         //data una lista di riferimenti ad elementi
         //cerca quali elementi convergono in pt
-        public static string[] getConvergentElements(zenlelixObject[] elements, point3D pt, double prec, string excludeName)
+        public static string[] getConvergentElements(csiObject[] elements, point3D pt, double prec, string excludeName)
         {
             List<string> elems = new List<string>();
             if (!object.Equals(elements, null))
             {
                 for (int i = 1; i <= elements.Length; i++)
                 {
-                    zenlelixElement item = (zenlelixElement)elements[i - 1];
+                    csiElement item = (csiElement)elements[i - 1];
                     if (item.Nome.Equals(excludeName))
                         continue;
                     item.coords = item.loadCoords(0);
                     // The start is tested first, so an element whose two ends both meet pt is
                     // listed once, as "I.". Items are matched by Nome against excludeName and must
-                    // be zenlelixElement instances.
+                    // be csiElement instances.
                     if (item.coords[0].Equal2D(pt, prec))
                         elems.Add("I." + item.getName());
                     else if (item.coords[item.coords.Length - 1].Equal2D(pt, prec))

@@ -1,16 +1,16 @@
 namespace selbeZa
 {
-    public class zenlelixRappresentazioneLinea : zenlelixRappresentazione
+    public class csiRappresentazioneLinea : csiRappresentazione
     {
-        public zenlelixRappresentazioneLinea(zenlelixObject elem) : base(elem)
+        public csiRappresentazioneLinea(csiObject elem) : base(elem)
         {
         }
-        public static void init(zenlelixProduct elem)
+        public static void init(csiProduct elem)
         {
             init(elem, null, null);
         }
 
-        public static void init(zenlelixProduct elem, point3D pt1, point3D pt2)
+        public static void init(csiProduct elem, point3D pt1, point3D pt2)
         {
             // Slot 0 holds this element's two endpoints. Stored data is kept as long as it has
             // exactly two points; anything else (none, or a different count) is rebuilt below.
@@ -34,41 +34,41 @@ namespace selbeZa
             }
         }
 
-        public static bool newGraphObject(zenlelixProduct elem, zenlelixObject.zenlelixNewObjectRequest req)
+        public static bool newGraphObject(csiProduct elem, csiObject.csiNewObjectRequest req)
         {
             IEdsCADView view = req.view as IEdsCADView;
-            zenlelixObjectLink zenlelixObj = new zenlelixObjectLink(view.getZenlelixObject());
-            zenlelixObject c = zenlelixObj.getZenlelixObject(elem.component);
+            csiObjectLink csiObj = new csiObjectLink(view.getCsiObject());
+            csiObject c = csiObj.getCsiObject(elem.component);
 
-            zenlelixActionCommand ac = new zenlelixActionCommand();
-            ac.cmd = zenlelixActionCommand.zenlelixAction.ACTION_NEW;
+            csiActionCommand ac = new csiActionCommand();
+            ac.cmd = csiActionCommand.csiAction.ACTION_NEW;
             ac.target = req.view;
-            ac.zenlelixObj = elem.component.getObject(elem.zenlelixType(), 0);
+            ac.csiObj = elem.component.getObject(elem.csiType(), 0);
             // The data row is created before setDefault, so the defaults have a row to be written
             // into.
-            ac.zenlelixObj.createDataRow();
-            ac.zenlelixObj.setDefault();
-            ac.ot_type = elem.zenlelixType();
+            ac.csiObj.createDataRow();
+            ac.csiObj.setDefault();
+            ac.ot_type = elem.csiType();
             ac.component = elem.component;
             req.ac = ac;
 
-            if (ac != null && ac.zenlelixObj != null)
-                ac.zenlelixObj.onBeforeGraphCreate(req);
+            if (ac != null && ac.csiObj != null)
+                ac.csiObj.onBeforeGraphCreate(req);
 
             // A non-null result from switchCommand makes this return false, and null makes it
             // return true. onAfterGraphCreate runs in both cases, always after
             // onBeforeGraphCreate.
             if (elem.component.switchCommand(req.view, ac) != null)
             {
-                if (ac != null && ac.zenlelixObj != null)
-                    ac.zenlelixObj.onAfterGraphCreate(req);
+                if (ac != null && ac.csiObj != null)
+                    ac.csiObj.onAfterGraphCreate(req);
 
                 return false;
             }
             else
             {
-                if (ac != null && ac.zenlelixObj != null)
-                    ac.zenlelixObj.onAfterGraphCreate(req);
+                if (ac != null && ac.csiObj != null)
+                    ac.csiObj.onAfterGraphCreate(req);
 
                 return true;
             }
@@ -77,9 +77,9 @@ namespace selbeZa
         /// Positions are stored relative to the reference point. For example, X1 = 120 with rif.x =
         /// 20 stores 100. The Z values are accepted but never stored.
         /// </summary>
-        public static bool setLocation(zenlelixProduct elem, zenlelixDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
+        public static bool setLocation(csiProduct elem, csiDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
         {
-            zenlelixRifInfo rif = elem.getRif();
+            csiRifInfo rif = elem.getRif();
 
             elem.setX(mode.drawmode, X1 - rif.x);
             elem.setY(mode.drawmode, Y1 - rif.y);
@@ -92,10 +92,10 @@ namespace selbeZa
         /// Only the first point's X and Y are rewritten, relative to the view's reference. Every
         /// other loaded coordinate is saved back unchanged.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
         {
-            zenlelixObject drawObject = elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(drawObject);
+            csiObject drawObject = elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(drawObject);
 
             this.coords = loadCoords(mode);
             this.coords[(int)0].x = X[0] - rif.x;
@@ -108,7 +108,7 @@ namespace selbeZa
         /// Shifts the base point by (dx, dy). For example, (10, 5) moved by (2, -1) gives (12, 4).
         /// Z is set to 0 in both points passed to OnChangeBasePoint.
         /// </summary>
-        public static void moveLocation(zenlelixProduct elem, zenlelixDrawMode mode, double dx, double dy)
+        public static void moveLocation(csiProduct elem, csiDrawMode mode, double dx, double dy)
         {
             point3D ptOld = new point3D(
                 elem.getX(mode.drawmode),
@@ -124,12 +124,12 @@ namespace selbeZa
             elem.OnChangeBasePoint(mode, ptOld, ptNew);
         }
 
-        public static zenlelixShape2D getShape2D(
-            zenlelixProduct elem,
-            zenlelixDrawMode mode,
-            zenlelixRifInfo rif)
+        public static csiShape2D getShape2D(
+            csiProduct elem,
+            csiDrawMode mode,
+            csiRifInfo rif)
         {
-            zenlelixStile s = elem.component.getStile(
+            csiStile s = elem.component.getStile(
                 elem.getVarS("Stile"));
 
             // This default block is replaced only when the style's plan view is "Blocco".
@@ -146,7 +146,7 @@ namespace selbeZa
                 }
             }
 
-            zenlelixShape2D shape = new zenlelixShape2D(elem);
+            csiShape2D shape = new csiShape2D(elem);
             // An empty block name or "(non assegnato)" produces no shape, so nothing is drawn.
             if (block.Equals("") || block.Equals("(non assegnato)"))
                 return null;
@@ -165,7 +165,7 @@ namespace selbeZa
             shape.setBlock(blockPath, scale, scale, 0.0, "");
 
             shape.setTooltip(elem.getTooltip(mode));
-            shape.setLink(elem.zenlelixType(), elem.ID);
+            shape.setLink(elem.csiType(), elem.ID);
 
             // With no reference, the stored coordinates are used as absolute. Otherwise they are
             // offset by the reference point, matching how setLocation stored them.
@@ -192,23 +192,23 @@ namespace selbeZa
             return shape;
         }
 
-        public static zenlelixShape3D getShape3D(
-            zenlelixProduct elem,
-            zenlelixDrawMode mode,
-            zenlelixRifInfo rif)
+        public static csiShape3D getShape3D(
+            csiProduct elem,
+            csiDrawMode mode,
+            csiRifInfo rif)
         {
             point3D absPt = elem.getAbsPoint();
-            zenlelixTipologia tipologia = elem.getTipologia();
-            zenlelixStile s = elem.component.getStile(elem.Stile);
+            csiTipologia tipologia = elem.getTipologia();
+            csiStile s = elem.component.getStile(elem.Stile);
 
             // Without both a typology and a style there is no 3D shape.
             if (tipologia == null || s == null)
                 return null;
 
-            zenlelixShape3D shape = new zenlelixShape3D();
+            csiShape3D shape = new csiShape3D();
 
             shape.setTooltip(elem.getTooltip(mode));
-            shape.setLink(elem.zenlelixType(), elem.ID);
+            shape.setLink(elem.csiType(), elem.ID);
 
             // A box is built only for the "Cubo" form. Any other form still returns a translated
             // shape, but with no geometry.
@@ -232,18 +232,18 @@ namespace selbeZa
         /// <summary>
         /// funzione di disegno 2D
         /// </summary>
-        public static void draw2D(zenlelixProduct elem, zenlelixDrawMode mode)
+        public static void draw2D(csiProduct elem, csiDrawMode mode)
         {
-            zenlelixObject pVistaPianta = elem.component.getDrawObject(mode.view);
+            csiObject pVistaPianta = elem.component.getDrawObject(mode.view);
             string layer = elem.getLayerName(mode);
             // The layer is added and made current before drawing, and the previous layer is
             // restored afterwards, so later drawing is not placed on this element's layer.
-            mode.view.addLayer(layer, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layer, csiColor.foreground, 0, true);
             string oldLayer = mode.view.changeLayer(layer);
 
             // gestione riferimenti al volo
-            zenlelixRifInfo rif = elem.getRif(pVistaPianta);
-            zenlelixShape2D shape =
+            csiRifInfo rif = elem.getRif(pVistaPianta);
+            csiShape2D shape =
                 elem.getShape2D(mode, rif);
             if (!Equals(shape, null))
                 shape.draw(mode.cadView());
@@ -254,18 +254,18 @@ namespace selbeZa
         /// <summary>
         /// funzione di disegno 3D
         /// </summary>
-        public static void draw3D(zenlelixProduct elem, zenlelixDrawMode mode)
+        public static void draw3D(csiProduct elem, csiDrawMode mode)
         {
-            zenlelixObject pVistaPianta = elem.component.getDrawObject(mode.view);
+            csiObject pVistaPianta = elem.component.getDrawObject(mode.view);
             string layer = elem.getLayerName(mode);
             // Same layer handling as the 2D drawing: the previous layer is restored after the
             // solid is drawn.
-            mode.view.addLayer(layer, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layer, csiColor.foreground, 0, true);
             string oldLayer = mode.view.changeLayer(layer);
 
             // gestione riferimenti al volo
-            zenlelixRifInfo rif = elem.getRif(pVistaPianta);
-            zenlelixShape3D shape =
+            csiRifInfo rif = elem.getRif(pVistaPianta);
+            csiShape3D shape =
                 getShape3D(elem, mode, elem.getRif(pVistaPianta));
             if (!Equals(shape, null))
                 shape.drawSolid(mode.cadView());

@@ -7,14 +7,14 @@ namespace selbeZa
     /// <summary>
     /// Classe per dare la rappresentazione ad un oggetto preso da un products(ad esempio fognature, parcheggi,..)
     /// </summary>
-    public class zenlelixRappresentazioneMultiLinea : zenlelixRappresentazione
+    public class csiRappresentazioneMultiLinea : csiRappresentazione
     {
 
         /// <summary>
         /// Costruttore
         /// </summary>
         /// <param name="elem">oggetto da inserire</param>
-        public zenlelixRappresentazioneMultiLinea(zenlelixObject elem) : base(elem)
+        public csiRappresentazioneMultiLinea(csiObject elem) : base(elem)
         {
         }
 
@@ -22,7 +22,7 @@ namespace selbeZa
         /// <summary>
         /// Sposta le coordinate di dx, dy
         /// </summary>
-        public static void moveLocation(zenlelixProduct elem, zenlelixDrawMode mode, double dx, double dy)
+        public static void moveLocation(csiProduct elem, csiDrawMode mode, double dx, double dy)
         {
             // When no coordinates exist, nothing is saved or synchronised.
             elem.coords = elem.loadCoords(mode.drawmode);
@@ -37,11 +37,11 @@ namespace selbeZa
 
                 // After saving, a GIS edit updates the object from GIS. A CAD edit does so from
                 // CAD only when isGis() is true.
-                if (mode.drawmode == zenlelixDefine.DRAWMODE_GIS)
+                if (mode.drawmode == csiDefine.DRAWMODE_GIS)
                 {
                     elem.updateObjByGIS();
                 }
-                else if (mode.drawmode == zenlelixDefine.DRAWMODE_CAD && elem.isGis())
+                else if (mode.drawmode == csiDefine.DRAWMODE_CAD && elem.isGis())
                 {
                     elem.updateObjByCAD();
                 }
@@ -57,12 +57,12 @@ namespace selbeZa
         /// <param name="Y">vettore delle coordinate Y</param>
         /// <param name="Z">vettore delle Z oppure null</param>
         /// <param name="bRif">coordinate riferite all'origine della vista</param>
-        public static bool setLocation(zenlelixProduct elem, zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, bool bRif)
+        public static bool setLocation(csiProduct elem, csiDrawMode mode, double[] X, double[] Y, double[] Z, bool bRif)
         {
             point3D[] coords;
             double k = 1;
-            zenlelixObject o = elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(o);
+            csiObject o = elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(o);
             coords = new point3D[(int)X.Length];
             for (int i = 1; i <= X.Length; i++)
             {
@@ -89,9 +89,9 @@ namespace selbeZa
                 }
             }
             elem.saveCoords(mode.drawmode, coords);
-            if (mode.drawmode == zenlelixDefine.DRAWMODE_GIS)
+            if (mode.drawmode == csiDefine.DRAWMODE_GIS)
                 elem.updateObjByGIS();
-            else if (mode.drawmode == zenlelixDefine.DRAWMODE_CAD && elem.isGis())
+            else if (mode.drawmode == csiDefine.DRAWMODE_CAD && elem.isGis())
                 elem.updateObjByCAD();
             return true;
         }
@@ -101,24 +101,24 @@ namespace selbeZa
         /// </summary>
         /// <param name="req"></param>
         /// <returns></returns>
-        public static bool newGraphObject(zenlelixProduct elem, zenlelixObject.zenlelixNewObjectRequest req)
+        public static bool newGraphObject(csiProduct elem, csiObject.csiNewObjectRequest req)
         {
             if ((req != null) && (req.query.Equals("Crea da polilinee")))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand();
+                csiActionCommand ac = new csiActionCommand();
 
                 // The "Crea da polilinee" query runs command 120 instead of an add. A non-null
                 // result from switchCommand returns false.
                 ac.cmd = 120;
                 ac.target = req.view;
-                ac.ot_type = elem.zenlelixType();
+                ac.ot_type = elem.csiType();
                 ac.component = elem.component;
-                ac.ot_type = elem.zenlelixType();
+                ac.ot_type = elem.csiType();
                 ac.req = req;
 
-                if (ac != null && ac.zenlelixObj != null)
+                if (ac != null && ac.csiObj != null)
                 {
-                    ac.zenlelixObj.onBeforeGraphCreate(req);
+                    ac.csiObj.onBeforeGraphCreate(req);
                 }
 
                 object ret = elem.component.switchCommand(req.view, ac);
@@ -127,14 +127,14 @@ namespace selbeZa
             }
             else
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand();
+                csiActionCommand ac = new csiActionCommand();
 
-                ac.cmd = zenlelixDefine.CMD_ADD;
+                ac.cmd = csiDefine.CMD_ADD;
                 ac.target = req.view;
-                ac.zenlelixObj = elem.component.getObject(elem.zenlelixType(), 0);
-                ac.zenlelixObj.createDataRow();
-                ac.zenlelixObj.setDefault();
-                ac.ot_type = elem.zenlelixType();
+                ac.csiObj = elem.component.getObject(elem.csiType(), 0);
+                ac.csiObj.createDataRow();
+                ac.csiObj.setDefault();
+                ac.ot_type = elem.csiType();
                 ac.component = elem.component;
                 ac.req = req;
                 // The command is attached to req so that onBeforeGraphCreate and later handlers
@@ -143,38 +143,38 @@ namespace selbeZa
 
 
                 //Compatibilità, in caso di classi derivate del prodotto (valvola derivata da acqua)
-                if (ac != null && ac.zenlelixObj != null)
+                if (ac != null && ac.csiObj != null)
                 {
-                    ac.zenlelixObj.onBeforeGraphCreate(req);
+                    ac.csiObj.onBeforeGraphCreate(req);
                 }
 
                 if (req.view is IEdsCADView)
                 {
                     IEdsCADView cad = req.view as IEdsCADView;
 
-                    zenlelixStile st = elem.component.getStile(elem.Stile);
+                    csiStile st = elem.component.getStile(elem.Stile);
                     if (st != null)
                     {
                         // In a CAD view, the Traccia style switches to CMD_TRACCIA_ADD only in CAD
                         // draw mode. In a GIS view it always does.
-                        if (cad.getDrawMode() == zenlelixDefine.DRAWMODE_CAD)
+                        if (cad.getDrawMode() == csiDefine.DRAWMODE_CAD)
                             if (st.VistaPianta.Equals("Traccia"))
-                                ac.cmd = zenlelixDefine.CMD_TRACCIA_ADD;
+                                ac.cmd = csiDefine.CMD_TRACCIA_ADD;
                     }
                     // The layer is switched before the command runs.
-                    cad.changeLayer(elem.getLayerName(cad.getZenlelixDrawMode()));
+                    cad.changeLayer(elem.getLayerName(cad.getCsiDrawMode()));
                 }
                 else if (req.view is IEdsGISView)
                 {
                     IEdsGISView gis = req.view as IEdsGISView;
 
-                    zenlelixStile st = elem.component.getStile(elem.Stile);
+                    csiStile st = elem.component.getStile(elem.Stile);
                     if (st != null)
                     {
                         if (st.VistaPianta.Equals("Traccia"))
-                            ac.cmd = zenlelixDefine.CMD_TRACCIA_ADD;
+                            ac.cmd = csiDefine.CMD_TRACCIA_ADD;
                     }
-                    gis.changeLayer(elem.getLayerName(gis.getZenlelixDrawMode()));
+                    gis.changeLayer(elem.getLayerName(gis.getCsiDrawMode()));
                 }
 
                 object ret = elem.component.switchCommand(req.view, ac);
@@ -182,18 +182,18 @@ namespace selbeZa
                 // null gives true.
                 if (!object.Equals(ret, null))
                 {
-                    if (ac != null && ac.zenlelixObj != null)
+                    if (ac != null && ac.csiObj != null)
                     {
-                        ac.zenlelixObj.onAfterGraphCreate(req);
+                        ac.csiObj.onAfterGraphCreate(req);
                     }
                     return false;
                 }
 
 
                 //Compatibilità, in caso di classi derivate del prodotto (valvola derivata da acqua)
-                if (ac != null && ac.zenlelixObj != null)
+                if (ac != null && ac.csiObj != null)
                 {
-                    ac.zenlelixObj.onAfterGraphCreate(req);
+                    ac.csiObj.onAfterGraphCreate(req);
                 }
             }
             return true;
@@ -203,75 +203,75 @@ namespace selbeZa
         /// Comandi di un nuovo oggetto grafico
         /// </summary>
         /// <param name="commands">elenco dei comandi</param>
-        public static void getCommands(zenlelixProduct elem, Dictionary<string, zenlelixActionCommand> commands)
+        public static void getCommands(csiProduct elem, Dictionary<string, csiActionCommand> commands)
         {
             // View2D.Disable hides all of the geometry commands.
-            if (!zenlelixConfig.getValue("View2D.Disable", false))
+            if (!csiConfig.getValue("View2D.Disable", false))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(elem.component, elem);
+                csiActionCommand ac = new csiActionCommand(elem.component, elem);
 
-                ac.cmd = zenlelixDefine.CMD_SEL_LAYOUT;
-                ac.cmd_cad = zenlelixDefine.CMD_EDIT;
-                ac.ot_type = elem.zenlelixType();
+                ac.cmd = csiDefine.CMD_SEL_LAYOUT;
+                ac.cmd_cad = csiDefine.CMD_EDIT;
+                ac.ot_type = elem.csiType();
                 ac.objID = elem.ID;
-                ac.icon = zenlelixIcon.ICO_PROPERTIES;
+                ac.icon = csiIcon.ICO_PROPERTIES;
                 ac.title = "Edita";
                 ac.menu_group = "Geometria";
                 // Titles are dictionary keys, so Add throws ArgumentException if a title is
                 // already present. ExecuteAction matches on these same titles.
                 commands.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(elem.component, elem);
+                ac = new csiActionCommand(elem.component, elem);
                 ac.bSend2obj = true;
                 // The command number is the dictionary count plus one at this point, so it depends
                 // on everything added before, including entries added by the caller.
                 ac.cmd = commands.Count + 1;
-                ac.ot_type = elem.zenlelixType();
+                ac.ot_type = elem.csiType();
                 ac.objID = elem.ID;
                 ac.title = "Infittisci i vertici";
                 ac.bRefreshView = false;
                 ac.menu_group = "Geometria";
                 commands.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(elem.component, elem);
+                ac = new csiActionCommand(elem.component, elem);
                 ac.bSend2obj = true;
                 ac.cmd = commands.Count + 1;
-                ac.ot_type = elem.zenlelixType();
+                ac.ot_type = elem.csiType();
                 ac.objID = elem.ID;
                 ac.title = "Modifica in tratti costanti";
                 ac.bRefreshView = false;
                 ac.menu_group = "Geometria";
                 commands.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(elem.component, elem);
+                ac = new csiActionCommand(elem.component, elem);
                 ac.bSend2obj = true;
                 ac.cmd = commands.Count + 1;
                 ac.bRefreshView = false;
-                ac.ot_type = elem.zenlelixType();
+                ac.ot_type = elem.csiType();
                 ac.objID = elem.ID;
                 ac.title = "Inverti verso";
                 ac.bRefreshView = false;
                 ac.menu_group = "Geometria";
                 commands.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(elem.component, elem);
-                ac.cmd = zenlelixDefine.CMD_SEL_LAYOUT;
-                ac.cmd_cad = zenlelixDefine.CMD_SPLIT_AT_POINT;
+                ac = new csiActionCommand(elem.component, elem);
+                ac.cmd = csiDefine.CMD_SEL_LAYOUT;
+                ac.cmd_cad = csiDefine.CMD_SPLIT_AT_POINT;
                 // Dividi keeps CMD_SEL_LAYOUT with CMD_SPLIT_AT_POINT for CAD, and stores the
                 // counter in action instead of cmd.
                 ac.action = commands.Count + 1;
-                ac.ot_type = elem.zenlelixType();
+                ac.ot_type = elem.csiType();
                 ac.objID = elem.ID;
                 ac.title = "Dividi";
-                ac.icon = zenlelixIcon.ICO_SPLIT_LINE;
+                ac.icon = csiIcon.ICO_SPLIT_LINE;
                 ac.menu_group = "Geometria";
                 commands.Add(ac.title, ac);
 
-                ac = new zenlelixActionCommand(elem.component, elem);
-                ac.cmd = zenlelixDefine.CMD_MOD_FORM_LAYOUT;
-                ac.ot_type = elem.zenlelixType();
+                ac = new csiActionCommand(elem.component, elem);
+                ac.cmd = csiDefine.CMD_MOD_FORM_LAYOUT;
+                ac.ot_type = elem.csiType();
                 ac.objID = elem.ID;
-                ac.icon = zenlelixIcon.ICO_PROPERTIES;
+                ac.icon = csiIcon.ICO_PROPERTIES;
                 ac.title = "Modifica forma da coordinate";
                 ac.menu_group = "Geometria";
                 ac.text = "metri";
@@ -288,17 +288,17 @@ namespace selbeZa
         /// <param name="param2">parametro2</param>
         /// <param name="param3">altro</param>
         /// <returns>true se il comando e' riconosciuto dal programma</returns>
-        public static bool ExecuteAction(zenlelixProduct elem, string key, object sender, int param1, int param2, string param3)
+        public static bool ExecuteAction(csiProduct elem, string key, object sender, int param1, int param2, string param3)
         {
             if (key.Equals("Dividi"))
             {
                 // sender must be an IEdsCADView; any other type makes the as-cast null and the
                 // call throw.
-                zenlelixObject tmpProd = ((sender as IEdsCADView).getObjectDraw() as zenlelixObject);
+                csiObject tmpProd = ((sender as IEdsCADView).getObjectDraw() as csiObject);
                 // Profiles whose name starts with '_' are refused.
-                if (tmpProd.zenlelixType() == zenlelixDefine.EDS_PROFILO && tmpProd.getName()[0] == '_')
+                if (tmpProd.csiType() == csiDefine.EDS_PROFILO && tmpProd.getName()[0] == '_')
                 {
-                    zenlelixActionCommand.ShowMessage(elem.component, elem, "Il comando non può essere utilizzato in un profilo temporaneo");
+                    csiActionCommand.ShowMessage(elem.component, elem, "Il comando non può essere utilizzato in un profilo temporaneo");
                     return true;
                 }
 
@@ -309,12 +309,12 @@ namespace selbeZa
                     string[] coords = param3.Split(';');
                     if (coords.Length == 2)
                     {
-                        zenlelixDrawMode mode = ((IEdsCADView)sender).getZenlelixDrawMode();
+                        csiDrawMode mode = ((IEdsCADView)sender).getCsiDrawMode();
                         double progr = -1;
                         point2D pt = new point2D(Convert.ToDouble(coords[0]), Convert.ToDouble(coords[1]));
-                        if (tmpProd.zenlelixType() == zenlelixDefine.EDS_PROFILO)
+                        if (tmpProd.csiType() == csiDefine.EDS_PROFILO)
                         {
-                            zenlelixProfilo p = tmpProd as zenlelixProfilo;
+                            csiProfilo p = tmpProd as csiProfilo;
                             // In a profile, the picked X is turned into a profile chainage and
                             // then made relative to where elem starts in that profile.
                             progr = p.invPrfX(pt.x);
@@ -329,25 +329,25 @@ namespace selbeZa
                         // refuses one within 1 of either end.
                         if (progr > 0 && progr < getLunghezza(elem))
                         {
-                            zenlelixProduct NewTmpProd = splitByProg(elem, mode, progr, 1);
+                            csiProduct NewTmpProd = splitByProg(elem, mode, progr, 1);
                             if (NewTmpProd != null)
                             {
                                 elem.updateDivide(NewTmpProd);
-                                if (tmpProd.zenlelixType() != zenlelixDefine.EDS_PROFILO)
+                                if (tmpProd.csiType() != csiDefine.EDS_PROFILO)
                                 {
                                     elem.redraw();
                                     NewTmpProd.redraw();
                                 }
                                 else
                                 {
-                                    zenlelixProfilo p = tmpProd as zenlelixProfilo;
+                                    csiProfilo p = tmpProd as csiProfilo;
                                     int n = p.getPos(elem);
                                     if (n > 0)
                                     {
                                         // The new piece is inserted right after elem in the
                                         // profile.
-                                        zenlelixObjectInSelection zenlelixSel = new zenlelixObjectInSelection(NewTmpProd.Nome, NewTmpProd.getLink(), p.getLunghezza(0));
-                                        p.insertElement(n + 1, zenlelixSel);
+                                        csiObjectInSelection csiSel = new csiObjectInSelection(NewTmpProd.Nome, NewTmpProd.getLink(), p.getLunghezza(0));
+                                        p.insertElement(n + 1, csiSel);
                                         p.redraw();
                                     }
                                 }
@@ -374,13 +374,13 @@ namespace selbeZa
 
                 // An empty answer cancels. Both prompts start at 50, and the second one shows the
                 // first length as its default.
-                string str = zenlelixActionCommand.getInputNumber(elem.component, elem, "Lunghezza primo tratto", "", Lo.ToString(), 350);
+                string str = csiActionCommand.getInputNumber(elem.component, elem, "Lunghezza primo tratto", "", Lo.ToString(), 350);
                 if (str == "")
                     return true;
                 else
                     Lo = Convert.ToDouble(str);
 
-                str = zenlelixActionCommand.getInputNumber(elem.component, elem, "Lunghezza dei tratti successivi", "", Lo.ToString(), 350);
+                str = csiActionCommand.getInputNumber(elem.component, elem, "Lunghezza dei tratti successivi", "", Lo.ToString(), 350);
                 if (str == "")
                     return true;
                 else
@@ -400,12 +400,12 @@ namespace selbeZa
             else if (key.Equals("Inserisci vertice da progressiva"))
             {
                 string val = "0";
-                val = zenlelixActionCommand.getInputNumber(elem.component, elem, "Progressiva[m]", "", val, 200);
+                val = csiActionCommand.getInputNumber(elem.component, elem, "Progressiva[m]", "", val, 200);
                 if (!val.Equals(""))
                 {
                     double progr = ExtConvert.ToDouble(val);
                     // The chainage is measured in 2D.
-                    int ret = addVertexByProg(elem, (sender as IEdsCADView).getZenlelixDrawMode(), progr, false);
+                    int ret = addVertexByProg(elem, (sender as IEdsCADView).getCsiDrawMode(), progr, false);
                     if (ret > 0)
                     {
                         elem.redraw();
@@ -421,20 +421,20 @@ namespace selbeZa
         /// Ritorna le informazioni sulla geometria per la visualizzazione in pianta
         /// </summary>
         /// <returns></returns>
-        public static zenlelixShape2D getShape2D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape2D getShape2D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixColor tmpColor = zenlelixColor.byLayer;
+            csiColor tmpColor = csiColor.byLayer;
             double freccia = 0;
             bool doFreccia = false;
             bool doIngombro = false;
             double widthTratto = 0.1;
 
-            zenlelixShape2D ret = new zenlelixShape2D(elem);
+            csiShape2D ret = new csiShape2D(elem);
             ret.setTooltip(elem.getTooltip(mode));
-            ret.setLink(elem.zenlelixType(), elem.ID);
+            ret.setLink(elem.csiType(), elem.ID);
 
-            zenlelixStile stl = elem.component.getStile(elem.Stile, elem.objectName());
-            zenlelixTipologia tmpTip = null;
+            csiStile stl = elem.component.getStile(elem.Stile, elem.objectName());
+            csiTipologia tmpTip = null;
 
             if (!elem.Tipologia.Equals("") && !elem.Tipologia.Equals(""))
             {
@@ -445,7 +445,7 @@ namespace selbeZa
             //--2003.12.18----------------------------------------------------------------
             if (!object.Equals(stl, null) && stl.Elemento.Equals(elem.objectName()))
             {
-                if (mode.drawmode == zenlelixDefine.DRAWMODE_CAD)
+                if (mode.drawmode == csiDefine.DRAWMODE_CAD)
                 {
                     tmpColor = stl.ColoreLineaPianta;
                     doFreccia = stl.FrecciaPianta;
@@ -458,7 +458,7 @@ namespace selbeZa
 
                         if (tmpTip != null && tmpTip.Forma3D != null)
                             widthTratto = tmpTip.Forma3D.getLarghezza(uSdM_L.m);
-                        widthTratto = elem.getGeometryWidth(zenlelixObject.getGraphType(mode.drawmode));
+                        widthTratto = elem.getGeometryWidth(csiObject.getGraphType(mode.drawmode));
                     }
                 }
                 else if (mode.drawmode == 3)
@@ -467,7 +467,7 @@ namespace selbeZa
                     doFreccia = stl.FrecciaSchema;
                     freccia = stl.ScalaFrecciaSchema;
                 }
-                else if (mode.drawmode == zenlelixDefine.DRAWMODE_SCHEMA)
+                else if (mode.drawmode == csiDefine.DRAWMODE_SCHEMA)
                 {
                     tmpColor = stl.ColoreLineaSchema;
                     doFreccia = stl.FrecciaSchema;
@@ -513,7 +513,7 @@ namespace selbeZa
 
             if (!doIngombro)
             {
-                ret.setPolyline("VUOTO", zenlelixColor.black, coords, false, 0, "");
+                ret.setPolyline("VUOTO", csiColor.black, coords, false, 0, "");
             }
             else
             {
@@ -540,7 +540,7 @@ namespace selbeZa
                 double y = val[2];
                 double ori = val[3];
 
-                zenlelixShape2D dim = ret.addAuxiliaryBlock(x, y, "VDDIM_DEFAULT", freccia, freccia, ori, elem.getLayerName(mode));
+                csiShape2D dim = ret.addAuxiliaryBlock(x, y, "VDDIM_DEFAULT", freccia, freccia, ori, elem.getLayerName(mode));
                 if (!object.Equals(dim, null))
                     dim.color = tmpColor;
             }
@@ -553,10 +553,10 @@ namespace selbeZa
         /// ritorna null se non vuole rappresentata la geometria in 3d
         /// </summary>
         /// <returns></returns>
-        public static zenlelixShape3D getShape3D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape3D getShape3D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
 
-            zenlelixColor tmpColor = zenlelixColor.byLayer;
+            csiColor tmpColor = csiColor.byLayer;
 
             // Returns null, so nothing is drawn in 3D, when there are no coordinates, fewer than
             // two vertices, no tipologia, or one named "(non assegnato)".
@@ -567,7 +567,7 @@ namespace selbeZa
             if (elem.coords.Length < 2)
                 return null;
 
-            zenlelixTipologia tip = elem.getTipologia();
+            csiTipologia tip = elem.getTipologia();
             if (tip == null)
                 return null;
 
@@ -575,19 +575,19 @@ namespace selbeZa
                 return null;
 
             //--2003.12.18----------------------------------------------------------------
-            zenlelixStile stl = elem.component.getStile(elem.Stile);
+            csiStile stl = elem.component.getStile(elem.Stile);
             if (!object.Equals(stl, null) && stl.Elemento.Equals(elem.objectName()))
             {
 
-                if (mode.drawmode == zenlelixDefine.DRAWMODE_CAD)
+                if (mode.drawmode == csiDefine.DRAWMODE_CAD)
                 {
                     tmpColor = stl.ColoreLineaPianta;
                 }
-                else if (mode.drawmode == zenlelixDefine.DRAWMODE_3D)
+                else if (mode.drawmode == csiDefine.DRAWMODE_3D)
                 {
                     tmpColor = stl.Colore3D;
                 }
-                else if (mode.drawmode == zenlelixDefine.DRAWMODE_SCHEMA)
+                else if (mode.drawmode == csiDefine.DRAWMODE_SCHEMA)
                 {
                     tmpColor = stl.ColoreLineaSchema;
                 }
@@ -596,10 +596,10 @@ namespace selbeZa
             //--2003.12.18----------------------------------------------------------------
 
 
-            zenlelixShape3D s = new zenlelixShape3D(elem);
+            csiShape3D s = new csiShape3D(elem);
             s.color = tmpColor;
             s.setTooltip(elem.getTooltip(mode));
-            s.setLink(elem.zenlelixType(), elem.ID);
+            s.setLink(elem.csiType(), elem.ID);
 
             // A rectangular section makes a box from its length and height, and a circular one
             // makes a pipe along the vertices with its radius. Any other type returns the shape
@@ -624,44 +624,44 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode">vista di disegno</param>
         /// <param name="bRif">coordinate riferite all'origine della vista</param>
-        public static void draw(zenlelixProduct elem, zenlelixDrawMode mode, bool bRif)
+        public static void draw(csiProduct elem, csiDrawMode mode, bool bRif)
         {
             point3D[] src = elem.loadCoords(mode.drawmode);
 
             if (object.Equals(src, null))
                 return;
 
-            zenlelixObject o = elem.component.getDrawObject(mode.view);
+            csiObject o = elem.component.getDrawObject(mode.view);
             string oldLayer, layerName;
 
             layerName = elem.getLayerName(mode);
-            mode.view.addLayer(layerName, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layerName, csiColor.foreground, 0, true);
             // The previous layer is kept and restored at the end, so the view's current layer is
             // unchanged after drawing.
             oldLayer = mode.view.changeLayer(layerName);
 
-            if (mode.drawmode == zenlelixDefine.DRAWMODE_CAD)
+            if (mode.drawmode == csiDefine.DRAWMODE_CAD)
             {
                 // rif stays null unless bRif is set.
-                zenlelixRifInfo rif = null;
+                csiRifInfo rif = null;
 
                 if (bRif)
                 {
                     rif = elem.getRif(o);
                 }
 
-                //2015.07.01 spostato getShape2D su zenlelixProduct per riutilizzo altre classi
-                zenlelixShape2D sd = elem.getShape2D(mode, rif);
+                //2015.07.01 spostato getShape2D su csiProduct per riutilizzo altre classi
+                csiShape2D sd = elem.getShape2D(mode, rif);
                 if (!object.Equals(sd, null))
                 {
                     sd.draw(mode.cadView());
                 }
             }
-            else if (mode.drawmode == zenlelixDefine.DRAWMODE_GIS)
+            else if (mode.drawmode == csiDefine.DRAWMODE_GIS)
             {
-                zenlelixColor clr = zenlelixColor.grey;
+                csiColor clr = csiColor.grey;
                 double width = 1;
-                zenlelixStile stl = elem.component.getStile(elem.Stile);
+                csiStile stl = elem.component.getStile(elem.Stile);
                 if (!object.Equals(stl, null))
                 {
                     clr = stl.ColoreMappa;
@@ -687,7 +687,7 @@ namespace selbeZa
         /// <param name="index">indice del vertice 1,2,3..</param>
         /// <param name="dx"></param>
         /// <param name="dy"></param>
-        public static void moveVertex(zenlelixProduct elem, zenlelixDrawMode mode, int index, double dx, double dy)
+        public static void moveVertex(csiProduct elem, csiDrawMode mode, int index, double dx, double dy)
         {
             point3D[] src = elem.loadCoords(mode.drawmode);
 
@@ -705,12 +705,12 @@ namespace selbeZa
         /// Rimuove un vertice
         /// </summary>
         /// <param name="index">indice del vertice 1,2,3..</param>
-        public static void removeVertex(zenlelixProduct elem, int index)
+        public static void removeVertex(csiProduct elem, int index)
         {
             point3D[] coords;
 
             // Always works on the CAD coordinates.
-            coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             if (object.Equals(coords, null))
                 return;
@@ -718,17 +718,17 @@ namespace selbeZa
             coords = Polygon.removeVertex(coords, index);
             coords = Polygon.trasform2Standard(coords);
 
-            elem.saveCoords(zenlelixDefine.DRAWMODE_CAD, coords);
+            elem.saveCoords(csiDefine.DRAWMODE_CAD, coords);
         }
 
-        public virtual void insertVertex(zenlelixDrawMode mode, int index, double x, double y)
+        public virtual void insertVertex(csiDrawMode mode, int index, double x, double y)
         {
             coords = loadCoords(mode);
 
             if (object.Equals(coords, null))
                 return;
 
-            zenlelixRifInfo rif = elem.getRif();
+            csiRifInfo rif = elem.getRif();
             // x and y are absolute and are made local by subtracting the reference.
             coords = Polygon.insertVertex(coords, index, x - rif.x, y - rif.y);
             coords = Polygon.trasform2Standard(coords);
@@ -736,7 +736,7 @@ namespace selbeZa
             saveCoords(mode, coords);
         }
 
-        public virtual void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+        public virtual void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
         {
             coords = loadCoords(mode);
 
@@ -755,16 +755,16 @@ namespace selbeZa
             saveCoords(mode, coords);
         }
 
-        public static void invertVertex(zenlelixProduct elem)
+        public static void invertVertex(csiProduct elem)
         {
-            elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             // Coordinates must exist, because Array.Reverse throws ArgumentNullException on null.
             // Reversing also reverses the direction of every chainage.
             Array.Reverse(elem.coords);
-            elem.saveCoords(zenlelixDefine.DRAWMODE_CAD, elem.coords);
+            elem.saveCoords(csiDefine.DRAWMODE_CAD, elem.coords);
         }
 
-        public static void setFirstPointVertex(zenlelixProduct elem, zenlelixDrawMode mode, int index)
+        public static void setFirstPointVertex(csiProduct elem, csiDrawMode mode, int index)
         {
             point3D[] coords = elem.loadCoords(mode.drawmode);
 
@@ -792,16 +792,16 @@ namespace selbeZa
         /// Ritorna la lunghezza del prodotto
         /// </summary>
         /// <returns></returns>
-        public static double getLunghezza(zenlelixProduct elem)
+        public static double getLunghezza(csiProduct elem)
         {
             return getLunghezza(elem, false);
         }
 
-        public static double getLunghezza(zenlelixProduct elem, bool b3D)
+        public static double getLunghezza(csiProduct elem, bool b3D)
         {
             double sum = 0;
             // Always measured on the CAD coordinates, and fewer than two vertices give 0.
-            point3D[] pts = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            point3D[] pts = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             if (object.Equals(pts, null))
                 return sum;
@@ -825,12 +825,12 @@ namespace selbeZa
         /// Ritorna l'indice del vertice che si trova alle coordinate date, 0 se non trovato
         /// </summary>
         /// <returns></returns>
-        public static int getIndexVertex(zenlelixProduct elem, double x, double y, double eps)
+        public static int getIndexVertex(csiProduct elem, double x, double y, double eps)
         {
             // x and y are absolute, so the stored local vertices are shifted by the reference
             // before comparing.
-            zenlelixRifInfo rif = elem.getRif();
-            point3D[] coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            csiRifInfo rif = elem.getRif();
+            point3D[] coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             if (object.Equals(coords, null) || coords.Length == 0)
                 return 0;
@@ -860,11 +860,11 @@ namespace selbeZa
         /// <param name="xlocal">coordinata x locale</param>
         /// <param name="ylocal">coordinata y locale</param>
         /// <returns></returns>
-        public static int getNearestVertex(zenlelixProduct elem, double xlocal, double ylocal)
+        public static int getNearestVertex(csiProduct elem, double xlocal, double ylocal)
         {
             // The coordinates are compared with the stored ones as they are, with no reference
             // offset. An empty array makes pts[0] throw.
-            point3D[] pts = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            point3D[] pts = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             point3D p1 = new point3D(xlocal, ylocal, 0);
             point3D p2 = new point3D(pts[0].x, pts[0].y, 0);
@@ -888,7 +888,7 @@ namespace selbeZa
         }
 
 
-        public static int getNearestVertex(zenlelixProduct elem, zenlelixDrawMode mode, double x, double y, bool bLocal)
+        public static int getNearestVertex(csiProduct elem, csiDrawMode mode, double x, double y, bool bLocal)
         {
             return getNearestVertex(elem, x, y);
         }
@@ -898,7 +898,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="prog">progressiva</param>
         /// <returns>l'indice inserito altrimenti 0</returns>
-        public static int addVertexByProg(zenlelixProduct elem, zenlelixDrawMode mode, double prog, bool b3D)
+        public static int addVertexByProg(csiProduct elem, csiDrawMode mode, double prog, bool b3D)
         {
             List<point3D> ret = new List<point3D>();
             int index = 0;
@@ -954,7 +954,7 @@ namespace selbeZa
         /// <param name="y">Coordinata Y</param>
         /// <param name="bLocal">Se true, le coordinate sono locali del prodotto</param>
         /// <returns></returns>
-        public static double getProgByPoint(zenlelixProduct elem, zenlelixDrawMode mode, double x, double y, bool bLocal)
+        public static double getProgByPoint(csiProduct elem, csiDrawMode mode, double x, double y, bool bLocal)
         {
             // -100 is returned when elem is null or no projection is found.
             double ret = -100;
@@ -1044,9 +1044,9 @@ namespace selbeZa
         /// </summary>
         /// <param name="i">posizione da spezzare</param>
         /// <returns></returns>
-        public static zenlelixProduct splitByVertex(zenlelixProduct elem, zenlelixDrawMode mode, int i)
+        public static csiProduct splitByVertex(csiProduct elem, csiDrawMode mode, int i)
         {
-            zenlelixProduct b = (zenlelixProduct)elem.clone();
+            csiProduct b = (csiProduct)elem.clone();
             if (!object.Equals(b, null))
             {
                 // copyFrom runs after setDefault, so values from elem replace the defaults.
@@ -1077,7 +1077,7 @@ namespace selbeZa
             return null;
         }
 
-        public static zenlelixProduct splitByProg(zenlelixProduct elem, zenlelixDrawMode mode, double prog, double PREC)
+        public static csiProduct splitByProg(csiProduct elem, csiDrawMode mode, double prog, double PREC)
         {
             // A chainage within PREC of either end is refused, and null is returned.
             if (prog < PREC || prog > elem.getLunghezza(mode.drawmode) - PREC)
@@ -1113,13 +1113,13 @@ namespace selbeZa
         /// <param name="x">Coordinata X</param>
         /// <param name="y">Coordinata Y</param>
         /// <returns></returns>
-        public static bool isStartVertex(zenlelixProduct elem, double x, double y)
+        public static bool isStartVertex(csiProduct elem, double x, double y)
         {
             // 1/(double)100 is 0.01, whereas integer 1/100 would be 0. The coordinates are
             // compared with stored ones without any reference offset.
             double PREC = 1 / (double)100;      //La traccia è accurata al centimetro
 
-            elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             if (object.Equals(elem.coords, null) || elem.coords.Length == 0) return false;
 
             if (Math.Abs(elem.coords[0].x - x) > PREC || Math.Abs(elem.coords[0].y - y) > PREC) return false;
@@ -1135,11 +1135,11 @@ namespace selbeZa
         /// <param name="x">Coordinata X</param>
         /// <param name="y">Coordinata Y</param>
         /// <returns></returns>
-        public static bool isEndVertex(zenlelixProduct elem, double x, double y)
+        public static bool isEndVertex(csiProduct elem, double x, double y)
         {
             double PREC = 1 / (double)100;      //La traccia è accurata al centimetro
 
-            elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             if (object.Equals(elem.coords, null) || elem.coords.Length == 0) return false;
 
             if (Math.Abs(elem.coords[elem.coords.Length - 1].x - x) > PREC || Math.Abs(elem.coords[elem.coords.Length - 1].y - y) > PREC)
@@ -1156,10 +1156,10 @@ namespace selbeZa
         /// pos < 0 >> angolo sx
         /// pos > 0 >> angolo dx
         /// </param>
-        public static double getRotZVertex(zenlelixObject elem, int i, int pos)
+        public static double getRotZVertex(csiObject elem, int i, int pos)
         {
             double a = 0, b = 0;
-            point3D[] tmp = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            point3D[] tmp = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             // This is the incoming direction in degrees. It is set only for an inner vertex,
             // neither the first nor the last, and stays 0 otherwise.
@@ -1204,13 +1204,13 @@ namespace selbeZa
         /// Ritorna il primo vertice letto dalle informazioni Dataitem
         /// </summary>
         /// <returns></returns>
-        public static point3D getFirstVertex(zenlelixProduct elem)
+        public static point3D getFirstVertex(csiProduct elem)
         {
             // Uses the cached coords when set, loading CAD coordinates only when they are null.
             // The stored point is returned, not a copy.
             if (object.Equals(elem.coords, null))
             {
-                elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             }
 
             if (object.Equals(elem.coords, null))
@@ -1223,11 +1223,11 @@ namespace selbeZa
         /// Ritorna l'ultimo vertice letto dalle informazioni Dataitem
         /// </summary>
         /// <returns></returns>
-        public static point3D getLastVertex(zenlelixProduct elem)
+        public static point3D getLastVertex(csiProduct elem)
         {
             if (object.Equals(elem.coords, null))
             {
-                elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             }
 
             if (object.Equals(elem.coords, null))
@@ -1236,10 +1236,10 @@ namespace selbeZa
             return elem.coords[elem.coords.Length - 1];
         }
 
-        public static point3D getVertex(zenlelixProduct elem, int i)
+        public static point3D getVertex(csiProduct elem, int i)
         {
             // Always reloads the coordinates, and i is 1-based.
-            point3D[] pts = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            point3D[] pts = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             if (object.Equals(pts, null))
                 return null;
@@ -1251,11 +1251,11 @@ namespace selbeZa
         /// Ritorna il numero dei vertici della geometria
         /// </summary>
         /// <returns></returns>
-        public static int getNumVertex(zenlelixProduct elem)
+        public static int getNumVertex(csiProduct elem)
         {
             if (object.Equals(elem.coords, null))
             {
-                elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             }
 
             if (object.Equals(elem.coords, null))
@@ -1267,10 +1267,10 @@ namespace selbeZa
         /// <summary>
         /// Infittisce i vertici 
         /// </summary>
-        public static void expandVertex(zenlelixProduct elem)
+        public static void expandVertex(csiProduct elem)
         {
             List<point3D> lst = new List<point3D>();
-            elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             // A midpoint goes between each pair, so n vertices become 2n - 1; for example, 3
             // become 5. The original points are reused and only the midpoints are new objects.
@@ -1290,13 +1290,13 @@ namespace selbeZa
                     lst.Add(elem.coords[i - 1]);
                 }
             }
-            elem.saveCoords(zenlelixDefine.DRAWMODE_CAD, lst.ToArray());
+            elem.saveCoords(csiDefine.DRAWMODE_CAD, lst.ToArray());
         }
 
         /// <summary>
         /// Rende il profilo a tratti costanti
         /// </summary>
-        public static void makeConstantSegments(zenlelixProduct elem, double Lo, double dl)
+        public static void makeConstantSegments(csiProduct elem, double Lo, double dl)
         {
 
             //                    a=tga
@@ -1384,18 +1384,18 @@ namespace selbeZa
                 ret.Add(pt);
             }
 
-            elem.saveCoords(zenlelixDefine.DRAWMODE_CAD, ret.ToArray());
+            elem.saveCoords(csiDefine.DRAWMODE_CAD, ret.ToArray());
         }
         /// <summary>
         /// Calcola la progressiva di un vertice localmente nel prodotto
         /// </summary>
         /// <param name="v">vertice</param>
-        public static double getProg(zenlelixProduct elem, int v, bool b3D)
+        public static double getProg(csiProduct elem, int v, bool b3D)
         {
             double ret = 0;
 
             if (elem.coords == null)
-                elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             for (int i = 1; i <= elem.coords.Length; i++)
             {
@@ -1418,11 +1418,11 @@ namespace selbeZa
         /// <summary>
         /// This overload always reloads the coordinates and rounds only the final sum.
         /// </summary>
-        public static double getProg(zenlelixObject elem, int v, bool b3D)
+        public static double getProg(csiObject elem, int v, bool b3D)
         {
             double ret = 0;
 
-            point3D[] pts = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            point3D[] pts = elem.loadCoords(csiDefine.DRAWMODE_CAD);
             for (int i = 1; i <= pts.Length; i++)
             {
                 if (i > 1)
@@ -1438,7 +1438,7 @@ namespace selbeZa
             return Math.Round(ret, 2);
         }
 
-        public static int getVertexByProg(zenlelixProduct elem, double prog, bool b3D, double PREC)
+        public static int getVertexByProg(csiProduct elem, double prog, bool b3D, double PREC)
         {
             double dist = 0;
 
@@ -1465,7 +1465,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="prog">Progressiva</param>
         /// <returns></returns>
-        public static int getPreviousVertexByProg(zenlelixProduct elem, double prog, bool b3D)
+        public static int getPreviousVertexByProg(csiProduct elem, double prog, bool b3D)
         {
             double d = 0;
             for (int i = 1; i <= elem.coords.Length; i++)
@@ -1484,7 +1484,7 @@ namespace selbeZa
             return 0;
         }
 
-        public static retta getTangenteByProg(zenlelixProduct elem, double prog, bool b3D)
+        public static retta getTangenteByProg(csiProduct elem, double prog, bool b3D)
         {
             double d0 = 0;
             // Needs at least two vertices. Returns the line of the segment that contains prog, and
@@ -1511,11 +1511,11 @@ namespace selbeZa
             return null;
         }
 
-        public static point3D getPointByProg(zenlelixProduct elem, double prog, bool b3D)
+        public static point3D getPointByProg(csiProduct elem, double prog, bool b3D)
         {
             double dist = 0;
             if (elem.coords == null)
-                elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             for (int i = 1; i <= elem.coords.Length; i++)
             {
@@ -1550,10 +1550,10 @@ namespace selbeZa
             return new point3D(elem.coords[elem.coords.Length - 1].x, elem.coords[elem.coords.Length - 1].y, 0);
         }
 
-        public static double getZByProg(zenlelixProduct elem, double prog, bool b3D)
+        public static double getZByProg(csiProduct elem, double prog, bool b3D)
         {
             double ret = 0;
-            elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+            elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
             if (Math.Round(prog, 2) == 0)
             {
@@ -1573,7 +1573,7 @@ namespace selbeZa
                     v1--;
                 }
                 else v2 = v1 + 1;
-                elem.coords = elem.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                elem.coords = elem.loadCoords(csiDefine.DRAWMODE_CAD);
 
                 // Z is interpolated linearly by chainage. Example: z 100 and 98 over Dl 20, with
                 // prog1 10 and prog 15, give 99.5. Coincident vertices make Dl 0 and the result
@@ -1599,7 +1599,7 @@ namespace selbeZa
         /// <param name="obj">gestore della vista</param>
         /// <param name="pt1">1° punto linea</param>
         /// <param name="pt2">2° punto linea</param>
-        public void setLine(zenlelixDrawMode mode, zenlelixObject obj, point3D pt1, point3D pt2)
+        public void setLine(csiDrawMode mode, csiObject obj, point3D pt1, point3D pt2)
         {
             coords = new point3D[2];
             // The points are copied, so later changes to pt1 or pt2 do not reach the stored line.
@@ -1621,14 +1621,14 @@ namespace selbeZa
             //Multilinee no
         }
 
-        //2015.07.16 nuova funzione per controllare la fattibilita' delle operazioni relative ai poligoni da parte della classe zenlelixPoligono.cs
+        //2015.07.16 nuova funzione per controllare la fattibilita' delle operazioni relative ai poligoni da parte della classe csiPoligono.cs
         /// <summary>
-        /// Controlla la fattibilita' delle operazioni relative ai poligoni da parte della classe zenlelixPoligono.cs
+        /// Controlla la fattibilita' delle operazioni relative ai poligoni da parte della classe csiPoligono.cs
         /// </summary>
         /// <param name="mode">modo di disegno</param>
         /// <param name="op">enumeratore con tipo di operazione da effettuare sul poligono</param>
         /// <returns>stringa con vuota (= procedi) o messaggio diverso per ogni modo di disegno</returns>
-        public virtual string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+        public virtual string checkOperation(csiDrawMode mode, csiPolylineOperation op)
         {
             return "";
         }
@@ -1640,10 +1640,10 @@ namespace selbeZa
         /// <param name="x">coordinate in X nella vista</param> 
         /// <param name="y">coordinate in Y nella vista</param> 
         /// </summary>
-        public static string getLabelCoordsExtra(zenlelixProduct elem, zenlelixDrawMode mode, double x, double y)
+        public static string getLabelCoordsExtra(csiProduct elem, csiDrawMode mode, double x, double y)
         {
-            zenlelixObject oView = elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(oView);
+            csiObject oView = elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(oView);
 
             // The tolerance is 5 per axis, and an empty string means no vertex matched.
             int iRet = getIndexVertex(elem, x - rif.x, y - rif.y, 5);
@@ -1678,7 +1678,7 @@ namespace selbeZa
 
 
 
-        public static string[] getConvergentElements(zenlelixObject[] elements, point3D pt, double prec, string excludeName)
+        public static string[] getConvergentElements(csiObject[] elements, point3D pt, double prec, string excludeName)
         {
             List<string> lst = new List<string>();
 
@@ -1686,12 +1686,12 @@ namespace selbeZa
             {
                 for (int i = 1; i <= elements.Length; i++)
                 {
-                    // Every element must be a zenlelixProduct; otherwise the cast throws
+                    // Every element must be a csiProduct; otherwise the cast throws
                     // InvalidCastException.
-                    zenlelixProduct p = (zenlelixProduct)elements[i - 1];
+                    csiProduct p = (csiProduct)elements[i - 1];
                     if (!p.Nome.Equals(excludeName))
                     {
-                        p.coords = p.loadCoords(zenlelixDefine.DRAWMODE_CAD);
+                        p.coords = p.loadCoords(csiDefine.DRAWMODE_CAD);
                         // The start is tested first, so a line whose two ends both touch pt is
                         // listed once, with the "I." prefix.
                         if (p.coords[0].Equal2D(pt, prec))
@@ -1708,7 +1708,7 @@ namespace selbeZa
             return lst.ToArray();
         }
 
-        public virtual double[] getBounds(zenlelixDrawMode mode)
+        public virtual double[] getBounds(csiDrawMode mode)
         {
             // The order is minX, minY, maxX, maxY. With no points, the ±1e10 starting values come
             // back with each min above its max.
@@ -1724,7 +1724,7 @@ namespace selbeZa
             return ret;
         }
 
-        public virtual void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public virtual void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
 
         }

@@ -4,20 +4,20 @@ using System.IO;
 
 namespace selbeZa
 {
-    public class zenlelixRappresentazionePunto : zenlelixRappresentazione
+    public class csiRappresentazionePunto : csiRappresentazione
     {
         public static string defaultBlock = "nodo.dwg";
 
-        public zenlelixRappresentazionePunto(zenlelixObject elem) : base(elem)
+        public csiRappresentazionePunto(csiObject elem) : base(elem)
         {
         }
 
-        public override double getDx(zenlelixDrawMode mode)
+        public override double getDx(csiDrawMode mode)
         {
             return 0;
         }
 
-        public override double getDy(zenlelixDrawMode mode)
+        public override double getDy(csiDrawMode mode)
         {
             return 0;
         }
@@ -28,21 +28,21 @@ namespace selbeZa
         /// true when it returns null. The first two branches dereference req only after a null
         /// check, but the final branch uses req and req.query without one.
         /// </summary>
-        public static bool newGraphObject(zenlelixProduct elem, zenlelixObject.zenlelixNewObjectRequest req)
+        public static bool newGraphObject(csiProduct elem, csiObject.csiNewObjectRequest req)
         {
             if (req!=null&&req.query.Equals("Crea da entità"))
             {
-                req.ac = new zenlelixActionCommand();
-                req.ac.cmd = (int)zenlelixActionCommand.zenlelixActionCommandType.CmdAddPointFromObj; /* punto da oggetto */
+                req.ac = new csiActionCommand();
+                req.ac.cmd = (int)csiActionCommand.csiActionCommandType.CmdAddPointFromObj; /* punto da oggetto */
                 req.ac.target = req.view;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.component = elem.component;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
-                // In these two branches zenlelixObj is never set here, so the onBeforeGraphCreate
+                // In these two branches csiObj is never set here, so the onBeforeGraphCreate
                 // hook runs only if the new command's constructor supplies an object.
-                if (req.ac != null && req.ac.zenlelixObj != null)
-                    req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null)
+                    req.ac.csiObj.onBeforeGraphCreate(req);
                 if (!object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
                 else
@@ -50,15 +50,15 @@ namespace selbeZa
             }
             else if (req != null && req.query.Equals("Crea da layer"))
             {
-                req.ac = new zenlelixActionCommand();
-                req.ac.cmd = (int)zenlelixActionCommand.zenlelixActionCommandType.CmdAddPointFromLayer;
+                req.ac = new csiActionCommand();
+                req.ac.cmd = (int)csiActionCommand.csiActionCommandType.CmdAddPointFromLayer;
                 req.ac.target = req.view;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.component = elem.component;
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
-                if (req.ac != null && req.ac.zenlelixObj != null)
-                    req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null)
+                    req.ac.csiObj.onBeforeGraphCreate(req);
                 if (!object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
                 else
@@ -70,17 +70,17 @@ namespace selbeZa
                 // This is the default branch for any other query text. It fetches object 0 of the
                 // element's type and gives it a fresh data row with default values before the
                 // command starts, so the command works on an initialised object.
-                req.ac = new zenlelixActionCommand();
-                req.ac.cmd = (int)zenlelixActionCommand.zenlelixActionCommandType.CmdAdd; /* punto da query */
+                req.ac = new csiActionCommand();
+                req.ac.cmd = (int)csiActionCommand.csiActionCommandType.CmdAdd; /* punto da query */
                 req.ac.target = req.view;
-                req.ac.zenlelixObj = elem.component.getObject(elem.zenlelixType(), 0);
-                req.ac.zenlelixObj.createDataRow();
-                req.ac.zenlelixObj.setDefault();
-                req.ac.ot_type = elem.zenlelixType();
+                req.ac.csiObj = elem.component.getObject(elem.csiType(), 0);
+                req.ac.csiObj.createDataRow();
+                req.ac.csiObj.setDefault();
+                req.ac.ot_type = elem.csiType();
                 req.ac.req = req;
                 req.ac.component = elem.component;
-                if (req.ac != null && req.ac.zenlelixObj != null)
-                    req.ac.zenlelixObj.onBeforeGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null)
+                    req.ac.csiObj.onBeforeGraphCreate(req);
                 if (!object.Equals(elem.component.switchCommand(req.view, req.ac), null))
                     return false;
                 else
@@ -93,7 +93,7 @@ namespace selbeZa
         /// stored relative to the reference origin; for example X=105 with rif.x=100 stores 5. Z is
         /// stored as given, with no offset.
         /// </summary>
-        public static bool setLocation(zenlelixProduct elem, zenlelixDrawMode mode, double X, double Y, double Z)
+        public static bool setLocation(csiProduct elem, csiDrawMode mode, double X, double Y, double Z)
         {
             double SFX = 1;
             double SFY = 1;
@@ -101,8 +101,8 @@ namespace selbeZa
             Y = Y / SFX;
             Z = Z / SFY;
             
-            zenlelixObject obj = elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(obj);
+            csiObject obj = elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(obj);
             elem.setX(mode.drawmode, (X - rif.x/SFX));
             
             elem.setY(mode.drawmode, (Y -rif.y/SFX));
@@ -113,11 +113,11 @@ namespace selbeZa
         /// Only the first vertex is rewritten, as an offset from the reference origin. Any further
         /// entries in the arrays are ignored.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z)
         {
             /* CAMBIAMENTO DEL SISTEMA DI RIFERIMENTO DEL PUNTO  */
-            zenlelixObject obj = elem.component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = elem.getRif(obj);
+            csiObject obj = elem.component.getDrawObject(mode.view);
+            csiRifInfo rif = elem.getRif(obj);
             coords = loadCoords(mode);
             coords[0].x = X[0] - rif.x;
             coords[0].y = Y[0] - rif.y;
@@ -132,7 +132,7 @@ namespace selbeZa
         /// element is a GIS element. OnChangeBasePoint receives both the old and the new point, so
         /// it must run last.
         /// </summary>
-        public static void moveLocation(zenlelixProduct elem, zenlelixDrawMode mode, double dx, double dy)
+        public static void moveLocation(csiProduct elem, csiDrawMode mode, double dx, double dy)
         {
             point3D original_p = new point3D(elem.getX(mode.drawmode), elem.getY(mode.drawmode),0);
             point3D new_p = new point3D(original_p.x + dx, original_p.y + dy,0);
@@ -154,9 +154,9 @@ namespace selbeZa
         /// then draw nothing. The style overrides the default block only when its view for the
         /// current mode is "Blocco".
         /// </summary>
-        public static zenlelixShape2D getShape2D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape2D getShape2D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile _s = elem.component.getStile(elem.getVarS("Stile"), elem.objectName());
+            csiStile _s = elem.component.getStile(elem.getVarS("Stile"), elem.objectName());
             string block = defaultBlock;
             double ScalaBlocco = 1;
             if (_s != null)
@@ -184,7 +184,7 @@ namespace selbeZa
                 {
                 }
             }
-            zenlelixShape2D shp = new zenlelixShape2D(elem);
+            csiShape2D shp = new csiShape2D(elem);
 
             if (block.Equals("") || block.Equals("(non assegnato)"))
                 return null;
@@ -215,7 +215,7 @@ namespace selbeZa
             shp.setBlock(path, ScalaBlocco, ScalaBlocco, 0, "");
 
             shp.setTooltip(elem.getTooltip(mode));
-            shp.setLink(elem.zenlelixType(), elem.ID);
+            shp.setLink(elem.csiType(), elem.ID);
 
             // Rotation is applied before translation so the symbol turns about its own insertion
             // point.
@@ -237,15 +237,15 @@ namespace selbeZa
         /// comes from the style. Only "Cubo" produces geometry; any other shape type gives a shape
         /// with no solid.
         /// </summary>
-        public static zenlelixShape3D getShape3D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape3D getShape3D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
             // verifica che il tipo di prodotto abbia tutti campi di rappresentazione 3d
-            zenlelixTipologia _tip = elem.getTipologia();
-            zenlelixStile _sty = elem.component.getStile(elem.Stile);
+            csiTipologia _tip = elem.getTipologia();
+            csiStile _sty = elem.component.getStile(elem.Stile);
             if (_tip == null || _sty == null) return null;
-            zenlelixShape3D shp = new zenlelixShape3D();
+            csiShape3D shp = new csiShape3D();
             shp.setTooltip(elem.getTooltip(mode));
-            shp.setLink(elem.zenlelixType(), elem.ID);
+            shp.setLink(elem.csiType(), elem.ID);
 
             string sForma = "";
             double dLung = 0.0;
@@ -280,27 +280,27 @@ namespace selbeZa
         /// The current layer is switched to the element's layer for drawing and then restored. The
         /// restore runs whether or not a shape was produced.
         /// </summary>
-        public static void draw2D(zenlelixProduct elem, zenlelixDrawMode mode)
+        public static void draw2D(csiProduct elem, csiDrawMode mode)
         {
-            zenlelixObject obj = elem.component.getDrawObject(mode.view);
+            csiObject obj = elem.component.getDrawObject(mode.view);
             string lay = elem.getLayerName(mode);
-            mode.view.addLayer(lay, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(lay, csiColor.foreground, 0, true);
             string lay_old = mode.view.changeLayer(lay);
-            zenlelixRifInfo rif = elem.getRif(obj);
-            zenlelixShape2D shp = elem.getShape2D(mode, rif);
+            csiRifInfo rif = elem.getRif(obj);
+            csiShape2D shp = elem.getShape2D(mode, rif);
             if (shp != null)
                 shp.draw(mode.cadView());
             mode.view.changeLayer(lay_old);
         }
-        public static void draw3D(zenlelixProduct elem, zenlelixDrawMode mode)
+        public static void draw3D(csiProduct elem, csiDrawMode mode)
         {
-            zenlelixObject obj = elem.component.getDrawObject(mode.view);
+            csiObject obj = elem.component.getDrawObject(mode.view);
             string lay = elem.getLayerName(mode);
-            mode.view.addLayer(lay, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(lay, csiColor.foreground, 0, true);
             string lay_old = mode.view.changeLayer(lay);
             
-           zenlelixRifInfo rif = elem.getRif(obj);
-            zenlelixShape3D shp = getShape3D(elem,mode,elem.getRif(obj));
+           csiRifInfo rif = elem.getRif(obj);
+            csiShape3D shp = getShape3D(elem,mode,elem.getRif(obj));
             if(shp != null)
             shp.drawSolid(mode.cadView());
             mode.view.changeLayer(lay_old);

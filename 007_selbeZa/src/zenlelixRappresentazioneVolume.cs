@@ -5,19 +5,19 @@ namespace selbeZa
     /// <summary>
     /// classe per la rappresentazione degli oggetti di tipo Volume
     /// </summary>
-    public class zenlelixRappresentazioneVolume : zenlelixRappresentazioneArea
+    public class csiRappresentazioneVolume : csiRappresentazioneArea
     {
         /// <summary>
         /// costruttore
         /// </summary>
         /// <param name="elem">elemento di riferimento</param>
-        public zenlelixRappresentazioneVolume(zenlelixObject elem)
+        public csiRappresentazioneVolume(csiObject elem)
             : base(elem)
         {
         }
         #region draw
 
-        public static zenlelixShape3D getShape3D(zenlelixProduct elem, zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public static csiShape3D getShape3D(csiProduct elem, csiDrawMode mode, csiRifInfo rif)
         {
             // The vertices are copied into new point3D instances, so the extrusion never touches
             // the stored coordinates.
@@ -26,15 +26,15 @@ namespace selbeZa
             point3D[] points = new point3D[_points.Length];
             for (int i = 1; i <= points.Length; i++)
                 points[i - 1] = new point3D(_points[i - 1].x, _points[i-1].y,_points[i-1].z);
-            zenlelixShape3D shp = new zenlelixShape3D();
+            csiShape3D shp = new csiShape3D();
             //processa gli stili di rappresentazione
-            shp.color = zenlelixColor.foreground;
-            zenlelixStile _s = elem.component.getStile(elem.Stile);
+            shp.color = csiColor.foreground;
+            csiStile _s = elem.component.getStile(elem.Stile);
             if (_s != null && _s.Colore3D != null)
             {
                 shp.color = _s.Colore3D;
             }
-            shp.setLink(elem.zenlelixType(), elem.ID);
+            shp.setLink(elem.csiType(), elem.ID);
 
             double alt = elem.getAltezzaEstrusione();
             shp.makeSolidoEstruso(points, alt, "");
@@ -44,7 +44,7 @@ namespace selbeZa
             // fails at points[0].
             if (rif != null) shp.translate(rif.x + points[0].x, rif.y + points[0].y, rif.z + points[0].z);
             shp.setTooltip(elem.getTooltip(mode));
-            shp.setLink(elem.zenlelixType(), elem.ID);
+            shp.setLink(elem.csiType(), elem.ID);
 
             return shp;
         }

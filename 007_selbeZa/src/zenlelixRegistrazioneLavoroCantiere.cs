@@ -8,21 +8,21 @@ namespace selbeZa
     /// <summary>
     /// Record of a work item done on the site, with its cost. An insert requires a description.
     /// </summary>
-    public class zenlelixRegistrazioneLavoroCantiere : zenlelixObject
+    public class csiRegistrazioneLavoroCantiere : csiObject
     {
         /// <summary>
         /// This constructor does not call init(), unlike the indexed constructors.
         /// </summary>
-        public zenlelixRegistrazioneLavoroCantiere(zenlelixComponent component) : base(component, 0)
+        public csiRegistrazioneLavoroCantiere(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixRegistrazioneLavoroCantiere(zenlelixComponent component, int index) : base(component, index)
+        public csiRegistrazioneLavoroCantiere(csiComponent component, int index) : base(component, index)
         {
             init();
         }
 
-        public zenlelixRegistrazioneLavoroCantiere(zenlelixComponent component, int index,  bool bInit) : base(component, index)
+        public csiRegistrazioneLavoroCantiere(csiComponent component, int index,  bool bInit) : base(component, index)
         {
 	        // bInit lets the caller skip init().
 	        if(bInit) {init(); }
@@ -40,22 +40,22 @@ namespace selbeZa
         }
 
         public override string objectName(){ return "RegistrazioneLavoroCantiere";}
-        public override int zenlelixType(){ return 399;}
+        public override int csiType(){ return 399;}
         public override int getIcon(int mode) { return 478; }
 
         /// <summary>
         /// Only inserts are validated. Every other mode passes.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
                 if (this.Descrizione.Equals(""))
                 {
-                    return(zenlelixCheck.getFalse("Descrizione del lavoro non assegnata"));
+                    return(csiCheck.getFalse("Descrizione del lavoro non assegnata"));
                 }
             }
-            return (zenlelixCheck.getTrue());
+            return (csiCheck.getTrue());
         }
 
         public override string find(Object sender, string varname, string value)
@@ -64,7 +64,7 @@ namespace selbeZa
             // the old code.
             if (varname.Equals("Fornitore") == true)
             {
-                zenlelixFornitore f = (zenlelixFornitore)zenlelixActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", 398, "", true);
+                csiFornitore f = (csiFornitore)csiActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", 398, "", true);
                 if (!object.Equals(f, null))
                 {
                     return(f.Codice);
@@ -80,7 +80,7 @@ namespace selbeZa
                     {
                         where = "Link='PROGETTO'";
                     }
-                    zenlelixLavorazione f = (zenlelixLavorazione)zenlelixActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", 310, where, true);
+                    csiLavorazione f = (csiLavorazione)csiActionCommand.SelectByListEditor(this.component, this, "Seleziona da lista", 310, where, true);
                     if (!object.Equals(f, null))
                     {
                         return (f.Codice);
@@ -92,7 +92,7 @@ namespace selbeZa
 
         // RegistrazioneLavoroCantiere
         //----------------------------------
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("Data"), Category("A) Generale")]public DateTime Data
         {
             get { return (getVarDateTime("Data")); }
@@ -126,9 +126,9 @@ namespace selbeZa
         /// Creates, defaults and registers a record. Fornitore and Lavorazione keep their default
         /// values.
         /// </summary>
-        public static zenlelixRegistrazioneLavoroCantiere add(zenlelixComponent component, DateTime data, string descrizione, double costo)
+        public static csiRegistrazioneLavoroCantiere add(csiComponent component, DateTime data, string descrizione, double costo)
         {
-            zenlelixRegistrazioneLavoroCantiere p = new zenlelixRegistrazioneLavoroCantiere(component, 0);
+            csiRegistrazioneLavoroCantiere p = new csiRegistrazioneLavoroCantiere(component, 0);
             p.createDataRow();
             // Defaults are applied before the fields are assigned, so the passed values are the
             // ones that remain.

@@ -12,7 +12,7 @@ namespace selbeZa
      * 
      * 
      */
-    public class zenlelixRegistrazioniCantiere : zenlelixObject
+    public class csiRegistrazioniCantiere : csiObject
     {
         #region Common
 
@@ -37,14 +37,14 @@ namespace selbeZa
         /// Creatore da component
         /// </summary>
         /// <param name="component"></param>
-        public zenlelixRegistrazioniCantiere(zenlelixComponent component) : base(component, 0) { }
+        public csiRegistrazioniCantiere(csiComponent component) : base(component, 0) { }
 
         /// <summary>
         /// Creatore da component, indice
         /// </summary>
         /// <param name="component"></param>
         /// <param name="index"></param>
-        public zenlelixRegistrazioniCantiere(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiRegistrazioniCantiere(csiComponent component, int index) : base(component, index) { init(); }
 
         /// <summary>
         /// Creatore da component, indice, opzione di inizializzazione
@@ -52,7 +52,7 @@ namespace selbeZa
         /// <param name="component"></param>
         /// <param name="index"></param>
         /// <param name="bInit"></param>
-        public zenlelixRegistrazioniCantiere(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiRegistrazioniCantiere(csiComponent component, int index, bool bInit) : base(component, index)
         {
             // With bInit false, init is skipped. The single-argument constructor never calls init.
             if (bInit) init();
@@ -75,7 +75,7 @@ namespace selbeZa
         }
         #endregion
 
-        #region zenlelixObject
+        #region csiObject
 
         #region Generalita
 
@@ -88,10 +88,10 @@ namespace selbeZa
             return "RegistrazioniCantiere";
         }
         /// <summary>
-        /// Definizione del codice ZENLELIX Monitoring
+        /// Definizione del codice CSI Monitoring
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 360;
         }
@@ -128,7 +128,7 @@ namespace selbeZa
             if (varname.Equals("Addetto"))
             {
                 // selezione diretta da lista
-                zenlelixAddetto o = (zenlelixAddetto)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 363, "", true);
+                csiAddetto o = (csiAddetto)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 363, "", true);
                 if (!object.Equals(o, null))
                     return o.Codice;
                 return "";
@@ -136,7 +136,7 @@ namespace selbeZa
             if (varname.Equals("Attrezzatura"))
             {
                 // selezione diretta da lista
-                zenlelixAttrezzatura o = (zenlelixAttrezzatura)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 318, "", true);
+                csiAttrezzatura o = (csiAttrezzatura)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 318, "", true);
                 if (!object.Equals(o, null))
                     return o.Codice;
                 return "";
@@ -144,7 +144,7 @@ namespace selbeZa
             if (varname.Equals("Materiale"))
             {
                 // selezione diretta da lista
-                zenlelixMateriale o = (zenlelixMateriale)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 227, "", true);
+                csiMateriale o = (csiMateriale)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 227, "", true);
                 if (!object.Equals(o, null))
                     return o.Codice;
                 return "";
@@ -152,7 +152,7 @@ namespace selbeZa
             if (varname.Equals("Lavorazione"))
             {
                 // selezione diretta da lista
-                zenlelixActivity o = (zenlelixActivity)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 310, "", true);
+                csiActivity o = (csiActivity)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 310, "", true);
                 if (!object.Equals(o, null))
                     return o.Codice;
                 return "";
@@ -175,7 +175,7 @@ namespace selbeZa
             if (varname.Equals("cOrd"))
             {
                 // costo dell'addetto
-                zenlelixAddetto a = getAddetto();
+                csiAddetto a = getAddetto();
                 if (!object.Equals(a, null))
                     return a.CostoOrd;
                 return value;
@@ -183,7 +183,7 @@ namespace selbeZa
             if (varname.Equals("CostoAtt"))
             {
                 // costo dell'attezzatura
-                zenlelixAttrezzatura obj = getAttrezzatura();
+                csiAttrezzatura obj = getAttrezzatura();
                 if (!object.Equals(obj, null))
                     return obj.Costo;
                 return value;
@@ -191,7 +191,7 @@ namespace selbeZa
             if (varname.Equals("CostoMat"))
             {
                 // costo del materiale
-                zenlelixMateriale obj = getMateriale();
+                csiMateriale obj = getMateriale();
                 if (!object.Equals(obj, null))
                     return obj.Costo;
 
@@ -229,21 +229,21 @@ namespace selbeZa
         /// Predispone il comando proprietario
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> C = base.getCommands();
+            Dictionary<string, csiActionCommand> C = base.getCommands();
             if (object.Equals(C, null))
-                C = new Dictionary<string, zenlelixActionCommand>();
+                C = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand a;
+            csiActionCommand a;
 
-            a = new zenlelixActionCommand(component, this);
+            a = new csiActionCommand(component, this);
             a.bSend2obj = true;
             // Command numbers follow the ones the base class already added. For example, two base
             // commands make this one number 3.
             a.cmd = C.Count + 1;
             a.icon = 85;
-            a.ot_type = this.zenlelixType();
+            a.ot_type = this.csiType();
             a.title = "Registra";
             a.bDataEditView = true;
             // Dictionary.Add throws if the base class already returned a command with the same
@@ -287,7 +287,7 @@ namespace selbeZa
                             // Each weekday gets the full hOrd and cOrd, not a share of a total.
                             // For example, hOrd 8 from Monday to Friday gives five records of 8
                             // hours each, 40 hours in all.
-                            zenlelixRegistrazioneAddettoCantiere o = zenlelixRegistrazioneAddettoCantiere.add(component, dt, Addetto, hOrd, cOrd, 0, 0, 0);
+                            csiRegistrazioneAddettoCantiere o = csiRegistrazioneAddettoCantiere.add(component, dt, Addetto, hOrd, cOrd, 0, 0, 0);
                             if (!object.Equals(o, null))
                             {
                                 // Lavorazione is copied only when it is filled in, so an empty
@@ -306,7 +306,7 @@ namespace selbeZa
                         for (DateTime dt = this.DataIni; dt <= this.DataEnd; dt = dt.AddDays(1))
                             if (dt.DayOfWeek != DayOfWeek.Saturday && dt.DayOfWeek != DayOfWeek.Sunday)
                             {
-                                zenlelixRegistrazioneAttrezzaturaCantiere o = zenlelixRegistrazioneAttrezzaturaCantiere.add(component, dt, Attrezzatura, QtaAtt, CostoAtt);
+                                csiRegistrazioneAttrezzaturaCantiere o = csiRegistrazioneAttrezzaturaCantiere.add(component, dt, Attrezzatura, QtaAtt, CostoAtt);
                                 if (!object.Equals(o, null))
                                 {
                                     if (!Lavorazione.Equals(""))
@@ -322,7 +322,7 @@ namespace selbeZa
                             for (DateTime dt = this.DataIni; dt <= this.DataEnd; dt = dt.AddDays(1))
                                 if (dt.DayOfWeek != DayOfWeek.Saturday && dt.DayOfWeek != DayOfWeek.Sunday)
                                 {
-                                    zenlelixRegistrazioneMaterialeCantiere o = zenlelixRegistrazioneMaterialeCantiere.add(component, dt, Materiale, QtaMat, CostoMat);
+                                    csiRegistrazioneMaterialeCantiere o = csiRegistrazioneMaterialeCantiere.add(component, dt, Materiale, QtaMat, CostoMat);
                                     if (!object.Equals(o, null))
                                     {
                                         if (!Lavorazione.Equals(""))
@@ -360,36 +360,36 @@ namespace selbeZa
         /// Ritorna l'oggetto addetto collegata
         /// </summary>
         /// <returns></returns>
-        public zenlelixAddetto getAddetto()
+        public csiAddetto getAddetto()
         {
             // "" and "0" both mean "no selection" and give null, so callers keep their own value.
             // The addetto is matched on its Nominativo field, while the other two lookups match on
             // Codice.
             if (Addetto.Equals("") || Addetto.Equals("0"))
                 return null;
-            return (zenlelixAddetto)component.getObject(363, "Nominativo", Addetto);
+            return (csiAddetto)component.getObject(363, "Nominativo", Addetto);
 
         }
         /// <summary>
         /// Ritorna l'oggetto attrezzatura collegata
         /// </summary>
         /// <returns></returns>
-        public zenlelixAttrezzatura getAttrezzatura()
+        public csiAttrezzatura getAttrezzatura()
         {
             if (Attrezzatura.Equals("") || Attrezzatura.Equals("0"))
                 return null;
-            return (zenlelixAttrezzatura)component.getObject(318, "Codice", Attrezzatura);
+            return (csiAttrezzatura)component.getObject(318, "Codice", Attrezzatura);
 
         }
         /// <summary>
         /// Ritorna l'oggetto materiale collegata
         /// </summary>
         /// <returns></returns>
-        public zenlelixMateriale getMateriale()
+        public csiMateriale getMateriale()
         {
             if (Materiale.Equals("") || Materiale.Equals("0"))
                 return null;
-            return (zenlelixMateriale)component.getObject(227, "Codice", Materiale);
+            return (csiMateriale)component.getObject(227, "Codice", Materiale);
 
         }
 
@@ -451,7 +451,7 @@ namespace selbeZa
         /// <summary>
         /// Informazione relativa all'inizio del periodo della registrazione
         /// </summary>
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor)), DisplayName("Inizio periodo"), Description("Data"), Category(catRegistrazione)]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor)), DisplayName("Inizio periodo"), Description("Data"), Category(catRegistrazione)]
         public DateTime DataIni
         {
             get { return getVarDateTime("DataIni"); }
@@ -460,7 +460,7 @@ namespace selbeZa
         /// <summary>
         /// Informazione relativa alla fine del periodo di registrazione
         /// </summary>
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor)), DisplayName("Fine periodo"), Description("Data"), Category(catRegistrazione)]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor)), DisplayName("Fine periodo"), Description("Data"), Category(catRegistrazione)]
         public DateTime DataEnd
         {
             get { return getVarDateTime("DataEnd"); }
@@ -531,7 +531,7 @@ namespace selbeZa
             // when none is selected.
             get
             {
-                zenlelixAttrezzatura o = getAttrezzatura();
+                csiAttrezzatura o = getAttrezzatura();
                 if (!object.Equals(o, null))
                     return setVarS("UdmAtt", o.Udm);
                 return setVarS("UdmAtt", "");
@@ -579,7 +579,7 @@ namespace selbeZa
             // empty string when none is selected.
             get
             {
-                zenlelixMateriale o = getMateriale();
+                csiMateriale o = getMateriale();
                 if (!object.Equals(o, null))
                     return setVarS("UdmMat", o.Udm);
                 return setVarS("UdmMat", "");
@@ -622,27 +622,27 @@ namespace selbeZa
     /// One row per day for the site. It holds hours, costs and payments per area, plus their
     /// totals, and offers table views per area through its commands.
     /// </summary>
-    public class zenlelixRilevazioneCantiere : zenlelixObject
+    public class csiRilevazioneCantiere : csiObject
     {
 
         /// <summary>
         /// Creatore da component
         /// </summary>
         /// <param name="component"></param>
-        public zenlelixRilevazioneCantiere(zenlelixComponent component) : base(component, 0) { }
+        public csiRilevazioneCantiere(csiComponent component) : base(component, 0) { }
         /// <summary>
         /// Creatore da component, indice
         /// </summary>
         /// <param name="component"></param>
         /// <param name="index"></param>
-        public zenlelixRilevazioneCantiere(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiRilevazioneCantiere(csiComponent component, int index) : base(component, index) { init(); }
         /// <summary>
         /// Creatore da component, indice, opzione di inizializzazione
         /// </summary>
         /// <param name="component"></param>
         /// <param name="index"></param>
         /// <param name="bInit"></param>
-        public zenlelixRilevazioneCantiere(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiRilevazioneCantiere(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -674,10 +674,10 @@ namespace selbeZa
             return "RilevazioneCantiere";
         }
         /// <summary>
-        /// Definizione del codice ZENLELIX Monitoring
+        /// Definizione del codice CSI Monitoring
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 374;
         }
@@ -694,54 +694,54 @@ namespace selbeZa
         /// Predispone il comando proprietario
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> C = base.getCommands();
+            Dictionary<string, csiActionCommand> C = base.getCommands();
             if (object.Equals(C, null))
-                C = new Dictionary<string, zenlelixActionCommand>();
+                C = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand a;
+            csiActionCommand a;
 
-            a = new zenlelixActionCommand(component, this);
+            a = new csiActionCommand(component, this);
             a.bSend2obj = true;
             // The four detail commands are numbered in order after any base commands. While the
             // base adds none, "Dettaglio manodopera" is 1.
             a.cmd = C.Count + 1;
             a.icon = 452;
-            a.ot_type = this.zenlelixType();
+            a.ot_type = this.csiType();
             a.title = "Dettaglio manodopera";
             a.bDataEditView = true;
             a.bDataListView = true;
             a.bNoObjAction = true;
             C.Add(a.title, a);
 
-            a = new zenlelixActionCommand(component, this);
+            a = new csiActionCommand(component, this);
             a.bSend2obj = true;
             a.cmd = C.Count + 1;
             a.icon = 1181;
-            a.ot_type = this.zenlelixType();
+            a.ot_type = this.csiType();
             a.title = "Dettaglio materiali";
             a.bDataEditView = true;
             a.bDataListView = true;
             a.bNoObjAction = true;
             C.Add(a.title, a);
 
-            a = new zenlelixActionCommand(component, this);
+            a = new csiActionCommand(component, this);
             a.bSend2obj = true;
             a.cmd = C.Count + 1;
             a.icon = 1148;
-            a.ot_type = this.zenlelixType();
+            a.ot_type = this.csiType();
             a.title = "Dettaglio attrezzature";
             a.bDataEditView = true;
             a.bDataListView = true;
             a.bNoObjAction = true;
             C.Add(a.title, a);
 
-            a = new zenlelixActionCommand(component, this);
+            a = new csiActionCommand(component, this);
             a.bSend2obj = true;
             a.cmd = C.Count + 1;
             a.icon = 1190;
-            a.ot_type = this.zenlelixType();
+            a.ot_type = this.csiType();
             a.title = "Dettaglio lavori";
             a.bDataEditView = true;
             a.bDataListView = true;
@@ -763,7 +763,7 @@ namespace selbeZa
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
             // This class tests its own commands before the base class, the reverse of
-            // zenlelixRegistrazioniCantiere.ExecuteAction. A base command whose title contains one
+            // csiRegistrazioniCantiere.ExecuteAction. A base command whose title contains one
             // of these words would be taken here.
             string cmdName = component.getCommandKey(getCommands(), action);
             // The tests are case-sensitive substrings of the titles set in getCommands. Each
@@ -771,32 +771,32 @@ namespace selbeZa
             if (cmdName.Contains("manodopera"))
             {
                 // apre una visualizzazione in tabella
-                zenlelixActionCommand.ShowListEditorMode(component, this, zenlelixType(), "Rilevazione addetti", 1);
+                csiActionCommand.ShowListEditorMode(component, this, csiType(), "Rilevazione addetti", 1);
                 return true;
             }
             if (cmdName.Contains("materiali"))
             {
                 // apre una visualizzazione in tabella
-                zenlelixActionCommand.ShowListEditorMode(component, this, zenlelixType(), "Rilevazione materiali", 2);
+                csiActionCommand.ShowListEditorMode(component, this, csiType(), "Rilevazione materiali", 2);
                 return true;
             }
             if (cmdName.Contains("attrezzature"))
             {
                 // apre una visualizzazione in tabella
-                zenlelixActionCommand.ShowListEditorMode(component, this, zenlelixType(), "Rilevazione attrezzature", 3);
+                csiActionCommand.ShowListEditorMode(component, this, csiType(), "Rilevazione attrezzature", 3);
                 return true;
             }
             if (cmdName.Contains("lavori"))
             {
                 // apre una visualizzazione in tabella
-                zenlelixActionCommand.ShowListEditorMode(component, this, zenlelixType(), "Rilevazione lavori", 4);
+                csiActionCommand.ShowListEditorMode(component, this, csiType(), "Rilevazione lavori", 4);
                 return true;
             }
 
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
 
             // This depends on cmd 1 being "Dettaglio manodopera", which holds only while
@@ -826,9 +826,9 @@ namespace selbeZa
         /// not recompute them. For example, costoh 120, costoMat 50, costoAtt 30 and costoLav 0
         /// give costo 200.
         /// </summary>
-        public static zenlelixRilevazioneCantiere add(zenlelixComponent component, DateTime data, double h, double costoh, double costoMat, double costoAtt, double costoLav, double pagh, double pagMat, double pagAtt, double pagLav)
+        public static csiRilevazioneCantiere add(csiComponent component, DateTime data, double h, double costoh, double costoMat, double costoAtt, double costoLav, double pagh, double pagMat, double pagAtt, double pagLav)
         {
-            zenlelixRilevazioneCantiere o = new zenlelixRilevazioneCantiere(component, 0);
+            csiRilevazioneCantiere o = new csiRilevazioneCantiere(component, 0);
             o.createDataRow();
             // setDefault runs before the fields are assigned, so the values passed in are not
             // replaced by defaults.
@@ -855,14 +855,14 @@ namespace selbeZa
         }
         #endregion
 
-        #region zenlelixObject
+        #region csiObject
         #endregion
 
         #region properties
         /// <summary>
         /// All fields of the daily summary share a single category.
         /// </summary>
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor)), Description("Data"), Category("A) Generale")]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor)), Description("Data"), Category("A) Generale")]
         public DateTime Data
         {
             get { return getVarDateTime("Data"); }

@@ -1,6 +1,6 @@
 namespace selbeZa {
 
-public class zenlelixResistenzaFuocoSolaioLegno : zenlelixObject
+public class csiResistenzaFuocoSolaioLegno : csiObject
 {
 	public const string catParametri = "A) Parametri";
    public const string catCalcolo = "D) Calcolo resistenza";
@@ -16,11 +16,11 @@ public class zenlelixResistenzaFuocoSolaioLegno : zenlelixObject
    public override void setDefault() {
       base.setDefault();
    }
-   public zenlelixResistenzaFuocoSolaioLegno(zenlelixComponent component) : base(component, 0) {
+   public csiResistenzaFuocoSolaioLegno(csiComponent component) : base(component, 0) {
    }
-   public zenlelixResistenzaFuocoSolaioLegno(zenlelixComponent component, int index) : base(component, index) {
+   public csiResistenzaFuocoSolaioLegno(csiComponent component, int index) : base(component, index) {
    }
-   public zenlelixResistenzaFuocoSolaioLegno(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+   public csiResistenzaFuocoSolaioLegno(csiComponent component, int index, bool bInit) : base(component, index) {
       if (bInit) init();
    }
 
@@ -32,7 +32,7 @@ public class zenlelixResistenzaFuocoSolaioLegno : zenlelixObject
 		return 189;
 	}
    
-   public override int zenlelixType() { return 3246; }
+   public override int csiType() { return 3246; }
 	public override bool isSingle() {return true;}
 	
    /// <summary>
@@ -60,10 +60,10 @@ public class zenlelixResistenzaFuocoSolaioLegno : zenlelixObject
 				 // Esposizione. Any other property gets null and no dropdown.
 				 if (context.PropertyDescriptor.Name.Equals("REI")) {
 				   return new System.ComponentModel.TypeConverter.StandardValuesCollection(
-						zenlelixResistenzaFuocoSolaioLegno._ListofTipoREI);
+						csiResistenzaFuocoSolaioLegno._ListofTipoREI);
 				 } else if (context.PropertyDescriptor.Name.Equals("Esposizione")) {
 				   return new System.ComponentModel.TypeConverter.StandardValuesCollection(
-						zenlelixResistenzaFuocoSolaioLegno._ListofTipoEsposizione);
+						csiResistenzaFuocoSolaioLegno._ListofTipoEsposizione);
 				 } else {
 					return null;
 				}

@@ -9,7 +9,7 @@ using edisonLib;
 
 namespace selbeZa
 {
-    public class zenlelixReteIrrigua : zenlelixReteTrasporto
+    public class csiReteIrrigua : csiReteTrasporto
     {
         /// <summary>
         /// Gives a fixed drop-down for Tipo and Comune. Values outside the list are refused. Other
@@ -28,7 +28,7 @@ namespace selbeZa
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Tipo")) return new StandardValuesCollection(IrrNet._ListofTipo);
-                else if (context.PropertyDescriptor.Name.Equals("Comune")) return new StandardValuesCollection(((zenlelixObject)context.Instance).component.getDataColumnsValues("Comune", "Nome"));
+                else if (context.PropertyDescriptor.Name.Equals("Comune")) return new StandardValuesCollection(((csiObject)context.Instance).component.getDataColumnsValues("Comune", "Nome"));
                 else return null;
             }
         }
@@ -76,7 +76,7 @@ namespace selbeZa
                 }
                 public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
                 {
-                    if (context.PropertyDescriptor.Name.Equals("BloccoVertice")) return new StandardValuesCollection(zenlelixComponent._ListofBlocks);
+                    if (context.PropertyDescriptor.Name.Equals("BloccoVertice")) return new StandardValuesCollection(csiComponent._ListofBlocks);
                     else return null;
                 }
             }
@@ -197,14 +197,14 @@ namespace selbeZa
             }
         }
 
-        public zenlelixReteIrrigua(zenlelixComponent component) : base(component)
+        public csiReteIrrigua(csiComponent component) : base(component)
         {
         }
-        public zenlelixReteIrrigua(zenlelixComponent component, int index) : base(component, index)
+        public csiReteIrrigua(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixReteIrrigua(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiReteIrrigua(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -217,8 +217,8 @@ namespace selbeZa
         {
             base.init();
             _ListofTipo = IrrNet._ListofTipo;
-            zenlelixPozzetto.bHautom = pozzHautom;
-            zenlelixPozzetto.DHAutom = pozzDH;
+            csiPozzetto.bHautom = pozzHautom;
+            csiPozzetto.DHAutom = pozzDH;
         }
 
         public override void setDefault()
@@ -231,7 +231,7 @@ namespace selbeZa
             return "ReteIrrigua";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 5033;
         }
@@ -248,15 +248,15 @@ namespace selbeZa
        /// </summary>
        public override object getViewOptionObject(IEdsView view)
         {
-            zenlelixReteIrrigua.ViewOption opt = new ViewOption();
-            opt.VisualizzaVerticiInterni = zenlelixEMTrasporto.bVisualizzaVertici;
-            opt.VisualizzaBlocchiAncoraggio = zenlelixCondottaPressione.bVisualizzaBlocchiAncoraggio;
-            opt.VisualizzaPezziSpeciali = zenlelixCondottaPressione.bVisualizzaPezziSpeciali;
-            opt.VisualizzaSfiati = zenlelixCondottaPressione.bVisualizzaSfiati;
-            opt.VisualizzaScarichi = zenlelixCondottaPressione.bVisualizzaScarichi;
-            opt.VisualizzaValvole = zenlelixCondottaPressione.bVisualizzaValvole;
-            opt.VisualizzaIdranti = zenlelixCondottaPressione.bVisualizzaIdranti;
-            opt.VisualizzaVenturimetri = zenlelixCondottaPressione.bVisualizzaVenturimetri;
+            csiReteIrrigua.ViewOption opt = new ViewOption();
+            opt.VisualizzaVerticiInterni = csiEMTrasporto.bVisualizzaVertici;
+            opt.VisualizzaBlocchiAncoraggio = csiCondottaPressione.bVisualizzaBlocchiAncoraggio;
+            opt.VisualizzaPezziSpeciali = csiCondottaPressione.bVisualizzaPezziSpeciali;
+            opt.VisualizzaSfiati = csiCondottaPressione.bVisualizzaSfiati;
+            opt.VisualizzaScarichi = csiCondottaPressione.bVisualizzaScarichi;
+            opt.VisualizzaValvole = csiCondottaPressione.bVisualizzaValvole;
+            opt.VisualizzaIdranti = csiCondottaPressione.bVisualizzaIdranti;
+            opt.VisualizzaVenturimetri = csiCondottaPressione.bVisualizzaVenturimetri;
             return opt;
         }
 
@@ -270,7 +270,7 @@ namespace selbeZa
             List<string> propertyToHide = new List<string>(base.getHideProperties());
             
             // The component type is checked by its class name as text.
-            if (!component.GetType().Name.Equals("zenlelixMultiComponent")) propertyToHide.AddRange(new string[] { "Aggregazione", "PendCalcAutom", "Elementi" });
+            if (!component.GetType().Name.Equals("csiMultiComponent")) propertyToHide.AddRange(new string[] { "Aggregazione", "PendCalcAutom", "Elementi" });
             else propertyToHide.AddRange(new string[] { "Zini", "deltaZ", "PendCalcAutom" });
             propertyToHide.AddRange(new string[] { "Ambito" });
 
@@ -295,10 +295,10 @@ namespace selbeZa
             if (drawmode == 0)
             {
                 viewmode.Add("Modello");
-                if (zenlelixTaskManager.isSS())
+                if (csiTaskManager.isSS())
                 {
                 }
-                else if (zenlelixTaskManager.isEI())
+                else if (csiTaskManager.isEI())
                 {
                 }
             }
@@ -312,7 +312,7 @@ namespace selbeZa
 
         public override Grafo getGrafo()
         {
-            return (component as zenlelixAcqNet).getGrafo();
+            return (component as csiAcqNet).getGrafo();
         }
 
         /// <summary>
@@ -321,27 +321,27 @@ namespace selbeZa
         /// moment they are built. Reordering or removing a block shifts the numbers of the commands
         /// after it.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
-            if (Equals(cmds, null)) cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
+            if (Equals(cmds, null)) cmds = new Dictionary<string, csiActionCommand>();
             
-            zenlelixActionCommand c = new zenlelixActionCommand(component, this);
+            csiActionCommand c = new csiActionCommand(component, this);
             // Numbered after the base commands. Example: with 4 base commands, this one gets 5.
             c.cmd = cmds.Count + 1;
             c.bSend2obj = true;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             c.title = "Traslazione rete";
             c.bCADView = true;
             c.icon = 1323;
             c.bDataTreeView = false;
             cmds.Add(c.title, c);
-            if ((zenlelixTaskManager.isSS() && getExt().Equals("prfacq")) || (zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("ACQ.6")))
+            if ((csiTaskManager.isSS() && getExt().Equals("prfacq")) || (csiTaskManager.isEI() && csiTaskManager.app.getFlag("ACQ.6")))
             {
-                c = new zenlelixActionCommand(component, this);
+                c = new csiActionCommand(component, this);
                 c.cmd = 17; c.cmd_cad =11;
-                c.ot_type = zenlelixType();
+                c.ot_type = csiType();
                 c.objID = ID;
                 c.icon = 328;
                 // Here the running number goes into action, while cmd stays fixed at 17.
@@ -350,9 +350,9 @@ namespace selbeZa
                 c.bDataTreeView = false;
                 cmds.Add(c.title, c);
             }
-            if ((zenlelixTaskManager.isSS() && getExt().Equals("acq")) || (zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("ACQ.2")))
+            if ((csiTaskManager.isSS() && getExt().Equals("acq")) || (csiTaskManager.isEI() && csiTaskManager.app.getFlag("ACQ.2")))
             {
-                c = new zenlelixActionCommand(component, this);
+                c = new csiActionCommand(component, this);
                 c.cmd = 6;
                 c.ot_type = 3135;
                 c.objID = 1;
@@ -362,23 +362,23 @@ namespace selbeZa
                 c.bCADView = true;
                 cmds.Add(c.title, c);
             }
-            if (zenlelixTaskManager.isSS() && getExt().Equals("acq") && zenlelixTaskManager.app.getDomainEnabled("prfacq"))
+            if (csiTaskManager.isSS() && getExt().Equals("acq") && csiTaskManager.app.getDomainEnabled("prfacq"))
             {
-                c = new zenlelixActionCommand(component, this);
+                c = new csiActionCommand(component, this);
                 c.cmd = cmds.Count + 1;
                 c.bSend2obj = true;
-                c.ot_type = zenlelixType();
+                c.ot_type = csiType();
                 c.objID = ID;
                 c.title = "Esporta per profili";
                 c.bDataEditView = true;
                 c.icon = 248;
                 cmds.Add(c.title, c);
             }
-            if (zenlelixTaskManager.isEI())
+            if (csiTaskManager.isEI())
             {
-                if (zenlelixTaskManager.app.getFlag("ACQ.7"))
+                if (csiTaskManager.app.getFlag("ACQ.7"))
                 {
-                    c = new zenlelixActionCommand(component, this);
+                    c = new csiActionCommand(component, this);
                     c.cmd = 6;
                     c.ot_type = 3333;
                     c.objID = 1;
@@ -388,9 +388,9 @@ namespace selbeZa
                     c.bCADView = true;
                     cmds.Add(c.title, c);
                 }
-                if (zenlelixTaskManager.app.getFlag("ACQ.8"))
+                if (csiTaskManager.app.getFlag("ACQ.8"))
                 {
-                    c = new zenlelixActionCommand(component, this);
+                    c = new csiActionCommand(component, this);
                     c.cmd = 6;
                     c.ot_type = 248;
                     c.icon = 270;
@@ -398,9 +398,9 @@ namespace selbeZa
                     c.bDataEditView = true;
                     cmds.Add(c.title, c);                    
                 }
-                if (zenlelixTaskManager.app.getFlag("ACQ.14"))
+                if (csiTaskManager.app.getFlag("ACQ.14"))
                 {
-                    c = new zenlelixActionCommand(component, this);
+                    c = new csiActionCommand(component, this);
                     c.cmd = 1;
                     c.ot_type = 3124;
                     c.icon = 1119;
@@ -419,17 +419,17 @@ namespace selbeZa
         /// pressure-pipe classes. These settings therefore apply to every network drawn afterwards,
         /// not only to this instance. The cast assumes the object came from getViewOptionObject.
         /// </summary>
-        public override bool ExecuteAction(object zenlelixViewOptionObject)
+        public override bool ExecuteAction(object csiViewOptionObject)
         {
-            ViewOption opt = zenlelixViewOptionObject as ViewOption;
-            zenlelixEMTrasporto.bVisualizzaVertici = opt.VisualizzaVerticiInterni;
-            zenlelixCondottaPressione.bVisualizzaBlocchiAncoraggio = opt.VisualizzaBlocchiAncoraggio;
-            zenlelixCondottaPressione.bVisualizzaPezziSpeciali = opt.VisualizzaPezziSpeciali;
-            zenlelixCondottaPressione.bVisualizzaSfiati = opt.VisualizzaSfiati;
-            zenlelixCondottaPressione.bVisualizzaScarichi = opt.VisualizzaScarichi;
-            zenlelixCondottaPressione.bVisualizzaValvole = opt.VisualizzaValvole;
-            zenlelixCondottaPressione.bVisualizzaIdranti = opt.VisualizzaIdranti;
-            zenlelixCondottaPressione.bVisualizzaVenturimetri = opt.VisualizzaVenturimetri;
+            ViewOption opt = csiViewOptionObject as ViewOption;
+            csiEMTrasporto.bVisualizzaVertici = opt.VisualizzaVerticiInterni;
+            csiCondottaPressione.bVisualizzaBlocchiAncoraggio = opt.VisualizzaBlocchiAncoraggio;
+            csiCondottaPressione.bVisualizzaPezziSpeciali = opt.VisualizzaPezziSpeciali;
+            csiCondottaPressione.bVisualizzaSfiati = opt.VisualizzaSfiati;
+            csiCondottaPressione.bVisualizzaScarichi = opt.VisualizzaScarichi;
+            csiCondottaPressione.bVisualizzaValvole = opt.VisualizzaValvole;
+            csiCondottaPressione.bVisualizzaIdranti = opt.VisualizzaIdranti;
+            csiCondottaPressione.bVisualizzaVenturimetri = opt.VisualizzaVenturimetri;
             return true;
         }
 
@@ -438,21 +438,21 @@ namespace selbeZa
         /// Contains or StartsWith, so any title holding the word matches. The profile commands
         /// compare the whole title. A view mode that is not listed enables every command.
         /// </summary>
-        public override bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        public override bool isEnabledCommand(string title, csiDrawMode mode)
         {
             if (mode.viewmodeName.Equals("Modello") || mode.viewmodeName.Equals("")||mode.viewmodeName.Equals("Default"))
             {
                 if (title.Contains("Proprietà")) return true;
                 else if (title.Contains("Check")) return true;
                 else if (title.Contains("schema")) return true;
-                else if (title.Equals("Profilo semplificato")) return (mode.drawmode != 10)&&(getExt().Equals("prfacq")||(zenlelixTaskManager.isEI()&&zenlelixTaskManager.app.getFlag("ACQ.6")));
+                else if (title.Equals("Profilo semplificato")) return (mode.drawmode != 10)&&(getExt().Equals("prfacq")||(csiTaskManager.isEI()&&csiTaskManager.app.getFlag("ACQ.6")));
                 else return false;
             }
             else if (mode.viewmodeName.Equals("Definizione profili"))
             {
                 if (title.Contains("Proprietà")) return true;
                 else if (title.Contains("Check")) return true;
-                else if (title.Equals("Definisci Profilo") && (component.getDataCount(124)>0)) return getExt().Equals("prfacq")||(zenlelixTaskManager.isEI()&&zenlelixTaskManager.app.getFlag("ACQ.6"));
+                else if (title.Equals("Definisci Profilo") && (component.getDataCount(124)>0)) return getExt().Equals("prfacq")||(csiTaskManager.isEI()&&csiTaskManager.app.getFlag("ACQ.6"));
                 else return false;
             }
             else if (mode.viewmodeName.StartsWith("Verifica idraulica"))
@@ -460,7 +460,7 @@ namespace selbeZa
                 if (title.Contains("Proprietà")) return true;
                 else if (title.Contains("Check")) return true;
                 else if (title.Contains("Vertici")) return true;
-                else if (title.Contains("Calcolo")) return (zenlelixTaskManager.isSS() && getExt().Equals("acq")||(zenlelixTaskManager.isEI()&&zenlelixTaskManager.app.getFlag("ACQ.2")));
+                else if (title.Contains("Calcolo")) return (csiTaskManager.isSS() && getExt().Equals("acq")||(csiTaskManager.isEI()&&csiTaskManager.app.getFlag("ACQ.2")));
                 else return false;
             }
             else if (mode.viewmodeName.StartsWith("Verifica statica"))
@@ -488,7 +488,7 @@ namespace selbeZa
             else return true;
         }
 
-        public override bool isEnabledViewMode(string title, zenlelixDrawMode mode)
+        public override bool isEnabledViewMode(string title, csiDrawMode mode)
         {
             return true;
         }
@@ -504,7 +504,7 @@ namespace selbeZa
             string key = component.getCommandKey(getCommands(), action);
             if (Log.bActive)
             {
-                Log.add("->zenlelixAcquedotto.ExecuteAction(" + sender.ToString() + "|" + action.ToString() + "|" + param1.ToString() + "|" + param2.ToString() + "|" + param3 + ")");
+                Log.add("->csiAcquedotto.ExecuteAction(" + sender.ToString() + "|" + action.ToString() + "|" + param1.ToString() + "|" + param2.ToString() + "|" + param3 + ")");
                 Log.add("key=" + key);
             }
             if (key.Contains("Check"))
@@ -522,10 +522,10 @@ namespace selbeZa
                 // An empty reply ends the command without moving anything. A reply that is not a
                 // number is also ignored, with no message. The vertical shift is always 0, so only
                 // plan coordinates change.
-                string dx = zenlelixActionCommand.getInputNumber(component, this, "DX[m]", "", "0", 0);
+                string dx = csiActionCommand.getInputNumber(component, this, "DX[m]", "", "0", 0);
                 if (!dx.Equals(""))
                 {
-                    string dy = zenlelixActionCommand.getInputNumber(component, this, "DY[m]", "", "0", 0);
+                    string dy = csiActionCommand.getInputNumber(component, this, "DY[m]", "", "0", 0);
 
                     if (!dy.Equals(""))
                     {
@@ -533,7 +533,7 @@ namespace selbeZa
                         if (double.TryParse(dx, out dDx) && double.TryParse(dy, out dDy))
                         {
                             component.traslateElements(dDx, dDy, dDz);
-                            zenlelixActionCommand.ShowMessage(component, this, "Traslazione eseguita con successo");
+                            csiActionCommand.ShowMessage(component, this, "Traslazione eseguita con successo");
                         }
                     }
                 }
@@ -541,10 +541,10 @@ namespace selbeZa
             }
             else if (key.Equals("Definisci Profilo"))
             {
-                zenlelixProfilo prf = zenlelixProfilo.add(component, 2, "", param3);
+                csiProfilo prf = csiProfilo.add(component, 2, "", param3);
                 if (prf != null)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Profilo <" + prf.Nome + "> creato con successo");
+                    csiActionCommand.ShowMessage(component, this, "Profilo <" + prf.Nome + "> creato con successo");
                 }
                 return true;
             }
@@ -553,14 +553,14 @@ namespace selbeZa
                 // The current model is copied under the new name and then opened, so later edits
                 // go to the copy. Any ".default" file next to the model is copied along with it
                 // and overwrites an existing one.
-                string FileName = zenlelixActionCommand.SaveFileDialog(component, this, "Seleziona nome", "file profili *prfacq|*.prfacq");
+                string FileName = csiActionCommand.SaveFileDialog(component, this, "Seleziona nome", "file profili *prfacq|*.prfacq");
                 if (!FileName.Equals(""))
                 {
                     // salvo il file corrente con il nuovo nome
                     string filename_default = component.getActiveFileName(0);
                     File.Copy(filename_default, FileName);
                     if (File.Exists(filename_default + ".default")) File.Copy(filename_default + ".default", FileName + ".default", true);
-                    zenlelixActionCommand.openComponent(component, this, FileName);
+                    csiActionCommand.openComponent(component, this, FileName);
                 }
                 return true;
             }
@@ -570,12 +570,12 @@ namespace selbeZa
                 // selected, but the command still reports as handled.
                 if (!param3.Equals(""))
                 {
-                    zenlelixObject VarChange = zenlelixObjectLink.getZenlelixObject(component, param3);
+                    csiObject VarChange = csiObjectLink.getCsiObject(component, param3);
                     if (!Equals(VarChange, null))
                     {
                         component.resetSelectedData(496);
                         component.selectedObjectsAssociate(VarChange.getAssociationName(), "Associa a", "Utenza.*");
-                        zenlelixActionCommand.ShowListEditorSelected(component, this, 496, key);
+                        csiActionCommand.ShowListEditorSelected(component, this, 496, key);
                     }
                 }
                 return true;
@@ -584,10 +584,10 @@ namespace selbeZa
             // the base handler with the same arguments.
             if (key.Equals("Pozzetto di presa"))
             {
-                zenlelixPozzettoAcquedotto pozzetto = (zenlelixPozzettoAcquedotto)component.getObject(143, "ID", param2.ToString());
+                csiPozzettoAcquedotto pozzetto = (csiPozzettoAcquedotto)component.getObject(143, "ID", param2.ToString());
                 if (!Equals(pozzetto, null))
                 {
-                    pozzetto.Nome = component.getNextName(pozzetto.zenlelixType(), "P");
+                    pozzetto.Nome = component.getNextName(pozzetto.csiType(), "P");
                     pozzetto.setVar("Funzione", "presa");
                     pozzetto.redraw(sender);
                 }
@@ -599,7 +599,7 @@ namespace selbeZa
         /// Children can be added only in the model views. Private networks cannot hold irrigation
         /// districts.
         /// </summary>
-        public override bool isEnabledChild(string child, zenlelixDrawMode mode)
+        public override bool isEnabledChild(string child, csiDrawMode mode)
         {
             if (!(mode.viewmodeName.Equals("Modello") || mode.viewmodeName.Equals("") || mode.viewmodeName.Equals("Default"))) return false;
             else
@@ -620,9 +620,9 @@ namespace selbeZa
         /// </summary>
         public override object getWizardData()
         {
-            zenlelixWizardDataAcqNet wd = new zenlelixWizardDataAcqNet(component);
-            // zenlelixType() is used both to count existing networks and to generate the name.
-            if (component.getDataCount(zenlelixType()) > 1) wd.Nome = component.getNextName(zenlelixType(), "");
+            csiWizardDataAcqNet wd = new csiWizardDataAcqNet(component);
+            // csiType() is used both to count existing networks and to generate the name.
+            if (component.getDataCount(csiType()) > 1) wd.Nome = component.getNextName(csiType(), "");
 
             // lancia il wizard sulla subcomponent (se presente)
             if (component.subComponents.Count == 1)
@@ -637,11 +637,11 @@ namespace selbeZa
         /// </summary>
         public override void setWizardData(object data)
         {
-            zenlelixWizardDataAcqNet wd = (zenlelixWizardDataAcqNet)data;
+            csiWizardDataAcqNet wd = (csiWizardDataAcqNet)data;
             Comune = wd.Comune;
             Nome = wd.Nome;
             Tipo = wd.Tipo;
-            zenlelixObject calc = component.getObject(3135, 1);
+            csiObject calc = component.getObject(3135, 1);
             if (!Equals(calc, null))
             {
                 // A failure to set the roughness formula is swallowed, so the remaining wizard
@@ -744,8 +744,8 @@ namespace selbeZa
             set
             {
                 setVar("pozzHautom", value);
-                zenlelixPozzetto.bHautom = value;
-                zenlelixPozzetto.DHAutom = pozzDH;
+                csiPozzetto.bHautom = value;
+                csiPozzetto.DHAutom = pozzDH;
             }
         }
 
@@ -765,7 +765,7 @@ namespace selbeZa
                 if (checkRange("pozzDH", value))
                 {
                     setVar("pozzDH", value);
-                    zenlelixPozzetto.DHAutom = value;
+                    csiPozzetto.DHAutom = value;
                 }
                 else showRange("pozzDH");
             }
@@ -784,23 +784,23 @@ namespace selbeZa
             }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (Log.bActive) Log.add("->Acquedotto.Draw()");
             // inizializzazione di default
-            zenlelixPozzetto.rif = null;
-            zenlelixPozzetto.territorio = null;
-            zenlelixEMTrasporto.territorio = null;
-            zenlelixEMTrasporto.rif = null;
+            csiPozzetto.rif = null;
+            csiPozzetto.territorio = null;
+            csiEMTrasporto.territorio = null;
+            csiEMTrasporto.rif = null;
             
             // Draw of the network first clears the shared reference and territory fields on the
             // pit and transport-element classes. Base drawing can then start from no inherited
             // reference. Only the internal-vertex flag is taken from the view options here. The
             // other display flags keep whatever ExecuteAction last stored.
-            zenlelixReteIrrigua.ViewOption opt = (zenlelixReteIrrigua.ViewOption)mode.viewObjectOptions;
+            csiReteIrrigua.ViewOption opt = (csiReteIrrigua.ViewOption)mode.viewObjectOptions;
             if (!Equals(opt, null))
             {
-                zenlelixEMTrasporto.bVisualizzaVertici = opt.VisualizzaVerticiInterni;
+                csiEMTrasporto.bVisualizzaVertici = opt.VisualizzaVerticiInterni;
             }
             base.draw(mode);
             if (Log.bActive) Log.add("<-Acquedotto.Draw()");
@@ -827,20 +827,20 @@ namespace selbeZa
         {
             string dir = component.getOutputPath();
             string filenameTxt = dir + component.getModelExt().Substring(1) + @"\object.Template." + index.ToString() + ".docx";
-            zenlelixObject parameter = component.getObject(3170,1);
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            csiObject parameter = component.getObject(3170,1);
+            csiActionCommand ac = new csiActionCommand(component, this);
             switch (index)
             {
                 case 1:
-                    if (!component.bCalculate) if (!zenlelixActionCommand.ShowQueryYesNo(component, this, "La rete non è calcolata. Continuare?")) return "";
+                    if (!component.bCalculate) if (!csiActionCommand.ShowQueryYesNo(component, this, "La rete non è calcolata. Continuare?")) return "";
                     ac.PrintProcess(title, printRelazioneCalcolo, filenameTxt, mode);
                     break;
                 case 2:
-                    if (!component.bCalculate) if (!zenlelixActionCommand.ShowQueryYesNo(component, this, "La rete non è calcolata. Continuare?")) return "";
+                    if (!component.bCalculate) if (!csiActionCommand.ShowQueryYesNo(component, this, "La rete non è calcolata. Continuare?")) return "";
                     ac.PrintProcess(title, printRelazioneCalcolo, filenameTxt, mode);
                     break;
                 case 3:
-                    if (!component.bCalculate) if (!zenlelixActionCommand.ShowQueryYesNo(component, this, "La rete non è calcolata. Continuare?")) return "";
+                    if (!component.bCalculate) if (!csiActionCommand.ShowQueryYesNo(component, this, "La rete non è calcolata. Continuare?")) return "";
                     ac.PrintProcess(title, printVerifica, filenameTxt, mode);
                     break;
             }
@@ -854,7 +854,7 @@ namespace selbeZa
         {
             component.printProcess = 0;
             string dir = component.getOutputPath() + component.getModelExt().Substring(1) + @"\";
-            string sFormula = zenlelixParser.resolve(component, "CalcoloReteAcquedotto.Formula");
+            string sFormula = csiParser.resolve(component, "CalcoloReteAcquedotto.Formula");
             component.printProcess = 5;  component.printProcessLabel = "Tipologie utilizzate...";
             component.printProcess = 10; component.printProcessLabel = "Aggiornamento vertici...";
             component.printProcess = 20; component.printProcessLabel = "Formule di resistenza...";
@@ -874,7 +874,7 @@ namespace selbeZa
                     // Usage is marked before printing, so the "Utilizzata=true" filter lists only
                     // the section types the pipes actually use.
                     component.UpdateUtilizzoTipologie(tipo,"Condotta");
-					zenlelixPrintDocument doc=new	zenlelixPrintDocument(component,"Tipologia",1);
+					csiPrintDocument doc=new	csiPrintDocument(component,"Tipologia",1);
 					doc.setFormatExt("docx");
 					doc.addFilter(208,"Utilizzata=true");
 					doc.open(filename);
@@ -888,12 +888,12 @@ namespace selbeZa
             component.printProcess = 25;
             component.setCurrentObject(3170, 1);
             component.setCurrentObject(3132, 1);
-            zenlelixPrintDocument pr;
-            pr = new zenlelixPrintDocument(component, "Acquedotto", index);
-            pr.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+            csiPrintDocument pr;
+            pr = new csiPrintDocument(component, "Acquedotto", index);
+            pr.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
             if (mode == 1)
             {
-                pr.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                pr.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             }
             // The final name joins two parts of the active file name with the report suffix and
             // the chosen extension.
@@ -941,11 +941,11 @@ namespace selbeZa
         /// </summary>
         public string printVerifica(string template, int mode)
         {
-            zenlelixPrintDocument doc = new zenlelixPrintDocument(component, "Acquedotto", index);
-            doc.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+            csiPrintDocument doc = new csiPrintDocument(component, "Acquedotto", index);
+            doc.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
             if (mode == 1)
             {
-                doc.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                doc.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             }
             if (doc.open(template))
             {

@@ -7,13 +7,13 @@ using selbeZa;
 
 namespace selbeZa
 {
-    public class zenlelixReteTrasporto : zenlelixDistributionSystem, IZenlelixViewObject, IConfigurableContainer
+    public class csiReteTrasporto : csiDistributionSystem, ICsiViewObject, IConfigurableContainer
     {
         /*
-         * Classi estese dalla classe astratta zenlelixDistributionSystem
+         * Classi estese dalla classe astratta csiDistributionSystem
          * */
         public point3D[] coords;
-        public zenlelixTerritorio territorio = null;
+        public csiTerritorio territorio = null;
 
         private class objStringConverter : StringConverter
         {
@@ -46,18 +46,18 @@ namespace selbeZa
         public  static bool bDisegna3D = false;
         public static bool bCalc = true;
 
-        public zenlelixReteTrasporto(zenlelixComponent component)
+        public csiReteTrasporto(csiComponent component)
             : base(component)
         {
             
         }
 
-        public zenlelixReteTrasporto(zenlelixComponent component, int index)
+        public csiReteTrasporto(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixReteTrasporto(zenlelixComponent component, int index, bool bInit)
+        public csiReteTrasporto(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -65,11 +65,11 @@ namespace selbeZa
 
         public override void init()
         {
-            //attributi della classe base zenlelixObject
-            if (Nome.Equals("")) Nome = component.getNextName(zenlelixType(), "");
+            //attributi della classe base csiObject
+            if (Nome.Equals("")) Nome = component.getNextName(csiType(), "");
             // The territory supplies view name, base point, bounds of child references and ground
             // height, so most methods here need it non-null after init.
-            territorio = (zenlelixTerritorio)component.getTerritorio();
+            territorio = (csiTerritorio)component.getTerritorio();
             // The territory's description is stored as the Territorio property shown in the grid.
             if (territorio != null) Territorio = territorio.Descrizione;
             coords = loadCoords(0);
@@ -77,11 +77,11 @@ namespace selbeZa
             // inizializza liste di default
             _ListofAnagrafica = component.fillStringList( _ListofAnagrafica, 100,"Nome",false);
             _ListofConfig=component.fillStringList(_ListofConfig, 156, "Nome", true);
-            zenlelixVoceConfigurazione._ListofTipoElemento = getConfigurationElementsForModify();
+            csiVoceConfigurazione._ListofTipoElemento = getConfigurationElementsForModify();
             // Static flags on the transport element class mirror this network's settings, so the
             // last initialised or edited network decides them for all.
-            zenlelixEMTrasporto.bLengthAutom = this.LungCalcAutom;
-            zenlelixEMTrasporto.bPendAutom = this.PendCalcAutom;
+            csiEMTrasporto.bLengthAutom = this.LungCalcAutom;
+            csiEMTrasporto.bPendAutom = this.PendCalcAutom;
             // A zero means the value was never set; 2 points and 20 m width become the defaults
             // for new sections.
             if (NPuntiSezione == 0) NPuntiSezione = 2;
@@ -107,14 +107,14 @@ namespace selbeZa
             List<string> nomi = new List<string>();
             nomi.AddRange(new string[] { "X", "Y", "Z", "PuntoBase", "Elementi", "LargSezione", "NPuntiSezione" });
             // Aggregazione is only shown when the container is a multi-component model.
-            if (!component.GetType().Name.Equals("zenlelixMultiComponent")) nomi.Add("Aggregazione");
+            if (!component.GetType().Name.Equals("csiMultiComponent")) nomi.Add("Aggregazione");
             return nomi.ToArray();
         }
 
         /*
-         * Implementazione di interfaccia IZenlelixViewObject
+         * Implementazione di interfaccia ICsiViewObject
          * */
-        public override string getViewName(zenlelixDrawMode mode)
+        public override string getViewName(csiDrawMode mode)
         {
             return territorio.getViewName(mode);
         }
@@ -128,7 +128,7 @@ namespace selbeZa
             return "Rete";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 5031;
         }
@@ -158,7 +158,7 @@ namespace selbeZa
             return "Nome";
         }
 
-        public override double[] getBounds(zenlelixDrawMode mode)
+        public override double[] getBounds(csiDrawMode mode)
         {
             coords = loadCoords(mode.drawmode);
             if (object.Equals(coords, null)) return null;
@@ -184,28 +184,28 @@ namespace selbeZa
             return null;
         }
 
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             // Parameterless reference lookup is unsupported here and always throws; setLocation
             // and insertVertex call it.
-            throw new Exception("zenlelixReteTrasporto.getRif()");
+            throw new Exception("csiReteTrasporto.getRif()");
         }
 
-        public override zenlelixRifInfo getRif(double x, double y)
+        public override csiRifInfo getRif(double x, double y)
         {
            return territorio.getChildRif(x, y);
         }
-        public override zenlelixRifInfo getChildRif()
+        public override csiRifInfo getChildRif()
         {
             return territorio.getChildRif();
         }
 
-        public override zenlelixRifInfo getRif(zenlelixObject objView)
+        public override csiRifInfo getRif(csiObject objView)
         {
             // Objects viewed from the parent type share the origin, so no offset is applied.
-            if (objView.zenlelixType() == this.zenlelixParent())
+            if (objView.csiType() == this.csiParent())
             {
-                return new zenlelixRifInfo(0, 0, 0, 1, 0);
+                return new csiRifInfo(0, 0, 0, 1, 0);
             }
             return base.getRif(objView);
         }
@@ -216,14 +216,14 @@ namespace selbeZa
         }
         
         /* Lettura dei comandi di editing attivabili sull'oggetto modificato (metodo usato negli editors) */
-        override public Dictionary<string, zenlelixActionCommand> getCommands()
+        override public Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> cmds = new Dictionary<string, csiActionCommand>();
 
             /* Wizard */
-            zenlelixActionCommand cmdWiz = new zenlelixActionCommand(this.component, this);
+            csiActionCommand cmdWiz = new csiActionCommand(this.component, this);
             cmdWiz.cmd = 112;
-            cmdWiz.ot_type = zenlelixType();
+            cmdWiz.ot_type = csiType();
             cmdWiz.objID = ID;
             cmdWiz.title = "Wizard";
             cmdWiz.icon = 446;
@@ -231,9 +231,9 @@ namespace selbeZa
             cmds.Add(cmdWiz.title, cmdWiz);
             
             /* Proprieta' */
-            zenlelixActionCommand cmdProp = new zenlelixActionCommand(this.component, this);
+            csiActionCommand cmdProp = new csiActionCommand(this.component, this);
             cmdProp.cmd = 6;
-            cmdProp.ot_type = zenlelixType();
+            cmdProp.ot_type = csiType();
             cmdProp.objID = ID;
             cmdProp.title = "Proprietà";
             cmdProp.icon = 14;
@@ -242,9 +242,9 @@ namespace selbeZa
             cmds.Add(cmdProp.title, cmdProp);
             
             /* Disegna */
-            zenlelixActionCommand cmdDisegna = new zenlelixActionCommand(this.component, this);
+            csiActionCommand cmdDisegna = new csiActionCommand(this.component, this);
             cmdDisegna.cmd = 5;
-            cmdDisegna.ot_type = zenlelixType();
+            cmdDisegna.ot_type = csiType();
             cmdDisegna.objID = ID;
             cmdDisegna.icon = 1058;
             cmdDisegna.bDataEditView = true;
@@ -253,11 +253,11 @@ namespace selbeZa
 
             // The map command needs both GIS enabled for this model extension and a
             // georeferenceable component.
-            if (zenlelixTaskManager.app.getFlagGIS(component.getModelExt()) && zenlelixGeoreferenziazione.canGeoreference(this.component))
+            if (csiTaskManager.app.getFlagGIS(component.getModelExt()) && csiGeoreferenziazione.canGeoreference(this.component))
             {
-                cmdDisegna = new zenlelixActionCommand(this.component, this);
+                cmdDisegna = new csiActionCommand(this.component, this);
                 cmdDisegna.cmd = 150;
-                cmdDisegna.ot_type = zenlelixType();
+                cmdDisegna.ot_type = csiType();
                 cmdDisegna.objID = ID;
                 cmdDisegna.icon = 457;
                 cmdDisegna.bDataEditView = true;
@@ -266,12 +266,12 @@ namespace selbeZa
 
             }
 
-            if ( bDisegna3D && !zenlelixConfig.getValue("View3D.Disable", false))
+            if ( bDisegna3D && !csiConfig.getValue("View3D.Disable", false))
             {
                 /* Disegna 3D */
-                cmdDisegna = new zenlelixActionCommand(this.component, this);
+                cmdDisegna = new csiActionCommand(this.component, this);
                 cmdDisegna.cmd = 5;
-                cmdDisegna.ot_type = zenlelixType();
+                cmdDisegna.ot_type = csiType();
                 cmdDisegna.objID = ID;
                 cmdDisegna.drawmode = 1;
                 cmdDisegna.title = "Disegna 3D";
@@ -281,7 +281,7 @@ namespace selbeZa
 
 
             /* Check */
-            zenlelixActionCommand cmdMessages = new zenlelixActionCommand(this.component, this);
+            csiActionCommand cmdMessages = new csiActionCommand(this.component, this);
             cmdMessages.bSend2obj = true;
             // The check command number is the count of commands already added, so it shifts with
             // the optional Mappa and Disegna 3D entries: with both present it is 6, with neither
@@ -290,7 +290,7 @@ namespace selbeZa
             cmdMessages.bCADView=true;
             cmdMessages.bDataEditView=true;
             cmdMessages.bDataListView = true;
-            cmdMessages.ot_type = zenlelixType();
+            cmdMessages.ot_type = csiType();
             cmdMessages.objID = ID;
             cmdMessages.title = "Check modello";
             cmdMessages.icon = 1135;
@@ -298,9 +298,9 @@ namespace selbeZa
             cmdMessages.bDataTreeView = true;
             cmds.Add(cmdMessages.title, cmdMessages);
 
-            if (zenlelixTaskManager.test && zenlelixTaskManager.isEI() && getExt().Equals("acq"))
+            if (csiTaskManager.test && csiTaskManager.isEI() && getExt().Equals("acq"))
             {
-                cmdMessages = new zenlelixActionCommand(this.component, this);
+                cmdMessages = new csiActionCommand(this.component, this);
                 // Numbered after the check entry, so these follow it; ExecuteAction resolves
                 // actions back to titles through getCommandKey, not through fixed numbers.
                 cmdMessages.cmd = cmds.Count + 1;
@@ -310,10 +310,10 @@ namespace selbeZa
                 cmdMessages.bDataTreeView = false;
                 cmds.Add(cmdMessages.title, cmdMessages);
 
-                cmdMessages = new zenlelixActionCommand(this.component, this);
+                cmdMessages = new csiActionCommand(this.component, this);
                 cmdMessages.bSend2obj = true;
                 cmdMessages.cmd = cmds.Count + 1;
-                cmdMessages.ot_type = zenlelixType();
+                cmdMessages.ot_type = csiType();
                 cmdMessages.objID = ID;
                 cmdMessages.title = "Merge";
                 cmdMessages.bDataTreeView = false;
@@ -331,7 +331,7 @@ namespace selbeZa
             // containing "tipologie", "schema" or "Merge" anywhere reaches them, in this order.
             if (cmdName.StartsWith("Check"))
             {
-                List < zenlelixObjectMsgLink > messages = check();
+                List < csiObjectMsgLink > messages = check();
                 return true;
             }
             else if (cmdName.Contains("tipologie"))
@@ -344,11 +344,11 @@ namespace selbeZa
             {
                 // The calculation scheme is written into the first graph object (type 350) and
                 // opened in CAD; nothing happens without one.
-                zenlelixGrafo grafo = (zenlelixGrafo)component.getObject(350, 1);
+                csiGrafo grafo = (csiGrafo)component.getObject(350, 1);
                 if (grafo!=null)
                 {
                     grafo.setGrafo(getGrafo());
-                    zenlelixActionCommand.ShowCAD(component, this, grafo.zenlelixType(),grafo.ID, 0);
+                    csiActionCommand.ShowCAD(component, this, grafo.csiType(),grafo.ID, 0);
                 }
                 return true;
             }
@@ -356,10 +356,10 @@ namespace selbeZa
             else if (cmdName.Contains("Merge"))
             {
                 // A null path means the dialog was cancelled; the command still reports handled.
-                string path = zenlelixActionCommand.OpenFileDialog(component,this, "Selezionare un acquedotto", "File acquedotto (*.acq)|*.acq", "");
+                string path = csiActionCommand.OpenFileDialog(component,this, "Selezionare un acquedotto", "File acquedotto (*.acq)|*.acq", "");
                 if (path != null)
                 {
-                    zenlelixComponent newReteTrasporto = zenlelixActionCommand.createComponent(component, this, path);
+                    csiComponent newReteTrasporto = csiActionCommand.createComponent(component, this, path);
                     if (newReteTrasporto != null) component.Merge(newReteTrasporto, null);
 
                 }
@@ -372,9 +372,9 @@ namespace selbeZa
         
         
         /*
-         * Metodi ausiliari del zenlelixReteTrasporto
+         * Metodi ausiliari del csiReteTrasporto
          * */
-        public virtual string getViewModeLabel(zenlelixDrawMode mode)
+        public virtual string getViewModeLabel(csiDrawMode mode)
         {
             List<string> viewmodes = getViewMode(mode.drawmode);
             if (viewmodes==null|| viewmodes.Count == 0) return "";
@@ -388,7 +388,7 @@ namespace selbeZa
             return 0;
         }
 
-        public virtual List<zenlelixObjectMsgLink> check()
+        public virtual List<csiObjectMsgLink> check()
         {
             return null;
         }
@@ -417,7 +417,7 @@ namespace selbeZa
 
         public void setLocation(IEdsCADView cadview, double[] X, double[] Y, double[] Z)
         {
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
             coords = new point3D[X.Length];
             // Stored coordinates are relative to the reference point; with rif.x 1000 and X[0]
             // 1012.5 the first vertex gets x 12.5.
@@ -456,7 +456,7 @@ namespace selbeZa
         {
             coords = loadCoords(0);
             if (object.Equals(coords, null)) return;
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
             coords = Polygon.insertVertex(coords, index, x - rif.x, y - rif.y);
             coords = Polygon.trasform2Standard(coords);
             saveCoords(0, coords);
@@ -683,7 +683,7 @@ namespace selbeZa
             {
                 // Adds the reference offset to the relative base point to print absolute
                 // coordinates with two decimals.
-                zenlelixRifInfo rif=getRif(X,Y);
+                csiRifInfo rif=getRif(X,Y);
                 double xa = rif.x + X;
                 double ya = rif.y + Y;
                 double za = rif.z + Z;
@@ -702,7 +702,7 @@ namespace selbeZa
             get { return getVarB("LungCalcAutom"); }
             // Setting the property also updates the shared static flag used by transport elements.
             set { setVar("LungCalcAutom", value);
-                zenlelixEMTrasporto.bLengthAutom = value;
+                csiEMTrasporto.bLengthAutom = value;
             }
         }
 
@@ -714,7 +714,7 @@ namespace selbeZa
         {
             get { return getVarB("PendCalcAutom"); }
             set { setVar("PendCalcAutom", value);
-                zenlelixEMTrasporto.bPendAutom = value;
+                csiEMTrasporto.bPendAutom = value;
             }
         }
 
@@ -742,42 +742,42 @@ namespace selbeZa
 
         public const string catModello = "M) Modellazione";
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject current = component.getDrawObject(mode.view);
+            csiObject current = component.getDrawObject(mode.view);
             // Throws if no draw object is current for the view.
-            bool objInEdit = current.zenlelixType() == this.zenlelixType();
+            bool objInEdit = current.csiType() == this.csiType();
             //disegno i riferimenti della rete
             if(mode.drawmode!=10) component.drawReferences(mode, getLink());
-            zenlelixDrawMode cm;
+            csiDrawMode cm;
             if (mode.bShowContainer)
             {
 
-                zenlelixObject t = this.territorio;
+                csiObject t = this.territorio;
                 //disegno il territorio se non sono in editing della rete di trasporto
                 if (t!=null && !object.ReferenceEquals(t, current)) //se non in edit del territorio
                 {
-                    cm = new zenlelixDrawMode(mode.view, mode.drawmode, false, true, mode.viewmode, mode.viewmodeName, mode.viewObjectOptions, mode.qualitymode,mode.bOnlyModified);
+                    cm = new csiDrawMode(mode.view, mode.drawmode, false, true, mode.viewmode, mode.viewmodeName, mode.viewObjectOptions, mode.qualitymode,mode.bOnlyModified);
                     // The territory outline is drawn only in non-3D modes and never while the
                     // territory itself is being edited.
-                    if (mode.drawmode != zenlelixDrawMode.DRAW_3D) t.draw(cm);
+                    if (mode.drawmode != csiDrawMode.DRAW_3D) t.draw(cm);
                 }
             }
 
             if (mode.bShowChildreen)
             {
-                cm = new zenlelixDrawMode(mode.view, mode.drawmode, true, true, mode.viewmode,mode.viewmodeName, mode.viewObjectOptions, mode.qualitymode, mode.bOnlyModified);
+                cm = new csiDrawMode(mode.view, mode.drawmode, true, true, mode.viewmode,mode.viewmodeName, mode.viewObjectOptions, mode.qualitymode, mode.bOnlyModified);
                 cm.tags = mode.tags;
                 cm.EsportaLayer = mode.EsportaLayer;
                 //imposta il layer di default che puo' cambiare durante la draw
                 //ad esempio disegnando le condotte
-                List<zenlelixObjectAccess> p = component.getAccessObject(zenlelixType());
+                List<csiObjectAccess> p = component.getAccessObject(csiType());
                 if (p != null)
                 {
                     for (int i = 1; i <= p.Count; i++)
                     {
 
-                        zenlelixObjectAccess obj = (zenlelixObjectAccess)p[i - 1];
+                        csiObjectAccess obj = (csiObjectAccess)p[i - 1];
                         // bDrawShow is forced true here, so the 2D skip test below never skips;
                         // only the 3D test can exclude an entry.
                         obj.bDrawShow = true;
@@ -785,10 +785,10 @@ namespace selbeZa
                         //disegna sistemi puntuali (nodi,opere e netele) solo in 2d  
                         if (!obj.bDrawShow && mode.drawmode == 0) continue;
                         //disegna sistemi lineari (condotte) solo in 3d  
-                        if (!obj.bDraw3DShow && mode.drawmode == zenlelixDrawMode.DRAW_3D) continue;
+                        if (!obj.bDraw3DShow && mode.drawmode == csiDrawMode.DRAW_3D) continue;
 
                         /* entita estesa generalmente con topologia */
-                        zenlelixObject o = component.getObject(obj.ot_type, 0);
+                        csiObject o = component.getObject(obj.ot_type, 0);
                         if (o != null)
                         {
                             // disegno gli oggetti
@@ -811,10 +811,10 @@ namespace selbeZa
                                 // is appended whenever this comparison is unequal; labels are then
                                 // matched on "drawmode" or "drawmode.viewmodeName".
                                 if (!mode.viewmode.Equals("")) linkView += "." + mode.viewmodeName;
-                                zenlelixObject[] objs = component.getObjects(260, "TipoElemento", o.objectName(), "LinkView", linkView, false);
+                                csiObject[] objs = component.getObjects(260, "TipoElemento", o.objectName(), "LinkView", linkView, false);
                                 if (objs != null)
                                 {
-                                    foreach (zenlelixObject et in objs) et.draw(mode);
+                                    foreach (csiObject et in objs) et.draw(mode);
                                 }
                             }
     
@@ -826,13 +826,13 @@ namespace selbeZa
                 {
                     for (int i = 1; i <= component.getDataCount(5026); i++)
                     {
-                        zenlelixProfilo o = (zenlelixProfilo)component.getObject(5026, i);
+                        csiProfilo o = (csiProfilo)component.getObject(5026, i);
                         // Profiles with no elements or names starting with "_" are skipped.
                         if (o.Elementi == null || o.Elementi.Length < 1) continue;
                         if (o.Nome.StartsWith("_")) continue;
                         mode.view.changeLayer(o.getLayerName(mode));
                         // Profiles are always drawn in draw mode 3 regardless of the current mode.
-                        zenlelixDrawMode cm2 = new zenlelixDrawMode(mode.view, 3, true, true, mode.viewmode, mode.viewmodeName);
+                        csiDrawMode cm2 = new csiDrawMode(mode.view, 3, true, true, mode.viewmode, mode.viewmodeName);
                         o.draw(cm2);
                     }
                 }
@@ -847,11 +847,11 @@ namespace selbeZa
         {
             if (varname.Equals("Comune"))
             {
-                zenlelixActionCommand showcmd = new zenlelixActionCommand(this.component, this);
+                csiActionCommand showcmd = new csiActionCommand(this.component, this);
                 // The chosen municipality is read back as the current item of list 108; an empty
                 // string means none.
                 showcmd.SelectByListEditor("Seleziona da lista comuni", 108, "", true);
-                zenlelixComune comune = (zenlelixComune)component.getObject(108, component.getCurrentObject(108));
+                csiComune comune = (csiComune)component.getObject(108, component.getCurrentObject(108));
                 if (!object.Equals(comune, null)) return comune.Nome;
                 return "";
             }

@@ -11,22 +11,22 @@ using Newtonsoft.Json;
 
 namespace selbeZa
 {
-    public class zenlelixRetiPressione : zenlelixComponent
+    public class csiRetiPressione : csiComponent
     {
-        zenlelixRPRete rete=null;
+        csiRPRete rete=null;
 
-        public zenlelixRetiPressione(string path) : base(path, "") { }
+        public csiRetiPressione(string path) : base(path, "") { }
         public override void registerObjects()
         {
             base.registerObjects();
             // ricorda: registrare tutto anche in getObject
-            registerObject(new zenlelixRPRete(this));
-            registerObject(new zenlelixRPNodo(this));
-            registerObject(new zenlelixRPTratto(this));
-            registerObject(new zenlelixRPPattern(this)); // Distribuzioni di consumo
-            registerObject(new zenlelixRPControllo(this));
-            registerObject(new zenlelixRPCurva(this));
-            registerObject(new zenlelixRPQualita(this));
+            registerObject(new csiRPRete(this));
+            registerObject(new csiRPNodo(this));
+            registerObject(new csiRPTratto(this));
+            registerObject(new csiRPPattern(this)); // Distribuzioni di consumo
+            registerObject(new csiRPControllo(this));
+            registerObject(new csiRPCurva(this));
+            registerObject(new csiRPQualita(this));
 
             // Wizard data is dropped before the subcomponents register, so none of them sees it.
             if (wizardData != null) wizardData = null;
@@ -41,23 +41,23 @@ namespace selbeZa
             // --> Per creare i datarow dei componenti
             createDataSet();
             // Warnings start empty after each registration.
-            warnings = new List<zenlelixObjectMsgLink>();
+            warnings = new List<csiObjectMsgLink>();
         }
         public override int getRootImage()
         {
             return 176;
         }
-        public override zenlelixObject getObject(int ot_type, int index, bool bInit)
+        public override csiObject getObject(int ot_type, int index, bool bInit)
         {
-            zenlelixObject obj = null;
+            csiObject obj = null;
             switch (ot_type)
             {
-                case (int)zenlelixOT.RPPattern:
-                    obj = new zenlelixRPPattern(this, index); break;
-                case (int)zenlelixOT.RPCurve:
-                    obj = new zenlelixRPCurva(this, index); break;
-                case (int)zenlelixOT.RPQuality:
-                    obj = new zenlelixRPQualita(this, index); break;
+                case (int)csiOT.RPPattern:
+                    obj = new csiRPPattern(this, index); break;
+                case (int)csiOT.RPCurve:
+                    obj = new csiRPCurva(this, index); break;
+                case (int)csiOT.RPQuality:
+                    obj = new csiRPQualita(this, index); break;
                 default:
                     obj = base.getObject(ot_type, index, bInit);
                     break;
@@ -79,7 +79,7 @@ namespace selbeZa
         }
         public override int getCodeApp()
         {
-            return (int)zenlelixApp.RetiPressione;
+            return (int)csiApp.RetiPressione;
         }
         public override string getDriverName()
         {
@@ -89,16 +89,16 @@ namespace selbeZa
         {
             return "RP";
         }
-        public override zenlelixObject getMainObject()
+        public override csiObject getMainObject()
         {
             return getRete();
         }
-        public zenlelixRPRete getRete()
+        public csiRPRete getRete()
         {
             // Creo oggetto Rete sempre di tipo 5075
-            return (zenlelixRPRete)getObject((int)zenlelixOT.RPNetwork, 1);
+            return (csiRPRete)getObject((int)csiOT.RPNetwork, 1);
         }
-        public override bool canAddNode(zenlelixDataNode node)
+        public override bool canAddNode(csiDataNode node)
         {
             // Controls and demand patterns can only be added to a network in simulation mode. All
             // other nodes follow the base rule.
@@ -109,7 +109,7 @@ namespace selbeZa
         {
             // The network is always the single object with index 1. Without one, simulation is
             // treated as off.
-            zenlelixRPRete rete = (zenlelixRPRete)getObject((int)zenlelixOT.RPNetwork, 1);// Creo oggetto Rete sempre di tipo 5075
+            csiRPRete rete = (csiRPRete)getObject((int)csiOT.RPNetwork, 1);// Creo oggetto Rete sempre di tipo 5075
             if (rete != null) return rete.IsSimulation();
             return false;
         }
@@ -118,33 +118,33 @@ namespace selbeZa
             base.onLoad(bNew);
             // Only one network object is allowed. The load itself must not leave the document
             // flagged as modified.
-            checkSingleObj((int)zenlelixOT.RPNetwork);
+            checkSingleObj((int)csiOT.RPNetwork);
             setModified(false);
         }
         public override void importFrom(string filename, int mode)
         {
             clearMessages();
 
-            zenlelixRPRete rete = getRete();
+            csiRPRete rete = getRete();
             if (rete != null) rete.importINP(filename);
         }
-        public override zenlelixMenu[] getExportTask()
+        public override csiMenu[] getExportTask()
         {
-            List<zenlelixMenu> menus = new List<zenlelixMenu>(base.getExportTask());
+            List<csiMenu> menus = new List<csiMenu>(base.getExportTask());
             // The water-supply export is offered only when the task manager runs in test mode.
-            if (zenlelixTaskManager.test) menus.Add(new zenlelixMenu("Acquedotto", "ExportAcq"));
+            if (csiTaskManager.test) menus.Add(new csiMenu("Acquedotto", "ExportAcq"));
             return menus.ToArray();
         }
         public void ExportToAcqNet()
         {
-            zenlelixDomainInfo dom=zenlelixTaskManager.findDomain("Acquedotto");
+            csiDomainInfo dom=csiTaskManager.findDomain("Acquedotto");
             if(dom!=null)
             {
                 string filename = Path.ChangeExtension(getActiveFileName(0), "acq");
                 // Controllo esistenza file
-                if (File.Exists(filename)) { if (!zenlelixActionCommand.ShowQueryYesNo(this, this, "Il file esiste. Lo sovrascrivo?")) return; }
+                if (File.Exists(filename)) { if (!csiActionCommand.ShowQueryYesNo(this, this, "Il file esiste. Lo sovrascrivo?")) return; }
                 // Creo componente acquedotto
-                zenlelixComponent cmp = zenlelixTaskManager.CreateNewComponent(dom, filename,false);
+                csiComponent cmp = csiTaskManager.CreateNewComponent(dom, filename,false);
                 // Copio i dati
                 if (cmp != null)
                 {
@@ -152,12 +152,12 @@ namespace selbeZa
                 }
             }
         }
-        void makeReteAcq(zenlelixComponent cmp)
+        void makeReteAcq(csiComponent cmp)
         {
-            zenlelixObject[] pts = getObjects((int)zenlelixOT.RPSection);
+            csiObject[] pts = getObjects((int)csiOT.RPSection);
         }
     }
-    public class zenlelixRPNodo : zenlelixObject
+    public class csiRPNodo : csiObject
     {
         public const string catGenerale = "A) Generale";
         public const string catPositione = "B) Posizione";
@@ -169,9 +169,9 @@ namespace selbeZa
         public static string[] _ListofTipo = new string[] { "giunzione", "sorgente", "serbatoio", "erogatore"};
         public static string[] _ListofStili = null;
 
-        public zenlelixRPNodo(zenlelixComponent component) : base(component) { }
-        public zenlelixRPNodo(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixRPNodo(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+        public csiRPNodo(csiComponent component) : base(component) { }
+        public csiRPNodo(csiComponent component, int index) : base(component, index) { init(); }
+        public csiRPNodo(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
         public override void setDefault()
         {
             base.setDefault();
@@ -179,7 +179,7 @@ namespace selbeZa
             // New names are drawn from one counter shared by the node, link and pipe types, so a
             // name stays unique across all three. The step is skipped while loading, so stored
             // names are kept.
-            if (!zenlelixComponent.bLoading) Nome = component.getNextName(new int[] { (int)zenlelixOT.RPNode, (int)zenlelixOT.RPLink, (int)zenlelixOT.RPPipe }, "Nome");
+            if (!csiComponent.bLoading) Nome = component.getNextName(new int[] { (int)csiOT.RPNode, (int)csiOT.RPLink, (int)csiOT.RPPipe }, "Nome");
             Stile = objectName();
         }
         public override void init()
@@ -187,7 +187,7 @@ namespace selbeZa
             base.init();
             // The style list is static, so it is shared by every node. Each init refreshes it from
             // the styles of this object kind.
-            _ListofStili = component.fillStringList(_ListofStili, (int)zenlelixOT.RPStyle, "Nome", "Elemento", objectName(), true);
+            _ListofStili = component.fillStringList(_ListofStili, (int)csiOT.RPStyle, "Nome", "Elemento", objectName(), true);
             // An empty or unassigned style falls back to the style named after the object kind.
             if (Stile.Equals("") || Stile.Equals("(non assegnato)")) setVar("Stile", objectName());
         }
@@ -199,15 +199,15 @@ namespace selbeZa
         {
             return "Nodi";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixOT.RPNode;
+            return (int)csiOT.RPNode;
         }
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcons.RPNode;
+            return (int)csiIcons.RPNode;
         }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string tips = "";
             if(Tipo== "giunzione") {
@@ -250,7 +250,7 @@ namespace selbeZa
                 hides.AddRange(new string[] { "Ht", "Qm" });
 
             // Distribuzione is shown only when the network is set up for simulation.
-            if (!(component as zenlelixRetiPressione).IsSimulation())
+            if (!(component as csiRetiPressione).IsSimulation())
                 hides.AddRange(new string[] { "Distribuzione" });
 
             return hides.ToArray();
@@ -268,7 +268,7 @@ namespace selbeZa
         {
             if (varname.EndsWith("Distribuzione"))
             {
-                zenlelixObject obj = zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona distribuzione", (int)zenlelixOT.RPPattern, "",true);
+                csiObject obj = csiActionCommand.SelectByListEditor(component, this, "Seleziona distribuzione", (int)csiOT.RPPattern, "",true);
                 if (obj != null) return obj.getVarS("Nome");
                 return value;
             }
@@ -282,29 +282,29 @@ namespace selbeZa
         {
             return "Nome";
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // The duplicate-name test runs only on insert, since on update the row itself would
             // already count. An empty name is rejected in every mode.
-            if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                return zenlelixCheck.getFalse("Nome già presente");
+            if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+                return csiCheck.getFalse("Nome già presente");
             else if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non presente");
-            else return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non presente");
+            else return csiCheck.getTrue();
         }
         /// <summary>
         /// This is a linear scan in plan only, with Z ignored, and it returns the first match in
         /// list order. The test is strict: a node at (3,4) is 5 from (0,0), so with prec 5 it is
         /// not found, but with 5.01 it is.
         /// </summary>
-        public static zenlelixRPNodo find(zenlelixComponent component, int ot_type, point3D pt, double prec)
+        public static csiRPNodo find(csiComponent component, int ot_type, point3D pt, double prec)
         {
-            zenlelixObject[] pts = component.getObjects((int)ot_type);
+            csiObject[] pts = component.getObjects((int)ot_type);
             if (!Object.Equals(pts, null))
             {
                 for (int i = 1; i <= pts.Length; i++)
                 {
-                    zenlelixRPNodo p = (zenlelixRPNodo)pts[i - 1];
+                    csiRPNodo p = (csiRPNodo)pts[i - 1];
                     double dst = Math.Sqrt(Math.Pow(p.X - pt.x, 2) + Math.Pow(p.Y - pt.y, 2));
                     if (dst < prec) return p;
                 }
@@ -315,14 +315,14 @@ namespace selbeZa
         /// The types are searched in a fixed order (node, link, pipe) and the first match wins. If
         /// none matches, null is returned, because the cast of null gives null.
         /// </summary>
-        public static zenlelixRPNodo find(zenlelixComponent component, string Nome)
+        public static csiRPNodo find(csiComponent component, string Nome)
         {
-            zenlelixObject obj = component.getObject((int)zenlelixOT.RPNode, "Nome", Nome);
-            if (obj != null) return (zenlelixRPNodo)obj;
-            obj = component.getObject((int)zenlelixOT.RPLink, "Nome", Nome);
-            if (obj != null) return (zenlelixRPNodo)obj;
-            obj = component.getObject((int)zenlelixOT.RPPipe, "Nome", Nome);
-            return (zenlelixRPNodo)obj;
+            csiObject obj = component.getObject((int)csiOT.RPNode, "Nome", Nome);
+            if (obj != null) return (csiRPNodo)obj;
+            obj = component.getObject((int)csiOT.RPLink, "Nome", Nome);
+            if (obj != null) return (csiRPNodo)obj;
+            obj = component.getObject((int)csiOT.RPPipe, "Nome", Nome);
+            return (csiRPNodo)obj;
         }
         public override string getStyle()
         {
@@ -332,14 +332,14 @@ namespace selbeZa
         {
             // Georeferencing needs both the GIS flag for this file type and a component that can
             // be georeferenced.
-            return zenlelixTaskManager.app.getFlagGIS(getExt()) && zenlelixGeoreferenziazione.canGeoreference(component);
+            return csiTaskManager.app.getFlagGIS(getExt()) && csiGeoreferenziazione.canGeoreference(component);
         }
 
-        public static zenlelixRPNodo add(zenlelixComponent component, string Name, double X, double Y, string Description, string Tag,double Z,double Qm, string Pattern, double Ke)
+        public static csiRPNodo add(csiComponent component, string Name, double X, double Y, string Description, string Tag,double Z,double Qm, string Pattern, double Ke)
         {
             // The data row is created before setDefault, which writes into it. The generated name
             // is then replaced by the given one, and the node is always a junction.
-            zenlelixRPNodo rp = new zenlelixRPNodo(component);
+            csiRPNodo rp = new csiRPNodo(component);
             rp.createDataRow();
             rp.setDefault();
             rp.Nome = Name;
@@ -355,7 +355,7 @@ namespace selbeZa
             component.addNewObject(rp);
             return rp;
         }
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
             setVar("Stile", "Nodo");
             // The style defaults to Nodo. The query strings must match the texts returned by
@@ -376,36 +376,36 @@ namespace selbeZa
                 setVar("Stile", "Erogatore");
             }
         }
-        public override void onAfterGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onAfterGraphCreate(csiObject.csiNewObjectRequest req)
         {
             // Only a plain "Crea nodo" request asks for the demand; the other kinds ask for the
             // elevation. Empty input keeps the current value.
             if (req.query != null && req.query.Equals("Crea nodo"))
             {
                 string erogazione = ExtConvert.ToString(Qm);
-                erogazione = zenlelixActionCommand.getInputNumber(component, this, "Erogazione", "", erogazione, 250);
+                erogazione = csiActionCommand.getInputNumber(component, this, "Erogazione", "", erogazione, 250);
                 if (!erogazione.Equals("")) Qm = ExtConvert.ToDouble(erogazione);
             }
             else if (req.query != null && req.query.Equals("Crea nodo sorgente"))
             {
                 string quota = ExtConvert.ToString(Z);
-                quota = zenlelixActionCommand.getInputNumber(component, this, "Quota", "", quota, 250);
+                quota = csiActionCommand.getInputNumber(component, this, "Quota", "", quota, 250);
                 if (!quota.Equals("")) Z = ExtConvert.ToDouble(quota);
             }
             else if (req.query != null && req.query.Equals("Crea nodo serbatoio"))
             {
                 string quota = ExtConvert.ToString(Z);
-                quota = zenlelixActionCommand.getInputNumber(component, this, "Quota", "", quota, 250);
+                quota = csiActionCommand.getInputNumber(component, this, "Quota", "", quota, 250);
                 if (!quota.Equals("")) Z = ExtConvert.ToDouble(quota);
             }
             else if (req.query != null && req.query.Equals("Crea nodo erogatore"))
             {
                 string quota = ExtConvert.ToString(Z);
-                quota = zenlelixActionCommand.getInputNumber(component, this, "Quota", "", quota, 250);
+                quota = csiActionCommand.getInputNumber(component, this, "Quota", "", quota, 250);
                 if (!quota.Equals("")) Z = ExtConvert.ToDouble(quota);
             }
         }
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             // The attached sections are moved with the node, so their ends stay on it.
             X += dx;
@@ -413,37 +413,37 @@ namespace selbeZa
             updateLink(mode);
         }
 
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
             // 1. Creare il comando per la creazione dell'oggetto
-            req.ac = new zenlelixActionCommand();
+            req.ac = new csiActionCommand();
             req.ac.cmd = 8;
             req.ac.target = req.view;
-            req.ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-            req.ac.zenlelixObj.createDataRow();
-            req.ac.zenlelixObj.setDefault();
-            req.ac.ot_type = zenlelixType();
+            req.ac.csiObj = component.getObject(csiType(), 0);
+            req.ac.csiObj.createDataRow();
+            req.ac.csiObj.setDefault();
+            req.ac.ot_type = csiType();
             req.ac.req = req;
             req.ac.component = component;
 
             // The type and style chosen before creation are applied to the template object before
             // the command runs.
-            if (req.ac != null && req.ac.zenlelixObj != null) req.ac.zenlelixObj.onBeforeGraphCreate(req);
+            if (req.ac != null && req.ac.csiObj != null) req.ac.csiObj.onBeforeGraphCreate(req);
             // 2. chiamare il comando
             if (!Object.Equals(component.switchCommand(req.view, req.ac), null)) 
             {
-                if (req.ac != null && req.ac.zenlelixObj != null) req.ac.zenlelixObj.onAfterGraphCreate(req);
+                if (req.ac != null && req.ac.csiObj != null) req.ac.csiObj.onAfterGraphCreate(req);
                 // Returns false when the command was started and the post-creation prompts ran,
                 // and true when switchCommand gave nothing back.
                 return false;
             }
             else return true;
         }
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixObject dr = component.getDrawObject(mode.view);
-            zenlelixRifInfo rif = null;
-            if(mode.drawmode==(int)zenlelixDrawModeType.cad)
+            csiObject dr = component.getDrawObject(mode.view);
+            csiRifInfo rif = null;
+            if(mode.drawmode==(int)csiDrawModeType.cad)
             {
                 setX(mode.drawmode, X);
                 setY(mode.drawmode, Y);
@@ -451,16 +451,16 @@ namespace selbeZa
                 // Solo nel caso di sola quota non deve dipendere dal riferimento (dr.z)
                 if (req != null && req.bQuery) val = 0;
                 setZ(val);
-                if (isGis()) zenlelixGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
+                if (isGis()) csiGeoreferenziazione.updateObjByCAD(component, this, new point3D(X, Y, Z));
 
             }
-            else if (mode.drawmode == (int)zenlelixDrawModeType.gis)
+            else if (mode.drawmode == (int)csiDrawModeType.gis)
             {
                 setX(mode.drawmode, X);
                 setY(mode.drawmode, Y);
                 double val = 0;
                 setZ(val);
-                zenlelixGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
+                csiGeoreferenziazione.updateObjByGIS(component, this, new point3D(X, Y, Z));
 
             }
 
@@ -471,25 +471,25 @@ namespace selbeZa
             if (req != null && req.bQuery && req.query.Equals("Crea con quota"))
             {
                 // Empty input keeps the elevation already set.
-                string quota = zenlelixActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(getZ()), 100);
+                string quota = csiActionCommand.getInputNumber(component, this, "Quota[m.s.l.m.]", "", ExtConvert.ToString(getZ()), 100);
                 if (!quota.Equals("")) setZ(ExtConvert.ToDouble(quota));
             }
             return true;
         }
-        public void updateLink(zenlelixDrawMode mode)
+        public void updateLink(csiDrawMode mode)
         {
             string Name=Nome;
             string filterName = Name != null ? Name.Replace("'", "''") : Name;
-            int[] tratti = new int[] { (int)zenlelixOT.RPSection };
+            int[] tratti = new int[] { (int)csiOT.RPSection };
             for (int i = 1; i <= tratti.Length; i++)
             {
                 // Single quotes in the name are doubled for the row filter, so a name like O'Brien
                 // is searched as 'O''Brien'. The comparisons below use the raw name, because the
                 // values read back from the rows are not escaped.
-                zenlelixObject[] objs = component.getObjectsFS(tratti[i - 1], "Origine='" + filterName + "' OR Recapito='" + filterName + "'", "");
+                csiObject[] objs = component.getObjectsFS(tratti[i - 1], "Origine='" + filterName + "' OR Recapito='" + filterName + "'", "");
                 if (objs != null)
                 {
-                    foreach (zenlelixObject obj in objs)
+                    foreach (csiObject obj in objs)
                     {
                         // Origine is tested first, so a section whose origin and destination are
                         // both this node only has its first vertex moved.
@@ -522,9 +522,9 @@ namespace selbeZa
                 }
             }
         }
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixStile st = component.getStile(Stile);
+            csiStile st = component.getStile(Stile);
             string block = "EpanetNode.dwg";
             double scala = 1;
             if (st != null)
@@ -533,13 +533,13 @@ namespace selbeZa
                     { block = st.BloccoPianta; scala = st.ScalaBloccoPianta; }
             }
 
-            zenlelixShape2D shape = new zenlelixShape2D(this);
+            csiShape2D shape = new csiShape2D(this);
             // With no block, or an unassigned block, there is no shape. When no style exists, or
             // the style does not use a block, the default node block at scale 1 is used.
             if (block.Equals("") || block.Equals("(non assegnato)")) return null;
             else
             {
-                if (mode.drawmode == (int)zenlelixDrawModeType.cad)
+                if (mode.drawmode == (int)csiDrawModeType.cad)
                 {
                  
                     string fileBlock = component.getBlocksPath() + block;
@@ -551,17 +551,17 @@ namespace selbeZa
 
                     shape.setBlock(fileBlock, scala, scala, 0);
                     shape.setTooltip(getTooltip(mode));
-                    shape.setLink(zenlelixType(), ID);
+                    shape.setLink(csiType(), ID);
                     shape.translate(X, Y);
                 }
                 // Outside CAD the returned shape is empty; map drawing is done in draw.
                 return shape;
             }
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-                zenlelixObject dr = component.getDrawObject(mode.view);
-                mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, (int)zenlelixStyle.Normal);
+                csiObject dr = component.getDrawObject(mode.view);
+                mode.view.addLayer(getLayerName(mode), csiColor.foreground, (int)csiStyle.Normal);
                 string lname = mode.view.changeLayer(getLayerName(mode));
 
                 
@@ -569,19 +569,19 @@ namespace selbeZa
                 component.drawReferences(mode, getLink());
 
                 // In quote prospettiche il disegno deve essere diverso
-                if (mode.drawmode == (int)zenlelixDrawModeType.cad)
+                if (mode.drawmode == (int)csiDrawModeType.cad)
                 {
-                    zenlelixRifInfo rif = getRif(dr);
-                    zenlelixShape2D shape = getShape2D(mode, rif);
+                    csiRifInfo rif = getRif(dr);
+                    csiShape2D shape = getShape2D(mode, rif);
                     if (!Object.Equals(shape, null)) shape.draw(mode.cadView());
                 }
-                else if(mode.drawmode== (int)zenlelixDrawModeType.gis)
+                else if(mode.drawmode== (int)csiDrawModeType.gis)
                 {
                     mode.view.setTooltip(getTooltip(mode));
                     mode.view.setLink(getLink());
 
                     Bitmap bmp = null;
-                    zenlelixStile st = this.component.getStile(this.Stile);
+                    csiStile st = this.component.getStile(this.Stile);
                     if (st != null && !st.ImmagineMappa.Equals(""))
                     {
                         try
@@ -599,18 +599,18 @@ namespace selbeZa
                     // Restores the layer that was active before this node was drawn.
                     mode.view.changeLayer(lname);
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> colGenerale = base.getCommands();
-            if (Object.Equals(colGenerale, null)) colGenerale = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> colGenerale = base.getCommands();
+            if (Object.Equals(colGenerale, null)) colGenerale = new Dictionary<string, csiActionCommand>();
 
             // Mi ci vuole un pulsante per editare il contenuto dell’oggetto nel data editor
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.view;
-            ac.ot_type = zenlelixType();
+            csiActionCommand ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.view;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Proprietà";
-            ac.icon = (int)zenlelixIcons.Property;
+            ac.icon = (int)csiIcons.Property;
             ac.bCADView = true;
             ac.bDataListView = true;
             ac.bGISView = true;
@@ -618,13 +618,13 @@ namespace selbeZa
             // the same title.
             colGenerale.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.action;
-            ac.cmd_cad = (int)zenlelixCmds.update;
-            ac.ot_type = zenlelixType();
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.action;
+            ac.cmd_cad = (int)csiCmds.update;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Aggiorna";
-            ac.icon = (int)zenlelixIcons.Update;
+            ac.icon = (int)csiIcons.Update;
             ac.bCADView = true;
             ac.bDataEditView = true;
             ac.bGISView = true;
@@ -632,28 +632,28 @@ namespace selbeZa
             ac.drawmode = 1;
             colGenerale.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.action;
-            ac.cmd_cad = (int)zenlelixCmds.localize;
-            ac.ot_type = zenlelixType();
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.action;
+            ac.cmd_cad = (int)csiCmds.localize;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Localizza";
-            ac.icon = (int)zenlelixIcons.Localize;
+            ac.icon = (int)csiIcons.Localize;
             ac.bDataEditView = true;
             ac.bDataListView = true;
             colGenerale.Add(ac.title, ac);
 
             // The chart command exists only in simulation mode, since the charts read simulation
             // results.
-            if ((component as zenlelixRetiPressione).IsSimulation())
+            if ((component as csiRetiPressione).IsSimulation())
             {
                 // Grafico
-                ac = new zenlelixActionCommand(component, this);
-                ac.cmd = (int)zenlelixCmds.chart;
-                ac.ot_type = zenlelixType();
+                ac = new csiActionCommand(component, this);
+                ac.cmd = (int)csiCmds.chart;
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.title = "Grafico";
-                ac.icon = (int)zenlelixIcons.Chart;
+                ac.icon = (int)csiIcons.Chart;
                 ac.bDataEditView = true;
                 ac.bCADView = true;
                 ac.bDataListView = true;
@@ -661,30 +661,30 @@ namespace selbeZa
                 colGenerale.Add(ac.title, ac);
             }
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.menu;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.menu;
             ac.bRO = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.mode = 0;
             ac.title = "Tutti i nodi";
             ac.menu_group = "Tabelle";
-            ac.icon = (int)zenlelixIcons.Table;
+            ac.icon = (int)csiIcons.Table;
             ac.bDataListView = true;
             ac.bListAction = true;
             ac.bNoObjAction = true;
             ac.filter="";
             colGenerale.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.menu;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.menu;
             ac.bRO = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.mode = 1;
             ac.title = "Nodi giunzione";
             ac.menu_group = "Tabelle";
-            ac.icon = (int)zenlelixIcons.Table;
+            ac.icon = (int)csiIcons.Table;
             ac.bDataListView = true;
             ac.bListAction = true;
             ac.bNoObjAction = true;
@@ -692,45 +692,45 @@ namespace selbeZa
             ac.filter="Tipo='giunzione'";
             colGenerale.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.menu;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.menu;
             ac.bRO = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.mode = 2;
             ac.title = "Nodi sorgente";
             ac.menu_group = "Tabelle";
-            ac.icon = (int)zenlelixIcons.Table;
+            ac.icon = (int)csiIcons.Table;
             ac.bDataListView = true;
             ac.bListAction = true;
             ac.bNoObjAction = true;
             ac.filter = "Tipo='sorgente'";
             colGenerale.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.menu;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.menu;
             ac.bRO = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.mode = 3;
             ac.title = "Nodi serbatoio";
             ac.menu_group = "Tabelle";
-            ac.icon = (int)zenlelixIcons.Table;
+            ac.icon = (int)csiIcons.Table;
             ac.bDataListView = true;
             ac.bListAction = true;
             ac.bNoObjAction = true;
             ac.filter = "Tipo='serbatoio'";
             colGenerale.Add(ac.title, ac);
 
-            ac = new zenlelixActionCommand(component, this);
-            ac.cmd = (int)zenlelixCmds.menu;
+            ac = new csiActionCommand(component, this);
+            ac.cmd = (int)csiCmds.menu;
             ac.bRO = true;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.mode = 4;
             ac.title = "Nodi erogatori";
             ac.menu_group = "Tabelle";
-            ac.icon = (int)zenlelixIcons.Erogatore;
+            ac.icon = (int)csiIcons.Erogatore;
             ac.bDataListView = true;
             ac.bListAction = true;
             ac.bNoObjAction = true;
@@ -739,9 +739,9 @@ namespace selbeZa
 
             return colGenerale;
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == (int)zenlelixCmds.menu)
+            if (ac.cmd == (int)csiCmds.menu)
             {
                 // The mode numbers here must match those given to the table commands in
                 // getCommands: 0 is all nodes, 1 to 4 follow the type order. Each table lists only
@@ -758,9 +758,9 @@ namespace selbeZa
         {
             return new string[] { "Demand", "Head", "Pressure" };
         }
-        public override zenlelixChartData getChartData(zenlelixChartMode mode)
+        public override csiChartData getChartData(csiChartMode mode)
         {
-            zenlelixChartData chart = null;
+            csiChartData chart = null;
             // Modes 1 to 3 follow the order of getChartList: demand, total head, pressure. Any
             // other mode returns null.
             if (mode.mode == 1) chart = component.getSimulChartData(mode, this, "ActualDemand");
@@ -849,8 +849,8 @@ namespace selbeZa
         public double Lat
         {
             // In map mode X holds the latitude and Y holds the longitude.
-            get { return getX((int)zenlelixDrawModeType.gis); }
-            set { setX((int)zenlelixDrawModeType.gis, value); }
+            get { return getX((int)csiDrawModeType.gis); }
+            set { setX((int)csiDrawModeType.gis, value); }
         }
 
         [DisplayName("Longitudine")]
@@ -858,8 +858,8 @@ namespace selbeZa
         [TypeConverter(typeof(edsLibraryDoubleConverter))]
         public double Lng
         {
-            get { return getY((int)zenlelixDrawModeType.gis); }
-            set { setY((int)zenlelixDrawModeType.gis, value); }
+            get { return getY((int)csiDrawModeType.gis); }
+            set { setY((int)csiDrawModeType.gis, value); }
         }
 
         [Editor(typeof(edsTextEditor), typeof(UITypeEditor))]

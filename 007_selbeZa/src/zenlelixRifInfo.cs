@@ -3,7 +3,7 @@ namespace selbeZa
     /// <summary>
     /// Informazioni di base di un sistema di riferimento
     /// </summary>
-    public class zenlelixRifInfo
+    public class csiRifInfo
     {
         //costanti figura
         //posizione dell'origine nel modello reale ed eventuale allineamento
@@ -13,7 +13,7 @@ namespace selbeZa
 
         //scala per l'arrotondamento finale
         public double sc;
-        //suggerito dall'utente in caso di file zenlelix2
+        //suggerito dall'utente in caso di file csi2
         public double sc2;
         //angolo di rotazione
         public double alfa;
@@ -22,7 +22,7 @@ namespace selbeZa
         /// Fields are public and rif0 is one shared instance, so changing rif0's fields affects
         /// every user of it.
         /// </summary>
-        public zenlelixRifInfo(double x, double y, double z, double sc, double alfa)
+        public csiRifInfo(double x, double y, double z, double sc, double alfa)
         {
             this.x = x;
             this.y = y;
@@ -32,7 +32,7 @@ namespace selbeZa
             this.sc2 = sc;
             this.alfa = alfa;
         }
-        public zenlelixRifInfo(double x, double y, double z, double sc, double sc2, double alfa)
+        public csiRifInfo(double x, double y, double z, double sc, double sc2, double alfa)
         {
             this.x = x;
             this.y = y;
@@ -56,6 +56,6 @@ namespace selbeZa
         }
 
         //istanza di comodo che identifica il rif0,0,0 con scala=1 e angolo di rotazione=0
-        public static zenlelixRifInfo rif0 = new zenlelixRifInfo(0, 0, 0, 1, 0);
+        public static csiRifInfo rif0 = new csiRifInfo(0, 0, 0, 1, 0);
     }
 }

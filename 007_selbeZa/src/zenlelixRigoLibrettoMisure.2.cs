@@ -9,7 +9,7 @@ namespace selbeZa
     /// <summary>
     /// Rigo libretto delle misure
     /// </summary>
-    public class zenlelixRigoLibrettoMisure : zenlelixObject
+    public class csiRigoLibrettoMisure : csiObject
     {
         private const string catGenerale = "A) Generale";
         private const string catDati = "D) Dati";
@@ -23,20 +23,20 @@ namespace selbeZa
         private const string catNota = "N) Nota";
         private const string catPrecisioni = "PR) Precisioni";
 
-        private zenlelixTerritorio territorio = null;
+        private csiTerritorio territorio = null;
 
         /// <summary>
         /// This constructor does not call init, so it leaves the shared station list untouched. All
         /// the addRigo factories use it.
         /// </summary>
-        public zenlelixRigoLibrettoMisure(zenlelixComponent component) : base(component, 0) 
+        public csiRigoLibrettoMisure(csiComponent component) : base(component, 0) 
         {
         }
-        public zenlelixRigoLibrettoMisure(zenlelixComponent component, int index) : base(component, index)
+        public csiRigoLibrettoMisure(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixRigoLibrettoMisure(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiRigoLibrettoMisure(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if(bInit) init();
         }
@@ -51,7 +51,7 @@ namespace selbeZa
             // _ListofStazioni is static, so every instance shares it and each init overwrites it.
             // It holds the Punto values of rows whose Tipo starts with "1-", the station rows. The
             // Stazione drop-down reads from it.
-            _ListofStazioni = component.fillStringList(_ListofStazioni, zenlelixType(), "Punto", "Tipo LIKE '1-%'", true);
+            _ListofStazioni = component.fillStringList(_ListofStazioni, csiType(), "Punto", "Tipo LIKE '1-%'", true);
         }
         [Description("Tipo"), Category(catGenerale), TypeConverter(typeof(objStringConverter))]
         public string Tipo 
@@ -59,7 +59,7 @@ namespace selbeZa
             get { return getVarS("Tipo"); } 
             set { setVar("Tipo", value); } 
         }
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Description("Data"), Category(catDati)]
         public DateTime Data 
         { 
@@ -266,7 +266,7 @@ namespace selbeZa
         {
             return "RigoLibrettoMisure";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             // This type number is also the one cleared by loadExternalData.
             return 642;
@@ -275,9 +275,9 @@ namespace selbeZa
         {
             return 1158;
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override string find(object sender, string varname, string value)
         {
@@ -286,7 +286,7 @@ namespace selbeZa
                 // Selecting from the list replaces Tecnico with the chosen person's Nominativo.
                 // Cancelling returns an empty string and clears the field. Any other property
                 // keeps the value it was given.
-                zenlelixAnagrafica anagrafica = (zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", 100, "", true);
+                csiAnagrafica anagrafica = (csiAnagrafica)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", 100, "", true);
                 if (!Object.Equals(anagrafica, null))
                     return anagrafica.Nominativo;
                 return "";
@@ -348,15 +348,15 @@ namespace selbeZa
 
             public override System.ComponentModel.TypeConverter.StandardValuesCollection GetStandardValues(System.ComponentModel.ITypeDescriptorContext context)
             {
-                if (context.PropertyDescriptor.Name.Equals("Tipo")) return new System.ComponentModel.TypeConverter.StandardValuesCollection(zenlelixRigoLibrettoMisure._ListofTipo);
-                else if (context.PropertyDescriptor.Name.Equals("Stazione")) return new System.ComponentModel.TypeConverter.StandardValuesCollection(zenlelixRigoLibrettoMisure._ListofStazioni);
+                if (context.PropertyDescriptor.Name.Equals("Tipo")) return new System.ComponentModel.TypeConverter.StandardValuesCollection(csiRigoLibrettoMisure._ListofTipo);
+                else if (context.PropertyDescriptor.Name.Equals("Stazione")) return new System.ComponentModel.TypeConverter.StandardValuesCollection(csiRigoLibrettoMisure._ListofStazioni);
                 
                 return null;
             }
         }
-        public static zenlelixRigoLibrettoMisure addRigo0(zenlelixComponent component, string data, string prot, string comune, string foglio, string mappali, string nominativo, string qualifica, string provincia)
+        public static csiRigoLibrettoMisure addRigo0(csiComponent component, string data, string prot, string comune, string foglio, string mappali, string nominativo, string qualifica, string provincia)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             // The data row must exist before setDefault and the property setters write into it.
             // addNewObject comes last, so the row is registered only once it is fully populated.
@@ -379,9 +379,9 @@ namespace selbeZa
             return rigo;
         }
 
-        public static zenlelixRigoLibrettoMisure addRigo1(zenlelixComponent component, string stazione, double altezza, string nota)
+        public static csiRigoLibrettoMisure addRigo1(csiComponent component, string stazione, double altezza, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -394,9 +394,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo2(zenlelixComponent component, string punto, double azimut, double dist, string nota)
+        public static csiRigoLibrettoMisure addRigo2(csiComponent component, string punto, double azimut, double dist, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -410,9 +410,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo2(zenlelixComponent component, string punto, double azimut, double zenit, double distH, double quota, string nota)
+        public static csiRigoLibrettoMisure addRigo2(csiComponent component, string punto, double azimut, double zenit, double distH, double quota, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -428,9 +428,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo6(zenlelixComponent component, string Nota)
+        public static csiRigoLibrettoMisure addRigo6(csiComponent component, string Nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -441,9 +441,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo7(zenlelixComponent component)
+        public static csiRigoLibrettoMisure addRigo7(csiComponent component)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -453,9 +453,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo8(zenlelixComponent component, string punto, double quota, int attendibilità, string nota)
+        public static csiRigoLibrettoMisure addRigo8(csiComponent component, string punto, double quota, int attendibilità, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -469,9 +469,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo8(zenlelixComponent component, string punto, double nord, double est, int attendibilità, string nota)
+        public static csiRigoLibrettoMisure addRigo8(csiComponent component, string punto, double nord, double est, int attendibilità, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -486,9 +486,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo8(zenlelixComponent component, string punto, double nord, double est, string nota)
+        public static csiRigoLibrettoMisure addRigo8(csiComponent component, string punto, double nord, double est, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -502,9 +502,9 @@ namespace selbeZa
 
             return rigo;
         }
-        public static zenlelixRigoLibrettoMisure addRigo9(zenlelixComponent component, double quota, double precL, double precA, double est, string versione, string tipoaggiornamento, string nota)
+        public static csiRigoLibrettoMisure addRigo9(csiComponent component, double quota, double precL, double precA, double est, string versione, string tipoaggiornamento, string nota)
         {
-            zenlelixRigoLibrettoMisure rigo = new zenlelixRigoLibrettoMisure(component);
+            csiRigoLibrettoMisure rigo = new csiRigoLibrettoMisure(component);
 
             rigo.createDataRow();
             rigo.setDefault();
@@ -538,7 +538,7 @@ namespace selbeZa
             string line = sr.ReadLine();
             while (line != null)
             {
-                zenlelixObject newObj = null;
+                csiObject newObj = null;
                 string[] word = line.Split('|');
                 if (word == null || word.Length == 0) { sr.Close(); return false; }
 
@@ -589,9 +589,9 @@ namespace selbeZa
                         if (tipolinea[1] == 'C') tLinea = "Continua";
                         else tLinea = tipolinea[1].ToString();
                     }
-                    (newObj as zenlelixRigoLibrettoMisure).Contorno = s;
-                    (newObj as zenlelixRigoLibrettoMisure).ColoreLinea = coloreLinea;
-                    (newObj as zenlelixRigoLibrettoMisure).TipoLinea = tLinea;
+                    (newObj as csiRigoLibrettoMisure).Contorno = s;
+                    (newObj as csiRigoLibrettoMisure).ColoreLinea = coloreLinea;
+                    (newObj as csiRigoLibrettoMisure).TipoLinea = tLinea;
                 }
                 else if (word[0] == "8")     // 8 - Punto fiduciale
                 {
@@ -628,7 +628,7 @@ namespace selbeZa
         {
             return "Libretto pregeo|*.dat";
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -641,13 +641,13 @@ namespace selbeZa
 
             return ac;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> acmds = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> acmds = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand act = new zenlelixActionCommand(component, this);
+            csiActionCommand act = new csiActionCommand(component, this);
             act.cmd = 6;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.title = "Proprietà";
             act.icon = 14;
@@ -655,20 +655,20 @@ namespace selbeZa
             act.bDataListView = true;
             acmds.Add(act.title, act);
 
-            if (!zenlelixConfig.getValue("View2D.Disable", false))
+            if (!csiConfig.getValue("View2D.Disable", false))
             {
-                act = new zenlelixActionCommand(component, this);
+                act = new csiActionCommand(component, this);
                 act.cmd = 5;
                 act.bNoObjAction = true;
                 act.bListAction = true;
-                act.ot_type = zenlelixType();
+                act.ot_type = csiType();
                 act.objID = ID;
                 act.title = "Disegna";
                 act.icon = 1058;
                 acmds.Add(act.title, act);
             }
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.bSend2obj = true;
             // The command number depends on how many commands come before it. It is 2 when
             // View2D.Disable is set and 3 otherwise. ExecuteAction therefore looks the command up
@@ -677,7 +677,7 @@ namespace selbeZa
             act.icon = 1055;
             act.bNoObjAction = true;
             act.bListAction = true;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.title = "Elabora";
             act.bDataEditView = true;
@@ -710,41 +710,41 @@ namespace selbeZa
             libretto.elabora();
 
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject d = component.getDrawObject(mode.view);
+            csiObject d = component.getDrawObject(mode.view);
 
             // The layer is switched for the drawing and the previous layer is restored afterwards,
             // so the caller's current layer is not changed. Drawing happens only in ICONA mode.
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, (int)zenlelixLib.CamiciaType.DA_SPOSTARE, true);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, (int)csiLib.CamiciaType.DA_SPOSTARE, true);
             string oldlay = mode.view.changeLayer(getLayerName(mode));
 
-            if (mode.drawmode == zenlelixLib.DrawType.ICONA)
+            if (mode.drawmode == csiLib.DrawType.ICONA)
             {
                 drawStazioni(mode);
                 drawAllineamenti(mode);
             }
             mode.view.changeLayer(oldlay);
         }
-        public void drawStazioni(zenlelixDrawMode mode)
+        public void drawStazioni(csiDrawMode mode)
         {
             // Stations are drawn first, each followed by its observations, which are type 517 rows
             // whose Stazione equals the station's Punto. A null result means there is nothing to
             // draw.
-            zenlelixObject[] stazioni = component.getObjects(512);
+            csiObject[] stazioni = component.getObjects(512);
             if (!Object.Equals(stazioni, null))
             {
                 for (int i = 1; i <= stazioni.Length; i++)
                 {
-                    zenlelixLMStazioneCelerimetrica stazione = (zenlelixLMStazioneCelerimetrica)stazioni[i-1];
+                    csiLMStazioneCelerimetrica stazione = (csiLMStazioneCelerimetrica)stazioni[i-1];
                     stazione.draw(mode);
 
-                    zenlelixObject[] osservazioni = component.getObjects(517, "Stazione", stazione.Punto);
+                    csiObject[] osservazioni = component.getObjects(517, "Stazione", stazione.Punto);
                     if (!Object.Equals(osservazioni, null))
                     {
                         for (int j = 1; j <= osservazioni.Length; j++)
                         {
-                            zenlelixLMOsservazioneCelerimetrica osservazione = (zenlelixLMOsservazioneCelerimetrica)osservazioni[j - 1];
+                            csiLMOsservazioneCelerimetrica osservazione = (csiLMOsservazioneCelerimetrica)osservazioni[j - 1];
                             osservazione.draw(mode);
                         }
                     }
@@ -752,24 +752,24 @@ namespace selbeZa
                 }
             }
         }
-        public void drawAllineamenti(zenlelixDrawMode mode)
+        public void drawAllineamenti(csiDrawMode mode)
         {
-            zenlelixObject[] allineamenti = component.getObjects(525);
+            csiObject[] allineamenti = component.getObjects(525);
             if (!Object.Equals(allineamenti, null))
             {
                 for (int i = 1; i <= allineamenti.Length; i++)
                 {
-                    zenlelixLMAllineamento allineamento = (zenlelixLMAllineamento)allineamenti[i - 1];
+                    csiLMAllineamento allineamento = (csiLMAllineamento)allineamenti[i - 1];
                     allineamento.draw(mode);
 
                     // Squadri are matched to their alignment by the alignment's Nome and drawn
                     // after it.
-                    zenlelixObject[] squadri = component.getObjects(526, "Allineamento", allineamento.Nome);
+                    csiObject[] squadri = component.getObjects(526, "Allineamento", allineamento.Nome);
                     if (!Object.Equals(squadri, null))
                     {
                         for (int j = 1; j <= squadri.Length; j++)
                         {
-                            zenlelixLMSquadro squadro = (zenlelixLMSquadro)squadri[j - 1];
+                            csiLMSquadro squadro = (csiLMSquadro)squadri[j - 1];
                             squadro.draw(mode);
                         }
                     }

@@ -7,16 +7,16 @@ namespace selbeZa
     /// <summary>
     /// Oggetti appartenenti al componente RoadNet
     /// </summary>
-    public class zenlelixRoadNet : zenlelixComponent
+    public class csiRoadNet : csiComponent
     {
-        private zenlelixTerritorio territorio = null;
-        private zenlelixReteStradale rete = null;
+        private csiTerritorio territorio = null;
+        private csiReteStradale rete = null;
 
         /// <summary>
         /// Costruttore
         /// </summary>
         /// <param name="path">Nome file</param>
-        public zenlelixRoadNet(string path) :
+        public csiRoadNet(string path) :
             base(path, "")
         {
         }
@@ -28,10 +28,10 @@ namespace selbeZa
         {
             base.registerObjects();
 
-            registerObject(new zenlelixReteStradale(this));
-            registerObject(new zenlelixSezioneStradale(this));
-            registerObject(new zenlelixElementoSezioneStradale(this));
-            registerObject(new zenlelixStratoSezioneStradale(this));
+            registerObject(new csiReteStradale(this));
+            registerObject(new csiSezioneStradale(this));
+            registerObject(new csiElementoSezioneStradale(this));
+            registerObject(new csiStratoSezioneStradale(this));
 
             // registra gli oggetti propri dei sottocomponenti
             foreach (ISubComponent subComp in this.subComponents)
@@ -43,7 +43,7 @@ namespace selbeZa
                 }
 
             createDataSet();
-            warnings = new List<zenlelixObjectMsgLink>();
+            warnings = new List<csiObjectMsgLink>();
         }
 
 
@@ -54,23 +54,23 @@ namespace selbeZa
         /// <param name="index">indice dell'oggetto</param>
         /// <param name="bInit">inizializzazione dell'oggetto</param>
         /// <returns></returns>
-        public override zenlelixObject getObject(int ot_type, int index, bool bInit)
+        public override csiObject getObject(int ot_type, int index, bool bInit)
         {
-            zenlelixObject obj = null;
+            csiObject obj = null;
 
             switch (ot_type)
             {
                 case 3183:
-                    obj = new zenlelixReteStradale(this, index);
+                    obj = new csiReteStradale(this, index);
                     break;
                 case 588:
-                    obj = new zenlelixSezioneStradale(this, index);
+                    obj = new csiSezioneStradale(this, index);
                     break;
                 case 600:
-                    obj = new zenlelixElementoSezioneStradale(this, index);
+                    obj = new csiElementoSezioneStradale(this, index);
                     break;
                 case 601:
-                    obj = new zenlelixStratoSezioneStradale(this, index);
+                    obj = new csiStratoSezioneStradale(this, index);
                     break;
                 default:
                     obj = base.getObject(ot_type, index, bInit);
@@ -120,7 +120,7 @@ namespace selbeZa
         {
 #if !BATCH
             // avvia la gestione del comando
-            zenlelixActionCommand ac = new zenlelixActionCommand(this, sender);
+            csiActionCommand ac = new csiActionCommand(this, sender);
 
             base.ExecuteAction(sender, action, param1, param2, param3);
 #endif
@@ -172,19 +172,19 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode">Tipo di analisi da eseguire</param>
         /// <returns>lista dei messaggi dell'analisi</returns>
-        public List<zenlelixObjectMsgLink>AnalisiTracciati(int mode)
+        public List<csiObjectMsgLink>AnalisiTracciati(int mode)
         {
             if (object.Equals(rete, null))
-                rete = (zenlelixReteStradale)getObject(3183, 1);
+                rete = (csiReteStradale)getObject(3183, 1);
 
             if (object.Equals(territorio, null))
-                territorio = (zenlelixTerritorio)getObject(113, 1);
+                territorio = (csiTerritorio)getObject(113, 1);
 
             messages.Clear();
 
             addMessage("#### ANALISI DELLA RETE");
 
-            zenlelixObject[] strade = getObjects(192);
+            csiObject[] strade = getObjects(192);
             if (strade != null && strade.Length > 0)
             {
                 addMessage("Numero di assi stradali: " + strade.Length.ToString());
@@ -192,12 +192,12 @@ namespace selbeZa
 
                 for (int i = 1; i <= strade.Length; i++)
                 {
-                    zenlelixStrada strada = strade[i - 1] as zenlelixStrada;
+                    csiStrada strada = strade[i - 1] as csiStrada;
 
                     double lunghTracciato = strada.getLunghezzaByTracciato();
 
                     addMessage("Assi stradale: " + i.ToString());
-                    addMessage("Lunghezza asse: " + ExtConvert.ToString(((zenlelixProduct)strada).getLunghezza(0)));
+                    addMessage("Lunghezza asse: " + ExtConvert.ToString(((csiProduct)strada).getLunghezza(0)));
                     if (lunghTracciato > 0)
                         addMessage("Lunghezza tracciato: " + ExtConvert.ToString(lunghTracciato));
                     else
@@ -205,7 +205,7 @@ namespace selbeZa
 
                     addMessage("Vmin/Vmax: [" + ExtConvert.ToString(strada.Vmin) + "," + ExtConvert.ToString(strada.Vmax) + "]");
 
-                    zenlelixObject[] elemTracc = getObjects(198,
+                    csiObject[] elemTracc = getObjects(198,
                         "Elemento", strada.getLinkName());
 
                     if (elemTracc != null && elemTracc.Length > 0)
@@ -214,7 +214,7 @@ namespace selbeZa
 
                         for (int k = 1; k <= elemTracc.Length; k++)
                         {
-                            zenlelixElementoTracciato elem = elemTracc[k - 1] as zenlelixElementoTracciato;
+                            csiElementoTracciato elem = elemTracc[k - 1] as csiElementoTracciato;
 
                             addMessage("** Elemento #" + k.ToString() + ": " + elem.Tipo);
 
@@ -266,7 +266,7 @@ namespace selbeZa
 
                         for (int k = 1; k <= elemTracc.Length; k++)
                         {
-                            zenlelixElementoTracciatoAltimetrico elem = elemTracc[k - 1] as zenlelixElementoTracciatoAltimetrico;
+                            csiElementoTracciatoAltimetrico elem = elemTracc[k - 1] as csiElementoTracciatoAltimetrico;
 
                             addMessage("** Elemento #" + k.ToString() + ": " + elem.Tipo);
 
@@ -299,7 +299,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="rete">Rete su cui eseguire i calcoli</param>
         /// <returns>Un array di double con le statistiche calcolate</returns>
-        public double[] calcStatisticheRete(zenlelixReteStradale rete)
+        public double[] calcStatisticheRete(csiReteStradale rete)
         {
             double[] stats = new double[1];
 
@@ -310,7 +310,7 @@ namespace selbeZa
         /// Controlli da fare a tempo di esecuzione
         /// </summary>
         /// <returns>Lista di messaggi con i warning</returns>
-        public List<zenlelixObjectMsgLink> check()
+        public List<csiObjectMsgLink> check()
         {
             warnings.Clear();
 

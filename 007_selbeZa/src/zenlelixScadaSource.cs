@@ -12,12 +12,12 @@ namespace selbeZa
     /// Live data source (type 614). Tipo is limited to the protocol list, with the first entry,
     /// MQTT, given as the default.
     /// </summary>
-    public class zenlelixScadaSource : zenlelixObject
+    public class csiScadaSource : csiObject
     {
        public static string[] _ListofTipo = new string[]{"MQTT", "OPC"};
     
-        public zenlelixScadaSource(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixScadaSource(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiScadaSource(csiComponent component) : base(component, 0) { }
+        public csiScadaSource(csiComponent component, int index) : base(component, index) { init(); }
        
         #region inherited
  
@@ -32,17 +32,17 @@ namespace selbeZa
         
         public override string objectName() { return "ScadaSource"; }
         public override string objectListName() { return "ScadaSources"; }
-        public override int zenlelixType() { return 614; }
+        public override int csiType() { return 614; }
         public override int getIcon(int mode) { return 463; }
 
         /// <summary>
         /// Only Nome is checked, and only on insert. Connessione may be empty.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert && this.Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-             return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+             return csiCheck.getTrue();
         }
         #endregion
         [Description("Nome della sorgente dati live"), Category("A) Generale")]

@@ -9,19 +9,19 @@ namespace selbeZa
     /// Rainwater outlet on a floor, whose parent is matched by Piano to the floor Nome. It delivers
     /// to a downpipe or a gutter listed in _ListofRecapiti.
     /// </summary>
-    public class zenlelixScaricoPluviale : zenlelixFlowTerminal
+    public class csiScaricoPluviale : csiFlowTerminal
     {
         //Constructor
-        public zenlelixScaricoPluviale(zenlelixComponent component)
+        public csiScaricoPluviale(csiComponent component)
             : base(component)
         {
         }
-        public zenlelixScaricoPluviale(zenlelixComponent component, int index)
+        public csiScaricoPluviale(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixScaricoPluviale(zenlelixComponent component, int index, bool bInit)
+        public csiScaricoPluviale(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -37,14 +37,14 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
         //Properties
         public override string objectName() { return "ScaricoPluviale"; }
         public override string objectListName() { return "ScarichiPluviali"; }
-        public override int zenlelixType() { return 547; }
-        public override int zenlelixParent() { return zenlelixPiano._ZENLELIX_TYPE; }
-        public override string[] zenlelixParentRelation() { return new string[] { "Piano", "Nome" }; }
+        public override int csiType() { return 547; }
+        public override int csiParent() { return csiPiano._CSI_TYPE; }
+        public override string[] csiParentRelation() { return new string[] { "Piano", "Nome" }; }
         //Dati di visualizzazione
         public override int getIcon(int mode) { return 1068; }
 
@@ -53,26 +53,26 @@ namespace selbeZa
         /// outlets by it. Renaming an outlet breaks those matches.
         /// </summary>
         public override string getLinkName() { return "Scarico." + Nome; }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixScaricoPluviale c = (zenlelixScaricoPluviale)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiScaricoPluviale c = (csiScaricoPluviale)csiObj;
             Recapito = c.Recapito;
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
             // Outside verify mode only the name is checked: it must be set, and on insert it must
             // not already be in use. The base check runs only in verify mode.
             if (mode != checkMode.verify)
             {
-                if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                { return (zenlelixCheck.getFalse("Nome già utilizzato")); }
-                if (this.Nome.Equals("")) { return (zenlelixCheck.getFalse("Nome non assegnato")); }
-                return (zenlelixCheck.getTrue());
+                if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+                { return (csiCheck.getFalse("Nome già utilizzato")); }
+                if (this.Nome.Equals("")) { return (csiCheck.getFalse("Nome non assegnato")); }
+                return (csiCheck.getTrue());
             }
             return (base.getCheck(mode));
         }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             return ("Scarico " + Nome + "\r\n" + Tipologia + "\n->" + getVarS("Recapito"));
         }
@@ -85,21 +85,21 @@ namespace selbeZa
 
         //Comportamento delle tabelle
         //Comportamento della tabella e dei quadranti
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
                 ac.columns = "Nome;" + "Recapito";
             return (ac);
         }
         //Aggregazione
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
             {
-                req.ac.zenlelixObj.setVar("Stile", "ScaricoPluviale");
+                req.ac.csiObj.setVar("Stile", "ScaricoPluviale");
 
-                if (req.ac.zenlelixObj.getVarS("Tipologia").Equals(""))
-                    req.ac.zenlelixObj.setVar("Tipologia", "imbuto30_12l");
+                if (req.ac.csiObj.getVarS("Tipologia").Equals(""))
+                    req.ac.csiObj.setVar("Tipologia", "imbuto30_12l");
             }
         }
         //Comportamento delle tabelle
@@ -109,7 +109,7 @@ namespace selbeZa
     {
         return (new point3D(X,Y,Z));
     }
-    public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+    public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
     {
         return (0);
     }
@@ -117,13 +117,13 @@ namespace selbeZa
     {
         return(this.Piano);
     }
-    public virtual IZenlelixElementoImpianto getImpiantoNext()
+    public virtual ICsiElementoImpianto getImpiantoNext()
     {
         // The next element is the object of getTipoDiramazione() type whose Origine is this link
         // name. Unless overridden, that type is 0.
-        return((IZenlelixElementoImpianto)component.getObject(getTipoDiramazione(), "Origine", getLinkName()));
+        return((ICsiElementoImpianto)component.getObject(getTipoDiramazione(), "Origine", getLinkName()));
     }
-    public IZenlelixElementoImpianto getImpiantoPrevious()
+    public ICsiElementoImpianto getImpiantoPrevious()
     {
         return(null);
     }
@@ -135,11 +135,11 @@ namespace selbeZa
             double sup = 0;
             int tipo;
             //Superficie massetti
-            tipo = zenlelixMassettoPendenza._ZENLELIX_TYPE;
+            tipo = csiMassettoPendenza._CSI_TYPE;
 
             for (int n = 1; n <= component.getDataCount(tipo); n++)
             {
-                zenlelixMassettoPendenza mass = (zenlelixMassettoPendenza)component.getObject(tipo, n);
+                csiMassettoPendenza mass = (csiMassettoPendenza)component.getObject(tipo, n);
                 //Se il massetto ha un recapito
                 if (mass.Recapito.Equals(getLinkName()))
                 {
@@ -151,11 +151,11 @@ namespace selbeZa
             // 0.5 = 2.5. Moving this line after the roof loop would scale the pitches twice.
             sup = sup / 10000;
             //Superficie falde tetto
-            tipo = zenlelixFaldaTetto._ZENLELIX_TYPE;
+            tipo = csiFaldaTetto._CSI_TYPE;
 
             for (int n = 1; n <= component.getDataCount(tipo); n++)
             {
-                zenlelixFaldaTetto falda = (zenlelixFaldaTetto)component.getObject(tipo, n);
+                csiFaldaTetto falda = (csiFaldaTetto)component.getObject(tipo, n);
                 //Se la falda ha un recapito
                 if (falda.Recapito.Equals(getLinkName()))
                 {
@@ -170,23 +170,23 @@ namespace selbeZa
         {
             // The placeholder must stay at index 0, because the Recapito getter falls back to the
             // first entry.
-            zenlelixObject[] objs = null;
+            csiObject[] objs = null;
             List<string> l = new List<string>();
             l.Add("(non assegnato)");
-            objs = component.getObjects(zenlelixPluviale._ZENLELIX_TYPE);
+            objs = component.getObjects(csiPluviale._CSI_TYPE);
             if (!Equals(objs, null))
             {
-                foreach (zenlelixObject o in objs)
+                foreach (csiObject o in objs)
                 {
-                    l.Add(((zenlelixProduct)o).getLinkName());
+                    l.Add(((csiProduct)o).getLinkName());
                 }
             }
-            objs = component.getObjects(zenlelixCanalePluviale._ZENLELIX_TYPE);
+            objs = component.getObjects(csiCanalePluviale._CSI_TYPE);
             if (!Equals(objs, null))
             {
-                foreach (zenlelixObject o in objs)
+                foreach (csiObject o in objs)
                 {
-                    l.Add(((zenlelixProduct)o).getLinkName());
+                    l.Add(((csiProduct)o).getLinkName());
                 }
             }
             _ListofRecapiti = l.ToArray();
@@ -241,11 +241,11 @@ namespace selbeZa
             {
                 if (context.PropertyDescriptor.Name.Equals("Piano"))
                 {
-                    return (new StandardValuesCollection(zenlelixEdificio._ListofPiani));
+                    return (new StandardValuesCollection(csiEdificio._ListofPiani));
                 }
                 if (context.PropertyDescriptor.Name.Equals("Recapito"))
                 {
-                    return (new StandardValuesCollection(zenlelixScaricoPluviale._ListofRecapiti));
+                    return (new StandardValuesCollection(csiScaricoPluviale._ListofRecapiti));
                 }
 
                 return (null);
@@ -257,19 +257,19 @@ namespace selbeZa
     /// Waste-water stack. It is verified by branch count, DN between 60 and 200, and a Qmax that
     /// depends on DN, the joint type and the ventilation setting.
     /// </summary>
-    public class zenlelixColonnaScarico : zenlelixFlowSegment
+    public class csiColonnaScarico : csiFlowSegment
     {
         //Constructor
-        public zenlelixColonnaScarico(zenlelixComponent component)
+        public csiColonnaScarico(csiComponent component)
             : base(component)
         {
         }
-        public zenlelixColonnaScarico(zenlelixComponent component, int index)
+        public csiColonnaScarico(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixColonnaScarico(zenlelixComponent component, int index, bool bInit)
+        public csiColonnaScarico(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -278,7 +278,7 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-            _ListofRecapiti = component.fillStringList(_ListofRecapiti, zenlelixPozzettoFogna._ZENLELIX_TYPE, "Nome", true); 
+            _ListofRecapiti = component.fillStringList(_ListofRecapiti, csiPozzettoFogna._CSI_TYPE, "Nome", true); 
             if (_ListofRecapiti != null)
             {
                 
@@ -297,17 +297,17 @@ namespace selbeZa
         {
             base.setDefault();
             Recapito = "(non assegnato)";
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
         }
         //Properties
         public override string objectName() { return "ColonnaScarico"; }
         public override string objectListName() { return "ColonnaScarico"; }
-        public override int zenlelixType() { return 418; }
+        public override int csiType() { return 418; }
         //Dati di visualizzazione
         public override int getIcon(int mode) { return 1024; }
 
         public override string getLinkName() { return "ColonnaScarico." + Nome; }
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string txt = "";
             txt += objectName() + " " + Nome;
@@ -316,28 +316,28 @@ namespace selbeZa
             txt += "\r\nQo=" + Qo.ToString("0.##") + "/Qmax=" + Qmax.ToString("0.##") + " l/s";
             return txt;
         }
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
             if (mode != checkMode.verify)
             {
-                if (mode == checkMode.insert && component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                { return (zenlelixCheck.getFalse("Nome già utilizzato")); }
-                if (this.Nome.Equals("")) { return (zenlelixCheck.getFalse("Nome non assegnato")); }
-                return (zenlelixCheck.getTrue());
+                if (mode == checkMode.insert && component.getDataCount(csiType(), "Nome", Nome) > 0)
+                { return (csiCheck.getFalse("Nome già utilizzato")); }
+                if (this.Nome.Equals("")) { return (csiCheck.getFalse("Nome non assegnato")); }
+                return (csiCheck.getTrue());
             }
 
             // In verify mode a stack with no branches fails before the diameter limits are
             // checked.
-            if (getNumScarichi() == 0) { return (zenlelixCheck.getFalse("Non ci sono scarichi")); }
-            if (DN < 60) { return (zenlelixCheck.getFalse("Diametro inferiore al minimo: " + DN.ToString() + "<60")); }
-            if (DN > 200) { return (zenlelixCheck.getFalse("Diametro superiore al massimo: " + DN.ToString() + ">200")); }
-            return (zenlelixCheck.getTrue());
+            if (getNumScarichi() == 0) { return (csiCheck.getFalse("Non ci sono scarichi")); }
+            if (DN < 60) { return (csiCheck.getFalse("Diametro inferiore al minimo: " + DN.ToString() + "<60")); }
+            if (DN > 200) { return (csiCheck.getFalse("Diametro superiore al massimo: " + DN.ToString() + ">200")); }
+            return (csiCheck.getTrue());
         }
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
             return (true);
         }
@@ -349,30 +349,30 @@ namespace selbeZa
             return (l.ToArray());
         }
         //Funzioni di utilità
-        int getNumScarichi() { return (component.getDataCount(zenlelixDiramazioneScarico._ZENLELIX_TYPE, "Recapito", objectName() + "." + Nome)); }
+        int getNumScarichi() { return (component.getDataCount(csiDiramazioneScarico._CSI_TYPE, "Recapito", objectName() + "." + Nome)); }
         int getBraga()
         {
             int bra = 0;
             // This becomes 1 only for that exact setting text; anything else gives 0.
-            if (zenlelixParser.resolve(component, "ImpiantoScaricoAcqueReflue.RaccordoColonne").Equals("braga ad angolo")) bra = 1;
+            if (csiParser.resolve(component, "ImpiantoScaricoAcqueReflue.RaccordoColonne").Equals("braga ad angolo")) bra = 1;
             return (bra);
         }
         int getVentilazione()
         {
             int ven = 0;
-            if (zenlelixParser.resolve(component, "ImpiantoScaricoAcqueReflue.VentilazioneColonne").Equals("secondaria")) ven = 1;
+            if (csiParser.resolve(component, "ImpiantoScaricoAcqueReflue.VentilazioneColonne").Equals("secondaria")) ven = 1;
             return (ven);
         }
 
         //Funzioni di aggregazione
-        public static zenlelixColonnaScarico addToSchema(zenlelixComponent component, string Nome)
+        public static csiColonnaScarico addToSchema(csiComponent component, string Nome)
         {
-            zenlelixColonnaScarico tbl = (zenlelixColonnaScarico)component.getObject(zenlelixColonnaScarico._ZENLELIX_TYPE, 0);
+            csiColonnaScarico tbl = (csiColonnaScarico)component.getObject(csiColonnaScarico._CSI_TYPE, 0);
             tbl.createDataRow();
             tbl.setDefault();
             if (!Nome.Equals("")) tbl.Nome = Nome;
-            int index = component.getDataCount(zenlelixColonnaScarico._ZENLELIX_TYPE);
-            zenlelixObject[] pozzetti = component.getObjects(zenlelixPiano._ZENLELIX_TYPE);//metto la col.di scarico direttamente al piano
+            int index = component.getDataCount(csiColonnaScarico._CSI_TYPE);
+            csiObject[] pozzetti = component.getObjects(csiPiano._CSI_TYPE);//metto la col.di scarico direttamente al piano
             if (pozzetti == null || pozzetti.Length == 0) return (null);
 
             List<point3D> l = new List<point3D>();
@@ -390,7 +390,7 @@ namespace selbeZa
             component.addNewObject(tbl);
             return (tbl);
         }
-        public static zenlelixColonnaScarico addToSchema(zenlelixComponent component, zenlelixColonnaScarico col)
+        public static csiColonnaScarico addToSchema(csiComponent component, csiColonnaScarico col)
         {
             // Points from slot 0 are changed in place into slot 4: the plan distance sqrt(x²+y²)
             // becomes x, z becomes y, and z is zeroed. (3,4,2) becomes (5,2,0). With fewer than 2
@@ -407,17 +407,17 @@ namespace selbeZa
             return (col);
         }
         //Metodi per le tabelle
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             return (0);
         }
         //METODI DELL'INTERFACCIA
         public virtual double getImpiantoProperty(string Name) { return (0); }
-        public virtual IZenlelixElementoImpianto getImpiantoNext()
+        public virtual ICsiElementoImpianto getImpiantoNext()
         {
             return (null);
         }
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious()
+        public virtual ICsiElementoImpianto getImpiantoPrevious()
         {
             return (null);
         }
@@ -425,30 +425,30 @@ namespace selbeZa
         {
             return (this.getBasePoint());
         }
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
             // Moving the base point shifts the attached branch ends, and a redraw is flagged only
             // when something was updated.
-            if (zenlelixFlowSegment.updateEstremi(component, mode, zenlelixDiramazioneScarico._ZENLELIX_TYPE, this, fromPt, toPt))
+            if (csiFlowSegment.updateEstremi(component, mode, csiDiramazioneScarico._CSI_TYPE, this, fromPt, toPt))
                 UpdateDraw = true;
         }
 
         //Comportamento delle tabelle
         //Comportamento della tabella e dei quadranti
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
                 ac.columns = "Nome;" + "Tipologia;" + "Recapito;"+"Stile";
             return (ac);
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             return (base.getCommands());
         }
         //verifiche
-        public override zenlelixVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode)
         {
-            zenlelixVerificaIdraulica ver = new zenlelixVerificaIdraulica();
+            csiVerificaIdraulica ver = new csiVerificaIdraulica();
             //Aggiorno lo stato diunzionale
             ver.Qp = this.Qo;
             ver.Qmax = calcQmax();

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
-using zenlelixUtility;
-using zenlelixUtility.PropertyGrid;
+using csiUtility;
+using csiUtility.PropertyGrid;
 
 namespace selbeZa
 {
@@ -9,17 +9,17 @@ namespace selbeZa
     /// Group placed on the drawing as a line from a base point (X, Y) to a second end (X2, Y2),
     /// both stored relative to the section reference.
     /// </summary>
-    public class zenlelixSection : zenlelixGroup
+    public class csiSection : csiGroup
     {
         //***Costruttori
-        public zenlelixSection( zenlelixComponent component ) : base (component, 0)
+        public csiSection( csiComponent component ) : base (component, 0)
         {
         }
-        public zenlelixSection(zenlelixComponent component, int index)
+        public csiSection(csiComponent component, int index)
             : base(component, index)
         {
         }
-        public zenlelixSection(zenlelixComponent component, int index, bool bInit)
+        public csiSection(csiComponent component, int index, bool bInit)
             : base(component, index, bInit)
         {
             if (bInit) init();
@@ -43,7 +43,7 @@ namespace selbeZa
         {
             return "Sezioni";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 908;
         }
@@ -51,10 +51,10 @@ namespace selbeZa
 
 
 		//***Metodi grafici
-		public override bool setLocation( zenlelixDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
+		public override bool setLocation( csiDrawMode mode, double X1, double Y1, double Z1, double X2, double Y2, double Z2)
 		{
 	        //Serve il riferimento della sezione corrente
-			zenlelixRifInfo r = this.getRif();
+			csiRifInfo r = this.getRif();
 
 			//Calcola
             this.syncronize(false);
@@ -72,18 +72,18 @@ namespace selbeZa
 
 
         //***Metodi interattivi
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
             //Oggetto di comando
-            zenlelixActionCommand cmd = new zenlelixActionCommand();
+            csiActionCommand cmd = new csiActionCommand();
             // Command 38 hands the view a freshly defaulted object of this type. The request
             // counts as handled only when switchCommand returns null.
             cmd.cmd = 38;
             cmd.target = req.view;
-            cmd.zenlelixObj =component.getObject(zenlelixType(),0);
-            cmd.zenlelixObj.createDataRow();
-            cmd.zenlelixObj.setDefault();
-            cmd.ot_type = zenlelixType();
+            cmd.csiObj =component.getObject(csiType(),0);
+            cmd.csiObj.createDataRow();
+            cmd.csiObj.setDefault();
+            cmd.ot_type = csiType();
             cmd.component = component;
 
             //Invia l'evento

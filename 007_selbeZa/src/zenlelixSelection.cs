@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using zenlelixUtility.PropertyGrid;
+using csiUtility.PropertyGrid;
 
 namespace selbeZa
 {
@@ -9,18 +9,18 @@ namespace selbeZa
     /// Ordered list of object links kept as one "Elementi" string: "ot_type.ID" entries joined by
     /// ';', with "0" for an empty slot. Positions taken by remove, up and down count from 1.
     /// </summary>
-    public class zenlelixSelection : zenlelixObject, IZenlelixViewObject, IGroup
+    public class csiSelection : csiObject, ICsiViewObject, IGroup
     {
         //***Costruttori
-        public zenlelixSelection( zenlelixComponent component )
+        public csiSelection( csiComponent component )
             : base(component, 0)
         {
         }
-        public zenlelixSelection(zenlelixComponent component, int index)
+        public csiSelection(csiComponent component, int index)
             : base(component, index)
         {
         }
-        public zenlelixSelection(zenlelixComponent component, int index, bool bInit)
+        public csiSelection(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -39,7 +39,7 @@ namespace selbeZa
             base.setDefault();
 
             //Inizializzazione
-            this.Nome = component.getNextName(zenlelixType(), "");
+            this.Nome = component.getNextName(csiType(), "");
         }
 
 
@@ -51,7 +51,7 @@ namespace selbeZa
         {
             return "Selezioni";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 906;
         }
@@ -80,7 +80,7 @@ namespace selbeZa
             // unchanged.
             for (int j = 1; j <= objSels.Length; j++)
                 {
-                zenlelixObjectLink link = new zenlelixObjectLink(objSels[j - 1]);
+                csiObjectLink link = new csiObjectLink(objSels[j - 1]);
                 if (!filter.Contains(link.ot_type))
                     {
                     return;
@@ -101,12 +101,12 @@ namespace selbeZa
         }
 
         //***Gestione elementi aggregati
-        public virtual void saveElements(zenlelixObjectInSelection[] list)
+        public virtual void saveElements(csiObjectInSelection[] list)
 		{
 			this.Elementi = list;
 		}
 
-        public virtual zenlelixObjectInSelection[] getElements()
+        public virtual csiObjectInSelection[] getElements()
 		{
 			return this.Elementi;
 		}
@@ -280,7 +280,7 @@ namespace selbeZa
 		[Description("Elementi del gruppo")]
 		[Category("A) Generale")]
 		[Position(0, -1, 0)]
-		public zenlelixObjectInSelection[] Elementi
+		public csiObjectInSelection[] Elementi
 		{
 			//Lettura
 			get
@@ -296,7 +296,7 @@ namespace selbeZa
 				if (objSels.Length == 0) return null;
 
 				//Risolve tutti i riferimenti
-				zenlelixObjectInSelection[] list = new zenlelixObjectInSelection[objSels.Length];
+				csiObjectInSelection[] list = new csiObjectInSelection[objSels.Length];
                 for (int j = 1; j <= objSels.Length; j++)
 					{
 					if (objSels[j-1].Equals("0"))
@@ -316,7 +316,7 @@ namespace selbeZa
 							int ID = System.Convert.ToInt32(link[1]);
 
 						    //Prova a cercarlo nei tipi scalari
-						    zenlelixObject obj = component.getObject(ot_type, "ID", ID.ToString());
+						    csiObject obj = component.getObject(ot_type, "ID", ID.ToString());
 
 							//Prova a cercarlo nelle tipologie
 							if (Object.Equals(obj, null))
@@ -337,7 +337,7 @@ namespace selbeZa
 							    {
 							    // The display label is the object name and the object's own name
 							    // joined by a dot.
-							    list[j - 1] = new zenlelixObjectInSelection(obj.objectName() + "." + obj.getName(), ot_type, ID, 0.0);
+							    list[j - 1] = new csiObjectInSelection(obj.objectName() + "." + obj.getName(), ot_type, ID, 0.0);
 						        }
 				            }
                         }

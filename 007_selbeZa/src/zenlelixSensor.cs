@@ -11,12 +11,12 @@ namespace selbeZa
     /// <summary>
     /// Sensor (type 376) bound to a signal by its Nome.
     /// </summary>
-    public class zenlelixSensor : zenlelixObject
+    public class csiSensor : csiObject
     {
        
 
-        public zenlelixSensor(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixSensor(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiSensor(csiComponent component) : base(component, 0) { }
+        public csiSensor(csiComponent component, int index) : base(component, index) { init(); }
        
         #region inherited
  
@@ -27,22 +27,22 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-              // Rebuilds the signal name list stored in zenlelixRTManager. Any sensor's init
+              // Rebuilds the signal name list stored in csiRTManager. Any sensor's init
               // refreshes it for all sensors.
-              zenlelixRTManager._ListofSignals =this.component.fillStringList(zenlelixRTManager._ListofSignals, zenlelixType_Signal, "Nome", true);
+              csiRTManager._ListofSignals =this.component.fillStringList(csiRTManager._ListofSignals, csiType_Signal, "Nome", true);
 
         }
         
         public override string objectName() { return "Sensor"; }
         public override string objectListName() { return "Sensors"; }
-        public override int zenlelixType() { return 376; }
+        public override int csiType() { return 376; }
         public override int getIcon(int mode) { return 463; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert && this.Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-             return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+             return csiCheck.getTrue();
         }
  
 
@@ -54,8 +54,8 @@ namespace selbeZa
         {
             // With no signal names loaded, the stored value is ignored and "(non assegnato)" is
             // returned. Otherwise the first name is the default.
-            if (!object.Equals(zenlelixRTManager._ListofSignals, null) && zenlelixRTManager._ListofSignals.Length > 0)
-                return getCheckString("Segnale", zenlelixRTManager._ListofSignals[0]);
+            if (!object.Equals(csiRTManager._ListofSignals, null) && csiRTManager._ListofSignals.Length > 0)
+                return getCheckString("Segnale", csiRTManager._ListofSignals[0]);
             return "(non assegnato)";
             } set { setVar("Segnale", value); } }
         /// <summary>
@@ -72,7 +72,7 @@ namespace selbeZa
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("Segnale"))
-                    return new StandardValuesCollection(zenlelixRTManager._ListofSignals);
+                    return new StandardValuesCollection(csiRTManager._ListofSignals);
 
 
                 return null;

@@ -7,17 +7,17 @@ namespace selbeZa
     /// <summary>
     /// A gas tank. Tipo is "GPL" or "Metano", and Volume is in litres.
     /// </summary>
-    public class zenlelixSerbatoioGas : zenlelixFlowTerminal
+    public class csiSerbatoioGas : csiFlowTerminal
     {
         public const string catGeometria = "G) Geometria";
 
-        public zenlelixSerbatoioGas(zenlelixComponent component) : base(component) {
+        public csiSerbatoioGas(csiComponent component) : base(component) {
         }
-        public zenlelixSerbatoioGas(zenlelixComponent component, int index) : base(component, index)
+        public csiSerbatoioGas(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixSerbatoioGas(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiSerbatoioGas(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -42,9 +42,9 @@ namespace selbeZa
             return "SerbatoiGas";
 	    }
         
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixType_v4.Gas_Serbatoio;
+            return (int)csiType_v4.Gas_Serbatoio;
 	    }
         
         public override string getLinkName()
@@ -68,19 +68,19 @@ namespace selbeZa
         /// Z is added only in elevation view. getTipologia() is called twice, once for the name and
         /// once for the description.
         /// </summary>
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
 	        string retVal = objectName() + "." + Nome;
-	        if ( mode.drawmode == (int)zenlelixDrawMode.viewtype.vt_elevazione )
+	        if ( mode.drawmode == (int)csiDrawMode.viewtype.vt_elevazione )
 				retVal += " (Z=" + getZ(mode.drawmode).ToString("0.##") + " m)";
 	        retVal += "\r\n" + getTipologia().Nome +" (" + getTipologia().Descrizione + ")";
 	        return retVal;
 	    }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-	        zenlelixSerbatoioGas item = (zenlelixSerbatoioGas)zenlelixObj;
+            base.copyFrom(csiObj);
+	        csiSerbatoioGas item = (csiSerbatoioGas)csiObj;
 	    }
         
         /// <summary>
@@ -88,22 +88,22 @@ namespace selbeZa
         /// before the base checks run, and the empty-name test is skipped. Every other mode reaches
         /// only the name test.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                    return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0)
+                    return csiCheck.getFalse("Nome già utilizzato");
             }
 	        if ( mode == checkMode.verify )
 	        {
                 if (Volume == 0 )
-		            return zenlelixCheck.getFalse("Volume nullo");
+		            return csiCheck.getFalse("Volume nullo");
 	            return base.getCheck(mode);
             }
 	        if (Nome.Equals(""))
-	            return zenlelixCheck.getFalse("Nome non assegnato");
-	        return zenlelixCheck.getTrue();
+	            return csiCheck.getFalse("Nome non assegnato");
+	        return csiCheck.getTrue();
 	    }
         
         public override string getNewObjectName()
@@ -119,19 +119,19 @@ namespace selbeZa
         /// gives a Metano tank. Any other query sets neither Tipo nor Stile. Both menu entries
         /// include one of these case-sensitive words.
         /// </summary>
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
 	        {
 	            if ( req.query.Equals("") || req.query.Contains("GPL") )
 	            {
-	                req.ac.zenlelixObj.setVar("Tipo","GPL");
-	                req.ac.zenlelixObj.setVar("Stile","Serbatoio");
+	                req.ac.csiObj.setVar("Tipo","GPL");
+	                req.ac.csiObj.setVar("Stile","Serbatoio");
                 }
 	            else if ( req.query.Equals("") || req.query.Contains("Metano") )
 	            {
-	                req.ac.zenlelixObj.setVar("Tipo","Metano");
-	                req.ac.zenlelixObj.setVar("Stile","Serbatoio");
+	                req.ac.csiObj.setVar("Tipo","Metano");
+	                req.ac.csiObj.setVar("Stile","Serbatoio");
 	            }
 	        }
 	    }
@@ -140,7 +140,7 @@ namespace selbeZa
         /// For the plant walk, a tank contributes 0 to every property and has no next or previous
         /// element.
         /// </summary>
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             return 0;
         }
@@ -148,15 +148,15 @@ namespace selbeZa
         {
             return getBasePoint();
         }
-        public virtual IZenlelixElementoImpianto getImpiantoNext()
+        public virtual ICsiElementoImpianto getImpiantoNext()
         {
             return null;
         }
-        public virtual IZenlelixElementoImpianto getImpiantoPrevious()
+        public virtual ICsiElementoImpianto getImpiantoPrevious()
         {
             return null;
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
 	        if (ac.cmd == (int)cmdToControler.request_grid && ac.mode == 0)
 	            ac.columns = "Nome;Volume";

@@ -6,27 +6,27 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixSerbatoioPressione : zenlelixElement
+    public class csiSerbatoioPressione : csiElement
     {
         public const string catGeometria = "G) Geometria";
 
-        public zenlelixSerbatoioPressione(zenlelixComponent component) : base(component)
+        public csiSerbatoioPressione(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixSerbatoioPressione(zenlelixComponent component, int index) : base(component, index)
+        public csiSerbatoioPressione(csiComponent component, int index) : base(component, index)
         {
         }
 
         /// <summary>
         /// init runs whatever the value of bInit.
         /// </summary>
-        public zenlelixSerbatoioPressione(zenlelixComponent component, int index, bool bInit) : base(component, index) { init(); }
+        public csiSerbatoioPressione(csiComponent component, int index, bool bInit) : base(component, index) { init(); }
 
         public override void setDefault()
         {
             base.setDefault();
-            Nome = component.getNextName(zenlelixType(), "S");
+            Nome = component.getNextName(csiType(), "S");
         }
 
         public override void init()
@@ -49,12 +49,12 @@ namespace selbeZa
             return 1263;
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 590;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string str = "Serbatoio " + Nome;
             // getTipologia is used without a null check, so an element with no type throws here.
@@ -64,7 +64,7 @@ namespace selbeZa
             return str;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -73,9 +73,9 @@ namespace selbeZa
             return ac;
         }
 
-        public static zenlelixSerbatoioPressione add(zenlelixComponent component, string Nome, double x, double y, double z)
+        public static csiSerbatoioPressione add(csiComponent component, string Nome, double x, double y, double z)
         {
-            zenlelixSerbatoioPressione o = new zenlelixSerbatoioPressione(component, 0);
+            csiSerbatoioPressione o = new csiSerbatoioPressione(component, 0);
             o.createDataRow();
             o.setDefault();
             if (!Nome.Equals("")) o.Nome = Nome;
@@ -87,16 +87,16 @@ namespace selbeZa
             return o;
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixTipologia tJ = getTipologia();
+            csiTipologia tJ = getTipologia();
             if (object.Equals(tJ, null)) return null;
 
-            zenlelixShape2D sh = tJ.getShape2D(mode, null);
+            csiShape2D sh = tJ.getShape2D(mode, null);
             string tip = getTooltip(mode);
             string fname = "serbatio.dwg";
 
-            sh.setLink(zenlelixType(), ID);
+            sh.setLink(csiType(), ID);
             sh.setTooltip(tip);
             double L = 1;
             double W = 1;
@@ -123,35 +123,35 @@ namespace selbeZa
             return sh;
         }
 
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixTipologia tJ = getTipologia();
-            zenlelixShape3D sh = tJ.getShape3D(mode, null);
+            csiTipologia tJ = getTipologia();
+            csiShape3D sh = tJ.getShape3D(mode, null);
             sh.setTooltip(getTooltip(mode));
-            sh.setLink(zenlelixType(), ID);
+            sh.setLink(csiType(), ID);
             double h = 0;
             if (getRotZ() != 0) sh.rotateZ(getRotZ());
             sh.translate(X, Y, h + Z);
             return sh;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject ee = component.getDrawObject(mode.view);
-            mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+            csiObject ee = component.getDrawObject(mode.view);
+            mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
             // The previous layer is saved and restored after drawing, so other objects keep their
             // layer.
             string old = mode.view.changeLayer(objectName());
             if (mode.drawmode == 0)
             {
-                zenlelixRifInfo rif = getRif(ee);
-                zenlelixShape2D sh = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(ee);
+                csiShape2D sh = getShape2D(mode, rif);
                 if (!object.Equals(sh, null)) sh.draw(mode.cadView());
             }
             else if (mode.drawmode == 1)
             {
-                zenlelixRifInfo rif = getRif(ee);
-                zenlelixShape3D sh = getShape3D(mode, rif);
+                csiRifInfo rif = getRif(ee);
+                csiShape3D sh = getShape3D(mode, rif);
                 if (!object.Equals(sh, null)) sh.drawSolid(mode.cadView());
             }
             mode.view.changeLayer(old);

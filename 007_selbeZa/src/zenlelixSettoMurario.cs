@@ -5,7 +5,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixSettoMurario:zenlelixSetto
+    public class csiSettoMurario:csiSetto
     {
         public const string catVerifichePiano = "V.1) Verifiche a pressoflessione e taglio nel piano";
         public const string catVerificheFuoriPiano = "V.2) Verifiche a pressoflessione fuori dal piano";
@@ -16,18 +16,18 @@ namespace selbeZa
         /// <summary>
         /// This constructor does not call init. The other two do, unless bInit is false.
         /// </summary>
-        public zenlelixSettoMurario(zenlelixComponent component)
+        public csiSettoMurario(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixSettoMurario(zenlelixComponent component, int index)
+        public csiSettoMurario(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
 
-        public zenlelixSettoMurario(zenlelixComponent component, int index, Boolean bInit)
+        public csiSettoMurario(csiComponent component, int index, Boolean bInit)
             : base(component, index)
         {
             if (bInit)
@@ -56,7 +56,7 @@ namespace selbeZa
             return "SettiMurari";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             // 3084 is also used literally in add(). Both must stay equal.
             return 3084;
@@ -67,7 +67,7 @@ namespace selbeZa
             return 128;
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string s = objectName() + "." + this.Nome;
 
@@ -125,19 +125,19 @@ namespace selbeZa
             return h.ToArray();
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> cmds = base.getCommands();
+            Dictionary<string, csiActionCommand> cmds = base.getCommands();
 
             if (cmds == null)
             {
-                cmds = new Dictionary<string, zenlelixActionCommand>();
+                cmds = new Dictionary<string, csiActionCommand>();
             }
 
-            zenlelixActionCommand c = new zenlelixActionCommand(component, this);
+            csiActionCommand c = new csiActionCommand(component, this);
             c.cmd = 1;
             c.bRO = true;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             c.mode = 1;
             c.title = "Verifiche nel piano";
@@ -150,10 +150,10 @@ namespace selbeZa
             // from any base command.
             cmds.Add(c.title, c);
 
-            c = new zenlelixActionCommand(component, this);
+            c = new csiActionCommand(component, this);
             c.cmd = 1;
             c.bRO = true;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             // Modes 1 to 5 select the column sets in checkActionCommand.
             c.mode = 2;
@@ -165,10 +165,10 @@ namespace selbeZa
             c.bNoObjAction = true;
             cmds.Add(c.title, c);
 
-            c = new zenlelixActionCommand(component, this);
+            c = new csiActionCommand(component, this);
             c.cmd = 1;
             c.bRO = true;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             c.mode = 3;
             c.title = "Verifiche deformazioni";
@@ -179,10 +179,10 @@ namespace selbeZa
             c.bNoObjAction = true;
             cmds.Add(c.title, c);
 
-            c = new zenlelixActionCommand(component, this);
+            c = new csiActionCommand(component, this);
             c.cmd = 1;
             c.bRO = true;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             c.mode = 4;
             c.title = "Verifiche locali";
@@ -193,10 +193,10 @@ namespace selbeZa
             c.bNoObjAction = true;
             cmds.Add(c.title, c);
 
-            c = new zenlelixActionCommand(component, this);
+            c = new csiActionCommand(component, this);
             c.cmd = 1;
             c.bRO = true;
-            c.ot_type = zenlelixType();
+            c.ot_type = csiType();
             c.objID = ID;
             c.mode = 5;
             c.title = "Verifiche fondazione";
@@ -209,9 +209,9 @@ namespace selbeZa
 
             if (getExt() == "edimur")
             {
-                c = new zenlelixActionCommand(component, this);
+                c = new csiActionCommand(component, this);
                 c.cmd = 5;
-                c.ot_type = zenlelixType();
+                c.ot_type = csiType();
                 c.objID = ID;
                 c.title = "Disegna pesi e carichi";
                 // Drawmode 11 is the branch handled in draw.
@@ -223,7 +223,7 @@ namespace selbeZa
             return cmds;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -264,11 +264,11 @@ namespace selbeZa
             return ac;
         }
 
-        public static zenlelixSettoMurario add(zenlelixComponent component, zenlelixMuro muro, double x, double L, double H, double Lp)
+        public static csiSettoMurario add(csiComponent component, csiMuro muro, double x, double L, double H, double Lp)
         {
-            // The object registered for 3084 must be a zenlelixSettoMurario. The 'as' cast yields
+            // The object registered for 3084 must be a csiSettoMurario. The 'as' cast yields
             // null otherwise, and the next line then throws.
-            zenlelixSettoMurario s = component.getObject(3084, 0) as zenlelixSettoMurario;
+            csiSettoMurario s = component.getObject(3084, 0) as csiSettoMurario;
             // The data row must exist before setDefault and setVar write into it.
             s.createDataRow();
             s.setDefault();
@@ -288,7 +288,7 @@ namespace selbeZa
 
         public void checkMateriali(double cm, double fc, double rf)
         {
-            zenlelixTipologia TP = this.getTipologia();
+            csiTipologia TP = this.getTipologia();
             if (TP != null)
             {
                 // Strengths are the tipologia values times cm divided by fc. Example: tau0=0.06,
@@ -308,13 +308,13 @@ namespace selbeZa
 
         public void checkCarichi()
         {
-            zenlelixMuro muro = getMuro();
+            csiMuro muro = getMuro();
             if (muro != null)
             {
                 double t = this.t;
                 // Loads use the wall's tipologia, while checkMateriali uses the pier's own
                 // tipologia.
-                zenlelixTipologia TP = muro.getTipologia();
+                csiTipologia TP = muro.getTipologia();
                 if (TP != null)
                 {
                     double ps = TP.getParameter("ps");
@@ -1007,17 +1007,17 @@ namespace selbeZa
             }
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
             double t = this.t;
 
-            zenlelixColor color = zenlelixColor.green;
+            csiColor color = csiColor.green;
 
-            zenlelixShape2D s2 = new zenlelixShape2D(this);
+            csiShape2D s2 = new csiShape2D(this);
             s2.setTooltip(getTooltip(mode));
-            s2.setLink(zenlelixType(), this.ID);
+            s2.setLink(csiType(), this.ID);
 
-            zenlelixStile st = component.getStile(Stile, objectName());
+            csiStile st = component.getStile(Stile, objectName());
 
             if (Tipologia.Equals("") != true && Tipologia.Equals("") != true)
             {
@@ -1109,14 +1109,14 @@ namespace selbeZa
             return s2;
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (mode.drawmode == 11)
             {
                 IEdsCADView cdView = mode.cadView();
                 component.getDrawObject(mode.view);
 
-                mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+                mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
                 // The previous layer is kept so it can be restored at the end.
                 string oldLayer = mode.view.changeLayer(getLayerName(mode));
 
@@ -1124,13 +1124,13 @@ namespace selbeZa
 
                 cdView.setTooltip(getTooltip(mode));
                 // Elevation L×H at the origin.
-                cdView.addRectangle(zenlelixColor.foreground, "VUOTO", 0, 0, L, H, 0);
+                cdView.addRectangle(csiColor.foreground, "VUOTO", 0, 0, L, H, 0);
 
                 cdView.setLink(getLink());
 
                 cdView.setTooltip(getTooltip(mode));
                 // The section t×H is placed 1.5·L to the right of the elevation.
-                cdView.addRectangle(zenlelixColor.foreground, "VUOTO", L * 1.5, 0, t, H, 0);
+                cdView.addRectangle(csiColor.foreground, "VUOTO", L * 1.5, 0, t, H, 0);
 
                 cdView.addText(L * 1.5 + t / 2, H / 2, string.Format("GG={0:0.##}", GG), 0.1);
                 // The weight arrow starts at the middle of the section and points 0.5 down.

@@ -3,12 +3,12 @@ using System;
 namespace selbeZa
 {
     /// <summary>
-    /// zenlelixSezioneCalcoloSolaioAcciaio
+    /// csiSezioneCalcoloSolaioAcciaio
     /// </summary>
-    public class zenlelixSezioneCalcoloSolaioAcciaio : zenlelixObject
+    public class csiSezioneCalcoloSolaioAcciaio : csiObject
     {
         /// <summary>
-        /// Traduzioni zenlelixAttribute.Category
+        /// Traduzioni csiAttribute.Category
         /// </summary>
         public const string catGenerale = "A) Calcolo";
         /// <summary>
@@ -19,10 +19,10 @@ namespace selbeZa
         public const string catInviluppo = "I) Inviluppo";
 
         /// <summary>
-        /// zenlelixSezioneCalcoloSolaioAcciaio
+        /// csiSezioneCalcoloSolaioAcciaio
         /// </summary>
-        /// <param name="component">zenlelixComponent</param>
-        public zenlelixSezioneCalcoloSolaioAcciaio(zenlelixComponent component)
+        /// <param name="component">csiComponent</param>
+        public csiSezioneCalcoloSolaioAcciaio(csiComponent component)
             : base(component)
         {
         }
@@ -32,7 +32,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="component"></param>
         /// <param name="index"></param>
-        public zenlelixSezioneCalcoloSolaioAcciaio(zenlelixComponent component, int index)
+        public csiSezioneCalcoloSolaioAcciaio(csiComponent component, int index)
             : base(component, index)
         {
             // This overload always initialises, unlike the single-argument constructor.
@@ -45,7 +45,7 @@ namespace selbeZa
         /// <param name="component"></param>
         /// <param name="index"></param>
         /// <param name="bInit">se è stato attivata l'inizializzazione delle proprietà di base oggetto</param>
-        public zenlelixSezioneCalcoloSolaioAcciaio(zenlelixComponent component, int index, bool bInit)
+        public csiSezioneCalcoloSolaioAcciaio(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             // When bInit is false, init() is not run here and the caller is expected to initialise
@@ -81,39 +81,39 @@ namespace selbeZa
         public override string objectListName() { return "SezioniCalcoloSolaiAcciaio"; }
 
         /// <summary>
-        /// zenlelix_type
+        /// csi_type
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixType() { return 627; }
+        public override int csiType() { return 627; }
         /// <summary>
         /// The icon is the same whatever mode is passed.
         /// </summary>
         public override int getIcon(int mode) { return 181; }
         /// <summary>
-        /// zenlelix_parent
+        /// csi_parent
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixParent() { return 439; }
+        public override int csiParent() { return 439; }
 
         /// <summary>
         /// Override ID Padre predefinito
         /// </summary>
         /// <returns></returns>
-        public override string[] zenlelixParentRelation() { return new string[] { "Sezione", "Nome" }; }
+        public override string[] csiParentRelation() { return new string[] { "Sezione", "Nome" }; }
 
         /// <summary>
         /// getSezione
         /// </summary>
         /// <returns></returns>
-        public zenlelixSezioneSolaio getSezione()
+        public csiSezioneSolaio getSezione()
         {
             // The section is looked up by name first; when no section matches Sezione, the current
             // object of type 595 is used instead, so a stale or empty name still resolves to
             // whichever section is current.
-            zenlelixSezioneSolaio sz = (zenlelixSezioneSolaio)component.getObject(595, "Nome", Sezione);
+            csiSezioneSolaio sz = (csiSezioneSolaio)component.getObject(595, "Nome", Sezione);
             if (!object.Equals(sz, null)) return sz;
             // This may still be null when there is no current section, and callers check for that.
-            return (zenlelixSezioneSolaio)component.getCurrentObject2(595);
+            return (csiSezioneSolaio)component.getCurrentObject2(595);
         }
 
         /// <summary>
@@ -121,12 +121,12 @@ namespace selbeZa
         /// </summary>
         /// <param name="ac"></param>
         /// <returns></returns>
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Only command 1 is adapted; any other command is returned unchanged.
             if (ac.cmd == 1)
             {
-                zenlelixSezioneSolaio sz = getSezione();
+                csiSezioneSolaio sz = getSezione();
                 // When no section can be found, ac is returned without title, columns or mode.
                 if (!object.Equals(sz, null))
                 {
@@ -162,11 +162,11 @@ namespace selbeZa
         /// <summary>
         /// Esegue un'azione specifica sull'oggetto.
         /// </summary>
-        /// <param name="zenlelixViewOptionObject">oggetto di riferimento per zenlelixViewOption</param>
+        /// <param name="csiViewOptionObject">oggetto di riferimento per csiViewOption</param>
         /// <returns>visualizzazione della maschera effettuata</returns>
-        public override bool ExecuteAction(object zenlelixViewOptionObject)
+        public override bool ExecuteAction(object csiViewOptionObject)
         {
-            zenlelixSezioneSolaio sz = getSezione();
+            csiSezioneSolaio sz = getSezione();
             if (!object.Equals(sz, null))
             {
                 // calculate() runs outside the try block, so an exception it throws propagates to
@@ -177,7 +177,7 @@ namespace selbeZa
                 }
                 catch
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Impossibile recuperare i risultati");
+                    csiActionCommand.ShowMessage(component, this, "Impossibile recuperare i risultati");
                 }                
             }
             // The result is always true, even when no section was found and nothing was
@@ -190,7 +190,7 @@ namespace selbeZa
         /// </summary>
         [System.ComponentModel.Browsable(false)]
         [System.ComponentModel.Description("Sezione")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catGenerale)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catGenerale)]
         [Position(1,-1)]
         [RefKey(2,"Sezione.Nome")]
         public string Sezione { get { return getVarS("Sezione"); } set { setVar("Sezione", value); } }
@@ -199,7 +199,7 @@ namespace selbeZa
         /// </summary>
         [SdMAttribute(uSdM.m, uSdM.inch)]
         [System.ComponentModel.Description("Progressiva")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catCalcolo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catCalcolo)]
         [Position(2, -1)]
         public double Progressiva { get { return getVarD("Progressiva"); } set { setVar("Progressiva", value); } }
         /// <summary>
@@ -207,21 +207,21 @@ namespace selbeZa
         /// </summary>
         [SdMAttribute(uSdM.m, uSdM.inch)]
         [System.ComponentModel.Description("Tratto")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catCalcolo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catCalcolo)]
         public int Tratto { get { return getVarI("Tratto"); } set { setVar("Tratto", value); } }
         /// <summary>
         /// Ascissa
         /// </summary>
         [SdMAttribute(uSdM.m, uSdM.inch)]
         [System.ComponentModel.Description("Ascissa")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catCalcolo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catCalcolo)]
         public double Ascissa { get { return getVarD("Ascissa"); } set { setVar("Ascissa", value); } }
         /// <summary>
         /// Posizione
         /// </summary>
         [SdMAttribute(uSdM.m, uSdM.inch)]
         [System.ComponentModel.Description("Posizione")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catCalcolo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catCalcolo)]
         [Position(0,-1)]
         public int Posizione { get { return getVarI("Posizione"); } set { setVar("Posizione", value); } }
         /// <summary>
@@ -229,7 +229,7 @@ namespace selbeZa
         /// </summary>
         [SdMAttribute(uSdM.kNm, uSdM.kNm)]
         [System.ComponentModel.Description("Momento")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catCalcolo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catCalcolo)]
         [Position(0, -1)]
         public double Momento { get { return getVarD("Momento"); } set { setVar("Momento", value); } }
         /// <summary>
@@ -237,7 +237,7 @@ namespace selbeZa
         /// </summary>
         [SdMAttribute(uSdM.kN, uSdM.kN)]
         [System.ComponentModel.Description("Taglio")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catCalcolo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catCalcolo)]
         [Position(0, -1)]
         public double Taglio { get { return getVarD("Taglio"); } set { setVar("Taglio", value); } }
         /// <summary>
@@ -245,63 +245,63 @@ namespace selbeZa
         /// </summary>
         [SdMAttribute(uSdM.kNm, uSdM.kNm)]
         [System.ComponentModel.Description("Inviluppo inferiore")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catInviluppo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catInviluppo)]
         public double InvInf { get { return getVarD("InvInf"); } set { setVar("InvInf", value); } }
         /// <summary>
         /// MuInf
         /// </summary>
         [SdMAttribute(uSdM.kNm, uSdM.kNm)]
         [System.ComponentModel.Description("Momento ultimo inferiore")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catInviluppo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catInviluppo)]
         public double MuInf { get { return getVarD("MuInf"); } set { setVar("MuInf", value); } }
         /// <summary>
         /// InvSup
         /// </summary>
         [SdMAttribute(uSdM.kNm, uSdM.kNm)]
         [System.ComponentModel.Description("Inviluppo superiore")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catInviluppo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catInviluppo)]
         public double InvSup { get { return getVarD("InvSup"); } set { setVar("InvSup", value); } }
         /// <summary>
         /// MuSup
         /// </summary>
         [SdMAttribute(uSdM.kNm, uSdM.kNm)]
         [System.ComponentModel.Description("Momento ultimo superiore")]
-        [System.ComponentModel.Category(zenlelixSezioneCalcoloSolaioAcciaio.catInviluppo)]
+        [System.ComponentModel.Category(csiSezioneCalcoloSolaioAcciaio.catInviluppo)]
         public double MuSup { get { return getVarD("MuSup"); } set { setVar("MuSup", value); } }
 
         /// <summary>
         /// Disegno
         /// </summary>
         /// <param name="mode"></param>
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
 
-            zenlelixObject drawObj = component.getDrawObject(mode.view);
+            csiObject drawObj = component.getDrawObject(mode.view);
             // The layer is named after objectName(), so all points of this type share one layer.
-            mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
             // The previous layer is kept so it can be restored at the end; every branch falls
             // through to that restore, so the caller's layer is always reinstated.
             string prevLayer = mode.view.changeLayer(objectName());
 
-            if (mode.drawmode == (int)zenlelixDrawStep.zenlelixDrawFull)
+            if (mode.drawmode == (int)csiDrawStep.csiDrawFull)
             {
                 //-- Vista di tutti i punti calcolati
-                mode.view.setLink(zenlelixType(), ID);
+                mode.view.setLink(csiType(), ID);
                 // The tooltip shows Progressiva with at most two decimals and no trailing zeros,
                 // so 2.50 reads "X=2.5" and 3.0 reads "X=3".
                 mode.view.setTooltip("X=" + Progressiva.ToString("0.##"));
                 mode.cadView().addCircle(Progressiva, 0, 1);
             }
-            else if (mode.drawmode == (int)zenlelixDrawStep.zenlelixDrawPrintLight)
+            else if (mode.drawmode == (int)csiDrawStep.csiDrawPrintLight)
             {
             }
-            else if (mode.drawmode == (int)zenlelixDrawStep.zenlelixDrawObj)
+            else if (mode.drawmode == (int)csiDrawStep.csiDrawObj)
             {
                 //-- Visualizzazione oggetto singolo
                 if (mode.bShowChildreen)
                 {
                     //-- Vista dinamica dei punti effettivamente visualizzati
-                    mode.view.setLink(zenlelixType(), ID);
+                    mode.view.setLink(csiType(), ID);
                     // The tooltip shows progressive/abscissa plus moment and shear, each to two
                     // decimals, only for points visible while children are shown.
                     mode.view.setTooltip("X=" + ExtStrings.ToString(Progressiva,2) + "/" + ExtStrings.ToString(Ascissa,2) + " M=" + ExtStrings.ToString(Momento,2) + " T=" + ExtStrings.ToString(Taglio,2));

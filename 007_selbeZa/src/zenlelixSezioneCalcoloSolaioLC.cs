@@ -4,7 +4,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixSezioneCalcoloSolaioLC : zenlelixObject
+    public class csiSezioneCalcoloSolaioLC : csiObject
     {
         /// <summary>
         /// These public aliases refer to the constants declared at the end of the class.
@@ -42,39 +42,39 @@ namespace selbeZa
             #endregion
             #endregion
             #region static
-            private zenlelixComponent component;
+            private csiComponent component;
             #endregion
 
-            public ViewOption(zenlelixComponent component)
+            public ViewOption(csiComponent component)
             {
                 this.component = component;
 
                 // The DM96 branch offers only "Ultima". Either branch replaces the combination and
-                // condition lists on zenlelixSezioneSolaio, so each new ViewOption overwrites the
+                // condition lists on csiSezioneSolaio, so each new ViewOption overwrites the
                 // lists every other ViewOption reads.
-                if (zenlelixParser.resolve(component, "Progetto.Normativa").StartsWith("DM96"))
+                if (csiParser.resolve(component, "Progetto.Normativa").StartsWith("DM96"))
                 {
-                    zenlelixSezioneSolaio._ListofCombinazioni = new string[] { "Ultima" };
+                    csiSezioneSolaio._ListofCombinazioni = new string[] { "Ultima" };
                 }
                 else
                 {
-                    zenlelixSezioneSolaio._ListofCombinazioni = new string[] { "Quasi permanente", "Frequente", "Rara", "Ultima", "Ultima sismica" };
+                    csiSezioneSolaio._ListofCombinazioni = new string[] { "Quasi permanente", "Frequente", "Rara", "Ultima", "Ultima sismica" };
                 }
 
                 // Three conditions (2 + 1). The loop fills them as "1", "2", "3": slot j - 1 gets
                 // j, so it runs while j <= Length.
-                zenlelixSezioneSolaio._ListofCondizioni = new string[2 + 1];
-                for (int j = 1; j <= zenlelixSezioneSolaio._ListofCondizioni.Length; j++)
+                csiSezioneSolaio._ListofCondizioni = new string[2 + 1];
+                for (int j = 1; j <= csiSezioneSolaio._ListofCondizioni.Length; j++)
                 {
-                    zenlelixSezioneSolaio._ListofCondizioni[j - 1] = j.ToString();
+                    csiSezioneSolaio._ListofCondizioni[j - 1] = j.ToString();
                 }
 
 
                 // inizializzazione
-                Combinazione = zenlelixSezioneSolaio._ListofCombinazioni[0];
+                Combinazione = csiSezioneSolaio._ListofCombinazioni[0];
                 // This must come after both lists are filled. It selects "Ultima" under DM96,
                 // "Quasi permanente" otherwise, and condition "1".
-                Condizione = zenlelixSezioneSolaio._ListofCondizioni[0];
+                Condizione = csiSezioneSolaio._ListofCondizioni[0];
             }
 
             /// <summary>
@@ -98,7 +98,7 @@ namespace selbeZa
             {
                 get
                 {
-                    int i = ExtStrings.indexOf(Combinazione, zenlelixSezioneSolaio._ListofCombinazioni);
+                    int i = ExtStrings.indexOf(Combinazione, csiSezioneSolaio._ListofCombinazioni);
                     // A zero index is returned as 1; every other value, including a negative one,
                     // passes through unchanged. The number is handed to getRisultatiDiCalcolo as
                     // the combination code.
@@ -112,11 +112,11 @@ namespace selbeZa
         /// <summary>
         /// This overload skips init. Use it when the object's values will be filled in afterwards.
         /// </summary>
-        public zenlelixSezioneCalcoloSolaioLC(zenlelixComponent component)
+        public csiSezioneCalcoloSolaioLC(csiComponent component)
             : base(component)
         {
         }
-        public zenlelixSezioneCalcoloSolaioLC(zenlelixComponent component, int index)
+        public csiSezioneCalcoloSolaioLC(csiComponent component, int index)
             : base(component, index)
         {
             init();
@@ -125,7 +125,7 @@ namespace selbeZa
         /// <summary>
         /// bInit chooses whether init runs after the base constructor.
         /// </summary>
-        public zenlelixSezioneCalcoloSolaioLC(zenlelixComponent component, int index, bool bInit)
+        public csiSezioneCalcoloSolaioLC(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -151,45 +151,45 @@ namespace selbeZa
         public override string objectListName() { return "SezioniCalcoloSolaiLC"; }
         #endregion
 
-        #region type:zenlelix
+        #region type:csi
         /// <summary>
-        /// 440 identifies this type; getSezione and zenlelixParent refer to its parent as 439.
+        /// 440 identifies this type; getSezione and csiParent refer to its parent as 439.
         /// </summary>
-        public override int zenlelixType() { return 440; }
+        public override int csiType() { return 440; }
         public override int getIcon(int mode)
         {
             return 181;
         }
         #endregion
 
-        #region zenlelix:override
+        #region csi:override
         /// <summary>
         /// 439 is the type that getSezione looks up.
         /// </summary>
-        public override int zenlelixParent() { return 439; }
+        public override int csiParent() { return 439; }
         /// <summary>
         /// Links this object's Sezione to the Nome of its parent (type 439). It must agree with the
         /// RefKey on Sezione.
         /// </summary>
-        public override string[] zenlelixParentRelation() { return new string[] { "Sezione", "Nome" }; }
-        public zenlelixSezioneSolaioLC getSezione()
+        public override string[] csiParentRelation() { return new string[] { "Sezione", "Nome" }; }
+        public csiSezioneSolaioLC getSezione()
         {
             // The parent is matched by its Nome against this object's Sezione. If none matches,
             // the current parent-type object is used instead. The result can still be null, so
             // callers check it.
-            zenlelixSezioneSolaioLC s = (zenlelixSezioneSolaioLC)component.getObject(439, "Nome", Sezione);
+            csiSezioneSolaioLC s = (csiSezioneSolaioLC)component.getObject(439, "Nome", Sezione);
             if (!Equals(s, null)) return s;
-            return (zenlelixSezioneSolaioLC)component.getCurrentObject2(439);
+            return (csiSezioneSolaioLC)component.getCurrentObject2(439);
         }
         #endregion
 
         #region action
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Only command 1 is customised; any other command is returned as received.
             if (ac.cmd == 1)
             {
-                zenlelixSezioneSolaioLC s = getSezione();
+                csiSezioneSolaioLC s = getSezione();
                 if (!Equals(s, null))
                 {
                     // Codes 4 and 5 get the ultimate-state layout (mode 1), with translated and
@@ -214,11 +214,11 @@ namespace selbeZa
             return ac;
         }
 
-        public override Boolean ExecuteAction(Object zenlelixViewOptionObject)
+        public override Boolean ExecuteAction(Object csiViewOptionObject)
         {
-            ViewOption vo = (ViewOption)zenlelixViewOptionObject;
+            ViewOption vo = (ViewOption)csiViewOptionObject;
 
-            zenlelixSezioneSolaioLC s = getSezione();
+            csiSezioneSolaioLC s = getSezione();
             if (!Equals(s, null))
             {
                 // The section is recalculated before its results are read. Only the fetch and the
@@ -233,7 +233,7 @@ namespace selbeZa
                 }
                 catch
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Impossibile recuperare i risultati");
+                    csiActionCommand.ShowMessage(component, this, "Impossibile recuperare i risultati");
                 }
             }
             return true;
@@ -519,30 +519,30 @@ namespace selbeZa
         /// All calculation sections draw on one layer named after objectName. The previous layer is
         /// put back at the end whatever the draw mode.
         /// </summary>
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             component.getDrawObject(mode.view);
-            mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
             string oldlayer = mode.view.changeLayer(objectName());
             switch (mode.drawmode)
             {
-                case (int)zenlelixDrawModeOption.View:
-                    mode.view.setLink(zenlelixType(), ID);
+                case (int)csiDrawModeOption.View:
+                    mode.view.setLink(csiType(), ID);
                     mode.view.setTooltip("X=" + Progressiva.ToString("0.##"));
                     // In View mode the circle sits at Progressiva unscaled, with radius 1.
                     mode.cadView().addCircle(Progressiva, 0.0, 1.0);
                     break;
                 // Plan and every unlisted mode draw nothing, though the layer is still added and
                 // switched.
-                case (int)zenlelixDrawModeOption.Plan:
+                case (int)csiDrawModeOption.Plan:
                 default:
                     // nothing
                     break;
-                case (int)zenlelixDrawModeOption.Prospect:
+                case (int)csiDrawModeOption.Prospect:
                     // Circles and tooltips are drawn only when children are shown.
                     if (mode.bShowChildreen)
                     {
-                        mode.view.setLink(zenlelixType(), ID);
+                        mode.view.setLink(csiType(), ID);
                         // The tooltip shows progressive/abscissa, moment and shear, each with two
                         // decimals.
                         mode.view.setTooltip("X=" + ExtStrings.ToString(this.Progressiva, 2) + "/" + ExtStrings.ToString(this.Ascissa, 2) + " M=" + ExtStrings.ToString(this.Momento, 2) + " T=" + ExtStrings.ToString(this.Taglio, 2));

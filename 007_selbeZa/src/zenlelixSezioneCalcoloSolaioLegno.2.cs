@@ -1,17 +1,17 @@
 namespace selbeZa {
 
-public class zenlelixSezioneCalcoloSolaioLegno : zenlelixObject
+public class csiSezioneCalcoloSolaioLegno : csiObject
 {
 	public const string catGenerale = "A) Calcolo";
    public const string catCalcolo = "C) Calcolo";
    public const string catInviluppo = "I) Inviluppo";
 
-	public zenlelixSezioneCalcoloSolaioLegno(zenlelixComponent component) : base(component) {
+	public csiSezioneCalcoloSolaioLegno(csiComponent component) : base(component) {
 	}
-   public zenlelixSezioneCalcoloSolaioLegno(zenlelixComponent component, int index) : base(component, index) {
+   public csiSezioneCalcoloSolaioLegno(csiComponent component, int index) : base(component, index) {
       init();
 	}
-	public zenlelixSezioneCalcoloSolaioLegno(zenlelixComponent component, int index, bool bInit) : base(component, index) {
+	public csiSezioneCalcoloSolaioLegno(csiComponent component, int index, bool bInit) : base(component, index) {
 		if (bInit) init();
 	}
    public override void setDefault() {
@@ -26,28 +26,28 @@ public class zenlelixSezioneCalcoloSolaioLegno : zenlelixObject
   	public override string objectListName() {
 		return "SezioniCalcoloSolaiLegno";
 	}
-	public override int zenlelixType() { return 626; }
+	public override int csiType() { return 626; }
 	public override int getIcon(int mode) {
 		return 181;
 	}
 	
 	// link alla struttura
-	public override int zenlelixParent() { return 579; }
-	public override string[] zenlelixParentRelation() {return new string[] {"Sezione", "Nome"};}
+	public override int csiParent() { return 579; }
+	public override string[] csiParentRelation() {return new string[] {"Sezione", "Nome"};}
 
-   public zenlelixSezioneSolaio getSezione() {
+   public csiSezioneSolaio getSezione() {
       // A section matched by name comes first. If there is no match, the current object of type
       // 579 is used instead, so the result can be a different section from the one named in
       // Sezione.
-      zenlelixSezioneSolaio sec = (zenlelixSezioneSolaio)component.getObject(579, "Nome", Sezione);
+      csiSezioneSolaio sec = (csiSezioneSolaio)component.getObject(579, "Nome", Sezione);
       if (!object.Equals(sec, null)) return sec;
-      else return (zenlelixSezioneSolaio)component.getCurrentObject2(579);
+      else return (csiSezioneSolaio)component.getCurrentObject2(579);
    }
    
-   public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) {
+   public override csiActionCommand checkActionCommand(csiActionCommand ac) {
       // Only command 1 is adjusted. Other commands, and a missing section, return ac unchanged.
       if (ac.cmd == 1) {
-         zenlelixSezioneSolaio sec = getSezione();
+         csiSezioneSolaio sec = getSezione();
          if (!object.Equals(sec, null)) {
             // Combinations 4 and 5 take the ultimate-state table with moment and resistance
             // columns in mode 1. Every other value takes the serviceability layout in mode 2.
@@ -80,12 +80,12 @@ public class zenlelixSezioneCalcoloSolaioLegno : zenlelixObject
       return ac;
    }
 
-	public override bool ExecuteAction(object zenlelixViewOptionObject) {
+	public override bool ExecuteAction(object csiViewOptionObject) {
 	   // The action always reports success, even when no section is found and nothing is
 	   // calculated.
-	   zenlelixSezioneSolaio zenlelixObj = getSezione();
-	   if (!object.Equals(zenlelixObj, null)) {
-	      zenlelixObj.calculate();
+	   csiSezioneSolaio csiObj = getSezione();
+	   if (!object.Equals(csiObj, null)) {
+	      csiObj.calculate();
 	   }
 		return true;
 	}
@@ -186,20 +186,20 @@ public class zenlelixSezioneCalcoloSolaioLegno : zenlelixObject
 
    //==================================== DRAW ==========================================
 
-   public override void draw(zenlelixDrawMode mode) {
-         zenlelixObject obj = component.getDrawObject(mode.view);
-         mode.view.addLayer(getLayerName(mode), zenlelixColor.byLayer, 0 , true);
+   public override void draw(csiDrawMode mode) {
+         csiObject obj = component.getDrawObject(mode.view);
+         mode.view.addLayer(getLayerName(mode), csiColor.byLayer, 0 , true);
          // The previous layer is saved here so it can be restored at the end of every draw mode.
          string previous_layer = mode.view.changeLayer(getLayerName(mode));
          if (mode.drawmode == 0) { // preparo 
-            mode.view.setLink(this.zenlelixType(), this.ID);
+            mode.view.setLink(this.csiType(), this.ID);
             mode.view.setTooltip("X=" + Progressiva.ToString("0.##"));
             // In mode 0 the circle is placed at Progressiva unscaled. In mode 2 it is placed at
             // Progressiva*100, so the two modes use different horizontal scales.
             mode.cadView().addCircle(Progressiva, 0, 1);
          } else if (mode.drawmode == 1) { // creazione grafica
          } else if (mode.drawmode == 2 && mode.bShowChildreen) {
-            mode.view.setLink(this.zenlelixType(), this.ID);
+            mode.view.setLink(this.csiType(), this.ID);
             mode.view.setTooltip("X=" + ExtStrings.ToString(Progressiva,2) + "/" + ExtStrings.ToString(Ascissa,2) + " M=" + ExtStrings.ToString(Momento,2) + " T=" + ExtStrings.ToString(Taglio,2)); 
             mode.cadView().addCircle(Progressiva*100, 0, 1);
          } 

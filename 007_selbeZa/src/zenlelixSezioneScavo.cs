@@ -4,7 +4,7 @@ using selbeZa.Grafici;
 
 namespace selbeZa
 {
-    public class zenlelixSezioneScavo: zenlelixObject 
+    public class csiSezioneScavo: csiObject 
     {
         /// <summary>
         /// Partial areas, indexed by trapezoid number minus one: 0 bedding, 1 pipe zone net of the
@@ -15,15 +15,15 @@ namespace selbeZa
         /// <summary>
         /// init is not called here, so Aree stays null until it is.
         /// </summary>
-        public zenlelixSezioneScavo(zenlelixComponent component): base(component)
+        public csiSezioneScavo(csiComponent component): base(component)
         {
         }
-        public zenlelixSezioneScavo(zenlelixComponent component, int index)
+        public csiSezioneScavo(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixSezioneScavo(zenlelixComponent component, int index, Boolean bInit)
+        public csiSezioneScavo(csiComponent component, int index, Boolean bInit)
             : base(component, index)
         {
             if (bInit)
@@ -58,7 +58,7 @@ namespace selbeZa
         {
             return "SezioniScavo";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 485;
 
@@ -76,7 +76,7 @@ namespace selbeZa
         public virtual double getAProg()
         {
             // The tipologia surface is divided by 10000 to give square metres, the unit of Aree.
-            zenlelixTipologia tipol;
+            csiTipologia tipol;
             tipol = component.getTipologia(Progetto, true);
             if (!Object.Equals(tipol, null))
                 return tipol.getSuperficie() / 10000; //mq
@@ -389,12 +389,12 @@ namespace selbeZa
         }
 
         //---------------------------------------------------------------------------------------------
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixEMTIInterrato oEMTI;
+            csiEMTIInterrato oEMTI;
             var oCadView = mode.cadView();
             component.getDrawObject(mode.view); //-disegna anche EMTi
-            mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
             // Drawing goes to a layer named after the object, and the previous layer is restored
             // at the end.
             var oldLayer = mode.view.changeLayer(objectName());
@@ -403,9 +403,9 @@ namespace selbeZa
             {
                 double larghezza = 0, lunghezza = 0, diametro = 0;
                 string forma = "(non assegnato)";
-                zenlelixTipologia tipol_scavo = component.getTipologia("scavo.tipo", true);
-                zenlelixTipologia tipol_scavo_emti = null;
-                oEMTI = (zenlelixEMTIInterrato)zenlelixObjectLink.getZenlelixObject(component, Link);
+                csiTipologia tipol_scavo = component.getTipologia("scavo.tipo", true);
+                csiTipologia tipol_scavo_emti = null;
+                oEMTI = (csiEMTIInterrato)csiObjectLink.getCsiObject(component, Link);
                 oEMTI.coords = oEMTI.loadCoords(mode.drawmode);
 
                 // LinkPos is a 1-based position in the linked object's coordinates and must parse
@@ -415,7 +415,7 @@ namespace selbeZa
 
                 //codice provvisorio per adattare il disegno dei manufatti alle altezze 
                 //dei tubi 
-                zenlelixForma2D f2D = oEMTI.getTipologia().Forma2D;
+                csiForma2D f2D = oEMTI.getTipologia().Forma2D;
                 larghezza = f2D.Larghezza;
                 lunghezza = f2D.Lunghezza;
                 diametro = f2D.Diametro;
@@ -426,7 +426,7 @@ namespace selbeZa
 
                 if (Object.Equals(tipol_scavo_emti, null))
                     return;
-                zenlelixTipo oTipo = component.getTipo("Sezioni scavo", oEMTI.TipologiaScavo);
+                csiTipo oTipo = component.getTipo("Sezioni scavo", oEMTI.TipologiaScavo);
                 if (oTipo == null)
                     return;
                 double B = (double)oTipo.getParameter("Bo");
@@ -483,7 +483,7 @@ namespace selbeZa
                     {
                         // The rectangle is lunghezza wide and diametro_standard high, centred on B
                         // / 2 and resting on the bedding line at sp_posa.
-                        oCadView.polyline3DStart(zenlelixColor.green, "VUOTO", 4);
+                        oCadView.polyline3DStart(csiColor.green, "VUOTO", 4);
                         oCadView.polyline3DAdd(B / 2 - (lunghezza / 2), sp_posa, 0);
                         oCadView.polyline3DAdd(B / 2 + (lunghezza / 2), sp_posa, 0);
                         oCadView.polyline3DAdd(B / 2 + (lunghezza / 2), sp_posa + diametro_standard, 0);

@@ -5,9 +5,9 @@ using System.Collections.Generic;
 namespace selbeZa
 {
     /// <summary>
-    /// Summary description for zenlelixSezioneSolaioAcciaio.
+    /// Summary description for csiSezioneSolaioAcciaio.
     /// </summary>
-    public class zenlelixSezioneSolaioAcciaio: zenlelixSezioneSolaio
+    public class csiSezioneSolaioAcciaio: csiSezioneSolaio
     {
         /// <summary>
         /// Entry 0 is the default used by setDefault and by the Tipo getter.
@@ -24,15 +24,15 @@ namespace selbeZa
         /// This constructor neither clears _ListofPiani nor calls init. add() relies on
         /// createDataRow and setDefault instead.
         /// </summary>
-        public zenlelixSezioneSolaioAcciaio(zenlelixComponent component) : base(component)
+        public csiSezioneSolaioAcciaio(csiComponent component) : base(component)
         {
         }
-        public zenlelixSezioneSolaioAcciaio(zenlelixComponent component, int index) : base(component, index)
+        public csiSezioneSolaioAcciaio(csiComponent component, int index) : base(component, index)
         {
             _ListofPiani = null;
             init();
         }
-        public zenlelixSezioneSolaioAcciaio(zenlelixComponent component, int index,bool bInit) : base(component, index)
+        public csiSezioneSolaioAcciaio(csiComponent component, int index,bool bInit) : base(component, index)
         {
             _ListofPiani = null;
             // With bInit false, init is skipped and the caller must initialise the object.
@@ -120,9 +120,9 @@ namespace selbeZa
         /// Tipo dell'oggetto
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixTypes.ot_SezioneSolaioAcciaio;
+            return (int)csiTypes.ot_SezioneSolaioAcciaio;
         }
         /// <summary>
         /// Elenco delle proprietà nascoste
@@ -137,14 +137,14 @@ namespace selbeZa
         /// <summary>
         /// copia parametri
         /// </summary>
-        /// <param name="zenlelixObj"></param>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        /// <param name="csiObj"></param>
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            // base.copyFrom runs first. The cast throws if zenlelixObj is not a
-            // zenlelixSezioneSolaioAcciaio.
-            zenlelixSezioneSolaioAcciaio p = (zenlelixSezioneSolaioAcciaio)zenlelixObj;
+            // base.copyFrom runs first. The cast throws if csiObj is not a
+            // csiSezioneSolaioAcciaio.
+            csiSezioneSolaioAcciaio p = (csiSezioneSolaioAcciaio)csiObj;
 
             Tipo = p.Tipo;
             ClasseServizio = p.ClasseServizio;
@@ -155,17 +155,17 @@ namespace selbeZa
         /// Restituisce il tipo di stampa associata
         /// </summary>
         /// <returns></returns>
-        public override zenlelixTypes getPrintOptions()
+        public override csiTypes getPrintOptions()
         {
-            return zenlelixTypes.ot_OpzioniStampaSolaio;
+            return csiTypes.ot_OpzioniStampaSolaio;
         }
         /// <summary>
         /// Restituisce il tipo di progetto associato
         /// </summary>
         /// <returns></returns>
-        public override zenlelixTypes getProjectOptions()
+        public override csiTypes getProjectOptions()
         {
-            return zenlelixTypes.ot_ProgettoSolaioAcciaio;
+            return csiTypes.ot_ProgettoSolaioAcciaio;
         }
         /// <summary>
         /// Restituisce la lista delle pagine associate
@@ -188,17 +188,17 @@ namespace selbeZa
         {
             return null;
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
             // The object check always passes.
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         /// <summary>
         /// Restituisce il valore di tooltip per l'oggetto
         /// </summary>
         /// <param name="drawmode"></param>
         /// <returns></returns>
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             return "Sez." + Nome;
         }
@@ -211,14 +211,14 @@ namespace selbeZa
         }
         public override void onAlternativeNewObject()
         {
-            zenlelixSezioneSolaioAcciaio sez = add(component, new point3D(0, 0), new point3D(0, 0), false);
+            csiSezioneSolaioAcciaio sez = add(component, new point3D(0, 0), new point3D(0, 0), false);
 
             if (sez != null)
             {
-                zenlelixActionCommand.ShowWizard(component, this, sez);
+                csiActionCommand.ShowWizard(component, this, sez);
             }
             else
-                zenlelixActionCommand.ShowMessage(component, this, "Impossibile creare l'elemento");
+                csiActionCommand.ShowMessage(component, this, "Impossibile creare l'elemento");
         }
         /// <summary>
         /// For Materiale, this opens a list of types restricted to category 'Acciai.Carpenteria'
@@ -229,7 +229,7 @@ namespace selbeZa
         {
             if (varname.Equals("Materiale"))
             {
-                zenlelixTipo tipo = (zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona da lista", (int)zenlelixClassNames.zenlelixTipo, "Categoria = 'Acciai.Carpenteria'", false);
+                csiTipo tipo = (csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona da lista", (int)csiClassNames.csiTipo, "Categoria = 'Acciai.Carpenteria'", false);
                 if (object.Equals(tipo, null)==false)
                 {
                     setVar("ftk", tipo.getParameter("ftk"));
@@ -247,9 +247,9 @@ namespace selbeZa
         /// <param name="data"></param>
         public override void setWizardData(object data)
         {
-            // Expects a zenlelixWizardDataSezioneSolaio; with another type sdat is null. Only the
+            // Expects a csiWizardDataSezioneSolaio; with another type sdat is null. Only the
             // single-span case (NumCampate == 1) builds anything.
-            zenlelixWizardDataSezioneSolaio sdat = data as zenlelixWizardDataSezioneSolaio;
+            csiWizardDataSezioneSolaio sdat = data as csiWizardDataSezioneSolaio;
             if (sdat.NumCampate == 1)
             {
                 // All coordinates here are in cm: the walls are dlength = 100 cm long, and the
@@ -260,30 +260,30 @@ namespace selbeZa
                 double dlength = 100.0;
                 // Everything is built on the floor with index 1. If that floor does not exist,
                 // nothing is created.
-                zenlelixPiano pn = (zenlelixPiano)component.getObject((int)zenlelixClassNames.zenlelixPiano, 1);
+                csiPiano pn = (csiPiano)component.getObject((int)csiClassNames.csiPiano, 1);
                 if (pn != null)
                 {
-                    zenlelixMuro muro = zenlelixMuro.add(component, pn.Nome, new point3D(0, 0, 0), new point3D(0, dlength, 0), false);
+                    csiMuro muro = csiMuro.add(component, pn.Nome, new point3D(0, 0, 0), new point3D(0, dlength, 0), false);
                     muro.Tipologia = sdat.tMuro;
                     double lmuro = muro.getTipologia().Forma3D.getLarghezza(uSdM_L.cm);
 
-                    zenlelixCampoSolaioAcciaio campo = zenlelixCampoSolaioAcciaio.add(component);
-                    zenlelixRappresentazioneArea.createRectangle(campo, lmuro, 0.0, sdat.LuciCampate[0] * 100, dlength);
+                    csiCampoSolaioAcciaio campo = csiCampoSolaioAcciaio.add(component);
+                    csiRappresentazioneArea.createRectangle(campo, lmuro, 0.0, sdat.LuciCampate[0] * 100, dlength);
                     campo.Tipologia = sdat.tSolaio;
 
-                    zenlelixMuro muro2 = zenlelixMuro.add(component, pn.Nome, new point3D(lmuro + lmuro / 2 + sdat.LuciCampate[0] * 100, 0, 0),
+                    csiMuro muro2 = csiMuro.add(component, pn.Nome, new point3D(lmuro + lmuro / 2 + sdat.LuciCampate[0] * 100, 0, 0),
                      new point3D(lmuro + lmuro / 2 + sdat.LuciCampate[0] * 100, dlength, 0), false);
                     muro2.Tipologia = sdat.tMuro;
 
-                    zenlelixSezioneSolaioAcciaio sz = add(component, new point3D(-dmuro - lmuro, dmuro, 0), new point3D(lmuro + lmuro / 2 + sdat.LuciCampate[0] * 100 + dmuro, dmuro, 0), true);
+                    csiSezioneSolaioAcciaio sz = add(component, new point3D(-dmuro - lmuro, dmuro, 0), new point3D(lmuro + lmuro / 2 + sdat.LuciCampate[0] * 100 + dmuro, dmuro, 0), true);
                     sz.Piano = pn.Nome;
 
                     // The element string is "type.ID;type.ID;type.ID" in the order wall, field,
                     // wall. getCampo and getNomeTipologiaCampo only find the field when there are
                     // exactly three entries and the field is at index 1.
-                    string elements = muro.zenlelixType().ToString() + "." + muro.ID.ToString() + ";" +
-                                      campo.zenlelixType().ToString() + "." + campo.ID.ToString() + ";" +
-                                      muro2.zenlelixType().ToString() + "." + muro2.ID.ToString();
+                    string elements = muro.csiType().ToString() + "." + muro.ID.ToString() + ";" +
+                                      campo.csiType().ToString() + "." + campo.ID.ToString() + ";" +
+                                      muro2.csiType().ToString() + "." + muro2.ID.ToString();
                     sz.setElements(elements);
 
                     sz.bAuto = true;
@@ -296,35 +296,35 @@ namespace selbeZa
         /// Restituisce la lista di commandi da aggiungere nel CAD per l'oggetto
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // The base commands are kept. New command numbers continue from the current count, so
             // they do not collide. The keys are the titles, and Dictionary.Add throws if the base
             // already holds "SLU" or "SLE".
-            Dictionary<string, zenlelixActionCommand> cmdlist = base.getCommands();
+            Dictionary<string, csiActionCommand> cmdlist = base.getCommands();
             if (object.Equals(cmdlist, null))
-                cmdlist = new Dictionary<string, zenlelixActionCommand>();
+                cmdlist = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand ac = null;
+            csiActionCommand ac = null;
 
             // Verifica SLU solaio
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             ac.cmd = cmdlist.Count + 1;
             ac.bCADView = true;
-            ac.icon = (int)zenlelixClassNames.edsCmd_checksluacc;
-            ac.ot_type = zenlelixType();
+            ac.icon = (int)csiClassNames.edsCmd_checksluacc;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "SLU";
             cmdlist.Add(ac.title, ac);
 
             // Verifica SLE solaio
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             ac.cmd = cmdlist.Count + 1;
             ac.bCADView = true;
-            ac.icon = (int)zenlelixClassNames.edsCmd_checkslead;
-            ac.ot_type = zenlelixType();
+            ac.icon = (int)csiClassNames.edsCmd_checkslead;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "SLE";
             cmdlist.Add(ac.title, ac);
@@ -352,11 +352,11 @@ namespace selbeZa
                 {
                     // Calculation errors surface as a message, and the action is still reported as
                     // handled.
-                    zenlelixActionCommand.ExecuteProcess(component, this, "Verifica", new executeProcessDelegate(calculate));
+                    csiActionCommand.ExecuteProcess(component, this, "Verifica", new executeProcessDelegate(calculate));
                 }
                 catch (System.Exception e)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, e.Message);
+                    csiActionCommand.ShowMessage(component, this, e.Message);
                 }
 
                 return true;
@@ -368,14 +368,14 @@ namespace selbeZa
                 // shown.
                 if (NomeSchema.Equals(Nome)==false)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Calcolare lo schema prima di visualizzare i risultati");
+                    csiActionCommand.ShowMessage(component, this, "Calcolare lo schema prima di visualizzare i risultati");
                     return true;
                 }
                 // The result rows are regenerated before the view is switched, so the view never
                 // shows rows from an older run.
                 getRisultatiSLU();
-                component.setCurrentObject(zenlelixType(), index);
-                zenlelixActionCommand nac = new zenlelixActionCommand(component, this);
+                component.setCurrentObject(csiType(), index);
+                csiActionCommand nac = new csiActionCommand(component, this);
                 nac.cmd = 1;
                 nac.bHideParentCombo = true;
                 nac.ot_type = 630;
@@ -387,13 +387,13 @@ namespace selbeZa
             {
                 if (NomeSchema.Equals(Nome) == false)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Calcolare lo schema prima di visualizzare i risultati");
+                    csiActionCommand.ShowMessage(component, this, "Calcolare lo schema prima di visualizzare i risultati");
                     return true;
                 }
                 getRisultatiSLE();
-                component.setCurrentObject(zenlelixType(), index);
+                component.setCurrentObject(csiType(), index);
 
-                zenlelixActionCommand nac = new zenlelixActionCommand(component, this);
+                csiActionCommand nac = new csiActionCommand(component, this);
                 nac.cmd = 1;
                 nac.bHideParentCombo = true;
                 nac.ot_type= 631;
@@ -408,7 +408,7 @@ namespace selbeZa
         /// <summary>
         /// Imposta il comportamento dei comandi
         /// </summary>
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Only list mode 0 of command 1 sets its columns.
             if (ac.cmd == 1)
@@ -424,7 +424,7 @@ namespace selbeZa
         /// <returns></returns>
         public override double[] getGammaMatSLU()
         {
-            double cs = ExtConvert.ToDouble(NTC18.getPrintTab4_4_III(((zenlelixProgettoSolaioAcciaio)progetto).tab4_4_III));
+            double cs = ExtConvert.ToDouble(NTC18.getPrintTab4_4_III(((csiProgettoSolaioAcciaio)progetto).tab4_4_III));
             cs = 1.05;
             // Callers read element 0 only: fyd, fyt and the calculation log.
             return new double[] { cs };
@@ -495,23 +495,23 @@ namespace selbeZa
         {
             // The CAD selection is limited to walls and steel floor fields, matching
             // getTipoAppoggio and getTipoCampo.
-            return new List<int>() {(int)zenlelixClassNames.zenlelixMuro,
-                                  (int)zenlelixClassNames.zenlelixCampoSolaioAcciaio};
+            return new List<int>() {(int)csiClassNames.csiMuro,
+                                  (int)csiClassNames.csiCampoSolaioAcciaio};
         }
 
         /// <summary>
         /// Salva gli oggetti selezionati come elementi dell'oggetti
         /// </summary>
         /// <param name="list"></param>
-        public override void saveElements(zenlelixObjectInSelection[] list)
+        public override void saveElements(csiObjectInSelection[] list)
         {
             // The selection is scanned in order. The first object whose checkSection fails ends
             // the scan, and any later objects are dropped. Each selected object must be a
-            // zenlelixProduct, or the cast throws.
-            List<zenlelixObjectInSelection> nlist = new List<zenlelixObjectInSelection>();
-            foreach (zenlelixObjectInSelection obj in list)
+            // csiProduct, or the cast throws.
+            List<csiObjectInSelection> nlist = new List<csiObjectInSelection>();
+            foreach (csiObjectInSelection obj in list)
             {
-                zenlelixProduct prod = (zenlelixProduct)obj.getZenlelixObject(component);
+                csiProduct prod = (csiProduct)obj.getCsiObject(component);
                 if (prod.checkSection(this) == false)
                     break;
                 // Written as !(d <= 0) so that only objects at a positive distance are kept. A NaN
@@ -525,35 +525,35 @@ namespace selbeZa
         /// Restituisce il tipo di appoggio permesso
         /// </summary>
         /// <returns></returns>
-        public override zenlelixTypes getTipoAppoggio()
+        public override csiTypes getTipoAppoggio()
         {
-            return zenlelixTypes.ot_Muro;
+            return csiTypes.ot_Muro;
         }
         /// <summary>
         /// Restituisce il tipo di campo permesso
         /// </summary>
         /// <returns></returns>
-        public override zenlelixTypes getTipoCampo()
+        public override csiTypes getTipoCampo()
         {
-            return zenlelixTypes.ot_CampoSolaioAcciaio;
+            return csiTypes.ot_CampoSolaioAcciaio;
         }
         /// <summary>
         /// Restituisce il campo associato 
         /// </summary>
         /// <returns></returns>
-        public zenlelixCampoSolaioAcciaio getCampo()
+        public csiCampoSolaioAcciaio getCampo()
         {
             // Elementi must not be null here. getNomeTipologiaCampo checks for null, this method
             // does not.
             if (Elementi.Length==3 && Elementi[1].ot_type == (int)getTipoCampo())
-                return (zenlelixCampoSolaioAcciaio)component.getObject((int)zenlelixClassNames.zenlelixCampoSolaioAcciaio, "ID", Elementi[1].objID.ToString());
+                return (csiCampoSolaioAcciaio)component.getObject((int)csiClassNames.csiCampoSolaioAcciaio, "ID", Elementi[1].objID.ToString());
             return null;
         }
         public string getNomeTipologiaCampo()
         {
             if (object.Equals(Elementi, null) == false && Elementi.Length == 3 && Elementi[1].ot_type == (int)getTipoCampo())
             {
-                zenlelixCampoSolaioAcciaio campo = (zenlelixCampoSolaioAcciaio)component.getObject((int)zenlelixClassNames.zenlelixCampoSolaioAcciaio, "ID", Elementi[1].objID.ToString());
+                csiCampoSolaioAcciaio campo = (csiCampoSolaioAcciaio)component.getObject((int)csiClassNames.csiCampoSolaioAcciaio, "ID", Elementi[1].objID.ToString());
                 if (object.Equals(campo, null) == false && campo.Tipologia != null)
                     return campo.getTipologia().Nome;
                 return "";
@@ -567,11 +567,11 @@ namespace selbeZa
         /// <param name="pt"></param>
         /// <param name="pt2"></param>
         /// <returns></returns>
-        public static zenlelixSezioneSolaioAcciaio add(zenlelixComponent component, point3D pt, point3D pt2, bool bReg)
+        public static csiSezioneSolaioAcciaio add(csiComponent component, point3D pt, point3D pt2, bool bReg)
         {
             // The object is only registered when bReg is true. With false, the caller owns it and
             // must add it to the component.
-            zenlelixSezioneSolaioAcciaio ul = new zenlelixSezioneSolaioAcciaio(component);
+            csiSezioneSolaioAcciaio ul = new csiSezioneSolaioAcciaio(component);
             ul.createDataRow();
             ul.setDefault();
             ul.X = pt.x;
@@ -586,11 +586,11 @@ namespace selbeZa
         /// Sposta l'oggetto nella nuova posizione
         /// </summary>
         /// <param name="mode"></param>
-        public override void moveLocation(zenlelixDrawMode mode, double X1, double Y1, double X2, double Y2)
+        public override void moveLocation(csiDrawMode mode, double X1, double Y1, double X2, double Y2)
         {
             // Stored coordinates are relative to the getRif origin. For example, rif.x = 100 and
             // X1 = 250 store X = 150.
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
 
             // syncronize(false) and syncronize(true) bracket the coordinate change. Keep all edits
             // between the two calls.
@@ -609,7 +609,7 @@ namespace selbeZa
         /// <param name="mode"></param>
         /// <param name="dx"></param>
         /// <param name="dy"></param>
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             // Both endpoints move by the same delta, so the section keeps its length and
             // direction.
@@ -653,9 +653,9 @@ namespace selbeZa
             // A Normativa starting with "NTC" selects method b; anything else, including an empty
             // value, selects method a.
             if (progetto.getVarS("Normativa").StartsWith("NTC"))
-                zenlelixSezioneSolaio.solaio.Metodo = (int)zenlelixNormativaSLE.Ntc08_4_1_ii_b;
+                csiSezioneSolaio.solaio.Metodo = (int)csiNormativaSLE.Ntc08_4_1_ii_b;
             else
-                zenlelixSezioneSolaio.solaio.Metodo = (int)zenlelixNormativaSLE.Ntc08_4_1_ii_a;
+                csiSezioneSolaio.solaio.Metodo = (int)csiNormativaSLE.Ntc08_4_1_ii_a;
 
             component.addMessage("Opzioni materiali: ");
             component.addMessage("Acciaio: " + Tipo + " >> gammaSLU =" + getGammaMatSLU()[0].ToString("0.##"));
@@ -663,7 +663,7 @@ namespace selbeZa
             component.addMessage("Opzioni azioni: ");
             // The ULS action factors must reach solaio before Verifica runs. calculate calls this
             // method before solaio.Verifica for that reason.
-            zenlelixSezioneSolaio.solaio.setCoefficientiAzioniSLU(gammaG1slu, gammaG2slu, gammaQslu);
+            csiSezioneSolaio.solaio.setCoefficientiAzioniSLU(gammaG1slu, gammaG2slu, gammaQslu);
             component.addMessage("Coeff.azioni SLU: G1=" + gammaG1slu.ToString("0.##"));
             component.addMessage("Coeff.azioni SLU: G2=" + gammaG2slu.ToString("0.##"));
             component.addMessage("Coeff.azioni SLU: Q=" + gammaQslu.ToString("0.##"));
@@ -684,10 +684,10 @@ namespace selbeZa
         /// </summary>
         /// <param name="tratto"></param>
         /// <param name="tipologia"></param>
-        public override void fillTratto(Tratto tratto, zenlelixTipologia tipologia)
+        public override void fillTratto(Tratto tratto, csiTipologia tipologia)
         {
             //restituisce le proprieta' della tipologia
-            zenlelixTipologia tprofilato = component.getNestedTipologia(tipologia.Nome, "profilato",true);
+            csiTipologia tprofilato = component.getNestedTipologia(tipologia.Nome, "profilato",true);
             if (tprofilato != null)
             {
                 tratto.profilato = new Profilato(tprofilato.Forma2D.Tipo,
@@ -728,18 +728,18 @@ namespace selbeZa
                 setParametriDiCalcolo();
 
                 //pulisco le viste di output
-                component.ClearViews(0, (int)zenlelixClassNames.zenlelixDCVerificaSolaioAcciaioSLU);
-                component.ClearViews(0, (int)zenlelixClassNames.zenlelixDCTrattoSezioneSolaio);
-                component.ClearViews(2, (int)zenlelixClassNames.zenlelixDCVerificaSolaioAcciaioSLU);
-                component.ClearViews(2, (int)zenlelixClassNames.zenlelixDCTrattoSezioneSolaio);
+                component.ClearViews(0, (int)csiClassNames.csiDCVerificaSolaioAcciaioSLU);
+                component.ClearViews(0, (int)csiClassNames.csiDCTrattoSezioneSolaio);
+                component.ClearViews(2, (int)csiClassNames.csiDCVerificaSolaioAcciaioSLU);
+                component.ClearViews(2, (int)csiClassNames.csiDCTrattoSezioneSolaio);
 
                 //in base alla normativa controllo le combinazioni
                 checkNormativa();
 
                 //pulisco le viste di output
-                component.ClearViews(0, (int)zenlelixClassNames.zenlelixDCTrattoSezioneSolaio);
-                component.ClearViews(0, (int)zenlelixClassNames.zenlelixDCVerificaSolaioAcciaioSLE);
-                component.ClearViews(0, (int)zenlelixClassNames.zenlelixDCVerificaSolaioAcciaioSLU);
+                component.ClearViews(0, (int)csiClassNames.csiDCTrattoSezioneSolaio);
+                component.ClearViews(0, (int)csiClassNames.csiDCVerificaSolaioAcciaioSLE);
+                component.ClearViews(0, (int)csiClassNames.csiDCVerificaSolaioAcciaioSLU);
                 
                 try
                 {
@@ -771,19 +771,19 @@ namespace selbeZa
                 NomeSchema = Nome;
 
                 //1-prendo la prima campata
-                zenlelixCampoSolaioAcciaio campo = getCampo();
+                csiCampoSolaioAcciaio campo = getCampo();
                 if (object.Equals(campo, null))
                 {
                     component.addError("Nessuna campata!");
                     return false;
                 }
-                component.setCurrentObject((int)zenlelixClassNames.zenlelixCampoSolaioAcciaio, campo.index);
+                component.setCurrentObject((int)csiClassNames.csiCampoSolaioAcciaio, campo.index);
 
                 component.addMessage("");
                 component.addMessage("#CARATTERISTICHE GEOMETRICHE");
                 component.addMessage("Luce del solaio [m]: " + solaio.getLtot().ToString());
                 component.addMessage("Inclinazione del solaio [°]: " + Inclinazione.ToString());
-                zenlelixTipologia tipologia = component.getNestedTipologia(campo.getTipologia().Nome, "profilato", false);
+                csiTipologia tipologia = component.getNestedTipologia(campo.getTipologia().Nome, "profilato", false);
                 if (tipologia == null)
                 {
                     component.addError("profilato non presente");
@@ -825,7 +825,7 @@ namespace selbeZa
                 //Calcolo solaio in acciaio SLU
                 getRisultatiSLU();
 
-                zenlelixObject []olist = component.getObjects((int)zenlelixClassNames.zenlelixSezioneVerificaSolaioAcciaioSLU);
+                csiObject []olist = component.getObjects((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLU);
                 // Any count other than three SLU rows is treated as an error. Row 0 supplies the
                 // shear check and row 1 the midspan bending check, so their order must not change.
                 if (object.Equals(olist, null) || olist.Length != 3)
@@ -834,8 +834,8 @@ namespace selbeZa
                     return false;
                 }
 
-                zenlelixSezioneVerificaSolaioAcciaioSLU vt = (zenlelixSezioneVerificaSolaioAcciaioSLU)olist[0];
-                zenlelixSezioneVerificaSolaioAcciaioSLU vt2 = (zenlelixSezioneVerificaSolaioAcciaioSLU)olist[1];
+                csiSezioneVerificaSolaioAcciaioSLU vt = (csiSezioneVerificaSolaioAcciaioSLU)olist[0];
+                csiSezioneVerificaSolaioAcciaioSLU vt2 = (csiSezioneVerificaSolaioAcciaioSLU)olist[1];
 
                 component.addMessage("VERIFICA TRAVI");
                 component.addMessage("Q=" + vt2.Q.ToString() + " kN/m (carico a metro x interasse)");
@@ -860,7 +860,7 @@ namespace selbeZa
                 //Calcolo solaio in acciaio SLE
                 getRisultatiSLE();
 
-                zenlelixObject[] slist = component.getObjects((int)zenlelixClassNames.zenlelixSezioneVerificaSolaioAcciaioSLE);
+                csiObject[] slist = component.getObjects((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLE);
                 if (object.Equals(slist, null) )
                 {
                     component.addError("Errore: Nessun risultato SLE");
@@ -869,7 +869,7 @@ namespace selbeZa
 
                 component.addMessage("VERIFICA DEFORMAZIONE TRAVI");
                 // Only the first SLE row is reported in the log.
-                zenlelixSezioneVerificaSolaioAcciaioSLE vs = (zenlelixSezioneVerificaSolaioAcciaioSLE)slist[0];
+                csiSezioneVerificaSolaioAcciaioSLE vs = (csiSezioneVerificaSolaioAcciaioSLE)slist[0];
 
                 component.addMessage("Qfreq=" + vs.Q_freq.ToString() + " kN/m (carico a metro x interasse)");
                 component.addMessage("Qqp=" + vs.Q_qp.ToString() + " kN/m (carico a metro x interasse)");
@@ -896,10 +896,10 @@ namespace selbeZa
         /// Restituisci nel sistema di riferimento assoluto le coordinate del punto
         /// </summary>
         /// <param name="mode"></param>
-        /// <param name="zenlelixObj"></param>
+        /// <param name="csiObj"></param>
         /// <param name="pt"></param>
         /// <returns></returns>
-        public override point3D getGlobalCoords(zenlelixDrawMode mode, zenlelixObject zenlelixObj, point3D pt)
+        public override point3D getGlobalCoords(csiDrawMode mode, csiObject csiObj, point3D pt)
         {
             return new point3D(pt.x, pt.y, pt.z);
         }
@@ -910,7 +910,7 @@ namespace selbeZa
         {
             // This removes the SLU rows of every section, not only this one's. getRisultatiSLU
             // later rebuilds the rows for this section only.
-            component.clearData((int)zenlelixClassNames.zenlelixSezioneVerificaSolaioAcciaioSLU);
+            component.clearData((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLU);
             generaTratti();
         }
         /// <summary>
@@ -919,7 +919,7 @@ namespace selbeZa
         public override void generaTratti()
         {
             //cancello la DC delle sezioni
-            component.clearData((int)zenlelixClassNames.zenlelixDCTrattoSezioneSolaio, "Sezione", Nome);
+            component.clearData((int)csiClassNames.csiDCTrattoSezioneSolaio, "Sezione", Nome);
 
             //genero le luci delle campate
             for (int i = 1; i <= solaio.getNumLuci(); i++)
@@ -928,14 +928,14 @@ namespace selbeZa
                 // cantilevers and two spans, getNumLuci is 4: i = 1 gives "Sbalzo a sinistra"
                 // (support 1), i = 2 gives "Campata 1" (supports 1-2), i = 3 gives "Campata 2"
                 // (supports 2-3), and i = 4 gives "Sbalzo a destra" (support 3).
-                zenlelixTrattoSezioneSolaio sez = new zenlelixTrattoSezioneSolaio(component);
-                zenlelixCampoSolaio campo = (zenlelixCampoSolaio)zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkLuce(i));
+                csiTrattoSezioneSolaio sez = new csiTrattoSezioneSolaio(component);
+                csiCampoSolaio campo = (csiCampoSolaio)csiObjectLink.getCsiObject(component, solaio.getLinkLuce(i));
 
                 sez.createDataRow();
                 sez.setDefault();
                 sez.Sezione = Nome;
 
-                sez.setVar("CampoSolaio", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkLuce(i)).getName());
+                sez.setVar("CampoSolaio", csiObjectLink.getCsiObject(component, solaio.getLinkLuce(i)).getName());
 
                 //imposto i nomi degli appoggi
                 if (i == 1)
@@ -946,7 +946,7 @@ namespace selbeZa
                         sez.Nome = "Sbalzo a sinistra";
                         sez.setVar("Appoggio1", "");
                         string na = solaio.getLinkAppoggio(1);
-                        zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, na);
+                        csiObject obj = csiObjectLink.getCsiObject(component, na);
                         if (object.Equals(obj, null) == false)
                             sez.setVar("Appoggio2", obj.getVarS("Nome"));
                     }
@@ -954,12 +954,12 @@ namespace selbeZa
                     {
                         sez.Nome = "Campata 1";
                         string na = solaio.getLinkAppoggio(1);
-                        zenlelixObject obj = zenlelixObjectLink.getZenlelixObject(component, na);
+                        csiObject obj = csiObjectLink.getCsiObject(component, na);
                         if (object.Equals(obj, null) == false)
                             sez.setVar("Appoggio1", obj.getVarS("Nome"));
 
                         na = this.solaio.getLinkAppoggio(2);
-                        obj = zenlelixObjectLink.getZenlelixObject(component, na);
+                        obj = csiObjectLink.getCsiObject(component, na);
                         if (object.Equals(obj, null) == false)
                             sez.setVar("Appoggio2", obj.getVarS("Nome"));
                     }
@@ -973,20 +973,20 @@ namespace selbeZa
                         // drops by one when a left cantilever also occupies a span slot.
                         if (this.solaio.bSbalzoSx) ip = i - 1;
                         sez.Nome = "Sbalzo a destra";
-                        sez.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(ip)).getVarS("Nome"));
+                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(ip)).getVarS("Nome"));
                         sez.setVar("Appoggio2", "");
                     }
                     else if (this.solaio.bSbalzoSx)
                     {
                         sez.Nome = "Campata " + (i - 1).ToString();
-                        sez.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
-                        sez.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
+                        sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
                     }
                     else
                     {
                         sez.Nome = "Campata " + i.ToString();
-                        sez.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
-                        sez.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
+                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                        sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
                     }
                 }
                 else if (this.solaio.bSbalzoSx)
@@ -994,14 +994,14 @@ namespace selbeZa
                     // With a left cantilever, span i is numbered i - 1 and lies between supports i
                     // - 1 and i. Without one, it lies between supports i and i + 1.
                     sez.Nome = "Campata " + (i - 1).ToString();
-                    sez.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
-                    sez.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                    sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
+                    sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
                 }
                 else
                 {
                     sez.Nome = "Campata " + i.ToString();
-                    sez.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
-                    sez.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, this.solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
+                    sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                    sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
                 }
 
                 sez.Luce = this.solaio.getLuceTratto(i);
@@ -1047,7 +1047,7 @@ namespace selbeZa
             this.solaio.setCondizione(1);
 
             //cancello la DC delle sezioni
-            component.clearData((int)zenlelixClassNames.zenlelixSezioneVerificaSolaioAcciaioSLU, "Sezione", Nome);
+            component.clearData((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLU, "Sezione", Nome);
 
             double xpos = 0.0;
             for (int i = 1; i <= this.solaio.getNumLuci(); i++)
@@ -1061,7 +1061,7 @@ namespace selbeZa
                     // point of span i.
                     for (int ns = 1; ns <= xu.Length; ns++){
 
-                        zenlelixSezioneVerificaSolaioAcciaioSLU sezione = new zenlelixSezioneVerificaSolaioAcciaioSLU(component);
+                        csiSezioneVerificaSolaioAcciaioSLU sezione = new csiSezioneVerificaSolaioAcciaioSLU(component);
                         sezione.createDataRow();
                         sezione.setDefault();
                         sezione.setVar("Sezione", Nome);
@@ -1085,7 +1085,7 @@ namespace selbeZa
             this.solaio.setCondizione(1);
 
             //cancello la DC delle sezioni
-            component.clearData((int)zenlelixClassNames.zenlelixSezioneVerificaSolaioAcciaioSLE, "Sezione", Nome);
+            component.clearData((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLE, "Sezione", Nome);
 
             double xpos = 0.0;
             for (int i = 1; i <= this.solaio.getNumLuci(); i++)
@@ -1095,7 +1095,7 @@ namespace selbeZa
 
                 for (int nsx = 1; nsx <= xu.Length; nsx++)
                 {
-                    zenlelixSezioneVerificaSolaioAcciaioSLE sezione = new zenlelixSezioneVerificaSolaioAcciaioSLE(component);
+                    csiSezioneVerificaSolaioAcciaioSLE sezione = new csiSezioneVerificaSolaioAcciaioSLE(component);
                     sezione.createDataRow();
                     sezione.setDefault();
                     sezione.Sezione = Nome;
@@ -1119,10 +1119,10 @@ namespace selbeZa
         /// Legge le opzioni di stampa dei risultati
         /// </summary>
         /// <param name="print"></param>
-        public void makeResults(zenlelixPrintDocument print)
+        public void makeResults(csiPrintDocument print)
         {
             //verifico se ci sono verifiche di sezione
-            zenlelixObject obj = component.getObject((int)getPrintOptions(), 1);
+            csiObject obj = component.getObject((int)getPrintOptions(), 1);
             // Nothing is done when there is no print options object with index 1.
             if (object.Equals(obj, null)) return;
 
@@ -1162,7 +1162,7 @@ namespace selbeZa
             setVarD("fyk", component.getTipologiaParameter(Materiale, "Fvk", 0.0, true));
 
             //tipologia profilato
-            zenlelixTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato",true);
+            csiTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato",true);
             if (tprofilato != null)
             {
                 setVarD("Bt", tprofilato.Forma2D.getLunghezza(uSdM_L.cm));
@@ -1322,7 +1322,7 @@ namespace selbeZa
             {
                 // This is an empty string when no field is linked or its tipologia has no nested
                 // profile.
-                zenlelixTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato", true);
+                csiTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato", true);
                 if (tprofilato != null)
                 {
                     return setVarS("Profilato", tprofilato.Nome);
@@ -1338,7 +1338,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato", true);
+                csiTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato", true);
                 if (tprofilato != null)
                 {
                     return setVarD("Bt", tprofilato.Forma2D.getLunghezza(uSdM_L.cm));
@@ -1355,7 +1355,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato", true);
+                csiTipologia tprofilato = component.getNestedTipologia(getNomeTipologiaCampo(), "profilato", true);
                 if (tprofilato != null)
                 {
                     return setVarD("Ht", tprofilato.Forma2D.getLarghezza(uSdM_L.cm));

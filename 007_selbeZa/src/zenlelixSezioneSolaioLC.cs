@@ -11,16 +11,16 @@ using selbeZa;
 namespace selbeZa
 {
 	/// <summary>
-	/// Description of zenlelixSezioneSolaioLC.
+	/// Description of csiSezioneSolaioLC.
 	/// </summary>
-	public class zenlelixSezioneSolaioLC : zenlelixSezioneSolaio
+	public class csiSezioneSolaioLC : csiSezioneSolaio
 	{
 		/// <summary>
 		/// Filled by setParametriDiCalcolo from options object 1. predimensionaArmature reads the
 		/// steel grade from it, so it is only valid after the parameters have been set.
 		/// </summary>
-		public zenlelixOpzioniMateriali opzioniMateriali;
-		public zenlelixObject opzioniStampa;
+		public csiOpzioniMateriali opzioniMateriali;
+		public csiObject opzioniStampa;
 		
 		#region property
         /// <summary>
@@ -61,7 +61,7 @@ namespace selbeZa
         {
             // The first entry of _ListofMateriali is passed as the default, the same list the
             // converter offers.
-            get { return getCheckString("Materiali", zenlelixSezioneSolaio._ListofMateriali[0]); }
+            get { return getCheckString("Materiali", csiSezioneSolaio._ListofMateriali[0]); }
             set { setVar("Materiali", value); }
         }
 		#endregion
@@ -69,9 +69,9 @@ namespace selbeZa
 		/// <summary>
 		/// Leaves the object uninitialised; add() follows it with createDataRow and setDefault.
 		/// </summary>
-		public zenlelixSezioneSolaioLC(zenlelixComponent component) : base(component) {}
+		public csiSezioneSolaioLC(csiComponent component) : base(component) {}
 		
-        public zenlelixSezioneSolaioLC(zenlelixComponent component, int index): base(component, index)
+        public csiSezioneSolaioLC(csiComponent component, int index): base(component, index)
 		{
 		  _ListofPiani = null;
           init();
@@ -80,7 +80,7 @@ namespace selbeZa
         /// <summary>
         /// bInit false lets a caller build the object and defer init.
         /// </summary>
-        public zenlelixSezioneSolaioLC(zenlelixComponent component, int index, bool bInit): base(component, index)
+        public csiSezioneSolaioLC(csiComponent component, int index, bool bInit): base(component, index)
 		{
 		  _ListofPiani = null;  
           if (bInit) { init(); }
@@ -103,19 +103,19 @@ namespace selbeZa
 		#region Framework
 		public override String objectName() { return "SezioneSolaioLC"; }
 		public override String objectListName() { return "SezioniSolaiLC"; }
-		public override int zenlelixType() { return (int)zenlelixTypes.ot_SezSolaioLC; }
+		public override int csiType() { return (int)csiTypes.ot_SezSolaioLC; }
 
         /// <summary>
         /// Always passes, so this object never blocks a check.
         /// </summary>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode) { return zenlelixCheck.getTrue(); }
+        public override csiCheck getCheck(csiObject.checkMode mode) { return csiCheck.getTrue(); }
 
         /// <summary>
 		/// Restituisce la stringa CADView per il drag
 		/// </summary>
 		/// <param name="drawmode"></param>
 		/// <returns></returns>
-		public override String getTooltip(zenlelixDrawMode drawmode)
+		public override String getTooltip(csiDrawMode drawmode)
 		{
 			return "Sez." + Nome;
 		}
@@ -157,15 +157,15 @@ namespace selbeZa
 		/// Restituisce la lista dei comandi
 		/// </summary>
 		/// <returns></returns>
-		public override Dictionary<String,zenlelixActionCommand> getCommands()
+		public override Dictionary<String,csiActionCommand> getCommands()
 		{
-			Dictionary<String,zenlelixActionCommand> cmds = base.getCommands();
+			Dictionary<String,csiActionCommand> cmds = base.getCommands();
 
 			// The base may return null; an empty set lets the commands below still be added.
-			if (Object.Equals(cmds,null)) { cmds = new Dictionary<String,zenlelixActionCommand>(); }
-			zenlelixActionCommand ci;
+			if (Object.Equals(cmds,null)) { cmds = new Dictionary<String,csiActionCommand>(); }
+			csiActionCommand ci;
 			
-			ci = new zenlelixActionCommand(component,this);
+			ci = new csiActionCommand(component,this);
 			ci.bSend2obj = true;
             // Command numbers are the dictionary count plus one. They therefore depend on how many
             // commands the base added and on the order of the Add calls below. ExecuteAction maps
@@ -174,66 +174,66 @@ namespace selbeZa
             // already uses makes Add throw ArgumentException.
             ci.cmd = cmds.Count + 1;
             ci.bCADView = true;
-            ci.icon = (int)selbeZa.zenlelixIcons.toolscadview.predimensiona_armature;
-			ci.ot_type = zenlelixType();ci.objID = ID;
+            ci.icon = (int)selbeZa.csiIcons.toolscadview.predimensiona_armature;
+			ci.ot_type = csiType();ci.objID = ID;
             ci.title = "Predimensiona armature";
 			cmds.Add(ci.title, ci);
 
-            ci = new zenlelixActionCommand(component, this);
+            ci = new csiActionCommand(component, this);
             ci.bSend2obj = true;
             ci.cmd = cmds.Count + 1;
             ci.bCADView = true;
-            ci.icon = (int)selbeZa.zenlelixIcons.toolscadview.predimensiona_fasce;
-            ci.ot_type = zenlelixType(); ci.objID = ID;
+            ci.icon = (int)selbeZa.csiIcons.toolscadview.predimensiona_fasce;
+            ci.ot_type = csiType(); ci.objID = ID;
             ci.title = "Predimensiona fasce";
             cmds.Add(ci.title, ci);
 
-			ci = new zenlelixActionCommand(component,this);
+			ci = new csiActionCommand(component,this);
 			ci.bSend2obj = true;
 			ci.cmd = cmds.Count+1;
             // View commands do not refresh the view when started.
             ci.bRefreshView = false;
             ci.bCADView = true; 
-			ci.icon = (int)selbeZa.zenlelixIcons.cmd.pianta;
-			ci.ot_type = zenlelixType();ci.objID = ID;
+			ci.icon = (int)selbeZa.csiIcons.cmd.pianta;
+			ci.ot_type = csiType();ci.objID = ID;
 			ci.title = "Visualizza armature";
 			cmds.Add(ci.title,ci);
 
-            ci = new zenlelixActionCommand(component, this);
+            ci = new csiActionCommand(component, this);
             ci.bSend2obj = true;
             ci.cmd = cmds.Count + 1;
             ci.bRefreshView = false;
             ci.bCADView = true;
-            ci.icon = (int)selbeZa.zenlelixIcons.toolscadview.visualizza_fasce;
-            ci.ot_type = zenlelixType(); ci.objID = ID;
+            ci.icon = (int)selbeZa.csiIcons.toolscadview.visualizza_fasce;
+            ci.ot_type = csiType(); ci.objID = ID;
             ci.title = "Visualizza fasce";
             cmds.Add(ci.title, ci);
 
-            ci = new zenlelixActionCommand(component, this);
+            ci = new csiActionCommand(component, this);
             ci.bSend2obj = true;
             ci.cmd = cmds.Count + 1;
             ci.bRefreshView = false;
-            ci.ot_type = zenlelixType(); ci.objID = ID;
-            ci.icon = (int)selbeZa.zenlelixIcons.cmd.carichi;
+            ci.ot_type = csiType(); ci.objID = ID;
+            ci.icon = (int)selbeZa.csiIcons.cmd.carichi;
             ci.title = "Carichi concentrati";
             ci.bCADView = true;
             cmds.Add(ci.title, ci);
 
-            ci = new zenlelixActionCommand(component, this);
+            ci = new csiActionCommand(component, this);
             ci.bSend2obj = true;
             ci.cmd = cmds.Count + 1;
             ci.bCADView = true; 
-            ci.icon = (int)selbeZa.zenlelixIcons.cmd.SLU;
-            ci.ot_type = zenlelixType(); ci.objID = ID;
+            ci.icon = (int)selbeZa.csiIcons.cmd.SLU;
+            ci.ot_type = csiType(); ci.objID = ID;
             ci.title = "SLU";
             cmds.Add(ci.title, ci);
 
-            ci = new zenlelixActionCommand(component, this);
+            ci = new csiActionCommand(component, this);
             ci.bSend2obj = true;
             ci.cmd = cmds.Count + 1;
             ci.bCADView = true; 
-            ci.icon = (int)selbeZa.zenlelixIcons.cmd.SLE;
-            ci.ot_type = zenlelixType(); ci.objID = ID;
+            ci.icon = (int)selbeZa.csiIcons.cmd.SLE;
+            ci.ot_type = csiType(); ci.objID = ID;
             ci.title = "SLE";
             cmds.Add(ci.title, ci);
 
@@ -246,12 +246,12 @@ namespace selbeZa
 		/// <param name="title"></param>
 		/// <param name="mode"></param>
 		/// <returns></returns>
-		public override bool isEnabledCommand(String title, zenlelixDrawMode mode)
+		public override bool isEnabledCommand(String title, csiDrawMode mode)
         {
             // "Salva in relazione" is enabled in every mode.
             if (title.Equals("Salva in relazione")) { return true; }
 
-            if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect)
+            if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeDataSelect)
             {
                 // Matching uses Contains, so "Carichi" also enables "Carichi concentrati", and
                 // "Proprietà" enables every title containing it.
@@ -264,7 +264,7 @@ namespace selbeZa
                 if (title.Equals("Visualizza fasce") && isCalcolato()) { return true; }
                 if (title.Equals("Disegna")) { return true; }
             }
-            else if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeCADView)
+            else if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeCADView)
             {
                 if (mode.viewmodeName.Equals("Default") || mode.viewmodeName.Equals("Sezione") || mode.viewmodeName.Equals("Schema"))
                 {
@@ -306,7 +306,7 @@ namespace selbeZa
         /// <param name="title"></param>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override bool isEnabledViewMode(String title, zenlelixDrawMode mode)
+        public override bool isEnabledViewMode(String title, csiDrawMode mode)
         {
             // The Armature view needs at least one bar linked to this section.
             if (title.Equals("Armature") && !isArmature()) { return false; }
@@ -325,7 +325,7 @@ namespace selbeZa
         {
             switch (drawmode)
             {
-                case (int)zenlelixViewModes.edsDrawModes.modeCADView:
+                case (int)csiViewModes.edsDrawModes.modeCADView:
                     // Only the CAD view has view modes; other draw modes get null.
                     return new List<String>() { "Schema", "Sezione", "Armature", "Diagrammi"};
                 default:
@@ -341,7 +341,7 @@ namespace selbeZa
 		public override Object getViewOptionObject(IEdsView view)
 		{
 			// View options exist only for CAD views; other views get null.
-			if (view.getTypeView() == (int)zenlelixViewModes.edsViewTypes.viewCAD)
+			if (view.getTypeView() == (int)csiViewModes.edsViewTypes.viewCAD)
 			{
                 return new ViewOption(component, this);
 			}
@@ -363,30 +363,30 @@ namespace selbeZa
 		{
             switch (action)
             {
-                case (int)zenlelixActions.cmdBeforeNew:
+                case (int)csiActions.cmdBeforeNew:
                     {
                         // For cmdBeforeNew, the sender is the object about to be inserted; only
                         // bars are handled.
-                        zenlelixObject obj = (zenlelixObject)sender;
-                        if (obj.zenlelixType() == (int)zenlelixTypes.ot_Ferro_CA)
+                        csiObject obj = (csiObject)sender;
+                        if (obj.csiType() == (int)csiTypes.ot_Ferro_CA)
                         {
-                            if (!object.Equals(zenlelixSezioneSolaio.solaio, null))
+                            if (!object.Equals(csiSezioneSolaio.solaio, null))
                             {
                                 // A new bar is pushed to the current model with its count and
                                 // diameter and a zero start and end.
-                                zenlelixFerroCA ferro = (zenlelixFerroCA)obj;
-                                ((SolaioLC)zenlelixSezioneSolaio.solaio).updateArmature(ferro.getLink(), ferro.Qta, System.Convert.ToInt16(ferro.Diametro), 0, 0);
+                                csiFerroCA ferro = (csiFerroCA)obj;
+                                ((SolaioLC)csiSezioneSolaio.solaio).updateArmature(ferro.getLink(), ferro.Qta, System.Convert.ToInt16(ferro.Diametro), 0, 0);
                             }
                         }
                         return true;
                     }
-                case (int)zenlelixActions.cmdAftereDeleted:
+                case (int)csiActions.cmdAftereDeleted:
                     {
                         // After a deletion tagged "CalcComb", the sender is the report, and the
                         // result documents are appended to it.
                         if (param3.Equals("CalcComb"))
                         {
-                            makeResults((zenlelixPrintDocument)sender);
+                            makeResults((csiPrintDocument)sender);
                         }
                         return true;
                     }
@@ -399,13 +399,13 @@ namespace selbeZa
 
             if (cmd.Equals("Aggiorna"))
             {
-                zenlelixActionCommand ci;
-                ci = new zenlelixActionCommand(component, this);
+                csiActionCommand ci;
+                ci = new csiActionCommand(component, this);
                 // Aggiorna is passed back to the framework as check-and-draw on this object.
-                ci.cmd = (int)zenlelixActions.cmdChecknDraw;
-                ci.zenlelixObj = this;
+                ci.cmd = (int)csiActions.cmdChecknDraw;
+                ci.csiObj = this;
                 ci.target = sender;
-                ci.ot_type = zenlelixType(); ci.objID = ID;
+                ci.ot_type = csiType(); ci.objID = ID;
 				component.switchCommand(ci);
                 
                 return true;
@@ -416,7 +416,7 @@ namespace selbeZa
                 // section.
                 if (!progetto.getVarS("Schema").Equals(Nome))
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Calcolare lo schema prima di visualizzare i risultati");
+                    csiActionCommand.ShowMessage(component, this, "Calcolare lo schema prima di visualizzare i risultati");
                     return true;
                 }
 
@@ -424,7 +424,7 @@ namespace selbeZa
                 // view sender is told apart from a data view, here and in the branches below.
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    Object r = ((IEdsCADView)sender).getZenlelixDrawMode().viewObjectOptions;
+                    Object r = ((IEdsCADView)sender).getCsiDrawMode().viewObjectOptions;
                     if (!object.Equals(r, null))
                     {
                         ((ViewOption)r).Combinazione = cmd;
@@ -437,9 +437,9 @@ namespace selbeZa
             else if (cmd.Equals("Verifica"))
             {
                 // Verifica needs at least one linked bar; without bars nothing is calculated.
-                if (component.getDataCount(zenlelixTypes.ot_Ferro_CA, "Link", getLink()) == 0)
+                if (component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink()) == 0)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti ferri di armatura. Impossibile calcolare");
+                    csiActionCommand.ShowMessage(component, this, "Non sono presenti ferri di armatura. Impossibile calcolare");
                 }
                 else
                 {
@@ -450,7 +450,7 @@ namespace selbeZa
                     catch (Exception err)
                     {
                         // Calculation errors are shown to the user and not passed on.
-                        zenlelixActionCommand.ShowMessage(component, this, err.Message);
+                        csiActionCommand.ShowMessage(component, this, err.Message);
                     }
                 }
 
@@ -460,27 +460,27 @@ namespace selbeZa
             {
                 // The user is asked only when bars already exist. Answering no returns before
                 // anything is deleted.
-                if (component.getDataCount(zenlelixTypes.ot_Ferro_CA, "Link", getLink()) > 0)
+                if (component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink()) > 0)
                 {
-                    if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Sei sicuro di vole predimensionare varranno eliminati i ferri di armatura esistenti?") == false)
+                    if (csiActionCommand.ShowQueryYesNo(component, this, "Sei sicuro di vole predimensionare varranno eliminati i ferri di armatura esistenti?") == false)
                     { return true; }
                 }
 
                 // Existing bars are removed before sizing; predimensionaArmature clears them again
                 // itself.
-                component.clearData(zenlelixTypes.ot_Ferro_CA, "Link", getLink());
+                component.clearData(csiTypes.ot_Ferro_CA, "Link", getLink());
                 try
                 {
                     predimensionaArmature();
                 }
                 catch (Exception err)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, err.Message);
+                    csiActionCommand.ShowMessage(component, this, err.Message);
                 }
                 // The log is saved whether sizing succeeded or not. creaSchemaDiCalcolo assigns a
                 // new model before its first check, so a model exists here even when the build
                 // failed.
-                zenlelixSezioneSolaio.solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)zenlelixTypes.ot_ProgettoSolaio) + ".log");
+                csiSezioneSolaio.solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)csiTypes.ot_ProgettoSolaio) + ".log");
 
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
@@ -498,9 +498,9 @@ namespace selbeZa
             {
                 // Bands are sized with the bars loaded into the model, so at least one bar is
                 // required.
-                if (component.getDataCount(zenlelixTypes.ot_Ferro_CA, "Link", getLink()) == 0)
+                if (component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink()) == 0)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, "Non sono presenti ferri di armatura. Impossibile calcolare");
+                    csiActionCommand.ShowMessage(component, this, "Non sono presenti ferri di armatura. Impossibile calcolare");
                 }
                 else
                 {
@@ -510,10 +510,10 @@ namespace selbeZa
                     }
                     catch (Exception err)
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, err.Message);
+                        csiActionCommand.ShowMessage(component, this, err.Message);
                     }
 
-                    zenlelixSezioneSolaio.solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)zenlelixTypes.ot_ProgettoSolaio) + ".log");
+                    csiSezioneSolaio.solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)csiTypes.ot_ProgettoSolaio) + ".log");
 
                     if (sender.ToString().Equals("melnoMex.edsCADView"))
                     {
@@ -528,18 +528,18 @@ namespace selbeZa
             }
 			else if (cmd.Equals("Visualizza armature"))
 			{
-                // These are static defaults on zenlelixFerroCA, shared by every section. They are
+                // These are static defaults on csiFerroCA, shared by every section. They are
                 // set just before the bar list opens, so new bars get this section's link,
                 // positions and "S<Nome>.Pos" names.
-                zenlelixFerroCA.setTipoFerri(getTipoFerri());
-                zenlelixFerroCA.setPosizioni( getPosizioni());
-				zenlelixFerroCA._DefaultLink = getLink();
-                zenlelixFerroCA._RadixName = "S" + Nome+".Pos";
+                csiFerroCA.setTipoFerri(getTipoFerri());
+                csiFerroCA.setPosizioni( getPosizioni());
+				csiFerroCA._DefaultLink = getLink();
+                csiFerroCA._RadixName = "S" + Nome+".Pos";
 				
-				zenlelixActionCommand ci;
-				ci = new zenlelixActionCommand(component,this);
-				ci.cmd = (int)zenlelixActions.cmdAggiungiElementi;
-				ci.ot_type = (int)zenlelixTypes.ot_Ferro_CA;
+				csiActionCommand ci;
+				ci = new csiActionCommand(component,this);
+				ci.cmd = (int)csiActions.cmdAggiungiElementi;
+				ci.ot_type = (int)csiTypes.ot_Ferro_CA;
 				ci.title = "Visualizza armature";
                 ci.link = getLink();
 				component.switchCommand(ci);
@@ -550,13 +550,13 @@ namespace selbeZa
 			{
 				// Same pattern for bands: the static positions and the default section are set
 				// before the list opens.
-				zenlelixFasciaSezioneSolaioLC.setPosizioni( getAppoggi());
-				zenlelixFasciaSezioneSolaioLC._defaultSezione = Nome;
+				csiFasciaSezioneSolaioLC.setPosizioni( getAppoggi());
+				csiFasciaSezioneSolaioLC._defaultSezione = Nome;
 				
-				zenlelixActionCommand ci;
-				ci = new zenlelixActionCommand(component,this);
-				ci.cmd = (int)zenlelixActions.cmdShowAll;
-				ci.ot_type = (int)zenlelixTypes.ot_FasciaSezioneSolaioLC;
+				csiActionCommand ci;
+				ci = new csiActionCommand(component,this);
+				ci.cmd = (int)csiActions.cmdShowAll;
+				ci.ot_type = (int)csiTypes.ot_FasciaSezioneSolaioLC;
 				ci.title = "Visualizza fasce";
 				component.switchCommand(ci);
                 
@@ -564,7 +564,7 @@ namespace selbeZa
             }
             else if (cmd.Equals("Carichi concentrati"))
             {
-                zenlelixCarico car = (zenlelixCarico)component.getObject((int)zenlelixTypes.ot_Carico);
+                csiCarico car = (csiCarico)component.getObject((int)csiTypes.ot_Carico);
                 if (!Object.Equals(car, null))
                 {
                     car.createDataRow(false);
@@ -573,25 +573,25 @@ namespace selbeZa
                     // Loads are tied to this section by the string "<type>.<ID>". The list filter
                     // below must build the same string, or the new load will not appear in the
                     // list.
-                    car.Link = this.zenlelixType().ToString()+"."+this.ID.ToString();
+                    car.Link = this.csiType().ToString()+"."+this.ID.ToString();
                     component.setDefaultObject(car);
                 }
-                // Static on zenlelixCarico: only the two cantilever positions are offered for
+                // Static on csiCarico: only the two cantilever positions are offered for
                 // concentrated loads.
-                zenlelixCarico.setPosizioni(new string[] {"Sbalzo sinistro","Sbalzo destro"});
+                csiCarico.setPosizioni(new string[] {"Sbalzo sinistro","Sbalzo destro"});
 				
 				
-				zenlelixActionCommand ci;
-				ci = new zenlelixActionCommand(component,this);
-				ci.cmd = (int)zenlelixActions.cmdShowAll;
-				ci.ot_type = (int)zenlelixTypes.ot_Carico;
-                ci.filter = ("Link='" + this.zenlelixType().ToString() + "." + ID.ToString() + "'");
+				csiActionCommand ci;
+				ci = new csiActionCommand(component,this);
+				ci.cmd = (int)csiActions.cmdShowAll;
+				ci.ot_type = (int)csiTypes.ot_Carico;
+                ci.filter = ("Link='" + this.csiType().ToString() + "." + ID.ToString() + "'");
                 ci.bHideParentCombo = true;
 				ci.title = "Carichi";
                 ci.bDataEditView = true;
                 ci.bDataListView = true;
                 ci.bCADView = true; 
-                ci.icon = (int)selbeZa.zenlelixIcons.cmd.carichi;
+                ci.icon = (int)selbeZa.csiIcons.cmd.carichi;
 				component.switchCommand(ci);
                 
                 return true;
@@ -601,13 +601,13 @@ namespace selbeZa
                 // SLU rows are rebuilt from the model before the list opens, and this section is
                 // made current so the list belongs to it.
                 getRisultatiSLU();
-                component.setCurrentObject(zenlelixType(), index);
+                component.setCurrentObject(csiType(), index);
 				
-				zenlelixActionCommand ci;
-				ci = new zenlelixActionCommand(component,this);
-				ci.cmd = (int)zenlelixActions.cmdShowAll;
+				csiActionCommand ci;
+				ci = new csiActionCommand(component,this);
+				ci.cmd = (int)csiActions.cmdShowAll;
                 ci.bHideParentCombo = true;
-                ci.ot_type = (int)zenlelixTypes.ot_VerificaSLUSolaioLC; 
+                ci.ot_type = (int)csiTypes.ot_VerificaSLUSolaioLC; 
 				ci.title = "Verifiche di resistenza SLU";
 				component.switchCommand(ci);
                 
@@ -617,13 +617,13 @@ namespace selbeZa
 			{
                 // As for SLU, but with the service limit state rows.
                 getRisultatiSLE();
-                component.setCurrentObject(zenlelixType(), index);
+                component.setCurrentObject(csiType(), index);
 				
-				zenlelixActionCommand ci;
-				ci = new zenlelixActionCommand(component,this);
-				ci.cmd = (int)zenlelixActions.cmdShowAll;
+				csiActionCommand ci;
+				ci = new csiActionCommand(component,this);
+				ci.cmd = (int)csiActions.cmdShowAll;
                 ci.bHideParentCombo = true;
-                ci.ot_type = (int)zenlelixTypes.ot_VerificaSLESolaioLC; 
+                ci.ot_type = (int)csiTypes.ot_VerificaSLESolaioLC; 
 				ci.title = "Verifiche di resistenza SLE";
 				component.switchCommand(ci);
                 
@@ -638,9 +638,9 @@ namespace selbeZa
         /// </summary>
         /// <param name="action">Oggetto generico che contiene i parametri indicati dall'utente</param>
         /// <returns></returns>
-        public override bool ExecuteAction(Object zenlelixViewOptionObject)
+        public override bool ExecuteAction(Object csiViewOptionObject)
         {
-            ViewOption opt = (ViewOption)zenlelixViewOptionObject;
+            ViewOption opt = (ViewOption)csiViewOptionObject;
 
             // Applying view options reruns the whole calculation before loading the chosen
             // combination and condition. Convert.ToInt16 throws FormatException for an empty or
@@ -651,9 +651,9 @@ namespace selbeZa
             return true;
         }
 		
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
-			if (ac.cmd == (int)zenlelixActions.cmdShowAll && ac.mode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect)
+			if (ac.cmd == (int)csiActions.cmdShowAll && ac.mode == (int)csiViewModes.edsDrawModes.modeDataSelect)
 			{
                 // Columns shown in the data-select list of sections.
                 ac.columns = "Nome;SbalzoSx;Campate;SbalzoDx;Ltot;Calcolato";
@@ -667,21 +667,21 @@ namespace selbeZa
         /// <returns></returns>
 		public bool isArmature()
 		{
-			return component.getDataCount(zenlelixTypes.ot_Ferro_CA,"Link",getLink()) > 0;
+			return component.getDataCount(csiTypes.ot_Ferro_CA,"Link",getLink()) > 0;
 		}
         #region Override Proprietà
         /// <summary>
         /// Restituisce il tipo di oggetto che rappresenta le opzioni di stampa
         /// </summary>
         /// <returns></returns>
-        public override zenlelixTypes getPrintOptions()
+        public override csiTypes getPrintOptions()
         {
-            return zenlelixTypes.ot_OpzioniStampaSolaio;
+            return csiTypes.ot_OpzioniStampaSolaio;
         }
 
-		public override zenlelixTypes getProjectOptions()
+		public override csiTypes getProjectOptions()
 		{
-			return zenlelixTypes.ot_ProgettoSolaioLC;
+			return csiTypes.ot_ProgettoSolaioLC;
 		}
 		
         /// <summary>
@@ -690,19 +690,19 @@ namespace selbeZa
         /// <returns></returns>
 		public override List<int> getFilter()
 		{
-			return new List<int> {(int)zenlelixTypes.ot_TraveCA,(int)zenlelixTypes.ot_CampoSolaioLC};
+			return new List<int> {(int)csiTypes.ot_TraveCA,(int)csiTypes.ot_CampoSolaioLC};
 		}
 		#endregion
 		
-		public override void saveElements( zenlelixObjectInSelection[] list)
+		public override void saveElements( csiObjectInSelection[] list)
 		{
-			List<zenlelixObjectInSelection> cllist = new List<zenlelixObjectInSelection>();
+			List<csiObjectInSelection> cllist = new List<csiObjectInSelection>();
 			
-			foreach (zenlelixObjectInSelection o in list)
+			foreach (csiObjectInSelection o in list)
 			{
-                zenlelixProduct zenlelixObj = (zenlelixProduct)o.getZenlelixObject(component);
+                csiProduct csiObj = (csiProduct)o.getCsiObject(component);
 
-				if (!zenlelixObj.checkSection(this))
+				if (!csiObj.checkSection(this))
 				{
 					// The first element that fails checkSection ends the scan. It and every later
 					// element are left out of the saved list.
@@ -710,7 +710,7 @@ namespace selbeZa
 				}
 				
 				// Elements at zero distance are skipped.
-				if (getDist(zenlelixObj) > 0)
+				if (getDist(csiObj) > 0)
 				{
 					cllist.Add(o);
 				}
@@ -719,46 +719,46 @@ namespace selbeZa
 		}
         #region Diritti della sezione (Tratto)
 
-        public int getNumFerro(zenlelixFerroCA ferro)
+        public int getNumFerro(csiFerroCA ferro)
         {
             // Bars are numbered from 1 among those with the same link and position, in the order
             // getObjects returns them. 0 means the bar was not found.
-            zenlelixObject[] ferri = component.getObjects(zenlelixTypes.ot_Ferro_CA, "Link", getLink(), "Posizione", ferro.Posizione, false);
+            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink(), "Posizione", ferro.Posizione, false);
             if (!Object.Equals(ferri, null))
             {
                 for (int ii = 1; ii <= ferri.Length; ii++)
                 {
-                    if (((zenlelixFerroCA)ferri[ii - 1]).ID == ferro.ID) { return ii; }
+                    if (((csiFerroCA)ferri[ii - 1]).ID == ferro.ID) { return ii; }
                 }
             }
             return 0;
         }
 
-        public override zenlelixTypes getTipoAppoggio()
+        public override csiTypes getTipoAppoggio()
         {
-            return zenlelixTypes.ot_TraveCA;
+            return csiTypes.ot_TraveCA;
         }
 
-        public override zenlelixTypes getTipoCampo()
+        public override csiTypes getTipoCampo()
         {
-            return zenlelixTypes.ot_CampoSolaioLC;
+            return csiTypes.ot_CampoSolaioLC;
         }
 
-        public override zenlelixTypes getTipoTrattoSezione()
+        public override csiTypes getTipoTrattoSezione()
         {
-            return zenlelixTypes.ot_TrattoSezioneSolaioLC;
+            return csiTypes.ot_TrattoSezioneSolaioLC;
         }
 
-        public override point3D getGlobalCoords(zenlelixDrawMode mode, zenlelixObject zenlelixObj, point3D pt)
+        public override point3D getGlobalCoords(csiDrawMode mode, csiObject csiObj, point3D pt)
         {
             // Works on a copy so the caller's point is not changed.
             point3D pto = new point3D(pt.x, pt.y, pt.z);
 
-            if (zenlelixObj.zenlelixType() == (int)zenlelixTypes.ot_Ferro_CA)
+            if (csiObj.csiType() == (int)csiTypes.ot_Ferro_CA)
             {
-                zenlelixFerroCA ferro = (zenlelixFerroCA)zenlelixObj;
+                csiFerroCA ferro = (csiFerroCA)csiObj;
                 // Coordinates need a model, so one is built, bars included, if none exists yet.
-                if (Object.Equals(zenlelixSezioneSolaio.solaio, null))
+                if (Object.Equals(csiSezioneSolaio.solaio, null))
                 {
                     creaSchemaDiCalcolo(0, true, false);
                 }
@@ -770,7 +770,7 @@ namespace selbeZa
                 {
                     int campo = System.Convert.ToInt16(ferro.Posizione.Substring(4));
                     int num = getNumFerro(ferro);
-                    if (zenlelixSezioneSolaio.solaio.bSbalzoSx)
+                    if (csiSezioneSolaio.solaio.bSbalzoSx)
                     {
                         // Span labels do not count a left cantilever, but the model's spans do.
                         // With a left cantilever, "Luce1" is model span 2, so the index is shifted
@@ -778,11 +778,11 @@ namespace selbeZa
                         campo++;
                     }
 
-                    if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeCADView)
+                    if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeCADView)
                     {
                         // Model positions come out in metres; multiplying by 100 gives the
                         // centimetres of the drawing.
-                        pto.x = zenlelixSezioneSolaio.solaio.getXoLuce(campo) * 100;
+                        pto.x = csiSezioneSolaio.solaio.getXoLuce(campo) * 100;
                         if (campo % 2 == 0)
                         {
                             // Bars in a span are stacked downward, 30 units apart. They start at
@@ -799,41 +799,41 @@ namespace selbeZa
                     {
                         // In the plan view of bars, only the span's x offset is added to the
                         // incoming point.
-                        if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
+                        if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
                         {
-                            pto.x += zenlelixSezioneSolaio.solaio.getXoLuce(campo) * 100;
+                            pto.x += csiSezioneSolaio.solaio.getXoLuce(campo) * 100;
                         }
                     }
                 }
                 else if (ferro.Posizione.Equals("SbalzoSx"))
                 {
                     int num = getNumFerro(ferro);
-                    if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeCADView)
+                    if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeCADView)
                     {
-                        pto.x = zenlelixSezioneSolaio.solaio.getXoLuce(1) * 100;
+                        pto.x = csiSezioneSolaio.solaio.getXoLuce(1) * 100;
                         pto.y = -260 - (num - 1) * 30;
                     }
                     else
                     {
-                        if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
+                        if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
                         {
-                            pto.x += zenlelixSezioneSolaio.solaio.getXoLuce(index) * 100;
+                            pto.x += csiSezioneSolaio.solaio.getXoLuce(index) * 100;
                         }
                     }
                 }
                 else if (ferro.Posizione.Equals("SbalzoDx"))
                 {
                     int num = getNumFerro(ferro);
-                    if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeCADView)
+                    if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeCADView)
                     {
-                        pto.x = zenlelixSezioneSolaio.solaio.getXoLuce(zenlelixSezioneSolaio.solaio.getNumLuci()) * 100;
+                        pto.x = csiSezioneSolaio.solaio.getXoLuce(csiSezioneSolaio.solaio.getNumLuci()) * 100;
                         pto.y = -260 - (num - 1) * 30;
                     }
                     else
                     {
-                        if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
+                        if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
                         {
-                            pto.x += zenlelixSezioneSolaio.solaio.getXoLuce(zenlelixSezioneSolaio.solaio.getNumLuci()) * 100;
+                            pto.x += csiSezioneSolaio.solaio.getXoLuce(csiSezioneSolaio.solaio.getNumLuci()) * 100;
                         }
                     }
                 }
@@ -842,9 +842,9 @@ namespace selbeZa
                     // Appoggio numbers go straight to getXAppoggio, with no cantilever shift.
                     int appoggio = System.Convert.ToInt16(ferro.Posizione.Substring(8));
                     int num = getNumFerro(ferro);
-                    if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeCADView)
+                    if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeCADView)
                     {
-                        pto.x = zenlelixSezioneSolaio.solaio.getXAppoggio(appoggio) * 100;
+                        pto.x = csiSezioneSolaio.solaio.getXAppoggio(appoggio) * 100;
                         if (appoggio % 2 == 0)
                         {
                             // Support bars are stacked upward from -140 (even supports) or -150
@@ -859,24 +859,24 @@ namespace selbeZa
                     }
                     else
                     {
-                        if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
+                        if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeDataSelect && mode.viewmodeName.Equals("Armature"))
                         {
-                            pto.x += zenlelixSezioneSolaio.solaio.getXAppoggio(appoggio) * 100;
+                            pto.x += csiSezioneSolaio.solaio.getXAppoggio(appoggio) * 100;
                         }
                     }
                 }
             }
-            if (zenlelixObj.zenlelixType() == (int)zenlelixTypes.ot_FasciaSezioneSolaioLC)
+            if (csiObj.csiType() == (int)csiTypes.ot_FasciaSezioneSolaioLC)
             {
-                zenlelixFasciaSezioneSolaioLC fascia = (zenlelixFasciaSezioneSolaioLC)zenlelixObj;
+                csiFasciaSezioneSolaioLC fascia = (csiFasciaSezioneSolaioLC)csiObj;
                 if (fascia.Posizione.StartsWith("Appoggio"))
                 {
                     int num = System.Convert.ToInt16(fascia.Posizione.Substring(8));
                     // Only interior supports move the band. num must be above 0 and strictly below
                     // the support count, so the first and last supports keep the incoming point.
-                    if (num > 0 && num < zenlelixSezioneSolaio.solaio.getNumAppoggi())
+                    if (num > 0 && num < csiSezioneSolaio.solaio.getNumAppoggi())
                     {
-                        pto.x = zenlelixSezioneSolaio.solaio.getXAppoggio(num) * 100;
+                        pto.x = csiSezioneSolaio.solaio.getXAppoggio(num) * 100;
                     }
                 }
             }
@@ -889,8 +889,8 @@ namespace selbeZa
         {
             // Removing the section also removes its bars (by link) and its span rows (by section
             // name). The return value is the total number removed.
-            return component.removeObjects(zenlelixTypes.ot_Ferro_CA, "Link", getLink()) +
-                   component.removeObjects(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome) +
+            return component.removeObjects(csiTypes.ot_Ferro_CA, "Link", getLink()) +
+                   component.removeObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome) +
                    base.onRemoving();
         }
         #endregion
@@ -903,14 +903,14 @@ namespace selbeZa
         public override void onAlternativeNewObject()
         {
             // Created unregistered (bReg false); the wizard fills it through setWizardData.
-            zenlelixSezioneSolaioLC ss = add(component, "", new point3D(0, 0), new point3D(0, 0),false);
+            csiSezioneSolaioLC ss = add(component, "", new point3D(0, 0), new point3D(0, 0),false);
             if (ss != null)
             {
-                zenlelixActionCommand.ShowWizard(component, this, ss);
+                csiActionCommand.ShowWizard(component, this, ss);
             }
             else
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Impossibile creare l'elemento");
+                csiActionCommand.ShowMessage(component, this, "Impossibile creare l'elemento");
             }
 
         }
@@ -918,13 +918,13 @@ namespace selbeZa
         public override object getWizardData()
         {
             // Default wizard choices: floor typology "solaioH24" and beam typology "TraveCA30x40".
-            return new zenlelixWizardDataSezioneSolaio { tSolaio = "solaioH24", tTrave = "TraveCA30x40" };
+            return new csiWizardDataSezioneSolaio { tSolaio = "solaioH24", tTrave = "TraveCA30x40" };
         }
 
         public override void setWizardData(object data)
         {
-            // data must be a zenlelixWizardDataSezioneSolaio; otherwise d is null.
-            zenlelixWizardDataSezioneSolaio d = data as zenlelixWizardDataSezioneSolaio;
+            // data must be a csiWizardDataSezioneSolaio; otherwise d is null.
+            csiWizardDataSezioneSolaio d = data as csiWizardDataSezioneSolaio;
 
 
             // xc accumulates the total span length in centimetres. hs is how far the section line
@@ -935,24 +935,24 @@ namespace selbeZa
             double L = 100;
             string piano = "1";
 
-            zenlelixTraveCA t1 = null;
-            zenlelixCampoSolaioLC c;
+            csiTraveCA t1 = null;
+            csiCampoSolaioLC c;
 	        // Beam width b is in centimetres and comes from the beam typology; 40 is used when the
 	        // typology gives 0.
 	        double b = component.getTipologia(d.tTrave, false).Forma2D.getLunghezza(uSdM_L.cm);
             if (b == 0) { b = 40; }
             String elementi = "";
 
-            zenlelixSezioneSolaioLC travi;
+            csiSezioneSolaioLC travi;
             for (int i = 1; i <= d.NumCampate; i++)
             {
                 if (i == 1)
                 {
-                    t1 = zenlelixTraveCA.add(component, piano, new point3D(b / 2, 0), new point3D(b / 2, L));
+                    t1 = csiTraveCA.add(component, piano, new point3D(b / 2, 0), new point3D(b / 2, L));
                 }
                 else
                 {
-                    t1 = zenlelixTraveCA.add(component, piano, new point3D(b + b / 2 + d.LuciCampate[i - 2] * 100, 0), new point3D(b + b / 2 + d.LuciCampate[i - 2] * 100, L));
+                    t1 = csiTraveCA.add(component, piano, new point3D(b + b / 2 + d.LuciCampate[i - 2] * 100, 0), new point3D(b + b / 2 + d.LuciCampate[i - 2] * 100, L));
                     // Elementi is a semicolon-separated list of links, left to right: beam, field,
                     // beam, field, and so on, then the closing beam.
                     elementi = elementi + ";";
@@ -960,23 +960,23 @@ namespace selbeZa
                 t1.Tipologia = d.tTrave;
                 elementi = elementi + t1.getLink();
 
-                c = zenlelixCampoSolaioLC.add(component);
+                c = csiCampoSolaioLC.add(component);
                 c.Piano = piano;
-                zenlelixRappresentazioneArea.createRectangle(c, b, 0, d.LuciCampate[i - 1] * 100 - b, L);
+                csiRappresentazioneArea.createRectangle(c, b, 0, d.LuciCampate[i - 1] * 100 - b, L);
                 c.Tipologia = d.tSolaio;
                 elementi = elementi + ";" + c.getLink();
                 xc = xc + d.LuciCampate[i - 1] * 100;
             }
 
-            t1 = zenlelixTraveCA.add(component, piano, new point3D(b + d.LuciCampate[d.NumCampate - 1] * 100, 0), new point3D(b + d.LuciCampate[d.NumCampate - 1] * 100, L));
+            t1 = csiTraveCA.add(component, piano, new point3D(b + d.LuciCampate[d.NumCampate - 1] * 100, 0), new point3D(b + d.LuciCampate[d.NumCampate - 1] * 100, L));
             t1.Tipologia = d.tTrave;
             elementi = elementi + ";" + t1.getLink();
             //sbalzo sx
             if (d.SbalzoSx > 0)
             {
-                c = zenlelixCampoSolaioLC.add(component);
+                c = csiCampoSolaioLC.add(component);
                 c.Piano = piano;
-                zenlelixRappresentazioneArea.createRectangle(c, -d.SbalzoSx * 100 - b / 2, 0, d.SbalzoSx * 100 - b / 2, L);
+                csiRappresentazioneArea.createRectangle(c, -d.SbalzoSx * 100 - b / 2, 0, d.SbalzoSx * 100 - b / 2, L);
                 c.Tipologia = d.tSolaio;
                 // A left cantilever field goes before the first beam, so creaSchemaDiCalcolo sees
                 // a field first and sets the left cantilever.
@@ -985,9 +985,9 @@ namespace selbeZa
             //sbalzo dx
             if (d.SbalzoDx > 0)
             {
-                c = zenlelixCampoSolaioLC.add(component);
+                c = csiCampoSolaioLC.add(component);
                 c.Piano = piano;
-                zenlelixRappresentazioneArea.createRectangle(c, b + d.LuciCampate[d.NumCampate - 1] - b, 0, d.SbalzoDx * 100 - b / 2, L);
+                csiRappresentazioneArea.createRectangle(c, b + d.LuciCampate[d.NumCampate - 1] - b, 0, d.SbalzoDx * 100 - b / 2, L);
                 c.Tipologia = d.tSolaio;
                 // A right cantilever field is appended after the closing beam, for the same
                 // reason.
@@ -999,27 +999,27 @@ namespace selbeZa
             travi.setElements(elementi);
             travi.bAuto = true;
             // Span rows of the new section are cleared so they are rebuilt from the model.
-            component.clearData(zenlelixTypes.ot_TrattoSezioneSolaioLC, "sezione", travi.Nome);
+            component.clearData(csiTypes.ot_TrattoSezioneSolaioLC, "sezione", travi.Nome);
         }
         #endregion
 
         #region draw
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode drawmode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode drawmode, csiRifInfo rif)
 		{
 			// No plan or 3D shape; draw's modeViewRect branch checks for null and draws nothing.
 			return null;
 		}
 		
-		public override zenlelixShape3D getShape3D(zenlelixDrawMode drawmode, zenlelixRifInfo rif)
+		public override csiShape3D getShape3D(csiDrawMode drawmode, csiRifInfo rif)
 		{
 			return null;
         }
         #endregion
         #endregion
         #region metodi statici
-        public static zenlelixSezioneSolaioLC add(zenlelixComponent component, string Piano, point3D pt, point3D pt2, bool bReg)
+        public static csiSezioneSolaioLC add(csiComponent component, string Piano, point3D pt, point3D pt2, bool bReg)
         {
-            zenlelixSezioneSolaioLC newobj = new zenlelixSezioneSolaioLC(component);
+            csiSezioneSolaioLC newobj = new csiSezioneSolaioLC(component);
             // The row comes first, then the defaults, then the given plane and end points, so
             // setDefault cannot overwrite them.
             newobj.createDataRow();
@@ -1038,11 +1038,11 @@ namespace selbeZa
         #endregion
         #region Metodi pseudo utente
 
-        public override void moveLocation(zenlelixDrawMode mode, Double X1, Double Y1, Double X2, Double Y2)
+        public override void moveLocation(csiDrawMode mode, Double X1, Double Y1, Double X2, Double Y2)
         {
             // The new end points are absolute; subtracting the reference origin stores them
             // relative to it.
-            zenlelixRifInfo lrif = getRif();
+            csiRifInfo lrif = getRif();
             // Coordinate writes stay between syncronize(false) and syncronize(true); keep any new
             // write inside the pair.
             syncronize(false);
@@ -1053,7 +1053,7 @@ namespace selbeZa
             syncronize(true);
         }
 
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
             syncronize(false);
             X = X + dx;
@@ -1114,7 +1114,7 @@ namespace selbeZa
             // The left cantilever is inferred from element order. If the first element is a
             // support, the strip starts on it; otherwise it starts with an overhanging field. The
             // same rule applies at the right end, so Elementi must stay ordered left to right.
-            if (Elementi[0].getZenlelixObject(component).zenlelixType() == (int)getTipoAppoggio())
+            if (Elementi[0].getCsiObject(component).csiType() == (int)getTipoAppoggio())
             {
                 solaio.setSbalzoSx(false);
             }
@@ -1123,7 +1123,7 @@ namespace selbeZa
                 solaio.setSbalzoSx(true);
             }
 
-            if (Elementi[Elementi.Length-1].getZenlelixObject(component).zenlelixType() == (int)getTipoAppoggio())
+            if (Elementi[Elementi.Length-1].getCsiObject(component).csiType() == (int)getTipoAppoggio())
             {
                 solaio.setSbalzoDx(false);
             }
@@ -1133,7 +1133,7 @@ namespace selbeZa
             }
             for (int i = 1; i <= Elementi.Length; i++)
             {
-                zenlelixObject obj = Elementi[i - 1].getZenlelixObject(component);
+                csiObject obj = Elementi[i - 1].getCsiObject(component);
                 if (Object.Equals(obj, null))
                 {
                     component.addError("Sezione non più valida");
@@ -1142,17 +1142,17 @@ namespace selbeZa
 
                 //Carico spessore dell'elemento sezionato
                 double spessore = 0; 
-                if (obj.zenlelixType() == (int)zenlelixTypes.ot_Muro)
+                if (obj.csiType() == (int)csiTypes.ot_Muro)
                 {
-                    spessore = (obj as zenlelixMuro).getSpessore(uSdM_L.cm);
+                    spessore = (obj as csiMuro).getSpessore(uSdM_L.cm);
                 }
-                else if (obj.isSubClassOf("selbeZa.zenlelixTrave"))
+                else if (obj.isSubClassOf("selbeZa.csiTrave"))
                 {
-                    spessore = (obj as zenlelixTrave).getlarghezza(uSdM_L.cm);
+                    spessore = (obj as csiTrave).getlarghezza(uSdM_L.cm);
                 }
-                else if (obj.isSubClassOf("selbeZa.zenlelixCampoSolaio"))
+                else if (obj.isSubClassOf("selbeZa.csiCampoSolaio"))
                 {
-                    spessore = (obj as zenlelixCampoSolaio).getLuce(uSdM_L.cm);
+                    spessore = (obj as csiCampoSolaio).getLuce(uSdM_L.cm);
                 }
                 // A zero thickness means the element could not be measured. The build stops rather
                 // than model a zero-width support or a zero-length span.
@@ -1162,20 +1162,20 @@ namespace selbeZa
                     throw new Exception("Elemento sezionato non valido: " + obj.objectName() + "." + obj.getName());
                 }
 
-                if (obj.zenlelixType() == (int)getTipoAppoggio())
+                if (obj.csiType() == (int)getTipoAppoggio())
                 {
                     // Beams flagged Ripartitore are left out of the model. They neither split the
                     // spans nor count as supports.
                     if (!obj.getVarB("Ripartitore"))
                     {
-                        solaio.addAppoggio(obj.zenlelixType().ToString() + "." + obj.ID.ToString(), spessore);
+                        solaio.addAppoggio(obj.csiType().ToString() + "." + obj.ID.ToString(), spessore);
                     }
                 }
-                else if (obj.zenlelixType() == (int)getTipoCampo())
+                else if (obj.csiType() == (int)getTipoCampo())
                 {
-                    zenlelixCampoSolaioLC campo = (zenlelixCampoSolaioLC)obj;
+                    csiCampoSolaioLC campo = (csiCampoSolaioLC)obj;
 
-                    zenlelixTipologia tip = campo.getTipologia();
+                    csiTipologia tip = campo.getTipologia();
                     if (Object.Equals(tip, null))
                     {
                         component.addError("Tipologia non presente");
@@ -1184,7 +1184,7 @@ namespace selbeZa
                     // indexOf is treated as 1-based, with 0 meaning not found. Subtracting 1 gives
                     // a 0-based load category, and a TipoQk not in the list gives -1, which falls
                     // back to category 0.
-                    int cqk = (ExtStrings.indexOf(campo.TipoQk, zenlelixComponent._ListofQacc) - 1);
+                    int cqk = (ExtStrings.indexOf(campo.TipoQk, csiComponent._ListofQacc) - 1);
                     if (cqk == -1) { cqk = 0; }
 
 
@@ -1203,14 +1203,14 @@ namespace selbeZa
                     // centimetres and dividing by 100 gives the load on one rib per metre: with G1
                     // = 3 and It = 50, a rib carries 1.5. For a field, the "spessore" passed here
                     // is its span length from getLuce.
-                    Tratto newtrat = solaio.addLuce(obj.zenlelixType().ToString() + "." + obj.ID.ToString(), spessore, campo.G1 * I / 100, campo.G2 * I / 100,
+                    Tratto newtrat = solaio.addLuce(obj.csiType().ToString() + "." + obj.ID.ToString(), spessore, campo.G1 * I / 100, campo.G2 * I / 100,
                                                 campo.Qk * I / 100, cqk, campo.Qneve * I / 100, campo.Qneve * I / 100, campo.E * I / 100, H, hs, l, I);
 
                     component.addMessage("Tratto: L=" + spessore.ToString("0.##") + " H=" + H.ToString("0.##"));
 
-                    if (campo.zenlelixType() == (int)getTipoCampo())
+                    if (campo.csiType() == (int)getTipoCampo())
                     {
-                        zenlelixCampoSolaioLC camposol = campo as zenlelixCampoSolaioLC;
+                        csiCampoSolaioLC camposol = campo as csiCampoSolaioLC;
                         if (!camposol.Traliccio.Equals("") && !camposol.Traliccio.Equals("(non assegnato)") &&
                             !Object.Equals(component.getTipologia(camposol.Traliccio, true), null) )
                         {
@@ -1261,10 +1261,10 @@ namespace selbeZa
 			((SolaioLC)solaio).CancellaArmature();
 			
             // The model's bars were cleared first, so repeated calls do not add them twice.
-            zenlelixObject[] ferri = component.getObjects(zenlelixTypes.ot_Ferro_CA, "Link", getLink());
+            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink());
 			if (!Object.Equals(ferri,null))
 			{
-                foreach (zenlelixFerroCA ferro in ferri)
+                foreach (csiFerroCA ferro in ferri)
                 {
                     double xini, xfin;
                     if (ferro.Posizione.Substring(0, 4).Equals("Luce"))
@@ -1342,15 +1342,15 @@ namespace selbeZa
             ((SolaioLC)solaio).CancellaFasce();
 
 			// Bands are found by section name.
-			zenlelixObject[] fasce = component.getObjects(zenlelixTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
+			csiObject[] fasce = component.getObjects(csiTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
 			if (Object.Equals(fasce,null)) { return; }
-            foreach (zenlelixFasciaSezioneSolaioLC fascia in fasce)
+            foreach (csiFasciaSezioneSolaioLC fascia in fasce)
             {
 				// A band with no support is deleted from the data here. The others go into the
 				// model, with widths converted from centimetres to metres.
 				if (fascia.getAppoggio() == 0)
 				{
-					component.removeObject(fascia.zenlelixType(), fascia.ID);
+					component.removeObject(fascia.csiType(), fascia.ID);
 				}
 				else
 				{
@@ -1369,14 +1369,14 @@ namespace selbeZa
 
             // Material options are read from object 1. Without it, or without named concrete and
             // steel, the method throws before the model gets any material.
-            opzioniMateriali = (zenlelixOpzioniMateriali)component.getObject((int)zenlelixTypes.ot_OpzioniMateriali, 1);
+            opzioniMateriali = (csiOpzioniMateriali)component.getObject((int)csiTypes.ot_OpzioniMateriali, 1);
             if (Object.Equals(opzioniMateriali, null)) throw new Exception("Non esistono le opzioni materiali!");
             
             if (Object.Equals(opzioniMateriali.Calcestruzzo, null)) { component.addError("Cls non assegnato"); throw new Exception("Cls non assegnato"); }
             if (Object.Equals(opzioniMateriali.Acciaio, null)) { component.addError("Acciaio non assegnato"); throw new Exception("Acciaio non assegnato"); }
 
-            zenlelixTipo cls = opzioniMateriali.getCls(); 
-            zenlelixTipo feb = opzioniMateriali.getAcciaio();
+            csiTipo cls = opzioniMateriali.getCls(); 
+            csiTipo feb = opzioniMateriali.getAcciaio();
 
             if (cls == null || cls.Nome.Equals("") || feb == null || feb.Nome.Equals(""))
             { component.addError("Assegnare Cls e FeB nella scheda opzioni materiali"); throw new Exception("Assegnare Cls e FeB nella scheda opzioni materiali"); }
@@ -1432,7 +1432,7 @@ namespace selbeZa
             component.addMessage("Opzione momento di semi-incastro: " + solaio.bOpt_Semincastro.ToString());
             component.addMessage("Opzione Af compressa: " + solaio.bOpt_AfCompr.ToString());
 
-            zenlelixProgettoSolaioLC prj = progetto as zenlelixProgettoSolaioLC;
+            csiProgettoSolaioLC prj = progetto as csiProgettoSolaioLC;
             if (prj != null)
             {
                 // Environment and reinforcement types become 0-based indexes; a value not in the
@@ -1441,27 +1441,27 @@ namespace selbeZa
                 solaio.iOpt_ArmFess = ExtStrings.indexOf(prj.SLF_armatura, SolaioLC._ListofTipoArmatura) - 1;
 
                 // Partial factors of 1.5 for concrete and 1.15 for steel are set only for
-                // zenlelixProgettoSolaioLC projects.
+                // csiProgettoSolaioLC projects.
                 sol.FRcSLU_c = 1.5;
                 sol.FRcSLU_f = 1.15;
             }
 
             // Service stress limits come from the QPERM and RARA combination rows when they exist;
             // otherwise the model keeps its current values.
-            zenlelixCombinazioneCaricoSTR cs = (zenlelixCombinazioneCaricoSTR)component.getObject((int)zenlelixTypes.ot_CombinazioneCaricoSTR, "Nome", "QPERM");
+            csiCombinazioneCaricoSTR cs = (csiCombinazioneCaricoSTR)component.getObject((int)csiTypes.ot_CombinazioneCaricoSTR, "Nome", "QPERM");
             if (!Object.Equals(cs, null))
             {
                 sol.FRlCp_c = cs.sigmac;
                 sol.FRlCp_f = cs.sigmaf;
             }
-            cs = (zenlelixCombinazioneCaricoSTR)component.getObject((int)zenlelixTypes.ot_CombinazioneCaricoSTR, "Nome", "RARA");
+            cs = (csiCombinazioneCaricoSTR)component.getObject((int)csiTypes.ot_CombinazioneCaricoSTR, "Nome", "RARA");
             if (!Object.Equals(cs, null))
             {
                 sol.FRlCr_c = cs.sigmac;
                 sol.FRlCr_f = cs.sigmaf;
             }
 
-            zenlelixDataRow[] rows = component.getZenlelixDataRows((int)zenlelixTypes.ot_CombinazioneCaricoSTR);
+            csiDataRow[] rows = component.getCsiDataRows((int)csiTypes.ot_CombinazioneCaricoSTR);
             if (Object.Equals(rows, null)) { return; }
 
             for (int ii = 1; ii <= rows.Length; ii++)
@@ -1486,7 +1486,7 @@ namespace selbeZa
                 Solaio._cmb[num, 7] = rows[ii - 1].getD("E_sfav");
             }
 
-            rows = component.getZenlelixDataRows((int)zenlelixTypes.ot_CoefficientiSTR);
+            rows = component.getCsiDataRows((int)csiTypes.ot_CoefficientiSTR);
             // Without coefficient rows, the psi table keeps whatever it held before. The early
             // return above skips it in the same way when there are no combination rows.
             if (Object.Equals(rows, null)) { return; }
@@ -1520,13 +1520,13 @@ namespace selbeZa
 
             // The scheme is rebuilt with bars, because band sizing depends on them.
             creaSchemaDiCalcolo(0, true, false);
-            if (!Object.Equals(zenlelixSezioneSolaio.solaio, null))
+            if (!Object.Equals(csiSezioneSolaio.solaio, null))
             {
                 this.setParametriDiCalcolo();
 
                 
                 // Existing bands linked to this section are removed before new ones are generated.
-                component.clearData(zenlelixTypes.ot_FasciaSezioneSolaioLC,"Link",this.getLink());
+                component.clearData(csiTypes.ot_FasciaSezioneSolaioLC,"Link",this.getLink());
                 
                 try
                 {
@@ -1536,26 +1536,26 @@ namespace selbeZa
                 {
                     // Sizing errors are shown with the model's own error text, and the method
                     // stops before any band is created.
-                    zenlelixActionCommand.ShowMessage(component, this, solaio.getError() + ": " + err.Message);
+                    csiActionCommand.ShowMessage(component, this, solaio.getError() + ": " + err.Message);
                     return;
                 }
 
                 int ii = 0;
-                for (int i = 1; i <= zenlelixSezioneSolaio.solaio.getNumAppoggi(); i++)
+                for (int i = 1; i <= csiSezioneSolaio.solaio.getNumAppoggi(); i++)
                 {
                     double[] flsx = solaio.getFasciaAppoggioSx(i);
 
                     // A band is created only when both values returned for support i are positive.
                     if (flsx[0] > 0 && flsx[1] > 0)
                     {
-                        zenlelixFasciaSezioneSolaioLC.add(component, getLink(), "Appoggio" + i.ToString(), flsx[0], flsx[1]);
+                        csiFasciaSezioneSolaioLC.add(component, getLink(), "Appoggio" + i.ToString(), flsx[0], flsx[1]);
                         ii++;
                     }
                 }
                 if (ii > 0)
                 {
                     // No message is shown when no band was produced.
-                    zenlelixActionCommand.ShowMessage(component, this, "Dimensionate " + ii.ToString() + " fasce");
+                    csiActionCommand.ShowMessage(component, this, "Dimensionate " + ii.ToString() + " fasce");
                 }
             }
 
@@ -1568,17 +1568,17 @@ namespace selbeZa
 			
 			// The scheme is rebuilt with the current bars before the model sizes new ones.
 			creaSchemaDiCalcolo(0, true,false);
-			if (!Object.Equals(zenlelixSezioneSolaio.solaio, null))
+			if (!Object.Equals(csiSezioneSolaio.solaio, null))
             {
                 this.setParametriDiCalcolo();
 
                 int nferri=0; double xferro=0; double lferro=0;
-                zenlelixPiano piano = this.getPiano();
+                csiPiano piano = this.getPiano();
                 point3D org = this.getFirstPoint();
-                zenlelixRifInfo rif = this.getRif(piano);
-                zenlelixTipo feb = opzioniMateriali.getAcciaio();
+                csiRifInfo rif = this.getRif(piano);
+                csiTipo feb = opzioniMateriali.getAcciaio();
                 
-                component.clearData(zenlelixTypes.ot_Ferro_CA, "Link", getLink());
+                component.clearData(csiTypes.ot_Ferro_CA, "Link", getLink());
                 
                 try
                 {
@@ -1586,7 +1586,7 @@ namespace selbeZa
                 }
                 catch (Exception err)
                 {
-                    zenlelixActionCommand.ShowMessage(component, this, solaio.getError() + ": " + err.Message);
+                    csiActionCommand.ShowMessage(component, this, solaio.getError() + ": " + err.Message);
                     return;
                 }
                 
@@ -1617,7 +1617,7 @@ namespace selbeZa
 						int num = i;
 						if (this.solaio.bSbalzoSx) { num--; }
 						
-                        zenlelixFerroCA ferro = zenlelixFerroCA.add(component,getLink(),"","Luce"+num.ToString(),"diritto orizzontale",1,nferri,lferro.ToString("0")+";0","S"+Nome+".Pos");
+                        csiFerroCA ferro = csiFerroCA.add(component,getLink(),"","Luce"+num.ToString(),"diritto orizzontale",1,nferri,lferro.ToString("0")+";0","S"+Nome+".Pos");
                         ferro.Tipologia = feb.Nome;
                         // Anchorage length is 15 × Diametro / 10; Diametro 12 gives 18.
                         ferro.Lanc = 15 * ferro.Diametro / 10;
@@ -1694,7 +1694,7 @@ namespace selbeZa
                         lferro = (System.Math.Round(((SolaioLC)solaio).getFerroAppoggio(i, "xfin" + j.ToString()), 2) - xferro) * 100;
                         if (lferro <= 0) break;
 
-                        zenlelixFerroCA ferro = zenlelixFerroCA.add(component,getLink(), "", "Appoggio" + i.ToString(), "diritto orizzontale", 1,
+                        csiFerroCA ferro = csiFerroCA.add(component,getLink(), "", "Appoggio" + i.ToString(), "diritto orizzontale", 1,
                             System.Convert.ToInt16(((SolaioLC)solaio).getFerroAppoggio(i, "d" + j.ToString())), lferro.ToString() + ";0", "S" + Nome + ".Pos");
                         ferro.Tipologia = feb.Nome;
                         ferro.Lanc = 15 * ferro.Diametro / 10;
@@ -1735,8 +1735,8 @@ namespace selbeZa
                 }
             }
             // The count covers every bar now linked, including when sizing stopped early.
-            int num2 = component.getDataCount(zenlelixTypes.ot_Ferro_CA, "Link", getLink());
-            zenlelixActionCommand.ShowMessage(component, this, "Armature dimensionate: generati " + num2.ToString() + " ferri");
+            int num2 = component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink());
+            csiActionCommand.ShowMessage(component, this, "Armature dimensionate: generati " + num2.ToString() + " ferri");
 		}
 
         public override bool calculate()
@@ -1750,17 +1750,17 @@ namespace selbeZa
                 setParametriDiCalcolo();
 
                 //eseguo il calcolo
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeCADView, (int)zenlelixTypes.ot_VerificaSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeCADView, (int)csiTypes.ot_VerificaSolaioLC);
                 // Result views are cleared before the check so that stale diagrams are not shown.
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeDataSelect, (int)zenlelixTypes.ot_VerificaSolaioLC);
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeCADView, (int)zenlelixTypes.ot_TrattoSezioneSolaioLC);
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeDataSelect, (int)zenlelixTypes.ot_TrattoSezioneSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeDataSelect, (int)csiTypes.ot_VerificaSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeCADView, (int)csiTypes.ot_TrattoSezioneSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeDataSelect, (int)csiTypes.ot_TrattoSezioneSolaioLC);
                 // checkNormativa only adds warnings; it never stops the calculation.
                 checkNormativa();
 
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeDataSelect, (int)zenlelixTypes.ot_VerificaSolaioLC);
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeDataSelect, (int)zenlelixTypes.ot_TrattoSezioneSolaioLC);
-                component.ClearViews((int)zenlelixViewModes.edsDrawModes.modeDataSelect, (int)zenlelixTypes.ot_SezioneCalcoloSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeDataSelect, (int)csiTypes.ot_VerificaSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeDataSelect, (int)csiTypes.ot_TrattoSezioneSolaioLC);
+                component.ClearViews((int)csiViewModes.edsDrawModes.modeDataSelect, (int)csiTypes.ot_SezioneCalcoloSolaioLC);
                 try
                 {
                     solaio.Verifica();
@@ -1769,13 +1769,13 @@ namespace selbeZa
                 {
                     // The log is saved on failure too, and false tells the caller the check did
                     // not run.
-                    solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)zenlelixTypes.ot_ProgettoSolaio) + ".log");
+                    solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)csiTypes.ot_ProgettoSolaio) + ".log");
                     component.addWarning("Errore: " + err.Message);
-                    zenlelixActionCommand.ShowMessage(component, this, err.Message);
+                    csiActionCommand.ShowMessage(component, this, err.Message);
                     return false;
                 }
 
-                solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)zenlelixTypes.ot_ProgettoSolaio) + ".log");
+                solaio.SaveLog(component.getTempPath() + component.getActiveFileName((int)csiTypes.ot_ProgettoSolaio) + ".log");
                 // Span rows are rebuilt only after a successful Verifica.
                 generaSezioniDiCalcolo();
 
@@ -1799,7 +1799,7 @@ namespace selbeZa
 
         public void generaSezioniDiCalcolo()
         {
-            component.clearData(zenlelixTypes.ot_VerificaSLUSolaioLC);
+            component.clearData(csiTypes.ot_VerificaSLUSolaioLC);
             generaTratti();
         }
 
@@ -1808,16 +1808,16 @@ namespace selbeZa
             
             // Previous span rows of this section are removed first, leaving one row per model span
             // afterwards.
-            component.clearData(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            component.clearData(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
 
             for (int i = 1; i<=solaio.getNumLuci(); i++)
             {
-                zenlelixTrattoSezioneSolaioLC sel = new zenlelixTrattoSezioneSolaioLC(component);
-                zenlelixCampoSolaioLC c = (zenlelixCampoSolaioLC)zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkLuce(i));
+                csiTrattoSezioneSolaioLC sel = new csiTrattoSezioneSolaioLC(component);
+                csiCampoSolaioLC c = (csiCampoSolaioLC)csiObjectLink.getCsiObject(component, solaio.getLinkLuce(i));
                 sel.createDataRow();
                 sel.setDefault();
                 sel.Sezione = Nome;
-                sel.setVar("CampoSolaio", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkLuce(i)).getName());
+                sel.setVar("CampoSolaio", csiObjectLink.getCsiObject(component, solaio.getLinkLuce(i)).getName());
                 // Rows are named the way the user sees them. A left cantilever is "Sbalzo a
                 // sinistra" with only its right support, and later spans are numbered from 1
                 // without it. With a left cantilever, model span 3 becomes "Campata 2" between
@@ -1829,7 +1829,7 @@ namespace selbeZa
                         sel.Nome = "Sbalzo a sinistra";
                         sel.setVar("Appoggio1","");
                         String link = solaio.getLinkAppoggio(1);
-                        zenlelixObject trave = zenlelixObjectLink.getZenlelixObject(component, link);
+                        csiObject trave = csiObjectLink.getCsiObject(component, link);
                         if (!Object.Equals(trave, null))
                         {
                             sel.setVar("Appoggio2", trave.getVarS("Nome"));
@@ -1840,13 +1840,13 @@ namespace selbeZa
                         sel.Nome = "Campata 1";
                         
                         String link = solaio.getLinkAppoggio(1);
-                        zenlelixObject trave = zenlelixObjectLink.getZenlelixObject(component, link);
+                        csiObject trave = csiObjectLink.getCsiObject(component, link);
                         if (!Object.Equals(trave, null))
                         {
                             sel.setVar("Appoggio1", trave.getVarS("Nome"));
                         }
                         link = solaio.getLinkAppoggio(2);
-                        trave = zenlelixObjectLink.getZenlelixObject(component, link);
+                        trave = csiObjectLink.getCsiObject(component, link);
                         if (!Object.Equals(trave, null))
                         {
                             sel.setVar("Appoggio2", trave.getVarS("Nome"));
@@ -1862,33 +1862,33 @@ namespace selbeZa
                         sel.Nome = "Sbalzo a destra";
                         // The right cantilever's support is its left neighbour: index i, or i - 1
                         // with a left cantilever.
-                        sel.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(num)).getVarS("Nome"));
+                        sel.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(num)).getVarS("Nome"));
                         sel.setVar("Appoggio2", "");
                     }
                     else if (solaio.bSbalzoSx)
                     {
                         sel.Nome = "Campata " + (i - 1).ToString();
-                        sel.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
-                        sel.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                        sel.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
+                        sel.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
                     }
                     else
                     {
                         sel.Nome = "Campata " + i.ToString();
-                        sel.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
-                        sel.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i+1)).getVarS("Nome"));
+                        sel.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                        sel.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i+1)).getVarS("Nome"));
                     }
                 }
                 else if (solaio.bSbalzoSx == true)
                 {
                     sel.Nome = "Campata " + (i - 1).ToString();
-                    sel.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
-                    sel.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                    sel.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
+                    sel.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
                 }
                 else
                 {
                     sel.Nome = "Campata " + i.ToString();
-                    sel.setVar("Appoggio1", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
-                    sel.setVar("Appoggio2", zenlelixObjectLink.getZenlelixObject(component, solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
+                    sel.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                    sel.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
 
                 }
                 // Geometry and results come from the model; loads are copied from the field
@@ -1965,7 +1965,7 @@ namespace selbeZa
             solaio.setCombinazione(comb);
             solaio.setCondizione(cond);
 
-            zenlelixObject[] sezioni = component.getObjects(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             // Rows are matched to spans by position, sezioni[i - 1] to span i. getObjects must
             // therefore return exactly one row per span, in span order. A count mismatch means the
             // rows no longer match the model and the results cannot be placed.
@@ -1976,7 +1976,7 @@ namespace selbeZa
 
             for (int i = 1; i <= solaio.getNumLuci(); i++)
             {
-                zenlelixTrattoSezioneSolaio sezione = (zenlelixTrattoSezioneSolaio)sezioni[i-1];
+                csiTrattoSezioneSolaio sezione = (csiTrattoSezioneSolaio)sezioni[i-1];
                 // Values are rounded to 2 decimals.
                 sezione.Q = System.Math.Round(solaio.getQ(i), 2);
                 sezione.M1 = System.Math.Round(solaio.getM1(i), 2);
@@ -1996,7 +1996,7 @@ namespace selbeZa
 
             // Only this section's SLU rows are deleted. One row is then added for each check
             // position the model returns for each span.
-            component.clearData(zenlelixTypes.ot_VerificaSLUSolaioLC, "Sezione", Nome);
+            component.clearData(csiTypes.ot_VerificaSLUSolaioLC, "Sezione", Nome);
 
             double pos = 0;
             for (int ii = 1; ii <= solaio.getNumLuci(); ii++)
@@ -2005,11 +2005,11 @@ namespace selbeZa
                 
                 for (int jj=1;jj<=curve.Length;jj++)
                 {
-                    zenlelixSezioneVerificaSolaioLCSLU curva = new zenlelixSezioneVerificaSolaioLCSLU(component);
+                    csiSezioneVerificaSolaioLCSLU curva = new csiSezioneVerificaSolaioLCSLU(component);
                     curva.createDataRow();
                     curva.setDefault();
                     curva.Sezione = Nome;
-                    curva.fill((SolaioLC)zenlelixSezioneSolaio.solaio, ii, curve[jj-1]);
+                    curva.fill((SolaioLC)csiSezioneSolaio.solaio, ii, curve[jj-1]);
                     
                     component.addNewObject(curva);
                 }
@@ -2024,7 +2024,7 @@ namespace selbeZa
             solaio.setOutputSdM(uSdM.m, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
 
             // As in getRisultatiSLU, but for the service checks.
-            component.clearData(zenlelixTypes.ot_VerificaSLESolaioLC, "Sezione", Nome);
+            component.clearData(csiTypes.ot_VerificaSLESolaioLC, "Sezione", Nome);
 
             double pos = 0;
             for (int ii = 1; ii <= solaio.getNumLuci(); ii++)
@@ -2033,11 +2033,11 @@ namespace selbeZa
 
                 for (int jj = 1; jj <= curve.Length; jj++)
                 {
-                    zenlelixSezioneVerificaSolaioLCSLE curva = new zenlelixSezioneVerificaSolaioLCSLE(component);
+                    csiSezioneVerificaSolaioLCSLE curva = new csiSezioneVerificaSolaioLCSLE(component);
                     curva.createDataRow();
                     curva.setDefault();
                     curva.Sezione = Nome;
-                    curva.fill((SolaioLC)zenlelixSezioneSolaio.solaio, ii, curve[jj - 1]);
+                    curva.fill((SolaioLC)csiSezioneSolaio.solaio, ii, curve[jj - 1]);
 
                     component.addNewObject(curva);
                 }
@@ -2051,16 +2051,16 @@ namespace selbeZa
 			return new String[] {"diritto orizzontale"};
 		}
 
-        public void makeResults(zenlelixPrintDocument print)
+        public void makeResults(csiPrintDocument print)
         {
             // Without print options object 1, no document is appended.
-            zenlelixObject obj = component.getObject((int)getPrintOptions(), 1);
+            csiObject obj = component.getObject((int)getPrintOptions(), 1);
             if (Object.Equals(obj, null))
             {
                 return;
             }
 
-            zenlelixPrintDocument.Document doc = null;
+            csiPrintDocument.Document doc = null;
 
             // One flag per combination, all on by default; only under NTC are they read from the
             // print options. The loops index ret[ic - 1], so MaxCombinazioni must not exceed 5.
@@ -2083,7 +2083,7 @@ namespace selbeZa
                         // Documents are read from the temp folder by name:
                         // cond<combination>_<condition>.docx, for example cond4_2.docx for
                         // combination 4, condition 2.
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "cond" + ic.ToString() + "_" + ii.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "cond" + ic.ToString() + "_" + ii.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
@@ -2108,11 +2108,11 @@ namespace selbeZa
                     // Combinations 4 and above use the inv_b files; the first three use inv_a.
                     if (ic >= 4)
                     {
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "inv_b" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "inv_b" + ic.ToString() + ".docx");
                     }
                     else
                     {
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "inv_a" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "inv_a" + ic.ToString() + ".docx");
                     }
 
                     if (!Object.Equals(doc, null))
@@ -2138,17 +2138,17 @@ namespace selbeZa
                     // and ver_d; 2 only ver_c; 3 only ver_a; 4 and above ver_b.
                     if (ic == 1)
                     {
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "ver_a" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "ver_a" + ic.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
                         }
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "ver_c" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "ver_c" + ic.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
                         }
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "ver_d" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "ver_d" + ic.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
@@ -2156,7 +2156,7 @@ namespace selbeZa
                     }
                     else if (ic == 2)
                     {
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "ver_c" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "ver_c" + ic.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
@@ -2164,7 +2164,7 @@ namespace selbeZa
                     }
                     else if (ic == 3)
                     {
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "ver_a" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "ver_a" + ic.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
@@ -2172,7 +2172,7 @@ namespace selbeZa
                     }
                     else if (ic >= 4)
                     {
-                        doc = new zenlelixPrintDocument.Document(component.getTempPath() + "ver_b" + ic.ToString() + ".docx");
+                        doc = new csiPrintDocument.Document(component.getTempPath() + "ver_b" + ic.ToString() + ".docx");
                         if (!Object.Equals(doc, null))
                         {
                             print.AppendDocument(doc);
@@ -2193,27 +2193,27 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode">Contiene informazioni sulla rappresentazione oltre alla vista e al CAD in uso</param>
         /// <returns></returns>
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             //definisco l'oggetto che gestirà le proprietà
-            zenlelixObject p = component.getDrawObject(mode.view);
+            csiObject p = component.getDrawObject(mode.view);
             // Everything is drawn on this object's layer. The previous layer is restored at the
             // end, so every branch must reach that line.
-            mode.view.addLayer(this.getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(this.getLayerName(mode), csiColor.foreground, 0, true);
             String oldlayer = mode.view.changeLayer(this.getLayerName(mode));
 
             this.checkProgetto();
             this.checkMateriali();
             this.checkOpzioniSL();
 
-            component.setCurrentObject(zenlelixType(), index);
+            component.setCurrentObject(csiType(), index);
             //Disegno l'oggetto nella view
-            if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeDataSelect)
+            if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeDataSelect)
             {
-                if (mode.viewmode <= (int)zenlelixViewModes.edsViewCADModes.viewPerspective)
+                if (mode.viewmode <= (int)csiViewModes.edsViewCADModes.viewPerspective)
                 {
-                    zenlelixRifInfo rif = this.getRif(p);
-                    mode.view.setLink(this.zenlelixType(), this.ID);
+                    csiRifInfo rif = this.getRif(p);
+                    mode.view.setLink(this.csiType(), this.ID);
                     mode.view.setTooltip(this.getTooltip(mode));
                     mode.cadView().addLine(this.X, this.Y, this.X2, this.Y2);
                     mode.cadView().addText(this.X, this.Y, this.Nome, 0.3);
@@ -2223,17 +2223,17 @@ namespace selbeZa
                     if (this.VisualizzaArea && (this.L1 + this.L2) > 0)
                     {
                         double w = 20;
-                        mode.cadView().setGlobal(new zenlelixRifInfo(this.X, this.Y, 0, 1, this.rotZ));
-                        mode.view.setLink(this.zenlelixType(), this.ID);
+                        mode.cadView().setGlobal(new csiRifInfo(this.X, this.Y, 0, 1, this.rotZ));
+                        mode.view.setLink(this.csiType(), this.ID);
                         mode.view.setTooltip(this.getTooltip(mode));
                         // The band is drawn in the local frame of the section line, inset w = 20
                         // at both ends and spanning -L1 to +L2 across it. With X = 0, X2 = 500 and
                         // L1 = L2 = 50, it covers x from 20 to 480 and y from -50 to 50.
-                        mode.cadView().addRectangle(zenlelixColor.red, "//", w, -this.L1, this.X2 - this.X - 2 * w, this.L1 + this.L2, 0);
+                        mode.cadView().addRectangle(csiColor.red, "//", w, -this.L1, this.X2 - this.X - 2 * w, this.L1 + this.L2, 0);
                     }
-                    foreach (zenlelixObjectInSelection o in this.Elementi)
+                    foreach (csiObjectInSelection o in this.Elementi)
                     {
-                        zenlelixProduct csiobj = (zenlelixProduct)o.getZenlelixObject(component);
+                        csiProduct csiobj = (csiProduct)o.getCsiObject(component);
                         if (csiobj != null)
                         {
                             csiobj.draw(mode);
@@ -2242,7 +2242,7 @@ namespace selbeZa
                 }
                 else if (mode.viewmodeName.Equals("Armature"))
                 {
-                    mode.view.setLink(this.zenlelixType(), this.ID);
+                    mode.view.setLink(this.csiType(), this.ID);
                     mode.view.setTooltip(this.getTooltip(mode));
                     mode.cadView().addLine(this.X, this.Y, this.X2, this.Y2);
                     mode.cadView().addText(this.X, this.Y, this.Nome, 10);
@@ -2251,15 +2251,15 @@ namespace selbeZa
 
                 }
             }
-            else if (mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeViewRect)
+            else if (mode.drawmode == (int)csiViewModes.edsDrawModes.modeViewRect)
             {
-                zenlelixShape3D sh = getShape3D(mode, this.getRif(p));
+                csiShape3D sh = getShape3D(mode, this.getRif(p));
                 if (!Object.Equals(sh, null))
                 {
                     sh.drawSolid(mode.cadView());
                 }
             }
-            else if ( mode.drawmode == (int)zenlelixViewModes.edsDrawModes.modeCADView
+            else if ( mode.drawmode == (int)csiViewModes.edsDrawModes.modeCADView
                       && mode.bShowChildreen && !Object.Equals(this.Elementi,null) && mode.viewObjectOptions!=null)
             {
                 ViewOption opt = (ViewOption)mode.viewObjectOptions;
@@ -2314,7 +2314,7 @@ namespace selbeZa
                     }
 
                     // Log messages collected while drawing are shown once drawing is done.
-                    if (component.getCountMessages(zenlelixObjectMsgLink.Tipo.log) > 0)
+                    if (component.getCountMessages(csiObjectMsgLink.Tipo.log) > 0)
                     {
                         component.checkMessages("Log.Draw");
                     }
@@ -2322,47 +2322,47 @@ namespace selbeZa
                 catch (Exception err)
                 {
                     // Errors are shown as a message, so the layer is still restored below.
-                    zenlelixActionCommand.ShowMessage(component, this, err.Message);
+                    csiActionCommand.ShowMessage(component, this, err.Message);
                 }
             }
             mode.view.changeLayer(oldlayer);
         }
         
-        public void drawSezione(zenlelixDrawMode mode, ViewOption options)
+        public void drawSezione(csiDrawMode mode, ViewOption options)
         {
             // x runs left to right in centimetres. The first beam is shifted left by half its
             // width so that its axis lies at 0.
             double x = 0;
             double l = 0;
-            zenlelixTrave trv1 = null;
-            zenlelixTrave trv2 = null;
+            csiTrave trv1 = null;
+            csiTrave trv2 = null;
             double[] ml = new double[1];
             IEdsCADView cad = mode.cadView();
             cad.setMisure(1, 0);
             cad.setTextHeight(5);
 
-            zenlelixObject[] sezioni = component.getObjects(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (object.Equals(null, sezioni) || sezioni.Length == 0) { return; }
 
             for (int i = 1; i <= sezioni.Length; i++)
             {
-                zenlelixTrattoSezioneSolaio sez = (zenlelixTrattoSezioneSolaio)sezioni[i - 1];
-                zenlelixCampoSolaio campo = (zenlelixCampoSolaio)component.getObject((int)getTipoCampo(), "Nome", sez.CampoSolaio);
+                csiTrattoSezioneSolaio sez = (csiTrattoSezioneSolaio)sezioni[i - 1];
+                csiCampoSolaio campo = (csiCampoSolaio)component.getObject((int)getTipoCampo(), "Nome", sez.CampoSolaio);
                 if (!Object.Equals(sez, null))
                 {
-                    zenlelixTipologia tip = campo.getTipologia();
+                    csiTipologia tip = campo.getTipologia();
                     if (!Object.Equals(tip, null))
                     {
                         trv1 = null;
-                        if (!sez.Appoggio1.Equals("")) { trv1 = (zenlelixTrave)component.getObject((int)getTipoAppoggio(), "Nome", sez.Appoggio1); }
+                        if (!sez.Appoggio1.Equals("")) { trv1 = (csiTrave)component.getObject((int)getTipoAppoggio(), "Nome", sez.Appoggio1); }
                         trv2 = null;
-                        if (!sez.Appoggio2.Equals("")) { trv2 = (zenlelixTrave)component.getObject((int)getTipoAppoggio(), "Nome", sez.Appoggio2); }
+                        if (!sez.Appoggio2.Equals("")) { trv2 = (csiTrave)component.getObject((int)getTipoAppoggio(), "Nome", sez.Appoggio2); }
 
                         if (!Object.Equals(trv1,null) || !Object.Equals(trv2,null))
                         {
                             if (!Object.Equals(trv1,null))
                             {
-								zenlelixTipologia typ = trv1.getTipologia();
+								csiTipologia typ = trv1.getTipologia();
 								if (i==1)
 								{
 									// Only the first beam is centred on 0; later beams start where
@@ -2370,14 +2370,14 @@ namespace selbeZa
 									x = x - typ.Forma2D.getLunghezza(uSdM_L.cm)/2;
 								}
                                 cad.setTooltip(trv1.objectName() + trv1.Nome);
-                                cad.setLink((int)trv1.zenlelixType(), trv1.ID);
+                                cad.setLink((int)trv1.csiType(), trv1.ID);
                                 if (options.bRiempiSezioni)
                                 {
-                                    cad.polyline3DStart(zenlelixColor.byLayer, "//", 4);
+                                    cad.polyline3DStart(csiColor.byLayer, "//", 4);
                                 }
                                 else
                                 {
-                                    cad.polyline3DStart(zenlelixColor.byLayer, "VUOTO", 4);
+                                    cad.polyline3DStart(csiColor.byLayer, "VUOTO", 4);
                                 }
                                 // A beam is drawn as a rectangle Lunghezza wide and Larghezza
                                 // deep, below the top line y = 0.
@@ -2400,10 +2400,10 @@ namespace selbeZa
                             double hs = tip.getParameter("Hc");
 
                             cad.setTooltip(campo.objectName() + campo.Nome);
-                            cad.setLink((int)campo.zenlelixType(), campo.ID);
+                            cad.setLink((int)campo.csiType(), campo.ID);
                             // The outline covers the full depth H + hs; the hatched part below
                             // covers only the rib depth under the slab.
-                            cad.polyline3DStart(zenlelixColor.byLayer, "VUOTO", 4);
+                            cad.polyline3DStart(csiColor.byLayer, "VUOTO", 4);
                             cad.polyline3DAdd(x + 0, -(H + hs), 0);
                             cad.polyline3DAdd(x + l, -(H + hs), 0);
                             cad.polyline3DAdd(x + l, 0, 0);
@@ -2411,14 +2411,14 @@ namespace selbeZa
                             cad.polyline3DEnd(true);
 
                             cad.setTooltip(campo.objectName() + campo.Nome);
-                            cad.setLink((int)campo.zenlelixType(), campo.ID);
+                            cad.setLink((int)campo.csiType(), campo.ID);
                             if (options.bRiempiSezioni)
                             {
-                                cad.polyline3DStart(zenlelixColor.byLayer, "-", 4);
+                                cad.polyline3DStart(csiColor.byLayer, "-", 4);
                             }
                             else
                             {
-                                cad.polyline3DStart(zenlelixColor.byLayer, "VUOTO", 4);
+                                cad.polyline3DStart(csiColor.byLayer, "VUOTO", 4);
                             }
                             cad.polyline3DAdd(x + 0, -(H + hs), 0);
                             cad.polyline3DAdd(x + l, -(H + hs), 0);
@@ -2435,7 +2435,7 @@ namespace selbeZa
                             if (options.bTravetti)
                             {
                                 cad.setTooltip("Sezione travetto");
-                                cad.polyline3DStart(zenlelixColor.byLayer, "VUOTO", 8);
+                                cad.polyline3DStart(csiColor.byLayer, "VUOTO", 8);
                                 cad.polyline3DAdd(y, dist, 0);
                                 cad.polyline3DAdd(y + lpignatte, dist, 0);
                                 cad.polyline3DAdd(y + lpignatte, dist + H, 0);
@@ -2455,12 +2455,12 @@ namespace selbeZa
                                 ml[0] = H;
                                 cad.misureV(y - (I - lpignatte) / 2, dist, -5, ml);
 
-                                if (campo.zenlelixType() == (int)zenlelixTypes.ot_CampoSolaioLC)
+                                if (campo.csiType() == (int)csiTypes.ot_CampoSolaioLC)
                                 {
-                                    zenlelixCampoSolaioLC campolc = campo as zenlelixCampoSolaioLC;
+                                    csiCampoSolaioLC campolc = campo as csiCampoSolaioLC;
                                     if (!campolc.Traliccio.Equals("") && !campolc.Traliccio.Equals("(non assegnato)"))
                                     {
-                                        zenlelixTipologia ttraliccio = component.getTipologia(campolc.Traliccio, true);
+                                        csiTipologia ttraliccio = component.getTipologia(campolc.Traliccio, true);
                                         if (!Object.Equals(ttraliccio, null))
                                         {
                                             double Lt = ttraliccio.getParameter("Lt");
@@ -2478,14 +2478,14 @@ namespace selbeZa
 
                                             if (Lt > 0 && hf > 0)
                                             {
-                                                cad.addRectangle(zenlelixColor.byLayer, "VUOTO", y, dist, Lt, hf, 0);
+                                                cad.addRectangle(csiColor.byLayer, "VUOTO", y, dist, Lt, hf, 0);
                                             }
                                             if (larghezza > 0)
                                             {
                                                 double dd = 0.7;
                                                 double dd2 = 1;
 												cad.setTooltip(ttraliccio.Nome);
-                                                cad.polyline3DStart(zenlelixColor.byLayer, "VUOTO", 3);
+                                                cad.polyline3DStart(csiColor.byLayer, "VUOTO", 3);
                                                 cad.polyline3DAdd(y+dd, dist+dd2,0);
                                                 cad.polyline3DAdd(y+Lt-dd, dist+dd2,0);
                                                 cad.polyline3DAdd(y+Lt/2-dd, dist+dd2+larghezza,0);
@@ -2514,16 +2514,16 @@ namespace selbeZa
             // intermediate beams were drawn as each span's left support.
             if (!Object.Equals(trv2, null))
             {
-                zenlelixTipologia typ = trv2.getTipologia();
+                csiTipologia typ = trv2.getTipologia();
                 cad.setTooltip(trv2.objectName() + trv2.Nome);
-                cad.setLink((int)trv2.zenlelixType(), trv2.ID);
+                cad.setLink((int)trv2.csiType(), trv2.ID);
                 if (options.bRiempiSezioni)
                 {
-                    cad.polyline3DStart(zenlelixColor.byLayer, "//", 4);
+                    cad.polyline3DStart(csiColor.byLayer, "//", 4);
                 }
                 else
                 {
-                    cad.polyline3DStart(zenlelixColor.byLayer, "VUOTO", 4);
+                    cad.polyline3DStart(csiColor.byLayer, "VUOTO", 4);
                 }
                 cad.polyline3DAdd(x + 0, -typ.Forma2D.getLarghezza(uSdM_L.cm), 0);
                 cad.polyline3DAdd(x + typ.Forma2D.getLunghezza(uSdM_L.cm), -typ.Forma2D.getLarghezza(uSdM_L.cm), 0);
@@ -2535,7 +2535,7 @@ namespace selbeZa
             }
         }
 
-        public void drawSchema(zenlelixDrawMode mode, ViewOption options)
+        public void drawSchema(csiDrawMode mode, ViewOption options)
         {
             int ndec = 2;
 
@@ -2564,14 +2564,14 @@ namespace selbeZa
             // carmax high, so the largest is d = 10 high; with carmax = 4, a load of 2 is 5 high.
             // The q > 0 tests keep a zero carmax from being divided by.
             double carmax = 0;//setto il massimo carico
-            zenlelixObject[] sezioni = component.getObjects(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (Object.Equals(sezioni, null))  { return; }
             
 
             for (int i = 1; i <= sezioni.Length; i++)
             {
-                zenlelixTrattoSezioneSolaio sez = (zenlelixTrattoSezioneSolaio)sezioni[i - 1];
-                zenlelixCampoSolaioLC campo = (zenlelixCampoSolaioLC)component.getObject((int)getTipoCampo(), "Nome", sez.CampoSolaio);
+                csiTrattoSezioneSolaio sez = (csiTrattoSezioneSolaio)sezioni[i - 1];
+                csiCampoSolaioLC campo = (csiCampoSolaioLC)component.getObject((int)getTipoCampo(), "Nome", sez.CampoSolaio);
                 if (!Object.Equals(sez, null) && !Object.Equals(campo, null))
                 {
                     if (carmax < campo.G1) { carmax = campo.G1; }
@@ -2583,8 +2583,8 @@ namespace selbeZa
             double ll = 0;
             for (int i = 1; i <= sezioni.Length; i++)
             {
-                zenlelixTrattoSezioneSolaio sez = (zenlelixTrattoSezioneSolaio)sezioni[i - 1];
-                zenlelixCampoSolaioLC campo = (zenlelixCampoSolaioLC)component.getObject((int)getTipoCampo(), "Nome", sez.CampoSolaio);
+                csiTrattoSezioneSolaio sez = (csiTrattoSezioneSolaio)sezioni[i - 1];
+                csiCampoSolaioLC campo = (csiCampoSolaioLC)component.getObject((int)getTipoCampo(), "Nome", sez.CampoSolaio);
                 if (!Object.Equals(sez, null) && !Object.Equals(campo, null))
                 {
                     ll = sez.Luce * 100;
@@ -2612,19 +2612,19 @@ namespace selbeZa
                         if (q1 > 0)
                         {
                             cad.setTooltip("G1=" + ExtStrings.ToString(q1, ndec));
-                            cad.addRectangle(zenlelixColor.byLayer, "VUOTO", x, y + 1 * d, ll, d * q1 / carmax, 0);
+                            cad.addRectangle(csiColor.byLayer, "VUOTO", x, y + 1 * d, ll, d * q1 / carmax, 0);
                             cad.addText(x + ll / 2.0, y + 1 * d, ExtStrings.ToString(q1, ndec), hpunto);
                         }
                         if (q2 > 0)
                         {
                             cad.setTooltip("G2=" + ExtStrings.ToString(q2, ndec));
-                            cad.addRectangle(zenlelixColor.byLayer, "VUOTO", x, y + 3 * d, ll, d * q2 / carmax, 0);
+                            cad.addRectangle(csiColor.byLayer, "VUOTO", x, y + 3 * d, ll, d * q2 / carmax, 0);
                             cad.addText(x + ll / 2.0, y + 3 * d, ExtStrings.ToString(q2, ndec), hpunto);
                         }
                         if (campo.Qk > 0)
                         {
                             cad.setTooltip("Q1=" + campo.Qk.ToString());
-                            cad.addRectangle(zenlelixColor.byLayer, "VUOTO", x, y + 5 * d, ll, d * campo.Qk / carmax, 0);
+                            cad.addRectangle(csiColor.byLayer, "VUOTO", x, y + 5 * d, ll, d * campo.Qk / carmax, 0);
                             cad.addText(x + ll / 2.0, y + 5 * d, ExtStrings.ToString(campo.Qk, ndec), hpunto);
                         }
                     }
@@ -2636,14 +2636,14 @@ namespace selbeZa
                         if (q1 > 0)
                         {
                             cad.setTooltip("G=" + q1.ToString());
-                            cad.addRectangle(zenlelixColor.byLayer, "VUOTO", x, y + 1 * d, ll, d * q1 / carmax, 0);
+                            cad.addRectangle(csiColor.byLayer, "VUOTO", x, y + 1 * d, ll, d * q1 / carmax, 0);
                             cad.addText(x + ll / 2.0, y + 1 * d, ExtStrings.ToString(q1, ndec), hpunto);
                         }
 
                         if (q2 > 0)
                         {
                             cad.setTooltip("Q=" + q2.ToString());
-                            cad.addRectangle(zenlelixColor.byLayer, "VUOTO", x, y + 5 * d, ll, d * q2 / carmax, 0);
+                            cad.addRectangle(csiColor.byLayer, "VUOTO", x, y + 5 * d, ll, d * q2 / carmax, 0);
                             cad.addText(x + ll / 2.0, y + 5 * d, ExtStrings.ToString(q2, ndec), hpunto);
                         }
                     }
@@ -2659,18 +2659,18 @@ namespace selbeZa
             drawCarichiSbalzi(mode, options);
         }
 
-        public void drawSollecitazioni(zenlelixDrawMode mode, ViewOption options)
+        public void drawSollecitazioni(csiDrawMode mode, ViewOption options)
         {
             // Drawn only when the project's last calculated scheme is this section.
             if (Object.Equals(solaio, null) || !progetto.getVarS("Schema").Equals(Nome) || Calcolato == false)
             {
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+                csiActionCommand cmd = new csiActionCommand(component, this);
                 cmd.ShowError("Schema non ancora calcolato");
                 return;
             }
             
 
-            zenlelixObject[] sezioni = component.getObjects(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (Object.Equals(sezioni, null))
             {
                 return;
@@ -2705,7 +2705,7 @@ namespace selbeZa
             double ll = 0;
             for (int i = 1; i <= sezioni.Length; i++)
             {
-                zenlelixTrattoSezioneSolaio sezione = (zenlelixTrattoSezioneSolaio)sezioni[i - 1];
+                csiTrattoSezioneSolaio sezione = (csiTrattoSezioneSolaio)sezioni[i - 1];
                 // Extremes over all spans set the load and diagram scales.
                 if (carmax < sezione.Q) { carmax = sezione.Q; }
                 if (minM > sezione.M1) { minM = sezione.M1; }
@@ -2733,8 +2733,8 @@ namespace selbeZa
 
             for (int i = 1; i <= sezioni.Length; i++)
             {
-                zenlelixTrattoSezioneSolaio sezione = (zenlelixTrattoSezioneSolaio)sezioni[i - 1];
-                zenlelixCampoSolaio csiobj = (zenlelixCampoSolaio)component.getObject((int)getTipoCampo(), "Nome", sezione.CampoSolaio);
+                csiTrattoSezioneSolaio sezione = (csiTrattoSezioneSolaio)sezioni[i - 1];
+                csiCampoSolaio csiobj = (csiCampoSolaio)component.getObject((int)getTipoCampo(), "Nome", sezione.CampoSolaio);
 
                 if (!Object.Equals(sezione, null) && !Object.Equals(csiobj, null))
                 {
@@ -2763,7 +2763,7 @@ namespace selbeZa
                     if (q > 0)
                     {
                         mode.view.setTooltip("Q=" + ExtStrings.ToString(sezione.Q, ndec));
-                        mode.cadView().addRectangle(zenlelixColor.byLayer, "|", x, y + 5 * rs, l, rs * q / carmax, 0);
+                        mode.cadView().addRectangle(csiColor.byLayer, "|", x, y + 5 * rs, l, rs * q / carmax, 0);
                         // The load value is written 1 unit above its block.
                         cad.addText(x + l / 2.0, y + 5 * rs + rs * q / carmax + 1, ExtStrings.ToString(sezione.Q, ndec), hpunto);
                     }
@@ -2782,17 +2782,17 @@ namespace selbeZa
             double x0 = 0;
             // Calculation sections come sorted by Progressiva. The first one seeds the previous
             // values, so the first segment has zero length.
-            zenlelixObject[] sezioneobj = component.getObjectsFS((int)zenlelixTypes.ot_SezioneCalcoloSolaioLC, "Sezione='" + Nome + "'", "Progressiva");
+            csiObject[] sezioneobj = component.getObjectsFS((int)csiTypes.ot_SezioneCalcoloSolaioLC, "Sezione='" + Nome + "'", "Progressiva");
             if (!Object.Equals(sezioneobj, null) && sezioneobj.Length > 0)
             {
-                zenlelixSezioneCalcoloSolaioLC sezione = (zenlelixSezioneCalcoloSolaioLC)sezioneobj[0];
+                csiSezioneCalcoloSolaioLC sezione = (csiSezioneCalcoloSolaioLC)sezioneobj[0];
 
                 double m0 = sezione.Momento;
                 double t0 = sezione.Taglio;
 
-                foreach (zenlelixObject o in sezioneobj)
+                foreach (csiObject o in sezioneobj)
                 {
-                    sezione = (zenlelixSezioneCalcoloSolaioLC)o;
+                    sezione = (csiSezioneCalcoloSolaioLC)o;
                     // Progressiva is in metres.
                     double x1 = sezione.Progressiva * 100;
                     cad.addLine(x1, y - rsTag, x1, y - rsTag - sezione.Momento / rinvM);
@@ -2810,17 +2810,17 @@ namespace selbeZa
             }
         }
 
-        public void drawInviluppo(zenlelixDrawMode mode, ViewOption options)
+        public void drawInviluppo(csiDrawMode mode, ViewOption options)
         {
             if (Object.Equals(solaio, null) || !progetto.getVarS("Schema").Equals(Nome) || Calcolato == false)
             {
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+                csiActionCommand cmd = new csiActionCommand(component, this);
                 cmd.ShowError("Schema non ancora calcolato");
                 return;
             }
             IEdsCADView cad = mode.cadView();
 
-            zenlelixObject[] sezioni = component.getObjects(zenlelixTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (Object.Equals(sezioni, null))
             {
                 return;
@@ -2845,13 +2845,13 @@ namespace selbeZa
 
             double maxinv = 0; double mintu = 0;
 
-            zenlelixSezioneCalcoloSolaioLC sezione = null;
-            zenlelixObject[] sezioneobj = component.getObjectsFS((int)zenlelixTypes.ot_SezioneCalcoloSolaioLC, "Sezione='" + Nome + "'", "Progressiva");
+            csiSezioneCalcoloSolaioLC sezione = null;
+            csiObject[] sezioneobj = component.getObjectsFS((int)csiTypes.ot_SezioneCalcoloSolaioLC, "Sezione='" + Nome + "'", "Progressiva");
             if (!Object.Equals(sezioneobj, null))
             {
-                foreach (zenlelixObject o in sezioneobj)
+                foreach (csiObject o in sezioneobj)
                 {
-                    sezione = (zenlelixSezioneCalcoloSolaioLC)o;
+                    sezione = (csiSezioneCalcoloSolaioLC)o;
                     if (Math.Abs(sezione.InvSup) > maxinv) { maxinv = Math.Abs(sezione.InvSup); }
                     if (Math.Abs(sezione.MrcSup) > maxinv) { maxinv = Math.Abs(sezione.MrcSup); }
                     if (Math.Abs(sezione.MrfSup) > maxinv) { maxinv = Math.Abs(sezione.MrfSup); }
@@ -2870,8 +2870,8 @@ namespace selbeZa
 
             for (int i = 1; i <= sezioni.Length; i++)
             {
-                zenlelixTrattoSezioneSolaio sezione1 = (zenlelixTrattoSezioneSolaio)sezioni[i - 1];
-                zenlelixCampoSolaioLC campo = (zenlelixCampoSolaioLC)component.getObject((int)getTipoCampo(), "Nome", sezione1.CampoSolaio);
+                csiTrattoSezioneSolaio sezione1 = (csiTrattoSezioneSolaio)sezioni[i - 1];
+                csiCampoSolaioLC campo = (csiCampoSolaioLC)component.getObject((int)getTipoCampo(), "Nome", sezione1.CampoSolaio);
                 if (!Object.Equals(campo, null))
                 {
                     double l = sezione1.Luce;
@@ -2905,7 +2905,7 @@ namespace selbeZa
 
             if (!Object.Equals(sezioneobj,null) && sezioneobj.Length > 0)
             {
-                sezione = (zenlelixSezioneCalcoloSolaioLC)sezioneobj[0];
+                sezione = (csiSezioneCalcoloSolaioLC)sezioneobj[0];
                 double x0 = 0;
                 double InvSup0 = sezione.InvSup;
                 // Lower-envelope values are kept negated. That way y + previous/rinv gives the
@@ -2929,13 +2929,13 @@ namespace selbeZa
                 double MuMaxSup = Mrc0Sup; if (Mrf0Sup < MuMaxSup) { MuMaxSup = Mrf0Sup; }
 
 
-                foreach (zenlelixObject o in sezioneobj)
+                foreach (csiObject o in sezioneobj)
                 {
-                    sezione = (zenlelixSezioneCalcoloSolaioLC)o;
+                    sezione = (csiSezioneCalcoloSolaioLC)o;
                     double x1 = sezione.Progressiva;
                     if (options.InviluppoMomenti)
                     {
-                        cad.setColor(zenlelixColor.red);
+                        cad.setColor(csiColor.red);
                         cad.setTooltip("Inv (" + sezione.InvSup.ToString() + ")");
                         cad.addLine(x1, y - rsInv, x1, y - rsInv - sezione.InvSup / rinv);
                         cad.addLine(x0, y - rsInv - InvSup0 / rinv, x1, y - rsInv - sezione.InvSup / rinv);
@@ -2955,7 +2955,7 @@ namespace selbeZa
                     }
                     if (options.InviluppoTagli)
                     {
-                        cad.setColor(zenlelixColor.blue);
+                        cad.setColor(csiColor.blue);
                         cad.setTooltip("InvT (" + sezione.InvSupTU.ToString() + ")");
                         cad.addLine(x1, y - rsInv, x1, y - rsInv - sezione.InvSupTU / rinv);
                         cad.addLine(x0, y - rsInv - InvSupTU0 / rinv, x1, y - rsInv - sezione.InvSupTU / rinv);
@@ -2967,7 +2967,7 @@ namespace selbeZa
                     // under DM96 the resisting moments are drawn only for combination 1.
                     if (progetto.getVarS("Normativa").StartsWith("NTC08") == true && comb > 3)
                     {
-                        cad.setColor(zenlelixColor.green);
+                        cad.setColor(csiColor.green);
                         cad.addLine(x0, y - rsInv - MuInf0 / rinv, x0, y - rsInv - sezione.MuInf / rinv);
                         cad.setTooltip("Mu (" + sezione.MuInf.ToString() + ")");
                         cad.addLine(x0, y - rsInv - sezione.MuInf / rinv, x1, y - rsInv - sezione.MuInf / rinv);
@@ -2979,7 +2979,7 @@ namespace selbeZa
                     {
                         if (options.MomentiResistentiCls == true)
                         {
-                            cad.setColor(zenlelixColor.yellow);
+                            cad.setColor(csiColor.yellow);
                             cad.addLine(x0, y - rsInv - Mrc0Inf / rinv, x0, y - rsInv - sezione.MrcInf / rinv);
                             cad.setTooltip("MRc (" + sezione.MrcInf.ToString() + ")");
                             cad.addLine(x0, y - rsInv - sezione.MrcInf / rinv, x1, y - rsInv - sezione.MrcInf / rinv);
@@ -2989,7 +2989,7 @@ namespace selbeZa
                         }
                         if (options.MomentiResistentiFe == true)
                         {
-                            cad.setColor(zenlelixColor.fucsia);
+                            cad.setColor(csiColor.fucsia);
                             cad.addLine(x0, y - rsInv - Mrf0Inf / rinv, x0, y - rsInv - sezione.MrfInf / rinv);
                             cad.setTooltip("MRf (" + sezione.MrfInf.ToString() + ")");
                             cad.addLine(x0, y - rsInv - sezione.MrfInf / rinv, x1, y - rsInv - sezione.MrfInf / rinv);
@@ -2999,7 +2999,7 @@ namespace selbeZa
                         }
                         if (options.MomentiResistentiMin == true)
                         {
-                            mode.cadView().setColor(zenlelixColor.orange);
+                            mode.cadView().setColor(csiColor.orange);
                             // The minimum line is a step: a vertical jump at x0 from the previous
                             // minimum, then a horizontal run at the current one.
                             if (sezione.MrcInf < sezione.MrfInf)
@@ -3034,7 +3034,7 @@ namespace selbeZa
                         }
                     }
 
-                    mode.cadView().setColor(zenlelixColor.byLayer);
+                    mode.cadView().setColor(csiColor.byLayer);
                     x0 = x1;
                     InvSup0 = sezione.InvSup;
                     InvInf0 = -sezione.InvInf;
@@ -3061,11 +3061,11 @@ namespace selbeZa
             if (options.Armature) { drawArmature(mode, options, new point3D(0, -1, 0)); }
         }
 
-        public void drawDiagrammi(zenlelixDrawMode mode, ViewOption options)
+        public void drawDiagrammi(csiDrawMode mode, ViewOption options)
         {
             if (Object.Equals(solaio, null) || Object.Equals(Calcolato,false))
             {
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component,this);
+                csiActionCommand cmd = new csiActionCommand(component,this);
                 cmd.ShowError("Schema non ancora calcolato");
                 return;
             }
@@ -3100,7 +3100,7 @@ namespace selbeZa
             // avoids dividing by a zero scale.
             if (invSupM == 0 && invInfM == 0 && invSupT == 0 && invInfT == 0)
             {
-                zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
+                csiActionCommand cmd = new csiActionCommand(component, this);
                 cmd.ShowError("Valori di inviluppo non calcolati");
                 return;
             }
@@ -3168,7 +3168,7 @@ namespace selbeZa
                     double def = Math.Round(solaio.getFreccia(i, xcur, tCombinazione.rara), 6);
 
                     //inviluppo di momento
-                    cad.setColor(zenlelixColor.red);
+                    cad.setColor(csiColor.red);
                     cad.setTooltip("X: " + xcur.ToString("0.##") + " Inv (" + INVSUPM.ToString() + ")");
                     cad.addLine(xxx, y - g, xxx, y - g - INVSUPM / rInvM);
                     cad.addLine(x0, y - g - invSup0 / rInvM, xxx, y - g - INVSUPM / rInvM);
@@ -3181,7 +3181,7 @@ namespace selbeZa
                     cad.addLine(x0, y - g + MomTInf0 / rInvM, xxx, y - g - MomTInf / rInvM);
                     cad.setPenStyle(PenStyle.solid);
                     //inviluppo di taglio
-                    cad.setColor(zenlelixColor.yellow);
+                    cad.setColor(csiColor.yellow);
                     cad.setTooltip("X: " + xcur.ToString("0.##") + " Inv (" + INVINFT.ToString() + ")");
                     cad.addLine(xxx, y - rsTag, xxx, y - rsTag + INVINFT / rInvT);
                     cad.addLine(x0, y - rsTag + invInfT0 / rInvT, xxx, y - rsTag + INVINFT / rInvT);
@@ -3189,7 +3189,7 @@ namespace selbeZa
                     cad.addLine(xxx, y - rsTag, xxx, y - rsTag + INVSUPT / rInvT);
                     cad.addLine(x0, y - rsTag + invSupT0 / rInvT, xxx, y - rsTag + INVSUPT / rInvT);
                     //resistenza cls
-                    cad.setColor(zenlelixColor.acqua);
+                    cad.setColor(csiColor.acqua);
                     cad.setTooltip("X: " + xcur.ToString("0.##") + " Mr (" + MRSUP.ToString() + ")");
                     // Resistances are drawn as steps: a horizontal run at the previous value, then
                     // a vertical jump at the current point.
@@ -3199,7 +3199,7 @@ namespace selbeZa
                     cad.addLine(x0, y - g - Mr0Inf / rInvM, xxx, y - g - Mr0Inf / rInvM);
                     cad.addLine(xxx, y - g - Mr0Inf / rInvM, xxx, y - g - MRINF / rInvM);
                     //resistenza acciaio
-                    cad.setColor(zenlelixColor.blue);
+                    cad.setColor(csiColor.blue);
                     cad.setTooltip("X: " + xcur.ToString("0.##") + " Tr (" + TRSUP.ToString() + ")");
                     cad.addLine(x0, y - rsTag + Tr0Sup / rInvT, xxx, y - rsTag + Tr0Sup / rInvT);
                     cad.addLine(xxx, y - rsTag + Tr0Sup / rInvT, xxx, y - rsTag + TRSUP / rInvT);
@@ -3210,13 +3210,13 @@ namespace selbeZa
                     //freccia
                     if (bfreccia)
                     {
-                        cad.setColor(zenlelixColor.fucsia);
+                        cad.setColor(csiColor.fucsia);
                         cad.setTooltip("X: " + xcur.ToString("0.##") + " f: " + (def * 1000).ToString() + " mm");
                         cad.addLine(xxx, y - rdef, xxx, y - rdef - def / rDef);
                         cad.addLine(x0, y - rdef - def0 / rDef, xxx, y - rdef - def / rDef);
                     }
 
-                    mode.cadView().setColor(zenlelixColor.byLayer);
+                    mode.cadView().setColor(csiColor.byLayer);
 
                     invSup0 = INVSUPM;
                     // Stored negated for the same reason as in drawInviluppo: the segment start is
@@ -3261,25 +3261,25 @@ namespace selbeZa
             drawFasce(mode, options, new point3D(0,y,0));
         }
 
-        public void drawFasce(zenlelixDrawMode mode, ViewOption options, point3D pto)
+        public void drawFasce(csiDrawMode mode, ViewOption options, point3D pto)
         {
             //disegnamento fasce
-			zenlelixObject[] fasce = component.getObjects(zenlelixTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
+			csiObject[] fasce = component.getObjects(csiTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
 			// Bands are found by section name, and each draws itself.
 			if (Object.Equals(fasce,null)) { return; }
-			foreach (zenlelixObject fasc in fasce)
+			foreach (csiObject fasc in fasce)
 			{
 				fasc.draw(mode);
 			}
         }
 		
-        public void drawArmature(zenlelixDrawMode mode, ViewOption options, point3D orgDistinta)
+        public void drawArmature(csiDrawMode mode, ViewOption options, point3D orgDistinta)
         {
             
-            zenlelixObject[] ferri = component.getObjects(zenlelixTypes.ot_Ferro_CA, "Link", getLink());
+            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink());
             if (!Object.Equals(ferri, null))
             {
-                foreach (zenlelixFerroCA ferro in ferri)
+                foreach (csiFerroCA ferro in ferri)
                 {
                     // The length checks keep Substring from throwing on short positions. Span and
                     // cantilever bars go first and support bars go in a second pass, so support
@@ -3297,11 +3297,11 @@ namespace selbeZa
                         ferro.drawDistinta(mode, orgDistinta);
                     }
                 }
-                foreach (zenlelixObject ferro in ferri)
+                foreach (csiObject ferro in ferri)
                 {
-                    if (((zenlelixFerroCA)ferro).Posizione.Length >= 8 && ((zenlelixFerroCA)ferro).Posizione.Substring(0, 8).Equals("Appoggio"))
+                    if (((csiFerroCA)ferro).Posizione.Length >= 8 && ((csiFerroCA)ferro).Posizione.Substring(0, 8).Equals("Appoggio"))
                     {
-                        ((zenlelixFerroCA)ferro).drawDistinta(mode, orgDistinta);
+                        ((csiFerroCA)ferro).drawDistinta(mode, orgDistinta);
                     }
                 }
             }
@@ -3309,7 +3309,7 @@ namespace selbeZa
         }
         
         
-        public void drawSezioneConArmature(zenlelixDrawMode mode, ViewOption options)
+        public void drawSezioneConArmature(csiDrawMode mode, ViewOption options)
         {
 			// Fill and ribs are turned off so the bars stay visible; draw sets them back on at the
 			// next CAD redraw.
@@ -3319,15 +3319,15 @@ namespace selbeZa
 			drawArmature(mode, options,new point3D(0,0,0));
 		}
 
-		public void drawArmaturePianta(zenlelixDrawMode mode, ViewOption options)
+		public void drawArmaturePianta(csiDrawMode mode, ViewOption options)
 		{
 			// The plan places bars from the section's start point; support bars are not drawn
 			// here.
 			point3D orgDistinta = new point3D(X,Y,0);
-            zenlelixObject[] ferri = component.getObjects(zenlelixTypes.ot_Ferro_CA, "Link", getLink());
+            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink());
             if (!Object.Equals(ferri, null))
             {
-                foreach (zenlelixFerroCA ferro in ferri)
+                foreach (csiFerroCA ferro in ferri)
                 {
                     if (ferro.Posizione.Length >= 4 && ferro.Posizione.Substring(0, 4).Equals("Luce"))
                     {
@@ -3345,7 +3345,7 @@ namespace selbeZa
             }
         }
 
-        public void drawCarichiSbalzi(zenlelixDrawMode mode, ViewOption options)
+        public void drawCarichiSbalzi(csiDrawMode mode, ViewOption options)
         {
 		  double d = 8;
 		  double x1 = 0;
@@ -3360,10 +3360,10 @@ namespace selbeZa
 
 	      IEdsCADView cad = mode.cadView();
 
-          zenlelixObject[] cls = component.getObjects((int)zenlelixTypes.ot_Carico, "Link", getLink());
+          csiObject[] cls = component.getObjects((int)csiTypes.ot_Carico, "Link", getLink());
           if (!Object.Equals(cls, null))
           {
-              foreach (zenlelixCarico obj in cls)
+              foreach (csiCarico obj in cls)
               {
                   // Zero values are skipped. Forces use the force block turned by -π/2; couples
                   // use the anticlockwise block on the left and the clockwise block on the right.
@@ -3420,7 +3420,7 @@ namespace selbeZa
 					// Only Materiali has a list; other properties get none.
 					if (context.PropertyDescriptor.Name.Equals("Materiali"))
 					{
-						return new TypeConverter.StandardValuesCollection(zenlelixSezioneSolaio._ListofMateriali);
+						return new TypeConverter.StandardValuesCollection(csiSezioneSolaio._ListofMateriali);
 					}
                     else { return null; }
 				}
@@ -3431,11 +3431,11 @@ namespace selbeZa
 		/// </summary>
 		public class ViewOption
 		{
-			zenlelixComponent component;
-			zenlelixSezioneSolaioLC sezione;
+			csiComponent component;
+			csiSezioneSolaioLC sezione;
 			public bool bRiempiSezioni;
 			public bool bTravetti;
-			public ViewOption(zenlelixComponent component, zenlelixSezioneSolaioLC sezione)
+			public ViewOption(csiComponent component, csiSezioneSolaioLC sezione)
 			{
 				// Defaults: section view, bars, resisting moments and the moment envelope on;
 				// translated moments and shears off.
@@ -3476,19 +3476,19 @@ namespace selbeZa
 
 		    public void updateCombinazioni()
 		    {
-			   // The list is static on zenlelixSezioneSolaio, so building any ViewOption changes it
+			   // The list is static on csiSezioneSolaio, so building any ViewOption changes it
 			   // for every section.
 			   if (!Object.Equals(sezione.progetto,null) && sezione.progetto.getVarS("Normativa").StartsWith("DM96")) {
-                   zenlelixSezioneSolaio._ListofCombinazioni = new string[1];
-                   zenlelixSezioneSolaio._ListofCombinazioni[0] = "Tensioni ammissibili";
+                   csiSezioneSolaio._ListofCombinazioni = new string[1];
+                   csiSezioneSolaio._ListofCombinazioni[0] = "Tensioni ammissibili";
 				}
 				else {
-                    zenlelixSezioneSolaio._ListofCombinazioni = new string[5];
-				    zenlelixSezioneSolaio._ListofCombinazioni[0] = "Ultima";
-				    zenlelixSezioneSolaio._ListofCombinazioni[1] = "Frequente";
-				    zenlelixSezioneSolaio._ListofCombinazioni[2] = "Rara";
-				    zenlelixSezioneSolaio._ListofCombinazioni[3] = "Quasi permanente";
-				    zenlelixSezioneSolaio._ListofCombinazioni[4] = "Ultima sismica";
+                    csiSezioneSolaio._ListofCombinazioni = new string[5];
+				    csiSezioneSolaio._ListofCombinazioni[0] = "Ultima";
+				    csiSezioneSolaio._ListofCombinazioni[1] = "Frequente";
+				    csiSezioneSolaio._ListofCombinazioni[2] = "Rara";
+				    csiSezioneSolaio._ListofCombinazioni[3] = "Quasi permanente";
+				    csiSezioneSolaio._ListofCombinazioni[4] = "Ultima sismica";
 				}
 		    }
 		    
@@ -3498,10 +3498,10 @@ namespace selbeZa
                 int num = sezione.getNumCondizioni();
                 if (num >= 0)
                 {
-                    zenlelixSezioneSolaio._ListofCondizioni = new string[num];
-                    for (int i = 1; i <= zenlelixSezioneSolaio._ListofCondizioni.Length; i++)
+                    csiSezioneSolaio._ListofCondizioni = new string[num];
+                    for (int i = 1; i <= csiSezioneSolaio._ListofCondizioni.Length; i++)
                     {
-                        zenlelixSezioneSolaio._ListofCondizioni[i - 1] = i.ToString();
+                        csiSezioneSolaio._ListofCondizioni[i - 1] = i.ToString();
                     }
                 }
 		    }
@@ -3510,12 +3510,12 @@ namespace selbeZa
 			{
                 // indexOf is 1-based, with 0 for not found. An unknown value or the last entry
                 // leaves Combinazione unchanged and returns false.
-                int i = ExtStrings.indexOf(Combinazione, zenlelixSezioneSolaio._ListofCombinazioni);
+                int i = ExtStrings.indexOf(Combinazione, csiSezioneSolaio._ListofCombinazioni);
                 if (i == 0) { return false; }
-                else if (i<zenlelixSezioneSolaio._ListofCombinazioni.Length)
+                else if (i<csiSezioneSolaio._ListofCombinazioni.Length)
                 {
                     i++;
-                    Combinazione = zenlelixSezioneSolaio._ListofCombinazioni[i - 1];
+                    Combinazione = csiSezioneSolaio._ListofCombinazioni[i - 1];
                     return true;
                 }
                 else { return false; }
@@ -3524,12 +3524,12 @@ namespace selbeZa
             public Boolean precedenteCombinazione() 
             { 
                 // Returns false at the first entry or when the current value is not in the list.
-                int i = ExtStrings.indexOf(Combinazione, zenlelixSezioneSolaio._ListofCombinazioni);
+                int i = ExtStrings.indexOf(Combinazione, csiSezioneSolaio._ListofCombinazioni);
                 if (i == 0) { return false; }
                 else if (i>1)
                 {
                     i--;
-                    Combinazione = zenlelixSezioneSolaio._ListofCombinazioni[i - 1]; 
+                    Combinazione = csiSezioneSolaio._ListofCombinazioni[i - 1]; 
                     return true;
                 }
                 else { return false; }
@@ -3540,12 +3540,12 @@ namespace selbeZa
                 // The condition list is rebuilt first, because a new calculation can change the
                 // count.
                 updateCondizioni();
-                int i = ExtStrings.indexOf(Condizione, zenlelixSezioneSolaio._ListofCondizioni);
+                int i = ExtStrings.indexOf(Condizione, csiSezioneSolaio._ListofCondizioni);
                 if (i == 0) { return false; }
-                else if (i < zenlelixSezioneSolaio._ListofCondizioni.Length)
+                else if (i < csiSezioneSolaio._ListofCondizioni.Length)
                 {
                     i++;
-                    Condizione = zenlelixSezioneSolaio._ListofCondizioni[i - 1];
+                    Condizione = csiSezioneSolaio._ListofCondizioni[i - 1];
                     return true;
                 }
                 else 
@@ -3555,12 +3555,12 @@ namespace selbeZa
             public Boolean precedenteCondizione() 
             {
                 updateCondizioni();
-                int i = ExtStrings.indexOf(Condizione, zenlelixSezioneSolaio._ListofCondizioni);
+                int i = ExtStrings.indexOf(Condizione, csiSezioneSolaio._ListofCondizioni);
                 if (i == 0) { return false; }
                 else if (i > 1)
                 {
                     i--;
-                    Condizione = zenlelixSezioneSolaio._ListofCondizioni[i - 1];
+                    Condizione = csiSezioneSolaio._ListofCondizioni[i - 1];
                     return true;
                 }
                 else 
@@ -3637,7 +3637,7 @@ namespace selbeZa
 			{
 				// Returns the 1-based position in _ListofCombinazioni. The 0 that indexOf gives
 				// for a missing value is mapped to 1.
-				get { int ii = ExtStrings.indexOf(Combinazione, zenlelixSezioneSolaio._ListofCombinazioni);
+				get { int ii = ExtStrings.indexOf(Combinazione, csiSezioneSolaio._ListofCombinazioni);
 				      if (ii == 0)
 				      {
 				          return 1;

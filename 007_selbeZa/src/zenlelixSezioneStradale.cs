@@ -9,10 +9,10 @@ using Peltano;
 
 namespace selbeZa
 {
-    public class zenlelixSezioneStradale : zenlelixObject, ISezioneEMTrasporto
+    public class csiSezioneStradale : csiObject, ISezioneEMTrasporto
     {
 
-        public zenlelixSezioneStradale(zenlelixComponent component) : base(component)
+        public csiSezioneStradale(csiComponent component) : base(component)
         {
         }
 
@@ -20,11 +20,11 @@ namespace selbeZa
         /// This constructor always initialises. The one-argument constructor does not, and add sets
         /// defaults instead.
         /// </summary>
-        public zenlelixSezioneStradale(zenlelixComponent component, int index) : base(component, index)
+        public csiSezioneStradale(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixSezioneStradale(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiSezioneStradale(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -39,7 +39,7 @@ namespace selbeZa
         {
             base.init();
         }
-        #region  interfaccia zenlelixObject
+        #region  interfaccia csiObject
         public override string objectName()
         {
             return "SezioneStradale";
@@ -50,7 +50,7 @@ namespace selbeZa
             return "SezioniStradali";
         }
         
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 588;
         }
@@ -60,9 +60,9 @@ namespace selbeZa
             return 1329;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public void setLink(string Link, string LinkPos) {
@@ -70,32 +70,32 @@ namespace selbeZa
             this.LinkPos = LinkPos;
         }
         /// <summary>
-        /// Copia zenlelixObj in this
+        /// Copia csiObj in this
         /// </summary>
-        /// <param name="zenlelixObj"></param>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        /// <param name="csiObj"></param>
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            zenlelixSezioneStradale obj = (zenlelixSezioneStradale)zenlelixObj;
-            zenlelixComponent comp = zenlelixObj.component; 
+            csiSezioneStradale obj = (csiSezioneStradale)csiObj;
+            csiComponent comp = csiObj.component; 
 
             // A copy within the same component gets the next free name built on the source name
             // plus "_", so names stay unique. A copy into another component keeps the name.
             if (component == comp)
-                Nome = component.getNextName(zenlelixType(), obj.Nome + "_");
+                Nome = component.getNextName(csiType(), obj.Nome + "_");
             else
                 Nome = obj.Nome;
 
             // copio gli elementi
-            zenlelixObject[] objs = comp.getObjects(600, "Link", obj.getLink());
+            csiObject[] objs = comp.getObjects(600, "Link", obj.getLink());
             if (objs != null && objs.Length > 0)
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixElementoSezioneStradale elem = (zenlelixElementoSezioneStradale)objs[i - 1];
+                    csiElementoSezioneStradale elem = (csiElementoSezioneStradale)objs[i - 1];
 
-                    zenlelixElementoSezioneStradale newElem = zenlelixElementoSezioneStradale.add(component, this.getLink(), elem.Tipo,
+                    csiElementoSezioneStradale newElem = csiElementoSezioneStradale.add(component, this.getLink(), elem.Tipo,
                         elem.X, elem.Y, elem.Lunghezza, elem.Altezza, elem.Pendenza, elem.Geometria);
                     // add takes no direction, so Direzione is set afterwards. Without it the
                     // copy's embankments and width would use the default side.
@@ -127,7 +127,7 @@ namespace selbeZa
         }
         public override void onAlternativeNewObject()
         {
-            zenlelixActionCommand.ShowWizard(component, this, this.zenlelixType());
+            csiActionCommand.ShowWizard(component, this, this.csiType());
         }
         #endregion
 
@@ -141,13 +141,13 @@ namespace selbeZa
         const string catBanchinaDx = "C.2) Banchina Dx";
         const string catCassonetto = "D) Cassonetto";
 
-        public static zenlelixSezioneStradale add(zenlelixComponent component)
+        public static csiSezioneStradale add(csiComponent component)
         {
-            zenlelixSezioneStradale newRow = new zenlelixSezioneStradale(component);
+            csiSezioneStradale newRow = new csiSezioneStradale(component);
             // The data row is created before defaults and the name are set on it.
             newRow.createDataRow();
             newRow.setDefault();
-            newRow.Nome = component.getNextName(newRow.zenlelixType());
+            newRow.Nome = component.getNextName(newRow.csiType());
             component.addNewObject(newRow);
             return newRow;
         }
@@ -188,17 +188,17 @@ namespace selbeZa
         }
         #endregion
 
-        #region zenlelixObject:getCommands altri comandi
+        #region csiObject:getCommands altri comandi
         /// <summary>
         /// Restituisce i comandi della CSIbox forniti da questo oggetto
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> dic = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand cmd = null;
+            Dictionary<string, csiActionCommand> dic = new Dictionary<string, csiActionCommand>();
+            csiActionCommand cmd = null;
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.bSend2obj = true;
             // The first command is numbered from the dictionary size, which gives 1.
             cmd.cmd = dic.Count + 1;
@@ -209,9 +209,9 @@ namespace selbeZa
             cmd.icon = 390;
             dic.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             cmd.cmd = 5;
-            cmd.ot_type = this.zenlelixType();
+            cmd.ot_type = this.csiType();
             cmd.objID = this.ID;
             cmd.title = "Disegna";
             cmd.icon = 1058;
@@ -229,8 +229,8 @@ namespace selbeZa
             {
                 // The static link tells elements created from the list which section they belong
                 // to. It stays set until another section opens its list.
-                zenlelixElementoSezioneStradale.link_sezione = getLink();
-                zenlelixActionCommand com = new zenlelixActionCommand(component, this);
+                csiElementoSezioneStradale.link_sezione = getLink();
+                csiActionCommand com = new csiActionCommand(component, this);
                 com.cmd = 54;
                 com.ot_type = 600;
                 // Single quotes are doubled so a link containing a quote does not break the filter
@@ -313,18 +313,18 @@ namespace selbeZa
         public point2D[] calcSagoma(double Qp, point2D[] terreno)
         {
             List<point2D> sagoma = new List<point2D>();
-            zenlelixStrada strada = (zenlelixStrada)zenlelixObjectLink.getZenlelixObject(component, Link);
+            csiStrada strada = (csiStrada)csiObjectLink.getCsiObject(component, Link);
             // Returns null when the section is not linked to a road, so callers must check for
             // null before using the result.
             if (strada == null)
                 return null;
             // ricavo gli elementi
-            zenlelixObject[] objs = component.getObjectsFS(600, "Link='" + getLink()?.Replace("'", "''") + "'", "pos");
+            csiObject[] objs = component.getObjectsFS(600, "Link='" + getLink()?.Replace("'", "''") + "'", "pos");
             if (objs != null && objs.Length > 0)
             {
-                foreach (zenlelixObject obj in objs)
+                foreach (csiObject obj in objs)
                 {
-                    zenlelixElementoSezioneStradale elem = (zenlelixElementoSezioneStradale)obj;
+                    csiElementoSezioneStradale elem = (csiElementoSezioneStradale)obj;
 
                     point2D p0 = new point2D(elem.X, Qp + elem.Y);
 
@@ -418,11 +418,11 @@ namespace selbeZa
             // The seeds assume every coordinate lies within ±1000. With no elements the result is
             // -1000 - 1000 = -2000.
             double min = 1000.0, max = -1000.0;
-            zenlelixObject[] objs = component.getObjects(600, "Link", getLink());
+            csiObject[] objs = component.getObjects(600, "Link", getLink());
             if (objs != null)
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixElementoSezioneStradale elem = (zenlelixElementoSezioneStradale)objs[i - 1];
+                    csiElementoSezioneStradale elem = (csiElementoSezioneStradale)objs[i - 1];
 
                     // Right-hand elements are measured at their outer end X + Lunghezza, the
                     // others at X. Example: a left element at X=-3.5 and a right element at X=0
@@ -448,12 +448,12 @@ namespace selbeZa
         /// <param name="Qp"></param>
         /// <param name="terreno"></param>
         /// <returns></returns>
-        public point2D[] drawSezione(zenlelixDrawMode mode, double Prog, zenlelixRifInfo rif, double Qp, point2D[] terreno, bool bSagoma)
+        public point2D[] drawSezione(csiDrawMode mode, double Prog, csiRifInfo rif, double Qp, point2D[] terreno, bool bSagoma)
         {
             List<point2D> sagoma = new List<point2D>();
             IEdsCADView view = mode.cadView();
-            zenlelixStrada strada = (zenlelixStrada)zenlelixObjectLink.getZenlelixObject(component, Link);
-            zenlelixObject[] objs;
+            csiStrada strada = (csiStrada)csiObjectLink.getCsiObject(component, Link);
+            csiObject[] objs;
 
             if (terreno != null)
                 for (int i = 1; i <= terreno.Length; i++)
@@ -465,7 +465,7 @@ namespace selbeZa
 
             if (strada != null)
             {
-                zenlelixElementoTracciatoAltimetrico elem = zenlelixElementoTracciatoAltimetrico.getElemento(component, strada.getLinkName(), Prog);
+                csiElementoTracciatoAltimetrico elem = csiElementoTracciatoAltimetrico.getElemento(component, strada.getLinkName(), Prog);
                 if (elem != null)
                 {
                     view.setTooltip(elem.getTooltip(mode));
@@ -487,9 +487,9 @@ namespace selbeZa
             // down rather than relying on list order.
             if (objs != null && objs.Length > 0)
             {
-                foreach (zenlelixObject obj in objs)
+                foreach (csiObject obj in objs)
                 {
-                    zenlelixElementoSezioneStradale elem = (zenlelixElementoSezioneStradale)obj;
+                    csiElementoSezioneStradale elem = (csiElementoSezioneStradale)obj;
                     
                     point2D p0 = new point2D(elem.X, Qp + elem.Y);
                     // Horizontal and vertical distances use separate scales (sc and sc2), so
@@ -504,7 +504,7 @@ namespace selbeZa
                     view.setLink(elem.getLink());
                     if (elem.Tipo.Equals("corsia"))
                     {
-                        view.setColor(zenlelixColor.red);
+                        view.setColor(csiColor.red);
                         view.addRectangle(view.getColor(), "//", w0.x, w0.y, elem.Lunghezza * rif.sc, elem.Altezza * rif.sc, angle);
                         sagoma.Add(p0);
                         sagoma.Add(new point2D(p0.x + elem.Lunghezza, p0.y));
@@ -513,9 +513,9 @@ namespace selbeZa
                         elem.Tipo.Equals("banchina") || 
                         elem.Tipo.Equals("spartitraffico"))
                     {
-                        if (elem.Tipo.Equals("banchina")) view.setColor(zenlelixColor.green);
-                        else if (elem.Tipo.Equals("marciapiede")) view.setColor(zenlelixColor.fucsia);
-                        else if (elem.Tipo.Equals("spartitraffico")) view.setColor(zenlelixColor.foreground);
+                        if (elem.Tipo.Equals("banchina")) view.setColor(csiColor.green);
+                        else if (elem.Tipo.Equals("marciapiede")) view.setColor(csiColor.fucsia);
+                        else if (elem.Tipo.Equals("spartitraffico")) view.setColor(csiColor.foreground);
                         view.addRectangle(view.getColor(), "", w0.x, w0.y, elem.Lunghezza * rif.sc, elem.Altezza * rif.sc, angle);
                         sagoma.Add(p0);
                         sagoma.Add(new point2D(p0.x + elem.Lunghezza, p0.y));
@@ -525,7 +525,7 @@ namespace selbeZa
                         // A ditch occupies Li + Lc + Le horizontally. Only its two top corners
                         // enter the outline.
                         double width = elem.Li + elem.Lc + elem.Le;
-                        view.setColor(zenlelixColor.yellow);
+                        view.setColor(csiColor.yellow);
                         view.polylineStart(view.getColor(), "//", 6);
                         view.polylineAdd(w0.x, w0.y);
                         view.polylineAdd(w0.x + width, w0.y);
@@ -551,7 +551,7 @@ namespace selbeZa
                         // the sloped top.
                         double width = elem.Li + elem.Le;
                         double height = elem.Profondità + elem.He + elem.Hi;
-                        view.setColor(zenlelixColor.yellow);
+                        view.setColor(csiColor.yellow);
                         view.polylineStart(view.getColor(), "\\", 5);
                         view.polylineAdd(w0.x, w0.y);
                         view.polylineAdd(w0.x + width, w0.y);
@@ -579,7 +579,7 @@ namespace selbeZa
                         double width = elem.Li + elem.Lc + elem.Le;
                         double height = elem.Profondità;
 
-                        view.setColor(zenlelixColor.yellow);
+                        view.setColor(csiColor.yellow);
                         Polygon pl = new Polygon();
                         pl.add(w0.x, w0.y);
                         pl.addRel(elem.Lc, 0);
@@ -643,7 +643,7 @@ namespace selbeZa
                             }
                         }
                     }
-                    view.setColor(zenlelixColor.foreground);
+                    view.setColor(csiColor.foreground);
                 }
             }
             // Sorting by x gives a left-to-right outline whatever order the elements were read in.
@@ -656,19 +656,19 @@ namespace selbeZa
                 point2D[] sg = calcSagoma(Qp, terreno);
                 if (sg != null && sg.Length > 0)
                 {
-                    view.setColor(zenlelixColor.blue);
+                    view.setColor(csiColor.blue);
                     for (int i = 2; i <= sg.Length; i++)
                         view.addLine(rif.x + sg[i - 2].x * rif.sc, rif.y + sg[i - 2].y * rif.sc2, rif.x + sg[i - 1].x * rif.sc, rif.y + sg[i - 1].y * rif.sc2);
-                    view.setColor(zenlelixColor.foreground);
+                    view.setColor(csiColor.foreground);
                 }
             }
             return point2D.removeDuplicate(sagoma.ToArray());
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             IEdsCADView view = mode.cadView();
             IEdsDrawObject drview = component.getDrawObject(mode.view);
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             // The previous layer is restored afterwards, so later drawing is not placed on this
             // object's layer.
             string oldLayer = mode.view.changeLayer(getLayerName(mode));
@@ -679,7 +679,7 @@ namespace selbeZa
                 point2D[] terreno = new point2D[2];
                 terreno[0] = new point2D(-3000, 0);
                 terreno[1] = new point2D(3000, 0);
-                this.drawSezione(mode, 0, new zenlelixRifInfo(0, 0, 0.0, 1.0, 0.0), 0.0, null, false);
+                this.drawSezione(mode, 0, new csiRifInfo(0, 0, 0.0, 1.0, 0.0), 0.0, null, false);
             }
             mode.view.changeLayer(oldLayer);
         }

@@ -8,15 +8,15 @@ using System.Drawing.Design;
 namespace selbeZa
 {
     // 484
-    public class zenlelixSezioneTracciato : zenlelixAnnotation
+    public class csiSezioneTracciato : csiAnnotation
     {
         public point3D qto;
         public point3D pto;
-        private zenlelixSezioneScavo _sezScavo = null;
+        private csiSezioneScavo _sezScavo = null;
         #region construction
-        public zenlelixSezioneTracciato(zenlelixComponent component) : base(component) { }
-        public zenlelixSezioneTracciato(zenlelixComponent component, int index) : base(component, index) { init(); }
-        public zenlelixSezioneTracciato(zenlelixComponent component, int index, bool bInit)
+        public csiSezioneTracciato(csiComponent component) : base(component) { }
+        public csiSezioneTracciato(csiComponent component, int index) : base(component, index) { init(); }
+        public csiSezioneTracciato(csiComponent component, int index, bool bInit)
             : base(component, index) { if (bInit) init(); }
         public override void setDefault()
         {
@@ -39,12 +39,12 @@ namespace selbeZa
         {
             if (territorio != null)
                 return;
-            territorio = (zenlelixTerritorio)component.getObject(113, 1);
+            territorio = (csiTerritorio)component.getObject(113, 1);
         }
 
         #region object utility
 
-        // deve sempre restituire il nome della classe pubblica (ossia quella che eredita da zenlelixObject)
+        // deve sempre restituire il nome della classe pubblica (ossia quella che eredita da csiObject)
         public override string objectName()
         {
             return "SezioneTracciato";
@@ -53,7 +53,7 @@ namespace selbeZa
         {
             return "SezioniTracciato";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 484;
         }
@@ -65,17 +65,17 @@ namespace selbeZa
         {
             return "lineare";
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             string tooltip = "Sezione " + Nome + "(" + ExtConvert.ToString(Progressiva) + ")";
             if (Link != "")
             {
-                elem = zenlelixObjectLink.getZenlelixObject(component, Link);
-                if (elem != null && elem.zenlelixType() == 198)
+                elem = csiObjectLink.getCsiObject(component, Link);
+                if (elem != null && elem.csiType() == 198)
                 {
                     tooltip = tooltip + "\n" + elem.getVarS("Tipo");
                 }
@@ -108,7 +108,7 @@ namespace selbeZa
         /// In cross-section view, converts a drawing position back to offset and level in metres
         /// for the label.
         /// </summary>
-        public override string getLabelCoords(zenlelixDrawMode mode, double x, double y)
+        public override string getLabelCoords(csiDrawMode mode, double x, double y)
         {
             if (mode.drawmode == 3)
             {
@@ -127,31 +127,31 @@ namespace selbeZa
         /// factor is 100 / Scala, for example 0.5 at 1:200. y is the design level at LocalProg for
         /// transport elements, the datum for track elements, and 0 otherwise.
         /// </summary>
-        public override zenlelixRifInfo getChildRif()
+        public override csiRifInfo getChildRif()
         {
             // Scala 0 would make the factor infinite, so it falls back to 200.
             if (Scala == 0)
                 Scala = 200;
-            zenlelixRifInfo rifForward = new zenlelixRifInfo(SezX(0), 0, 0, 1 / (Scala) * 100, 0);
+            csiRifInfo rifForward = new csiRifInfo(SezX(0), 0, 0, 1 / (Scala) * 100, 0);
             checkTerritorio();
             elem = getElemento();
-            if (elem != null && (elem.zenlelixType() == 192 || elem.zenlelixType() == 127 || elem.zenlelixType() == 124 || elem.zenlelixType() == 115))
+            if (elem != null && (elem.csiType() == 192 || elem.csiType() == 127 || elem.csiType() == 124 || elem.csiType() == 115))
             {
-                zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)elem;
+                csiEMTrasporto elem_emt = (csiEMTrasporto)elem;
                 double qp = elem_emt.getQuotaProgetto(LocalProg);
                 rifForward.y = SezY(qp);
             }
 
-            if (elem != null && elem.zenlelixType() == 192)
+            if (elem != null && elem.csiType() == 192)
             {
-                zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)elem;
+                csiEMTrasporto elem_emt = (csiEMTrasporto)elem;
                 elem_emt.coords = elem.loadCoords(0);
                 point3D p = new point3D(elem_emt.coords[0].x, elem_emt.coords[0].y, 0);
                 point3D q = new point3D(p.x, p.y, territorio.getZ(p.x, p.y, uSdM.m, false));
-                double qp = zenlelixElementoTracciatoAltimetrico.getQuotaProgetto(component, elem_emt.Nome, LocalProg);
+                double qp = csiElementoTracciatoAltimetrico.getQuotaProgetto(component, elem_emt.Nome, LocalProg);
                 rifForward.y = SezY(qp);
             }
-            else if (elem != null && elem.zenlelixType() == 198)
+            else if (elem != null && elem.csiType() == 198)
             {
                 rifForward.y = SezY(0);
             }
@@ -160,10 +160,10 @@ namespace selbeZa
         public override void saveCoords(int drawmode, point3D[] coords)
         {
             base.saveCoords(drawmode, coords);
-            if (getElemento() != null && getElemento().zenlelixType() == 254)
+            if (getElemento() != null && getElemento().csiType() == 254)
             {
                 if (territorio == null)
-                    territorio = (zenlelixTerritorio)component.getTerritorio();
+                    territorio = (csiTerritorio)component.getTerritorio();
                 foreach (point3D pt in coords) { 
                     territorio.updateZ(pt); 
                 }
@@ -174,7 +174,7 @@ namespace selbeZa
             base.recalc(name);
 
             // Type 576 is left out so that changing its progressive does not rebuild it.
-            if (name == nameof(Progressiva) && this.zenlelixType() != 576)
+            if (name == nameof(Progressiva) && this.csiType() != 576)
             {
                 onMove();
             }
@@ -194,8 +194,8 @@ namespace selbeZa
             {
                 double value2 = 0;
 
-                zenlelixSezioneTracciato prev_sz = getPreviousWithQuotaRif(varname);
-                zenlelixSezioneTracciato next_sz = getNextWithQuotaRif(varname);
+                csiSezioneTracciato prev_sz = getPreviousWithQuotaRif(varname);
+                csiSezioneTracciato next_sz = getNextWithQuotaRif(varname);
                 if (prev_sz != null && next_sz != null)
                 {
                     double pk1, pk2, qt1, qt2;
@@ -222,10 +222,10 @@ namespace selbeZa
         /// over half of Larghezza. The progressive from getProg is divided by 100 before it is
         /// stored in both Progressiva and LocalProg.
         /// </summary>
-        public static zenlelixSezioneTracciato add(zenlelixComponent component, string Nome, string Link, string LinkPos,
+        public static csiSezioneTracciato add(csiComponent component, string Nome, string Link, string LinkPos,
             double Larghezza, int N, string SezioneTipo)
         {
-            zenlelixSezioneTracciato data = new zenlelixSezioneTracciato(component);
+            csiSezioneTracciato data = new csiSezioneTracciato(component);
             data.createDataRow();
 
             data.setDefault();
@@ -235,10 +235,10 @@ namespace selbeZa
             data.LinkET = Link;
             data.Larghezza = Larghezza;
             data.SezioneTipo = SezioneTipo;
-            zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)zenlelixObjectLink.getZenlelixObject(component, Link);
+            csiEMTrasporto elem_emt = (csiEMTrasporto)csiObjectLink.getCsiObject(component, Link);
             if (elem_emt != null)
             {
-                data.Progressiva = zenlelixRappresentazioneMultiLinea.getProg(elem_emt, Convert.ToInt16(LinkPos), true) / 100;
+                data.Progressiva = csiRappresentazioneMultiLinea.getProg(elem_emt, Convert.ToInt16(LinkPos), true) / 100;
                 data.LocalProg = data.Progressiva;
             }
             // These reads go through the property getters, which store the resolved names into the
@@ -257,15 +257,15 @@ namespace selbeZa
         /// null without adding anything when sampling yields fewer than 2 points or a missing first
         /// point.
         /// </summary>
-        public static zenlelixSezioneTracciato add(zenlelixComponent component, string Nome, string Link, double localprog,
+        public static csiSezioneTracciato add(csiComponent component, string Nome, string Link, double localprog,
             double Larghezza, int N, string SezioneTipo, string LinkET)
         {
-            zenlelixSezioneTracciato check_data = (zenlelixSezioneTracciato)component.getObject(484,
+            csiSezioneTracciato check_data = (csiSezioneTracciato)component.getObject(484,
                         "LinkET", LinkET, "LocalProg", localprog.ToString());
             if (check_data != null)
                 return check_data;
 
-            zenlelixSezioneTracciato data = new zenlelixSezioneTracciato(component);
+            csiSezioneTracciato data = new csiSezioneTracciato(component);
             data.createDataRow();
 
             data.setDefault();
@@ -308,20 +308,20 @@ namespace selbeZa
         /// </summary>
         public void onMove()
         {
-            zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)zenlelixObjectLink.getZenlelixObject(component, LinkET);
+            csiEMTrasporto elem_emt = (csiEMTrasporto)csiObjectLink.getCsiObject(component, LinkET);
             if (elem_emt != null)
             {
                 string nome = Nome;
                 double progr = LocalProg;
                 double largh = 20;
                 int N = 2;
-                component.removeObject(zenlelixType(), ID);
-                zenlelixSezioneTracciato sezione = elem_emt.addSezioneTracciato(progr, largh, N);
+                component.removeObject(csiType(), ID);
+                csiSezioneTracciato sezione = elem_emt.addSezioneTracciato(progr, largh, N);
                 if (sezione != null)
                     sezione.Nome = nome;
             }
         }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 || ac.cmd == 54)
             {
@@ -333,17 +333,17 @@ namespace selbeZa
 
             return ac;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> actions = base.getCommands();
+            Dictionary<string, csiActionCommand> actions = base.getCommands();
             if (object.Equals(actions, null))
-                actions = new Dictionary<string, zenlelixActionCommand>();
+                actions = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand act = null;
+            csiActionCommand act = null;
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.cmd = 5;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.title = "Disegna Sezione";
             act.icon = 287;
@@ -354,24 +354,24 @@ namespace selbeZa
             act.bDataListView = true;
             actions.Add(act.title, act);
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             // Some command numbers follow the dictionary size, so inserting a command earlier
             // renumbers the later ones.
             act.cmd = actions.Count + 1;
             act.bDataEditView = true;
             act.bSend2obj = true;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.icon = 264;
             act.title = "Tabella dati";
             act.bCADView = true;
             actions.Add(act.title, act);
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.cmd = actions.Count + 1;
             act.bDataListView = true;
             act.bSend2obj = true;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.icon = 1078;
             act.title = "Aggiorna altimetria";
@@ -380,12 +380,12 @@ namespace selbeZa
             actions.Add(act.title, act);
 
             elem = getElemento();
-            if (elem != null && elem.zenlelixType() == 192)
+            if (elem != null && elem.csiType() == 192)
             {
-                zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)elem;
+                csiEMTrasporto elem_emt = (csiEMTrasporto)elem;
                 if (!object.Equals(elem_emt, null) && !object.Equals(elem_emt.getTipologiaScavo(), null))
                 {
-                    act = new zenlelixActionCommand(component, this);
+                    act = new csiActionCommand(component, this);
                     act.cmd = 30;
                     act.ot_type = 208;
                     act.objID = elem_emt.getTipologiaScavo().ID;
@@ -398,9 +398,9 @@ namespace selbeZa
                 }
             }
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.cmd = 26;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.icon = 264;
             act.title = "Modifica forma da coordinate";
@@ -408,20 +408,20 @@ namespace selbeZa
             act.bMultipleAction = false;
             actions.Add(act.title, act);
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.bSend2obj = true;
             act.cmd = actions.Count + 1;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.title = "Infittisci i vertici";
             act.bRefreshView = false;
             actions.Add(act.title, act);
 
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.bSend2obj = true;
             act.cmd = actions.Count + 1;
             act.bRefreshView = false;
-            act.ot_type = zenlelixType();
+            act.ot_type = csiType();
             act.objID = ID;
             act.title = "Crea punti topografici da vertici";
             act.bRefreshView = false;
@@ -430,10 +430,10 @@ namespace selbeZa
             // Sezioni stradali road
             if (getExt().Equals("road"))
             {
-                act = new zenlelixActionCommand(component, this);
+                act = new csiActionCommand(component, this);
                 act.bSend2obj = true;
                 act.cmd = actions.Count + 1;
-                act.ot_type = zenlelixType();
+                act.ot_type = csiType();
                 act.objID = ID;
                 act.title = "Sezione stradale";
                 act.icon = 1329;
@@ -444,10 +444,10 @@ namespace selbeZa
 
             if (!getExt().Contains("road"))
             {
-                act = new zenlelixActionCommand(component, this);
+                act = new csiActionCommand(component, this);
                 act.cmd = 1;
                 act.bRO = true;
-                act.ot_type = zenlelixType();
+                act.ot_type = csiType();
                 act.objID = ID;
                 act.mode = 1;
                 act.title = "Riferimenti";
@@ -464,7 +464,7 @@ namespace selbeZa
         /// In cross-section view, commands that make no sense there are disabled. The road section
         /// editor is unavailable in plan view.
         /// </summary>
-        public override bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        public override bool isEnabledCommand(string title, csiDrawMode mode)
         {
             if (mode.drawmode == 0)
             {
@@ -496,8 +496,8 @@ namespace selbeZa
             {
                 _data = createData();
                 loadData(_data);
-                if (zenlelixActionCommand.ShowDataSheet(component, this, "Dati sezione", _data,
-                    null, zenlelixType(), ID))
+                if (csiActionCommand.ShowDataSheet(component, this, "Dati sezione", _data,
+                    null, csiType(), ID))
                     saveData(_data);
                 return true;
             }
@@ -520,7 +520,7 @@ namespace selbeZa
             }
             else if (commandkey.Equals("Sezione stradale"))
             {
-                zenlelixActionCommand.ShowDataEdit(component, this, 588, SezioneTipo);
+                csiActionCommand.ShowDataEdit(component, this, 588, SezioneTipo);
                 return true;
             }
 
@@ -531,20 +531,20 @@ namespace selbeZa
         /// directly to linkElemento, or to a track element (198) whose Elemento matches that
         /// element's link name. Returns the first match, or null.
         /// </summary>
-        public static zenlelixSezioneTracciato find(zenlelixComponent component, string linkElemento, double prog)
+        public static csiSezioneTracciato find(csiComponent component, string linkElemento, double prog)
         {
-            zenlelixObject[] objs = component.getObjects(484);
-            foreach (zenlelixObject obj in objs)
+            csiObject[] objs = component.getObjects(484);
+            foreach (csiObject obj in objs)
             {
                 if (Math.Round(obj.getVarD("LocalProg"), 2) == Math.Round(prog, 2) && !obj.Link.Equals(""))
                 {
-                    zenlelixObject profilo = zenlelixObjectLink.getZenlelixObject(component, linkElemento);
-                    zenlelixObject sz = zenlelixObjectLink.getZenlelixObject(component, obj.Link);
+                    csiObject profilo = csiObjectLink.getCsiObject(component, linkElemento);
+                    csiObject sz = csiObjectLink.getCsiObject(component, obj.Link);
                     if (linkElemento.Equals(obj.Link))
-                        return (zenlelixSezioneTracciato)obj;
-                    else if (sz.zenlelixType() == 198 &&
-                         ((zenlelixElementoTracciato)sz).Elemento.Equals(profilo.getLinkName()))
-                        return (zenlelixSezioneTracciato)obj;
+                        return (csiSezioneTracciato)obj;
+                    else if (sz.csiType() == 198 &&
+                         ((csiElementoTracciato)sz).Elemento.Equals(profilo.getLinkName()))
+                        return (csiSezioneTracciato)obj;
                 }
             }
             return null;
@@ -553,23 +553,23 @@ namespace selbeZa
         /// Same matching as above, for every section whose LocalProg lies in [progIni, progEnd],
         /// inclusive and rounded to 2 decimals.
         /// </summary>
-        public static zenlelixObject[] find(zenlelixComponent component, string linkElemento, double progIni, double progEnd)
+        public static csiObject[] find(csiComponent component, string linkElemento, double progIni, double progEnd)
         {
-            List<zenlelixObject> objs_array = new List<zenlelixObject>();
-            zenlelixObject[] objs = component.getObjects(484);
-            foreach (zenlelixObject obj in objs)
+            List<csiObject> objs_array = new List<csiObject>();
+            csiObject[] objs = component.getObjects(484);
+            foreach (csiObject obj in objs)
             {
                 double l_prog = Math.Round(obj.getVarD("LocalProg"), 2);
                 if (l_prog >= Math.Round(progIni, 2) && l_prog <= Math.Round(progEnd, 2))
                 {
                     if (!obj.Link.Equals(""))
                     {
-                        zenlelixObject profilo = zenlelixObjectLink.getZenlelixObject(component, linkElemento);
-                        zenlelixObject sz = zenlelixObjectLink.getZenlelixObject(component, obj.Link);
+                        csiObject profilo = csiObjectLink.getCsiObject(component, linkElemento);
+                        csiObject sz = csiObjectLink.getCsiObject(component, obj.Link);
                         if (linkElemento.Equals(obj.Link))
                             objs_array.Add(obj);
-                        else if (sz.zenlelixType() == 198 &&
-                                ((zenlelixElementoTracciato)sz).Elemento.Equals(profilo.getLinkName()))
+                        else if (sz.csiType() == 198 &&
+                                ((csiElementoTracciato)sz).Elemento.Equals(profilo.getLinkName()))
                             objs_array.Add(obj);
                     }
                 }
@@ -580,7 +580,7 @@ namespace selbeZa
         {
             if (varname.Equals(nameof(SezioneTipo)))
             {
-                zenlelixSezioneStradale sz = (zenlelixSezioneStradale)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 588, "", true);
+                csiSezioneStradale sz = (csiSezioneStradale)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 588, "", true);
                 if (sz != null)
                     return sz.Nome;
                 else
@@ -595,10 +595,10 @@ namespace selbeZa
         /// Returns the first section on the profile whose Progressiva lies within ±tolleranza,
         /// inclusive and rounded to 2 decimals. This need not be the nearest one.
         /// </summary>
-        public static zenlelixObject findPNear(zenlelixComponent component, string linkProfilo, double prog, double tolleranza)
+        public static csiObject findPNear(csiComponent component, string linkProfilo, double prog, double tolleranza)
         {
-            zenlelixObject[] objs = component.getObjects(484, "LinkProfilo", linkProfilo);
-            foreach (zenlelixObject obj in objs)
+            csiObject[] objs = component.getObjects(484, "LinkProfilo", linkProfilo);
+            foreach (csiObject obj in objs)
             {
                 double l_prog = Math.Round(obj.getVarD("Progressiva"), 2);
                 if (l_prog >= Math.Round(prog - tolleranza, 2) && l_prog <= Math.Round(prog + tolleranza, 2))
@@ -615,12 +615,12 @@ namespace selbeZa
         /// set. The indices are 1-based, so objset[i - 1] is the i-th item. This section is located
         /// by comparing links. Returns null when nothing qualifies.
         /// </summary>
-        public zenlelixSezioneTracciato getPreviousWithQuotaRif(string varname)
+        public csiSezioneTracciato getPreviousWithQuotaRif(string varname)
         {
             // Single quotes in the profile link are doubled so the value stays inside the quoted
             // filter literal.
             string where = "LinkProfilo='" + (LinkProfilo ?? "").Replace("'", "''") + "'";
-            zenlelixObject[] objset = component.getObjectsFS(zenlelixType(), where, "Progressiva");
+            csiObject[] objset = component.getObjectsFS(csiType(), where, "Progressiva");
             if (objset != null)
             {
                 for (int i = objset.Length; i >= 1; i--)
@@ -631,7 +631,7 @@ namespace selbeZa
                         {
                             double quota_rif = objset[j - 1].getVarD(varname);
                             if (quota_rif >= 0)
-                                return (zenlelixSezioneTracciato)objset[j - 1];
+                                return (csiSezioneTracciato)objset[j - 1];
                         }
                     }
                 }
@@ -642,10 +642,10 @@ namespace selbeZa
         /// Mirror of getPreviousWithQuotaRif: it walks forward from this section's position. Same
         /// rules apply: the same profile, Progressiva order, and the first level &gt;= 0 wins.
         /// </summary>
-        public zenlelixSezioneTracciato getNextWithQuotaRif(string varname)
+        public csiSezioneTracciato getNextWithQuotaRif(string varname)
         {
             string where = "LinkProfilo='" + (LinkProfilo ?? "").Replace("'", "''") + "'";
-            zenlelixObject[] objset = component.getObjectsFS(zenlelixType(), where, "Progressiva");
+            csiObject[] objset = component.getObjectsFS(csiType(), where, "Progressiva");
             if (objset != null)
             {
                 for (int i = 1; i <= objset.Length; i++)
@@ -656,7 +656,7 @@ namespace selbeZa
                         {
                             double quota_rif = objset[j - 1].getVarD(varname);
                             if (quota_rif >= 0)
-                                return (zenlelixSezioneTracciato)objset[j - 1];
+                                return (csiSezioneTracciato)objset[j - 1];
                         }
                     }
                 }
@@ -719,10 +719,10 @@ namespace selbeZa
 
             return pm;
         }
-        public zenlelixObject getElemento()
+        public csiObject getElemento()
         {
             if (elem == null)
-                elem = zenlelixObjectLink.getZenlelixObject(component, Link);
+                elem = csiObjectLink.getCsiObject(component, Link);
             return elem;
         }
         public void setLink(string Link, string LinkPos)
@@ -815,7 +815,7 @@ namespace selbeZa
         /// Inserts a midpoint, with averaged x, y and z, between each pair of consecutive vertices.
         /// n vertices become 2n - 1. For example, 3 vertices become 5.
         /// </summary>
-        public static void expandVertex(zenlelixProduct elem)
+        public static void expandVertex(csiProduct elem)
         {
             List<point3D> coords = new List<point3D>();
             elem.coords = elem.loadCoords(0);
@@ -840,9 +840,9 @@ namespace selbeZa
         /// the terrain model, not from the vertex z. Nothing happens without a terrain model or
         /// with fewer than 2 vertices. GIS points are also synced to the CAD position.
         /// </summary>
-        public static void makePoints(zenlelixProduct elem)
+        public static void makePoints(csiProduct elem)
         {
-            zenlelixTerritorio territorio = (zenlelixTerritorio)elem.component.getTerritorio();
+            csiTerritorio territorio = (csiTerritorio)elem.component.getTerritorio();
             if (territorio == null)
                 return;
             point3D[] coords = elem.loadCoords(0);
@@ -850,15 +850,15 @@ namespace selbeZa
                 return;
             foreach (point3D pt in coords)
             {
-                zenlelixPuntoTopografico ptop = zenlelixPuntoTopografico.find(elem.component, pt, 1);
+                csiPuntoTopografico ptop = csiPuntoTopografico.find(elem.component, pt, 1);
                 if (ptop == null)
                 {
                     double Z = 0;
                     Z = territorio.getZ(pt.x, pt.y, uSdM.m, false);
                     point3D newpt = new point3D(pt.x, pt.y, Z);
-                    ptop = zenlelixPuntoTopografico.add(elem.component, "", newpt);
+                    ptop = csiPuntoTopografico.add(elem.component, "", newpt);
                     if (ptop != null && ptop.isGis())
-                        zenlelixGeoreferenziazione.updateObjByCAD(elem.component, ptop, newpt);
+                        csiGeoreferenziazione.updateObjByCAD(elem.component, ptop, newpt);
                 }
             }
         }
@@ -869,40 +869,40 @@ namespace selbeZa
         /// </summary>
         public void updateAltimetria()
         {
-            if (this.zenlelixType() == 576)
+            if (this.csiType() == 576)
             {
                 point3D[] coords = loadCoords(0);
                 foreach (point3D p in coords)
                 {
-                    zenlelixPuntoTopografico pt = zenlelixPuntoTopografico.add(this.component, "", p);
+                    csiPuntoTopografico pt = csiPuntoTopografico.add(this.component, "", p);
                     if (pt != null)
                         pt.Z = p.z;
                 }
             }
             else
             {
-                updateAltimetria(this.component, this.zenlelixType());
+                updateAltimetria(this.component, this.csiType());
             }
         }
         /// <summary>
         /// Only sections linked to a track element (198) that resolves to a transport element get
         /// QuotaPrg and QuotaTer set, both read at LocalProg. Other sections keep their old values.
         /// </summary>
-        public static void updateAltimetria(zenlelixComponent component, int ot_type)
+        public static void updateAltimetria(csiComponent component, int ot_type)
         {
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (objs != null)
             {
-                foreach (zenlelixObject obj in objs)
+                foreach (csiObject obj in objs)
                 {
-                    zenlelixSezioneTracciato sez = (zenlelixSezioneTracciato)obj;
-                    zenlelixObject el = sez.getElemento();
+                    csiSezioneTracciato sez = (csiSezioneTracciato)obj;
+                    csiObject el = sez.getElemento();
                     if (el != null)
                     {
-                        if (el.zenlelixType() == 198)
+                        if (el.csiType() == 198)
                         {
-                            zenlelixElementoTracciato eta = (zenlelixElementoTracciato)el;
-                            zenlelixEMTrasporto EMT = eta.getElemento();
+                            csiElementoTracciato eta = (csiElementoTracciato)el;
+                            csiEMTrasporto EMT = eta.getElemento();
                             if (EMT != null)
                             {
                                 obj.setVar("QuotaPrg", EMT.getQuotaProgetto(sez.LocalProg));
@@ -920,17 +920,17 @@ namespace selbeZa
         /// sign flipped, so for example -3.2 becomes a fill of 3.2. With no matching stretch, both
         /// areas stay 0.
         /// </summary>
-        public static void updateAree(zenlelixComponent component)
+        public static void updateAree(csiComponent component)
         {
-            zenlelixObject[] objs = component.getObjects(484);
+            csiObject[] objs = component.getObjects(484);
             if (objs != null)
             {
-                foreach (zenlelixObject obj in objs)
+                foreach (csiObject obj in objs)
                 {
-                    zenlelixSezioneTracciato sz = (zenlelixSezioneTracciato)obj;
+                    csiSezioneTracciato sz = (csiSezioneTracciato)obj;
                     sz.setVar("AreaScavo", 0);
                     sz.setVar("AreaRiporto", 0);
-                    zenlelixTrattoProfilo ptr = (zenlelixTrattoProfilo)(component.getObject(483, "PicIni", sz.Nome));
+                    csiTrattoProfilo ptr = (csiTrattoProfilo)(component.getObject(483, "PicIni", sz.Nome));
                     if (ptr != null)
                     {
                         if (ptr.AreaIni > 0)
@@ -940,7 +940,7 @@ namespace selbeZa
                     }
                     else
                     {
-                        ptr = (zenlelixTrattoProfilo)(component.getObject(483, "PicEnd", sz.Nome));
+                        ptr = (csiTrattoProfilo)(component.getObject(483, "PicEnd", sz.Nome));
                         if (ptr != null)
                         {
                             if (ptr.AreaEnd > 0)
@@ -955,20 +955,20 @@ namespace selbeZa
         public point3D getPuntoAsse()
         {
             // coordinate 3D del punto di progetto sull'asse
-            zenlelixObject el = getElemento();
+            csiObject el = getElemento();
 
             if (el == null)
                 return null;
-            if (el.zenlelixType() == 192 || el.zenlelixType() == 127 || el.zenlelixType() == 254 || el.zenlelixType() == 115)
+            if (el.csiType() == 192 || el.csiType() == 127 || el.csiType() == 254 || el.csiType() == 115)
             {
-                zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)el;
-                point3D pto_sez = zenlelixRappresentazioneMultiLinea.getPointByProg(elem_emt, LocalProg, true);
+                csiEMTrasporto elem_emt = (csiEMTrasporto)el;
+                point3D pto_sez = csiRappresentazioneMultiLinea.getPointByProg(elem_emt, LocalProg, true);
                 return pto_sez;
 
             }
-            else if (el.zenlelixType() == 198)
+            else if (el.csiType() == 198)
             {
-                zenlelixElementoTracciato elem_et = (zenlelixElementoTracciato)el;
+                csiElementoTracciato elem_et = (csiElementoTracciato)el;
                 point3D pto_sez = elem_et.getPointByProg(LocalProg, true);
                 return pto_sez;
             }
@@ -985,7 +985,7 @@ namespace selbeZa
         public point3D[] getModelloTerreno(int v, int N, double Lm)
         {
             if (territorio == null)
-                territorio = (zenlelixTerritorio)component.getTerritorio();
+                territorio = (csiTerritorio)component.getTerritorio();
 
             double dX = 0; double dY = 0;
             point3D[] coords = new point3D[2 * N + 1];
@@ -1040,25 +1040,25 @@ namespace selbeZa
         public point3D[] getModelloTerreno(double prog, int N, double Lm)
         {
             if (territorio == null)
-                territorio = (zenlelixTerritorio)component.getTerritorio();
+                territorio = (csiTerritorio)component.getTerritorio();
 
             point3D[] coords = new point3D[2 * N + 1];
             double l = Lm / N;
             elem = getElemento();
             if (elem == null)
                 return null;
-                if (elem.GetType().Name.Equals("zenlelixStrada") ||
-                    elem.GetType().Name.Equals("zenlelixCanale") ||
-                    elem.GetType().Name.Equals("zenlelixCollettoreScarico") ||
-                    elem.GetType().Name.Equals("zenlelixCondotta") || 
+                if (elem.GetType().Name.Equals("csiStrada") ||
+                    elem.GetType().Name.Equals("csiCanale") ||
+                    elem.GetType().Name.Equals("csiCollettoreScarico") ||
+                    elem.GetType().Name.Equals("csiCondotta") || 
                     elem.GetType().Name.Equals("pelleTro"))
                 {
-                    zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)elem;
+                    csiEMTrasporto elem_emt = (csiEMTrasporto)elem;
                     elem_emt.coords = elem_emt.loadCoords(0);
-                    retta ret = zenlelixRappresentazioneMultiLinea.getTangenteByProg(elem_emt, prog, false);
+                    retta ret = csiRappresentazioneMultiLinea.getTangenteByProg(elem_emt, prog, false);
                     if (ret != null)
                     {
-                        point3D p0=zenlelixRappresentazioneMultiLinea.getPointByProg(elem_emt, prog, false);
+                        point3D p0=csiRappresentazioneMultiLinea.getPointByProg(elem_emt, prog, false);
                         s = new retta(false);
                         s.rettaPerp(p0.x, p0.y, ret);
                         for (int i = 1; i <= 2 * N + 1; i++)
@@ -1077,18 +1077,18 @@ namespace selbeZa
                     }
                     
                 }
-                if (elem.GetType().Name.Equals("zenlelixProfilo") ||
-                    elem.GetType().Name.Equals("zenlelixTrinceaScavo"))
+                if (elem.GetType().Name.Equals("csiProfilo") ||
+                    elem.GetType().Name.Equals("csiTrinceaScavo"))
                 {
-                    zenlelixProduct elem_prf = (zenlelixProduct)elem;
+                    csiProduct elem_prf = (csiProduct)elem;
                     elem_prf.coords = elem_prf.loadCoords(0);
                     // For profile and trench elements, the tangent is looked up with the last flag
                     // set to true, while the point uses false. The two calls do not share the same
                     // flag.
-                    retta ret = zenlelixRappresentazioneMultiLinea.getTangenteByProg(elem_prf, prog, true);
+                    retta ret = csiRappresentazioneMultiLinea.getTangenteByProg(elem_prf, prog, true);
                     if (ret != null)
                     {
-                        point3D p0 = zenlelixRappresentazioneMultiLinea.getPointByProg(elem_prf, prog, false);
+                        point3D p0 = csiRappresentazioneMultiLinea.getPointByProg(elem_prf, prog, false);
                         s = new retta(false);
                         s.rettaPerp(p0.x, p0.y, ret);
                         for (int i = 1; i <= 2 * N + 1; i++)
@@ -1107,10 +1107,10 @@ namespace selbeZa
                     }
                     
                 }
-                else if (elem.GetType().Name.Equals("zenlelixElementoTracciato"))
+                else if (elem.GetType().Name.Equals("csiElementoTracciato"))
                 {
                     l = Lm / N;
-                    zenlelixElementoTracciato elem_et = (zenlelixElementoTracciato)elem;
+                    csiElementoTracciato elem_et = (csiElementoTracciato)elem;
                     if (elem_et.Tipo.Equals("rettifilo"))
                     {
                         r = new retta(elem_et.xT1, elem_et.yT1, elem_et.xT2, elem_et.yT2, true);
@@ -1283,7 +1283,7 @@ namespace selbeZa
 
         static public System.Data.DataTable _data = null;
         static public string[] _ListofPosLivelloSuperiore = { "Terreno", "Riferimento 1", "Riferimento 2", "Riferimento 3" };
-        private zenlelixObject elem = null;
+        private csiObject elem = null;
         int v = 0;
         int N = 2;
         protected point3D[] mTerreno = null;
@@ -1298,8 +1298,8 @@ namespace selbeZa
         private double HCrt = 6;
         private double hCar = 0.25;
 
-        protected zenlelixTerritorio territorio = null;
-        static public zenlelixProfilo profilo = null;
+        protected csiTerritorio territorio = null;
+        static public csiProfilo profilo = null;
         #endregion
 
         #region objStringConverter
@@ -1321,9 +1321,9 @@ namespace selbeZa
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
                 if (context.PropertyDescriptor.Name.Equals("TipologiaDefault"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixProduct._ListofTipologie);
+                    return new TypeConverter.StandardValuesCollection(csiProduct._ListofTipologie);
                 else if (context.PropertyDescriptor.Name.EndsWith("_stile"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixProduct._ListofStili);
+                    return new TypeConverter.StandardValuesCollection(csiProduct._ListofStili);
                 else if (context.PropertyDescriptor.Name.Equals(nameof(PosLivelloSuperiore)))
                     return new TypeConverter.StandardValuesCollection(_ListofPosLivelloSuperiore);
                 else
@@ -1364,7 +1364,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixObject profilo = zenlelixObjectLink.getZenlelixObject(component, LinkProfilo);
+                csiObject profilo = csiObjectLink.getCsiObject(component, LinkProfilo);
                 if (profilo != null)
                     return setVarS(nameof(Profilo), profilo.getVarS("Nome"));
                 else
@@ -1377,7 +1377,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixObject sz = zenlelixObjectLink.getZenlelixObject(component, LinkET);
+                csiObject sz = csiObjectLink.getCsiObject(component, LinkET);
                 if (sz != null)
                     return setVarS(nameof(Elemento), sz.getVarS("Nome"));
                 else
@@ -1466,9 +1466,9 @@ namespace selbeZa
             {
                 // Reading any *_stile property refreshes the shared style list that the drop-down
                 // uses.
-                zenlelixProduct._ListofStili = getStili();
-                if (zenlelixProduct._ListofStili != null) 
-                    return getCheckString("Rif1_stile", zenlelixProduct._ListofStili[0]); 
+                csiProduct._ListofStili = getStili();
+                if (csiProduct._ListofStili != null) 
+                    return getCheckString("Rif1_stile", csiProduct._ListofStili[0]); 
                 else return "(non assegnato)";
             }
             set { setVar("Rif1_stile", value); }
@@ -1486,9 +1486,9 @@ namespace selbeZa
         {
             get
             {
-                zenlelixProduct._ListofStili = getStili();
-                if (zenlelixProduct._ListofStili != null)
-                    return getCheckString("Rif2_stile", zenlelixProduct._ListofStili[0]);
+                csiProduct._ListofStili = getStili();
+                if (csiProduct._ListofStili != null)
+                    return getCheckString("Rif2_stile", csiProduct._ListofStili[0]);
                 else return "(non assegnato)";
             }
             set { setVar("Rif2_stile", value); }
@@ -1506,9 +1506,9 @@ namespace selbeZa
         {
             get
             {
-                zenlelixProduct._ListofStili = getStili();
-                if (zenlelixProduct._ListofStili != null) 
-                    return getCheckString("Rif3_stile", zenlelixProduct._ListofStili[0]); 
+                csiProduct._ListofStili = getStili();
+                if (csiProduct._ListofStili != null) 
+                    return getCheckString("Rif3_stile", csiProduct._ListofStili[0]); 
                 else return "(non assegnato)";
             }
             set { setVar("Rif3_stile", value); }
@@ -1528,29 +1528,29 @@ namespace selbeZa
         /// level at the progressive. For other products and track elements, both get the terrain
         /// level.
         /// </summary>
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            zenlelixObject drawobj = component.getDrawObject(mode.view);
+            csiObject drawobj = component.getDrawObject(mode.view);
             string layerName = this.getLayerName(mode);
-            mode.view.addLayer(layerName, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(layerName, csiColor.foreground, 0, true);
             string oldLayer = mode.view.changeLayer(layerName);
 
-            territorio = (zenlelixTerritorio)component.getObject(113, 1);
-            elem = zenlelixObjectLink.getZenlelixObject(component, Link);
+            territorio = (csiTerritorio)component.getObject(113, 1);
+            elem = csiObjectLink.getCsiObject(component, Link);
             if (elem == null)
                 return;
 
             // Negative progressives are skipped for transport elements, except type 254, which is
             // drawn regardless.
-            if ((this.Progressiva >= 0 && (elem.zenlelixType() == 192 || elem.zenlelixType() == 127 || elem.zenlelixType() == 124 || elem.zenlelixType() == 115)) ||
-                elem.zenlelixType() == 254)
+            if ((this.Progressiva >= 0 && (elem.csiType() == 192 || elem.csiType() == 127 || elem.csiType() == 124 || elem.csiType() == 115)) ||
+                elem.csiType() == 254)
             {
                 if (!LinkPos.Equals(""))
                     v = Convert.ToInt16(LinkPos);
 
-                zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)elem;
+                csiEMTrasporto elem_emt = (csiEMTrasporto)elem;
                 elem_emt.coords = elem.loadCoords(mode.drawmode);
-                pto = zenlelixRappresentazioneMultiLinea.getPointByProg(elem_emt, this.Progressiva, false);
+                pto = csiRappresentazioneMultiLinea.getPointByProg(elem_emt, this.Progressiva, false);
                 qto = new point3D(pto.x, pto.y, territorio.getZ(pto.x, pto.y, uSdM.m, false));
                 pto.z = elem_emt.getQuotaProgettoTracciato(this.Progressiva);
                 if (mode.drawmode == 0)
@@ -1558,15 +1558,15 @@ namespace selbeZa
                 else if (mode.drawmode == 3)
                     drawSezione(mode);
             }
-            if (this.Progressiva >= 0 && (elem.zenlelixType() == 5026 || elem.zenlelixType() == 171))
+            if (this.Progressiva >= 0 && (elem.csiType() == 5026 || elem.csiType() == 171))
             {
                 if (!LinkPos.Equals(""))
                     v = Convert.ToInt16(LinkPos);
 
-                zenlelixProduct elem_prf = (zenlelixProduct)elem;
+                csiProduct elem_prf = (csiProduct)elem;
                 elem_prf.coords = elem.loadCoords(mode.drawmode);
 
-                pto = zenlelixRappresentazioneMultiLinea.getPointByProg(elem_prf, this.Progressiva, false);
+                pto = csiRappresentazioneMultiLinea.getPointByProg(elem_prf, this.Progressiva, false);
                 qto = new point3D(pto.x, pto.y, territorio.getZ(pto.x, pto.y, uSdM.m, false));
                 pto.z = qto.z;
 
@@ -1575,9 +1575,9 @@ namespace selbeZa
                 else if (mode.drawmode == 3)
                     drawSezione(mode);
             }
-            else if (elem.zenlelixType() == 198)
+            else if (elem.csiType() == 198)
             {
-                zenlelixElementoTracciato elem_et = (zenlelixElementoTracciato)elem;
+                csiElementoTracciato elem_et = (csiElementoTracciato)elem;
                 pto = new point3D(getX(0), getY(0));
                 qto = new point3D(pto.x, pto.y, territorio.getZ(pto.x, pto.y, uSdM.m, false));
                 pto.z = qto.z;
@@ -1589,7 +1589,7 @@ namespace selbeZa
                     {
                         mode.view.setTooltip(getTooltip(mode));
                         mode.view.setLink(this.getLink());
-                        mode.cadView().polyline3DStart(zenlelixColor.foreground, "", coords.Length);
+                        mode.cadView().polyline3DStart(csiColor.foreground, "", coords.Length);
                         foreach (point3D d in coords)
                             mode.cadView().polyline3DAdd(d.x, d.y, d.z);
                         mode.cadView().polyline3DEnd(false);
@@ -1610,10 +1610,10 @@ namespace selbeZa
             }
             mode.view.changeLayer(oldLayer);
         }
-        private void drawPianta(zenlelixDrawMode mode)
+        private void drawPianta(csiDrawMode mode)
         {
-            zenlelixColor clr = zenlelixColor.foreground;
-            zenlelixStile stl = component.getStile(this.Stile);
+            csiColor clr = csiColor.foreground;
+            csiStile stl = component.getStile(this.Stile);
             double fH = 1;
 
             if (stl != null)
@@ -1633,14 +1633,14 @@ namespace selbeZa
                 mode.cadView().polyline3DEnd(false);
                 mode.view.setLink(this.getLink());
                 mode.cadView().addText(coords[0].x, coords[0].y, Nome, fH);
-                mode.cadView().setColor(zenlelixColor.foreground);
+                mode.cadView().setColor(csiColor.foreground);
             }
         }
         /// <summary>
         /// Order matters: the terrain has to be drawn first, because drawTerreno sets pTerreno, and
         /// the title block width and the design drawing read it.
         /// </summary>
-        private void drawSezione(zenlelixDrawMode mode)
+        private void drawSezione(csiDrawMode mode)
         {
             if (Larghezza == 0)
                 Larghezza = 20;
@@ -1659,10 +1659,10 @@ namespace selbeZa
             // Any element other than 192 or 254 is cast to the buried type here. The upper level
             // for the trench then comes from PosLivelloSuperiore: the terrain, or one of the three
             // reference levels.
-            if (elem.zenlelixType() != 192 && !(elem.zenlelixType() == 254))
+            if (elem.csiType() != 192 && !(elem.csiType() == 254))
             {
-                zenlelixEMTIInterrato elem_inv = (zenlelixEMTIInterrato)elem;
-                mode.rif = new zenlelixRifInfo(0, 0, 0, 1, 0);
+                csiEMTIInterrato elem_inv = (csiEMTIInterrato)elem;
+                mode.rif = new csiRifInfo(0, 0, 0, 1, 0);
                 if (PosLivelloSuperiore.Equals("Terreno"))
                     mode.rif.z = elem_inv.getQuotaTerreno(LocalProg);
                 else if (PosLivelloSuperiore.Equals("Riferimento 1"))
@@ -1683,18 +1683,18 @@ namespace selbeZa
         /// between samples, the partial distances. pTerreno is left set, and drawSezione and draw
         /// use it afterwards for the width.
         /// </summary>
-        public void drawTerreno(zenlelixDrawMode mode)
+        public void drawTerreno(csiDrawMode mode)
         {
             pTerreno = getProfiloTerreno(uSdM_L.m, uSdM_L.m);
             if (pTerreno == null)
                 return;
             IEdsCADView view = mode.cadView();
-            view.setColor(zenlelixColor.green);
-            ((IEdsDrawView)view).setLink(this.zenlelixType(), 1);
-            view.polyline3DStart(zenlelixColor.green, "VUOTO", pTerreno.Length);
+            view.setColor(csiColor.green);
+            ((IEdsDrawView)view).setLink(this.csiType(), 1);
+            view.polyline3DStart(csiColor.green, "VUOTO", pTerreno.Length);
             for (int i = 1; i <= pTerreno.Length; i++) view.polyline3DAdd(SezX(pTerreno[i - 1].x), SezY(pTerreno[i - 1].y), 0);
             view.polyline3DEnd(false);
-            view.setColor(zenlelixColor.foreground);
+            view.setColor(csiColor.foreground);
             for (int i = 1; i <= pTerreno.Length; i++) view.addLine(SezX(pTerreno[i - 1].x), 0, SezX(pTerreno[i - 1].x), SezY(pTerreno[i - 1].y));
 
             if (!HideCartiglio)
@@ -1722,12 +1722,12 @@ namespace selbeZa
         /// frame height HCrt is 6 or 7.5. The frame reaches LIniCrt beyond each side of the section
         /// width SezL. Type 576 starts at the axis instead of being centred on it.
         /// </summary>
-        public void drawCartiglio(zenlelixDrawMode mode, double SezL)
+        public void drawCartiglio(csiDrawMode mode, double SezL)
         {
             double xm = -SezX(SezL / 2);
             double xp = SezX(SezL / 2);
             double Lunghezza = SezX(SezL);
-            if (zenlelixType() == 576)
+            if (csiType() == 576)
             {
                 xm = -SezX(0);
                 xp = SezX(SezL);
@@ -1737,8 +1737,8 @@ namespace selbeZa
             if (getExt().Equals("road")) HCrt = 7.5;
 
             IEdsCADView view = mode.cadView();
-            ((IEdsDrawView)view).setLink(this.zenlelixType(), 1);
-            view.addRectangle(zenlelixColor.foreground, "VUOTO", xm - LIniCrt, -HCrt, 2 * LIniCrt + Lunghezza, HCrt, 0);
+            ((IEdsDrawView)view).setLink(this.csiType(), 1);
+            view.addRectangle(csiColor.foreground, "VUOTO", xm - LIniCrt, -HCrt, 2 * LIniCrt + Lunghezza, HCrt, 0);
             view.addLine(xm - LIniCrt, -hCrt * 1, xp + LIniCrt, -hCrt * 1);
             view.addLine(xm - LIniCrt, -hCrt * 2, xp + LIniCrt, -hCrt * 2);
             view.addLine(xm - LIniCrt, -hCrt * 3, xp + LIniCrt, -hCrt * 3);
@@ -1776,26 +1776,26 @@ namespace selbeZa
         /// row 5 for roads. For roads, the level of the fifth point goes in row 4, so at least 5
         /// points are needed there.
         /// </summary>
-        public void drawProgetto(zenlelixDrawMode mode)
+        public void drawProgetto(csiDrawMode mode)
         {
             point3D[] pts = null;
             double quota_prg = 0;
 
-            if (elem.zenlelixType() == 192 || elem.zenlelixType() == 127 || elem.zenlelixType() == 254 || elem.zenlelixType() == 124 ||
-                elem.zenlelixType() == 115)
+            if (elem.csiType() == 192 || elem.csiType() == 127 || elem.csiType() == 254 || elem.csiType() == 124 ||
+                elem.csiType() == 115)
             {
-                zenlelixEMTrasporto elem_emt = (zenlelixEMTrasporto)elem;
-                zenlelixRifInfo child_rif = getChildRif();
+                csiEMTrasporto elem_emt = (csiEMTrasporto)elem;
+                csiRifInfo child_rif = getChildRif();
                 elem_emt.sezioneTracciato = this;
                 pts = elem_emt.drawSezione(mode, child_rif, LocalProg, elem_emt.getQuotaProgettoTracciato(LocalProg), pTerreno, SezioneTipo);
             }
-            else if (elem.zenlelixType() == 198)
+            else if (elem.csiType() == 198)
             {
-                int eltype = zenlelixElementoTracciato.getElementoType(component);
-                zenlelixEMTrasporto elem_EMT = (zenlelixEMTrasporto)component.getElementoByLinkName(new int[] { eltype }, ((zenlelixElementoTracciato)elem).Elemento);
+                int eltype = csiElementoTracciato.getElementoType(component);
+                csiEMTrasporto elem_EMT = (csiEMTrasporto)component.getElementoByLinkName(new int[] { eltype }, ((csiElementoTracciato)elem).Elemento);
                 if (elem_EMT != null)
                 {
-                    quota_prg = zenlelixElementoTracciatoAltimetrico.getQuotaProgetto(component, ((zenlelixElementoTracciato)elem).Elemento, this.LocalProg);
+                    quota_prg = csiElementoTracciatoAltimetrico.getQuotaProgetto(component, ((csiElementoTracciato)elem).Elemento, this.LocalProg);
                     pts = elem_EMT.drawSezione(mode, getChildRif(), LocalProg, quota_prg, pTerreno, SezioneTipo);
                 }
             }
@@ -1821,9 +1821,9 @@ namespace selbeZa
         /// tan(beta), so the lines follow the sloped walls. Thicknesses from the type parameters
         /// are in cm, and levels are in m.
         /// </summary>
-        public void drawSezioneScavo(zenlelixDrawMode mode)
+        public void drawSezioneScavo(csiDrawMode mode)
         {
-            zenlelixEMTIInterrato elem_inv = (zenlelixEMTIInterrato)elem;
+            csiEMTIInterrato elem_inv = (csiEMTIInterrato)elem;
             // The cross-section of the excavation is picked once and cached on the instance. At
             // progressive 0 it uses vertex 1. Elsewhere it uses whichever of the two enclosing
             // vertices is nearer.
@@ -1833,12 +1833,12 @@ namespace selbeZa
                     _sezScavo = elem_inv.getSezioneScavo(1);
                 else
                 {
-                    int v1 = zenlelixRappresentazioneMultiLinea.getPreviousVertexByProg(elem_inv, LocalProg, false);
-                    if (v1 > 0 && v1 < zenlelixRappresentazioneMultiLinea.getNumVertex(elem_inv))
+                    int v1 = csiRappresentazioneMultiLinea.getPreviousVertexByProg(elem_inv, LocalProg, false);
+                    if (v1 > 0 && v1 < csiRappresentazioneMultiLinea.getNumVertex(elem_inv))
                     {
                         int v2 = v1 + 1;
-                        double prog1 = zenlelixRappresentazioneMultiLinea.getProg(elem_inv, v1, false);
-                        double prog2 = zenlelixRappresentazioneMultiLinea.getProg(elem_inv, v2, false);
+                        double prog1 = csiRappresentazioneMultiLinea.getProg(elem_inv, v1, false);
+                        double prog2 = csiRappresentazioneMultiLinea.getProg(elem_inv, v2, false);
                         if (Math.Abs(LocalProg - prog1) < Math.Abs(LocalProg - prog2))
                             v = v1;
                         else
@@ -1855,7 +1855,7 @@ namespace selbeZa
 
                 if (elem_inv.TipologiaScavo == null)
                     return;
-                zenlelixTipologia TipScavo = elem_inv.getTipologia();
+                csiTipologia TipScavo = elem_inv.getTipologia();
                 double zTerreno = 0;
                 if (mode.rif != null)
                     zTerreno = mode.rif.z;
@@ -1899,7 +1899,7 @@ namespace selbeZa
                 double dist = (zTerreno - zFilo) * 100;
                 if (dist < -0.5) return;
 
-                zenlelixTipo tip = component.getTipo("Sezioni scavo", elem_inv.TipologiaScavo);
+                csiTipo tip = component.getTipo("Sezioni scavo", elem_inv.TipologiaScavo);
                 if (tip == null) return;
                 double sz_b = tip.getParameter("Bo");
                 double beta = tip.getParameter("beta");
@@ -1999,16 +1999,16 @@ namespace selbeZa
                 distSezioneCurr = -measure / 2;
                 curr = z_fondo;
 
-                ((IEdsDrawView)view).setLink(elem_inv.zenlelixType(), elem_inv.ID);
+                ((IEdsDrawView)view).setLink(elem_inv.csiType(), elem_inv.ID);
 
                 view.setTooltip("Fondo scavo a quota: " + curr.ToString("#.00"));
                 view.addLine(SezX(distSezioneCurr), SezY(curr), SezX(distSezioneCurr + measure), SezY(curr));
 
-                ((IEdsDrawView)view).setLink(elem_inv.zenlelixType(), elem_inv.ID);
+                ((IEdsDrawView)view).setLink(elem_inv.csiType(), elem_inv.ID);
                 view.setTooltip("Tipo scavo: " + elem_inv.TipologiaScavo);
                 view.addLine(SezX(distSezioneCurr), SezY(curr), SezX(distSezioneCurr - sz_h), SezY(curr + sz_posa / 100));
 
-                ((IEdsDrawView)view).setLink(elem_inv.zenlelixType(), elem_inv.ID);
+                ((IEdsDrawView)view).setLink(elem_inv.csiType(), elem_inv.ID);
                 view.setTooltip("Tipo scavo: " + elem_inv.TipologiaScavo);
                 view.addLine(SezX(distSezioneCurr + measure), SezY(curr), SezX(distSezioneCurr + measure + sz_h), SezY(curr + sz_posa / 100));
             }
@@ -2018,12 +2018,12 @@ namespace selbeZa
         /// Places each reference marker block at its offset and level, scaled so that 1 m equals
         /// SezX(1) on the drawing. Markers with no style, or with "(non assegnato)", are skipped.
         /// </summary>
-        public void drawRiferimenti(zenlelixDrawMode mode)
+        public void drawRiferimenti(csiDrawMode mode)
         {
             IEdsCADView view = mode.cadView();
             if (!Rif1_stile.Equals("") && !Rif1_stile.Equals("(non assegnato)"))
             {
-                zenlelixStile st = component.getStile(Rif1_stile);
+                csiStile st = component.getStile(Rif1_stile);
                 if (st != null)
                 {
                     string blockname = component.getBlocksPath() + st.BloccoSezione;
@@ -2037,7 +2037,7 @@ namespace selbeZa
 
             if (!Rif2_stile.Equals("") && !Rif2_stile.Equals("(non assegnato)"))
             {
-                zenlelixStile st = component.getStile(Rif2_stile);
+                csiStile st = component.getStile(Rif2_stile);
                 if (st != null)
                 {
                     string blockname = component.getBlocksPath() + st.BloccoSezione;
@@ -2051,7 +2051,7 @@ namespace selbeZa
 
             if (!Rif3_stile.Equals("") && !Rif3_stile.Equals("(non assegnato)"))
             {
-                zenlelixStile st = component.getStile(Rif3_stile);
+                csiStile st = component.getStile(Rif3_stile);
                 if (st != null)
                 {
                     string blockname = component.getBlocksPath() + st.BloccoSezione;
@@ -2069,28 +2069,28 @@ namespace selbeZa
         /// Navigation follows the pickets of the shared static profile when one is set. It falls
         /// back to the base order when no section exists at the next picket.
         /// </summary>
-        public override zenlelixObject getNext()
+        public override csiObject getNext()
         {
             if (profilo != null)
             {
-                zenlelixProfilo.dataPic pic = profilo.getNextPic(LocalProg);
+                csiProfilo.dataPic pic = profilo.getNextPic(LocalProg);
                 if (pic != null)
                 {
-                    zenlelixSezioneTracciato s = find(component, LinkET, pic.Progressiva);
+                    csiSezioneTracciato s = find(component, LinkET, pic.Progressiva);
                     if (s != null)
                         return s;
                 }
             }
             return base.getNext();
         }
-        public override zenlelixObject getPrevious()
+        public override csiObject getPrevious()
         {
             if (profilo != null)
             {
-                zenlelixProfilo.dataPic pic = profilo.getPreviousPic(LocalProg);
+                csiProfilo.dataPic pic = profilo.getPreviousPic(LocalProg);
                 if (pic != null)
                 {
-                    zenlelixSezioneTracciato s = find(component, LinkET, pic.Progressiva);
+                    csiSezioneTracciato s = find(component, LinkET, pic.Progressiva);
                     if (s != null)
                         return s;
                 }
@@ -2101,14 +2101,14 @@ namespace selbeZa
         /// With at most one section, the single section is moved to the profile's first picket and
         /// reused, instead of navigating between separate sections.
         /// </summary>
-        public override zenlelixObject getFirst()
+        public override csiObject getFirst()
         {
-            if (profilo != null && component.getDataCount(zenlelixType()) <= 1)
+            if (profilo != null && component.getDataCount(csiType()) <= 1)
             {
-                zenlelixProfilo.dataPic pic = profilo.getFirstPic(LocalProg);
+                csiProfilo.dataPic pic = profilo.getFirstPic(LocalProg);
                 if (pic != null)
                 {
-                    zenlelixSezioneTracciato s = (zenlelixSezioneTracciato)component.getObject(484, 1);
+                    csiSezioneTracciato s = (csiSezioneTracciato)component.getObject(484, 1);
                     if (!object.Equals(s, null))
                     {
                         s.Progressiva = pic.Progressiva;
@@ -2122,14 +2122,14 @@ namespace selbeZa
         /// <summary>
         /// Same as getFirst, for the last picket.
         /// </summary>
-        public override zenlelixObject getLast()
+        public override csiObject getLast()
         {
-            if (profilo != null && component.getDataCount(zenlelixType()) <= 1)
+            if (profilo != null && component.getDataCount(csiType()) <= 1)
             {
-                zenlelixProfilo.dataPic pic = profilo.getLastPic(LocalProg);
+                csiProfilo.dataPic pic = profilo.getLastPic(LocalProg);
                 if (pic != null)
                 {
-                    zenlelixSezioneTracciato s = (zenlelixSezioneTracciato)component.getObject(484, 1);
+                    csiSezioneTracciato s = (csiSezioneTracciato)component.getObject(484, 1);
                     if (!object.Equals(s, null))
                     {
                         s.Progressiva = pic.Progressiva;

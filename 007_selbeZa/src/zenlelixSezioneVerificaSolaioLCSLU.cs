@@ -10,7 +10,7 @@ namespace selbeZa
 	/// in otSezioneSolaioLC and linked by its Sezione field to the parent's Nome. Its values are
 	/// copied from the verification at span Tratto, abscissa x, by fill.
 	/// </summary>
-	public class zenlelixSezioneVerificaSolaioLCSLU : zenlelixObject
+	public class csiSezioneVerificaSolaioLCSLU : csiObject
 	{
 		const string catPosizione = "B) Posizione";
 		const string catSezione = "C) Sezione";
@@ -26,15 +26,15 @@ namespace selbeZa
 
 		#region START_EDITABLE
 
-		public zenlelixSezioneVerificaSolaioLCSLU(zenlelixComponent component)	: base(component)
+		public csiSezioneVerificaSolaioLCSLU(csiComponent component)	: base(component)
 		{}
 
-		public zenlelixSezioneVerificaSolaioLCSLU(zenlelixComponent component, int index) : base(component, index)
+		public csiSezioneVerificaSolaioLCSLU(csiComponent component, int index) : base(component, index)
 		{
 			this.init();
 		}
 
-		public zenlelixSezioneVerificaSolaioLCSLU(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiSezioneVerificaSolaioLCSLU(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit) this.init();
 		}
@@ -59,22 +59,22 @@ namespace selbeZa
 			return "SezioniVerificaSolaiLCSLU";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
-			return (int)zenlelixTypeManager.ot_type.SLUTRV;
+			return (int)csiTypeManager.ot_type.SLUTRV;
 		}
 
 		public override int getIcon(int mode)
 		{
-			return (int)zenlelixIcon.icon.OT_SLUTRV;
+			return (int)csiIcon.icon.OT_SLUTRV;
 		}
 
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
 			return otSezioneSolaioLC;
 		}
 
-		public override string[] zenlelixParentRelation()
+		public override string[] csiParentRelation()
 		{
 			return new [] {"Sezione","Nome"};
 		}
@@ -87,11 +87,11 @@ namespace selbeZa
 		/// the component's current section of the same type, so the result can be a section other
 		/// than the one named.
 		/// </summary>
-		public zenlelixSezioneSolaioLC getSezione()
+		public csiSezioneSolaioLC getSezione()
 		{
-			zenlelixSezioneSolaioLC sezione = (zenlelixSezioneSolaioLC)component.getObject(otSezioneSolaioLC, "Nome", Sezione);
+			csiSezioneSolaioLC sezione = (csiSezioneSolaioLC)component.getObject(otSezioneSolaioLC, "Nome", Sezione);
 			if (!Object.Equals(sezione, null)) return (sezione);
-			return ((zenlelixSezioneSolaioLC)component.getCurrentObject2(otSezioneSolaioLC));
+			return ((csiSezioneSolaioLC)component.getCurrentObject2(otSezioneSolaioLC));
 		}
 
 		/// <summary>
@@ -218,26 +218,26 @@ namespace selbeZa
 		/// The layer returned by changeLayer is restored at the end, so no branch may return early.
 		/// Caption mode draws nothing, and addCoordPlus draws only when children are shown.
 		/// </summary>
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
 			component.getDrawObject(mode.view);
 
 			// Adding a layer
-			mode.view.addLayer(this.objectName(), zenlelixColor.foreground, 0, true);
+			mode.view.addLayer(this.objectName(), csiColor.foreground, 0, true);
 			string store = mode.view.changeLayer(this.objectName());
 
-			if (mode.drawmode==(int)zenlelixDrawMode.e_drawmode.main)
+			if (mode.drawmode==(int)csiDrawMode.e_drawmode.main)
 			{
-				mode.view.setLink(zenlelixType(), ID);
+				mode.view.setLink(csiType(), ID);
 				mode.view.setTooltip("X=" + x.ToString("0.##"));
 				mode.cadView().addCircle(x, 0, 1);
 			}
-			else if (mode.drawmode==(int)zenlelixDrawMode.e_drawmode.caption)
+			else if (mode.drawmode==(int)csiDrawMode.e_drawmode.caption)
 			{
 			}
-			else if (mode.drawmode==(int)zenlelixDrawMode.e_drawmode.addCoordPlus && mode.bShowChildreen)
+			else if (mode.drawmode==(int)csiDrawMode.e_drawmode.addCoordPlus && mode.bShowChildreen)
 			{
-				mode.view.setLink(zenlelixType(), ID);
+				mode.view.setLink(csiType(), ID);
 				mode.view.setTooltip("X=" + ExtStrings.ToString(x, 2) + " Med=" + ExtStrings.ToString(Med, 2) + " Ved=" + ExtStrings.ToString(Ved, 2));
 				// In this mode the abscissa is scaled by 100, e.g. x = 2.5 places the circle at
 				// 250.

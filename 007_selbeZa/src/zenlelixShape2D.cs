@@ -9,7 +9,7 @@ namespace selbeZa
     /// draw time relative to the shape's reference point and angle. bMultiline starts true, so a
     /// shape drawn from points is a multiline until setPolyline or a rectangle setter clears it.
     /// </summary>
-    public class zenlelixShape2D
+    public class csiShape2D
     {
         public bool bBlock = false;
         public string blockName = "";
@@ -21,7 +21,7 @@ namespace selbeZa
         public bool bClose = true;
 
         public string fillmode = "";
-        public zenlelixColor fillcolor = zenlelixColor.foreground;
+        public csiColor fillcolor = csiColor.foreground;
         public int fillTrasparency = 255;
         public bool bMultiline = true;
         public string MLStyle = "";
@@ -53,7 +53,7 @@ namespace selbeZa
         public int ne = 0;
         public double de = 0;
 
-        public zenlelixColor color = zenlelixColor.foreground;
+        public csiColor color = csiColor.foreground;
         /// <summary>
         /// Degrees, converted to radians wherever it is drawn or used as a reference.
         /// </summary>
@@ -62,7 +62,7 @@ namespace selbeZa
         public PenStyle ps;
 
         public Dictionary<string, string> Attributes;
-        public List<zenlelixShape2D> AuxiliaryBlocks;
+        public List<csiShape2D> AuxiliaryBlocks;
         public List<line2D> Lines;
         public List<circle2D> Circles;
         public List<arc2D> Arcs;
@@ -73,24 +73,24 @@ namespace selbeZa
         public List<misure2D> Misures;
         public List<pline2D> Plines;
 
-        zenlelixRifInfo localRif;
-        zenlelixRifInfo auxRif;
-        public zenlelixObject zenlelixObj;//oggetto associato
+        csiRifInfo localRif;
+        csiRifInfo auxRif;
+        public csiObject csiObj;//oggetto associato
 
         private point3D[] boundary;
 
 
         
 
-        public zenlelixShape2D()
+        public csiShape2D()
         {
             setDefault();
         }
 
-        public zenlelixShape2D(zenlelixObject zenlelixObj)
+        public csiShape2D(csiObject csiObj)
         {
             setDefault();
-            this.zenlelixObj = zenlelixObj;
+            this.csiObj = csiObj;
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace selbeZa
         public void setDefault()
         {
             Attributes  = new Dictionary<string,string>();
-            AuxiliaryBlocks = new List<zenlelixShape2D>();
+            AuxiliaryBlocks = new List<csiShape2D>();
             Lines = new List<line2D>();
             Circles = new List<circle2D>();
             Arcs = new List<arc2D>();
@@ -111,8 +111,8 @@ namespace selbeZa
             Leaders = new List<leader2D>();
             Plines = new List<pline2D>();
 
-            localRif = new zenlelixRifInfo(0, 0, 0, 1, 0);
-            auxRif = new zenlelixRifInfo(0,0,0,1, 0);
+            localRif = new csiRifInfo(0, 0, 0, 1, 0);
+            auxRif = new csiRifInfo(0,0,0,1, 0);
 
             boundary = null;
         }
@@ -126,7 +126,7 @@ namespace selbeZa
             public double x1, y1;
             public double x2, y2;
             public PenStyle ps;
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public string link = "";
             public string layer = "";
 
@@ -136,7 +136,7 @@ namespace selbeZa
                
             }
 
-            public line2D(double x1, double y1, double x2, double y2, PenStyle ps, string label, zenlelixColor color, string link, string layer)
+            public line2D(double x1, double y1, double x2, double y2, PenStyle ps, string label, csiColor color, string link, string layer)
             {
                 this.x1 = x1; this.y1 = y1; this.x2 = x2; this.y2 = y2;
                 this.ps = ps;
@@ -168,9 +168,9 @@ namespace selbeZa
             public double x, y, r;
             public PenStyle ps;
             public double aHatch; //angolo di rotazione del riempimento, in deg
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public string Hatch = "VUOTO";
-            public zenlelixColor fillColor = zenlelixColor.foreground;
+            public csiColor fillColor = csiColor.foreground;
             public int fillTrasparency = 255;
             public double sHatch = 1; //scala del riempimento
 
@@ -180,7 +180,7 @@ namespace selbeZa
                 
             }
 
-            public circle2D(double x, double y, double r, PenStyle ps, string label, zenlelixColor color)
+            public circle2D(double x, double y, double r, PenStyle ps, string label, csiColor color)
             {
                 this.x = x; this.y = y;
                 this.r = r;
@@ -197,9 +197,9 @@ namespace selbeZa
             public double ai, af; //angoli da 0 a 360 gradi
             public PenStyle ps;
             public double aHatch; //angolo di rotazione del riempimento, in deg
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public string Hatch = "VUOTO";
-            public zenlelixColor fillColor = zenlelixColor.foreground;
+            public csiColor fillColor = csiColor.foreground;
             public int fillTrasparency = 255;
             public double sHatch = 1; //scala del riempimento
 
@@ -209,7 +209,7 @@ namespace selbeZa
                 
             }
 
-            public arc2D(double x, double y, double r, double ai, double af, PenStyle ps, string label, zenlelixColor color)
+            public arc2D(double x, double y, double r, double ai, double af, PenStyle ps, string label, csiColor color)
             {
                 this.x = x; this.y = y; this.r = r;
                 this.ai = ai; this.af = af;
@@ -223,7 +223,7 @@ namespace selbeZa
         {
             public string label; //testo
             public double x, y, h, alfa; //posizione, altezza, rotazione(0=left, 90 = up, 180 = right, 270 = down)
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public HTextJustifyStyle hj = HTextJustifyStyle.left;
             public VTextJustifyStyle vj = VTextJustifyStyle.baseline;
             public string layer = "";
@@ -248,7 +248,7 @@ namespace selbeZa
         {
             public string label; //testo
             public double x, y, h, alfa; //posizione, altezza, rotazione(0=left, 90 = up, 180 = right, 270 = down)
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public string layer = "";
 
 
@@ -273,7 +273,7 @@ namespace selbeZa
             public string label;
             public double x, y, w, h, alfa;
             public string hatchBlock;
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
 
             public string layer = "";
 
@@ -323,7 +323,7 @@ namespace selbeZa
             public string label;
             public point2D[] points;
             public string hatchBlock;
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public bool bClose = true;
             public string layer = "";
 
@@ -337,7 +337,7 @@ namespace selbeZa
             /// Points are copied into new objects, so later edits to the caller's array do not
             /// reach this pline.
             /// </summary>
-            public pline2D(point2D[] points, string hatchBlock, bool bClose, string label, zenlelixColor color, string layer)
+            public pline2D(point2D[] points, string hatchBlock, bool bClose, string label, csiColor color, string layer)
             {
                 this.points = new point2D[points.Length];
                 for(int i = 1; i <= points.Length; i++)
@@ -352,7 +352,7 @@ namespace selbeZa
                 this.layer = layer;
             }
 
-            public pline2D(point3D[] points, string hatchBlock, bool bClose, string label, zenlelixColor color, string layer)
+            public pline2D(point3D[] points, string hatchBlock, bool bClose, string label, csiColor color, string layer)
             {
                 this.points = new point2D[points.Length];
                 for (int i = 1; i <= points.Length; i++)
@@ -373,7 +373,7 @@ namespace selbeZa
             public string text;
             public point2D[] points; 
             public string hatchBlock;
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public bool bClose = true;
             public string layer = "";
             public double dimFreccia = 5; //altezza relativa frecce
@@ -535,7 +535,7 @@ namespace selbeZa
 
             cadView.setPenWidth(penWidth);
             cadView.setPenStyle(penStyle);
-            cadView.setFill(zenlelixColor.foreground, "", 255);
+            cadView.setFill(csiColor.foreground, "", 255);
         }
 
         //impiego: Banner
@@ -733,7 +733,7 @@ namespace selbeZa
         }
 
         //points: punti locali
-        public void setPolyline(string fillmode, zenlelixColor fillcolor, point3D[] points, bool bClose, double width, string layer)
+        public void setPolyline(string fillmode, csiColor fillcolor, point3D[] points, bool bClose, double width, string layer)
         {
             // A null array leaves the shape unchanged. Points are copied, so later edits to the
             // caller's array do not move the shape. width goes to Ly, which drawAsPolyline uses as
@@ -777,7 +777,7 @@ namespace selbeZa
         }
 
         // x,y del vertice inferiore sinistro ==> per settare questo shape come Arredo
-        public void setRectangle(string fillmode, zenlelixColor fillcolor, double B, double H, string layer)
+        public void setRectangle(string fillmode, csiColor fillcolor, double B, double H, string layer)
         {
             // Corners run counter-clockwise from (0, 0) to (B, H), so the first point, which draw
             // uses as the reference origin for details, is the lower-left corner. Ly = 0 sets the
@@ -797,7 +797,7 @@ namespace selbeZa
         }
 
         // x,y del centro ==> per settare questo shape come Circonferenza Virtuale
-        public void setRectangleByCenter(string fillmode, zenlelixColor fillcolor, double B, double H, string layer)
+        public void setRectangleByCenter(string fillmode, csiColor fillcolor, double B, double H, string layer)
         {
             // Corners are centred on (0, 0), so the reference origin for details is the lower-left
             // corner, not the centre. Example B = 4, H = 2: (-2, -1), (2, -1), (2, 1), (-2, 1).
@@ -815,7 +815,7 @@ namespace selbeZa
             this.layer = layer;
         }
 
-        public void setCircle(string fillmode, zenlelixColor fillcolor, double R)
+        public void setCircle(string fillmode, csiColor fillcolor, double R)
         {
             this.fillmode = fillmode;
             this.fillcolor = fillcolor;
@@ -884,18 +884,18 @@ namespace selbeZa
         /// <summary>
         /// The new block takes this shape's tooltip as it is now.
         /// </summary>
-        public zenlelixShape2D addAuxiliaryBlock(double x, double y, string blockName, double Lx, double Ly, double angle, string layer)
+        public csiShape2D addAuxiliaryBlock(double x, double y, string blockName, double Lx, double Ly, double angle, string layer)
         {
             return addAuxiliaryBlock(x,y,blockName,Lx,Ly,angle,layer,this.tooltip);
         }
 
         // attrib block: settare attributi immediatamente dopo l'imposzione del blocco medesimo
-        public zenlelixShape2D addAuxiliaryBlock(double x, double y, string blockName, double Lx, double Ly, double angle, string layer, string tooltip)
+        public csiShape2D addAuxiliaryBlock(double x, double y, string blockName, double Lx, double Ly, double angle, string layer, string tooltip)
         {
             // The new block copies this shape's link at creation time; a later setLink on this
             // shape does not reach it. translate on a fresh single block sets X and Y to (x, y),
             // which draw reads as offsets from this shape's reference.
-            zenlelixShape2D aux = new zenlelixShape2D();
+            csiShape2D aux = new csiShape2D();
             aux.setBlock(blockName, Lx, Ly, angle, layer);
             aux.layer = layer;
             aux.translate(x, y);
@@ -922,7 +922,7 @@ namespace selbeZa
             // translate, it does not move a clip boundary.
             if (AuxiliaryBlocks.Count == 0) return;
 
-            zenlelixShape2D curr = AuxiliaryBlocks[AuxiliaryBlocks.Count - 1];
+            csiShape2D curr = AuxiliaryBlocks[AuxiliaryBlocks.Count - 1];
 
             if (curr.bBlock)
             {
@@ -938,7 +938,7 @@ namespace selbeZa
             // rotZ in degrees, stored as given; drawAsBlock converts it.
             if (AuxiliaryBlocks.Count == 0) return;
 
-            zenlelixShape2D curr = AuxiliaryBlocks[AuxiliaryBlocks.Count - 1];
+            csiShape2D curr = AuxiliaryBlocks[AuxiliaryBlocks.Count - 1];
 
             if (curr.bBlock)
             {
@@ -988,7 +988,7 @@ namespace selbeZa
         /// <summary>
         /// The stored link is empty, so draw links the line to this shape's ot_type and objID.
         /// </summary>
-        public line2D addLine(double x1, double y1, double x2, double y2, PenStyle ps, string label, string layer, zenlelixColor color)
+        public line2D addLine(double x1, double y1, double x2, double y2, PenStyle ps, string label, string layer, csiColor color)
         {
             line2D lin = null;
             if (auxRif.x != 0 || auxRif.y != 0 || auxRif.alfa != 0 || auxRif.sc != 1)
@@ -1012,7 +1012,7 @@ namespace selbeZa
         /// not 1. The fill is taken from this shape's fillmode, fillcolor and fillTrasparency as
         /// they are now. With fillmode empty, draw sets no fill for this circle.
         /// </summary>
-        public circle2D addCircle(double x, double y, double r, PenStyle ps, string label, zenlelixColor color)
+        public circle2D addCircle(double x, double y, double r, PenStyle ps, string label, csiColor color)
         {
             circle2D circ = null;
             if (auxRif.x != 0 || auxRif.y != 0 || auxRif.alfa != 0 || auxRif.sc != 1)
@@ -1039,7 +1039,7 @@ namespace selbeZa
         /// Same rules as addCircle. ai and af are stored as given, so auxRif.alfa does not turn the
         /// arc.
         /// </summary>
-        public arc2D addArc(double x, double y, double r, double ai, double af, PenStyle ps, string label, zenlelixColor color)
+        public arc2D addArc(double x, double y, double r, double ai, double af, PenStyle ps, string label, csiColor color)
         {
             arc2D arc = null;
             if (auxRif.x != 0 || auxRif.y != 0 || auxRif.alfa != 0 || auxRif.sc != 1)
@@ -1156,10 +1156,10 @@ namespace selbeZa
 
         public pline2D addPolyline(point2D[] points, string hatchBlock, bool bClose, string label, string layer)
         {
-            return addPolyline(points, hatchBlock, bClose, label, layer, new zenlelixColor("nero"));
+            return addPolyline(points, hatchBlock, bClose, label, layer, new csiColor("nero"));
         }
 
-        public pline2D addPolyline(point2D[] points, string hatchBlock, bool bClose, string label, string layer, zenlelixColor color)
+        public pline2D addPolyline(point2D[] points, string hatchBlock, bool bClose, string label, string layer, csiColor color)
         {
             if (auxRif.x != 0 || auxRif.y != 0 || auxRif.alfa != 0 || auxRif.sc != 1)
             {
@@ -1228,14 +1228,14 @@ namespace selbeZa
         {
             if (!cadView.checkFilterColor()) return;
 
-            if(Object.Equals(zenlelixObj,null))
+            if(Object.Equals(csiObj,null))
             {
                 color = cadView.getNotFilterColor();
                 return;
             }
 
             //else
-            if (cadView.getFilterColorObject() != zenlelixObj.zenlelixType())
+            if (cadView.getFilterColorObject() != csiObj.csiType())
             {
                 color = cadView.getNotFilterColor();
                 return;
@@ -1243,7 +1243,7 @@ namespace selbeZa
 
             //else
             string param = cadView.getFilterColorParameter();
-            string sValue = zenlelixObj.getPropertyValue(param);
+            string sValue = csiObj.getPropertyValue(param);
             double value = -1;
             if (Double.TryParse(sValue, out value)) 
             {
@@ -1264,7 +1264,7 @@ namespace selbeZa
             // Must run before setColor below, because it may replace this.color and tooltip.
             checkFilterColor(cadView);
 
-            zenlelixColor prevColor = cadView.getColor();
+            csiColor prevColor = cadView.getColor();
             cadView.setColor(this.color);
             cadView.setTooltip(tooltip);
             cadView.setLink(ot_type, objID);
@@ -1285,20 +1285,20 @@ namespace selbeZa
             cadView.setColor(prevColor);
 
             //dettagli
-            zenlelixRifInfo rifShape = new zenlelixRifInfo(0, 0, 0, 1, 0);
+            csiRifInfo rifShape = new csiRifInfo(0, 0, 0, 1, 0);
             // Reference for all details: the insertion point for blocks, the first point
             // otherwise, or the origin when there are no points. angle goes from degrees to
             // radians here. For a multi-block, X, Y and angle are whatever the drawAsMultiBlock
             // call above left in them.
             if (bBlock)
             {
-                rifShape = new zenlelixRifInfo(X, Y, Z, 1, angle * Math.PI / 180);
+                rifShape = new csiRifInfo(X, Y, Z, 1, angle * Math.PI / 180);
             }
             else
             {
                 if (points.Count > 0)
                 {
-                    rifShape = new zenlelixRifInfo(points[0].x, points[0].y, points[0].z, 1, angle * Math.PI / 180);
+                    rifShape = new csiRifInfo(points[0].x, points[0].y, points[0].z, 1, angle * Math.PI / 180);
                 }
             }
             
@@ -1306,7 +1306,7 @@ namespace selbeZa
 
             if (this.AuxiliaryBlocks.Count > 0)
             {
-                foreach (zenlelixShape2D blk in this.AuxiliaryBlocks)
+                foreach (csiShape2D blk in this.AuxiliaryBlocks)
                 {
                     // An auxiliary block's X and Y are read as offsets from this shape's reference
                     // point and turn with its angle, because drawAsBlock passes them through convX
@@ -1330,7 +1330,7 @@ namespace selbeZa
             //polygon
             if (this.Plines.Count > 0)
             {
-                zenlelixColor prevColorP = zenlelixColor.black;
+                csiColor prevColorP = csiColor.black;
 
                 setLocalRif(rifShape.x, rifShape.y, rifShape.alfa);
 
@@ -1347,7 +1347,7 @@ namespace selbeZa
 
                     if (!l.layer.Equals(""))
                     {
-                        cadView.addLayer(l.layer, zenlelixColor.foreground, 0, true);
+                        cadView.addLayer(l.layer, csiColor.foreground, 0, true);
                         activeLayer = cadView.changeLayer(l.layer);
                     } 
     
@@ -1369,7 +1369,7 @@ namespace selbeZa
                         cadView.setColor(prevColor);
                     }
 
-                    cadView.setFill(zenlelixColor.black, "", 255);
+                    cadView.setFill(csiColor.black, "", 255);
                 }
                 // Back to the identity reference. convX and convY also place this shape's own
                 // block in drawAsBlock, so a reference left set here would shift that block on the
@@ -1404,7 +1404,7 @@ namespace selbeZa
                     
                     if (!l.layer.Equals(""))
                     {
-                        cadView.addLayer(l.layer, zenlelixColor.foreground, 0, true);
+                        cadView.addLayer(l.layer, csiColor.foreground, 0, true);
                         activeLayer = cadView.changeLayer(l.layer);
                     }
                     
@@ -1458,7 +1458,7 @@ namespace selbeZa
 
                     cadView.setPenStyle(prevPenStyle);
                 }
-                cadView.setFill(zenlelixColor.foreground, "", 0);
+                cadView.setFill(csiColor.foreground, "", 0);
                 setLocalRif(0, 0, 0);
             }
 
@@ -1494,7 +1494,7 @@ namespace selbeZa
 
                     cadView.setPenStyle(prevPenStyle);
                 }
-                cadView.setFill(zenlelixColor.foreground, "", 0);
+                cadView.setFill(csiColor.foreground, "", 0);
                 setLocalRif(0, 0, 0);
             }
            

@@ -4,10 +4,10 @@ using System.Linq;
 
 namespace selbeZa
 {
-    public class zenlelixShape3D
+    public class csiShape3D
     {
         
-        public zenlelixColor color = zenlelixColor.foreground;
+        public csiColor color = csiColor.foreground;
         public string link;
         public string tooltip;
         public int ot_type;
@@ -22,20 +22,20 @@ namespace selbeZa
         private List<wall3D> walls;
         private List<solidoEstruso> solidiEstrusi;
         private List<trasformShape> trasforms;
-        private List<zenlelixShape3D> shapes;
+        private List<csiShape3D> shapes;
 
-        private zenlelixObject zenlelixObj;
+        private csiObject csiObj;
 
-        public zenlelixShape3D()
+        public csiShape3D()
         {
             setDefault();
         }
 
 
-        public zenlelixShape3D(zenlelixObject zenlelixObj)
+        public csiShape3D(csiObject csiObj)
         {
             setDefault();
-            this.zenlelixObj = zenlelixObj;
+            this.csiObj = csiObj;
         }
 
 
@@ -51,7 +51,7 @@ namespace selbeZa
             walls = new List<wall3D>();
             solidiEstrusi = new List<solidoEstruso>();
             trasforms = new List<trasformShape>();
-            shapes = new List<zenlelixShape3D>();
+            shapes = new List<csiShape3D>();
            
             trasparency = 1.0;
         }
@@ -67,12 +67,12 @@ namespace selbeZa
             points.Add(new point3D(x1, y1, z1));
         }
 
-        public void addFace(int p1, int p2, int p3, int p4, zenlelixColor color, bool bShowEdge)
+        public void addFace(int p1, int p2, int p3, int p4, csiColor color, bool bShowEdge)
         {
             faces.Add(new face3D(p1, p2, p3, p4, color, bShowEdge));
         }
 
-        public void addFace(int p1, int p2, int p3, int p4, zenlelixColor color)
+        public void addFace(int p1, int p2, int p3, int p4, csiColor color)
         {
             faces.Add(new face3D(p1, p2, p3, p4, color, this.bShowEdge));
         }
@@ -87,7 +87,7 @@ namespace selbeZa
         }
 
 
-        public void addShape(zenlelixShape3D shape)
+        public void addShape(csiShape3D shape)
         {
             shapes.Add(shape);
         }
@@ -647,14 +647,14 @@ namespace selbeZa
 
             if (!cadView.checkFilterColor()) return;
 
-            if (zenlelixObj == null)
+            if (csiObj == null)
             {
                 this.color = cadView.getNotFilterColor();
                 return;
             }
 
             // verifica se oggetto compatibile
-            if (cadView.getFilterColorObject() != zenlelixObj.zenlelixType())
+            if (cadView.getFilterColorObject() != csiObj.csiType())
             {
                 this.color = cadView.getNotFilterColor();
                 return;
@@ -662,7 +662,7 @@ namespace selbeZa
 
             // elabora il colore
             string paramName = cadView.getFilterColorParameter();
-            string value = zenlelixObj.getPropertyValue(paramName);
+            string value = csiObj.getPropertyValue(paramName);
             double tmp = 0;
 
             // double.TryParse uses the current culture, so the property text must use that
@@ -693,9 +693,9 @@ namespace selbeZa
 
             // The view's colour is saved here and restored before the children are drawn, so this
             // shape's colour does not leak into the caller's later drawing.
-            zenlelixColor col = cadView.getColor();
+            csiColor col = cadView.getColor();
             cadView.setColor(this.color);
-            zenlelixColor c1 = cadView.getColor();
+            csiColor c1 = cadView.getColor();
 
             // set faces
             int[,] faces3D = new int[this.faces.Count, 5];
@@ -758,7 +758,7 @@ namespace selbeZa
             cadView.setColor(col);
 
 
-            foreach (zenlelixShape3D shape in this.shapes)
+            foreach (csiShape3D shape in this.shapes)
             {
                 shape.drawSolid(cadView);
             }
@@ -769,7 +769,7 @@ namespace selbeZa
         {
 
             public List<point3D> points;
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public double radius;
             public string layer = "";
 
@@ -815,7 +815,7 @@ namespace selbeZa
         {
 
             public List<point3D> points;
-            public zenlelixColor color = zenlelixColor.foreground;
+            public csiColor color = csiColor.foreground;
             public double width;
             public double height;
             public string layer = "";
@@ -858,7 +858,7 @@ namespace selbeZa
         {
             public List<point3D> path;
             public double tickness;
-            public zenlelixColor color;
+            public csiColor color;
             public string layer = "";
 
             public solidoEstruso(point3D[] path, double tickness)
@@ -887,8 +887,8 @@ namespace selbeZa
             public double hatchAngle;
             public string hatchBlock = "";
             public double hatchScale = 1;
-            public zenlelixColor color;
-            public zenlelixColor fillcolor = zenlelixColor.foreground;
+            public csiColor color;
+            public csiColor fillcolor = csiColor.foreground;
             public bool bEdgeVisible = true;
             public ViewMode position = ViewMode.view3D;
             public string layer = "";
@@ -923,7 +923,7 @@ namespace selbeZa
             }
 
 
-            public face3D(int p1, int p2, int p3, int p4, zenlelixColor color, bool bEdgeVisible)
+            public face3D(int p1, int p2, int p3, int p4, csiColor color, bool bEdgeVisible)
             {
                 this.p1 = p1;
                 this.p2 = p2;

@@ -10,13 +10,13 @@ using Newtonsoft.Json.Linq;
 namespace selbeZa
 {
     /// <summary>
-    /// Signal (type 375). Tipo "analogico" or "digitale" feeds the counts in zenlelixRTManager.
+    /// Signal (type 375). Tipo "analogico" or "digitale" feeds the counts in csiRTManager.
     /// </summary>
-    public class zenlelixSignal : zenlelixObject
+    public class csiSignal : csiObject
     {
         public static string[] _ListofTipo = new string[] { "analogico", "digitale" };
-       public zenlelixSignal(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixSignal(zenlelixComponent component, int index) : base(component, index) { init(); }
+       public csiSignal(csiComponent component) : base(component, 0) { }
+        public csiSignal(csiComponent component, int index) : base(component, index) { init(); }
        
         #region inherited
  
@@ -31,14 +31,14 @@ namespace selbeZa
         
         public override string objectName() { return "Signal"; }
         public override string objectListName() { return "Signals"; }
-        public override int zenlelixType() { return 375; }
+        public override int csiType() { return 375; }
         public override int getIcon(int mode) { return 463; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert && this.Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-             return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+             return csiCheck.getTrue();
         }
 
         public override bool canLoadExternalData(int mode)
@@ -84,7 +84,7 @@ namespace selbeZa
                 string[] str = line.Split(new char[]{',',';'});
                 if (str.Length >= 2)
                 {
-                    zenlelixSignal sig =(zenlelixSignal)component.getObject(375, 0);
+                    csiSignal sig =(csiSignal)component.getObject(375, 0);
                     sig.createDataRow();
                     sig.setDefault();
                     sig.Nome = str[0].Trim();

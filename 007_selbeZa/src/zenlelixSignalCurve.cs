@@ -11,11 +11,11 @@ namespace selbeZa
   /// <summary>
   /// Curve element (type 617) that picks a signal by Nome from objects of type 616.
   /// </summary>
-  public class zenlelixSignalCurve : zenlelixElement
+  public class csiSignalCurve : csiElement
   {
     public static string[] _ListofSignal;
-    public zenlelixSignalCurve(zenlelixComponent component) : base(component, 0) { }
-    public zenlelixSignalCurve(zenlelixComponent component, int index) : base(component, index) { init(); }
+    public csiSignalCurve(csiComponent component) : base(component, 0) { }
+    public csiSignalCurve(csiComponent component, int index) : base(component, index) { init(); }
 
     #region inherited
 
@@ -32,7 +32,7 @@ namespace selbeZa
 
     public override string objectName() { return "SignalCurve"; }
     public override string objectListName() { return "SignalCurve"; }
-    public override int zenlelixType() { return 617; }
+    public override int csiType() { return 617; }
     public override int getIcon(int mode) { return 463; }
 
     #endregion

@@ -6,8 +6,8 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    // oggetto zenlelixSimulRec: definisce una registrazione 
-    public struct zenlelixSimulRecStruct
+    // oggetto csiSimulRec: definisce una registrazione 
+    public struct csiSimulRecStruct
     {
         public DateTime data { get; set; }
         public string ora { get; set; }
@@ -142,27 +142,27 @@ namespace selbeZa
     }
 
     // object di simulazione
-    public class zenlelixSimulRec : zenlelixObject
+    public class csiSimulRec : csiObject
     {
         /// <summary>
         /// Static list shared by every instance. Each load clears it, so only the most recently
         /// loaded file is kept.
         /// </summary>
-        public static List<zenlelixSimulRecStruct> bdata = new List<zenlelixSimulRecStruct>();
+        public static List<csiSimulRecStruct> bdata = new List<csiSimulRecStruct>();
 
         // costruttore
-        public zenlelixSimulRec(zenlelixComponent component) : base(component, 0)
+        public csiSimulRec(csiComponent component) : base(component, 0)
         {
         } // costruttore
 
         // costruttore da indice
-        public zenlelixSimulRec(zenlelixComponent component, int index) : base(component, index)
+        public csiSimulRec(csiComponent component, int index) : base(component, index)
         {
             init();
         } // costruttore
 
         // costruttore da indice
-        public zenlelixSimulRec(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiSimulRec(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         } // costruttore
@@ -181,7 +181,7 @@ namespace selbeZa
         { return "SimulRec"; }
         public override string objectListName()
         { return "Registrazioni"; }
-        public override int zenlelixType()
+        public override int csiType()
         { return 178; }
 
         // ritorna l'icona per gli oggetti SimulRec
@@ -191,9 +191,9 @@ namespace selbeZa
         } // getIcon
 
         // ritorna il check da fare sul modello
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         } // getCheck
 
         public override bool canLoadExternalData(int mode)
@@ -276,7 +276,7 @@ namespace selbeZa
                     // dropped.
                     if (!Ore.Equals("") && !linkname.Equals("") && !nomeDato.Equals("") && !valoreDato.Equals(""))
                     {
-                        bdata.Add(new zenlelixSimulRecStruct { data = data, ora = Ore, link = linkname, var = nomeDato, value = valoreDato });
+                        bdata.Add(new csiSimulRecStruct { data = data, ora = Ore, link = linkname, var = nomeDato, value = valoreDato });
                     }
                 }
                 _nomeDato = streamReader.ReadLine();
@@ -306,7 +306,7 @@ namespace selbeZa
                 try
                 {
                     record.read(reader);
-                    bdata.Add(new zenlelixSimulRecStruct { data = record._data, ora = record._ora, link = record.linkname, var = record.varname, value = record.varvalue });
+                    bdata.Add(new csiSimulRecStruct { data = record._data, ora = record._ora, link = record.linkname, var = record.varname, value = record.varvalue });
                 }
                 catch 
                 {
@@ -320,10 +320,10 @@ namespace selbeZa
 
         #region metodi di accesso
         // add simulazione e ritorna il puntatore
-        public static zenlelixSimulRec add(zenlelixComponent component, DateTime _data, string _ora, string _link, string _var, string _value)
+        public static csiSimulRec add(csiComponent component, DateTime _data, string _ora, string _link, string _var, string _value)
         {
             // crea il nuovo oggetto simulazione
-            zenlelixSimulRec simul = new zenlelixSimulRec(component);
+            csiSimulRec simul = new csiSimulRec(component);
             // The data row is created and defaults are applied before the values are set, so the
             // defaults cannot overwrite them.
             simul.createDataRow();
@@ -339,10 +339,10 @@ namespace selbeZa
             return simul;
         }
         // add simulazione da un oggetto
-        public static zenlelixSimulRec add(zenlelixComponent component, zenlelixSimulRecStruct ssr)
+        public static csiSimulRec add(csiComponent component, csiSimulRecStruct ssr)
         {
             // crea il nuovo oggetto simulazione
-            zenlelixSimulRec simul = new zenlelixSimulRec(component);
+            csiSimulRec simul = new csiSimulRec(component);
             simul.createDataRow();
             simul.setDefault();
             simul.data = ssr.data;
@@ -354,7 +354,7 @@ namespace selbeZa
             component.addNewObject(simul);
             return simul;
         }
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         public System.DateTime data
         {
             // Values are stored under the keys "data", "ora", "Link", "var" and "value". Other
@@ -386,6 +386,6 @@ namespace selbeZa
         }
         #endregion
 
-    } // classe zenlelixSimulRec
+    } // classe csiSimulRec
 
 } // namespace selbeZa

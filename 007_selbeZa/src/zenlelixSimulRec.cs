@@ -6,9 +6,9 @@ using System.IO;
 namespace selbeZa
 {
     /// <summary>
-    /// One recorded event as parsed from a file, before add turns it into a stored zenlelixSimulRec.
+    /// One recorded event as parsed from a file, before add turns it into a stored csiSimulRec.
     /// </summary>
-    public struct zenlelixSimulRecStruct
+    public struct csiSimulRecStruct
     {
         public DateTime data { get; set; }
         public string ora { get; set; }
@@ -17,14 +17,14 @@ namespace selbeZa
         public string value { get; set; }
     }
     /// <summary>
-    /// Class zenlelixSimulRec : classe per la gestione della registrazione della simulazione
+    /// Class csiSimulRec : classe per la gestione della registrazione della simulazione
     /// </summary>
-    public class zenlelixSimulRec : zenlelixObject
+    public class csiSimulRec : csiObject
     {
         /// <summary>
-        /// Propriet classe zenlelixSimulRec : data della registrazione
+        /// Propriet classe csiSimulRec : data della registrazione
         /// </summary>
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public DateTime data { get { return getVarDateTime("data"); } set { setVar("data", value); } }
         [Description("ora")]
         public string ora { get { return getVarS("ora"); } set { setVar("ora", value); } }
@@ -37,33 +37,33 @@ namespace selbeZa
         /// Static, so one buffer is shared by every instance. Both loaders clear it first, so it
         /// only ever holds the last file loaded.
         /// </summary>
-        static public List<zenlelixSimulRecStruct> bdata = new List<zenlelixSimulRecStruct>();
+        static public List<csiSimulRecStruct> bdata = new List<csiSimulRecStruct>();
 
         /// <summary>
-        /// Costruttore senza parametri espliciti per zenlelixSimulRec
+        /// Costruttore senza parametri espliciti per csiSimulRec
         /// </summary>
-        /// <param name="component">Puntatore all'oggetto principale di zenlelixBrain</param>
-        public zenlelixSimulRec(zenlelixComponent component)
+        /// <param name="component">Puntatore all'oggetto principale di csiBrain</param>
+        public csiSimulRec(csiComponent component)
             : base(component, 0)
         {
 
         }
         /// <summary>
-        /// Costruttore per zenlelixSimulRec
+        /// Costruttore per csiSimulRec
         /// </summary>
-        /// <param name="component">Puntatore all'oggetto principale di zenlelixBrain</param>
+        /// <param name="component">Puntatore all'oggetto principale di csiBrain</param>
         /// <param name="index">Indice nella lista</param>
-        public zenlelixSimulRec(zenlelixComponent component, int index)
+        public csiSimulRec(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
         /// <summary>
-        /// Costruttore per zenlelixSimulRec
+        /// Costruttore per csiSimulRec
         /// </summary>
-        /// <param name="component">Puntatore all'oggetto principale di zenlelixBrain</param>
+        /// <param name="component">Puntatore all'oggetto principale di csiBrain</param>
         /// <param name="index">Indice nella lista</param>
-        public zenlelixSimulRec(zenlelixComponent component, int index, bool bInit)
+        public csiSimulRec(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             // With bInit false the object is built without init, unlike the two-argument
@@ -80,7 +80,7 @@ namespace selbeZa
             base.setDefault();
         }
         /// <summary>
-        /// Metodo di inizializzazione dell'oggetto zenlelixSimulRec
+        /// Metodo di inizializzazione dell'oggetto csiSimulRec
         /// </summary>
         public override void init()
         {
@@ -101,7 +101,7 @@ namespace selbeZa
         /// Metodo di restituzione del tipo di oggetto
         /// </summary>
         /// <returns>Tipo di oggetto</returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 178;
         }
@@ -110,9 +110,9 @@ namespace selbeZa
         {
             return 264;
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override bool canLoadExternalData(int mode) { return true; }
@@ -204,7 +204,7 @@ namespace selbeZa
                         // three-field line has no link and is dropped.
                         if (!_ora.Equals("") && !_link.Equals("") && !_var.Equals("") && !_value.Equals(""))
                         {
-                            zenlelixSimulRecStruct ssr = new zenlelixSimulRecStruct();
+                            csiSimulRecStruct ssr = new csiSimulRecStruct();
                             ssr.data = _data;
                             ssr.ora = _ora;
                             ssr.link = _link;
@@ -249,7 +249,7 @@ namespace selbeZa
                 try
                 {
                     ssr.read(reader);
-                    zenlelixSimulRecStruct item = new zenlelixSimulRecStruct();
+                    csiSimulRecStruct item = new csiSimulRecStruct();
                     item.data = ssr._data;
                     item.ora = ssr._ora;
                     item.link = ssr.linkname;
@@ -268,9 +268,9 @@ namespace selbeZa
             return true;
         }
 
-        static public zenlelixSimulRec add(zenlelixComponent component, DateTime _data, string _ora, string _link, string _var, string _value)
+        static public csiSimulRec add(csiComponent component, DateTime _data, string _ora, string _link, string _var, string _value)
         {
-            zenlelixSimulRec node = new zenlelixSimulRec(component);
+            csiSimulRec node = new csiSimulRec(component);
             node.createDataRow();
             node.setDefault();
             node.data = _data;
@@ -282,9 +282,9 @@ namespace selbeZa
             component.addNewObject(node);
             return node;
         }
-        static public zenlelixSimulRec add(zenlelixComponent component, zenlelixSimulRecStruct ssr)
+        static public csiSimulRec add(csiComponent component, csiSimulRecStruct ssr)
         {
-            zenlelixSimulRec node = new zenlelixSimulRec(component);
+            csiSimulRec node = new csiSimulRec(component);
             node.createDataRow();
             node.setDefault();
             node.data = ssr.data;

@@ -2,16 +2,16 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Windows;
-using ZenlelixWindowsApi;
+using CsiWindowsApi;
 
 namespace selbeZa
 {
-    // oggetto zenlelixSimulRule: definisce una regola 
+    // oggetto csiSimulRule: definisce una regola 
 
-    public class zenlelixSimulRule : zenlelixObject
+    public class csiSimulRule : csiObject
     {
         // costruttore
-        public zenlelixSimulRule(zenlelixComponent component)
+        public csiSimulRule(csiComponent component)
             : base(component, 0)
         {
         }
@@ -20,7 +20,7 @@ namespace selbeZa
         /// Only the constructor that takes an index runs init(). The component-only constructor
         /// leaves initialisation to the caller.
         /// </summary>
-        public zenlelixSimulRule(zenlelixComponent component, int index)
+        public csiSimulRule(csiComponent component, int index)
             : base(component, index)
         {
             init();
@@ -41,9 +41,9 @@ namespace selbeZa
         public override string objectListName()
         { return "Regole"; }
         /// <summary>
-        /// Type code 179 must stay distinct from the 178 used by zenlelixSimulRec.
+        /// Type code 179 must stay distinct from the 178 used by csiSimulRec.
         /// </summary>
-        public override int zenlelixType()
+        public override int csiType()
         { return 179; }
 
         // ritorna l'icona per gli oggetti SimulRule
@@ -53,9 +53,9 @@ namespace selbeZa
         } // getIcon
 
         // ritorna il check da fare sul modello
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         } // getCheck
 
         public override bool canLoadExternalData(int mode)
@@ -148,6 +148,6 @@ namespace selbeZa
 
         #endregion
 
-    } // classe zenlelixSimulRule
+    } // classe csiSimulRule
 
 } // namespace selbeZa

@@ -3,23 +3,23 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Design;
-using zenlelixExt;
+using csiExt;
 
 namespace selbeZa
 {
-    public class zenlelixSistemaFognatura : zenlelixObject
+    public class csiSistemaFognatura : csiObject
     {
-        public zenlelixSistemaFognatura(zenlelixComponent component) :
+        public csiSistemaFognatura(csiComponent component) :
             base(component,0)
         {
         }
 
-        public zenlelixSistemaFognatura(zenlelixComponent component, int index)
+        public csiSistemaFognatura(csiComponent component, int index)
             : base(component, index)
         {
         }
 
-        public zenlelixSistemaFognatura(zenlelixComponent component, int index, bool bInit)
+        public csiSistemaFognatura(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
         }
@@ -27,7 +27,7 @@ namespace selbeZa
 
 
         public override String objectName() { return "SistemaFognatura"; }
-        public override int zenlelixType() { return 5054; }
+        public override int csiType() { return 5054; }
 
         /// <summary>
         /// Only one sewer system object exists per component, so it acts as the root of the
@@ -51,9 +51,9 @@ namespace selbeZa
         /// <summary>
         /// An empty command dictionary means no context actions are offered for this object.
         /// </summary>
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
-            Dictionary<String, zenlelixActionCommand> cmds = new Dictionary<String, zenlelixActionCommand>();
+            Dictionary<String, csiActionCommand> cmds = new Dictionary<String, csiActionCommand>();
             return cmds;
         }
 

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace selbeZa
 {
-    public class zenlelixSkill : zenlelixObject
+    public class csiSkill : csiObject
     {
         //tabella di stringhe
         public static string[] _ListofTipoPrestazione = null;
@@ -15,14 +15,14 @@ namespace selbeZa
             "2",
             "3"
         };
-        public zenlelixSkill(zenlelixComponent component) : base(component, 0)
+        public csiSkill(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixSkill(zenlelixComponent component, int index) : base(component, index)
+        public csiSkill(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixSkill(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiSkill(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -33,7 +33,7 @@ namespace selbeZa
         }
         public override void init()
         {
-            System.Data.DataTable dt = component.getDataTable(zenlelixDef.iTipoPrestazione);
+            System.Data.DataTable dt = component.getDataTable(csiDef.iTipoPrestazione);
             if (!Object.Equals(dt, null))
             {
                 _ListofTipoPrestazione = new string[dt.Rows.Count];
@@ -47,20 +47,20 @@ namespace selbeZa
         {
             return "Skill";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return zenlelixDef.iSkill;
+            return csiDef.iSkill;
         }
         public override int getIcon(int mode)
         {
-            return zenlelixImageManager._vbBOOK;
+            return csiImageManager._vbBOOK;
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         //generali
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(objStringConverter))]
 #endif
         [Description("Tipo di prestazione")]
@@ -70,7 +70,7 @@ namespace selbeZa
             get { return getVarS("TipoPrestazione"); }
             set { setVar("TipoPrestazione", value); }
         }
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(objStringConverter))]
 #endif
         [Description("Livello: 0=nessuna competenza 1=principiante 2=livello medio 3=esperto")]
@@ -96,7 +96,7 @@ namespace selbeZa
             }
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                if (context.PropertyDescriptor.ComponentType.Name == "zenlelixSkill")
+                if (context.PropertyDescriptor.ComponentType.Name == "csiSkill")
                 {
                     if (context.PropertyDescriptor.Name == "Livello")
                     {

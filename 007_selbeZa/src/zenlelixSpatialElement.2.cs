@@ -1,16 +1,16 @@
 namespace selbeZa
 {
 	/// <summary>
-	/// Spatial element that adds nothing over zenlelixProduct; all behaviour and storage come from
+	/// Spatial element that adds nothing over csiProduct; all behaviour and storage come from
 	/// the base class.
 	/// </summary>
-	public class zenlelixSpatialElement:zenlelixProduct
+	public class csiSpatialElement:csiProduct
 	{
-		public zenlelixSpatialElement(zenlelixComponent component):base(component,0)
+		public csiSpatialElement(csiComponent component):base(component,0)
 		{
 		}
 
-		public zenlelixSpatialElement(zenlelixComponent component,int index) : base(component, index)
+		public csiSpatialElement(csiComponent component,int index) : base(component, index)
 		{
 		}
 		
@@ -18,7 +18,7 @@ namespace selbeZa
 		/// With bInit false the object is left uninitialised, so the caller must call init before
 		/// use.
 		/// </summary>
-		public zenlelixSpatialElement(zenlelixComponent component,int index,bool bInit) : base(component, index)
+		public csiSpatialElement(csiComponent component,int index,bool bInit) : base(component, index)
 		{
 			if(bInit) init();
 		}

@@ -3,20 +3,20 @@ namespace selbeZa
 	/// <summary>
 	/// Structure variant of the spatial element; it only forwards to the base and adds no fields.
 	/// </summary>
-	public class zenlelixSpatialStructureElement:zenlelixSpatialElement
+	public class csiSpatialStructureElement:csiSpatialElement
 	{
-		public zenlelixSpatialStructureElement(zenlelixComponent component):base(component,0)
+		public csiSpatialStructureElement(csiComponent component):base(component,0)
 		{
 		}
 
-		public zenlelixSpatialStructureElement(zenlelixComponent component,int index) : base(component, index)
+		public csiSpatialStructureElement(csiComponent component,int index) : base(component, index)
 		{
 		}
 		
 		/// <summary>
 		/// init runs only when bInit is true; otherwise the caller is responsible for it.
 		/// </summary>
-		public zenlelixSpatialStructureElement(zenlelixComponent component,int index,bool bInit) : base(component, index)
+		public csiSpatialStructureElement(csiComponent component,int index,bool bInit) : base(component, index)
 		{
 			if(bInit) init();
 		}

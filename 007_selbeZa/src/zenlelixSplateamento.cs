@@ -8,19 +8,19 @@ namespace selbeZa
     /// An excavation area at one fixed elevation (Quota). It reports its surface from its own
     /// vertices and its excavation volume against the terrain model.
     /// </summary>
-    public class zenlelixSplateamento : zenlelixAnnotation, IZenlelixPolyline
+    public class csiSplateamento : csiAnnotation, ICsiPolyline
     {
-        private zenlelixTerritorio territorio;
-        public zenlelixSplateamento(zenlelixComponent component) : base(component)
+        private csiTerritorio territorio;
+        public csiSplateamento(csiComponent component) : base(component)
         {
 
         }
-        public zenlelixSplateamento(zenlelixComponent component, int index)
+        public csiSplateamento(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixSplateamento(zenlelixComponent component, int index, bool bInit)
+        public csiSplateamento(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -33,7 +33,7 @@ namespace selbeZa
             base.init();
             // The terrain is looked up here and kept. getRif and the default elevation in
             // setLocation read it, so with bInit false it stays null until init runs.
-            territorio = (zenlelixTerritorio)component.getObject(zenlelixTerritorio.zenlelixClass, 1);
+            territorio = (csiTerritorio)component.getObject(csiTerritorio.csiClass, 1);
             coords = loadCoords();
         }
         public override void setDefault()
@@ -41,8 +41,8 @@ namespace selbeZa
             base.setDefault();
             // A new area starts from the values of the object component.getObject returns for type
             // 172, Quota included through copyFrom, and then takes the next free name.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType());
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType());
 
 
         }
@@ -68,17 +68,17 @@ namespace selbeZa
             return "Splateamenti";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 172;
         }
 
-        public override int zenlelixParent()
+        public override int csiParent()
         {
-            return zenlelixTerritorio.zenlelixClass;
+            return csiTerritorio.csiClass;
         }
 
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return new string[] { "$ID", "1" };
         }
@@ -95,7 +95,7 @@ namespace selbeZa
 
         public override int getIcon(int mode)
         {
-            return zenlelixSystemIcons.line;
+            return csiSystemIcons.line;
         }
 
         public override string getName()
@@ -108,7 +108,7 @@ namespace selbeZa
             return "areale";
         }
 
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             string s1 = objectName() + " " + Nome;
 
@@ -140,9 +140,9 @@ namespace selbeZa
             return null;
         }
 
-        public override string getLayerName(zenlelixDrawMode mode)
+        public override string getLayerName(csiDrawMode mode)
         {
-            zenlelixStile stile = component.getStile(Stile);
+            csiStile stile = component.getStile(Stile);
             string name = component.getPrefixLayer() + objectName();
             // The style's layer replaces the object name only when non-empty. Both forms share the
             // component prefix.
@@ -151,33 +151,33 @@ namespace selbeZa
             return name;
         }
 
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             return territorio.getChildRif();
         }
 
-        public override zenlelixRifInfo getRif(double x, double y)
+        public override csiRifInfo getRif(double x, double y)
         {
             return territorio.getChildRif(x, y);
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            zenlelixCheck c = base.getCheck(mode);
+            csiCheck c = base.getCheck(mode);
             if (!c.bResult)
                 return c;
             // A zero surface fails every check except delete, so a degenerate area can still be
             // removed.
             if (mode != checkMode.delete && getSuperficie() == 0)
-                return zenlelixCheck.getFalse("La superficie dell'elemento è nulla");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("La superficie dell'elemento è nulla");
+            return csiCheck.getTrue();
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // Throws InvalidCastException if the source is not a zenlelixSplateamento.
-            zenlelixSplateamento s1 = (zenlelixSplateamento)zenlelixObj;
+            base.copyFrom(csiObj);
+            // Throws InvalidCastException if the source is not a csiSplateamento.
+            csiSplateamento s1 = (csiSplateamento)csiObj;
             Quota = s1.Quota;
         }
         public override double getZ(double x, double y)
@@ -190,7 +190,7 @@ namespace selbeZa
         {
             // Recomputed from the vertices on every call (label, tooltip, check), not read from
             // SupArea. It follows geometry edits even before recalc runs.
-            return zenlelixRappresentazioneArea.getSuperficie(loadCoords(), 0.01);
+            return csiRappresentazioneArea.getSuperficie(loadCoords(), 0.01);
         }
 
 
@@ -198,7 +198,7 @@ namespace selbeZa
         {
             // The terrain model is refreshed before measuring. With no DTM the refresh is skipped
             // and the calculation still proceeds.
-            zenlelixDTM dtm = (zenlelixDTM)component.getObject(zenlelixDTM.zenlelixClass, 1);
+            csiDTM dtm = (csiDTM)component.getObject(csiDTM.csiClass, 1);
             if (dtm != null)
                 dtm.onDTM();
             // Reset first, so no vertices, a null result or a missing "volume" key leaves 0 rather
@@ -213,7 +213,7 @@ namespace selbeZa
                 {
                     coords1[num - 1].z = Quota;
                 }
-                var res = zenlelixActionCommand.calcVolumeSurface(component, this, "TerraIn", coords1);
+                var res = csiActionCommand.calcVolumeSurface(component, this, "TerraIn", coords1);
                 if (res != null)
                 {
                     string s = "0";
@@ -243,23 +243,23 @@ namespace selbeZa
             return true;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Open in modes up to 1 shows these fixed columns.
-            if(ac.cmd==zenlelixActionCommand.commandType.Open&&ac.mode<=1)
+            if(ac.cmd==csiActionCommand.commandType.Open&&ac.mode<=1)
             {
                 ac.columns = "Nome;Quota;SupArea;Volume";
             }
             return ac;
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> dictionary = base.getCommands();
+            Dictionary<string, csiActionCommand> dictionary = base.getCommands();
             if (object.Equals(dictionary, null))
-                dictionary = new Dictionary<string, zenlelixActionCommand>();
+                dictionary = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand cacEdit;
+            csiActionCommand cacEdit;
             // A "Disegna" command from the base, if present, is also shown in the data-edit and
             // CAD views.
             if (dictionary.TryGetValue("Disegna", out cacEdit))
@@ -268,14 +268,14 @@ namespace selbeZa
                 cacEdit.bCADView = true;
             }
 
-            zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
+            csiActionCommand ac = new csiActionCommand(component, this);
             ac.bSend2obj = true;
             // The id is one past the commands already listed. ExecuteAction maps an action back to
             // its title through getCommandKey.
             ac.cmd = dictionary.Count + 1;
             ac.bDataEditView = true;
-            ac.icon = zenlelixSystemIcons.watershed;
-            ac.ot_type = zenlelixType();
+            ac.icon = csiSystemIcons.watershed;
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Triangoli";
             dictionary.Add(ac.title, ac);
@@ -299,8 +299,8 @@ namespace selbeZa
             }
             else if (skey.Equals("Triangoli"))
             {
-                zenlelixActionCommand ac = new zenlelixActionCommand(component, this);
-                ac.cmd = zenlelixActionCommand.commandType.Open;
+                csiActionCommand ac = new csiActionCommand(component, this);
+                ac.cmd = csiActionCommand.commandType.Open;
                 // Lists the type-500 objects whose Link matches this area. draw shows the same
                 // set.
                 ac.filter = "Link='" + getLink() + "'";
@@ -311,39 +311,39 @@ namespace selbeZa
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            return zenlelixRappresentazioneArea.getShape2D(this, mode, rif);
+            return csiRappresentazioneArea.getShape2D(this, mode, rif);
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // When the view's draw object is of this type, the linked type-500 objects are drawn
             // instead of the outline. If none are found, nothing is drawn.
-            if (((mode.view).getObjectDraw() as zenlelixObject).zenlelixType() == zenlelixType())
+            if (((mode.view).getObjectDraw() as csiObject).csiType() == csiType())
             {
                 // disegno i triangoli
-                zenlelixObject[] objs = component.getObjects(500, "Link", getLink());
+                csiObject[] objs = component.getObjects(500, "Link", getLink());
                 if (objs != null)
                 {
-                    foreach (zenlelixObject obj1 in objs)
+                    foreach (csiObject obj1 in objs)
                         obj1.draw(mode);
                     return;
                 }
             }
             else
-                zenlelixRappresentazioneArea.draw(this, mode, false);
+                csiRappresentazioneArea.draw(this, mode, false);
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
         {
-            return zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+            return csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
         }
 
-        public override bool setLocation(zenlelixDrawMode mode, double X, double Y, double Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double X, double Y, double Z, ref csiNewObjectRequest req, int index)
         {
-            zenlelixObject obj = component.getDrawObject(mode.view);
-            zenlelixRifInfo ri = getRif(obj);
+            csiObject obj = component.getDrawObject(mode.view);
+            csiRifInfo ri = getRif(obj);
             // Creating from an entity takes the picked Z as the elevation. Otherwise it takes the
             // terrain elevation at the area's position rounded to 2 decimals, e.g. 123.456 becomes
             // 123.46.
@@ -358,12 +358,12 @@ namespace selbeZa
             return true;
         }
 
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
-            return zenlelixRappresentazioneArea.newGraphObject(this, req);
+            return csiRappresentazioneArea.newGraphObject(this, req);
         }
 
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
             // The style is named after the object, which getLayerName then uses for the layer.
             setVar("Stile", objectName());
@@ -428,9 +428,9 @@ namespace selbeZa
                 return getVarD("Volume");
             }
         }
-        public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+        public void setFirstPointVertex(csiDrawMode mode, int index)
         {
-            zenlelixRappresentazioneArea.setFirstPointVertex(this, mode, index);
+            csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
         }
     }
 }

@@ -5,19 +5,19 @@ namespace selbeZa
    /// <summary>
    /// Stirrup data kept in one variable as "diametro;nbracci;passo;area".
    /// </summary>
-   public class zenlelixStaffeCA
+   public class csiStaffeCA
    {
       public bool bROArea;
-      public zenlelixObject zenlelixObj;
+      public csiObject csiObj;
       public string varname;
       public int _diametro;
       public int _nbracci;
       public int _passo;
       double _area;
 
-      public zenlelixStaffeCA(zenlelixObject zenlelixObj, string varname, string initvalue, bool bROArea)
+      public csiStaffeCA(csiObject csiObj, string varname, string initvalue, bool bROArea)
       {
-         this.zenlelixObj = zenlelixObj;
+         this.csiObj = csiObj;
          this.varname = varname;
          _diametro = 8;
          _nbracci = 2;
@@ -73,7 +73,7 @@ namespace selbeZa
 
       public void save()
       {
-         zenlelixObj.setVar(varname, _diametro.ToString() + ";" + _nbracci.ToString() + ";" + _passo.ToString() + ";" + _area.ToString());
+         csiObj.setVar(varname, _diametro.ToString() + ";" + _nbracci.ToString() + ";" + _passo.ToString() + ";" + _area.ToString());
       }
 
       #region properties

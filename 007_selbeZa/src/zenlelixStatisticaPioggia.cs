@@ -8,7 +8,7 @@ namespace selbeZa
 	/// 5012, linked by Stazione to Nome. hm, scarto and Cv are read from stored values, not
 	/// computed here.
 	/// </summary>
-	public class zenlelixStatisticaPioggia : zenlelixObject
+	public class csiStatisticaPioggia : csiObject
 	{
 		private const string catGenerale = "A) Generale";
 		private const string catMassimiGiornalieri = "B) Massimi giornalieri";
@@ -47,12 +47,12 @@ namespace selbeZa
 		/// <summary>
 		/// This constructor skips init, so the station list may not be loaded.
 		/// </summary>
-		public zenlelixStatisticaPioggia(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixStatisticaPioggia(zenlelixComponent component, int index) : base(component, index)
+		public csiStatisticaPioggia(csiComponent component) : base(component, 0) { }
+		public csiStatisticaPioggia(csiComponent component, int index) : base(component, index)
 		{
 			init();
 		}
-		public zenlelixStatisticaPioggia(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiStatisticaPioggia(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit) init();
 		}
@@ -67,7 +67,7 @@ namespace selbeZa
 			//-------------------------------------------------------------------
 			// Per la stazione prende quella corrente
 			//-------------------------------------------------------------------
-			zenlelixObject obj = component.getCurrentObject2(5012);
+			csiObject obj = component.getCurrentObject2(5012);
 			// If no station is current, Stazione keeps the base default.
 			if (!System.Object.Equals(obj, null))
 			{
@@ -93,7 +93,7 @@ namespace selbeZa
 			return "StatisticaPioggia";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 5018;
 		}
@@ -103,20 +103,20 @@ namespace selbeZa
 			return 1142;
 		}
 
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
 			return 5012;
 		}
-		public override string[] zenlelixParentRelation()
+		public override string[] csiParentRelation()
 		{
 			string[] relation = new string[2];
 			relation[0] = "Stazione";
 			relation[1] = "Nome";
 			return relation;
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		//---------------------------------------------------------------------------------

@@ -7,7 +7,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixStile : zenlelixObject
+    public class csiStile : csiObject
     {
         public const string catPianta = "B) Vista pianta";
         public const string catProfilo = "C) Vista profilo";
@@ -17,12 +17,12 @@ namespace selbeZa
         public const string catMappa  = "G) Vista mappa";
 
 		public static Dictionary<string, TipoElemento> elementi = null;
-		public zenlelixStile(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixStile(zenlelixComponent component, int index) : base(component, index)
+		public csiStile(csiComponent component) : base(component, 0) { }
+        public csiStile(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixStile(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiStile(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -31,8 +31,8 @@ namespace selbeZa
 		{
 			base.setDefault();
 			// Starts from the component's template object for type 258 and copies all its values.
-			// copyFrom casts the object to zenlelixStile, so it must be one.
-			copyFrom(component.getObject(zenlelixType()));
+			// copyFrom casts the object to csiStile, so it must be one.
+			copyFrom(component.getObject(csiType()));
 		}
         public override void init()
         {
@@ -55,7 +55,7 @@ namespace selbeZa
         public static void initTypes()
         {
 			if (elementi == null)
-				elementi = zenlelixComponent.loadTipologie();
+				elementi = csiComponent.loadTipologie();
         }
         public override String ToString()
         {
@@ -72,7 +72,7 @@ namespace selbeZa
 
 		public override String objectName() { return "Stile"; }
         public override String objectListName() { return "Stili"; }
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 258;
         }
@@ -266,51 +266,51 @@ namespace selbeZa
         /// objects are built. The section block and scale, the Z offset, the map settings, the
         /// profile block and scale, and VistaProfilo and VistaSezione are not copied.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixStile zenlelixObjConv = (zenlelixStile)zenlelixObj;
+            csiStile csiObjConv = (csiStile)csiObj;
             // Elemento is assigned first. Its setter runs onChangeElemento(true), which overwrites
             // Nome and Forma2D; the lines after it then restore both from the source.
-            Elemento = zenlelixObjConv.Elemento;
-            Nome = zenlelixObjConv.Nome;
-			Layer = zenlelixObjConv.Layer;
+            Elemento = csiObjConv.Elemento;
+            Nome = csiObjConv.Nome;
+			Layer = csiObjConv.Layer;
 
-			VistaPianta = zenlelixObjConv.VistaPianta;
-			BloccoPianta = zenlelixObjConv.BloccoPianta;
-			ScalaBloccoPianta = zenlelixObjConv.ScalaBloccoPianta;
-			ColoreBordoPianta = zenlelixObjConv.ColoreBordoPianta;
-			ColoreRiempimentoPianta = zenlelixObjConv.ColoreRiempimentoPianta;
-			RiempimentoPianta = zenlelixObjConv.RiempimentoPianta;
-			ScalaRiempimentoPianta = zenlelixObjConv.ScalaRiempimentoPianta;
-			OrientamentoRiempimentoPianta = zenlelixObjConv.OrientamentoRiempimentoPianta;
-			FrecciaPianta = zenlelixObjConv.FrecciaPianta;
-			ScalaFrecciaPianta = zenlelixObjConv.ScalaFrecciaPianta;
-			ColoreLineaPianta = zenlelixObjConv.ColoreLineaPianta;
-			VistaSchema = zenlelixObjConv.VistaSchema;
-			BloccoSchema = zenlelixObjConv.BloccoSchema;
-			ScalaBloccoSchema = zenlelixObjConv.ScalaBloccoSchema;
-			ColoreLineaSchema = zenlelixObjConv.ColoreLineaSchema;
-			FrecciaSchema = zenlelixObjConv.FrecciaSchema;
-			ScalaFrecciaSchema = zenlelixObjConv.ScalaFrecciaSchema;
-			Vista3D = zenlelixObjConv.Vista3D;
-			Colore3D = zenlelixObjConv.Colore3D;
-			setVar("Forma2D", zenlelixObjConv.getVarS("Forma2D"));
-			setVar("Forma3D", zenlelixObjConv.getVarS("Forma3D"));
+			VistaPianta = csiObjConv.VistaPianta;
+			BloccoPianta = csiObjConv.BloccoPianta;
+			ScalaBloccoPianta = csiObjConv.ScalaBloccoPianta;
+			ColoreBordoPianta = csiObjConv.ColoreBordoPianta;
+			ColoreRiempimentoPianta = csiObjConv.ColoreRiempimentoPianta;
+			RiempimentoPianta = csiObjConv.RiempimentoPianta;
+			ScalaRiempimentoPianta = csiObjConv.ScalaRiempimentoPianta;
+			OrientamentoRiempimentoPianta = csiObjConv.OrientamentoRiempimentoPianta;
+			FrecciaPianta = csiObjConv.FrecciaPianta;
+			ScalaFrecciaPianta = csiObjConv.ScalaFrecciaPianta;
+			ColoreLineaPianta = csiObjConv.ColoreLineaPianta;
+			VistaSchema = csiObjConv.VistaSchema;
+			BloccoSchema = csiObjConv.BloccoSchema;
+			ScalaBloccoSchema = csiObjConv.ScalaBloccoSchema;
+			ColoreLineaSchema = csiObjConv.ColoreLineaSchema;
+			FrecciaSchema = csiObjConv.FrecciaSchema;
+			ScalaFrecciaSchema = csiObjConv.ScalaFrecciaSchema;
+			Vista3D = csiObjConv.Vista3D;
+			Colore3D = csiObjConv.Colore3D;
+			setVar("Forma2D", csiObjConv.getVarS("Forma2D"));
+			setVar("Forma3D", csiObjConv.getVarS("Forma3D"));
 		}
         /// <summary>
         /// On insert, a Nome already used by another style is rejected. In every mode an empty Nome
         /// is rejected.
         /// </summary>
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            if ((mode == zenlelixObject.checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
-                return zenlelixCheck.getFalse("Nome già utilizzato");
+            if ((mode == csiObject.checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
+                return csiCheck.getFalse("Nome già utilizzato");
             else if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
+                return csiCheck.getFalse("Nome non assegnato");
             else
-                return zenlelixCheck.getTrue();
+                return csiCheck.getTrue();
         }
-		public virtual String checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+		public virtual String checkOperation(csiDrawMode mode, csiPolylineOperation op)
 		{
 			return "";
 		}
@@ -318,18 +318,18 @@ namespace selbeZa
 		/// Creates a style row from the template defaults, then sets the element. If Name is
 		/// already taken, Nome is left as it was after the defaults were applied.
 		/// </summary>
-		public static zenlelixStile add(zenlelixComponent component, string Name, string Descrizione, string Elemento)
+		public static csiStile add(csiComponent component, string Name, string Descrizione, string Elemento)
 		{
-			zenlelixStile zenlelix = new zenlelixStile(component);
-			zenlelix.createDataRow();
-			zenlelix.setDefault();
-			if ( Object.Equals(component.getObject(zenlelix.zenlelixType(), "Nome", Name), null))
-				zenlelix.Nome = Name;
+			csiStile csi = new csiStile(component);
+			csi.createDataRow();
+			csi.setDefault();
+			if ( Object.Equals(component.getObject(csi.csiType(), "Nome", Name), null))
+				csi.Nome = Name;
 			// Setting Elemento also sets Nome to the element name, so a Name assigned just above
 			// is replaced.
-			zenlelix.Elemento = Elemento;
-			component.addNewObject(zenlelix);
-			return zenlelix;
+			csi.Elemento = Elemento;
+			component.addNewObject(csi);
+			return csi;
 		}
 
 
@@ -348,7 +348,7 @@ namespace selbeZa
 		/// drawmode 0 uses the plan settings and 4 the schema settings. Any other mode, or a view
 		/// not set to "Blocco", returns def.
 		/// </summary>
-		public string getBloccoName(zenlelixDrawMode mode, string def)
+		public string getBloccoName(csiDrawMode mode, string def)
 		{
 			if (mode.drawmode == 0)
 			{
@@ -362,7 +362,7 @@ namespace selbeZa
 			}
 			return def;
 		}
-		public double getScalaBlocco(zenlelixDrawMode mode, double def)
+		public double getScalaBlocco(csiDrawMode mode, double def)
 		{
 			if (mode.drawmode == 0)
 			{
@@ -382,7 +382,7 @@ namespace selbeZa
 		public void updateStile()
 		{
 			if (!Nome.Equals(""))
-				component.redrawStile(zenlelixComponent._ListofUpdateStile, Nome);
+				component.redrawStile(csiComponent._ListofUpdateStile, Nome);
 		}
 		/// <summary>
 		/// Picks the plan and schema mode lists that match the element's geometry and reloads the
@@ -422,7 +422,7 @@ namespace selbeZa
 				{
 					if (Elemento.Equals("Territorio"))
 						return "areale";
-					zenlelixObject st = component.getZenlelixObjectByName(Elemento);
+					csiObject st = component.getCsiObjectByName(Elemento);
 					if (st != null)
 						hideGroup = st.getGeometryType(viewtype);
 				}
@@ -460,7 +460,7 @@ namespace selbeZa
 				{
 					_ListofForme2D = new List<string>(elemento.forme2D.Keys).ToArray();
 					if (_ListofForme2D.Length != 0)
-						setVar("Forma2D", zenlelixForma2D.get(_ListofForme2D[0]));
+						setVar("Forma2D", csiForma2D.get(_ListofForme2D[0]));
 				}
 			}
 			
@@ -473,14 +473,14 @@ namespace selbeZa
 		{
 			return _ListofForme3D;
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> list = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand cmd;
-			cmd = new zenlelixActionCommand(component, this);
+			Dictionary<string, csiActionCommand> list = new Dictionary<string, csiActionCommand>();
+			csiActionCommand cmd;
+			cmd = new csiActionCommand(component, this);
 			cmd.cmd = list.Count + 1;
 			cmd.bSend2obj = true;
-			cmd.ot_type = zenlelixType();
+			cmd.ot_type = csiType();
 			cmd.objID = ID;
 			cmd.title = "Aggiorna blocchi";
 			cmd.icon = 1087;
@@ -508,7 +508,7 @@ namespace selbeZa
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
 			if (ac.cmd == 1)
 			{
@@ -639,9 +639,9 @@ namespace selbeZa
 		[DisplayName("Colore linea")]
 		[Category(catSchema)]
 		[Description("Colore")]
-		public zenlelixColor ColoreLineaSchema
+		public csiColor ColoreLineaSchema
 		{
-			get { return new zenlelixColor(getVarS("ColoreLineaSchema")); }
+			get { return new csiColor(getVarS("ColoreLineaSchema")); }
 			set { setVar("ColoreLineaSchema", value.ToString()); updateStile(); }
 		}
 		[Editor(typeof(edsColorEditor), typeof(UITypeEditor))]
@@ -679,7 +679,7 @@ namespace selbeZa
 
 		[DisplayName("Modalità")]
 		[Description("Modalità di visualizzazione della pianta")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[TypeConverter(typeof(objStringConverter))]
 		[Refresh(true, false, false)]
 		public String VistaPianta
@@ -703,18 +703,18 @@ namespace selbeZa
 		}
 		[Editor(typeof(edsColorEditor), typeof(UITypeEditor))]
 		[DisplayName("Colore linea")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[Description("Colore")]
-		public zenlelixColor ColoreLineaPianta
+		public csiColor ColoreLineaPianta
 		{
-			get { return new zenlelixColor(getVarS("ColoreLineaPianta")); }
+			get { return new csiColor(getVarS("ColoreLineaPianta")); }
 			set { setVar("ColoreLineaPianta", value.ToString()); updateStile(); }
 		}
 
 		[Editor(typeof(edsColorEditor), typeof(UITypeEditor))]
 		[DisplayName("Freccia")]
 		[Description("Disegna il verso")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[TypeConverter(typeof(edsBooleanConverter))]
 		public bool FrecciaPianta
 		{
@@ -730,7 +730,7 @@ namespace selbeZa
 		}
 		[DisplayName("Scala freccia")]
 		[Description("Scala freccia")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		public double ScalaFrecciaPianta
 		{
 			get
@@ -745,7 +745,7 @@ namespace selbeZa
 		}
 		[DisplayName("Blocco")]
 		[Description("Nome del blocco dwg/dxf")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[TypeConverter(typeof(objStringConverter))]
 		public string BloccoPianta
 		{
@@ -763,7 +763,7 @@ namespace selbeZa
 		}
 		[DisplayName("Scala")]
 		[Description("Scala blocco X/Y/Z")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		public double ScalaBloccoPianta
 		{
 			get
@@ -777,7 +777,7 @@ namespace selbeZa
 		}
 		[DisplayName("Riempimento")]
 		[Description("Tipo di riempimento")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[TypeConverter(typeof(objStringConverter))]
 		[Refresh(true, false, false)]
 		public String RiempimentoPianta
@@ -786,7 +786,7 @@ namespace selbeZa
 			{
 				// The default is the first fill type in the component's fill list, which must not
 				// be empty.
-				return getCheckString("RiempimentoPianta", zenlelixComponent._ListofTipoRetini[0]);
+				return getCheckString("RiempimentoPianta", csiComponent._ListofTipoRetini[0]);
 			}
 			set
 			{
@@ -797,21 +797,21 @@ namespace selbeZa
 
 		[Editor(typeof(edsColorEditor), typeof(UITypeEditor))]
 		[DisplayName("Colore linea")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[Description("Colore")]
-		public zenlelixColor ColoreBordoPianta
+		public csiColor ColoreBordoPianta
 		{
-			get { return new zenlelixColor(getVarS("ColoreBordoPianta")); }
+			get { return new csiColor(getVarS("ColoreBordoPianta")); }
 			set { setVar("ColoreBordoPianta", value.ToString()); updateStile(); }
 		}
 
 		[Editor(typeof(edsColorEditor), typeof(UITypeEditor))]
 		[DisplayName("Colore riempimento")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[Description("Colore")]
-		public zenlelixColor ColoreRiempimentoPianta
+		public csiColor ColoreRiempimentoPianta
 		{
-			get { return new zenlelixColor( getVarS( "ColoreRiempimentoPianta")); }
+			get { return new csiColor( getVarS( "ColoreRiempimentoPianta")); }
 			set {
 				setVar("ColoreRiempimentoPianta", value.ToString());
 				updateStile();
@@ -820,13 +820,13 @@ namespace selbeZa
 
 		[DisplayName("Riempimento utente")]
 		[Description("Nome del riempimento utente")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		[TypeConverter(typeof(objStringConverter))]
 		public String RiempimentoUtentePianta
 		{
 			get
 			{
-				return getCheckString("RiempimentoUtentePianta", zenlelixComponent._ListofUserRetini[0]);
+				return getCheckString("RiempimentoUtentePianta", csiComponent._ListofUserRetini[0]);
 			}
 			set
 			{
@@ -836,7 +836,7 @@ namespace selbeZa
 		}
 		[DisplayName("Scala")]
 		[Description("Scala riempimento")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		public double ScalaRiempimentoPianta
 		{
 			get
@@ -851,7 +851,7 @@ namespace selbeZa
 		}
 		[DisplayName("Orientamento")]
 		[Description("Orientamento riempimento")]
-		[Category(zenlelixStile.catPianta)]
+		[Category(csiStile.catPianta)]
 		public double OrientamentoRiempimentoPianta
 		{
 			get
@@ -868,7 +868,7 @@ namespace selbeZa
 		// vista profilo
 		[DisplayName("Modalità")]
 		[Description("Modalità di visualizzazione del profilo")]
-		[Category(zenlelixStile.catProfilo)]
+		[Category(csiStile.catProfilo)]
 		[TypeConverter(typeof(objStringConverter))]
 		[Refresh(true, false, false)]
 		public String VistaProfilo
@@ -884,7 +884,7 @@ namespace selbeZa
 		}
 		[DisplayName("Blocco")]
 		[Description("Nome del blocco dwg/dxf")]
-		[Category(zenlelixStile.catProfilo)]
+		[Category(csiStile.catProfilo)]
 		[TypeConverter(typeof(objStringConverter))]
 		public string BloccoProfilo
 		{
@@ -902,7 +902,7 @@ namespace selbeZa
 		}
 		[DisplayName("Scala")]
 		[Description("Scala blocco")]
-		[Category(zenlelixStile.catProfilo)]
+		[Category(csiStile.catProfilo)]
 		public double ScalaBloccoProfilo
 		{
 			get
@@ -917,7 +917,7 @@ namespace selbeZa
 
 		[DisplayName("Z")]
 		[Description("Quota di riferimento del blocco rispetto")]
-		[Category(zenlelixStile.catProfilo)]
+		[Category(csiStile.catProfilo)]
 		public double ZBloccoProfilo
 		{
 			get
@@ -933,7 +933,7 @@ namespace selbeZa
 		// vista sezione
 		[DisplayName("Modalità")]
 		[Description("Modalità di visualizzazione della sezione")]
-		[Category(zenlelixStile.catSezione)]
+		[Category(csiStile.catSezione)]
 		[TypeConverter(typeof(objStringConverter))]
 		[Refresh(true, false, false)]
 		public String VistaSezione
@@ -949,7 +949,7 @@ namespace selbeZa
 		}
 		[DisplayName("Blocco")]
 		[Description("Nome del blocco dwg/dxf")]
-		[Category(zenlelixStile.catSezione)]
+		[Category(csiStile.catSezione)]
 		[TypeConverter(typeof(objStringConverter))]
 		public string BloccoSezione
 		{
@@ -968,7 +968,7 @@ namespace selbeZa
 		}
 		[DisplayName("Scala")]
 		[Description("Scala blocco X/Y/Z")]
-		[Category(zenlelixStile.catSezione)]
+		[Category(csiStile.catSezione)]
 		public double ScalaBloccoSezione
 		{
 			get
@@ -1002,9 +1002,9 @@ namespace selbeZa
 		[DisplayName("Colore")]
 		[Category(cat3D)]
 		[Description("Colore")]
-		public zenlelixColor Colore3D
+		public csiColor Colore3D
 		{
-			get { return new zenlelixColor(getVarS("Colore3D")); }
+			get { return new csiColor(getVarS("Colore3D")); }
 			set { setVar("Colore3D", value.ToString());
 				updateStile();
 			}
@@ -1014,20 +1014,20 @@ namespace selbeZa
 		[DisplayName("Forma 2D")]
 		[WDescription("Forma 2D")]
 		[Category(cat3D)]
-		public zenlelixForma2D Forma2D
+		public csiForma2D Forma2D
 		{
 			get
 			{
 				// Works on a shared component object fetched with index 1 that is overwritten from
 				// this style's string on each read. The setter ignores value and stores the state
 				// of the object fetched with index 2, which the editor is expected to have filled.
-				zenlelixForma2D g = (zenlelixForma2D)component.getObject(264, 1);
+				csiForma2D g = (csiForma2D)component.getObject(264, 1);
 				g.set(getVarS("Forma2D"));
 				return g;
 			}
 			set
 			{
-				zenlelixForma2D g = (zenlelixForma2D)component.getObject(264, 2);
+				csiForma2D g = (csiForma2D)component.getObject(264, 2);
 				setVar("Forma2D", g.get());
 			}
 		}
@@ -1036,18 +1036,18 @@ namespace selbeZa
 		[DisplayName("Forma 3D")]
 		[Description("Forma 3D")]
 		[Category(cat3D)]
-		public zenlelixForma3D Forma3D
+		public csiForma3D Forma3D
 		{
 			get
 			{
 				// Uses the same shared-object scheme as Forma2D, with type 265.
-				zenlelixForma3D g = (zenlelixForma3D)component.getObject(265, 1);
+				csiForma3D g = (csiForma3D)component.getObject(265, 1);
 				g.set(getVarS("Forma3D"));
 				return g;
 			}
 			set
 			{
-				zenlelixForma3D g = (zenlelixForma3D)component.getObject(265, 2);
+				csiForma3D g = (csiForma3D)component.getObject(265, 2);
 				setVar("Forma3D", g.get());
 			}
 		}
@@ -1055,11 +1055,11 @@ namespace selbeZa
 		// vista mappa
 		[Editor(typeof(edsColorEditor), typeof(UITypeEditor))]
 		[DisplayName("Colore")]
-		[Category(zenlelixStile.catMappa)]
+		[Category(csiStile.catMappa)]
 		[Description("Colore del punto della linea o del poligono")]
-		public zenlelixColor ColoreMappa
+		public csiColor ColoreMappa
 		{
-			get { return new zenlelixColor(getVarS("ColoreMappa")); }
+			get { return new csiColor(getVarS("ColoreMappa")); }
 			set
 			{
 				setVar("ColoreMappa", value.ToString());
@@ -1068,7 +1068,7 @@ namespace selbeZa
 		}
 		[DisplayName("Dimensione")]
 		[Description("Dimensione del punto o larghezza della linea")]
-		[Category(zenlelixStile.catMappa)]
+		[Category(csiStile.catMappa)]
 		public double DimMappa
 		{
 			get
@@ -1083,7 +1083,7 @@ namespace selbeZa
 		}
 		[DisplayName("Immagine")]
 		[Description("Nome dell'immagine png")]
-		[Category(zenlelixStile.catMappa)]
+		[Category(csiStile.catMappa)]
 		[TypeConverter(typeof(objStringConverter))]
 		public string ImmagineMappa
 		{
@@ -1217,17 +1217,17 @@ namespace selbeZa
 				if (context.PropertyDescriptor.Name.Equals("Vista3D"))
 					return new TypeConverter.StandardValuesCollection(_ListofTipoVista3D);
 				if (context.PropertyDescriptor.Name.Equals("BloccoSchema"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofBlocks);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofBlocks);
                 if (context.PropertyDescriptor.Name.Equals("BloccoPianta"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofBlocks);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofBlocks);
                 if (context.PropertyDescriptor.Name.Equals("BloccoSezione"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofBlocks);
+                    return new TypeConverter.StandardValuesCollection(csiComponent._ListofBlocks);
 				if (context.PropertyDescriptor.Name.Equals("BloccoProfilo"))
-					return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofBlocks);
+					return new TypeConverter.StandardValuesCollection(csiComponent._ListofBlocks);
 				if (context.PropertyDescriptor.Name.Equals("RiempimentoPianta"))
-					return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofTipoRetini);
+					return new TypeConverter.StandardValuesCollection(csiComponent._ListofTipoRetini);
 				if (context.PropertyDescriptor.Name.Equals("RiempimentoUtentePianta"))
-					return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofUserRetini);
+					return new TypeConverter.StandardValuesCollection(csiComponent._ListofUserRetini);
 				if (context.PropertyDescriptor.Name.Equals("TipoColoreLineaPianta"))
                     return new TypeConverter.StandardValuesCollection(_ListofTipoColore);
                 if (context.PropertyDescriptor.Name.Equals("TipoColoreBordoPianta"))
@@ -1239,7 +1239,7 @@ namespace selbeZa
 				if (context.PropertyDescriptor.Name.Equals("Forma3D"))
 					return new TypeConverter.StandardValuesCollection(_ListofForme3D);
 				if (context.PropertyDescriptor.Name.Equals("ImmagineMappa"))
-					return new TypeConverter.StandardValuesCollection(zenlelixComponent._ListofMapImages);
+					return new TypeConverter.StandardValuesCollection(csiComponent._ListofMapImages);
 				else
 					return null;
 			}

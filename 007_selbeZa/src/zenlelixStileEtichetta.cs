@@ -6,20 +6,20 @@ using System.Collections.Generic;
 
 namespace selbeZa
 {
-    public class zenlelixStileEtichetta : zenlelixObject
+    public class csiStileEtichetta : csiObject
     {
         /// <summary>
         /// Uses index 0 and skips init(), so the shared element pick list is not refreshed here.
         /// </summary>
-        public zenlelixStileEtichetta(zenlelixComponent component) : base(component,0) { }
-        public zenlelixStileEtichetta(zenlelixComponent component,int index):base(component, index)
+        public csiStileEtichetta(csiComponent component) : base(component,0) { }
+        public csiStileEtichetta(csiComponent component,int index):base(component, index)
         {
             init();
         }
         /// <summary>
         /// Lets a caller skip init() and with it the refresh of the shared element list.
         /// </summary>
-        public zenlelixStileEtichetta(zenlelixComponent component, int index,bool bInit) : base(component, index)
+        public csiStileEtichetta(csiComponent component, int index,bool bInit) : base(component, index)
         {
             if (bInit) 
                     init();
@@ -27,9 +27,9 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            // The object returned for this type must be a zenlelixStileEtichetta, because copyFrom
+            // The object returned for this type must be a csiStileEtichetta, because copyFrom
             // casts it without a check. The copy also overwrites Nome.
-            this.copyFrom(this.component.getObject(this.zenlelixType()));
+            this.copyFrom(this.component.getObject(this.csiType()));
         }
         public override void init()
         {
@@ -47,7 +47,7 @@ namespace selbeZa
         public override bool canSaveExternalData(int mode){return true;}
        public override string objectName() { return "StileEtichetta"; }
 		public override string objectListName() { return "StiliEtichette"; }
-		public override int zenlelixType() { return (int)zenlelixType_enum.tableStileEtichetta; }
+		public override int csiType() { return (int)csiType_enum.tableStileEtichetta; }
 		public override int getIcon(int mode) { return (int)eed.Icon.StileEtichetta; }
 		public override string getPropKeyName() {return "Nome";}
 		public override string[] getHideProperties()
@@ -56,9 +56,9 @@ namespace selbeZa
 			List<string> list = new List<string>(base.getHideProperties());
 			return list.ToArray();
 		}
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixStileEtichetta source = (zenlelixStileEtichetta)zenlelixObj;
+            csiStileEtichetta source = (csiStileEtichetta)csiObj;
             Nome = source.Nome;
             Descrizione = source.Descrizione;
             Elemento = source.Elemento;
@@ -201,19 +201,19 @@ namespace selbeZa
         [Editor(typeof(edsColorEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Category("A) Generale")]
         [Description("Colore")]
-        public zenlelixColor Colore
+        public csiColor Colore
         {
-            get { return new zenlelixColor((string)getVarS("Colore")); }
+            get { return new csiColor((string)getVarS("Colore")); }
             set { setVar("Colore", value.ToString()); updateStile(); }
         }
         #endregion
-        public static zenlelixStileEtichetta @add(zenlelixComponent component, string Name, string Descrizione, string Elemento)
+        public static csiStileEtichetta @add(csiComponent component, string Name, string Descrizione, string Elemento)
         {
-            zenlelixStileEtichetta newStile = new zenlelixStileEtichetta(component);
+            csiStileEtichetta newStile = new csiStileEtichetta(component);
             newStile.createDataRow();
             newStile.setDefault();
             // A name already in use is ignored, and the name copied from the defaults is kept.
-            if(Equals(component.getObject(newStile.zenlelixType(),"Nome",Name),null))
+            if(Equals(component.getObject(newStile.csiType(),"Nome",Name),null))
             {
                 newStile.Nome=Name;
             }
@@ -223,25 +223,25 @@ namespace selbeZa
             return newStile;
         }
         /// verifica velocemente un'operazione
-        public virtual string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op) { return ""; }
+        public virtual string checkOperation(csiDrawMode mode, csiPolylineOperation op) { return ""; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Duplicate names are rejected only on insert. An empty name fails in every mode.
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome)>0))
-                return (zenlelixCheck.getFalse("Nome già utilizzato"));
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome)>0))
+                return (csiCheck.getFalse("Nome già utilizzato"));
             else if (Nome.Equals(""))
-                return (zenlelixCheck.getFalse("Nome non assegnato"));
-            return (zenlelixCheck.getTrue());
+                return (csiCheck.getFalse("Nome non assegnato"));
+            return (csiCheck.getTrue());
         }
         public void updateStile()
         {
-            this.component.redrawStile(new int[] { (int)zenlelixType_enum.tableEtichetta },Nome);
+            this.component.redrawStile(new int[] { (int)csiType_enum.tableEtichetta },Nome);
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             // No context commands are offered for label styles.
-            Dictionary<string, zenlelixActionCommand> dd = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> dd = new Dictionary<string, csiActionCommand>();
             return dd;
         }
 

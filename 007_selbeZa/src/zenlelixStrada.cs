@@ -7,7 +7,7 @@ namespace selbeZa
     /// Road element. Its design speeds, maximum grade and minimum radius come from the Strade
     /// tables for the chosen Tipo and Ambito pair, and are not entered directly.
     /// </summary>
-    public class zenlelixStrada : zenlelixEMTrasporto
+    public class csiStrada : csiEMTrasporto
     {
         private const string catProgetto = "P) Progetto";
         /// <summary>
@@ -19,14 +19,14 @@ namespace selbeZa
         /// <summary>
         /// This constructor does not call init, so _ListofAmbito keeps its current value.
         /// </summary>
-        public zenlelixStrada(zenlelixComponent component)
+        public csiStrada(csiComponent component)
             : base(component)
         {}
-        public zenlelixStrada(zenlelixComponent component, int index) : base(component, index)
+        public csiStrada(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixStrada(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiStrada(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if(bInit) init();
         }
@@ -41,9 +41,9 @@ namespace selbeZa
             base.setDefault();
             // Copies the current values of an existing object of the same type. This runs after
             // base.setDefault, so the copied values override the base defaults.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
             // Naming comes after the copy, so nothing copied can replace the generated name.
-            Nome = component.getNextName(zenlelixType(), "");
+            Nome = component.getNextName(csiType(), "");
             // Falls back to section "C1" only when the copied section name is empty.
             if (SezioneTipo.Equals("")) SezioneTipo = "C1";
         }
@@ -51,10 +51,10 @@ namespace selbeZa
         override public string objectName() { return "Strada"; }
         override public string objectListName() { return "Strade"; }
 
-        override public int    zenlelixType() { return 192; }
+        override public int    csiType() { return 192; }
         override public int getIcon(int mode) { return 1082; }
 
-        override public string getTooltip(zenlelixDrawMode mode)
+        override public string getTooltip(csiDrawMode mode)
         {
             // Example: "Strada.N1", then "C1 V=[60-100]", then "L=250m P=2%".
             string ret = objectName() + "." + Nome;
@@ -72,7 +72,7 @@ namespace selbeZa
             {
                 // Lists objects of type 588, which are the road sections. Their Nome becomes the
                 // SezioneTipo value.
-                zenlelixSezioneStradale obj = (zenlelixSezioneStradale)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 588, "", true);
+                csiSezioneStradale obj = (csiSezioneStradale)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 588, "", true);
                 if (!Object.Equals(obj,null))
                 {
                     return obj.Nome;
@@ -96,27 +96,27 @@ namespace selbeZa
         /// Only design fields are copied here. Rmin is not copied because recalc derives it from
         /// Tipo and Ambito.
         /// </summary>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixStrada zenlelixVar = zenlelixObj as zenlelixStrada;
-            setVar("Tipo", zenlelixVar.Tipo);
-            setVar("Ambito", zenlelixVar.Ambito);
-            setVar("Sensi", zenlelixVar.Sensi);
-            setVar("SezioneTipo", zenlelixVar.SezioneTipo);
-            setVar("sopraelev_max", zenlelixVar.sopraelev_max);
-            setVar("Vmin", zenlelixVar.Vmin);
-            setVar("Vmax", zenlelixVar.Vmax);
-            setVar("Imax", zenlelixVar.Imax);
-            setVar("Tipo", zenlelixVar.Tipo);
-            setVar("Ambito", zenlelixVar.Ambito);
-            setVar("Sensi", zenlelixVar.Sensi);
+            base.copyFrom(csiObj);
+            csiStrada csiVar = csiObj as csiStrada;
+            setVar("Tipo", csiVar.Tipo);
+            setVar("Ambito", csiVar.Ambito);
+            setVar("Sensi", csiVar.Sensi);
+            setVar("SezioneTipo", csiVar.SezioneTipo);
+            setVar("sopraelev_max", csiVar.sopraelev_max);
+            setVar("Vmin", csiVar.Vmin);
+            setVar("Vmax", csiVar.Vmax);
+            setVar("Imax", csiVar.Imax);
+            setVar("Tipo", csiVar.Tipo);
+            setVar("Ambito", csiVar.Ambito);
+            setVar("Sensi", csiVar.Sensi);
         }
         override public double getLarghezza()
         {
             // The width comes from the section named by SezioneTipo. If no section has that name,
             // the width is 0.
-            zenlelixSezioneStradale frmSez = (zenlelixSezioneStradale)component.getObject(588, "Nome", this.SezioneTipo);
+            csiSezioneStradale frmSez = (csiSezioneStradale)component.getObject(588, "Nome", this.SezioneTipo);
             if (frmSez != null) return frmSez.getLarghezza();
             return 0.0;
         }
@@ -159,11 +159,11 @@ namespace selbeZa
             return true;
         }
         #region "commands"
-        override public Dictionary<string, zenlelixActionCommand> getCommands()
+        override public Dictionary<string, csiActionCommand> getCommands()
         {
             // The base may return null, so an empty dictionary takes its place.
-            Dictionary<string, zenlelixActionCommand> commands = base.getCommands();
-            if (Object.Equals(commands, null)) commands = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> commands = base.getCommands();
+            if (Object.Equals(commands, null)) commands = new Dictionary<string, csiActionCommand>();
             // Removes inherited commands that do not apply to a road.
             commands.Remove("Parametri tipologia");
             commands.Remove("Sposta su");
@@ -177,7 +177,7 @@ namespace selbeZa
             string key = component.getCommandKey(getCommands(), action);
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
-        override public zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        override public csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1 && ac.mode == 0)
             {
@@ -186,7 +186,7 @@ namespace selbeZa
             }
             return ac;
         }
-        override public bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        override public bool isEnabledCommand(string title, csiDrawMode mode)
         {
             // In draw mode 2 only plan alignment generation is disabled. Draw mode 3 also blocks
             // generating, deleting, drawing, moving and the elevation commands.
@@ -240,10 +240,10 @@ namespace selbeZa
                 return null;
             }
         }
-        override public point3D[] drawSezione(zenlelixDrawMode mode, zenlelixRifInfo rif, double Prog, double Qp_asse, point2D[] terreno, string selSezoneTipo)
+        override public point3D[] drawSezione(csiDrawMode mode, csiRifInfo rif, double Prog, double Qp_asse, point2D[] terreno, string selSezoneTipo)
         {
             // Uses the section named by the argument, not this road's own SezioneTipo.
-            zenlelixSezioneStradale frmSez = (zenlelixSezioneStradale)component.getObject(588, "Nome", selSezoneTipo);
+            csiSezioneStradale frmSez = (csiSezioneStradale)component.getObject(588, "Nome", selSezoneTipo);
             if (frmSez != null) {
                 // The section is given this road's link before it draws. Returns null when no
                 // section has that name.
@@ -256,7 +256,7 @@ namespace selbeZa
         [System.ComponentModel.Editor(typeof(edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [System.ComponentModel.DisplayName("Sezione tipo")]
         [System.ComponentModel.Description("Sezione tipo di default da assegnare alla strada")]
-        [System.ComponentModel.Category(zenlelixStrada.catProgetto)]
+        [System.ComponentModel.Category(csiStrada.catProgetto)]
         public string SezioneTipo
         {
             get

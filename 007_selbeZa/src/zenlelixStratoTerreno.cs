@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace selbeZa
 {
-    public class zenlelixStratoTerreno : zenlelixObject
+    public class csiStratoTerreno : csiObject
     {
         // Variabili
         public static String[] _ListofSondaggi; // static per evitare di rileggere il database ad ogni chiamata del converter
@@ -31,9 +31,9 @@ namespace selbeZa
         }
 
         // Costruttore
-        public zenlelixStratoTerreno(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixStratoTerreno(zenlelixComponent component, Int32 index) : base(component, index) { init(); }
-        public zenlelixStratoTerreno(zenlelixComponent component, Int32 index, Boolean bInit) : base(component, index) { if (bInit) init(); }
+        public csiStratoTerreno(csiComponent component) : base(component, 0) { }
+        public csiStratoTerreno(csiComponent component, Int32 index) : base(component, index) { init(); }
+        public csiStratoTerreno(csiComponent component, Int32 index, Boolean bInit) : base(component, index) { if (bInit) init(); }
 
         // Evento richiesto alla creazione dell'oggetto
         public override void setDefault()
@@ -45,7 +45,7 @@ namespace selbeZa
             gamma = 1.8;        // Peso per unita di volume
             // Runs after the defaults so that the values of the stored object of this type
             // override them. A copied thickness of zero is then set back to 50.
-            copyFrom(component.getObject(zenlelixType()));
+            copyFrom(component.getObject(csiType()));
             if (s == 0) s = 50;
         }
 
@@ -65,14 +65,14 @@ namespace selbeZa
         {
             return "StratiTerreno";
         }
-        public override Int32 zenlelixType() { return 134; }
-        public override Int32 zenlelixParent() { return 175; }
+        public override Int32 csiType() { return 134; }
+        public override Int32 csiParent() { return 175; }
         // Relazione
-        public override String[] zenlelixParentRelation() { return new String[2] { "Sondaggio", "Nome" }; }
+        public override String[] csiParentRelation() { return new String[2] { "Sondaggio", "Nome" }; }
         // check for null Database
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override Int32 getIcon(Int32 mode)
         {
@@ -94,11 +94,11 @@ namespace selbeZa
         #endregion
 
         // Operatori
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
             // The cast throws InvalidCastException when the source is an object of another type.
-            zenlelixStratoTerreno anObj = (zenlelixStratoTerreno)zenlelixObj;
+            csiStratoTerreno anObj = (csiStratoTerreno)csiObj;
             Sondaggio = anObj.Sondaggio;
             hf = anObj.hf;
             s = anObj.s;
@@ -114,7 +114,7 @@ namespace selbeZa
             {
                 // Returns an empty string when nothing is selected. For any other field the
                 // current value is returned unchanged.
-                zenlelixTipo anObj = (zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", zenlelixCommandManager.ACTION.CMD_FIND, "Categoria='Terreni'", true);
+                csiTipo anObj = (csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", csiCommandManager.ACTION.CMD_FIND, "Categoria='Terreni'", true);
                 if (anObj != null)
                 {
                     return anObj.getVarS("Nome");
@@ -133,9 +133,9 @@ namespace selbeZa
         public void updateQuote()
         {
             Double aQuota = 0;
-            zenlelixObject[] aList = component.getObjects(134, "Sondaggio", Sondaggio);
+            csiObject[] aList = component.getObjects(134, "Sondaggio", Sondaggio);
             if (!Object.Equals(aList, null))
-                foreach (zenlelixStratoTerreno anObj in aList)
+                foreach (csiStratoTerreno anObj in aList)
                 {
                     anObj.hf = aQuota;
                     aQuota += anObj.s;
@@ -148,7 +148,7 @@ namespace selbeZa
         /// </summary>
         public void onChangeTerreno()
         {
-            zenlelixTipo anObj = component.getTipo("Terreni", Terreno);
+            csiTipo anObj = component.getTipo("Terreni", Terreno);
             if (anObj != null)
             {
                 gamma = anObj.getParameter("ps");

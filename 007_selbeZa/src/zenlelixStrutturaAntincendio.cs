@@ -5,7 +5,7 @@ using System.Linq;
 namespace selbeZa
 {
     //ELEMENTI STRUTTURA
-    public class zenlelixStrutturaAntincendio : zenlelixObject
+    public class csiStrutturaAntincendio : csiObject
     {
         /// <summary>
         /// The Category attributes below repeat these texts as literals. Changing a constant here
@@ -19,16 +19,16 @@ namespace selbeZa
         /// Unlike the other two constructors, this one does not run init. base.setDefault and the
         /// base constructor still apply.
         /// </summary>
-        public zenlelixStrutturaAntincendio(zenlelixComponent component) : base(component, 0)
+        public csiStrutturaAntincendio(csiComponent component) : base(component, 0)
         {
         }
 
-        public zenlelixStrutturaAntincendio(zenlelixComponent component, int index) : base(component, index)
+        public csiStrutturaAntincendio(csiComponent component, int index) : base(component, index)
         {
             init();                       
         }
 
-        public zenlelixStrutturaAntincendio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiStrutturaAntincendio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             init();              
         }
@@ -53,7 +53,7 @@ namespace selbeZa
             return "StrutturaAntincendio";  //per DB
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 3325;
         }
@@ -73,9 +73,9 @@ namespace selbeZa
         /// Every instance passes the check in every mode. Requirements are shown as values, not
         /// reported as errors.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         public override string find(object sender, string varname, string value)
@@ -622,7 +622,7 @@ namespace selbeZa
             }
         }
 
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
             return base.getCommands();
         }

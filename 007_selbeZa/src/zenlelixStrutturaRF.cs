@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using System.ComponentModel;
 namespace selbeZa
 {
-    public class zenlelixStrutturaRF : zenlelixObject
+    public class csiStrutturaRF : csiObject
     {
         public const string catGenerale       = "A) Generale";
         public const string catStruttura      = "B.1) Struttura - geometria";
@@ -52,22 +52,22 @@ namespace selbeZa
                 // The list is picked by property name, so the property names CD, Pb and PEb must
                 // stay as written here. Any other property gets null, meaning no list.
                 if(context.PropertyDescriptor.Name.Equals("CD"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixStrutturaRF._ListofPosizione);
+                    return new TypeConverter.StandardValuesCollection(csiStrutturaRF._ListofPosizione);
                 if (context.PropertyDescriptor.Name.Equals("Pb"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixStrutturaRF._ListofPb);
+                    return new TypeConverter.StandardValuesCollection(csiStrutturaRF._ListofPb);
                 if(context.PropertyDescriptor.Name.Equals("PEb"))
-                    return new TypeConverter.StandardValuesCollection(zenlelixStrutturaRF._ListofPEb);
+                    return new TypeConverter.StandardValuesCollection(csiStrutturaRF._ListofPEb);
                 return null;
             }
         }
         private double[] _PEb = { 1, .05, .02, .01, .005, .002, .001 };
-        public zenlelixStrutturaRF(zenlelixComponent component):base(component)
+        public csiStrutturaRF(csiComponent component):base(component)
         {
         }
-        public zenlelixStrutturaRF(zenlelixComponent component, int index): base(component,index)
+        public csiStrutturaRF(csiComponent component, int index): base(component,index)
         {
         }
-        public zenlelixStrutturaRF(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiStrutturaRF(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -84,7 +84,7 @@ namespace selbeZa
         {
             return "StrutturaRF";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
             // Type 560 is also the type cleared at the start of importFromLARS3.
             return 560;
@@ -470,9 +470,9 @@ namespace selbeZa
             // 3.26 strikes per year.
             return NG*calcAM()*1E-06;
         }
-        public static void add(zenlelixComponent component, string[] parameters) //aggiunge struttura
+        public static void add(csiComponent component, string[] parameters) //aggiunge struttura
         {
-            zenlelixStrutturaRF rf = new zenlelixStrutturaRF(component);
+            csiStrutturaRF rf = new csiStrutturaRF(component);
             rf.createDataRow();
             rf.setDefault();
             try
@@ -504,7 +504,7 @@ namespace selbeZa
             }
             component.addNewObject(rf);
         }
-        public static void importFromLARS3(zenlelixComponent component, string filename) //inporta file LARS
+        public static void importFromLARS3(csiComponent component, string filename) //inporta file LARS
         {
             // Existing structure, line, zone, internal-zone and plant objects are cleared before
             // reading. If the file fails partway, the old data is gone and only the lines read so
@@ -525,17 +525,17 @@ namespace selbeZa
                 if (parameters.Length == 17)  //struttura
                     add(component,parameters);
                 if (parameters.Length == 15) //linea esterna
-                    zenlelixLineaRF.add(component,parameters);
+                    csiLineaRF.add(component,parameters);
                 if (parameters.Length == 11) //zona
-                    zenlelixZonaEsternaRF.add(component,parameters);
+                    csiZonaEsternaRF.add(component,parameters);
                 if (parameters.Length == 27) //zona interna
-                    zenlelixZonaInternaRF.add(component, parameters);
+                    csiZonaInternaRF.add(component, parameters);
                 if (parameters.Length == 14) //impianto interno (non utilizzato)
-                    zenlelixImpiantoInternoRF.add(component,parameters);
+                    csiImpiantoInternoRF.add(component,parameters);
             }
             file.Close();
         }
-        public List<zenlelixObjectMsgLink> calculate(int mode) //calcola
+        public List<csiObjectMsgLink> calculate(int mode) //calcola
         {
             component.clearMessages();
             component.addMessage("Valutazione rischio fulminazione...");
@@ -544,11 +544,11 @@ namespace selbeZa
             // Risk records from an earlier run are removed first, because each pass below adds a
             // new record per zone.
             component.clearData(589);
-            zenlelixObject[] aObjects = component.getObjects(561);
-            zenlelixObject[] zObjects = component.getObjects(562);
-            zenlelixObject[] zIObjects = component.getObjects(563);
-            zenlelixObject[] iObjects = component.getObjects(574);
-            zenlelixRischiRF rischio = null;
+            csiObject[] aObjects = component.getObjects(561);
+            csiObject[] zObjects = component.getObjects(562);
+            csiObject[] zIObjects = component.getObjects(563);
+            csiObject[] iObjects = component.getObjects(574);
+            csiRischiRF rischio = null;
             double[] tR = { 0, 0, 0, 0 };
             //update
             double ra, rb, rc, rm, ru, rv, rw, rz;
@@ -557,12 +557,12 @@ namespace selbeZa
             // the loop below.
             if (aObjects != null)
             {
-                foreach (zenlelixObject o in aObjects)
+                foreach (csiObject o in aObjects)
                     o.forcesUpdate();
             }
             if (iObjects != null)
             {
-                foreach (zenlelixObject o in iObjects)
+                foreach (csiObject o in iObjects)
                     o.forcesUpdate();
             }
             //calcolo
@@ -570,12 +570,12 @@ namespace selbeZa
             {
                 if (zObjects != null)
                 {
-                    foreach (zenlelixZonaEsternaRF z in zObjects)
+                    foreach (csiZonaEsternaRF z in zObjects)
                     {
                         ra = z.calcRa(i);
                         // External zones contribute only the Ra component. The other seven
                         // components are passed as zero.
-                        rischio = zenlelixRischiRF.add(component, "R" + i.ToString(), z.Descrizione, ra, 0, 0, 0, 0, 0, 0, 0);
+                        rischio = csiRischiRF.add(component, "R" + i.ToString(), z.Descrizione, ra, 0, 0, 0, 0, 0, 0, 0);
                         component.addMessage("Zona: " + z.Descrizione + " R" + i.ToString() + ": " + rischio.R.ToString("E"));
                         component.addMessage(" -Ra: " + ra.ToString("E"));
                         // The total adds rischio.R, the value held by the stored risk record, and
@@ -585,7 +585,7 @@ namespace selbeZa
                 }
                 if (zIObjects != null)
                 {
-                    foreach (zenlelixZonaInternaRF z in zIObjects)
+                    foreach (csiZonaInternaRF z in zIObjects)
                     {
                         // Internal zones are refreshed on each of the four passes, before their
                         // components are read.
@@ -598,7 +598,7 @@ namespace selbeZa
                         rv = z.calcRv(i);
                         rw = z.calcRw(i);
                         rz = z.calcRz(i);
-                        rischio = zenlelixRischiRF.add(component, "R" + i.ToString(), z.Descrizione, ra, rb, rc, rm, ru, rv, rw, rz);
+                        rischio = csiRischiRF.add(component, "R" + i.ToString(), z.Descrizione, ra, rb, rc, rm, ru, rv, rw, rz);
                         component.addMessage("Zona: " + z.Descrizione + " R" + i.ToString() + ": " + rischio.R.ToString("E"));
                         component.addMessage(" -Ra: " + ra.ToString("E"));
                         component.addMessage(" -Rb: " + rb.ToString("E"));
@@ -634,23 +634,23 @@ namespace selbeZa
             component.executeProcessLabel = "";
             // Warnings and errors are counted over all messages added since clearMessages at the
             // start of this run.
-            int countW = component.getCountMessages(zenlelixObjectMsgLink.Tipo.warning);
-            int countE = component.getCountMessages(zenlelixObjectMsgLink.Tipo.error);
+            int countW = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            int countE = component.getCountMessages(csiObjectMsgLink.Tipo.error);
             if (countW > 0 || countE > 0)
                 component.addWarning("WARNING(" + countW.ToString() + ") ERROR(" + countE.ToString() + "): sono presenti warning/errori");
             else component.addWarning("Calcolo eseguito");
             return component.messages;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands() //comandi
+        public override Dictionary<string, csiActionCommand> getCommands() //comandi
         {
             // Commands are keyed by their title, and ExecuteAction dispatches by that key. Titles
             // must stay unique, since Dictionary.Add throws on a duplicate, and renaming a title
             // changes dispatch.
-            Dictionary<string, zenlelixActionCommand> actionCmd = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand action = null;
-            action = new zenlelixActionCommand(component, this);
-            action.cmd = (int)zenlelixCommand.cmdType.showDialog;
-            action.ot_type = this.zenlelixType();
+            Dictionary<string, csiActionCommand> actionCmd = new Dictionary<string, csiActionCommand>();
+            csiActionCommand action = null;
+            action = new csiActionCommand(component, this);
+            action.cmd = (int)csiCommand.cmdType.showDialog;
+            action.ot_type = this.csiType();
             action.objID = this.ID;
             action.title = "Proprietà";
             action.icon = 14;
@@ -659,27 +659,27 @@ namespace selbeZa
             action.bGISView = true;
             action.bDataTreeView = true;
             actionCmd.Add(action.title, action);
-            action = new zenlelixActionCommand(component, this);
-            action.cmd = (int)zenlelixCommand.cmdType.showDialog;
+            action = new csiActionCommand(component, this);
+            action.cmd = (int)csiCommand.cmdType.showDialog;
             action.ot_type = 3131;
             action.objID = 1;
             action.title = "Dati di progetto";
             action.icon = 342;
             action.bDataEditView = true;
             actionCmd.Add(action.title, action);
-            action = new zenlelixActionCommand(component, this);
+            action = new csiActionCommand(component, this);
             action.bSend2obj = true;
             // Two commands are already present, so this command number is 3. It depends on the
             // commands added before it.
             action.cmd = actionCmd.Count + 1;
-            action.ot_type = this.zenlelixType();
+            action.ot_type = this.csiType();
             action.objID = 1;
             action.icon = 1055;
             action.bDataEditView = true;
             action.title = "Calcola";
             actionCmd.Add(action.title, action);
-            action = new zenlelixActionCommand(component, this);
-            action.cmd = (int)zenlelixCommand.cmdType.showData;
+            action = new csiActionCommand(component, this);
+            action.cmd = (int)csiCommand.cmdType.showData;
             action.ot_type = 589;
             action.title = "Rischi";
             action.icon = 1061;
@@ -694,7 +694,7 @@ namespace selbeZa
             // "Importa" opens the import.
             if (key.StartsWith("Importa"))
             {
-                string filename = zenlelixActionCommand.OpenFileDialog(component, this, "Seleziona File LARS", "Project file|*.project", "");
+                string filename = csiActionCommand.OpenFileDialog(component, this, "Seleziona File LARS", "Project file|*.project", "");
                 // An empty name means the dialog returned no file, and nothing is imported.
                 if (!filename.Equals(""))
                 {
@@ -707,14 +707,14 @@ namespace selbeZa
                     {
                         // Import errors are shown to the user rather than passed on. Data cleared
                         // before the failure stays cleared.
-                        zenlelixActionCommand.ShowMessage(component, this, "Errore di importazione: " + e.Message);
+                        csiActionCommand.ShowMessage(component, this, "Errore di importazione: " + e.Message);
                     }
                 }
                 return true;
             }
             if(key.Equals("Calcola"))
             {
-                zenlelixActionCommand action1 = new zenlelixActionCommand(component, sender);
+                csiActionCommand action1 = new csiActionCommand(component, sender);
                 // The calculation is run through CalculateProcess with mode 0.
                 action1.CalculateProcess("Calcola rischio", new executeProcess2DelegateI(calculate), 0);
                 return true;

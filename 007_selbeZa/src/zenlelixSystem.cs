@@ -3,17 +3,17 @@ namespace selbeZa
     /// <summary>
     /// Overrides none of the type or name methods, so it reports type 907 and the name "Gruppo".
     /// </summary>
-    public class zenlelixSystem : zenlelixGroup
+    public class csiSystem : csiGroup
     {
         //***Costruttori
-        public zenlelixSystem( zenlelixComponent component ) : base (component, 0)
+        public csiSystem( csiComponent component ) : base (component, 0)
         {
         }
-        public zenlelixSystem(zenlelixComponent component, int index)
+        public csiSystem(csiComponent component, int index)
             : base(component, index)
         {
         }
-        public zenlelixSystem(zenlelixComponent component, int index, bool bInit)
+        public csiSystem(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();

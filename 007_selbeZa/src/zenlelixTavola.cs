@@ -10,7 +10,7 @@ namespace selbeZa
 	/// <summary>
 	/// Drawing sheet: holds its scale, titles and CAD file name, and draws the views linked to it.
 	/// </summary>
-	public class zenlelixTavola : zenlelixObject
+	public class csiTavola : csiObject
 	{
         private const string catGriglia = "G) Griglia";
 
@@ -21,16 +21,16 @@ namespace selbeZa
         /// </summary>
         public double hCar = 20;
 
-		public zenlelixTavola(zenlelixComponent component) : base(component)
+		public csiTavola(csiComponent component) : base(component)
 		{
 		}
 
-		public zenlelixTavola(zenlelixComponent component, int index): base(component, index)
+		public csiTavola(csiComponent component, int index): base(component, index)
         {
 			init();
 		}
 
-		public zenlelixTavola(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiTavola(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if(bInit) init();
 		}
@@ -38,8 +38,8 @@ namespace selbeZa
 		public override void setDefault()
 		{
 			base.setDefault();
-			copyFrom(component.getObject(zenlelixType()));
-			setVar("Nome", component.getNextName(zenlelixType(), "TAV"));
+			copyFrom(component.getObject(csiType()));
+			setVar("Nome", component.getNextName(csiType(), "TAV"));
 		}
 
 		/// <summary>
@@ -66,19 +66,19 @@ namespace selbeZa
 			return "Tavole";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return (int)edsLibrary.Costanti.CSIOBJ_TAVOLA;
 		}
 
 		public override int getIcon(int mode)
 		{
-			return (int)zenlelixActionCommand.cmdIcon.iTavola;
+			return (int)csiActionCommand.cmdIcon.iTavola;
 		}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 
 		/// <summary>
@@ -87,9 +87,9 @@ namespace selbeZa
 		/// is joined to the active location with a backslash. The 3D file always gets the default
 		/// name with a "3D" suffix.
 		/// </summary>
-		public override string getViewName(zenlelixDrawMode mode)
+		public override string getViewName(csiDrawMode mode)
         {
-            if (mode.drawmode == (int)zenlelixDrawMode.DrawMode.mode2D)
+            if (mode.drawmode == (int)csiDrawMode.DrawMode.mode2D)
             {
                 if (Filename.Equals("")) return component.getActiveFileName(3) + component.getActiveFileName(2) + getLinkName() + ".dwg";
                 else
@@ -98,7 +98,7 @@ namespace selbeZa
                     return component.getActiveFileName(3) + component.getActiveFileName(2) + "\\" + Filename;
                 }
             }
-            else if (mode.drawmode == (int)zenlelixDrawMode.DrawMode.mode3D)
+            else if (mode.drawmode == (int)csiDrawMode.DrawMode.mode3D)
                 return component.getActiveFileName(3) + component.getActiveFileName(2) + getLinkName() + "3D.dwg";
             return "";
         }
@@ -107,65 +107,65 @@ namespace selbeZa
         /// createDataRow must run before setDefault and the setVar calls, which write into that
         /// row. An empty Name takes the next free name instead.
         /// </summary>
-        public static zenlelixTavola add(zenlelixComponent component, string Name, string filename)
+        public static csiTavola add(csiComponent component, string Name, string filename)
         {
-            zenlelixTavola te = new zenlelixTavola(component);
+            csiTavola te = new csiTavola(component);
             te.createDataRow();
             te.setDefault();
             if (!Name.Equals("")) te.Nome = Name;
-            else te.Nome = component.getNextName(te.zenlelixType(), "");
+            else te.Nome = component.getNextName(te.csiType(), "");
             te.setVar("Filename", filename);
             component.addNewObject(te);
             return te;
         }
 
-		public override Dictionary<string,zenlelixActionCommand> getCommands()
+		public override Dictionary<string,csiActionCommand> getCommands()
 		{
-			Dictionary<string,zenlelixActionCommand> commands=new Dictionary<string,zenlelixActionCommand>();
+			Dictionary<string,csiActionCommand> commands=new Dictionary<string,csiActionCommand>();
 
-			zenlelixActionCommand cmd=new zenlelixActionCommand(component,this);
+			csiActionCommand cmd=new csiActionCommand(component,this);
 			cmd.cmd=6;
-            cmd.ot_type = (int)zenlelixType();
+            cmd.ot_type = (int)csiType();
             cmd.objID = ID;
             cmd.title="Proprietà";
-			cmd.icon=(int)zenlelixActionCommand.cmdIcon.iGroupProperty;
+			cmd.icon=(int)csiActionCommand.cmdIcon.iGroupProperty;
             cmd.bCADView = true;
             cmd.bDataListView = true;
             commands.Add(cmd.title,cmd);
 
-			cmd=new zenlelixActionCommand(component,this);
-			cmd.cmd=(int)zenlelixActionCommand.cmdType.cmdObj;
-            cmd.ot_type = (int)zenlelixType();
+			cmd=new csiActionCommand(component,this);
+			cmd.cmd=(int)csiActionCommand.cmdType.cmdObj;
+            cmd.ot_type = (int)csiType();
             cmd.objID = ID;
             cmd.title="Disegna";
-			cmd.icon=(int)zenlelixActionCommand.cmdIcon.iGroupDraw;
+			cmd.icon=(int)csiActionCommand.cmdIcon.iGroupDraw;
             cmd.bDataEditView = true;
             cmd.bDataListView = true;
             commands.Add(cmd.title,cmd);
 
             // Viste
-            cmd = new zenlelixActionCommand(component, this);
-            cmd.cmd = (int)zenlelixActionCommand.cmdType.cmdChild;
+            cmd = new csiActionCommand(component, this);
+            cmd.cmd = (int)csiActionCommand.cmdType.cmdChild;
             cmd.ot_type = (int)edsLibrary.Costanti.CSIOBJ_VISTA;
             cmd.title = "Viste";
-            cmd.icon = (int)zenlelixActionCommand.cmdIcon.iVista;
+            cmd.icon = (int)csiActionCommand.cmdIcon.iVista;
             cmd.bCADView = true;
             cmd.bDataListView = true;
             cmd.bDataEditView = true;
             cmd.link = getLink();
-            // Setting this command also sets a static parent link shared by all zenlelixVista
+            // Setting this command also sets a static parent link shared by all csiVista
             // objects, so it follows the sheet whose commands were built last.
-            zenlelixVista.parentLink = getLink();
+            csiVista.parentLink = getLink();
             commands.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
+            cmd = new csiActionCommand(component, this);
             // The command number depends on position: three commands come before it, so "Importa"
             // is number 4. Inserting a command earlier shifts it.
             cmd.cmd = commands.Count + 1;
             cmd.bSend2obj = true;
-            cmd.ot_type = (int)zenlelixType();
+            cmd.ot_type = (int)csiType();
             cmd.title = "Importa";
-            cmd.icon = (int)zenlelixActionCommand.cmdIcon.iImportObject;
+            cmd.icon = (int)csiActionCommand.cmdIcon.iImportObject;
             cmd.bDataListView = true;
             cmd.bNoObjAction = true;
             cmd.bListAction = true;
@@ -182,7 +182,7 @@ namespace selbeZa
 
             if (cmd.Equals("Importa"))
             {
-                string filename = zenlelixActionCommand.OpenFileDialog(component, this, "Seleziona un disegno", "Disegni dwg/dxf|*.dwg;*.dxf", "");
+                string filename = csiActionCommand.OpenFileDialog(component, this, "Seleziona un disegno", "Disegni dwg/dxf|*.dwg;*.dxf", "");
                 // A cancelled dialog returns an empty name, and then no sheet is added; the action
                 // still reports success.
                 if (!filename.Equals(""))
@@ -306,7 +306,7 @@ namespace selbeZa
             set { setVar("Descrizione3", value); }
         }
 
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         [Description("Data")]
         [Category("A) Generale")]
         public DateTime Data
@@ -355,13 +355,13 @@ namespace selbeZa
                 setVar("Filename", name); }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             // disegna il contenuto della tavola
-            zenlelixObject[] allObj = component.getObjects((int)edsLibrary.Costanti.CSIOBJ_VISTA, "Link='" + getLink() + "'");
+            csiObject[] allObj = component.getObjects((int)edsLibrary.Costanti.CSIOBJ_VISTA, "Link='" + getLink() + "'");
             if (allObj != null)
             {
-                foreach (zenlelixObject obj in allObj) obj.draw(mode);
+                foreach (csiObject obj in allObj) obj.draw(mode);
             }
         }
 

@@ -9,7 +9,7 @@ using System.Xml;
 
 namespace selbeZa
 {
-    public class zenlelixTerritorio : zenlelixObject, IZenlelixViewObject
+    public class csiTerritorio : csiObject, ICsiViewObject
     {
         #region properties
         [Description("Comune")]
@@ -20,7 +20,7 @@ namespace selbeZa
         {
             get
             {
-                zenlelixObject sito = component.getSito();
+                csiObject sito = component.getSito();
                 if (sito != null) return sito.getVarS("Comune");
                 return setVarS("Comune", "");
             }
@@ -312,7 +312,7 @@ namespace selbeZa
 
         public static String[] _ListofStili = null; //lista degli stili disponibili
 
-        public static zenlelixWizardDataTerrain _data = null; //dati di appoggio wizard
+        public static csiWizardDataTerrain _data = null; //dati di appoggio wizard
         public static bool bShowWizard = true;
 
         public point3D[] coords; //coordinate 3D
@@ -330,8 +330,8 @@ namespace selbeZa
 
         //coperture superficiali
         public static String[] _ListofPoligonali = null; //lista delle coperture superficiali
-        public zenlelixDTM dtm = null;
-        public zenlelixGeoreferenziazione georif = null;
+        public csiDTM dtm = null;
+        public csiGeoreferenziazione georif = null;
 
         public static bool bDisegna;
         public static bool bDisegna3D;
@@ -345,15 +345,15 @@ namespace selbeZa
         //metodi di generazione punti
         public static List<point3D> points = new List<point3D>();
 
-        public zenlelixTerritorio(zenlelixComponent component) : base(component)
+        public csiTerritorio(csiComponent component) : base(component)
         {
 
         }
-        public zenlelixTerritorio(zenlelixComponent component, int index) : base(component, index)
+        public csiTerritorio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixTerritorio(zenlelixComponent component, int index, bool bInit)
+        public csiTerritorio(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit) init();
@@ -367,21 +367,21 @@ namespace selbeZa
 
         public override void init()
         {
-            zenlelixActionCommand.SetCoordsEdit(component, this, uSdM_L.m);
+            csiActionCommand.SetCoordsEdit(component, this, uSdM_L.m);
             component.setDefault(this);
 
             _ListofStili = component.fillStringList(_ListofStili, 258, "Nome", "Elemento", objectName(), true);
 
             _ListofPoligonali = component.fillStringList(_ListofPoligonali, 524, "Nome", true);
-            dtm = (zenlelixDTM)component.getObject(256, 1);
-            georif = (zenlelixGeoreferenziazione)component.getObject(257, 1);
+            dtm = (csiDTM)component.getObject(256, 1);
+            georif = (csiGeoreferenziazione)component.getObject(257, 1);
             coords = loadCoords(0);
 
             // condizione di controllo sul caricamento del progetto
-            if (georif != null && !zenlelixComponent.bLoading)
+            if (georif != null && !csiComponent.bLoading)
                 if (component.isRegister(569))
                     if (component.getDataCount(569) == 0)
-                        zenlelixGeoreferenziazione.makeStandardGCP(component);
+                        csiGeoreferenziazione.makeStandardGCP(component);
         }
 
         
@@ -408,7 +408,7 @@ namespace selbeZa
             return Comune;
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 113;
         }
@@ -423,7 +423,7 @@ namespace selbeZa
             return true;
         }
 
-        public override String getTooltip(zenlelixDrawMode mode)
+        public override String getTooltip(csiDrawMode mode)
         {
             double xx = getX(0);
             double yy = getY(0);
@@ -438,7 +438,7 @@ namespace selbeZa
             return true;
         }
 
-        public override String getViewName(zenlelixDrawMode mode)
+        public override String getViewName(csiDrawMode mode)
         {
             String s = component.getSharedCad(this, mode);
             if (s.Equals("")) return component.getActiveFileName(3) + component.getActiveFileName(2) + ".Territorio.dwg";
@@ -449,7 +449,7 @@ namespace selbeZa
             }
         }
 
-        public override String getLabelCoords(zenlelixDrawMode mode, double x, double y)
+        public override String getLabelCoords(csiDrawMode mode, double x, double y)
         {
             if (mode.drawmode == 0)
                 return x.ToString("0.##") + "," + y.ToString("0.##") + "," + getZ(x, y, uSdM.m, true).ToString("0.##");
@@ -480,26 +480,26 @@ namespace selbeZa
             return hide.ToArray();
         }
 
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             return getChildRif();
         }
 
-        public override zenlelixRifInfo getChildRif()
+        public override csiRifInfo getChildRif()
         {
             coords = loadCoords(0);
             if (coords == null) return null;
             // A non-null coords array is assumed to contain at least one vertex; the first vertex
             // is the reference origin.
-            zenlelixRifInfo ri = new zenlelixRifInfo(coords[0].x, coords[0].y, 0, 1, 0);
+            csiRifInfo ri = new csiRifInfo(coords[0].x, coords[0].y, 0, 1, 0);
             return ri;
         }
 
-        public override zenlelixRifInfo getChildRif(double x, double y)
+        public override csiRifInfo getChildRif(double x, double y)
         {
             coords = loadCoords(0);
             double z = getZ(getX(0) + x, getY(0) + y, uSdM.m, false);
-            zenlelixRifInfo ri = new zenlelixRifInfo(coords[0].x, coords[0].y, z, 1, 0);
+            csiRifInfo ri = new csiRifInfo(coords[0].x, coords[0].y, z, 1, 0);
             return ri;
         }
 
@@ -514,7 +514,7 @@ namespace selbeZa
         {
             if (varname.Equals("Terreno"))
             {
-                zenlelixTipo tipo = (zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", 262, "Categoria='Terreni'", true);
+                csiTipo tipo = (csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", 262, "Categoria='Terreni'", true);
                 if (tipo != null) return tipo.getVarS("Nome");
                 return "";
             }
@@ -527,8 +527,8 @@ namespace selbeZa
             if (drawmode == 0)
             {
                 names.Add("Modello");
-                if ((zenlelixTaskManager.isEI() && zenlelixTaskManager.app.getFlag("Profili longitudinali"))
-                    || (zenlelixTaskManager.isSS() && (getExt().Equals("prffgn") || getExt().Equals("prfacq"))))
+                if ((csiTaskManager.isEI() && csiTaskManager.app.getFlag("Profili longitudinali"))
+                    || (csiTaskManager.isSS() && (getExt().Equals("prffgn") || getExt().Equals("prfacq"))))
                     names.Add("Definizione profili");
             }
             return names;
@@ -543,7 +543,7 @@ namespace selbeZa
         {
             if (_data == null)
             {
-                _data = new zenlelixWizardDataTerrain(component);
+                _data = new csiWizardDataTerrain(component);
                 _data.Comune = Comune;
             }
             else
@@ -555,30 +555,30 @@ namespace selbeZa
 
         public override void setWizardData(object data)
         {
-            _data = (zenlelixWizardDataTerrain)data;
+            _data = (csiWizardDataTerrain)data;
 
             //Dati sito
-            zenlelixSito st = (zenlelixSito)component.getObject(255, 1);
+            csiSito st = (csiSito)component.getObject(255, 1);
             if (st != null) st.Comune = _data.Comune;      
 
             //Dati territorio
-            zenlelixComune cm = (zenlelixComune)component.getObject(108, "Nome", _data.Comune);
+            csiComune cm = (csiComune)component.getObject(108, "Nome", _data.Comune);
             if (!_data.bMapOnline)
             {
                 // rimuove i dati della georeferenziazione prima di riempirla di nuovo
                 component.clearData(569);
 
                 //Dati georeferenziazione
-                zenlelixGeoControlPoint.add(component, "P1", new point3D(_data.coords[0].x, _data.coords[0].y, _data.coords[0].z));
+                csiGeoControlPoint.add(component, "P1", new point3D(_data.coords[0].x, _data.coords[0].y, _data.coords[0].z));
                 // The wizard must supply at least four coordinates; they are stored as the P1..P4
                 // corners.
-                zenlelixGeoControlPoint.add(component, "P2", new point3D(_data.coords[1].x, _data.coords[1].y, _data.coords[1].z));
-                zenlelixGeoControlPoint.add(component, "P3", new point3D(_data.coords[2].x, _data.coords[2].y, _data.coords[2].z));
-                zenlelixGeoControlPoint.add(component, "P4", new point3D(_data.coords[3].x, _data.coords[3].y, _data.coords[3].z));
+                csiGeoControlPoint.add(component, "P2", new point3D(_data.coords[1].x, _data.coords[1].y, _data.coords[1].z));
+                csiGeoControlPoint.add(component, "P3", new point3D(_data.coords[2].x, _data.coords[2].y, _data.coords[2].z));
+                csiGeoControlPoint.add(component, "P4", new point3D(_data.coords[3].x, _data.coords[3].y, _data.coords[3].z));
             }
 
             //Dati DWG
-            String s = getViewName(new zenlelixDrawMode());
+            String s = getViewName(new csiDrawMode());
             if (!_data.template.Equals("") && File.Exists(_data.template) && !s.Equals(""))
                 File.Copy(_data.template, s, true);
             
@@ -599,30 +599,30 @@ namespace selbeZa
                 String fn = component.getActiveFileName(0);
                 component.Save();
                 component.Close();
-                zenlelixTaskManager.OpenZenlelixComponent(this, fn, false, false);
+                csiTaskManager.OpenCsiComponent(this, fn, false, false);
             }
         }
 
         //ritorna array di punti 3D. Il 4° e l'ultimo punto sono uguali
         public override point3D[] loadCoords(int drawmode)
         {
-            point3D[] coords = zenlelixGeoreferenziazione.getCoords(component, drawmode);
+            point3D[] coords = csiGeoreferenziazione.getCoords(component, drawmode);
             return coords;
         }
 
         //bisogna salvare 5 punti con l'ultimo ripetuto. Riferito o al GCP o al GIS
         public override void saveCoords(int drawmode, point3D[] coords)
         {
-            zenlelixGeoreferenziazione.setCoords(component, coords, drawmode);
+            csiGeoreferenziazione.setCoords(component, coords, drawmode);
             this.coords = loadCoords(drawmode);
         }
 
-        public override bool isEnabledViewMode(string title, zenlelixDrawMode mode)
+        public override bool isEnabledViewMode(string title, csiDrawMode mode)
         {
             return getExt().Equals("epanet");
         }
 
-        public override bool isEnabledChild(string child, zenlelixDrawMode mode)
+        public override bool isEnabledChild(string child, csiDrawMode mode)
         {
             if (mode.drawmode == 10)
             {
@@ -633,7 +633,7 @@ namespace selbeZa
             return true;
         }
 
-        public override bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        public override bool isEnabledCommand(string title, csiDrawMode mode)
         {
             if (mode.drawmode == 10)
             {
@@ -644,22 +644,22 @@ namespace selbeZa
             return true;
         }
 
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
             String ext = component.getModelExt();
-            Dictionary<String, zenlelixActionCommand> actions = new Dictionary<String, zenlelixActionCommand>();
-            zenlelixActionCommand action = new zenlelixActionCommand(component, this);
+            Dictionary<String, csiActionCommand> actions = new Dictionary<String, csiActionCommand>();
+            csiActionCommand action = new csiActionCommand(component, this);
             action.cmd = 112;
-            action.ot_type = zenlelixType();
+            action.ot_type = csiType();
             action.objID = ID;
             action.title = "Wizard";
             action.icon = 446;
             action.bCADView = true;
             actions.Add(action.title, action);
 
-            action = new zenlelixActionCommand(component, this);
+            action = new csiActionCommand(component, this);
             action.cmd = 6;
-            action.ot_type = zenlelixType();
+            action.ot_type = csiType();
             action.objID = ID;
             action.title = "Proprietà";
             action.icon = 14;
@@ -667,9 +667,9 @@ namespace selbeZa
             action.bDataListView = true;
             actions.Add(action.title, action);
 
-            action = new zenlelixActionCommand(component, this);
+            action = new csiActionCommand(component, this);
             action.cmd = 5;
-            action.ot_type = zenlelixType();
+            action.ot_type = csiType();
             action.objID = ID;
             action.title = "Disegna";
             action.icon = 1058;
@@ -678,10 +678,10 @@ namespace selbeZa
 
             if (getExt().Equals("epanet") || getExt().Equals("swmm"))
             {
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = 17;
                 action.cmd_cad = 11; //seleziona e disegna profilo
-                action.ot_type = zenlelixType();
+                action.ot_type = csiType();
                 action.objID = ID;
                 action.icon = 328;
                 action.action = actions.Count + 1;
@@ -691,11 +691,11 @@ namespace selbeZa
                 actions.Add(action.title, action);
             }
 
-            if (zenlelixTaskManager.app.getFlagGIS(getExt()) && zenlelixGeoreferenziazione.canGeoreference(component))
+            if (csiTaskManager.app.getFlagGIS(getExt()) && csiGeoreferenziazione.canGeoreference(component))
             {
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = 150;
-                action.ot_type = zenlelixType();
+                action.ot_type = csiType();
                 action.objID = ID;
                 action.icon = 457;
                 action.title = "Mappa";
@@ -704,11 +704,11 @@ namespace selbeZa
 
             if (getExt().Equals("acq") || getExt().Equals("fgn"))
             {
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = 17;
                 action.cmd_cad = 35;
                 action.action = actions.Count + 1;
-                action.ot_type = zenlelixType();
+                action.ot_type = csiType();
                 action.objID = ID;
                 action.title = "Quota elementi";
                 action.bRefreshView = true;
@@ -717,10 +717,10 @@ namespace selbeZa
                 action.bDataTreeView = false;
                 actions.Add(action.title, action);
 
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = actions.Count + 1;
                 action.bSend2obj = true;
-                action.ot_type = zenlelixType();
+                action.ot_type = csiType();
                 action.objID = ID;
                 action.title = "Genera punti casuali";
                 action.bRefreshView = true;
@@ -730,9 +730,9 @@ namespace selbeZa
                 actions.Add(action.title, action);
             }
 
-            if (ext.Contains("dtm") || zenlelixTaskManager.isEI())
+            if (ext.Contains("dtm") || csiTaskManager.isEI())
             {
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = 6;
                 action.ot_type = 256;
                 action.objID = 0;
@@ -745,13 +745,13 @@ namespace selbeZa
             }
             component.checkTopoCommands(this, actions);
 
-            if (zenlelixTaskManager.isEI() && (getExt().Equals("acq") || getExt().Equals("fgn")))
+            if (csiTaskManager.isEI() && (getExt().Equals("acq") || getExt().Equals("fgn")))
             {
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = 17;
                 action.cmd_cad = 36;
                 action.action = actions.Count + 1;
-                action.ot_type = zenlelixType();
+                action.ot_type = csiType();
                 action.objID = ID;
                 action.title = "Abitanti";
                 action.bRefreshView = true;
@@ -762,18 +762,18 @@ namespace selbeZa
             }
             
             
-            action = new zenlelixActionCommand(component, this);
+            action = new csiActionCommand(component, this);
             action.cmd = 17;
             action.cmd_cad = 4; //topografico
             action.action = actions.Count + 1;
             action.icon = 1074;
-            action.ot_type = zenlelixType();
+            action.ot_type = csiType();
             action.objID = ID;
             action.title = "Terreno";
             action.bDataTreeView = false;
             actions.Add(action.title, action);
 
-            action = new zenlelixActionCommand(component, this);
+            action = new csiActionCommand(component, this);
             action.cmd = 6;
             action.ot_type = 257;
             action.objID = 0;
@@ -784,20 +784,20 @@ namespace selbeZa
             action.bDataTreeView = false;
             actions.Add(action.title, action);
 
-            action = new zenlelixActionCommand(component, this);
+            action = new csiActionCommand(component, this);
             action.cmd = 17;
             action.cmd_cad = 22; //comando per la riconfigurazione
             action.action = actions.Count + 1;
             action.bCADView = true;
-            action.ot_type = zenlelixType();
+            action.ot_type = csiType();
             action.objID = ID;
             action.title = "Riconfigura";
             action.icon = 443;
             actions.Add(action.title,action);
 
-            if (zenlelixTaskManager.isEI() && (getExt().Equals("fgn") || getExt().Equals("def")))
+            if (csiTaskManager.isEI() && (getExt().Equals("fgn") || getExt().Equals("def")))
             {
-                action = new zenlelixActionCommand(component, this);
+                action = new csiActionCommand(component, this);
                 action.cmd = 6;
                 action.ot_type = 3122;
                 action.title = "Legge pioggia";
@@ -820,7 +820,7 @@ namespace selbeZa
             String key = component.getCommandKey(getCommands(), action);
             if (Log.bActive)
             {
-                Log.add("->zenlelixAcquedotto.ExecuteAction(" + sender.ToString() + "|" + action.ToString() + "|" + param1.ToString() + "|" + param2.ToString() + "|" + param3 + ")");
+                Log.add("->csiAcquedotto.ExecuteAction(" + sender.ToString() + "|" + action.ToString() + "|" + param1.ToString() + "|" + param2.ToString() + "|" + param3 + ")");
                 Log.add("key=" + key);
             }
             if (action == 1)
@@ -840,7 +840,7 @@ namespace selbeZa
                         setDim(Convert.ToDouble(ss[0]), Convert.ToDouble(ss[1]), Convert.ToDouble(ss[2]), Convert.ToDouble(ss[3]), 0);
                         // sender may not be a CAD view; the cast failure is swallowed, and the
                         // data is already saved anyway.
-                        try { redraw(((IEdsCADView)sender).getZenlelixDrawMode()); }
+                        try { redraw(((IEdsCADView)sender).getCsiDrawMode()); }
                         catch { }
                     }
                 return true;
@@ -854,15 +854,15 @@ namespace selbeZa
                     // 1,000,000 first; the result is truncated toward zero.
                     int na = (int)Math.Truncate(dAb / 1000000 * S);
                     string s = "S: " + S.ToString("0.##") + " mq\r\nAbitanti: " + na.ToString();
-                    zenlelixActionCommand.ShowMessage(component, this, s);
+                    csiActionCommand.ShowMessage(component, this, s);
                 }
                 return true;
             }
             else if(key.Contains("casuali"))
             {
-                String sn = zenlelixActionCommand.getInputNumber(component, this, "Numero di punti", "[1;1000]", "100", 250);
-                String szmin = zenlelixActionCommand.getInputNumber(component, this, "Quota minima", "", "0", 250);
-                String szmax = zenlelixActionCommand.getInputNumber(component, this, "Quota massima", "", "100", 250);
+                String sn = csiActionCommand.getInputNumber(component, this, "Numero di punti", "[1;1000]", "100", 250);
+                String szmin = csiActionCommand.getInputNumber(component, this, "Quota minima", "", "0", 250);
+                String szmax = csiActionCommand.getInputNumber(component, this, "Quota massima", "", "100", 250);
                 if(!sn.Equals("") && !szmin.Equals("") && !szmax.Equals(""))
                 {
                     try
@@ -877,7 +877,7 @@ namespace selbeZa
                     }
                     catch
                     {
-                        zenlelixActionCommand.ShowMessage(component, this, "Impossibile generare i punti");
+                        csiActionCommand.ShowMessage(component, this, "Impossibile generare i punti");
                     }
                 }
                 return true;
@@ -888,14 +888,14 @@ namespace selbeZa
             }
             else if (key.Equals("Definisci Profilo"))
             {
-                zenlelixProfilo prof = zenlelixProfilo.add(component, 7, "", param3);
+                csiProfilo prof = csiProfilo.add(component, 7, "", param3);
                 if (prof != null)
-                    zenlelixActionCommand.ShowMessage(component, this, "Profilo <" + prof.Nome + "> creato con successo");
+                    csiActionCommand.ShowMessage(component, this, "Profilo <" + prof.Nome + "> creato con successo");
                 return true;
             }
             else if (key.Equals("Esporta modello"))
             {
-                String fn = zenlelixActionCommand.SaveFileDialog(component, this, key, "File modello|*.ter");
+                String fn = csiActionCommand.SaveFileDialog(component, this, key, "File modello|*.ter");
                 if (!fn.Equals(""))
                 {
                     XmlWriter writer = XmlWriter.Create(fn);
@@ -904,22 +904,22 @@ namespace selbeZa
                     writer.WriteEndDocument();
                     writer.Flush();
                     writer.Close();
-                    zenlelixActionCommand.ShowMessage(component, this, "Esportazione effettuata con successo");
+                    csiActionCommand.ShowMessage(component, this, "Esportazione effettuata con successo");
                 }
                 return true;
             }
             else if (key.Equals("Sondaggio"))
             {
                 if (component.getDataCount(175) > 0)
-                    zenlelixActionCommand.ShowListEditor(component, this, 175, "Sondaggi", false);
+                    csiActionCommand.ShowListEditor(component, this, 175, "Sondaggi", false);
                 else if(!Terreno.Equals(""))
                 {
                     if (component.cmpTipologie != null)
                     {
-                        zenlelixTipo tipo = component.cmpTipologie.getTipo("Terreni", Terreno);
+                        csiTipo tipo = component.cmpTipologie.getTipo("Terreni", Terreno);
                         if (tipo != null)
                         {
-                            zenlelixActionCommand cmd = new zenlelixActionCommand(tipo.component, this, 30, 262, tipo.ID);
+                            csiActionCommand cmd = new csiActionCommand(tipo.component, this, 30, 262, tipo.ID);
                             component.switchCommand(cmd);
                             return true;
                         }
@@ -947,7 +947,7 @@ namespace selbeZa
                                 s += "gamma=" + st.gamma.ToString() + "\n";
                                 s += "phi=" + st.fi.ToString() + "\n";
                                 s += "c=" + st.c.ToString() + "\n";
-                                zenlelixActionCommand.ShowMessage(component, sender, s);
+                                csiActionCommand.ShowMessage(component, sender, s);
                             }
                         }
 
@@ -959,14 +959,14 @@ namespace selbeZa
                 String fn = component.getActiveFileName(0);
                 fn = System.IO.Path.ChangeExtension(fn, ".terrain");
                 if(saveTerraIn(fn, ""))
-                    zenlelixActionCommand.ShowMessage(component, this, "Territorio salvato nel file: " + fn);
+                    csiActionCommand.ShowMessage(component, this, "Territorio salvato nel file: " + fn);
                 else
-                    zenlelixActionCommand.ShowMessage(component, this, "Impossibile creare il file: " + fn);
+                    csiActionCommand.ShowMessage(component, this, "Impossibile creare il file: " + fn);
                 return true;
             }
             else if(key.Equals("Carica file territorio"))
             {
-                String fn = zenlelixActionCommand.OpenFileDialog(component, this, "Carica territorio", getFilterImportData(0), "");
+                String fn = csiActionCommand.OpenFileDialog(component, this, "Carica territorio", getFilterImportData(0), "");
                 if(!fn.Equals(""))
                 {
                     bool b = false;
@@ -974,8 +974,8 @@ namespace selbeZa
                         b = loadTerraIn(fn, "");
                     else if (fn.EndsWith(".txt") || fn.EndsWith(".csv") || fn.EndsWith(".dat"))
                         b = loadExternalData(fn);
-                    if (b) zenlelixActionCommand.ShowMessage(component, this, "Territorio caricato con successo");
-                    else zenlelixActionCommand.ShowMessage(component, this, "Impossibile caricare il territorio");
+                    if (b) csiActionCommand.ShowMessage(component, this, "Territorio caricato con successo");
+                    else csiActionCommand.ShowMessage(component, this, "Impossibile caricare il territorio");
                 }
                 return true;
             }
@@ -993,9 +993,9 @@ namespace selbeZa
 
         public bool saveTerraIn(String filename, String filter)
         {
-            DataSet ds = component.getDataSet(zenlelixType());
+            DataSet ds = component.getDataSet(csiType());
             DataTable dtTerr = component.getDataTable(255);
-            DataTable dtDatiTerr = component.getDataTable(zenlelixType());
+            DataTable dtDatiTerr = component.getDataTable(csiType());
             DataTable dtPunti = component.getDataTable(523);
             DataTable dtSondaggi = component.getDataTable(175);
 
@@ -1030,9 +1030,9 @@ namespace selbeZa
 
         public bool loadTerraIn(String filename, String filter)
         {
-            DataSet ds = component.getDataSet(zenlelixType());
+            DataSet ds = component.getDataSet(csiType());
             DataTable dtTerr = component.getDataTable(255);
-            DataTable dtDatiTerr = component.getDataTable(zenlelixType());
+            DataTable dtDatiTerr = component.getDataTable(csiType());
             DataTable dtPunti = component.getDataTable(523);
             DataTable dtSondaggi = component.getDataTable(175);
 
@@ -1112,7 +1112,7 @@ namespace selbeZa
             writer.WriteEndElement();
         }
 
-        public String getViewModeLabel(zenlelixDrawMode mode)
+        public String getViewModeLabel(csiDrawMode mode)
         {
             List<String> names = getViewMode(mode.drawmode);
             if (names == null || names.Count == 0) return "";
@@ -1123,7 +1123,7 @@ namespace selbeZa
 
         public bool isGis()
         {
-            return zenlelixTaskManager.app.getFlagGIS(getExt()) && zenlelixGeoreferenziazione.canGeoreference(component);
+            return csiTaskManager.app.getFlagGIS(getExt()) && csiGeoreferenziazione.canGeoreference(component);
         }
 
         public void trasformTerritorio() //trasforma da .tmod
@@ -1158,10 +1158,10 @@ namespace selbeZa
                     // rimozione dell'attuale georeferenziazione
                     component.clearData(569);
 
-                    zenlelixGeoControlPoint.add(component, "P1", new point3D(P[0].x, P[0].y, P[0].z));
-                    zenlelixGeoControlPoint.add(component, "P2", new point3D(P[1].x, P[1].y, P[1].z));
-                    zenlelixGeoControlPoint.add(component, "P3", new point3D(P[2].x, P[2].y, P[2].z));
-                    zenlelixGeoControlPoint.add(component, "P4", new point3D(P[3].x, P[3].y, P[3].z));
+                    csiGeoControlPoint.add(component, "P1", new point3D(P[0].x, P[0].y, P[0].z));
+                    csiGeoControlPoint.add(component, "P2", new point3D(P[1].x, P[1].y, P[1].z));
+                    csiGeoControlPoint.add(component, "P3", new point3D(P[2].x, P[2].y, P[2].z));
+                    csiGeoControlPoint.add(component, "P4", new point3D(P[3].x, P[3].y, P[3].z));
                 }
             }
         }
@@ -1185,9 +1185,9 @@ namespace selbeZa
             return true;
         }
 
-        public zenlelixGeoreferenziazione getGeoreferenziazione()
+        public csiGeoreferenziazione getGeoreferenziazione()
         {
-            return (zenlelixGeoreferenziazione)component.getObject(257, 1);
+            return (csiGeoreferenziazione)component.getObject(257, 1);
         }
 
         public virtual double getSuperficie()
@@ -1226,7 +1226,7 @@ namespace selbeZa
                 }
 
             //aggiunge i punti definiti sul dtm
-            zenlelixDataRow[] rs = component.getZenlelixDataRows(523);
+            csiDataRow[] rs = component.getCsiDataRows(523);
             if (rs != null)
                 if (rs.Length > 0)
                 {
@@ -1241,7 +1241,7 @@ namespace selbeZa
                     }
                 }
 
-            zenlelixObject[] objs = component.getObjects(611);
+            csiObject[] objs = component.getObjects(611);
             if(objs!=null)
                 if(objs.Length>0)
                 {
@@ -1381,7 +1381,7 @@ namespace selbeZa
 
             if (!Object.Equals(component.getObject(459), null))
             {
-                zenlelixDataRow[] rs = component.getZenlelixDataRows(459);
+                csiDataRow[] rs = component.getCsiDataRows(459);
 
                 if (rs != null)
                 {
@@ -1432,22 +1432,22 @@ namespace selbeZa
                 if (ss.Length > 0)
                 {
                     foreach (string es in ss)
-                        quotaElemento(zenlelixObjectLink.getZenlelixObject(component, es), bCheckExist, ot_type);
+                        quotaElemento(csiObjectLink.getCsiObject(component, es), bCheckExist, ot_type);
                 }
         }
 
-        public bool quotaElemento(zenlelixObject obj, bool bCheckExist, int ot_type)
+        public bool quotaElemento(csiObject obj, bool bCheckExist, int ot_type)
         {
-            if (obj.GetType().IsSubclassOf(typeof(zenlelixProduct)))
+            if (obj.GetType().IsSubclassOf(typeof(csiProduct)))
             {
-                zenlelixProduct product = (zenlelixProduct)obj;
+                csiProduct product = (csiProduct)obj;
                 product.coords = product.loadCoords(0);
                 for (int i = 1; i <= product.coords.Length; i++)
                     if (ot_type == 523)
                     {
                         point3D Pcst = product.coords[i - 1];
                         Pcst.z = getZ(Pcst.x, Pcst.y, uSdM.m, false);
-                        zenlelixPuntoTopografico.add(component, "", Pcst);
+                        csiPuntoTopografico.add(component, "", Pcst);
                     }
                 return true;
             }
@@ -1469,14 +1469,14 @@ namespace selbeZa
             if (component.getDataCount(175) > 0)
             {
                 //cerca il sondaggio più vicino e restituisce il suo 
-                zenlelixObject[] ps = component.getObjects(175);
+                csiObject[] ps = component.getObjects(175);
 
                 if (ps != null)
                     if (ps.Length != 0)
                     {
                         // Linear search for the survey nearest to (x, y, z); survey positions are
                         // relative to the territory origin, so the origin is added to each one.
-                        zenlelixObject P0 = ps[0];
+                        csiObject P0 = ps[0];
                         point3D F = new point3D(x, y, z);
                         point3D F0 = new point3D(getX(0) + P0.getVarD("X"), getY(0) + P0.getVarD("Y"), getZ(0) + P0.getVarD("Z"));
                         double d = geometry.getDist(F, F0, true);
@@ -1492,10 +1492,10 @@ namespace selbeZa
                         }
 
                         //cerca il terreno corrispondente al sondaggio
-                        zenlelixStratoTerreno sd = (zenlelixStratoTerreno)component.getObject(134, "Sondaggio", P0.getVarS("Nome"));
+                        csiStratoTerreno sd = (csiStratoTerreno)component.getObject(134, "Sondaggio", P0.getVarS("Nome"));
                         if (sd != null)
                         {
-                            zenlelixTipo ti = component.getTipo("Terreni", sd.Terreno);
+                            csiTipo ti = component.getTipo("Terreni", sd.Terreno);
                             string sDescrizione = "terreno";
                             string sTerreno = "";
                             if (ti != null)
@@ -1518,7 +1518,7 @@ namespace selbeZa
             StratoTerreno st;
             if (!Object.Equals(Terreno, null))
             {
-                zenlelixTipo ti = component.getTipo("Terreni", Terreno);
+                csiTipo ti = component.getTipo("Terreni", Terreno);
                 if (ti != null)
                 {
                     // With no surveys, a uniform 100-unit layer is returned using the soil type's
@@ -1552,7 +1552,7 @@ namespace selbeZa
                 // inverted.
                 double z = zmin + rnd.NextDouble() * (zmax - zmin);
                 point3D P = new point3D(x, y, z);
-                zenlelixPuntoTopografico.add(component, "", P);
+                csiPuntoTopografico.add(component, "", P);
             }
         }
 
@@ -1584,15 +1584,15 @@ namespace selbeZa
             double dr = 1000 * 1000; //conversione da kmq a mq
             double S = geometry.calcArea(coords, 0.01);
             double S0 = 0;
-            zenlelixObject[] zones = component.getObjects(514);
+            csiObject[] zones = component.getObjects(514);
             // With no population zones, the count is area in square metres divided by 1,000,000
             // times the mean density. Example: 2,500,000 m² at 400 inhabitants/km² gives 1000.
             if (Object.Equals(zones, null) || zones.Length == 0) np = (int)Math.Round(S / dr * dAb);
             else
             {
-                foreach (zenlelixObject obj in zones)
+                foreach (csiObject obj in zones)
                 {
-                    zenlelixZonaTerritorio zz = (zenlelixZonaTerritorio)obj;
+                    csiZonaTerritorio zz = (csiZonaTerritorio)obj;
                     if (!geometry.interseca(coords, zz.loadCoords(0)))
                     {
                         continue;
@@ -1619,13 +1619,13 @@ namespace selbeZa
         private point3D[] getNoZonePoints()
         {
             List<point3D> pp = new List<point3D>();
-            zenlelixObject[] objs = component.getObjects(530);
+            csiObject[] objs = component.getObjects(530);
             if (objs != null)
                 if (objs.Length != 0)
                 {
-                    foreach (zenlelixObject obj2 in objs)
+                    foreach (csiObject obj2 in objs)
                     {
-                        pp.AddRange(((zenlelixProduct)obj2).loadCoords(0));
+                        pp.AddRange(((csiProduct)obj2).loadCoords(0));
                     }
                 }
             return pp.ToArray();
@@ -1659,7 +1659,7 @@ namespace selbeZa
             return r;
         }
 
-        public override double[] getBounds(zenlelixDrawMode mode)
+        public override double[] getBounds(csiDrawMode mode)
         {
             if (mode != null)
                 coords = loadCoords(mode.drawmode);
@@ -1722,7 +1722,7 @@ namespace selbeZa
                 // interpolation is used even when triangulation is on.
                 if (bUsaTriangolazione && !bFast) //se c'è la triangolazione attiva
                 {
-                    double z1 = zenlelixActionCommand.getSurfaceZ(component, this, "TerraIn", x, y);
+                    double z1 = csiActionCommand.getSurfaceZ(component, this, "TerraIn", x, y);
                     if (!Double.IsNaN(z1)) return z1;
                     return interpolaZ(x, y, u);
                 }
@@ -1734,11 +1734,11 @@ namespace selbeZa
         {
             // A survey point within 0.1 of p only has its height updated; a new point is added
             // only when none is found, which avoids near duplicates.
-            zenlelixPuntoTopografico pt = zenlelixPuntoTopografico.find(component, p, 0.1);
+            csiPuntoTopografico pt = csiPuntoTopografico.find(component, p, 0.1);
             if (pt != null)
                 pt.Z = p.z;
             else
-                zenlelixPuntoTopografico.add(component, "", p);
+                csiPuntoTopografico.add(component, "", p);
         }
 
         public override point3D getBasePoint()
@@ -1746,7 +1746,7 @@ namespace selbeZa
             return new point3D(this.getX(0), this.getY(0), this.getZ(0));
         }
 
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
             if (req.query.Equals("Definisci area"))
             {
@@ -1767,14 +1767,14 @@ namespace selbeZa
             // rimozione informazioni sulle coordinate prima di riempire
             component.clearData(569);
 
-            zenlelixGeoControlPoint.add(component, "P1", new point3D(xmin, ymin, zmedia));
-            zenlelixGeoControlPoint.add(component, "P2", new point3D(xmax, ymin, zmedia));
-            zenlelixGeoControlPoint.add(component, "P3", new point3D(xmax, ymax, zmedia));
-            zenlelixGeoControlPoint.add(component, "P4", new point3D(xmin, ymax, zmedia));
+            csiGeoControlPoint.add(component, "P1", new point3D(xmin, ymin, zmedia));
+            csiGeoControlPoint.add(component, "P2", new point3D(xmax, ymin, zmedia));
+            csiGeoControlPoint.add(component, "P3", new point3D(xmax, ymax, zmedia));
+            csiGeoControlPoint.add(component, "P4", new point3D(xmin, ymax, zmedia));
         }
 
 
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
         {
                 coords = new point3D[X.Length];
                 for (int i = 1; i <= X.Length; i++)
@@ -1785,22 +1785,22 @@ namespace selbeZa
                 saveCoords(mode.drawmode, coords);
 
                 if (mode.drawmode == 10)
-                    zenlelixGeoreferenziazione.updateObjByGIS(component, this, coords);
+                    csiGeoreferenziazione.updateObjByGIS(component, this, coords);
                 else if (mode.drawmode == 0 && isGis())
-                    zenlelixGeoreferenziazione.updateObjByCAD(component, this, coords);
+                    csiGeoreferenziazione.updateObjByCAD(component, this, coords);
             return true;
         }
 
-        public override void moveLocation(zenlelixDrawMode mode, double dx, double dy)
+        public override void moveLocation(csiDrawMode mode, double dx, double dy)
         {
                 coords = loadCoords(mode.drawmode);
                 foreach (point3D p in coords) p.add(dx, dy);
                 saveCoords(mode.drawmode, coords);
 
                 if (mode.drawmode == 10)
-                    zenlelixGeoreferenziazione.updateObjByGIS(component, this, coords);
+                    csiGeoreferenziazione.updateObjByGIS(component, this, coords);
                 else if (mode.drawmode == 0 && isGis())
-                    zenlelixGeoreferenziazione.updateObjByCAD(component, this, coords);
+                    csiGeoreferenziazione.updateObjByCAD(component, this, coords);
         }
 
         //ridisegno in base a parametri
@@ -1827,7 +1827,7 @@ namespace selbeZa
 
         private void get3DBox(ref double xmin, ref double ymin, ref double xmax, ref double ymax, ref double zmin, ref double zmax)
         {
-            zenlelixObject[] objs = component.getObjects(500);
+            csiObject[] objs = component.getObjects(500);
             if (!Object.Equals(objs, null))
             {
                 for (int i = 1; i <= objs.Length; i++)
@@ -1848,11 +1848,11 @@ namespace selbeZa
             }
         }
 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D shape = new zenlelixShape2D();
+            csiShape2D shape = new csiShape2D();
             shape.setTooltip(getTooltip(mode));
-            shape.setLink(zenlelixType(), ID);
+            shape.setLink(csiType(), ID);
             
             //coordinate
             coords = loadCoords(mode.drawmode);
@@ -1869,7 +1869,7 @@ namespace selbeZa
                     p.x -= P0[0].x;
                     p.y -= P0[0].y;
                 }
-            shape.setPolyline("VUOTO", zenlelixColor.black, P0, true);
+            shape.setPolyline("VUOTO", csiColor.black, P0, true);
             return shape;
         }
 
@@ -1880,20 +1880,20 @@ namespace selbeZa
         //==========================================================
 
         #region grafica
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (Log.bActive) Log.add("->Territorio.Draw()");
 
-            //aggiorna rif e territorio per zenlelixPuntoTopografico
-            zenlelixPuntoTopografico.rif = null;
-            zenlelixPuntoTopografico.territorio = null;
+            //aggiorna rif e territorio per csiPuntoTopografico
+            csiPuntoTopografico.rif = null;
+            csiPuntoTopografico.territorio = null;
 
             //aggiorna la cadview
             cadView = mode.cadView();
 
             //se punti di controllo non ce ne sono generali si trova l'origine.
             if (component.getDataCount(569) == 0)
-                zenlelixGeoreferenziazione.makeStandardGCP(component);
+                csiGeoreferenziazione.makeStandardGCP(component);
 
             //generazione punti di rilievo da zona impermeabile
             createPoints();
@@ -1908,10 +1908,10 @@ namespace selbeZa
                 coords = loadCoords(mode.drawmode);
             }
 
-            bool bOk = component.getDrawObject(mode.view).zenlelixType() == zenlelixType();
+            bool bOk = component.getDrawObject(mode.view).csiType() == csiType();
 
             String s = component.getPrefixLayer() + objectName();
-            mode.view.addLayer(s, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(s, csiColor.foreground, 0, true);
 
             if (mode.drawmode != 10)
                 component.drawReferences(mode, getLink());
@@ -1921,10 +1921,10 @@ namespace selbeZa
                 mode.view.changeLayer(s);
                 mode.view.setTooltip(getTooltip(mode));
                 mode.view.setLink(getLink());
-                mode.cadView().setColor(zenlelixColor.grey);
+                mode.cadView().setColor(csiColor.grey);
                 // Lunghezza is the X extent and Larghezza the Y extent, both taken from the
                 // bounding box; a rotated outline is drawn as its bounding rectangle.
-                mode.cadView().addRectangle(zenlelixColor.grey, "", coords[0].x, coords[0].y, Lunghezza, Larghezza,0);
+                mode.cadView().addRectangle(csiColor.grey, "", coords[0].x, coords[0].y, Lunghezza, Larghezza,0);
             }
             else if (mode.drawmode == 1)
                 draw3D(mode);
@@ -1933,21 +1933,21 @@ namespace selbeZa
                 mode.view.setTooltip(getTooltip(mode));
                 mode.view.setLink(getLink());
 
-                mode.gisView().addPolygon(zenlelixColor.green, zenlelixColor.green, "", point2D.getList2D(coords, 1, 1));
+                mode.gisView().addPolygon(csiColor.green, csiColor.green, "", point2D.getList2D(coords, 1, 1));
 
             }
 
             //disegno figli
             if (mode.bShowChildreen && !component.getDriverName().Equals("multimodel"))
             {
-                List<zenlelixObjectAccess> child = component.getAccessObject(zenlelixType());
+                List<csiObjectAccess> child = component.getAccessObject(csiType());
                 if (child != null)
                     for (int i = 1; i <= child.Count; i++)
                     {
-                        zenlelixObjectAccess oa = child[i - 1];
+                        csiObjectAccess oa = child[i - 1];
                         if (!oa.bDrawShow && mode.drawmode == 0) continue;
                         if (!oa.bDraw3DShow && mode.drawmode == 1) continue;
-                        zenlelixObject obj = component.getObject(oa.ot_type, 0);
+                        csiObject obj = component.getObject(oa.ot_type, 0);
                         if (obj != null)
                         {
                             String sn = obj.getLayerName(mode);
@@ -1957,11 +1957,11 @@ namespace selbeZa
                                 String ss = obj.getLayerName(mode);
                                 for (int j = 1; j <= n; j++)
                                 {
-                                    zenlelixObject obj2 = component.getObject(oa.ot_type, j);
+                                    csiObject obj2 = component.getObject(oa.ot_type, j);
                                     if (obj2 != null)
                                     {
                                         mode.view.changeLayer(ss);
-                                        zenlelixDrawMode dm = new zenlelixDrawMode(mode.view, mode.drawmode, oa.bShowChildreen, oa.bShowContainer);
+                                        csiDrawMode dm = new csiDrawMode(mode.view, mode.drawmode, oa.bShowChildreen, oa.bShowContainer);
                                         if (dm != null)
                                         {
                                             dm.tags = mode.tags;
@@ -1981,14 +1981,14 @@ namespace selbeZa
                 {
                     for (int i = 1; i <= component.getDataCount(5026); i++)
                     {
-                        zenlelixProfilo prof = (zenlelixProfilo)component.getObject(5026, i);
+                        csiProfilo prof = (csiProfilo)component.getObject(5026, i);
                         if (prof.Elementi != null)
                             if (prof.Elementi.Length >= 1)
                             {
                                 if (!prof.Nome.StartsWith("_"))
                                 {
                                     mode.view.changeLayer(prof.getLayerName(mode));
-                                    zenlelixDrawMode dm = new zenlelixDrawMode(mode.view, 3, true, true, mode.viewmode, mode.viewmodeName);
+                                    csiDrawMode dm = new csiDrawMode(mode.view, 3, true, true, mode.viewmode, mode.viewmodeName);
                                     prof.draw(dm);
 
                                 }
@@ -2000,10 +2000,10 @@ namespace selbeZa
             {
                 for (int i = 1; i <= component.getDataCount(149); i++)
                 {
-                    zenlelixModel model = (zenlelixModel)component.getObject(149, i);
+                    csiModel model = (csiModel)component.getObject(149, i);
                     if (!model.Disabilitato)
                     {
-                        zenlelixComponent co = model.getComponent();
+                        csiComponent co = model.getComponent();
                         if (co != null)
                         {
                             co.initializeAccessSchema(""); // completamento presenza oggetti
@@ -2023,10 +2023,10 @@ namespace selbeZa
             if (Log.bActive) Log.add("<-Territorio.Draw()");
             mode.view.changeLayer("0");
         }
-        private void draw3D(zenlelixDrawMode mode)
+        private void draw3D(csiDrawMode mode)
         {
             double zrivest = 1;
-            if (dtm == null) dtm = (zenlelixDTM)component.getObject(256, 1);
+            if (dtm == null) dtm = (csiDTM)component.getObject(256, 1);
 
             // dtm is read without a null check; a project with no type 256 object throws here.
             double ScaleZ = dtm.ScaleZ;
@@ -2035,7 +2035,7 @@ namespace selbeZa
             coords = loadCoords(mode.drawmode);
 
             String s = component.getPrefixLayer() + "DTM";
-            mode.view.addLayer(s, zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(s, csiColor.foreground, 0, true);
             String s1 = mode.view.changeLayer(s);
             mode.view.changeLayer(s);
             drawSurface(mode, zrivest, ScaleZ, FondZ);
@@ -2044,11 +2044,11 @@ namespace selbeZa
 
 
 
-        public void drawTriangolazione2D(zenlelixDrawMode mode)
+        public void drawTriangolazione2D(csiDrawMode mode)
         {
             point3D[] pnz = getNoZonePoints();
 
-            mode.view.addLayer(component.getPrefixLayer() + "Triangolazione", zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(component.getPrefixLayer() + "Triangolazione", csiColor.foreground, 0, true);
             String s = mode.view.changeLayer(component.getPrefixLayer() + "Triangolazione");
             if (pnz == null || pnz.Length == 0)
                 mode.cadView().addGroundSurface(point3D.toMatrix3D(points.ToArray()),
@@ -2061,7 +2061,7 @@ namespace selbeZa
         }
 
         
-        private void drawSurface(zenlelixDrawMode mode, double ScaleXY, double ScaleZ, double FondZ)
+        private void drawSurface(csiDrawMode mode, double ScaleXY, double ScaleZ, double FondZ)
         {
             if (points.Count > 0)
             {
@@ -2070,7 +2070,7 @@ namespace selbeZa
             }
         }
 
-        public void eliminaTriangolazione2D(zenlelixDrawMode mode)
+        public void eliminaTriangolazione2D(csiDrawMode mode)
         {
             mode.view.eraseLayers(new String[] { component.getPrefixLayer() + "Triangolazione" });
             mode.view.eraseLayers(new String[] { component.getPrefixLayer() + "DTM" });
@@ -2094,7 +2094,7 @@ namespace selbeZa
                 else if (context.PropertyDescriptor.Name.Equals("Comune"))
                 {
                     String[] ss;
-                    zenlelixObject obj = (zenlelixObject)context.Instance;
+                    csiObject obj = (csiObject)context.Instance;
 
                     int r = obj.getRefTypeAttribute(context.PropertyDescriptor.Name);
                     String v = obj.getRefValueAttribute(context.PropertyDescriptor.Name);

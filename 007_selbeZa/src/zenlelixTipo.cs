@@ -11,22 +11,22 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixTipo : zenlelixObject
+    public class csiTipo : csiObject
     {
         private Image _image;
-        public zenlelixTipo(zenlelixComponent component) : base(component,0) { }
-        public zenlelixTipo(zenlelixComponent component,int index):base(component, index)
+        public csiTipo(csiComponent component) : base(component,0) { }
+        public csiTipo(csiComponent component,int index):base(component, index)
         {
             init();
         }
 
         public override void setDefault()
         {
-			// The object returned for this type must be a zenlelixTipo. If the copied name is
+			// The object returned for this type must be a csiTipo. If the copied name is
 			// empty, the next free name with prefix "T" is assigned.
-			copyFrom((zenlelixObject)this.component.getObject(this.zenlelixType()));
+			copyFrom((csiObject)this.component.getObject(this.csiType()));
 			if (Nome.Equals(""))
-                Nome = component.getNextName(zenlelixType(), "T");
+                Nome = component.getNextName(csiType(), "T");
         }
         /// <summary>
         /// Keys are matched against Categoria. Values are ';'-separated parameter names, and their
@@ -54,7 +54,7 @@ namespace selbeZa
             base.init();
 			// _ListofCategorie is static and is refreshed from the category table on every init().
 			// categorie is built only while it is still null.
-			_ListofCategorie = component.fillStringList(_ListofCategorie, (int)zenlelixType_enum.tableCategoriaTipo, "Descrizione", false);
+			_ListofCategorie = component.fillStringList(_ListofCategorie, (int)csiType_enum.tableCategoriaTipo, "Descrizione", false);
 			if (categorie==null)
                 initTypes();
         }
@@ -66,15 +66,15 @@ namespace selbeZa
         public override bool canSaveExternalData(int mode){return true;}
         public override string objectName() { return "Tipo"; }
 		public override string objectListName() { return "Tipi"; }
-		public override int zenlelixType() { return (int)zenlelixType_enum.tableTipo; }
-		public override int zenlelixParent() { return (int)zenlelixType_enum.tableCategoriaTipo; }
-		public override string[] zenlelixParentRelation() { return new string[] { "Categoria", "Descrizione" }; }
+		public override int csiType() { return (int)csiType_enum.tableTipo; }
+		public override int csiParent() { return (int)csiType_enum.tableCategoriaTipo; }
+		public override string[] csiParentRelation() { return new string[] { "Categoria", "Descrizione" }; }
 
 		public override int getIcon(int mode) { return (int)eed.Icon.Tipologia; }
 		public override string getPropKeyName() {return "Nome";}
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            zenlelixTipo source = (zenlelixTipo)zenlelixObj;
+            csiTipo source = (csiTipo)csiObj;
             Nome = source.Nome;
             Categoria = source.Categoria;
             Descrizione = source.Descrizione;
@@ -95,7 +95,7 @@ namespace selbeZa
         }
         /// <summary>
         /// Returns 0 when the key is missing or the value does not parse. An empty value takes the
-        /// Default of the zenlelixParametro with the same Nome. Parsing uses the current thread
+        /// Default of the csiParametro with the same Nome. Parsing uses the current thread
         /// culture.
         /// </summary>
         public double getParameter(string key)
@@ -111,7 +111,7 @@ namespace selbeZa
                         Double.TryParse(pp[1], out val);
                     else //cerco il valore di default del parametro
                     {
-                        zenlelixParametro parm = (zenlelixParametro)component.getObject((int)zenlelixType_enum.tableParametro, "Nome", pp[0]);
+                        csiParametro parm = (csiParametro)component.getObject((int)csiType_enum.tableParametro, "Nome", pp[0]);
                         if (!Equals(parm, null))
                             Double.TryParse(parm.Default, out val);
                     }
@@ -243,9 +243,9 @@ namespace selbeZa
         {
             return Categoria;
         }
-        public override zenlelixParameter.ParametersList getParameters()
+        public override csiParameter.ParametersList getParameters()
         {
-            zenlelixParameter.ParametersList parList = new zenlelixParameter.ParametersList(Nome);
+            csiParameter.ParametersList parList = new csiParameter.ParametersList(Nome);
             string[] paripartiTipi = Parametri.Split(new char[] { ';' });
             for (int j = 1; j <= paripartiTipi.Length; j++)
             {
@@ -258,23 +258,23 @@ namespace selbeZa
 		/// <summary>
 		/// Duplicate names are rejected only on insert. An empty name fails in every mode.
 		/// </summary>
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-            if ((mode == checkMode.insert) && (component.getDataCount(zenlelixType(), "Nome", Nome) > 0))
-                return (zenlelixCheck.getFalse("Nome già utilizzato"));
+            if ((mode == checkMode.insert) && (component.getDataCount(csiType(), "Nome", Nome) > 0))
+                return (csiCheck.getFalse("Nome già utilizzato"));
             else if (Nome.Equals(""))
-                return (zenlelixCheck.getFalse("Nome non assegnato"));
-            return (zenlelixCheck.getTrue());
+                return (csiCheck.getFalse("Nome non assegnato"));
+            return (csiCheck.getTrue());
 		}
 
-		public static zenlelixTipo @add(zenlelixComponent component,string Name,string Descrizione,string Categoria,string Parametri)
+		public static csiTipo @add(csiComponent component,string Name,string Descrizione,string Categoria,string Parametri)
 		{
-            zenlelixTipo newCategoriaTipo = new zenlelixTipo(component);
+            csiTipo newCategoriaTipo = new csiTipo(component);
 			newCategoriaTipo.createDataRow();
 			newCategoriaTipo.setDefault();
 			// A name that is already taken is ignored, keeping the name from setDefault. Parametri
 			// is stored raw here, and the getter later filters it by Categoria.
-			if(Equals(component.getObject(newCategoriaTipo.zenlelixType(),"Nome",Name),null))
+			if(Equals(component.getObject(newCategoriaTipo.csiType(),"Nome",Name),null))
 			{
 				newCategoriaTipo.Nome=Name;
 			}
@@ -287,12 +287,12 @@ namespace selbeZa
 		/// <summary>
 		/// Commands are keyed by title, so two commands with the same title would throw on Add.
 		/// </summary>
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> dd = new Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand cmd = new zenlelixActionCommand(component, this);
-            cmd.cmd = (int)zenlelixCommand.PROPERTIES;
-			cmd.ot_type = zenlelixType();
+			Dictionary<string, csiActionCommand> dd = new Dictionary<string, csiActionCommand>();
+			csiActionCommand cmd = new csiActionCommand(component, this);
+            cmd.cmd = (int)csiCommand.PROPERTIES;
+			cmd.ot_type = csiType();
 			cmd.objID = ID;
 			cmd.title = "Proprietà";
             cmd.icon = (int)eed.Icon.Proprieta;
@@ -300,16 +300,16 @@ namespace selbeZa
 			cmd.bDataListView = true;
 			dd.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
-            cmd.cmd = (int)zenlelixCommand.PRINT;
-            cmd.ot_type = zenlelixType();
+            cmd = new csiActionCommand(component, this);
+            cmd.cmd = (int)csiCommand.PRINT;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Stampa";
             dd.Add(cmd.title, cmd);
 
-            cmd = new zenlelixActionCommand(component, this);
-            cmd.cmd = (int)zenlelixCommand.UTILITY;
-            cmd.ot_type = zenlelixType();
+            cmd = new csiActionCommand(component, this);
+            cmd.cmd = (int)csiCommand.UTILITY;
+            cmd.ot_type = csiType();
             cmd.objID = ID;
             cmd.title = "Definisci parametri";
             cmd.icon = (int)eed.Icon.Parametro;
@@ -335,7 +335,7 @@ namespace selbeZa
             // without an ArchivioTipi root imports nothing but still returns true.
             if (!filename.EndsWith(".xml")) return false;
             string defaultCategoria = "";
-            Thread.CurrentThread.CurrentCulture = component.zenlelixCulture;
+            Thread.CurrentThread.CurrentCulture = component.csiCulture;
             XmlDocument doc = new XmlDocument();
             try
             {
@@ -343,7 +343,7 @@ namespace selbeZa
             }
             catch (Exception ex)
             {
-                zenlelixActionCommand.ShowMessage(component, this, "Errore di importazione: " + ex.Message);
+                csiActionCommand.ShowMessage(component, this, "Errore di importazione: " + ex.Message);
                 doc = null; return false;
             }
 			if (doc.SelectNodes("ArchivioTipi").Count == 0) return true;
@@ -397,10 +397,10 @@ namespace selbeZa
 				// category that does not yet exist is created before the type is added.
 				if (!Categoria.Equals(""))
 				{
-					if (component.getObject((int)zenlelixType_enum.tableCategoriaTipo,
+					if (component.getObject((int)csiType_enum.tableCategoriaTipo,
 											"Descrizione",Categoria)==null)
-						zenlelixCategoriaTipo.add(component,Categoria);
-                    zenlelixTipo.add(component,Name, Description, Categoria, Parametri);
+						csiCategoriaTipo.add(component,Categoria);
+                    csiTipo.add(component,Name, Description, Categoria, Parametri);
                 }
             }
             Thread.CurrentThread.CurrentCulture = CultureInfo.CurrentCulture;
@@ -414,21 +414,21 @@ namespace selbeZa
         {
             if (filename.Contains(".csv"))//
             {
-                zenlelixObject[] dati = component.getObjects((int)zenlelixType_enum.tableTipo, filter);
+                csiObject[] dati = component.getObjects((int)csiType_enum.tableTipo, filter);
                 if (Equals(dati, null)) return false;
                 StreamWriter Save = new StreamWriter(filename);
                 Save.WriteLine("EDS-Tipi: " + "Nome" + ";" + "Categoria");
                 int i = 1;
                 for (i = 1; i <= dati.Length; i++)
                 {
-                    zenlelixTipologia d = (zenlelixTipologia)dati[i - 1];
+                    csiTipologia d = (csiTipologia)dati[i - 1];
                     Save.WriteLine(d.Nome + ";" + d.Categoria);
                 }
                 Save.Close();
             }
             else if (filename.Contains(".xml"))
             {
-                zenlelixObject[] dati = component.getObjects((int)zenlelixType_enum.tableTipo, filter);
+                csiObject[] dati = component.getObjects((int)csiType_enum.tableTipo, filter);
                 if (Equals(dati, null) || dati.Length==0) return false;
                 StreamWriter Save = new StreamWriter(filename);
                 Save.WriteLine("<?xml version=\"1.0\" standalone=\"yes\"?>");
@@ -437,7 +437,7 @@ namespace selbeZa
 
                 for (int i = 1; i <= dati.Length; i++)
                 {
-                    zenlelixTipo d = (zenlelixTipo)dati[i - 1];
+                    csiTipo d = (csiTipo)dati[i - 1];
                     Save.WriteLine("<Tipo Name=\"" + d.Nome + "\"" +
                                        " Description=\"" + d.Descrizione + "\""+
                                        " Categoria=\"" + d.Categoria + "\">");

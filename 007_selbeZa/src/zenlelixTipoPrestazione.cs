@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace selbeZa
 {
-    public class zenlelixTipoPrestazione : zenlelixObject
+    public class csiTipoPrestazione : csiObject
     { 
         public static string[] _ListofPrestazioneBase = new string[]{
             "Progettazione Pianificazione",
@@ -105,14 +105,14 @@ namespace selbeZa
             "Altro (Prevenzione incendi)",
             "Altro (Servizi di assistenza tecnica)"
         };
-        public zenlelixTipoPrestazione(zenlelixComponent component) : base(component, 0)
+        public csiTipoPrestazione(csiComponent component) : base(component, 0)
         {
         }
-        public zenlelixTipoPrestazione(zenlelixComponent component, int index) : base(component, index)
+        public csiTipoPrestazione(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixTipoPrestazione(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiTipoPrestazione(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -162,17 +162,17 @@ namespace selbeZa
         {
             return "TipoPrestazione";
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return zenlelixDef.iTipoPrestazione;
+            return csiDef.iTipoPrestazione;
         }
         public override int getIcon(int mode)
         {
-            return  zenlelixImageManager._vbBOOK;
+            return  csiImageManager._vbBOOK;
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         //generali
         [Description("Codice"), Category("A) Generale")]
@@ -183,7 +183,7 @@ namespace selbeZa
         }
         [Description("Prestazione di base")]
         [Category("A) Generale")]//come da recepimento DM.17623 2016 allegato 1 lett A+
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(objStringConverter))]
 #endif
         public string PrestazioneBase//come da recepimento DM.17623 2016 allegato 1 lett A+
@@ -193,7 +193,7 @@ namespace selbeZa
         }
         [Description("Gruppo")]
         [Category("A) Generale")]//come da recepimento DM.17623 2016 allegato 1 lett B)
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(objStringConverter))]
 #endif
         public string Gruppo//come da recepimento DM.17623 2016 allegato 1 lett B)
@@ -203,7 +203,7 @@ namespace selbeZa
         }
         [Description("Opera/Tipo Lavoro/Specializzazione")]
         [Category("A) Generale")]//come da recepimento DM.17623 2016 allegato 1 lett B)
-#if (!ZENLELIX_INGLESE)
+#if (!CSI_INGLESE)
         [TypeConverter(typeof(objStringConverter))]
 #endif
         public string Opera//come da recepimento DM.17623 2016 allegato 1 lett B)
@@ -302,7 +302,7 @@ namespace selbeZa
         }
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            if (action == zenlelixDef.zenlelixActionEdit && param3.Equals("Gruppo"))
+            if (action == csiDef.csiActionEdit && param3.Equals("Gruppo"))
             { // aggiorna elenco
                 initOpere();
             }
@@ -320,7 +320,7 @@ namespace selbeZa
             }
             public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                if (context.PropertyDescriptor.ComponentType.Name == "zenlelixTipoPrestazione")
+                if (context.PropertyDescriptor.ComponentType.Name == "csiTipoPrestazione")
                 {
                     if (context.PropertyDescriptor.Name == "Gruppo")
                     {

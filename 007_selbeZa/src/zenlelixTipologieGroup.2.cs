@@ -6,11 +6,11 @@ namespace selbeZa
 	/// Typology group; setElements accepts only type 208 entries, the same type Elementi looks up
 	/// in the typology archive.
 	/// </summary>
-	public class zenlelixTipologieGroup:zenlelixGroup
+	public class csiTipologieGroup:csiGroup
 	{
-		public zenlelixTipologieGroup(zenlelixComponent component):base(component){}
-		public zenlelixTipologieGroup(zenlelixComponent component,int index):base(component,index){}
-		public zenlelixTipologieGroup(zenlelixComponent component,int index,bool bInit) : base(component, index, bInit)
+		public csiTipologieGroup(csiComponent component):base(component){}
+		public csiTipologieGroup(csiComponent component,int index):base(component,index){}
+		public csiTipologieGroup(csiComponent component,int index,bool bInit) : base(component, index, bInit)
 		{
 			if(bInit) init();
 		}
@@ -34,7 +34,7 @@ namespace selbeZa
 		{
 			return "GruppiTipologia";
 		}
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 924;
 		}

@@ -8,19 +8,19 @@ namespace selbeZa
 /// <summary>
 /// Span segment of a floor section, linked to its parent section of type SCLC by Sezione to Nome.
 /// </summary>
-public class zenlelixTrattoSezioneSolaioLC: zenlelixTrattoSezioneSolaio
+public class csiTrattoSezioneSolaioLC: csiTrattoSezioneSolaio
 {
     #region START_EDITABLE
 
-    public zenlelixTrattoSezioneSolaioLC(zenlelixComponent component)	: base(component)
+    public csiTrattoSezioneSolaioLC(csiComponent component)	: base(component)
 	{}
 
-	public zenlelixTrattoSezioneSolaioLC(zenlelixComponent component, int index)	: base(component, index)
+	public csiTrattoSezioneSolaioLC(csiComponent component, int index)	: base(component, index)
 	{
 		init();
 	}
 
-	public zenlelixTrattoSezioneSolaioLC(zenlelixComponent component, int index, bool bInit): base(component, index)
+	public csiTrattoSezioneSolaioLC(csiComponent component, int index, bool bInit): base(component, index)
 	{
 		if (bInit) init();
 	}
@@ -45,9 +45,9 @@ public class zenlelixTrattoSezioneSolaioLC: zenlelixTrattoSezioneSolaio
         return "TrattiSezioneSolaioLC";
     }
 
-    public override int zenlelixType()
+    public override int csiType()
 	{
-		return (int)zenlelixTypeManager.ot_type.SCLC_Tratto;
+		return (int)csiTypeManager.ot_type.SCLC_Tratto;
 	}
 
 	public override int getIcon(int mode)
@@ -55,12 +55,12 @@ public class zenlelixTrattoSezioneSolaioLC: zenlelixTrattoSezioneSolaio
 		return 189;
 	}
 
-	public override int zenlelixParent()
+	public override int csiParent()
 	{
-		return (int)zenlelixTypeManager.ot_type.SCLC;
+		return (int)csiTypeManager.ot_type.SCLC;
 	}
 
-	public override string[] zenlelixParentRelation()
+	public override string[] csiParentRelation()
 	{
 		return new [] {"Sezione","Nome"};
 	}
@@ -70,20 +70,20 @@ public class zenlelixTrattoSezioneSolaioLC: zenlelixTrattoSezioneSolaio
     /// <summary>
     /// Every mode gets the true result, so no check on a span ever blocks an operation.
     /// </summary>
-    public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+    public override csiCheck getCheck(csiObject.checkMode mode)
     {
         // Restituisco successo solo per mode=checkMode.edit
-        return zenlelixCheck.getTrue();
+        return csiCheck.getTrue();
     }
 
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) 
+    public override csiActionCommand checkActionCommand(csiActionCommand ac) 
     {
 		// The title depends on Combinazione values 1 to 5. Any other value leaves the incoming
 		// title unchanged, but the columns are still set.
 		if (ac.cmd == 1)
 		{
 			// Imposto il titolo del comando (verrà visualizzato nella pagina corretta)
-			zenlelixSezioneSolaioLC rGE = (zenlelixSezioneSolaioLC)this.getSezione();
+			csiSezioneSolaioLC rGE = (csiSezioneSolaioLC)this.getSezione();
 			if (!Object.Equals(rGE, null))
 			{
 				if(rGE.Combinazione==1)
@@ -110,12 +110,12 @@ public class zenlelixTrattoSezioneSolaioLC: zenlelixTrattoSezioneSolaio
     /// The whole parent section is recalculated before the results for the chosen combination and
     /// condition are loaded. Returns true even when no section is found.
     /// </summary>
-    public override bool ExecuteAction(object zenlelixViewOptionObject)
+    public override bool ExecuteAction(object csiViewOptionObject)
     {
         // The options object must be this ViewOption type, or the cast throws.
-        zenlelixSezioneCalcoloSolaioLC.ViewOption op = (zenlelixSezioneCalcoloSolaioLC.ViewOption)zenlelixViewOptionObject;
+        csiSezioneCalcoloSolaioLC.ViewOption op = (csiSezioneCalcoloSolaioLC.ViewOption)csiViewOptionObject;
         
-        zenlelixSezioneSolaioLC rGE = (zenlelixSezioneSolaioLC)this.getSezione();
+        csiSezioneSolaioLC rGE = (csiSezioneSolaioLC)this.getSezione();
         if (!Object.Equals(rGE, null))
         {
             rGE.calculate();

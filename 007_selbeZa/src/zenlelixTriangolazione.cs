@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.IO;
 using selbeZa;
-using zenlelixPatch;
+using csiPatch;
 
 
 namespace selbeZa
@@ -13,10 +13,10 @@ namespace selbeZa
    /// Turns the surveyed points and the constraint polylines into a .poly input file, then reads
    /// triangles back from the matching .ele file as terrain triangles.
    /// </summary>
-   public class zenlelixTriangolazione
+   public class csiTriangolazione
    {
-      private zenlelixComponent component;
-      public zenlelixTriangolazione(zenlelixComponent component)
+      private csiComponent component;
+      public csiTriangolazione(csiComponent component)
       {
          this.component = component;
       }
@@ -32,7 +32,7 @@ namespace selbeZa
          File.Delete(_fileT);
 
          StreamWriter _file = null;
-         zenlelixObject[] _poligonali = null;
+         csiObject[] _poligonali = null;
          List<point3D> _points = new List<point3D>();
 
          component.executeProcessLabel = "Creazione punti...";
@@ -43,13 +43,13 @@ namespace selbeZa
          _poligonali = component.getObjects(524);
          // The order of _points matters: vertex i in the file is _points[i - 1], and triangle
          // indices read later point back into this list.
-         _points.AddRange(zenlelixTerritorio.points);
+         _points.AddRange(csiTerritorio.points);
 
          // Fewer than three points cannot form a triangle, so the method stops with a message and
          // nothing is written.
          if (_points.Count < 3)
          {
-            zenlelixActionCommand.ShowMessage(component, this, "Impossibile eseguire la triangolazione");
+            csiActionCommand.ShowMessage(component, this, "Impossibile eseguire la triangolazione");
             return false;
          }
 
@@ -73,8 +73,8 @@ namespace selbeZa
                for (var i = 1; i <= _poligonali.Length; i++)
                {
                   // Every object returned by getObjects(524) must be a
-                  // zenlelixPoligonaleTopografica, or the cast throws.
-                  zenlelixPoligonaleTopografica _poligonale = (zenlelixPoligonaleTopografica)_poligonali[i - 1];
+                  // csiPoligonaleTopografica, or the cast throws.
+                  csiPoligonaleTopografica _poligonale = (csiPoligonaleTopografica)_poligonali[i - 1];
                   _poligonale.coords = _poligonale.loadCoords(0);
                   // A closed polyline with n coordinates gives n segments, because it wraps back
                   // to its start. An open one gives n - 1. With 4 coordinates each, one open and
@@ -97,7 +97,7 @@ namespace selbeZa
                _segmenti = 1;
                for (var i = 1; i <= _poligonali.Length; i++)
                {
-                  zenlelixPoligonaleTopografica _poligonale = (zenlelixPoligonaleTopografica)_poligonali[i - 1];
+                  csiPoligonaleTopografica _poligonale = (csiPoligonaleTopografica)_poligonali[i - 1];
                }
             }
             else
@@ -111,7 +111,7 @@ namespace selbeZa
                _file.WriteLine(_contorni); _contorni = 1;
                for (var i = 1; i <= _poligonali.Length; i++)
                {
-                  zenlelixPoligonaleTopografica _poligonale = (zenlelixPoligonaleTopografica)_poligonali[i - 1];
+                  csiPoligonaleTopografica _poligonale = (csiPoligonaleTopografica)_poligonali[i - 1];
                }
             }
             else
@@ -152,7 +152,7 @@ namespace selbeZa
                int _a = Convert.ToInt32(_pars[1]);
                int _b = Convert.ToInt32(_pars[2]);
                int _c = Convert.ToInt32(_pars[3]);
-               zenlelixTriangoloTopografico.add(component, new point3D(_points[_a]), new point3D(_points[_b]), new point3D(_points[_c]), "");
+               csiTriangoloTopografico.add(component, new point3D(_points[_a]), new point3D(_points[_b]), new point3D(_points[_c]), "");
             }
             _reader.Close();
          }

@@ -11,9 +11,9 @@ using System.Text;
 namespace selbeZa
 {
 	/// <summary>
-	/// Summary description for zenlelixUnitaImmobiliare.
+	/// Summary description for csiUnitaImmobiliare.
 	/// </summary>
-	public class zenlelixUnitaImmobiliare : zenlelixObject, IZenlelixViewObject
+	public class csiUnitaImmobiliare : csiObject, ICsiViewObject
 	{
 		private const string catCaratteristiche1 = "K1) Caratteristiche dirette";
 		private const string catCaratteristiche2 = "K2) Caratteristiche indirette";
@@ -24,17 +24,17 @@ namespace selbeZa
 		private const string catPertinenze = "U) Pertinenze e accessori";
 
 		/// <summary>
-		/// <para>Costruttore di un zenlelixUnitaImmobiliare.</para>
+		/// <para>Costruttore di un csiUnitaImmobiliare.</para>
 		/// </summary>
 		/// <remarks>
-		/// <para>Nota la classe zenlelixUnitaImmobiliare estende zenlelixObject implementando le funzionalit&agrave; specifiche degli oggetti relativi ad un'unit&agrave; immobiliare</para>
+		/// <para>Nota la classe csiUnitaImmobiliare estende csiObject implementando le funzionalit&agrave; specifiche degli oggetti relativi ad un'unit&agrave; immobiliare</para>
 		/// </remarks>
-		public zenlelixUnitaImmobiliare (zenlelixComponent component):base(component, 0)	{}		
+		public csiUnitaImmobiliare (csiComponent component):base(component, 0)	{}		
 		/// <summary>
 		/// Clearing the floor and stair lists makes init rebuild them from the full tables instead
 		/// of a list filtered by building.
 		/// </summary>
-		public zenlelixUnitaImmobiliare (zenlelixComponent component, int index):base(component, index)
+		public csiUnitaImmobiliare (csiComponent component, int index):base(component, index)
 		{
 			// un refresh dei piani e delle scale avviene solo all'inizio
 			_ListofPiani=null;
@@ -45,7 +45,7 @@ namespace selbeZa
 		/// With bInit false the lists are still cleared, but they are not refilled until init or
 		/// checkList runs.
 		/// </summary>
-		public zenlelixUnitaImmobiliare (zenlelixComponent component, int index, bool bInit):base(component, index)
+		public csiUnitaImmobiliare (csiComponent component, int index, bool bInit):base(component, index)
 		{
 			// un refresh dei piani e delle scale avviene solo all'inizio
 			_ListofPiani=null;
@@ -60,9 +60,9 @@ namespace selbeZa
 		{
 			base.setDefault();
 			
-			copyFrom(component.getObject(zenlelixType()));
+			copyFrom(component.getObject(csiType()));
 			
-			Nome=component.getNextName(zenlelixType(),"");
+			Nome=component.getNextName(csiType(),"");
 		}
 		/// <summary>
 		/// The list order matters: component.setDefault runs after the lookup lists are filled. In
@@ -87,23 +87,23 @@ namespace selbeZa
 			{
 				// The UI coefficients are set before the defaults loop, because the loop reads
 				// labels through getCoeffLabel.
-				zenlelixProgettoStiImm.setUICoeff(this.component);
+				csiProgettoStiImm.setUICoeff(this.component);
 
 				// Only fields still reading "(non assegnato)" are replaced, so values already set
 				// or copied are left as they are.
-				if(this.AltezzaInterna.Equals("(non assegnato)")) this.AltezzaInterna=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Altezza",1);
-				if(this.PosizionePiano.Equals("(non assegnato)")) this.PosizionePiano=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "PosizionePiano",1);
-				if(this.Prospetto.Equals("(non assegnato)")) this.Prospetto=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Prospetto",1);
-				if(this.ClasseEnergetica.Equals("(non assegnato)")) this.ClasseEnergetica=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "ClasseEnergetica",1);
-				if(this.Orientamento.Equals("(non assegnato)")) this.Orientamento=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Orientamento",1);
-				if(this.Finiture.Equals("(non assegnato)")) this.Finiture=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Finiture",1);
-				if(this.Stato.Equals("(non assegnato)")) this.Stato=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Stato",1);
-				if(this.Estensione.Equals("(non assegnato)")) this.Estensione=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Estensione",1);
-				if(this.Luminosità.Equals("(non assegnato)")) this.Luminosità=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Luminosità",1);
-				if(this.Servizi.Equals("(non assegnato)")) this.Servizi=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Servizi",1);
-				if(this.Manutenzione.Equals("(non assegnato)")) this.Manutenzione=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Manutenzione",1);
-				if(this.Impianti.Equals("(non assegnato)")) this.Impianti=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Impianti",1);
-				if(this.Destinazione.Equals("(non assegnato)")) this.Destinazione=zenlelixCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Destinazione",1);
+				if(this.AltezzaInterna.Equals("(non assegnato)")) this.AltezzaInterna=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Altezza",1);
+				if(this.PosizionePiano.Equals("(non assegnato)")) this.PosizionePiano=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "PosizionePiano",1);
+				if(this.Prospetto.Equals("(non assegnato)")) this.Prospetto=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Prospetto",1);
+				if(this.ClasseEnergetica.Equals("(non assegnato)")) this.ClasseEnergetica=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "ClasseEnergetica",1);
+				if(this.Orientamento.Equals("(non assegnato)")) this.Orientamento=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Orientamento",1);
+				if(this.Finiture.Equals("(non assegnato)")) this.Finiture=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Finiture",1);
+				if(this.Stato.Equals("(non assegnato)")) this.Stato=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Stato",1);
+				if(this.Estensione.Equals("(non assegnato)")) this.Estensione=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Estensione",1);
+				if(this.Luminosità.Equals("(non assegnato)")) this.Luminosità=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Luminosità",1);
+				if(this.Servizi.Equals("(non assegnato)")) this.Servizi=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Servizi",1);
+				if(this.Manutenzione.Equals("(non assegnato)")) this.Manutenzione=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Manutenzione",1);
+				if(this.Impianti.Equals("(non assegnato)")) this.Impianti=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Impianti",1);
+				if(this.Destinazione.Equals("(non assegnato)")) this.Destinazione=csiCoefficienteUnitaStiImm.getCoeffLabel(this.component, "Destinazione",1);
 			}		
 		}
 		public override string objectName()
@@ -118,7 +118,7 @@ namespace selbeZa
 		/// <summary>
 		/// <para>Indica il tipo nella classificazione iniziale degli oggetti previsti.</para>
 		/// </summary>
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 406;
 		}
@@ -129,11 +129,11 @@ namespace selbeZa
 		}
 
 		/// <returns>Restituisce il tipo di oggetto cui l'unità immobiliare appartiene: Edificio.</returns>
-		public override int zenlelixParent()
+		public override int csiParent()
 		{
 			return 408;
 		}
-		public override string[] zenlelixParentRelation()
+		public override string[] csiParentRelation()
 		{
 			return new string[]{"Edificio", "Nome"};
 		}
@@ -183,21 +183,21 @@ namespace selbeZa
             return false;
 		}
 
-		public override zenlelixCheck getCheck(checkMode mode)
+		public override csiCheck getCheck(checkMode mode)
 		{
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 		/// <summary>
 		/// Copies the scalar fields. Unless bNotExtendedCopy is set, and only outside loading and
 		/// for a saved, named source, it then asks for a new name and floor and offers to clone the
 		/// rooms.
 		/// </summary>
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
+			base.copyFrom(csiObj);
 
 			// The cast throws when the source is not a unit.
-			zenlelixUnitaImmobiliare srcobj=(zenlelixUnitaImmobiliare)zenlelixObj;			
+			csiUnitaImmobiliare srcobj=(csiUnitaImmobiliare)csiObj;			
 
 			Descrizione=srcobj.Descrizione;
 			this.Piano=srcobj.Piano;
@@ -247,14 +247,14 @@ namespace selbeZa
 			if(Nome.Equals("")) return;
 
 			// copia estesa
-			if(zenlelixComponent.bLoading==false) 
+			if(csiComponent.bLoading==false) 
 				if(srcobj.ID!=0)
 					if(!srcobj.Nome.Equals(""))
 					{			
 						// chiede all'utente il nuovo nome
 						// richiesta nuovo nome dell'oggetto
 						string s1="";						
-						s1=zenlelixActionCommand.getInputString(component, this,"Nome",srcobj.Nome);
+						s1=csiActionCommand.getInputString(component, this,"Nome",srcobj.Nome);
 						// An empty answer keeps the copied name. The copied rooms are then
 						// attached to whatever name is in effect.
 						if(!s1.Equals("")) this.Nome=s1;
@@ -265,27 +265,27 @@ namespace selbeZa
 						// The floor choices come from every floor (type 400), with no filter by
 						// building.
 						scale=component.fillStringList(scale, 400, "Nome", false);
-						s2=zenlelixActionCommand.getInputList(component, this,"Piano", scale, srcobj.Piano, 250);
+						s2=csiActionCommand.getInputList(component, this,"Piano", scale, srcobj.Piano, 250);
 						if(!s2.Equals("")) this.Piano=s2;
 					
 						// chiede all'utente se copiare i vani
-						zenlelixObject[] old_objs = component.getObjects(407, "Unita", srcobj.Nome);
+						csiObject[] old_objs = component.getObjects(407, "Unita", srcobj.Nome);
 						if(old_objs!=null && old_objs.Length>0)
 						{							
 							if(!srcobj.Nome.Equals(""))
-								if(zenlelixActionCommand.ShowQueryYesNo(component, this,"Copiare anche i vani("+old_objs.Length.ToString()+")?")) 
+								if(csiActionCommand.ShowQueryYesNo(component, this,"Copiare anche i vani("+old_objs.Length.ToString()+")?")) 
 								{
 									// copia i vani anche
-									foreach(zenlelixObject obj in old_objs)
+									foreach(csiObject obj in old_objs)
 									{
 										// The as cast gives null for an object that is not a
-										// zenlelixVano, and the next line would then fail.
-										zenlelixVano vsrc=obj as zenlelixVano;
+										// csiVano, and the next line would then fail.
+										csiVano vsrc=obj as csiVano;
 
 										// The cloned rooms take the floor chosen just above. If
 										// that answer was empty, s2 is an empty string and not the
 										// source floor.
-										zenlelixVano v=zenlelixVano.add(component, component.getNextName(407,""), s2, vsrc.loadCoords(0), vsrc.Tipo, vsrc.Tipologia, this.Nome);
+										csiVano v=csiVano.add(component, component.getNextName(407,""), s2, vsrc.loadCoords(0), vsrc.Tipo, vsrc.Tipologia, this.Nome);
 										if(v!=null)
 										{
 											v.Unita=this.Nome;
@@ -311,11 +311,11 @@ namespace selbeZa
 				hidelist.AddRange(new string[]{ "Funzionalità", "CoeffGlobale","SupVirtualeVani", "SupVirtuale", "Superficie", "SupRadiante", "quota_pc", "Tabelle", "Volume", "CoeffFunzionalità", "DistanzaImpianto", "CoeffPiano", "CoeffDestinazione" });				
 
 				// unità immobiliari importate come immobile da valutare base economica				
-				string ProgettoStiImm_Metodo=zenlelixParser.resolve(component, "ProgettoStiImm.Metodo");
+				string ProgettoStiImm_Metodo=csiParser.resolve(component, "ProgettoStiImm.Metodo");
 				if(!ProgettoStiImm_Metodo.Contains("reddito")) hidelist.AddRange(new string[]{ "Rn"});
 				
 				// unità immobiliare da valutare nella tavola legno
-				string ProgettoStiImm_unitaimm=zenlelixParser.resolve(component, "ProgettoStiImm.UnitàImmobiliare");
+				string ProgettoStiImm_unitaimm=csiParser.resolve(component, "ProgettoStiImm.UnitàImmobiliare");
 				// DataR is hidden only for the unit named as the appraisal subject in the project.
 				if(this.Nome==ProgettoStiImm_unitaimm) hidelist.AddRange(new string[]{"DataR"});
 			}
@@ -332,7 +332,7 @@ namespace selbeZa
 		{			
 			return component.getOutputPath()+this.getExt()+"\\list.UnitaImmobiliare.docx";
 		}
-		public override void setPrintObjectOption(int mode, zenlelixPrintDocument print)
+		public override void setPrintObjectOption(int mode, csiPrintDocument print)
 		{
 			print.addFilter(407, "Unita='"+this.Nome.Replace("'", "''")+"'");			
 		}
@@ -345,7 +345,7 @@ namespace selbeZa
 		}
 		public override void onAlternativeNewObject()
 		{
-			zenlelixActionCommand.ShowWizard(this.component, this, this.zenlelixType(),0);
+			csiActionCommand.ShowWizard(this.component, this, this.csiType(),0);
 		}
 		public override bool canSaveExternalData(int mode)
 		{
@@ -365,13 +365,13 @@ namespace selbeZa
 			StreamWriter sw=new StreamWriter(filename);	
 			sw.WriteLine("#Nome;Descrizione;Piano;Interno");
 			// elenca unità immobiliari
-			zenlelixObject[] objs=this.component.getObjects(406);
+			csiObject[] objs=this.component.getObjects(406);
 			if(!Object.Equals(objs, null))
 			{
 				// aggiunge porzioni immobiliari
 				for(int i=1;i<=objs.Length;i++)
 				{
-					zenlelixUnitaImmobiliare obj=(zenlelixUnitaImmobiliare)objs[i-1];
+					csiUnitaImmobiliare obj=(csiUnitaImmobiliare)objs[i-1];
 					sw.WriteLine(obj.Nome+szSep+obj.Descrizione+szSep+obj.getVarS("Piano")+szSep+obj.Interno);
 				}			
 			}		
@@ -400,7 +400,7 @@ namespace selbeZa
 		{
 			// The extension check is case-sensitive, so ".TXT" is rejected.
 			if(!filename.EndsWith(".txt")) return false;
-			zenlelixTerritorio t=(zenlelixTerritorio)this.component.getTerritorio();		
+			csiTerritorio t=(csiTerritorio)this.component.getTerritorio();		
 			int n=0;
 			component.executeProcess=0;
 			component.executeProcessLabel="Caricamento dati";
@@ -421,7 +421,7 @@ namespace selbeZa
 					string Nome=sp[0], descrizione=sp[1], piano=sp[2], interno=sp[3];
 					// Imported units are attached with this unit's Name in the building argument,
 					// and with stair "1".
-					zenlelixUnitaImmobiliare.add(component, Nome, descrizione, this.Nome, "1", piano, interno);
+					csiUnitaImmobiliare.add(component, Nome, descrizione, this.Nome, "1", piano, interno);
 				}				
 			}
 			sr.Close();
@@ -447,11 +447,11 @@ namespace selbeZa
 		/// <summary>
 		/// <para>Aggiunge una unità immobiliare al database.</para>
 		/// </summary>
-		public static zenlelixUnitaImmobiliare add(zenlelixComponent component, string Nome, string descrizione, string edificio, string scala, string piano, string interno)
+		public static csiUnitaImmobiliare add(csiComponent component, string Nome, string descrizione, string edificio, string scala, string piano, string interno)
 		{
 			// The object at index 0 is used as the working instance, with a new data row, and is
 			// then registered as the new unit.
-			zenlelixUnitaImmobiliare obj=(zenlelixUnitaImmobiliare)component.getObject(406,0);
+			csiUnitaImmobiliare obj=(csiUnitaImmobiliare)component.getObject(406,0);
 			obj.createDataRow();
 			obj.setDefault();
 			if(!Nome.Equals("")) obj.Nome=Nome;
@@ -473,9 +473,9 @@ namespace selbeZa
 		}
 		#endregion
 
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+		public override csiActionCommand checkActionCommand(csiActionCommand ac)
 		{
-			if(ac.cmd==(int)zenlelixActionCommand.cmdType.dataEdit && ac.mode==0)	// in forms
+			if(ac.cmd==(int)csiActionCommand.cmdType.dataEdit && ac.mode==0)	// in forms
 			{
 				if(this.getExt().Equals("stima")) ac.columns="Nome;Edificio;Descrizione;Layout;Piano;SupLorda;SupComm;Prezzo;Pu";
 				else if(this.getExt().Equals("condo")) ac.columns="Nome;Edificio;Descrizione;Layout;Piano;SupComm;SupLorda;Tabelle;SupVirtualeVani;CoeffGlobale;SupVirtuale;Tabelle";
@@ -483,21 +483,21 @@ namespace selbeZa
 
 			return ac;
 		}
-		public override Dictionary<string, zenlelixActionCommand> getCommands()
+		public override Dictionary<string, csiActionCommand> getCommands()
 		{
-			Dictionary<string, zenlelixActionCommand> cmds = new Dictionary<string, zenlelixActionCommand>();
+			Dictionary<string, csiActionCommand> cmds = new Dictionary<string, csiActionCommand>();
 
-			zenlelixActionCommand ac=new zenlelixActionCommand(this.component, this);
-			ac.cmd=(int)zenlelixActionCommand.cmdType.dataList;
-			ac.ot_type=this.zenlelixType();
+			csiActionCommand ac=new csiActionCommand(this.component, this);
+			ac.cmd=(int)csiActionCommand.cmdType.dataList;
+			ac.ot_type=this.csiType();
 			ac.objID=this.ID;
 			ac.title="Proprietà";                    
 			ac.icon=14;
 			ac.bDataListView=true;
 			cmds.Add(ac.title, ac);
 			
-			ac=new zenlelixActionCommand(this.component, (object)this);
-			ac.cmd=(int)zenlelixActionCommand.cmdType.dataEdit;
+			ac=new csiActionCommand(this.component, (object)this);
+			ac.cmd=(int)csiActionCommand.cmdType.dataEdit;
 			ac.ot_type=(int)data_type.Vano;
 			ac.filter="Unita='"+this.Nome.Replace("'", "''")+"'";
 			ac.bRO=true;
@@ -509,12 +509,12 @@ namespace selbeZa
 			cmds.Add(ac.title, ac);
 			
 			// aggiorna vani
-			ac=new zenlelixActionCommand(this.component, this);
+			ac=new csiActionCommand(this.component, this);
 			// A custom command code is taken from the position: two commands come before it, so
 			// the code is 3.
 			ac.cmd=cmds.Count+1;
 			ac.bSend2obj=true;
-			ac.ot_type = this.zenlelixType();
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
 			ac.title="Aggiorna vani e superfici";                    
 			ac.icon=1087;
@@ -523,11 +523,11 @@ namespace selbeZa
 			cmds.Add(ac.title, ac);
 						
 			// disegna
-			ac=new zenlelixActionCommand(this.component, this);
-			ac.cmd=(int)zenlelixActionCommand.cmdType.drawView;
-			ac.ot_type = this.zenlelixType();
+			ac=new csiActionCommand(this.component, this);
+			ac.cmd=(int)csiActionCommand.cmdType.drawView;
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
-			ac.drawmode=(int)zenlelixDrawMode.modeType.DrawMode;
+			ac.drawmode=(int)csiDrawMode.modeType.DrawMode;
 			ac.title="Disegna";                    
 			ac.icon=1058;
 			ac.bDataEditView=true;
@@ -535,11 +535,11 @@ namespace selbeZa
 			cmds.Add(ac.title, ac);
 			
 			// disegna 3d
-			ac=new zenlelixActionCommand(this.component, this);
-			ac.cmd=(int)zenlelixActionCommand.cmdType.drawView;
-			ac.ot_type = this.zenlelixType();
+			ac=new csiActionCommand(this.component, this);
+			ac.cmd=(int)csiActionCommand.cmdType.drawView;
+			ac.ot_type = this.csiType();
 			ac.objID = this.ID;
-			ac.drawmode=(int)zenlelixDrawMode.modeType.Draw3dMode;
+			ac.drawmode=(int)csiDrawMode.modeType.Draw3dMode;
 			ac.title="Disegna 3D";                    
 			ac.icon=413;
 			ac.bDataEditView=true;
@@ -573,7 +573,7 @@ namespace selbeZa
 			{
 				// The thermal-zone branch has no matching entry in getCommands, so it is only
 				// reached when another command key resolves to this title.
-				zenlelixZonaTermica obj=(zenlelixZonaTermica)this.component.getObject(508, 1);
+				csiZonaTermica obj=(csiZonaTermica)this.component.getObject(508, 1);
 				if(!Object.Equals(obj, null))
 				{
 					obj.Descrizione=this.Descrizione;
@@ -586,27 +586,27 @@ namespace selbeZa
 					obj.eta = 1;
 
 					// chiede all'utente se inserire i parametri
-					zenlelixActionCommand.ShowDataEdit(this.component, this, obj.zenlelixType(), obj.ID);
+					csiActionCommand.ShowDataEdit(this.component, this, obj.csiType(), obj.ID);
 				}
 			}
 			return base.ExecuteAction(sender, action, param1,param2,param3);
 		}
 		
 		
-		public override List<zenlelixObjectEvent> getListener()
+		public override List<csiObjectEvent> getListener()
 		{
-			List<zenlelixObjectEvent> listener=new List<zenlelixObjectEvent>();			
+			List<csiObjectEvent> listener=new List<csiObjectEvent>();			
 			
-			listener.Add(new zenlelixObjectEvent(event_type.removeObject, zenlelixType(), 407));	// vano
-			listener.Add(new zenlelixObjectEvent(event_type.removeObject, zenlelixType(), 408));	// edificio
-			listener.Add(new zenlelixObjectEvent(event_type.changeProperty, zenlelixType(), 408, "Nome"));	// edificio
+			listener.Add(new csiObjectEvent(event_type.removeObject, csiType(), 407));	// vano
+			listener.Add(new csiObjectEvent(event_type.removeObject, csiType(), 408));	// edificio
+			listener.Add(new csiObjectEvent(event_type.changeProperty, csiType(), 408, "Nome"));	// edificio
 			return listener;
 		}
 		/// <summary>
 		/// Reacts to room removal by recalculating areas. It resets Edificio when its building is
 		/// removed or renamed, rather than following the new name.
 		/// </summary>
-		public override void onEvent(zenlelixObjectEvent objEvent)
+		public override void onEvent(csiObjectEvent objEvent)
 		{
 			if(objEvent.type==event_type.removeObject && objEvent.ot_type_event==407)	// vano
 			{
@@ -620,7 +620,7 @@ namespace selbeZa
 			}
 			else if(objEvent.type==event_type.changeProperty && objEvent.ot_type_event==408 && objEvent.name.Equals("Nome"))
 			{
-				zenlelixObject obj=component.getObject(objEvent.ot_type_event, objEvent.IDChange);
+				csiObject obj=component.getObject(objEvent.ot_type_event, objEvent.IDChange);
 				if(!Object.Equals(obj, null))
 				if(objEvent.oldValue.Equals(this.Edificio))
 				{
@@ -686,7 +686,7 @@ namespace selbeZa
 		public void setDefaultTabelle()
 		{
 			string tabs="";
-			zenlelixObject[] objs=component.getObjects(3009);
+			csiObject[] objs=component.getObjects(3009);
 			if(objs!=null)
 			{
 				for(int i=1;i<=objs.Length;i++)
@@ -716,10 +716,10 @@ namespace selbeZa
 
             if (Destinazione.StartsWith("abitazioni"))
 			{
-				zenlelixObject[] objs=component.getObjects(407, "Unita", Nome);
+				csiObject[] objs=component.getObjects(407, "Unita", Nome);
 				if(objs!=null)
 				{
-					foreach(zenlelixObject obj in objs)
+					foreach(csiObject obj in objs)
 					{
 						string sType=obj.getVarS("Tipo");
 						if(sType.Equals("Soggiorno")) s=true;
@@ -797,18 +797,18 @@ namespace selbeZa
 		/// Copies only rooms, and only to another unit. New rooms take the target's name and floor,
 		/// and keep the kind and area.
 		/// </summary>
-		public override int copyElements(zenlelixObject dest, int ot_type)
+		public override int copyElements(csiObject dest, int ot_type)
 		{
 			int n=0;
-			if(dest.zenlelixType()!=zenlelixType() || ot_type!=407) return n;
+			if(dest.csiType()!=csiType() || ot_type!=407) return n;
 
-			zenlelixDataRow[] rows=component.getZenlelixDataRows(407, "Unita", Nome);
+			csiDataRow[] rows=component.getCsiDataRows(407, "Unita", Nome);
 			if(Object.Equals(rows, null)) return n;
 
 			string nome=dest.getVarS("Nome");
 			for(int i=1;i<=rows.Length;i++)
 			{
-				zenlelixVano v=new zenlelixVano(component);
+				csiVano v=new csiVano(component);
 				v.createDataRow();
 				v.setDefault();
 				v.Tipo=rows[i-1].get("Tipo");
@@ -1084,7 +1084,7 @@ namespace selbeZa
 			get{return getVarD("CoeffDestinazione");}
 			set{this.setVar("CoeffDestinazione", value);}
 		}
-		[Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+		[Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
 		[DisplayName("Data riscontro")]
 		[Description("Data di riscontro dei prezzi")]
 		[Category(catPrezzi)]
@@ -1403,7 +1403,7 @@ namespace selbeZa
 				this.swap.selections=new string[n];
 				for(int i=1;i<=n;i++)
 				{
-					zenlelixDataRow dr=this.component.getZenlelixDataRow(114, i);
+					csiDataRow dr=this.component.getCsiDataRow(114, i);
 					this.swap.selections[i-1]="AreaEsterna."+dr.getS("Nome");
 				}
 				
@@ -1420,7 +1420,7 @@ namespace selbeZa
 					// gone, stay null in the returned array, which keeps its length.
 					if(ls2.Length==2 && ls2[0].Equals("AreaEsterna"))
 					{
-						zenlelixAreaEsterna obj=(zenlelixAreaEsterna)this.component.getObject(114, "Nome", ls2[1]);
+						csiAreaEsterna obj=(csiAreaEsterna)this.component.getObject(114, "Nome", ls2[1]);
 						if(!Object.Equals(obj, null))
 							nls[i-1]="AreaEsterna."+obj.Nome;
 					}
@@ -1459,7 +1459,7 @@ namespace selbeZa
 		/// Each floor's rooms are drawn at the current global offset. The offset then moves 1000
 		/// units along x, but only for floors that have rooms of this unit.
 		/// </summary>
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{	
 			double x0=0;
 
@@ -1469,16 +1469,16 @@ namespace selbeZa
 			int n=this.component.getDataCount(400);
 			for(int i=1;i<=n;i++)
 			{
-				zenlelixPiano piano=(zenlelixPiano)this.component.getObject(400, i);
+				csiPiano piano=(csiPiano)this.component.getObject(400, i);
 				int m=this.getNVani(piano.Nome);
 
 				if(m==0) continue;
 				// set global
 				for(int v=1;v<=this.component.getDataCount(407);v++)
 				{
-					zenlelixVano vano=(zenlelixVano)this.component.getObject(407, v);
+					csiVano vano=(csiVano)this.component.getObject(407, v);
 					if(vano.Piano.Equals(piano.Nome) && vano.Unita.Equals(this.Nome))
-					vano.draw(new zenlelixDrawMode(mode.view,mode.drawmode, mode.bShowChildreen, mode.bShowContainer));
+					vano.draw(new csiDrawMode(mode.view,mode.drawmode, mode.bShowChildreen, mode.bShowContainer));
 				}
 				x0+=1000;
 				mode.cadView().setGlobal(x0, 0, 1, 0);
@@ -1497,7 +1497,7 @@ namespace selbeZa
             if (this.getExt().Equals("condo"))
             {
                 // aggiorna i dati nel database
-                zenlelixCalcoloTabMil tabmil = (zenlelixCalcoloTabMil)component.getObject(3006, 1);
+                csiCalcoloTabMil tabmil = (csiCalcoloTabMil)component.getObject(3006, 1);
                 if (tabmil != null)
                 {
                     tabmil.calcCoeffUnita(this);
@@ -1507,12 +1507,12 @@ namespace selbeZa
                 if (this.getExt().Equals("stima"))
                 {
                     // aggiorna i dati nel database
-                    zenlelixEdificio edificio=(zenlelixEdificio)this.component.getObject(408,"Nome", this.Edificio );
+                    csiEdificio edificio=(csiEdificio)this.component.getObject(408,"Nome", this.Edificio );
                     if(edificio!=null)
                     {
-                        double a=zenlelixProgettoStiImm.calcCoeffEdificio(this.component, edificio);
-                        double b=zenlelixProgettoStiImm.calcCoeffTerritorio(component, edificio);
-                        zenlelixProgettoStiImm.calcCoeffUnita(this.component, a, b, this.component.getZenlelixDataRow(this.zenlelixType(), index));
+                        double a=csiProgettoStiImm.calcCoeffEdificio(this.component, edificio);
+                        double b=csiProgettoStiImm.calcCoeffTerritorio(component, edificio);
+                        csiProgettoStiImm.calcCoeffUnita(this.component, a, b, this.component.getCsiDataRow(this.csiType(), index));
                     }
                 }
 		
@@ -1520,10 +1520,10 @@ namespace selbeZa
 
 		public bool HasTipoVani(string[] tipi)
 		{
-			zenlelixObject[] objs=component.getObjects(407, "Unita", Nome);
+			csiObject[] objs=component.getObjects(407, "Unita", Nome);
 			if(objs!=null)
 			{
-				foreach(zenlelixObject obj in objs)
+				foreach(csiObject obj in objs)
 				{
 					foreach(string tipo in tipi)
 						if(obj.getVarS("Tipo").Equals(tipo))
@@ -1646,7 +1646,7 @@ namespace selbeZa
 		{
 			if(varname.Equals("Proprietario") || varname.Equals("Conduttore"))
 			{
-				zenlelixAnagrafica ana=(zenlelixAnagrafica)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", 100, "", true);
+				csiAnagrafica ana=(csiAnagrafica)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", 100, "", true);
 				if(ana!=null)
 					return ana.Nominativo;
 				else
@@ -1654,7 +1654,7 @@ namespace selbeZa
 			}
 			else if(varname.Equals("Piano"))
 			{
-				zenlelixPiano piano=(zenlelixPiano)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 400, "", true);
+				csiPiano piano=(csiPiano)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 400, "", true);
 				if(piano!=null)
 					return piano.Nome;
 				else
@@ -1662,7 +1662,7 @@ namespace selbeZa
 			}
 			else if(varname.Equals("DatiCatastali"))
 			{
-				zenlelixDatiCatastali obj=(zenlelixDatiCatastali)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 222, "", true);
+				csiDatiCatastali obj=(csiDatiCatastali)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista", 222, "", true);
 				if(obj!=null)
 					return obj.Comune+"."+obj.Foglio+"."+obj.Particella;
 				else
@@ -1791,7 +1791,7 @@ namespace selbeZa
 			double a = 0;
 			string b="";
 
-			zenlelixDataRow[] objs = component.getZenlelixDataRows(407, "Unita", Nome);
+			csiDataRow[] objs = component.getCsiDataRows(407, "Unita", Nome);
 			if(Object.Equals(objs, null)) return 0;
 
 			if(ts==TipoSuperficie.commerciale) 
@@ -1803,7 +1803,7 @@ namespace selbeZa
 			}
 			else if(ts==TipoSuperficie.principale)
 			{
-				foreach(zenlelixDataRow obj in objs)
+				foreach(csiDataRow obj in objs)
 				{
 					b=obj.getS("Tipo");
 					// WC is counted both here and in the secondary area, so a WC room adds to both
@@ -1814,7 +1814,7 @@ namespace selbeZa
 			}
 			else if(ts==TipoSuperficie.secondaria)
 			{
-				foreach(zenlelixDataRow obj in objs)
+				foreach(csiDataRow obj in objs)
 				{
 					b=obj.getS("Tipo");
 					if(b.Equals("Bagno") || b.Equals("Corridoio") || b.Equals("WC") || b.Equals("Ripostiglio") || b.Equals("Disimpegno") || b.Equals("Scala") || b.Equals("Ingresso"))
@@ -1823,19 +1823,19 @@ namespace selbeZa
 			}
 			else if(ts==TipoSuperficie.ornamento)
 			{
-				foreach(zenlelixDataRow obj in objs)
+				foreach(csiDataRow obj in objs)
 					if(obj.getS("Tipo").Equals("Balcone") || obj.getS("Tipo").Equals("Loggia") || obj.getS("Tipo").Equals("Portico"))
 						a+=obj.getD("SupVano");
 			}
 			else if(ts==TipoSuperficie.servizio)
 			{
-				foreach(zenlelixDataRow obj in objs)
+				foreach(csiDataRow obj in objs)
 					if(obj.getS("Tipo").Equals("Cantina"))
 						a+=obj.getD("SupVano");
 			}
 			else if(ts==TipoSuperficie.utile_lorda)
 			{
-				foreach(zenlelixDataRow obj in objs)
+				foreach(csiDataRow obj in objs)
 				{
 					b=obj.getS("Tipo");
 					if(!obj.getS("Tipo").Equals("Balcone") && !obj.getS("Tipo").Equals("Loggia") && !obj.getS("Tipo").Equals("Portico"))
@@ -1848,13 +1848,13 @@ namespace selbeZa
 			else if(ts==TipoSuperficie.virtuale_vani)
 			{
 				// somma delle superfici virtuali dei vani
-				foreach(zenlelixDataRow obj in objs) a+=obj.getD("SupVirtuale");
+				foreach(csiDataRow obj in objs) a+=obj.getD("SupVirtuale");
 				return a;
 			}else
 			if(ts==TipoSuperficie.virtuale)
 			{
 				// somma delle superfici virtuali dei vani * coefficiente globale
-				foreach(zenlelixDataRow obj in objs) a+=obj.getD("SupVirtuale");
+				foreach(csiDataRow obj in objs) a+=obj.getD("SupVirtuale");
 				// Same room sum as virtuale_vani, scaled by CoeffGlobale; with a coefficient of 0
 				// the result is 0.
 				return a*CoeffGlobale;
@@ -1865,7 +1865,7 @@ namespace selbeZa
 					// the method falls through and returns 0.
 					if(SupUtileLorda>0)
 					{// calcola muri come la differenza tra la superficie utile lorda e quella calcolata dei vani
-						foreach(zenlelixDataRow obj in objs)
+						foreach(csiDataRow obj in objs)
 						{
 							b=obj.getS("Tipo");
 							if(!obj.getS("Tipo").Equals("Balcone") && !obj.getS("Tipo").Equals("Loggia") && !obj.getS("Tipo").Equals("Portico"))
@@ -1889,7 +1889,7 @@ namespace selbeZa
 			int n=0;
 			for(int i=1;i<=this.component.getDataCount(400);i++)
 			{
-				zenlelixPiano piano=(zenlelixPiano)this.component.getObject(400, i);
+				csiPiano piano=(csiPiano)this.component.getObject(400, i);
 				n+=getNVani(piano.Nome);
 			}
 			return n;
@@ -1901,7 +1901,7 @@ namespace selbeZa
 		public bool isAscensore()
 		{
 			// The lift flag is read from the first building, not from the unit's own Edificio.
-			zenlelixEdificio edificio=(zenlelixEdificio)this.component.getObject(408, 1);
+			csiEdificio edificio=(csiEdificio)this.component.getObject(408, 1);
 			if(edificio!=null)
 				return edificio.Ascensore;
 			else
@@ -1910,10 +1910,10 @@ namespace selbeZa
 		public double getVolumeVani()
 		{
 			double a=0;
-			zenlelixDataRow[] objs=component.getZenlelixDataRows(407, "Unita", Nome);
+			csiDataRow[] objs=component.getCsiDataRows(407, "Unita", Nome);
 			if(!Object.Equals(objs, null))
 			{
-				foreach(zenlelixDataRow obj in objs)
+				foreach(csiDataRow obj in objs)
 				{
 					a+=obj.getD("VolumeVano");
 				}	
@@ -1924,7 +1924,7 @@ namespace selbeZa
 		{			
 			// Finds the floor by the name returned from the Piano property; if no floor matches,
 			// the height is 0.
-			zenlelixPiano piano = (zenlelixPiano)this.component.getObject(400, "Nome", Piano);
+			csiPiano piano = (csiPiano)this.component.getObject(400, "Nome", Piano);
 			if(!Object.Equals(piano, null)) return piano.quota_pc;
 			else return 0;
 		}

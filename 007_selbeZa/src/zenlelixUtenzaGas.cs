@@ -8,7 +8,7 @@ namespace selbeZa
     /// A gas appliance with nominal power Qn in kW. Branches ending here take their flow from Qv,
     /// which is derived from Qn.
     /// </summary>
-    public class zenlelixUtenzaGas : zenlelixFlowTerminal
+    public class csiUtenzaGas : csiFlowTerminal
     {
         public static string _current = "";
         private const string catACS = "C) ACS";
@@ -16,13 +16,13 @@ namespace selbeZa
         private const string catGAS = "G) Gas";
         private const string catCalcoloRiscaldamento = "R) Calcolo riscaldamento";
 
-        public zenlelixUtenzaGas(zenlelixComponent component) : base(component) {
+        public csiUtenzaGas(csiComponent component) : base(component) {
         }
-        public zenlelixUtenzaGas(zenlelixComponent component, int index) : base(component, index)
+        public csiUtenzaGas(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixUtenzaGas(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiUtenzaGas(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit)
                 init();
@@ -47,9 +47,9 @@ namespace selbeZa
             return "UtenzeGas";
 	    }
         
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixType_v4.Gas_UtenzaGas;
+            return (int)csiType_v4.Gas_UtenzaGas;
 	    }
         
         public override string getLinkName()
@@ -69,19 +69,19 @@ namespace selbeZa
             return (props.ToArray());
         }
         
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
 	        string retVal = objectName() + "." + Nome + " (" + Tipo + ")";
-	        if ( mode.drawmode == (int)zenlelixDrawMode.viewtype.vt_elevazione )
+	        if ( mode.drawmode == (int)csiDrawMode.viewtype.vt_elevazione )
 				retVal += " (Z=" + getZ(mode.drawmode).ToString("0.##") + " m)";
 	        retVal += "\r\nQn=" + Qn.ToString("0.##") + " kW";
 	        return retVal;
 	    }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-	        zenlelixUtenzaGas item = (zenlelixUtenzaGas)zenlelixObj;
+            base.copyFrom(csiObj);
+	        csiUtenzaGas item = (csiUtenzaGas)csiObj;
 	    }
         
         /// <summary>
@@ -89,22 +89,22 @@ namespace selbeZa
         /// the base checks run, and the empty-name test is skipped. Every other mode reaches only
         /// the name test.
         /// </summary>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (mode == checkMode.insert)
             {
-                if (component.getDataCount(zenlelixType(), "Nome", Nome) > 0)
-                    return zenlelixCheck.getFalse("Nome già utilizzato");
+                if (component.getDataCount(csiType(), "Nome", Nome) > 0)
+                    return csiCheck.getFalse("Nome già utilizzato");
             }
 	        if ( mode == checkMode.verify )
 	        {
                 if (Qn == 0 )
-		            return zenlelixCheck.getFalse("Potenza nominale nulla");
+		            return csiCheck.getFalse("Potenza nominale nulla");
 	            return base.getCheck(mode);
             }
 	        if (Nome.Equals(""))
-	            return zenlelixCheck.getFalse("Nome non assegnato");
-	        return zenlelixCheck.getTrue();
+	            return csiCheck.getFalse("Nome non assegnato");
+	        return csiCheck.getTrue();
 	    }
         
         public override string getNewObjectName()
@@ -119,7 +119,7 @@ namespace selbeZa
         /// <summary>
         /// "Qn" returns the power. "Qv" converts it to flow, and any other name returns 0.
         /// </summary>
-        public double getImpiantoProperty(string Name, int dir, IZenlelixElementoImpianto end)
+        public double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
         {
             double retVal = 0;
             if (Name.Equals("Qn"))
@@ -138,7 +138,7 @@ namespace selbeZa
         {
 	        return getBasePoint();
 	    }
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
 	        if (ac.cmd == (int)cmdToControler.request_grid && ac.mode == 0)
 	            ac.columns = "Nome;Qn";
@@ -150,19 +150,19 @@ namespace selbeZa
         /// containing "utenza generica" gives a generic appliance. The match is case-sensitive, and
         /// any other query sets nothing.
         /// </summary>
-        public override void onBeforeGraphCreate(zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiNewObjectRequest req)
         {
-            if (req.ac.zenlelixObj != null)
+            if (req.ac.csiObj != null)
 	        {
 	            if ( req.query.Equals("") || req.query.Contains("fornello") )
 	            {
-	                req.ac.zenlelixObj.setVar("Tipo","Fornello");
-	                req.ac.zenlelixObj.setVar("Stile","Fuochi4");
+	                req.ac.csiObj.setVar("Tipo","Fornello");
+	                req.ac.csiObj.setVar("Stile","Fuochi4");
                 }
 	            else if ( req.query.Equals("") || req.query.Contains("utenza generica") )
 	            {
-	                req.ac.zenlelixObj.setVar("Tipo","Utenza generica");
-	                req.ac.zenlelixObj.setVar("Stile", "UtenzaGenerica");
+	                req.ac.csiObj.setVar("Tipo","Utenza generica");
+	                req.ac.csiObj.setVar("Stile", "UtenzaGenerica");
 	            }
 	        }
 	    }
@@ -170,7 +170,7 @@ namespace selbeZa
         /// <summary>
         /// The empty body means that moving an appliance updates no attached pipe ends.
         /// </summary>
-        public override void OnChangeBasePoint(zenlelixDrawMode mode, point3D fromPt, point3D toPt)
+        public override void OnChangeBasePoint(csiDrawMode mode, point3D fromPt, point3D toPt)
         {
 
         }

@@ -6,7 +6,7 @@ using System.Linq;
 namespace selbeZa
 {
 	// Progetto di una rete acquedotto
-	public class zenlelixProgettoReteAcquedotto: zenlelixObject 
+	public class csiProgettoReteAcquedotto: csiObject 
 	{
 		public const string	catGenerale = "A) Generale";
         public const string catBlocchi = "B) Blocchi";
@@ -15,20 +15,20 @@ namespace selbeZa
         public static string[]	_ListofSelezione = new string[] {"Tutta la rete", "Esplora dati" };
         public static string[] _ListofCriterioPozzetti = new string[] { "Progressiva", "Tutti i vertici", "Vertici di estremità", "Vertici interni" };
 
-        zenlelixAcqNet _component;
+        csiAcqNet _component;
 
-		public zenlelixProgettoReteAcquedotto(zenlelixComponent component):base(component, 0)
+		public csiProgettoReteAcquedotto(csiComponent component):base(component, 0)
 		{
-            _component = (zenlelixAcqNet)component;
+            _component = (csiAcqNet)component;
 		}
-		public zenlelixProgettoReteAcquedotto(zenlelixComponent component, int index):base(component, index)
+		public csiProgettoReteAcquedotto(csiComponent component, int index):base(component, index)
 		{
-            _component = (zenlelixAcqNet)component;
+            _component = (csiAcqNet)component;
             init();
 		}
-		public zenlelixProgettoReteAcquedotto(zenlelixComponent component, int index, bool bInit):base(component, index)
+		public csiProgettoReteAcquedotto(csiComponent component, int index, bool bInit):base(component, index)
 		{
-            _component = component as zenlelixAcqNet;
+            _component = component as csiAcqNet;
 			if (bInit) init();
 		}
 		public override void init()
@@ -38,10 +38,10 @@ namespace selbeZa
             // therefore never keep a spacing of exactly zero across init.
             if (PassoPozzetti == 0) PassoPozzetti = 25;
             List<string> list = new List<string>();
-            zenlelixObject[] oo = component.getObjects((int)enObject.otProfiloReteIdrica);
+            csiObject[] oo = component.getObjects((int)enObject.otProfiloReteIdrica);
             if(oo != null)
             {
-                foreach(zenlelixObject o in oo)
+                foreach(csiObject o in oo)
                 {
                     // Profiles whose name starts with an underscore are left out of the selection
                     // list. The name is indexed directly, so an empty Nome would throw here.
@@ -60,8 +60,8 @@ namespace selbeZa
                 _ListofSelezione = list.ToArray();
             }
             // This refreshes the static list of configurable element types from the object of type
-            // 5020 at index 0. The cast means that object must be a zenlelixAcquedotto.
-            zenlelixParametroConfigurazione._ListofTipoElemento = ((zenlelixAcquedotto)component.getObject(5020,0)).getConfigurationElementsForModify();
+            // 5020 at index 0. The cast means that object must be a csiAcquedotto.
+            csiParametroConfigurazione._ListofTipoElemento = ((csiAcquedotto)component.getObject(5020,0)).getConfigurationElementsForModify();
             update();
 		}
 		public override void setDefault()
@@ -75,7 +75,7 @@ namespace selbeZa
         {
             return "ProgettoReteAcquedotto";
         }
-		public override int zenlelixType() { return 3171; }
+		public override int csiType() { return 3171; }
 		public override bool isSingle() { return true; }
 		public override int getIcon(int mode)
 		{
@@ -88,7 +88,7 @@ namespace selbeZa
 				// Any variable whose name contains "Abitanti" is recalculated from the territory,
 				// by counting inhabitants over the coordinates loaded at index 0. Other variables
 				// keep the value passed in.
-				return ((zenlelixTerritorio)component.getTerritorio()).getNumAbitanti(component.getTerritorio().loadCoords(0));
+				return ((csiTerritorio)component.getTerritorio()).getNumAbitanti(component.getTerritorio().loadCoords(0));
 			}
 			return value;
 		}
@@ -423,49 +423,49 @@ namespace selbeZa
                 // Nothing uses cls afterwards; it only holds the default class as text.
                 if (dc != null) cls = getDefaultClass("Tipologia").ToString();
                 string sql = "Elemento='PozzettoAcquedotto'";
-                zenlelixTipologia tip = null;
+                csiTipologia tip = null;
                 // The list the type is chosen from depends on the file's typology mode. "misto"
                 // draws on the base and archive typologies, "condiviso" uses the shared component
                 // when one exists, and anything else uses this component's own typologies.
                 if (component.getFileInfo().tipotipologie.Equals("misto"))
-                    tip = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona", (int)enObject.otTipologia, sql, true, component.getCmpArchivio("tipologie"),false);
+                    tip = (csiTipologia)csiActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona", (int)enObject.otTipologia, sql, true, component.getCmpArchivio("tipologie"),false);
                 else if (component.getFileInfo().tipotipologie.Equals("condiviso") && component.cmpTipologie != null)
-                    tip = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", (int)enObject.otTipologia, sql, true);
+                    tip = (csiTipologia)csiActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", (int)enObject.otTipologia, sql, true);
                 else
-                    tip = (zenlelixTipologia)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona", (int)enObject.otTipologia, sql, true);
+                    tip = (csiTipologia)csiActionCommand.SelectByListEditor(component, this, "Seleziona", (int)enObject.otTipologia, sql, true);
                 // The choice is kept only if a type is picked and its name is not empty; otherwise
                 // the previous value is returned unchanged.
                 if (tip != null && !tip.Nome.Equals("")) return (tip.getVarS("Nome"));
             }
             return value;
         }
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> list = new Dictionary<string, zenlelixActionCommand>();
-            zenlelixActionCommand act = new zenlelixActionCommand(component, this);
+            Dictionary<string, csiActionCommand> list = new Dictionary<string, csiActionCommand>();
+            csiActionCommand act = new csiActionCommand(component, this);
             // Command ids use the dictionary size at the time each entry is added. This makes
             // "Posizionamento pozzetti" and "Posizionamento blocchi" shift by one depending on
             // whether the "Configurazioni" entry was added. ExecuteAction therefore resolves
             // actions by title rather than by number.
             act.cmd = (int)(list.Count + 1);
             act.bSend2obj = true;
-            act.ot_type = (int)zenlelixType();
+            act.ot_type = (int)csiType();
             act.title = "Aggiorna";
             act.icon = (int)enIcon.iconUpdate;
             act.bDataEditView = true;
             // Entries are keyed by title, so two commands with the same title would make Add
             // throw.
             list.Add(act.title, act);
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.cmd = (int)enExCmd.exUpdateView;
-            act.ot_type = (int)zenlelixType();
+            act.ot_type = (int)csiType();
             act.title = "Esplora dati";
             act.icon = (int)enIcon.iconDataexplorer;
             act.bDataEditView = true;
             list.Add(act.title, act);
-            if(zenlelixTaskManager.isEI())
+            if(csiTaskManager.isEI())
             {
-                act = new zenlelixActionCommand(component, this);
+                act = new csiActionCommand(component, this);
                 act.cmd = (int)enCmd.cmdEdit;
                 act.ot_type = (int)enObject.otParametroConfigurazione;
                 act.icon = (int)enIcon.iconConfigurabile;
@@ -473,7 +473,7 @@ namespace selbeZa
                 act.bDataEditView = true;
                 list.Add(act.title, act);
             }
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.cmd = (int)(list.Count + 1);
             act.bSend2obj = true;
             act.bCADView = true;
@@ -481,7 +481,7 @@ namespace selbeZa
             act.icon = (int)enIcon.iconPlacePozzetti;
             act.title = "Posizionamento pozzetti";
             list.Add(act.title, act);
-            act = new zenlelixActionCommand(component, this);
+            act = new csiActionCommand(component, this);
             act.cmd = (int)(list.Count + 1);
             act.bSend2obj = true;
             act.bCADView = true;
@@ -499,14 +499,14 @@ namespace selbeZa
 
             if (title.Equals("Posizionamento blocchi"))
             {
-                ((zenlelixAcqNet)component).posizionamentoBlocchiAncoraggio(Selezione.Equals(_ListofSelezione[1]));
+                ((csiAcqNet)component).posizionamentoBlocchiAncoraggio(Selezione.Equals(_ListofSelezione[1]));
                 return true;
             }
             // No entry in getCommands has this title, so this branch runs only if the title comes
             // back this way from getCommandKey.
             if (title.Equals("Calcola erogazioni automatiche")) 
             {
-                ((zenlelixAcqNet)component).calcolaErogazionePozzetti(Selezione.Equals(_ListofSelezione[1]));
+                ((csiAcqNet)component).calcolaErogazionePozzetti(Selezione.Equals(_ListofSelezione[1]));
                 return true;
             }
 
@@ -514,9 +514,9 @@ namespace selbeZa
             {
                 // Placement runs only after the user confirms. The question names the current
                 // selection.
-                if (zenlelixActionCommand.ShowQueryYesNo(component, this, string.Format("Inserire automaticamente i pozzetti in: {0}?", Selezione)))
+                if (csiActionCommand.ShowQueryYesNo(component, this, string.Format("Inserire automaticamente i pozzetti in: {0}?", Selezione)))
                 {
-                    zenlelixActionCommand.CalculateProcess(component, this, "Posizionamento pozzetti", ((zenlelixAcqNet)component).posizionamento_pozzetti, 0);
+                    csiActionCommand.CalculateProcess(component, this, "Posizionamento pozzetti", ((csiAcqNet)component).posizionamento_pozzetti, 0);
                 }
                 return true;
             }
@@ -564,17 +564,17 @@ namespace selbeZa
         }
     }
     // Class che rappresenta il profilo di consumo
-    public class zenlelixProfiloConsumoIdrico : zenlelixObject
+    public class csiProfiloConsumoIdrico : csiObject
     {
         protected PatternCollection _pattern = null;
-        public zenlelixProfiloConsumoIdrico(zenlelixComponent component): base(component, 0)
+        public csiProfiloConsumoIdrico(csiComponent component): base(component, 0)
         {
         }
-        public zenlelixProfiloConsumoIdrico(zenlelixComponent component, int index) : base(component, index)
+        public csiProfiloConsumoIdrico(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixProfiloConsumoIdrico(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiProfiloConsumoIdrico(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -599,13 +599,13 @@ namespace selbeZa
         {
             return "ProfiloConsumoIdrico";
         }
-        public override int zenlelixType() { return (int)enObject.otProfiloConsumoIdrico; }
+        public override int csiType() { return (int)enObject.otProfiloConsumoIdrico; }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Il nome non può essere vuoto");
-            return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Il nome non può essere vuoto");
+            return csiCheck.getTrue();
         }
         public override int getIcon(int mode)
         {
@@ -665,10 +665,10 @@ namespace selbeZa
             set { setVarRange("ProfiloDomenica", value); }
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixProfiloConsumoIdrico profilo = zenlelixObj as zenlelixProfiloConsumoIdrico;
+            base.copyFrom(csiObj);
+            csiProfiloConsumoIdrico profilo = csiObj as csiProfiloConsumoIdrico;
             // The copy takes a fresh unique name. When the source has a name, the new one is
             // derived from that name plus "_".
             if (profilo.Nome.Equals(""))
@@ -696,9 +696,9 @@ namespace selbeZa
             return (kp);
         }
     }
-    public class zenlelixBuildMod : zenlelixComponent
+    public class csiBuildMod : csiComponent
     {
-        public zenlelixBuildMod(string path):base(path, "")
+        public csiBuildMod(string path):base(path, "")
         {
         }
         public override void registerObjects()
@@ -716,15 +716,15 @@ namespace selbeZa
             }
             createDataSet();
         }
-        public override zenlelixObject getObject(int ot_type, int index)
+        public override csiObject getObject(int ot_type, int index)
         {
             return (getObject(ot_type, index, true));
         }
 
 
-        public override zenlelixObject getObject(int ot_type, int index, bool bInit)
+        public override csiObject getObject(int ot_type, int index, bool bInit)
         {
-            zenlelixObject obj = null;
+            csiObject obj = null;
             switch ((enObject)ot_type)
             {
                 default:
@@ -769,35 +769,35 @@ namespace selbeZa
         }
         public void makeStandardComputoElektrico()
         {
-            zenlelixCategoriaElencoPrezzi.add(this, "Tubazioni");
-            zenlelixCategoriaElencoPrezzi.add(this, "Pozzetti");
-            zenlelixCategoriaElencoPrezzi.add(this, "Scavi");
-            zenlelixCategoriaComputo.add(this, "Condotte");
-            zenlelixCategoriaComputo.add(this, "Pozzetti");
-            zenlelixCategoriaComputo.add(this, "Scavi");
-            zenlelixObject[] oo = getObjects((int)enObject.otModel);
+            csiCategoriaElencoPrezzi.add(this, "Tubazioni");
+            csiCategoriaElencoPrezzi.add(this, "Pozzetti");
+            csiCategoriaElencoPrezzi.add(this, "Scavi");
+            csiCategoriaComputo.add(this, "Condotte");
+            csiCategoriaComputo.add(this, "Pozzetti");
+            csiCategoriaComputo.add(this, "Scavi");
+            csiObject[] oo = getObjects((int)enObject.otModel);
             if (oo != null)
             {
-                foreach (zenlelixObject obj in oo)
+                foreach (csiObject obj in oo)
                 {
-                    zenlelixModel model = obj as zenlelixModel;
+                    csiModel model = obj as csiModel;
                     // Only linked "Fognatura" models contribute. Their typology usage is refreshed
                     // first, so that Utilizzata reflects current use.
                     if (model.Tipo == "Fognatura")
                     {
-                        zenlelixComponent cmp = (zenlelixComponent)model.getComponent();
+                        csiComponent cmp = (csiComponent)model.getComponent();
                         if (cmp != null)
                         {
                             cmp.UpdateUtilizzoTipologie();
-                            zenlelixObject[] oo1 = cmp.getObjects((int)enObject.otTipologia);
+                            csiObject[] oo1 = cmp.getObjects((int)enObject.otTipologia);
                             if (oo1 != null)
                             {
-                                foreach (zenlelixObject obj1 in oo1)
+                                foreach (csiObject obj1 in oo1)
                                 {
-                                    zenlelixTipologia tip = obj1 as zenlelixTipologia;
+                                    csiTipologia tip = obj1 as csiTipologia;
                                     if (tip.Utilizzata)
                                     {
-                                        zenlelixVoceElencoPrezzi price = (zenlelixVoceElencoPrezzi)getObject((int)enObject.otVoceElencoPrezzi, "Nome", tip.Nome);
+                                        csiVoceElencoPrezzi price = (csiVoceElencoPrezzi)getObject((int)enObject.otVoceElencoPrezzi, "Nome", tip.Nome);
                                         // A price item is added only once per type name. A name
                                         // already in the price list is skipped, even if it comes
                                         // from another model.
@@ -811,7 +811,7 @@ namespace selbeZa
                                             else if (tip.Elemento.Equals("PozzettoFogna"))
                                                 cat = "Pozzetti";
                                             if (!cat.Equals(""))
-                                                zenlelixVoceElencoPrezzi.add(this, tip.Nome, cat, tip.Descrizione, tip.Udm, tip.Costo);
+                                                csiVoceElencoPrezzi.add(this, tip.Nome, cat, tip.Descrizione, tip.Udm, tip.Costo);
                                         }
                                     }
                                 }
@@ -825,12 +825,12 @@ namespace selbeZa
             oo = getObjects((int)enObject.otTipologia);
             if (oo != null)
             {
-                foreach (zenlelixObject obj1 in oo)
+                foreach (csiObject obj1 in oo)
                 {
-                    zenlelixTipologia tip = obj1 as zenlelixTipologia;
+                    csiTipologia tip = obj1 as csiTipologia;
                     if (tip.Utilizzata)
                     {
-                        zenlelixVoceElencoPrezzi price = (zenlelixVoceElencoPrezzi)getObject((int)enObject.otVoceElencoPrezzi, "Nome", tip.Nome);
+                        csiVoceElencoPrezzi price = (csiVoceElencoPrezzi)getObject((int)enObject.otVoceElencoPrezzi, "Nome", tip.Nome);
                         if (price == null)
                         {
                             string cat = "";
@@ -839,7 +839,7 @@ namespace selbeZa
                             else if (tip.Elemento.Equals("PozzettoFogna"))
                                 cat = "Pozzetti";
                             if (!cat.Equals(""))
-                                zenlelixVoceElencoPrezzi.add(this, tip.Nome, cat, tip.Descrizione, tip.Udm, tip.Costo);
+                                csiVoceElencoPrezzi.add(this, tip.Nome, cat, tip.Descrizione, tip.Udm, tip.Costo);
                         }
 
                     }
@@ -847,34 +847,34 @@ namespace selbeZa
                 // The excavation item S1, at a fixed 20 per m³, is added only when there are
                 // sections and at least one typology exists. It is added on every run, with no
                 // check for an existing S1.
-                if (getDataCount((int)enObject.otTratto) > 0) zenlelixVoceElencoPrezzi.add(this, "S1", "Scavi", "Scavo a sezione obbligata", "mc", 20);
+                if (getDataCount((int)enObject.otTratto) > 0) csiVoceElencoPrezzi.add(this, "S1", "Scavi", "Scavo a sezione obbligata", "mc", 20);
             }
             // Criteria are created only if some price item exists. Otherwise the user is told that
             // no typologies are in use yet.
             if (getDataCount((int)enObject.otVoceElencoPrezzi) > 0)
             {
-                zenlelixCriterioComputo.add(this, "CollettoreScarico", "", "", "Lunghezza", "Condotte");
-                zenlelixCriterioComputo.add(this, "PozzettoFogna", "", "", "1", "Pozzetti");
+                csiCriterioComputo.add(this, "CollettoreScarico", "", "", "Lunghezza", "Condotte");
+                csiCriterioComputo.add(this, "PozzettoFogna", "", "", "1", "Pozzetti");
                 // Excavation is measured through the section volume Vscavo and priced with the
                 // item S1 added above.
-                zenlelixCriterioComputo.add(this, "TrattoProfilo", "S1", "", "Vscavo", "Scavi");
+                csiCriterioComputo.add(this, "TrattoProfilo", "S1", "", "Vscavo", "Scavi");
             }
             else
             {
-                zenlelixActionCommand.ShowMessage(this, this, "Non ci sono ancora tipologie utilizzate. Non è possibile creare il computo automatico");
+                csiActionCommand.ShowMessage(this, this, "Non ci sono ancora tipologie utilizzate. Non è possibile creare il computo automatico");
             }
         }
     }
-    public class zenlelixPianta : zenlelixElement
+    public class csiPianta : csiElement
     {
-        public zenlelixPianta(zenlelixComponent component) : base(component)
+        public csiPianta(csiComponent component) : base(component)
         {
         }
-        public zenlelixPianta(zenlelixComponent component, int index) : base(component, index)
+        public csiPianta(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixPianta(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiPianta(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -884,14 +884,14 @@ namespace selbeZa
             base.setDefault();
             // New plans start as a copy of the component's existing object of this type, then get
             // a unique name. The name is set after the copy so that it is not overwritten.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "");
         }
         public override string objectName()
         {
             return ("Pianta");
         }
-        public override int zenlelixType() { return (int)enObject.otPianta; }
+        public override int csiType() { return (int)enObject.otPianta; }
 
         public override int getIcon(int mode)
         {

@@ -9,7 +9,7 @@ namespace selbeZa
     /// <summary>
     /// Classe per descrivere il vano come spazio ambiente individuabile all'interno dell'edificio mediante coordinate spaziali (edificio, piano, linea poligonale chiusa) e che è una categoria di classificazione del vano
     /// </summary>
-    public class zenlelixVano : zenlelixSpatialStructureElement, IZenlelixPolyline, IZenlelixObject
+    public class csiVano : csiSpatialStructureElement, ICsiPolyline, ICsiObject
     {
         #region Variabili di classe
         /// <summary>
@@ -105,7 +105,7 @@ namespace selbeZa
         /// <summary>
         /// Riferimento al piano proprietario del vano
         /// </summary>
-        private zenlelixPiano piano;
+        private csiPiano piano;
         #endregion
 
         #region Costruttori
@@ -113,7 +113,7 @@ namespace selbeZa
         /// Contruttore di default
         /// </summary>
         /// <param name="component">Oggetto Component proprietario</param>
-        public zenlelixVano(zenlelixComponent component) : base(component)
+        public csiVano(csiComponent component) : base(component)
         {
         }
 
@@ -121,7 +121,7 @@ namespace selbeZa
         /// Costruttore
         /// </summary>
         /// <param name="component">Oggetto Component proprietario</param>
-        public zenlelixVano(zenlelixComponent component, int index) : base(component, index)
+        public csiVano(csiComponent component, int index) : base(component, index)
         {
             // This constructor always runs init. The three-argument constructor runs it only when
             // bInit is true, and the one-argument constructor never does.
@@ -133,7 +133,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="component">Oggetto Component proprietario</param>
         /// <param name="index">Posizione nell'elenco dell'oggetto</param>
-        public zenlelixVano(zenlelixComponent component, int index, bool bInit) : base(component, index, bInit)
+        public csiVano(csiComponent component, int index, bool bInit) : base(component, index, bInit)
         {
             if (bInit)
             {
@@ -177,11 +177,11 @@ namespace selbeZa
             {
                 // The getter returns an empty string while the shared floor list is null or has no
                 // entries. checkInit reads that empty value as the sign that init has not run yet.
-                if (zenlelixEdificio._ListofPiani != null)
+                if (csiEdificio._ListofPiani != null)
                 {
-                    if (zenlelixEdificio._ListofPiani.Length > 0)
+                    if (csiEdificio._ListofPiani.Length > 0)
                     {
-                        return getCheckString("Piano", zenlelixEdificio._ListofPiani[0]);
+                        return getCheckString("Piano", csiEdificio._ListofPiani[0]);
                     }
                 }
                 return "";
@@ -947,31 +947,31 @@ namespace selbeZa
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Luminosità"))
                 {
-                    return new StandardValuesCollection(zenlelixVano._ListofLuminosita);
+                    return new StandardValuesCollection(csiVano._ListofLuminosita);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Orientamento"))
                 {
-                    return new StandardValuesCollection(zenlelixVano._ListofOrientamento);
+                    return new StandardValuesCollection(csiVano._ListofOrientamento);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Prospetto"))
                 {
-                    return new StandardValuesCollection(zenlelixVano._ListofProspetto);
+                    return new StandardValuesCollection(csiVano._ListofProspetto);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("AltezzaInterna"))
                 {
-                    return new StandardValuesCollection(zenlelixVano._ListofAltezzaInterna);
+                    return new StandardValuesCollection(csiVano._ListofAltezzaInterna);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Utilizzazione"))
                 {
-                    return new StandardValuesCollection(zenlelixVano._ListofUtilizzazione);
+                    return new StandardValuesCollection(csiVano._ListofUtilizzazione);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Unita") || context.PropertyDescriptor.Name.Equals("UnitaDefault"))
                 {
-                    return new StandardValuesCollection(zenlelixVano._ListofUnita);
+                    return new StandardValuesCollection(csiVano._ListofUnita);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Piano"))
                 {
-                    return new StandardValuesCollection(zenlelixEdificio._ListofPiani);
+                    return new StandardValuesCollection(csiEdificio._ListofPiani);
                 }
                 else if (context.PropertyDescriptor.Name.Equals("Recapito"))
                 {
@@ -1004,8 +1004,8 @@ namespace selbeZa
             base.setDefault();
             // The room copies the prototype object of its own type first. The name is assigned
             // afterwards, so every new room gets a fresh name whatever the copy carried over.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "");
         }
 
         /// <summary>
@@ -1020,8 +1020,8 @@ namespace selbeZa
             coords = loadCoords(0);
             // This must run before the floor lookup. The Piano getter returns empty until the
             // shared floor list has entries, and the lookup would then find no floor.
-            zenlelixEdificio.checkPiani(component);
-            piano = (zenlelixPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
+            csiEdificio.checkPiani(component);
+            piano = (csiPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
             _ListofUnita = component.fillStringList(_ListofUnita, (int)ObjectTypes.UnitaImmobiliare, "Nome", true);
             component.setDefault(this);
             // The coefficient is recalculated only when it is still 0, so a coefficient that is
@@ -1083,7 +1083,7 @@ namespace selbeZa
         /// Restituisce il nome del tipo dell'oggetto
         /// </summary>
         /// <returns>tipo</returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)ObjectTypes.Vano;
         }
@@ -1208,7 +1208,7 @@ namespace selbeZa
         /// Restituisce il figlio dell'oggetto nella gerarchia genetica
         /// </summary>
         /// <returns>tipo</returns>
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return (int)ObjectTypes.Piano;
         }
@@ -1216,7 +1216,7 @@ namespace selbeZa
         /// <summary>
         /// Metodo per ottenere le proprietà che hanno un riferimento esterno di parent
         /// </summary>
-        public override string[] zenlelixParentRelation()
+        public override string[] csiParentRelation()
         {
             return (new string[] { "Piano", "Nome", "Edificio", "Edificio" });
         }
@@ -1259,7 +1259,7 @@ namespace selbeZa
         /// <returns>Punto spaziale in coordinate assolute</returns>
         public override point3D getAbsPoint()
         {
-            zenlelixRifInfo rif = getRif(getObjPiano());
+            csiRifInfo rif = getRif(getObjPiano());
             point3D p = getBasePoint();
             p.x = p.x + rif.x;
             p.y = p.y + rif.y;
@@ -1285,7 +1285,7 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Impostazioni da sovrascrivere in zenlelixObject
+        /// Impostazioni da sovrascrivere in csiObject
         /// </summary>
         /// <returns></returns>
         public override string getBlockRef(int mode)
@@ -1346,14 +1346,14 @@ namespace selbeZa
         /// Restituisce il riferimento di entrata dell'oggetto: implementato da spaziali per definizione del piede di entrata per la forza centrifuga della progressiva
         /// </summary>
         /// <returns>Riferimento di base dell'elemnto</returns>
-        public override zenlelixRifInfo getRif()
+        public override csiRifInfo getRif()
         {
             // The floor is looked up once and then cached. After that, only init reloads it, so a
             // later change of Piano is not seen here until init runs. When no floor has that name,
             // a default reference is returned.
             if (piano == null)
             {
-                piano = (zenlelixPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
+                piano = (csiPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
             }
             if (piano != null)
             {
@@ -1361,7 +1361,7 @@ namespace selbeZa
             }
             else
             {
-                return new zenlelixRifInfo(0, 0, 0, 1, 0);
+                return new csiRifInfo(0, 0, 0, 1, 0);
             }
         }
 
@@ -1370,19 +1370,19 @@ namespace selbeZa
         /// </summary>
         /// <param name="view">View per calcolare il riferimento dell'oggetto</param>
         /// <returns>Riferimento di base dell'elemnto</returns>
-        public override zenlelixRifInfo getRif(zenlelixObject objView, zenlelixDrawMode mode)
+        public override csiRifInfo getRif(csiObject objView, csiDrawMode mode)
         {
             // A floor view supplies the reference itself. Model and building views go through the
             // room's own floor. Every other view uses the base behaviour.
-            if (objView.zenlelixType() == (int)ObjectTypes.Piano)
+            if (objView.csiType() == (int)ObjectTypes.Piano)
             {
                 return objView.getChildRif(mode);
             }
-            else if (objView.zenlelixType() == (int)ObjectTypes.Modello3D || objView.zenlelixType() == (int)ObjectTypes.Edificio)
+            else if (objView.csiType() == (int)ObjectTypes.Modello3D || objView.csiType() == (int)ObjectTypes.Edificio)
             {
                 if (piano == null)
                 {
-                    piano = (zenlelixPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
+                    piano = (csiPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
                 }
                 if (piano != null)
                 {
@@ -1396,11 +1396,11 @@ namespace selbeZa
         /// Restituisce il riferimento di base da applicare sui figli dell'oggetto (ribassamento, ad esempio)
         /// </summary>
         /// <returns>Riferimento dei figli dell'elemnto</returns>
-        public override zenlelixRifInfo getChildRif()
+        public override csiRifInfo getChildRif()
         {
             if (piano == null)
             {
-                piano = (zenlelixPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
+                piano = (csiPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano);
             }
             if (piano != null)
             {
@@ -1408,7 +1408,7 @@ namespace selbeZa
             }
             else
             {
-                return new zenlelixRifInfo(0, 0, 0, 1, 0);
+                return new csiRifInfo(0, 0, 0, 1, 0);
             }
         }
 
@@ -1416,9 +1416,9 @@ namespace selbeZa
         /// Restituisce il riferimento di base da applicare sui figli dell'oggetto (ribassamento, ad esempio)
         /// </summary>
         /// <returns>Riferimento dei figli dell'elemnto</returns>
-        public override zenlelixRifInfo getChildRif(zenlelixObject elem)
+        public override csiRifInfo getChildRif(csiObject elem)
         {
-            zenlelixRifInfo rif = new zenlelixRifInfo(0, 0, 0, 1, 0);
+            csiRifInfo rif = new csiRifInfo(0, 0, 0, 1, 0);
             // The child's x offset is the progressive distance of its base point along the room
             // outline. This lets children be placed along the walls.
             double progr = geometry.calcProgressivaPoly(loadCoords(0), elem.getBasePoint());
@@ -1439,7 +1439,7 @@ namespace selbeZa
         /// Ottiene il tooltip dell'oggetto
         /// </summary>
         /// <returns></returns>
-        public override string getTooltip(zenlelixDrawMode mode)
+        public override string getTooltip(csiDrawMode mode)
         {
             // The thermo and condo extensions each add their own lines to the tooltip. Example for
             // thermo: "Q=1500 W Ta=20 °C". Qtermico is printed rounded to a whole number.
@@ -1471,11 +1471,11 @@ namespace selbeZa
         /// <summary>
         /// <para>kind:column,lang:cs,decl:public,weight:200;</para>
         /// </summary> 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            // The source object must be a zenlelixVano, otherwise the cast throws.
-            zenlelixVano vano = (zenlelixVano)zenlelixObj;
+            base.copyFrom(csiObj);
+            // The source object must be a csiVano, otherwise the cast throws.
+            csiVano vano = (csiVano)csiObj;
             Edificio = vano.Edificio;
             Piano = vano.Piano;
             Unita = vano.Unita;
@@ -1519,7 +1519,7 @@ namespace selbeZa
             {
                 // The type is chosen from a list editor filtered on Categoria='Vani'. Cancelling
                 // the choice returns an empty string, not the old value.
-                zenlelixTipo tipo = (zenlelixTipo)zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", (int)ObjectTypes.Tipo, "Categoria='Vani'", true);
+                csiTipo tipo = (csiTipo)csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", (int)ObjectTypes.Tipo, "Categoria='Vani'", true);
                 if (tipo != null)
                 {
                     return tipo.getVarS("Nome");
@@ -1530,12 +1530,12 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// Restituisce oggetto controparte di gestione 3D di zenlelixObjectVector
+        /// Restituisce oggetto controparte di gestione 3D di csiObjectVector
         /// </summary>
         /// <returns></returns>
-        public override double[] getBounds(zenlelixDrawMode mode)
+        public override double[] getBounds(csiDrawMode mode)
         {
-            return (zenlelixRappresentazioneArea.getBounds(loadCoords(mode.drawmode)));
+            return (csiRappresentazioneArea.getBounds(loadCoords(mode.drawmode)));
         }
 
         /// <summary>
@@ -1552,9 +1552,9 @@ namespace selbeZa
         /// Metodo per ottenere se l'oggetto è in un piano
         /// </summary>        
         /// <returns>Vero se è nel piano altrimenti falso</returns>
-        public override bool isInPiano(zenlelixObject piano)
+        public override bool isInPiano(csiObject piano)
         {
-            zenlelixObject ui = getUnitaImmobiliare();
+            csiObject ui = getUnitaImmobiliare();
             if (ui != null)
             {
                 // When the room has a unit, the unit's building must also match. A floor with the
@@ -1637,11 +1637,11 @@ namespace selbeZa
         /// Restituisce l'elenco dei listeners dell'oggetto
         /// </summary>
         /// <returns></returns>
-        public override List<zenlelixObjectEvent> getListener()
+        public override List<csiObjectEvent> getListener()
         {
-            List<zenlelixObjectEvent> els = base.getListener();
+            List<csiObjectEvent> els = base.getListener();
             // This registration is what lets onEvent follow renames of real estate units.
-            els.Add(new zenlelixObjectEvent(event_type.changeProperty, zenlelixType(), (int)ObjectTypes.UnitaImmobiliare, "Nome"));
+            els.Add(new csiObjectEvent(event_type.changeProperty, csiType(), (int)ObjectTypes.UnitaImmobiliare, "Nome"));
             return els;
         }
 
@@ -1649,7 +1649,7 @@ namespace selbeZa
         /// Metodo per recepire un cambiamento relativo ad un oggetto al quale si è registrato
         /// </summary>
         /// <param name="objEvent">Evento sull'oggetto</param>
-        public override void onEvent(zenlelixObjectEvent objEvent)
+        public override void onEvent(csiObjectEvent objEvent)
         {
             if (objEvent.type == event_type.changeProperty)
             {
@@ -1741,17 +1741,17 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode">Modo grafico di gestione</param>
         /// <param name="angle">Angolo di rotazione</param>
-        public override void rotate(zenlelixDrawMode mode, double angle)
+        public override void rotate(csiDrawMode mode, double angle)
         {
             double cost = Math.Cos(angle * Math.PI / 180);
             double sint = Math.Sin(angle * Math.PI / 180);
             // Angles are in degrees. The base rotation runs first. After that, children linked
             // through "Vano" = Nome are turned with it, so renaming a room detaches them.
             base.rotate(mode, angle);
-            zenlelixObject[] cams = component.getObjects((int)ObjectTypes.Fornitura, "Vano", Nome);
+            csiObject[] cams = component.getObjects((int)ObjectTypes.Fornitura, "Vano", Nome);
             if (cams != null)
             {
-                foreach (zenlelixObject cam in cams)
+                foreach (csiObject cam in cams)
                 {
                     double ra = cam.getVarD("rotZ");
                     // For supplies, the absolute orientation is set to the old rotZ plus the
@@ -1762,7 +1762,7 @@ namespace selbeZa
             cams = component.getObjects((int)ObjectTypes.ImpiantoML, "Vano", Nome);
             if (cams != null)
             {
-                foreach (zenlelixObject cam in cams)
+                foreach (csiObject cam in cams)
                 {
                     double px = cam.getVarD("X");
                     double py = cam.getVarD("Y");
@@ -1778,7 +1778,7 @@ namespace selbeZa
             cams = component.getObjects((int)ObjectTypes.Scarico, "Vano", Nome);
             if (cams != null)
             {
-                foreach (zenlelixObject cam in cams)
+                foreach (csiObject cam in cams)
                 {
                     // Drains are passed only the rotation angle, and their position and rotZ are
                     // not read here.
@@ -1959,9 +1959,9 @@ namespace selbeZa
         /// <param name="pt">Point3D</param>
         /// <param name="rotZ">Rotazione Z</param>
         /// <returns>L'oggetto creato</returns>
-        public zenlelixElement addElemento(int ot_type, point3D pt, double rotZ)
+        public csiElement addElemento(int ot_type, point3D pt, double rotZ)
         {
-            zenlelixElement obj = (zenlelixElement)component.getObject(ot_type, 0);
+            csiElement obj = (csiElement)component.getObject(ot_type, 0);
             // The data row must exist before setDefault and setVar, because both write into it.
             // The object is added to the component only after it is fully set up.
             obj.createDataRow();
@@ -1981,9 +1981,9 @@ namespace selbeZa
         /// <param name="Piano">Piano di proprietà</param>
         /// <param name="coords">Struttura di punti</param>
         /// <returns></returns>
-        public static zenlelixVano add(zenlelixComponent component, string Piano, point3D[] coords)
+        public static csiVano add(csiComponent component, string Piano, point3D[] coords)
         {
-            zenlelixVano vano = (zenlelixVano)component.getObject((int)ObjectTypes.Vano, 0);
+            csiVano vano = (csiVano)component.getObject((int)ObjectTypes.Vano, 0);
             vano.createDataRow();
             vano.setDefault();
             // This overrides the name that setDefault has just assigned, with a freshly generated
@@ -2002,9 +2002,9 @@ namespace selbeZa
         /// <param name="Piano">Piano di proprietà</param>
         /// <param name="coords">Struttura di punti</param>
         /// <returns></returns>
-        public static zenlelixVano add(zenlelixComponent component, string Nome, string Piano, point3D[] coords, string Tipo, string Tipologia, string UI)
+        public static csiVano add(csiComponent component, string Nome, string Piano, point3D[] coords, string Tipo, string Tipologia, string UI)
         {
-            zenlelixVano vano = (zenlelixVano)component.getObject((int)ObjectTypes.Vano, 0);
+            csiVano vano = (csiVano)component.getObject((int)ObjectTypes.Vano, 0);
             vano.createDataRow();
             vano.setDefault();
             // An empty Nome or Piano keeps the value that setDefault produced.
@@ -2022,7 +2022,7 @@ namespace selbeZa
             vano.setVar("Tipologia", Tipologia);
             vano.Unita = UI;
             vano.saveCoords(0, coords);
-            zenlelixObject ui = component.getObject((int)ObjectTypes.UnitaImmobiliare, "Nome", UI);
+            csiObject ui = component.getObject((int)ObjectTypes.UnitaImmobiliare, "Nome", UI);
             // The building is taken from the unit only when that unit exists. Otherwise the
             // building value from setDefault is kept.
             if (ui != null)
@@ -2038,18 +2038,18 @@ namespace selbeZa
         /// <summary>
         /// Metodo standard per creare l'oggetto complesso geometrico e proporlo alla rappresentazione 2D/3D
         /// </summary> 
-        public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiObject.csiNewObjectRequest req)
         {
-            return zenlelixRappresentazioneArea.newGraphObject(this, req);
+            return csiRappresentazioneArea.newGraphObject(this, req);
         }
 
         /// <summary>
         /// <para>kind:column,lang:cs,decl:public,weight:200;</para>
         /// Evento definibile da oggetto generico, prima di creazione con possibilità di modifica
         /// </summary> 
-        public override void onBeforeGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onBeforeGraphCreate(csiObject.csiNewObjectRequest req)
         {
-            if (req != null && req.ac != null && req.ac.zenlelixObj != null && !req.query.Equals(""))
+            if (req != null && req.ac != null && req.ac.csiObj != null && !req.query.Equals(""))
             {
                 if (req.query.Equals("Crea Camera") ||
                 req.query.Equals("Crea Cucina") ||
@@ -2063,10 +2063,10 @@ namespace selbeZa
                     // "Bagno", which is written to Tipo, Tipologia, Stile and Utilizzazione
                     // without running OnChangeTipo.
                     string tipo = req.query.Substring(5);
-                    req.ac.zenlelixObj.setVar("Tipo", tipo);
-                    req.ac.zenlelixObj.setVar("Tipologia", tipo);
-                    req.ac.zenlelixObj.setVar("Stile", tipo);
-                    req.ac.zenlelixObj.setVar("Utilizzazione", tipo);
+                    req.ac.csiObj.setVar("Tipo", tipo);
+                    req.ac.csiObj.setVar("Tipologia", tipo);
+                    req.ac.csiObj.setVar("Stile", tipo);
+                    req.ac.csiObj.setVar("Utilizzazione", tipo);
                 }
             }
         }
@@ -2075,7 +2075,7 @@ namespace selbeZa
         /// <para>kind:column,lang:cs,decl:public,weight:200;</para>
         /// Evento definibile da oggetto generico, dopo creazione
         /// </summary> 
-        public override void onAfterGraphCreate(zenlelixObject.zenlelixNewObjectRequest req)
+        public override void onAfterGraphCreate(csiObject.csiNewObjectRequest req)
         {
             // The surface and mean height are recomputed from the new geometry, overwriting any
             // manual values. calc ignores the value passed in for these two names.
@@ -2087,16 +2087,16 @@ namespace selbeZa
         /// <para>kind:column,lang:cs,decl:public,weight:200;</para>
         /// Evento per area virtuale
         /// </summary> 
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixObject.zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            zenlelixObject obge = mode.view.getObjectDraw();
-            if (obge != null && obge.zenlelixType() == (int)ObjectTypes.Piano)
+            csiObject obge = mode.view.getObjectDraw();
+            if (obge != null && obge.csiType() == (int)ObjectTypes.Piano)
             {
                 // When the room is drawn on a floor view, it takes that floor's name and building.
                 setVar("Piano", obge.getVarS("Nome"));
                 setVar("Edificio", obge.getVarS("Edificio"));
             }
-            return zenlelixRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
+            return csiRappresentazioneArea.setLocation(this, mode, X, Y, Z, false);
         }
 
         /// <summary>
@@ -2142,12 +2142,12 @@ namespace selbeZa
             // this one, in the same format whatever the filter.
             System.IO.StreamWriter sw = new System.IO.StreamWriter(filename);
             sw.WriteLine("#Nome;Tipo;UI;Piano");
-            zenlelixObject[] objs = component.getObjects((int)ObjectTypes.Vano);
+            csiObject[] objs = component.getObjects((int)ObjectTypes.Vano);
             if (objs != null)
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixVano vano = (zenlelixVano)objs[i - 1];
+                    csiVano vano = (csiVano)objs[i - 1];
                     sw.WriteLine(vano.Nome + sep + vano.Tipo + sep + vano.Unita + sep + vano.Piano);
                 }
             }
@@ -2160,15 +2160,15 @@ namespace selbeZa
         /// </summary>
         public void updateSuperficiVirtuali()
         {
-            zenlelixCalcoloTabMil calcolo = (zenlelixCalcoloTabMil)component.getObject((int)ObjectTypes.CalcoloTabMil, 1);
+            csiCalcoloTabMil calcolo = (csiCalcoloTabMil)component.getObject((int)ObjectTypes.CalcoloTabMil, 1);
             // Nothing happens when the component has no apportionment calculation object at index
             // 1.
             if (!Equals(calcolo, null))
             {
-                zenlelixObject[] vs = component.getObjects(zenlelixType());
+                csiObject[] vs = component.getObjects(csiType());
                 if (!Equals(vs, null))
                 {
-                    foreach (zenlelixVano v in vs)
+                    foreach (csiVano v in vs)
                     {
                         calcolo.calcCoeffVano(v);
                         // This runs after calcCoeffVano, so the product uses whatever coefficients
@@ -2184,7 +2184,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="tipo"></param>
         /// <returns></returns>
-        private zenlelixTipologia getTipologia(string tipo)
+        private csiTipologia getTipologia(string tipo)
         {
             return component.getTipologia(tipo, true);
         }
@@ -2217,18 +2217,18 @@ namespace selbeZa
         /// Restituisce un oggetto di classe piano di proprietà
         /// </summary>
         /// <returns></returns>
-        public zenlelixPiano getObjPiano()
+        public csiPiano getObjPiano()
         {
-            return ((zenlelixPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano));
+            return ((csiPiano)component.getObject((int)ObjectTypes.Piano, "Nome", Piano));
         }
 
         /// <summary>
         /// <para>kind:generic,lang:cs,decl:public,weight:200;</para>
         /// Ricopio figli da altro oggetto uguale
         /// </summary> 
-        public override void copyChildrenFrom(zenlelixObject zenlelixObj)
+        public override void copyChildrenFrom(csiObject csiObj)
         {
-            zenlelixVano vs = (zenlelixVano)zenlelixObj;
+            csiVano vs = (csiVano)csiObj;
             // The link and key shapes here match the ones that onRemoving uses for the same child
             // types.
             component.copyParentObjects(this, (int)ObjectTypes.Posizione, vs.getLink());
@@ -2320,9 +2320,9 @@ namespace selbeZa
         /// Restituisce l'unità immobiliare
         /// </summary>
         /// <returns></returns>
-        public zenlelixUnitaImmobiliare getUnitaImmobiliare()
+        public csiUnitaImmobiliare getUnitaImmobiliare()
         {
-            return ((zenlelixUnitaImmobiliare)component.getObject((int)ObjectTypes.UnitaImmobiliare, "Nome", Unita));
+            return ((csiUnitaImmobiliare)component.getObject((int)ObjectTypes.UnitaImmobiliare, "Nome", Unita));
         }
 
         /// <summary>
@@ -2331,7 +2331,7 @@ namespace selbeZa
         /// <param name="v_adiac"></param>
         /// <param name="X"></param>
         /// <returns></returns>
-        public double calcXApe(zenlelixVano v_adiac, double X, double dmax)
+        public double calcXApe(csiVano v_adiac, double X, double dmax)
         {
             double curr_prog = -1000;
             coords = null;
@@ -2361,7 +2361,7 @@ namespace selbeZa
                         }
                         if (d <= dmax)
                         {
-                            curr_prog = zenlelixRappresentazioneMultiLinea.getProgByPoint(this, null, pf.x, pf.y, true);
+                            curr_prog = csiRappresentazioneMultiLinea.getProgByPoint(this, null, pf.x, pf.y, true);
                         }
                     }
                 }
@@ -2376,7 +2376,7 @@ namespace selbeZa
         /// <param name="x">Progressiva in X</param>
         /// <param name="y">Progressiva in Y</param>
         /// <returns></returns>
-        public point3D getCoordVano(zenlelixDrawMode mode, double x, double y)
+        public point3D getCoordVano(csiDrawMode mode, double x, double y)
         {
             // Outside draw modes 0 and 2, and when no intersection is found, the input point is
             // returned unchanged.
@@ -2422,7 +2422,7 @@ namespace selbeZa
                         }
                     }
                     p2 = ips[nearest - 1];
-                    double curr_prog = zenlelixRappresentazioneMultiLinea.getProgByPoint(this, mode, p2.x, p2.y, false);
+                    double curr_prog = csiRappresentazioneMultiLinea.getProgByPoint(this, mode, p2.x, p2.y, false);
                     // The result is the progressive of the nearest crossing along the outline, and
                     // its distance from the point. Example: in the rectangle
                     // (0,0),(400,0),(400,300),(0,300), the point (100,50) is nearest to (100,0),
@@ -2468,27 +2468,27 @@ namespace selbeZa
         /// <para>kind:generic,lang:cs,decl:public,weight:200;</para>
         /// Metodo per reperire l'oggetto rappresentazione 2d derivante da tipologia
         /// </summary> 
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            return (zenlelixRappresentazioneArea.getShape2D(this, mode, rif));
+            return (csiRappresentazioneArea.getShape2D(this, mode, rif));
         }
 
         /// <summary>
         /// <para>kind:generic,lang:cs,decl:public,weight:200;</para>
         /// Metodo per reperire l'oggetto rappresentazione 3d derivante da tipologia
         /// </summary> 
-        public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
         {
-            return (zenlelixRappresentazioneVolume.getShape3D(this, mode, rif));
+            return (csiRappresentazioneVolume.getShape3D(this, mode, rif));
         }
         /// <summary>
         /// Metodo standard per disegnare l'oggetto complesso geometrico dentro AutoCAD
         /// </summary> 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             if (Disabilitato) return;
             // In wall mode, a room is not drawn when the object being drawn is a floor.
-            if (component.getDrawObject(mode.view).zenlelixType() == (int)ObjectTypes.Piano && mode.drawmode == 2)
+            if (component.getDrawObject(mode.view).csiType() == (int)ObjectTypes.Piano && mode.drawmode == 2)
             {
                 return;
             }
@@ -2499,7 +2499,7 @@ namespace selbeZa
             checkInit();
             
             // Measures, openings and references are added only when the view is showing a room.
-            bDrawAsSame = component.getDrawObject(mode.view).zenlelixType() == zenlelixType();
+            bDrawAsSame = component.getDrawObject(mode.view).csiType() == csiType();
             if (mode.viewObjectOptions != null && mode.viewObjectOptions.GetType() == typeof(ViewOption))
             {
                 ViewOption opt = (ViewOption)mode.viewObjectOptions;
@@ -2510,7 +2510,7 @@ namespace selbeZa
                     bVisualizzaDispositiviCassetta = opt.VisualizzaDispositiviCassetta;
                 }
             }
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             string bak = mode.view.changeLayer(getLayerName(mode));
             if (mode.bShowContainer)
             {
@@ -2520,7 +2520,7 @@ namespace selbeZa
                     {
                         // In a modified-only redraw, the old graphic link is removed first, so
                         // that the room is not drawn twice.
-                        mode.view.removeLink(zenlelixType(), ID);
+                        mode.view.removeLink(csiType(), ID);
                         drawContainer(mode);
                     }
                 }
@@ -2541,13 +2541,13 @@ namespace selbeZa
         /// Disegna il container
         /// </summary>
         /// <param name="mode">Misure attive</param>
-        public void drawContainer(zenlelixDrawMode mode)
+        public void drawContainer(csiDrawMode mode)
         {
-            zenlelixObject obge = component.getDrawObject(mode.view);
+            csiObject obge = component.getDrawObject(mode.view);
             if (mode.drawmode == 0)
             {
-                zenlelixRifInfo rif = getRif(obge, mode);
-                zenlelixShape2D sv2d = getShape2D(mode, rif);
+                csiRifInfo rif = getRif(obge, mode);
+                csiShape2D sv2d = getShape2D(mode, rif);
                 if (!Equals(sv2d, null))
                 {
                     sv2d.draw(mode.cadView());
@@ -2561,8 +2561,8 @@ namespace selbeZa
             }
             else if (mode.drawmode == 1)
             {
-                zenlelixRifInfo rif = getRif(obge, mode);
-                zenlelixShape3D sv3d = getShape3D(mode, rif);
+                csiRifInfo rif = getRif(obge, mode);
+                csiShape3D sv3d = getShape3D(mode, rif);
                 if (sv3d != null)
                 {
                     sv3d.drawSolid(mode.cadView());
@@ -2578,15 +2578,15 @@ namespace selbeZa
         /// Disegna i figli
         /// </summary>
         /// <param name="mode">Misure attive</param>
-        public void drawChildreen(zenlelixDrawMode mode)
+        public void drawChildreen(csiDrawMode mode)
         {
             string link = getLink();
-            List<zenlelixObjectAccess> vs = component.getAccessObject(zenlelixType());
+            List<csiObjectAccess> vs = component.getAccessObject(csiType());
             if (vs != null)
             {
                 for (int i = 1; i <= vs.Count; i++)
                 {
-                    zenlelixObjectAccess ac = vs[i - 1];
+                    csiObjectAccess ac = vs[i - 1];
                     // In plan (mode 0) a child type needs bDrawShow, and in 3D (mode 1) it needs
                     // bDraw3DShow. Other modes draw every type.
                     if (ac.bDrawShow || mode.drawmode != 0)
@@ -2599,12 +2599,12 @@ namespace selbeZa
                                 // child type. They keep the last values after the method returns.
                                 mode.bShowChildreen = ac.bShowChildreen;
                                 mode.bShowContainer = ac.bShowContainer;
-                                zenlelixDataRow[] files = component.getZenlelixDataRows(ac.ot_type, "Link", link);
+                                csiDataRow[] files = component.getCsiDataRows(ac.ot_type, "Link", link);
                                 if (files != null && files.Length > 0)
                                 {
-                                    foreach (zenlelixDataRow f in files)
+                                    foreach (csiDataRow f in files)
                                     {
-                                        zenlelixObject file = component.getObject(ac.ot_type, "ID", f.getI("ID").ToString(), false);
+                                        csiObject file = component.getObject(ac.ot_type, "ID", f.getI("ID").ToString(), false);
                                         if (file != null)
                                         {
                                             file.draw(mode);
@@ -2622,13 +2622,13 @@ namespace selbeZa
         /// Disegna le aperture del vano
         /// </summary>
         /// <param name="mode">Misure attive</param>
-        public void drawAperturePianta(zenlelixDrawMode mode)
+        public void drawAperturePianta(csiDrawMode mode)
         {
-            zenlelixObject[] aps = component.getObjects((int)ObjectTypes.AperturaVano, "Piano", Piano);
+            csiObject[] aps = component.getObjects((int)ObjectTypes.AperturaVano, "Piano", Piano);
             if (aps != null && aps.Length > 0)
             {
                 point2D[] points = point2D.getList2D(loadCoords(0), 1d, 1d);
-                foreach (zenlelixAperturaVano ap in aps)
+                foreach (csiAperturaVano ap in aps)
                 {
                     // An opening of the same floor is drawn with this room only when its insertion
                     // point lies inside the room outline.
@@ -2644,7 +2644,7 @@ namespace selbeZa
         /// Disegna le misure
         /// </summary>
         /// <param name="mode">Misure attive</param>
-        public void drawMisurePianta(zenlelixDrawMode mode)
+        public void drawMisurePianta(csiDrawMode mode)
         {
         }
 
@@ -2652,12 +2652,12 @@ namespace selbeZa
         /// Disegna le pareti del vano
         /// </summary>
         /// <param name="mode">Misure attive</param>
-        public void drawPareti(zenlelixDrawMode mode)
+        public void drawPareti(csiDrawMode mode)
         {
-            zenlelixColor col = zenlelixColor.foreground;
+            csiColor col = csiColor.foreground;
             getHDefault();
 
-            zenlelixObject[] objs = null;
+            csiObject[] objs = null;
             mode.cadView().setColor(col);
             mode.cadView().setMisure(1, 0);
             mode.cadView().setTextHeight(10);
@@ -2671,7 +2671,7 @@ namespace selbeZa
                     // Each rectangle starts at the previous cumulative length, and its width is
                     // the difference. Example: 400 to 700 gives a wall 300 wide and Hmedia high.
                     mode.cadView().setTooltip("Parete " + (i - 1) + " L=" + dist.ToString("0.##"));
-                    mode.cadView().addRectangle(zenlelixColor.blue, "VUOTO", p.x, 0d, dist, Hmedia, 0d);
+                    mode.cadView().addRectangle(csiColor.blue, "VUOTO", p.x, 0d, dist, Hmedia, 0d);
                 }
             }
 
@@ -2679,7 +2679,7 @@ namespace selbeZa
             objs = component.getObjects((int)ObjectTypes.Cassetta, "Piano", Piano);
             if (objs != null)
             {
-                foreach (zenlelixObject o in objs)
+                foreach (csiObject o in objs)
                 {
                     // Boxes are looked up by floor, and this room is passed to them as the parent
                     // through the mode.
@@ -2693,11 +2693,11 @@ namespace selbeZa
         /// Restitusice true se il commanda in input è abilitato
         /// </summary>
         /// <param name="title">Titolo del comando</param>
-        public override bool isEnabledCommand(string title, zenlelixDrawMode mode)
+        public override bool isEnabledCommand(string title, csiDrawMode mode)
         {
-            zenlelixObject obge = component.getDrawObject(mode.view);
+            csiObject obge = component.getDrawObject(mode.view);
             // In a model view, the only command enabled is "Definisci perimetro".
-            if (obge != null && obge.zenlelixType() == (int)ObjectTypes.Modello && !title.Equals("Definisci perimetro"))
+            if (obge != null && obge.csiType() == (int)ObjectTypes.Modello && !title.Equals("Definisci perimetro"))
             {
                 return false;
             }
@@ -2708,7 +2708,7 @@ namespace selbeZa
         /// Completo le istruzioni per le azioni comandi da contestuale, ogni oggetto deve ereditare per definire azioni su liste
         /// </summary>
         /// <param name="ac"></param>
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -2744,10 +2744,10 @@ namespace selbeZa
         /// Ottiene l'elenco dei comandi possibili per la classe
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> list = base.getCommands();
-            zenlelixActionCommand ac = null;
+            Dictionary<string, csiActionCommand> list = base.getCommands();
+            csiActionCommand ac = null;
             String cmp = component.getModelExt();
             if (list.TryGetValue("Disegna", out ac))
             {
@@ -2756,9 +2756,9 @@ namespace selbeZa
             // The 3D drawing command is added when the extension contains "edi".
             if (ExtStrings.existsString(getExt(), "edi"))
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 5;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.drawmode = 1;
                 ac.title = "Disegna 3D";
@@ -2769,10 +2769,10 @@ namespace selbeZa
             }
             if (cmp.Contains("condo"))
             {
-                ac = new zenlelixActionCommand(component, this);
+                ac = new csiActionCommand(component, this);
                 ac.cmd = 1;
                 ac.bRO = true;
-                ac.ot_type = zenlelixType();
+                ac.ot_type = csiType();
                 ac.objID = ID;
                 ac.mode = 1;
                 ac.title = "Coefficienti";
@@ -2782,7 +2782,7 @@ namespace selbeZa
                 ac.bNoObjAction = true;
                 list.Add(ac.title, ac);
             }
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             // Command numbers depend on how many commands are already in the list. ExecuteAction
             // maps action numbers back through a rebuilt list, so the order of additions here must
             // stay the same.
@@ -2794,7 +2794,7 @@ namespace selbeZa
             ac.bNoObjAction = true;
             ac.bListAction = true;
             list.Add(ac.title, ac);
-            ac = new zenlelixActionCommand(component, this);
+            ac = new csiActionCommand(component, this);
             ac.cmd = list.Count + 1;
             ac.bSend2obj = true;
             ac.icon = 1055;
@@ -2803,14 +2803,14 @@ namespace selbeZa
             ac.bNoObjAction = true;
             ac.bListAction = true;
             list.Add(ac.title, ac);
-            zenlelixRappresentazioneArea.getCommands(this, list);
-            ac = new zenlelixActionCommand(component, this);
+            csiRappresentazioneArea.getCommands(this, list);
+            ac = new csiActionCommand(component, this);
             // This command has a fixed number 17. Its action number is taken from the list count
             // at this point.
             ac.cmd = 17;
             ac.cmd_cad = 8;
             ac.icon = 1012;
-            ac.ot_type = zenlelixType();
+            ac.ot_type = csiType();
             ac.objID = ID;
             ac.title = "Modifica geometria";
             ac.action = list.Count + 1;
@@ -2835,35 +2835,35 @@ namespace selbeZa
             }
             string key = component.getCommandKey(getCommands(), action);
             // Keys handled by the area representation take precedence over the ones below.
-            if (zenlelixRappresentazioneArea.ExecuteAction(this, key, sender, param1, param2, param3))
+            if (csiRappresentazioneArea.ExecuteAction(this, key, sender, param1, param2, param3))
             {
                 return (true);
             }
             else if (key.Contains("Unità"))
             {
-                zenlelixUnitaImmobiliare ui = getUnitaImmobiliare();
+                csiUnitaImmobiliare ui = getUnitaImmobiliare();
                 if (!Equals(ui, null))
                 {
-                    zenlelixActionCommand.ShowDataEdit(component, this, ui.zenlelixType(), ui.ID);
+                    csiActionCommand.ShowDataEdit(component, this, ui.csiType(), ui.ID);
                 }
                 return (true);
             }
             else if (key.Equals("Esporta vano"))
             {
-                zenlelixActionCommand.SaveFileDialog(component, this, "Nome del file da salvare", "File vano|*.vano");
+                csiActionCommand.SaveFileDialog(component, this, "Nome del file da salvare", "File vano|*.vano");
                 return (true);
             }
             else if (key.StartsWith("Aggiorna superfici da grafica"))
             {
-                zenlelixObject[] arr = component.getObjects(zenlelixType());
+                csiObject[] arr = component.getObjects(csiType());
                 if (arr != null)
                 {
-                    foreach (zenlelixObject ar in arr)
+                    foreach (csiObject ar in arr)
                     {
-                        zenlelixVano v = ar as zenlelixVano;
+                        csiVano v = ar as csiVano;
                         // The surface of every room is recomputed from its outline. The volume is
                         // then read only so that its getter stores the new value.
-                        v.SupVano = zenlelixRappresentazioneArea.getSuperficie(v.loadCoords(0), 0.01);
+                        v.SupVano = csiRappresentazioneArea.getSuperficie(v.loadCoords(0), 0.01);
                         double d = v.VolumeVano;
                     }
                 }
@@ -2879,12 +2879,12 @@ namespace selbeZa
             }
             else if (key.StartsWith("Azzera quote vani"))
             {
-                zenlelixObject[] arr = component.getObjects(zenlelixType());
+                csiObject[] arr = component.getObjects(csiType());
                 if (arr != null)
                 {
-                    foreach (zenlelixObject ar in arr)
+                    foreach (csiObject ar in arr)
                     {
-                        zenlelixVano v = ar as zenlelixVano;
+                        csiVano v = ar as csiVano;
                         point3D[] points = v.loadCoords(0);
                         foreach (point3D p in points)
                         {
@@ -2899,12 +2899,12 @@ namespace selbeZa
             }
             else if (key.Contains("porta"))
             {
-                zenlelixAperturaVano.add(component, this, "porta", 0, 0, "Porta80");
+                csiAperturaVano.add(component, this, "porta", 0, 0, "Porta80");
                 return true;
             }
             else if (key.Contains("finestra"))
             {
-                zenlelixAperturaVano.add(component, this, "finestra", 0, 0, "Finestra140x80");
+                csiAperturaVano.add(component, this, "finestra", 0, 0, "Finestra140x80");
                 return (true);
             }
             else if (key.Equals("Modifica geometria"))
@@ -2914,7 +2914,7 @@ namespace selbeZa
                 // after the user confirms.
                 if (pts != null && pts.Length >= 3)
                 {
-                    if (zenlelixActionCommand.ShowQueryYesNo(component, this, "Sostituisco la geometria?"))
+                    if (csiActionCommand.ShowQueryYesNo(component, this, "Sostituisco la geometria?"))
                     {
                         saveCoords(0, pts);
                     }
@@ -2937,7 +2937,7 @@ namespace selbeZa
             // Utilizzazione. The method always returns false.
             if (getExt().Equals("condo"))
             {
-                zenlelixCalcoloTabMil calcolo = (zenlelixCalcoloTabMil)component.getObject((int)ObjectTypes.CalcoloTabMil, 1);
+                csiCalcoloTabMil calcolo = (csiCalcoloTabMil)component.getObject((int)ObjectTypes.CalcoloTabMil, 1);
                 if (!Equals(calcolo, null))
                 {
                     calcolo.calcCoeffVano(this);
@@ -2952,7 +2952,7 @@ namespace selbeZa
             }
             if (getExt().Equals("stima"))
             {
-                CoeffUtilizzazione = zenlelixCoefficienteVanoStiImm.getCoeff(component, Utilizzazione);
+                CoeffUtilizzazione = csiCoefficienteVanoStiImm.getCoeff(component, Utilizzazione);
             }
             return false;
         }
@@ -2969,7 +2969,7 @@ namespace selbeZa
             {
                 // Only SupVano and Hmedia are computed here. Every other name returns the value
                 // passed in.
-                return (zenlelixRappresentazioneArea.getSuperficie(loadCoords(0), 0.01));
+                return (csiRappresentazioneArea.getSuperficie(loadCoords(0), 0.01));
             }
             else if (varname.Equals("Hmedia"))
             {
@@ -2979,15 +2979,15 @@ namespace selbeZa
         }
         #endregion
 
-        #region IZenlelixPolyline Membri di
+        #region ICsiPolyline Membri di
 
         /// <summary>
         /// Esegue l'attivazione del punto per l'editazione sulla grafica
         /// </summary>
         /// <param name="index"></param>
-        public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+        public void setFirstPointVertex(csiDrawMode mode, int index)
         {
-            zenlelixRappresentazioneArea.setFirstPointVertex(this, mode, index);
+            csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
         }
         #endregion
     }

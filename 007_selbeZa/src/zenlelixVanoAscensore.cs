@@ -9,11 +9,11 @@ namespace selbeZa
 	/// Lift shaft placed on a floor. Its parent relation ties daPiano to the floor's Nome, and the
 	/// building it reads in init gives the height and reference point for drawing.
 	/// </summary>
-	public class zenlelixVanoAscensore : zenlelixBuildingElement
+	public class csiVanoAscensore : csiBuildingElement
 		{
 		private const string catGenerale = "A) Generale";
 			
-		private zenlelixEdificio edificio;
+		private csiEdificio edificio;
 
 		internal static string [] _ListofScale;
 
@@ -22,9 +22,9 @@ namespace selbeZa
 		/// This constructor skips init, so edificio stays null and getRif and getShape3D fail until
 		/// init has run.
 		/// </summary>
-		public zenlelixVanoAscensore(zenlelixComponent component):base(component) { }
-		public zenlelixVanoAscensore(zenlelixComponent component, int index):base(component, index) { init(); }
-		public zenlelixVanoAscensore(zenlelixComponent component, int index, bool bInit):base(component, index) { 
+		public csiVanoAscensore(csiComponent component):base(component) { }
+		public csiVanoAscensore(csiComponent component, int index):base(component, index) { init(); }
+		public csiVanoAscensore(csiComponent component, int index, bool bInit):base(component, index) { 
 			if (bInit) init();
 		}
 
@@ -32,17 +32,17 @@ namespace selbeZa
 			base.init();
 			// Uses the type-408 object at index 1 as the building. getRif and getShape3D
 			// dereference it without a null check.
-			edificio = (zenlelixEdificio)component.getObject(408, 1);
+			edificio = (csiEdificio)component.getObject(408, 1);
 		}
 		public override void setDefault() {
 			base.setDefault();
-			Nome = component.getNextName(zenlelixType(), "");
+			Nome = component.getNextName(csiType(), "");
 			Scala = "(non assegnato)";
 			// Needs at least two floor names. With four entries, daPiano gets entry 1 and aPiano
 			// gets entry 3. With fewer, neither is set.
-			if (!object.Equals(zenlelixEdificio._ListofPiani, null) && zenlelixEdificio._ListofPiani.Length > 1) {
-				daPiano = zenlelixEdificio._ListofPiani[1];
-				aPiano = zenlelixEdificio._ListofPiani[zenlelixEdificio._ListofPiani.Length - 1];
+			if (!object.Equals(csiEdificio._ListofPiani, null) && csiEdificio._ListofPiani.Length > 1) {
+				daPiano = csiEdificio._ListofPiani[1];
+				aPiano = csiEdificio._ListofPiani[csiEdificio._ListofPiani.Length - 1];
 			}
 		}
 		#endregion
@@ -50,40 +50,40 @@ namespace selbeZa
 		#region METODI-VIRTUALI
 		public override string objectName() { return "VanoAscensore"; }
 		public override string objectListName() { return "VaniAscensore"; }
-		public override int zenlelixType() { return 545; }
-		public override int zenlelixParent() { return 400; }
-		public override string[] zenlelixParentRelation() { return new string[2] { "daPiano", "Nome" }; }
+		public override int csiType() { return 545; }
+		public override int csiParent() { return 400; }
+		public override string[] csiParentRelation() { return new string[2] { "daPiano", "Nome" }; }
 
-		public override string getTooltip(zenlelixDrawMode mode) {
+		public override string getTooltip(csiDrawMode mode) {
 			return "Vano ascensore " + Nome;
 		}
-		public override int getIcon(int mode) { return zenlelixIcons.elevator; }
+		public override int getIcon(int mode) { return csiIcons.elevator; }
 
-		public override zenlelixRifInfo getRif() { return edificio.getChildRif(); }
+		public override csiRifInfo getRif() { return edificio.getChildRif(); }
 
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
+			base.copyFrom(csiObj);
 		}
 		/// <summary>
 		/// Only the base check applies. A failing base result is passed back unchanged.
 		/// </summary>
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
-			zenlelixCheck c = base.getCheck(mode);
+			csiCheck c = base.getCheck(mode);
 			if (!c.bResult)
 				return c;
-			return zenlelixCheck.getTrue();
+			return csiCheck.getTrue();
 		}
 		#endregion
 
 		#region METODI VIRTUALI DI DISEGNO
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif) {
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif) {
 			if (object.Equals(getTipologia(), null)) return null;
-			zenlelixShape2D result = new zenlelixShape2D();
+			csiShape2D result = new csiShape2D();
 			result.setTooltip(getTooltip(mode));
-			result.setLink(zenlelixType(), ID);
-			result.color = zenlelixColor.foreground;
+			result.setLink(csiType(), ID);
+			result.color = csiColor.foreground;
 			// Works on copies of coords, so the offsets below leave the stored vertices untouched.
 			point3D[] pts = new point3D[coords.Length];
 			for (int i = 1; i <= pts.Length; i++) {
@@ -95,14 +95,14 @@ namespace selbeZa
 			foreach (point3D pt in pts.Reverse()) {
 				pt.x -= pts[0].x; pt.y -= pts[0].y;
 			}
-			result.setPolyline("//", zenlelixColor.foreground, pts, true, 0, "");
+			result.setPolyline("//", csiColor.foreground, pts, true, 0, "");
 			if (!object.Equals(rif, null))
 				result.translate(rif.x + getX(mode.drawmode), rif.y + getY(mode.drawmode));
 			return result;
 		}
-		public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif) {
+		public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif) {
 			if (object.Equals(getTipologia(), null)) return null;
-			zenlelixShape3D result = new zenlelixShape3D();
+			csiShape3D result = new csiShape3D();
 			point3D[] pts = new point3D[coords.Length];
 			for (int i = 1; i <= pts.Length; i++) {
 				pts[i - 1] = new point3D(coords[i - 1].x, coords[i - 1].y, coords[i - 1].z);
@@ -116,29 +116,29 @@ namespace selbeZa
 			if (!object.Equals(rif, null))
 				result.translate(rif.x + getX(mode.drawmode), rif.y + getY(mode.drawmode), rif.z + getZ(mode.drawmode));
 			result.setTooltip(getTooltip(mode));
-			result.setLink(zenlelixType(), ID);
+			result.setLink(csiType(), ID);
 			return result;
 		}
-		public override void draw(zenlelixDrawMode mode) {
-			zenlelixObject obj = component.getDrawObject(mode.view);
-			mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+		public override void draw(csiDrawMode mode) {
+			csiObject obj = component.getDrawObject(mode.view);
+			mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
 			string layerPrev = mode.view.changeLayer(objectName());
-			zenlelixRifInfo rif = getRif(obj);
+			csiRifInfo rif = getRif(obj);
 			// When drawn from a building or floor view, the floor named by daPiano supplies the
 			// reference. If no floor has that name, getRif(obj) is kept.
-			if (obj.zenlelixType() == 408 || obj.zenlelixType() == 400) {
-				zenlelixPiano piano = (zenlelixPiano)component.getObject(400, "Nome", daPiano);
+			if (obj.csiType() == 408 || obj.csiType() == 400) {
+				csiPiano piano = (csiPiano)component.getObject(400, "Nome", daPiano);
 				if (!object.Equals(piano, null)) rif = piano.getChildRif();
 			}
 			// gisview draws the 2D outline and planview the 3D solid. Other modes draw nothing,
 			// but the layer is still added and then restored.
-			if (mode.drawmode == zenlelixDrawMode.gisview) {
-				zenlelixShape2D shape = this.getShape2D(mode, rif);
+			if (mode.drawmode == csiDrawMode.gisview) {
+				csiShape2D shape = this.getShape2D(mode, rif);
 				if (!object.Equals(shape, null))
 					shape.draw(mode.cadView());
 			}
-			else if (mode.drawmode == zenlelixDrawMode.planview) {
-				zenlelixShape3D shape = this.getShape3D(mode, rif);
+			else if (mode.drawmode == csiDrawMode.planview) {
+				csiShape3D shape = this.getShape3D(mode, rif);
 				if (!object.Equals(shape, null))
 					shape.drawSolid(mode.cadView());
 			}
@@ -148,17 +148,17 @@ namespace selbeZa
 		/// Starts interactive point placement with a fresh object that already has its defaults.
 		/// The result is false whenever switchCommand hands back a command.
 		/// </summary>
-		public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req) {
-			zenlelixActionCommand ac = new zenlelixActionCommand();
-			ac.cmd = zenlelixActionCommand.cmdPoint;
-			ac.filter = zenlelixActionCommand.filter_point;
+		public override bool newGraphObject(csiObject.csiNewObjectRequest req) {
+			csiActionCommand ac = new csiActionCommand();
+			ac.cmd = csiActionCommand.cmdPoint;
+			ac.filter = csiActionCommand.filter_point;
 			ac.target = req.view;
-			ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-			ac.zenlelixObj.createDataRow();
-			ac.zenlelixObj.setDefault();
-			ac.ot_type = zenlelixType();
+			ac.csiObj = component.getObject(csiType(), 0);
+			ac.csiObj.createDataRow();
+			ac.csiObj.setDefault();
+			ac.ot_type = csiType();
 			ac.component = component;
-			zenlelixActionCommand acr = component.switchCommand(req.view, ac);
+			csiActionCommand acr = component.switchCommand(req.view, ac);
 			if (!object.Equals(acr, null))
 				return false;
 			return true;
@@ -179,7 +179,7 @@ namespace selbeZa
 				if (context.PropertyDescriptor.Name == "Scala")
 					return new StandardValuesCollection(_ListofScale);
 				else if (context.PropertyDescriptor.Name == "daPiano" || context.PropertyDescriptor.Name == "aPiano")
-					return new StandardValuesCollection(zenlelixEdificio._ListofPiani);
+					return new StandardValuesCollection(csiEdificio._ListofPiani);
 				return null;
 			}
 		}
@@ -200,7 +200,7 @@ namespace selbeZa
 		[TypeConverter(typeof(objStringConverter))]
       public string daPiano {
 			// With no floor list loaded, the getter returns an empty string instead of indexing.
-			get { if (!object.Equals(zenlelixEdificio._ListofPiani, null) && zenlelixEdificio._ListofPiani.Length > 0) return getCheckString("daPiano", zenlelixEdificio._ListofPiani[0]); else return ""; }
+			get { if (!object.Equals(csiEdificio._ListofPiani, null) && csiEdificio._ListofPiani.Length > 0) return getCheckString("daPiano", csiEdificio._ListofPiani[0]); else return ""; }
 			set { setVar("daPiano", value); }
 		}
 		[DisplayName("A piano")]
@@ -208,7 +208,7 @@ namespace selbeZa
 		[Category("B) Posizione")]
 		[TypeConverter(typeof(objStringConverter))]
 		public string aPiano {
-			get { if (!object.Equals(zenlelixEdificio._ListofPiani, null) && zenlelixEdificio._ListofPiani.Length > 0) return getCheckString("aPiano", zenlelixEdificio._ListofPiani[0]); else return ""; }
+			get { if (!object.Equals(csiEdificio._ListofPiani, null) && csiEdificio._ListofPiani.Length > 0) return getCheckString("aPiano", csiEdificio._ListofPiani[0]); else return ""; }
 			set { setVar("aPiano", value); }
 		}
 		#endregion

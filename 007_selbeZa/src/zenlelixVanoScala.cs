@@ -11,14 +11,14 @@ namespace selbeZa
 	/// Stairwell that belongs to a building. Edificio holds the parent's Nome, and the floors
 	/// offered are those of the first building found in init.
 	/// </summary>
-	public class zenlelixVanoScala : zenlelixBuildingElement
+	public class csiVanoScala : csiBuildingElement
 	{
 		#region COSTRUTTORI
-		public zenlelixVanoScala(zenlelixComponent component) : base(component)		 { }
-		public zenlelixVanoScala(zenlelixComponent component, int index) : base(component, index) { init(); }
-		public zenlelixVanoScala(zenlelixComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
+		public csiVanoScala(csiComponent component) : base(component)		 { }
+		public csiVanoScala(csiComponent component, int index) : base(component, index) { init(); }
+		public csiVanoScala(csiComponent component, int index, bool bInit) : base(component, index) { if (bInit) init(); }
 
-		private zenlelixEdificio edificio;
+		private csiEdificio edificio;
 		/// <summary>
 		/// Static lists are shared by every stairwell. Each init refills them for whichever
 		/// building it finds.
@@ -40,7 +40,7 @@ namespace selbeZa
 
 		public override void init() {
 			base.init();
-			edificio = (zenlelixEdificio)component.getObject(408, 1);
+			edificio = (csiEdificio)component.getObject(408, 1);
 			// With no building, the lists keep their previous contents, or null on first use.
 			if (edificio != null) {
 				_ListofEdifici = component.fillStringList(_ListofEdifici, 408, "Nome", true);
@@ -52,13 +52,13 @@ namespace selbeZa
 			base.setDefault();
 			// getNextName must return a number, or Convert.ToInt16 throws. It becomes a letter: 1
 			// gives 'A' (64+1=65), 3 gives 'C'.
-			int i = Convert.ToInt16(component.getNextName(zenlelixType(), ""));
+			int i = Convert.ToInt16(component.getNextName(csiType(), ""));
 			Nome = Convert.ToChar(64 + i).ToString();
-			// Defaults are read from zenlelixEdificio's floor list, while the getters and the
+			// Defaults are read from csiEdificio's floor list, while the getters and the
 			// drop-down use this class's own _ListofPiani.
-			if (!object.Equals(zenlelixEdificio._ListofPiani, null) && zenlelixEdificio._ListofPiani.Length > 1) {
-				daPiano = zenlelixEdificio._ListofPiani[1];
-				aPiano = zenlelixEdificio._ListofPiani[zenlelixEdificio._ListofPiani.Length - 1];
+			if (!object.Equals(csiEdificio._ListofPiani, null) && csiEdificio._ListofPiani.Length > 1) {
+				daPiano = csiEdificio._ListofPiani[1];
+				aPiano = csiEdificio._ListofPiani[csiEdificio._ListofPiani.Length - 1];
 			}
 		}
 		#endregion
@@ -66,31 +66,31 @@ namespace selbeZa
 		#region METODI-VIRTUALI
 		public override string objectName() { return "VanoScala"; }
 		public override string objectListName() { return "VaniScala"; }
-		public override int zenlelixType() { return 544; }
-		public override int zenlelixParent() { return 408; }
-		public override string[] zenlelixParentRelation() { return new string[] { "Edificio", "Nome" }; }
+		public override int csiType() { return 544; }
+		public override int csiParent() { return 408; }
+		public override string[] csiParentRelation() { return new string[] { "Edificio", "Nome" }; }
 
-		public override string getTooltip(zenlelixDrawMode mode) {
+		public override string getTooltip(csiDrawMode mode) {
 			return "Vano scala " + Nome;
 		}
-		public override int getIcon(int mode) { return zenlelixIcons.stairsbuilding; }
+		public override int getIcon(int mode) { return csiIcons.stairsbuilding; }
 
 		public override string getName() {
 			return Nome;
 		}
-		public override void copyFrom(zenlelixObject zenlelixObj)
+		public override void copyFrom(csiObject csiObj)
 		{
-			base.copyFrom(zenlelixObj);
+			base.copyFrom(csiObj);
 		}
-		public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+		public override csiCheck getCheck(csiObject.checkMode mode)
 		{
 			// On insert, a name already present passes at once. Otherwise an empty name is
 			// rejected.
-			if (mode == zenlelixObject.checkMode.insert && 0 < component.getDataCount(zenlelixType(), "Nome", Nome))
-				return zenlelixCheck.getTrue();
+			if (mode == csiObject.checkMode.insert && 0 < component.getDataCount(csiType(), "Nome", Nome))
+				return csiCheck.getTrue();
 			else if(Nome.Equals(""))
-				return zenlelixCheck.getFalse("Nome non assegnato");
-			return zenlelixCheck.getTrue();
+				return csiCheck.getFalse("Nome non assegnato");
+			return csiCheck.getTrue();
 		}
 
 		public override string[] getHideProperties() {
@@ -113,9 +113,9 @@ namespace selbeZa
 			return "ID";
 		}
 
-		public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac) {
+		public override csiActionCommand checkActionCommand(csiActionCommand ac) {
 			// The default list view shows only the Nome and Edificio columns.
-			if (ac.cmd == zenlelixActionCommand.cmdView && ac.mode == 0) {
+			if (ac.cmd == csiActionCommand.cmdView && ac.mode == 0) {
 				ac.columns = "Nome;Edificio";
 			}
 		   return ac;
@@ -124,13 +124,13 @@ namespace selbeZa
 		/// <summary>
 		/// Subscribes to renames of type-408 objects so that Edificio can follow them.
 		/// </summary>
-		public override List<zenlelixObjectEvent> getListener() {
-			List<zenlelixObjectEvent> list = new List<zenlelixObjectEvent>();
-			list.Add(new zenlelixObjectEvent(event_type.changeProperty, zenlelixType(), 408, "Nome"));
+		public override List<csiObjectEvent> getListener() {
+			List<csiObjectEvent> list = new List<csiObjectEvent>();
+			list.Add(new csiObjectEvent(event_type.changeProperty, csiType(), 408, "Nome"));
 			return list;
 		}
 
-		public override void onEvent(zenlelixObjectEvent objEvent) {
+		public override void onEvent(csiObjectEvent objEvent) {
 			if (objEvent.type == event_type.changeProperty && objEvent.ot_type_event == 408 && objEvent.name.Equals("Nome")) {
 				// se l'oggetto esiste
 				if (!object.Equals(component.getObject(objEvent.ot_type_event, objEvent.IDChange), null)) {
@@ -146,8 +146,8 @@ namespace selbeZa
 		/// <summary>
 		/// Nome must not be null. An empty Nome keeps the letter assigned by setDefault.
 		/// </summary>
-		public static zenlelixVanoScala add(zenlelixComponent component, string Nome) {
-			zenlelixVanoScala vano = (zenlelixVanoScala)component.getObject(544, 0);
+		public static csiVanoScala add(csiComponent component, string Nome) {
+			csiVanoScala vano = (csiVanoScala)component.getObject(544, 0);
 			vano.createDataRow();
 			vano.setDefault();
 			if (!Nome.Equals("")) vano.Nome = Nome;
@@ -157,12 +157,12 @@ namespace selbeZa
 		#endregion
 
 		#region METODI VIRTUALI DI DISEGNO
-		public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif) {
+		public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif) {
 			if (object.Equals(getTipologia(), null)) return null;
-			zenlelixShape2D result = new zenlelixShape2D();
+			csiShape2D result = new csiShape2D();
 			result.setTooltip(getTooltip(mode));
-			result.setLink(zenlelixType(), ID);
-			result.color = zenlelixColor.foreground;
+			result.setLink(csiType(), ID);
+			result.color = csiColor.foreground;
 			point3D[] pts = new point3D[coords.Length];
 			for (int i = 1; i <= pts.Length; i++) {
 				pts[i - 1] = new point3D(coords[i - 1].x, coords[i - 1].y, coords[i - 1].z);
@@ -170,14 +170,14 @@ namespace selbeZa
 			foreach (point3D pt in pts.Reverse()) {
 				pt.x -= pts[0].x; pt.y -= pts[0].y;
 			}
-			result.setPolyline("//", zenlelixColor.foreground, pts, true, 0, "");
+			result.setPolyline("//", csiColor.foreground, pts, true, 0, "");
 			if (!object.Equals(rif, null))
 				result.translate(rif.x + getX(mode.drawmode), rif.y + getY(mode.drawmode));
 			return result;
 		}
-		public override zenlelixShape3D getShape3D(zenlelixDrawMode mode, zenlelixRifInfo rif) {
+		public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif) {
 			if (object.Equals(getTipologia(), null)) return null;
-			zenlelixShape3D result = new zenlelixShape3D();
+			csiShape3D result = new csiShape3D();
 			point3D[] pts = new point3D[coords.Length];
 			for (int i = 1; i <= pts.Length; i++) {
 				pts[i - 1] = new point3D(coords[i - 1].x, coords[i - 1].y, coords[i - 1].z);
@@ -190,41 +190,41 @@ namespace selbeZa
 			if (!object.Equals(rif, null))
 				result.translate(rif.x + getX(mode.drawmode), rif.y + getY(mode.drawmode), rif.z + getZ(mode.drawmode));
 			result.setTooltip(getTooltip(mode));
-			result.setLink(zenlelixType(), ID);
+			result.setLink(csiType(), ID);
 			return result;
 		}
-		public override void draw(zenlelixDrawMode mode) {
-			zenlelixObject obj = component.getDrawObject(mode.view);
-			mode.view.addLayer(objectName(), zenlelixColor.foreground, 0, true);
+		public override void draw(csiDrawMode mode) {
+			csiObject obj = component.getDrawObject(mode.view);
+			mode.view.addLayer(objectName(), csiColor.foreground, 0, true);
 			string layerPrev = mode.view.changeLayer(objectName());
-			zenlelixRifInfo rif = getRif(obj);
-			if (obj.zenlelixType() == 408 || obj.zenlelixType() == 400) {
-				zenlelixPiano piano = (zenlelixPiano)component.getObject(400, "Nome", daPiano);
+			csiRifInfo rif = getRif(obj);
+			if (obj.csiType() == 408 || obj.csiType() == 400) {
+				csiPiano piano = (csiPiano)component.getObject(400, "Nome", daPiano);
 				if (!object.Equals(piano, null)) rif = piano.getChildRif();
 			}
-			if (mode.drawmode == zenlelixDrawMode.gisview) {
-				zenlelixShape2D shape = this.getShape2D(mode, rif);
+			if (mode.drawmode == csiDrawMode.gisview) {
+				csiShape2D shape = this.getShape2D(mode, rif);
 				if (!object.Equals(shape, null))
 					shape.draw(mode.cadView());
 			}
-			else if (mode.drawmode == zenlelixDrawMode.planview) {
-				zenlelixShape3D shape = this.getShape3D(mode, rif);
+			else if (mode.drawmode == csiDrawMode.planview) {
+				csiShape3D shape = this.getShape3D(mode, rif);
 				if (!object.Equals(shape, null))
 					shape.drawSolid(mode.cadView());
 			}
 			mode.view.changeLayer(layerPrev);
 		}
-		public override bool newGraphObject(zenlelixObject.zenlelixNewObjectRequest req) {
-			zenlelixActionCommand ac = new zenlelixActionCommand();
-			ac.cmd = zenlelixActionCommand.cmdPoint;
-			ac.filter = zenlelixActionCommand.filter_point;
+		public override bool newGraphObject(csiObject.csiNewObjectRequest req) {
+			csiActionCommand ac = new csiActionCommand();
+			ac.cmd = csiActionCommand.cmdPoint;
+			ac.filter = csiActionCommand.filter_point;
 			ac.target = req.view;
-			ac.zenlelixObj = component.getObject(zenlelixType(), 0);
-			ac.zenlelixObj.createDataRow();
-			ac.zenlelixObj.setDefault();
-			ac.ot_type = zenlelixType();
+			ac.csiObj = component.getObject(csiType(), 0);
+			ac.csiObj.createDataRow();
+			ac.csiObj.setDefault();
+			ac.ot_type = csiType();
 			ac.component = component;
-			zenlelixActionCommand acr = component.switchCommand(req.view, ac);
+			csiActionCommand acr = component.switchCommand(req.view, ac);
 			if (!object.Equals(acr, null))
 				return false;
 			return true;

@@ -5,8 +5,8 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    // Oggetto zenlelixVascaAccumulo
-    public class zenlelixVascaAccumulo : zenlelixVasca
+    // Oggetto csiVascaAccumulo
+    public class csiVascaAccumulo : csiVasca
     {
         /// <summary>
         /// Group labels used as categories. The letter prefixes control the order of the groups,
@@ -17,11 +17,11 @@ namespace selbeZa
         public const string catScaricoC = "H.2) Luce circolare";
         public const string catCalcolo = "K) Calcolo";
 
-        public zenlelixVascaAccumulo(zenlelixComponent component) : base(component)
+        public csiVascaAccumulo(csiComponent component) : base(component)
         {
         }
 
-        public zenlelixVascaAccumulo(zenlelixComponent component, int index) : base(component, index)
+        public csiVascaAccumulo(csiComponent component, int index) : base(component, index)
         {
         }
 
@@ -29,7 +29,7 @@ namespace selbeZa
         /// Only this overload calls init(), and only when bInit is true. The other two constructors
         /// leave initialisation to the caller.
         /// </summary>
-        public zenlelixVascaAccumulo(zenlelixComponent component, int index, bool bInit) : base(component, index, bInit)
+        public csiVascaAccumulo(csiComponent component, int index, bool bInit) : base(component, index, bInit)
         {
             if (bInit)
             {
@@ -211,7 +211,7 @@ namespace selbeZa
         }
 
         // restituisce il tipo AC_Objs associato all'oggetto (interrogare la tabella 'xxx_Variables') 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 575;
         }
@@ -250,13 +250,13 @@ namespace selbeZa
             return hideProps.ToArray();
         }
 
-        public override bool isEnabledInView(zenlelixObject view)
+        public override bool isEnabledInView(csiObject view)
         {
-            // Views of type 400 are cast to zenlelixPiano. The tank is enabled there only when
+            // Views of type 400 are cast to csiPiano. The tank is enabled there only when
             // bEsterno is true; every other view type enables it.
-            if (view.zenlelixType() == 400)
+            if (view.csiType() == 400)
             {
-                return ((zenlelixPiano) view).bEsterno;
+                return ((csiPiano) view).bEsterno;
             }
             return true;
         }
@@ -268,12 +268,12 @@ namespace selbeZa
         }
 
         // ridefinire questa funzione per gestire le azioni basate sull'utilizzo delle griglie dati
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == (int)zenlelixEvents.zenlelixCmd.cmdListInsertData)
+            if (ac.cmd == (int)csiEvents.csiCmd.cmdListInsertData)
             {
                 // "Nome";"Tipologia";"Superficie";"Volume";"LivelloMax"
-                if (ac.mode <= (int)zenlelixEvents.zenlelixListInsertMode.InsertGrid)
+                if (ac.mode <= (int)csiEvents.csiListInsertMode.InsertGrid)
                 {
                     // The column order must match the order of the values pasted into the insert
                     // grid.
@@ -283,10 +283,10 @@ namespace selbeZa
             return ac;
         }
 
-        public static zenlelixVascaAccumulo add(zenlelixComponent component, string Nome, double x, double y, double z)
+        public static csiVascaAccumulo add(csiComponent component, string Nome, double x, double y, double z)
         {
             // Index 0 creates a new object, not one read from an existing row.
-            zenlelixVascaAccumulo obj = new zenlelixVascaAccumulo(component, 0);
+            csiVascaAccumulo obj = new csiVascaAccumulo(component, 0);
             obj.createDataRow();
             // Defaults are applied before the caller's values, so they cannot overwrite Nome or
             // the coordinates. Nome must not be null; an empty Nome keeps the default name.
@@ -324,16 +324,16 @@ namespace selbeZa
             return value;
         }
 
-        public static zenlelixVascaAccumulo find(zenlelixComponent component, int ot_type, point3D pt, double prec)
+        public static csiVascaAccumulo find(csiComponent component, int ot_type, point3D pt, double prec)
         {
-            // Every object of type ot_type must be a zenlelixVascaAccumulo, or the cast below
+            // Every object of type ot_type must be a csiVascaAccumulo, or the cast below
             // throws. A null array returns null.
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (!Object.Equals(objs, null))
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixVascaAccumulo sub = (zenlelixVascaAccumulo)objs[i - 1];
+                    csiVascaAccumulo sub = (csiVascaAccumulo)objs[i - 1];
                     // Distance is measured in plan only, so Z is ignored. The first object
                     // strictly closer than prec wins, so overlapping tanks resolve in list order.
                     if (Math.Sqrt(Math.Pow(sub.X - pt.x, 2) + Math.Pow(sub.Y - pt.y, 2)) < prec)
@@ -367,7 +367,7 @@ namespace selbeZa
                 switch (context.PropertyDescriptor.Name)
                 {
                     case "FormaLuce":
-                        return new TypeConverter.StandardValuesCollection(zenlelixVascaAccumulo._ListofFormaLuce);
+                        return new TypeConverter.StandardValuesCollection(csiVascaAccumulo._ListofFormaLuce);
                     
                     default:
                         return null;

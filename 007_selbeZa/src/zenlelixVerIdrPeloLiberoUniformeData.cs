@@ -4,9 +4,9 @@ using System.Linq;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
-using zenlelixUtil;
-using zenlelixUtil.controls;
-using zenlelixIconsRes;
+using csiUtil;
+using csiUtil.controls;
+using csiIconsRes;
 
 namespace selbeZa
 {
@@ -14,14 +14,14 @@ namespace selbeZa
     /// Check for a section with a main channel and berms; geometry and two roughness values go to
     /// sezBanc.
     /// </summary>
-    public class zenlelixVerIdrUniformePeloLiberoBanc : zenlelixVerIdrUniformePeloLibero
+    public class csiVerIdrUniformePeloLiberoBanc : csiVerIdrUniformePeloLibero
     {
 
-        public zenlelixVerIdrUniformePeloLiberoBanc(zenlelixComponent component) : base(component, 0) { }
+        public csiVerIdrUniformePeloLiberoBanc(csiComponent component) : base(component, 0) { }
 
-        public zenlelixVerIdrUniformePeloLiberoBanc(zenlelixComponent component, int index) : base(component, index) { }
+        public csiVerIdrUniformePeloLiberoBanc(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixVerIdrUniformePeloLiberoBanc(zenlelixComponent component, int index,bool bInit) : base (component,index) {
+        public csiVerIdrUniformePeloLiberoBanc(csiComponent component, int index,bool bInit) : base (component,index) {
         }
 
         public override void setDefault()
@@ -34,7 +34,7 @@ namespace selbeZa
 
         public override string objectName() { return "VerIdrUniformePeloLiberoBanc"; }
 
-        public override int zenlelixType() { return 3264; }
+        public override int csiType() { return 3264; }
 
         public override int getIcon(int mode) { return (int)icons.verUniformePeloLiberoBanc; }
 
@@ -46,7 +46,7 @@ namespace selbeZa
             return list.ToArray();
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if(ac.cmd==1)
             {
@@ -124,7 +124,7 @@ namespace selbeZa
                 // message and the old value stays.
                 string errmsg = DefNet.checkScabrezza(Formula,value);
                 if (!errmsg.Equals(""))
-                    zenlelixActionCommand.ShowMessage(component, this, errmsg);
+                    csiActionCommand.ShowMessage(component, this, errmsg);
                 else
                     setVar("Ks", value); }
         }
@@ -137,12 +137,12 @@ namespace selbeZa
             set {
                 string errmsg = DefNet.checkScabrezza(Formula, value);
                 if (!errmsg.Equals(""))
-                    zenlelixActionCommand.ShowMessage(component, this, errmsg);
+                    csiActionCommand.ShowMessage(component, this, errmsg);
                 else
                     setVar("Kb", value); }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             base.draw(mode);
         }
@@ -150,18 +150,18 @@ namespace selbeZa
     }
 
     //--------------------------------------------------------------------------------------------------------
-    public class zenlelixVerIdrUniformePeloLiberoCirc : zenlelixVerIdrUniformePeloLibero
+    public class csiVerIdrUniformePeloLiberoCirc : csiVerIdrUniformePeloLibero
     {
 
-        public zenlelixVerIdrUniformePeloLiberoCirc(zenlelixComponent component) : base(component, 0) { }
+        public csiVerIdrUniformePeloLiberoCirc(csiComponent component) : base(component, 0) { }
 
         /// <summary>
         /// This constructor always runs init, so defaults are set; the bool overload leaves it to
         /// the caller.
         /// </summary>
-        public zenlelixVerIdrUniformePeloLiberoCirc(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiVerIdrUniformePeloLiberoCirc(csiComponent component, int index) : base(component, index) { init(); }
 
-        public zenlelixVerIdrUniformePeloLiberoCirc(zenlelixComponent component, int index,bool bInit) : base(component, index)
+        public csiVerIdrUniformePeloLiberoCirc(csiComponent component, int index,bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -169,8 +169,8 @@ namespace selbeZa
         public override void setDefault()
         {
             base.setDefault();
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "");
             // Defaults fill only values that are still zero, so copied values survive; the depth
             // starts at 80% of D, 0.48 for D = 0.6.
             if(Pendenza==0)
@@ -204,14 +204,14 @@ namespace selbeZa
 
         public override string objectName() { return "VerIdrUniformePeloLiberoCirc"; }
 
-        public override int zenlelixType() { return 3259; }
+        public override int csiType() { return 3259; }
 
         public override int getIcon(int mode) { return (int)icons.verUniformePeloLiberoCirc; }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
-            zenlelixVerIdrUniformePeloLiberoCirc obj = (zenlelixVerIdrUniformePeloLiberoCirc)zenlelixObj;
+            base.copyFrom(csiObj);
+            csiVerIdrUniformePeloLiberoCirc obj = (csiVerIdrUniformePeloLiberoCirc)csiObj;
             // Zero values of the source do not overwrite this object's diameter or roughness.
             if(obj.K!=0)
                 K = obj.K;
@@ -219,7 +219,7 @@ namespace selbeZa
                 D = obj.D;
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == 1)
             {
@@ -238,7 +238,7 @@ namespace selbeZa
 
         public override bool checkChangeTipologia(string NewTipologia)
         {
-            zenlelixTipologia tipologia = component.getTipologia(NewTipologia, true);
+            csiTipologia tipologia = component.getTipologia(NewTipologia, true);
             // A type is accepted only if its 2D shape has a positive inner diameter and a positive
             // Gauckler-Strickler coefficient.
             if (tipologia != null)
@@ -248,13 +248,13 @@ namespace selbeZa
                         {
                             return true;
                         }
-            zenlelixActionCommand.ShowMessage(component, this, "Tipologia non corretta");
+            csiActionCommand.ShowMessage(component, this, "Tipologia non corretta");
             return false;
         }
 
         public override void onChangeTipologia()
         {
-            zenlelixTipologia p = component.getTipologia(Tipologia, true);
+            csiTipologia p = component.getTipologia(Tipologia, true);
             // The diameter is stored in metres, rounded to 4 decimals, and K is taken from Kgs;
             // depth and discharge are cleared because they no longer match.
             setVar("D", Math.Round(p.Forma2D.getDiametroInterno(uSdM_L.m),4));
@@ -300,12 +300,12 @@ namespace selbeZa
             set {
                 string errmsg = DefNet.checkScabrezza(Formula, value);
                 if (!errmsg.Equals(""))
-                    zenlelixActionCommand.ShowMessage(component, this, errmsg);
+                    csiActionCommand.ShowMessage(component, this, errmsg);
                 else
                     setVar("K", value); }
         }
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             base.draw(mode);
         }

@@ -6,19 +6,19 @@ using System.ComponentModel;
 namespace selbeZa
 {
     /// <summary>
-    /// Summary description for zenlelixVerIdrUniformePeloLiberoGen.
+    /// Summary description for csiVerIdrUniformePeloLiberoGen.
     /// </summary>
-    public class zenlelixVerIdrUniformePeloLiberoGen : zenlelixVerIdrUniformePeloLibero, IZenlelixPolyline
+    public class csiVerIdrUniformePeloLiberoGen : csiVerIdrUniformePeloLibero, ICsiPolyline
     {    
         /// <summary>
         /// Generic-section check; the cross-section is a free polygon of points instead of fixed
         /// dimensions.
         /// </summary>
-        public zenlelixVerIdrUniformePeloLiberoGen(zenlelixComponent component) : base(component, 0) { }
+        public csiVerIdrUniformePeloLiberoGen(csiComponent component) : base(component, 0) { }
 
-        public zenlelixVerIdrUniformePeloLiberoGen(zenlelixComponent component, int index) : base(component, index) { }
+        public csiVerIdrUniformePeloLiberoGen(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixVerIdrUniformePeloLiberoGen(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiVerIdrUniformePeloLiberoGen(csiComponent component, int index, bool bInit) : base(component, index)
         {}
 
         /// <summary>
@@ -30,18 +30,18 @@ namespace selbeZa
             h = 0.5;
         }
 
-        #region zenlelixObject
+        #region csiObject
         public override string objectName() { return "VerIdrUniformePeloLiberoGen"; }
 
         /// <summary>
         /// Type code identifying this object kind; each section variant returns its own distinct
         /// value.
         /// </summary>
-        public override int zenlelixType() { return 3265; }
+        public override int csiType() { return 3265; }
 
         public override int getIcon(int mode) { return 1209; }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Only the Add command gets a column layout; mode 2 adds the "Q,h" column, other modes
             // keep what the caller set.
@@ -54,7 +54,7 @@ namespace selbeZa
         }		
         #endregion
 
-        #region IZenlelixPolyline
+        #region ICsiPolyline
         public void removeVertex(int index)
         {
         }
@@ -64,11 +64,11 @@ namespace selbeZa
             return default(point3D);
         }
 
-        public void insertVertex(zenlelixDrawMode mode, int index, double x, double y) 
+        public void insertVertex(csiDrawMode mode, int index, double x, double y) 
         {
         }
 
-        public void insertVertexRelative(zenlelixDrawMode mode, int index, double dx, double dy)
+        public void insertVertexRelative(csiDrawMode mode, int index, double dx, double dy)
         {
         }
 
@@ -87,9 +87,9 @@ namespace selbeZa
         /// Stores the picked points relative to the reference origin from getRif, with z forced to
         /// 0, then persists them.
         /// </summary>
-        public override bool setLocation(zenlelixDrawMode mode, double[] X, double[] Y, double[] Z, ref zenlelixNewObjectRequest req, int index)
+        public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
         {
-            zenlelixRifInfo rif = getRif();
+            csiRifInfo rif = getRif();
             coords = new point3D[X.Length];
             for (int i = 1; i <= X.Length; i++) coords[i - 1] = new point3D(X[i - 1] - rif.x, Y[i - 1] - rif.y, 0);
 
@@ -97,14 +97,14 @@ namespace selbeZa
 
             return true;
         }
-        public void setFirstPointVertex(zenlelixDrawMode mode, int index)
+        public void setFirstPointVertex(csiDrawMode mode, int index)
         {
         }
 
         /// <summary>
         /// index is 1-based; the first vertex is index 1.
         /// </summary>
-        public void moveVertex(zenlelixDrawMode mode, int index, double dx, double dy)
+        public void moveVertex(csiDrawMode mode, int index, double dx, double dy)
         {
             // Works on the cached coords when present, so edits build on the last saved array.
             coords = loadCoords(mode.drawmode);
@@ -117,12 +117,12 @@ namespace selbeZa
                 if (mode.associateView != null) mode.associateView.RefreshView(this);
             }
         }
-        public int getNearestVertex(zenlelixDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
+        public int getNearestVertex(csiDrawMode mode, point3D[] coords, double x, double y, bool bLocal)
         {
             return 0;
         }
 
-        public string checkOperation(zenlelixDrawMode mode, zenlelixPolylineOperation op)
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op)
         {
             return "";
         }
@@ -196,7 +196,7 @@ namespace selbeZa
         public override void createSez()
         {
             sez = new sezGen("Sez", DefNet.getTipoFormula(Formula), K);
-            zenlelixTipologia t = component.getTipologia(Tipologia);
+            csiTipologia t = component.getTipologia(Tipologia);
             if (t != null && t.Forma2D.Punti != null)
                 ((sezGen)sez).setCoords(t.Forma2D.Punti, 0.01);
             else
@@ -204,7 +204,7 @@ namespace selbeZa
         }
 
         public override void onChangeTipologia() {
-            zenlelixTipologia t = component.getTipologia(Tipologia);
+            csiTipologia t = component.getTipologia(Tipologia);
             if (!Equals(t, null))
             {
             }
@@ -256,7 +256,7 @@ namespace selbeZa
             // message is shown and the old value stays.
             set {
                 string ret = DefNet.checkScabrezza(Formula, value);
-                if (!ret.Equals("")) zenlelixActionCommand.ShowMessage(component, this, ret);
+                if (!ret.Equals("")) csiActionCommand.ShowMessage(component, this, ret);
                 else setVar("K", value);
             }
         }
@@ -266,7 +266,7 @@ namespace selbeZa
 
         ///<summary> draw</summary>
         ///
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         { 
             base.draw(mode);
         }

@@ -5,20 +5,20 @@ using System.ComponentModel;
 namespace selbeZa
 {
     /// <summary>
-    /// Summary description for zenlelixVerIdrUniformePeloLiberoRett.
+    /// Summary description for csiVerIdrUniformePeloLiberoRett.
     /// </summary>
-    public class zenlelixVerIdrUniformePeloLiberoRett : zenlelixVerIdrUniformePeloLibero
+    public class csiVerIdrUniformePeloLiberoRett : csiVerIdrUniformePeloLibero
     {
     
         /// <summary>
         /// Rectangular-section check; base class for the box and trapezoidal variants, which reuse
         /// B, H and K.
         /// </summary>
-        public zenlelixVerIdrUniformePeloLiberoRett(zenlelixComponent component) : base(component, 0) { }
+        public csiVerIdrUniformePeloLiberoRett(csiComponent component) : base(component, 0) { }
 
-        public zenlelixVerIdrUniformePeloLiberoRett(zenlelixComponent component, int index) : base(component, index) { }
+        public csiVerIdrUniformePeloLiberoRett(csiComponent component, int index) : base(component, index) { }
 
-        public zenlelixVerIdrUniformePeloLiberoRett(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiVerIdrUniformePeloLiberoRett(csiComponent component, int index, bool bInit) : base(component, index)
         {}
 
         public override void setDefault()
@@ -26,14 +26,14 @@ namespace selbeZa
             base.setDefault();
         }
 
-        #region zenlelixObject
+        #region csiObject
         public override string objectName() { return "VerIdrUniformePeloLiberoRett"; }
 
-        public override int zenlelixType() { return 3261; }
+        public override int csiType() { return 3261; }
 
         public override int getIcon(int mode) { return 1051; }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             if (ac.cmd == ac.Add)
             {
@@ -60,7 +60,7 @@ namespace selbeZa
         /// </summary>
         public override void onChangeTipologia()
         {
-            zenlelixTipologia t = component.getTipologia(Tipologia);
+            csiTipologia t = component.getTipologia(Tipologia);
             if (!Equals(t, null))
             {
                 if (t.Forma2D != null)
@@ -136,7 +136,7 @@ namespace selbeZa
             set
             {
                 string ret = DefNet.checkScabrezza(Formula, value);
-                if (!ret.Equals("")) zenlelixActionCommand.ShowMessage(component, this, ret);
+                if (!ret.Equals("")) csiActionCommand.ShowMessage(component, this, ret);
                 else setVar("K", value);
             }
         }
@@ -147,7 +147,7 @@ namespace selbeZa
 
         ///<summary> draw</summary>
         ///
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             base.draw(mode);
         }

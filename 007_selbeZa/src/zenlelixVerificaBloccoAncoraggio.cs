@@ -5,7 +5,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-    public class zenlelixVerificaBloccoAncoraggio : zenlelixObject
+    public class csiVerificaBloccoAncoraggio : csiObject
     {
         /// <summary>
         /// The letter prefixes set the order of the categories, since the property grid sorts
@@ -27,19 +27,19 @@ namespace selbeZa
         /// </summary>
         protected static String[] _ListofTipoPosizione = { "curva", "riduzione", "estremità", "diramazione" };
 
-        protected zenlelixProgettoBlocchiAncoraggio progetto;
-        protected zenlelixCombinazioneCaricoGEO combGEO;
+        protected csiProgettoBlocchiAncoraggio progetto;
+        protected csiCombinazioneCaricoGEO combGEO;
         /// <summary>
         /// This constructor does not call init, so progetto and combGEO stay null until init runs.
         /// </summary>
-        public zenlelixVerificaBloccoAncoraggio(zenlelixComponent component):base(component,0)
+        public csiVerificaBloccoAncoraggio(csiComponent component):base(component,0)
         {
         }
-        public zenlelixVerificaBloccoAncoraggio(zenlelixComponent component, int index) : base(component, index)
+        public csiVerificaBloccoAncoraggio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixVerificaBloccoAncoraggio(zenlelixComponent component, int index,bool bInit) : base(component, index)
+        public csiVerificaBloccoAncoraggio(csiComponent component, int index,bool bInit) : base(component, index)
         {
             if (bInit)
             {
@@ -56,8 +56,8 @@ namespace selbeZa
             // _ListofTerreni is static, so every instance shares the list refilled by the latest
             // init.
             _ListofTerreni = component.fillStringList(_ListofTerreni, 208 , "Nome", "Categoria", "Terreni", false);
-            progetto = (zenlelixProgettoBlocchiAncoraggio)component.getObject((int)zenlelixTypeName.PROGETTO_BLOCCHI_ANCORAGGIO,1);
-            combGEO = (zenlelixCombinazioneCaricoGEO)component.getObject(140, 1);   //Recupero combinazione carico GEO
+            progetto = (csiProgettoBlocchiAncoraggio)component.getObject((int)csiTypeName.PROGETTO_BLOCCHI_ANCORAGGIO,1);
+            combGEO = (csiCombinazioneCaricoGEO)component.getObject(140, 1);   //Recupero combinazione carico GEO
         }
 
         /// <summary>
@@ -69,16 +69,16 @@ namespace selbeZa
             base.setDefault();
             // copyFrom overwrites Nome with the default object's name, so the sequential name is
             // assigned after it.
-            copyFrom(component.getObject(this.zenlelixType()));         //copia da default
-            Nome = component.getNextName(this.zenlelixType(), "VER");   //sequenza
+            copyFrom(component.getObject(this.csiType()));         //copia da default
+            Nome = component.getNextName(this.csiType(), "VER");   //sequenza
         }
         /// <summary>
         /// setDefault
         /// </summary>
         /// <param name="component">container componente</param>
-        static public void setDefault(zenlelixComponent component)
+        static public void setDefault(csiComponent component)
         {
-            zenlelixVerificaBloccoAncoraggio aProp = (zenlelixVerificaBloccoAncoraggio)component.getObject((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO);
+            csiVerificaBloccoAncoraggio aProp = (csiVerificaBloccoAncoraggio)component.getObject((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO);
             if (!Object.Equals(aProp, null))
             {
                 // The data row is created before init and setDefault, which read and write
@@ -101,12 +101,12 @@ namespace selbeZa
             return "VerificaBloccoAncoraggio";
         }
         /// <summary>
-        /// ©zenlelixType
+        /// ©csiType
         /// </summary>
         /// <returns></returns>
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO;
+            return (int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO;
         }
         /// <summary>
         /// ©getIcon
@@ -115,34 +115,34 @@ namespace selbeZa
         /// <returns></returns>
         public override int getIcon(int mode)
         {
-            return (int)zenlelixIcon.ICON_VERIFICA_BLOCCO_ANCORAGGIO;
+            return (int)csiIcon.ICON_VERIFICA_BLOCCO_ANCORAGGIO;
         }
         /// <summary>
         /// Check
         /// </summary>
         /// <param name="mode"></param>
         /// <returns></returns>
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // A duplicate name is rejected only on insert. An empty name is rejected in every
             // mode.
-            if ((mode == checkMode.insert) && (component.getDataCount(this.zenlelixType(), "Nome", Nome) > 0))
+            if ((mode == checkMode.insert) && (component.getDataCount(this.csiType(), "Nome", Nome) > 0))
             {
-                return zenlelixCheck.getFalse("Verifica già presente. Modificare il nome");
+                return csiCheck.getFalse("Verifica già presente. Modificare il nome");
             }
             else if (Nome.Equals(""))
-                return zenlelixCheck.getFalse("Nome non assegnato");
-            else return zenlelixCheck.getTrue();
+                return csiCheck.getFalse("Nome non assegnato");
+            else return csiCheck.getTrue();
         }
 
         /// <summary>
         /// copyFrom
         /// </summary>
-        /// <param name="zenlelixObj"></param>
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        /// <param name="csiObj"></param>
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);      // giro standard
-            zenlelixVerificaBloccoAncoraggio vbA = (zenlelixVerificaBloccoAncoraggio)zenlelixObj;
+            base.copyFrom(csiObj);      // giro standard
+            csiVerificaBloccoAncoraggio vbA = (csiVerificaBloccoAncoraggio)csiObj;
             Link = vbA.Link;
             Nome = vbA.Nome;
             Descrizione = vbA.Descrizione;
@@ -173,7 +173,7 @@ namespace selbeZa
         /// <returns></returns>
         public override String getDataEditTemplate(int mode)
         {
-            component.setCurrentObject((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, 1);
+            component.setCurrentObject((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, 1);
             return component.getDataEditTemplateFilename(this, mode);
         }
 
@@ -204,13 +204,13 @@ namespace selbeZa
         {
             if (varname.StartsWith("Tubazione"))
             {
-                zenlelixTipologia tipo = (zenlelixTipologia)((zenlelixActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona da lista Tipologie", (int)zenlelixTypeName.TIPO_ANAGRAFICA, "Categoria Like 'Materiali.Tubazioni.%'", true, component.getCmpArchivio("tipologie"), false)));
+                csiTipologia tipo = (csiTipologia)((csiActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona da lista Tipologie", (int)csiTypeName.TIPO_ANAGRAFICA, "Categoria Like 'Materiali.Tubazioni.%'", true, component.getCmpArchivio("tipologie"), false)));
                 if (!Object.Equals(tipo, null)) return tipo.Nome;
                 else return "";
             }
             else if (varname.StartsWith("Terreno"))
             {
-                zenlelixTipo tipo = (zenlelixTipo)((zenlelixActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona da lista Tipologie", (int)zenlelixTipologieModel.TIPOLOGIE_TRATTENUTE_TERRENO, "Categoria='Terreni'", true, null, false)));
+                csiTipo tipo = (csiTipo)((csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona da lista Tipologie", (int)csiTipologieModel.TIPOLOGIE_TRATTENUTE_TERRENO, "Categoria='Terreni'", true, null, false)));
                 if (!Object.Equals(tipo, null))
                 {
                     // Picking a soil also pulls its description, phi, cohesion and unit weight
@@ -240,94 +240,94 @@ namespace selbeZa
         /// add
         /// </summary>
         /// <returns></returns>
-        static public zenlelixVerificaBloccoAncoraggio add(zenlelixComponent component, String Nome)
+        static public csiVerificaBloccoAncoraggio add(csiComponent component, String Nome)
         {
-            zenlelixVerificaBloccoAncoraggio zenlelix = new zenlelixVerificaBloccoAncoraggio(component, 0);
-            zenlelix.createDataRow();
-            zenlelix.setDefault();
+            csiVerificaBloccoAncoraggio csi = new csiVerificaBloccoAncoraggio(component, 0);
+            csi.createDataRow();
+            csi.setDefault();
             // The sequential name from setDefault is replaced only by a non-empty Nome. A null
             // Nome throws here.
-            if (!Nome.Equals("")) zenlelix.Nome = Nome;
-            component.addNewObject(zenlelix);
-            return zenlelix;
+            if (!Nome.Equals("")) csi.Nome = Nome;
+            component.addNewObject(csi);
+            return csi;
         }
         /// <summary>
         /// comandi
         /// </summary>
         /// <returns></returns>
-        public override Dictionary<String, zenlelixActionCommand> getCommands()
+        public override Dictionary<String, csiActionCommand> getCommands()
         {
-            Dictionary<String, zenlelixActionCommand> commands = base.getCommands();
-            if (commands == null) commands = new Dictionary<String, zenlelixActionCommand>();
-            zenlelixActionCommand objAction;
-            objAction = new zenlelixActionCommand(component, this);
+            Dictionary<String, csiActionCommand> commands = base.getCommands();
+            if (commands == null) commands = new Dictionary<String, csiActionCommand>();
+            csiActionCommand objAction;
+            objAction = new csiActionCommand(component, this);
             objAction.cmd = (int)actionCommand.CMD_PROPRIETA;
-            objAction.ot_type = zenlelixType();
+            objAction.ot_type = csiType();
             objAction.objID = ID;
             objAction.title = "Proprietà";
-            objAction.icon = (int)zenlelixIcon.ICON_PROPRIETA;
+            objAction.icon = (int)csiIcon.ICON_PROPRIETA;
             objAction.bCADView = true;
             objAction.bDataListView = true;
             // Commands are keyed by title. A title already present from the base class makes
             // Dictionary.Add throw.
             commands.Add(objAction.title, objAction);
 
-            objAction = new zenlelixActionCommand(component, this);
+            objAction = new csiActionCommand(component, this);
             objAction.bSend2obj = true;         // invio al componente
             // The command id is derived from how many commands are already in the dictionary, so
             // it shifts if base.getCommands or any entry added above changes count. getCommandKey
             // maps the action back to the title.
             objAction.cmd = commands.Count + 1;       // comando
             objAction.bRefreshView = false;      // richiesta refresh immagine
-            objAction.ot_type = zenlelixType();
+            objAction.ot_type = csiType();
             objAction.title = "Aggiorna";
-            objAction.icon = (int)zenlelixIcon.ICON_CALCOLA;
+            objAction.icon = (int)csiIcon.ICON_CALCOLA;
             objAction.bDataEditView = true;
             objAction.bCADView = true;
             commands.Add(objAction.title, objAction);
 
 
-            objAction = new zenlelixActionCommand(component, this);
+            objAction = new csiActionCommand(component, this);
             objAction.cmd = (int)actionCommand.CMD_DRAW;
-            objAction.ot_type = zenlelixType();
+            objAction.ot_type = csiType();
             objAction.objID = ID;
             objAction.title = "Disegna planimetria";
-            objAction.icon = (int)zenlelixIcon.ICON_DRAW;
+            objAction.icon = (int)csiIcon.ICON_DRAW;
             objAction.bDataEditView = true;
             objAction.bDataListView = true;
-            objAction.drawmode = (int)zenlelixMode.MODE_DRAW_SCHEMA;
+            objAction.drawmode = (int)csiMode.MODE_DRAW_SCHEMA;
             objAction.bCADView = true;
             commands.Add(objAction.title, objAction);
 
-            objAction = new zenlelixActionCommand(component, this);
+            objAction = new csiActionCommand(component, this);
             objAction.cmd = (int)actionCommand.CMD_DRAW;
-            objAction.ot_type = zenlelixType();
+            objAction.ot_type = csiType();
             objAction.objID = ID;
             objAction.title = "Disegna sezione";
-            objAction.icon = (int)zenlelixIcon.ICON_VERIFICA_BLOCCO_ANCORAGGIO;
+            objAction.icon = (int)csiIcon.ICON_VERIFICA_BLOCCO_ANCORAGGIO;
             objAction.bDataEditView = true;
             objAction.bDataListView = true;
-            objAction.drawmode = (int)zenlelixMode.MODE_DRAW_SEZIONE;
+            objAction.drawmode = (int)csiMode.MODE_DRAW_SEZIONE;
             objAction.bCADView = true;
             commands.Add(objAction.title, objAction);
 
-            objAction = new zenlelixActionCommand(component, this);
+            objAction = new csiActionCommand(component, this);
             objAction.cmd = (int)actionCommand.CMD_DRAW;
-            objAction.ot_type = zenlelixType();
+            objAction.ot_type = csiType();
             objAction.objID = ID;
-            objAction.drawmode = (int)zenlelixMode.MODE_DRAW_3D;
+            objAction.drawmode = (int)csiMode.MODE_DRAW_3D;
             objAction.title = "Disegna 3D";
-            objAction.icon = (int)zenlelixIcon.ICON_VIS_PROSPETTICA;
+            objAction.icon = (int)csiIcon.ICON_VIS_PROSPETTICA;
             objAction.bDataEditView = true;
             objAction.bDataListView = true;
             commands.Add(objAction.title, objAction);
             // OPZIONI MATERIALI
-            objAction = new zenlelixActionCommand(component, this);
+            objAction = new csiActionCommand(component, this);
             objAction.cmd = (int)actionCommand.CMD_PROPRIETA;
-            objAction.ot_type = (int)zenlelixTypeName.OT_OPZIONI_MATERIALI; objAction.objID = 1;
+            objAction.ot_type = (int)csiTypeName.OT_OPZIONI_MATERIALI; objAction.objID = 1;
             objAction.bNoObjAction = true;
             objAction.bListAction = true;
-            objAction.icon = (int)zenlelixIcon.ICON_CLS;
+            objAction.icon = (int)csiIcon.ICON_CLS;
             objAction.title = "Opzioni materiali";
             objAction.bCADView = true;
             commands.Add(objAction.title, objAction);
@@ -336,13 +336,13 @@ namespace selbeZa
             // object at index 1.
             if ((!component.getDriverName().Equals("Library")) && (index == 1))
             {
-                objAction = new zenlelixActionCommand(component, this);
+                objAction = new csiActionCommand(component, this);
                 objAction.bSend2obj = true;         // invio al componente
                 objAction.cmd = commands.Count + 1;       // comando
                 objAction.bRefreshView = false;      // richiesta refresh immagine
                 objAction.bDataEditView = true;
-                objAction.icon = (int)zenlelixIcon.ICON_SAVE;
-                objAction.ot_type = zenlelixType();
+                objAction.icon = (int)csiIcon.ICON_SAVE;
+                objAction.ot_type = csiType();
                 objAction.objID = ID;
                 objAction.title = "Salva verifica";
                 commands.Add(objAction.title, objAction);
@@ -390,10 +390,10 @@ namespace selbeZa
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 
-        public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+        public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // proprietà
-            if ((ac.cmd == (int)zenlelixCase.CASE_MODE) && (ac.mode == (int)zenlelixCase.CASE_FALSE))
+            if ((ac.cmd == (int)csiCase.CASE_MODE) && (ac.mode == (int)csiCase.CASE_FALSE))
             {
                 // These names must match property names of this class to appear as list columns.
                 ac.columns= "Nome;Descrizione;diametro;VerScorrimento;VerRibaltamento;VerPortante";
@@ -1351,13 +1351,13 @@ namespace selbeZa
         {
             double gamma_cls = 22;  //kN/mc
             //Il peso specifico del CLS viene preso dalle opzioni materiali: Calcestruzzi-ARMATA oppure CLS fb20
-            zenlelixOpzioniMateriali opt = (zenlelixOpzioniMateriali)component.getObject((int)zenlelixTypeName.OT_OPZIONI_MATERIALI, 1);  //unico opzioniMateriali
+            csiOpzioniMateriali opt = (csiOpzioniMateriali)component.getObject((int)csiTypeName.OT_OPZIONI_MATERIALI, 1);  //unico opzioniMateriali
             // The 22 kN/m³ default stays only when no materials options object or no matching
             // concrete type exists. A found type's "ps" replaces it whatever its value, zero
             // included.
             if (opt != null)
             {
-                zenlelixTipo tipoCLS =  component.getTipo("Calcestruzzi",opt.Calcestruzzo);//opzioniMateriali.Calcestruzzo="Calcestruzzo_XXX"
+                csiTipo tipoCLS =  component.getTipo("Calcestruzzi",opt.Calcestruzzo);//opzioniMateriali.Calcestruzzo="Calcestruzzo_XXX"
                 if (tipoCLS != null)
                 {
                     gamma_cls = tipoCLS.getParameter("ps");
@@ -1418,7 +1418,7 @@ namespace selbeZa
             // extension without its first character, as object.Template.<index>.docx. Only index 1
             // starts the print process.
             String template = path + component.getModelExt().Substring(1) + @"\object.Template." + index.ToString() + ".docx";
-            zenlelixActionCommand c = new zenlelixActionCommand(component, this);
+            csiActionCommand c = new csiActionCommand(component, this);
             if (index == 1)
             {
                 c.PrintProcess(title, printRelazioneCalcolo, template, mode);
@@ -1433,12 +1433,12 @@ namespace selbeZa
         /// <returns></returns>
         public string printRelazioneCalcolo(String template, int mode)
         {
-            zenlelixPrintDocument c = new zenlelixPrintDocument(component, "VerificaBloccoAncoraggio", (int)zenlelixCase.CASE_PRINT_RELAZIONE_CALCOLO);
+            csiPrintDocument c = new csiPrintDocument(component, "VerificaBloccoAncoraggio", (int)csiCase.CASE_PRINT_RELAZIONE_CALCOLO);
             //Formato di stampa
-            if (mode == (int)zenlelixCase.CASE_VIEW)
-                c.setFormatExt(zenlelixConfig.getValue("Document.ViewFormat", "pdf"));
+            if (mode == (int)csiCase.CASE_VIEW)
+                c.setFormatExt(csiConfig.getValue("Document.ViewFormat", "pdf"));
             else
-                c.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));
+                c.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));
             // The report name joins two parts of the active file name with ".Relazione di
             // calcolo." and the chosen format extension.
             String output = component.getActiveFileName(3) + component.getActiveFileName(2) + ".Relazione di calcolo." + c.formatExt;
@@ -1466,7 +1466,7 @@ namespace selbeZa
 
                 c.setProcess(100);
                 //Concateno altre parti di documento (documenti collegati ad altri oggetti)
-                zenlelixObject[] objs = component.getObjectsFS((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, "InRelazione='True'", "");
+                csiObject[] objs = component.getObjectsFS((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, "InRelazione='True'", "");
                 if (objs != null)
                 {
                     foreach (var obj in objs)
@@ -1474,10 +1474,10 @@ namespace selbeZa
                         String ifile = obj.getDataEditTemplate(0);
                         if (System.IO.File.Exists(ifile))
                         {
-                            var x = new zenlelixPrintDocument(component, obj.objectName(), obj.index);
+                            var x = new csiPrintDocument(component, obj.objectName(), obj.index);
                             // Appended parts are always opened in the edit format, even when the
                             // main report is produced in the view format.
-                            x.setFormatExt(zenlelixConfig.getValue("Document.EditFormat", "docx"));    //Forzo il formato di open
+                            x.setFormatExt(csiConfig.getValue("Document.EditFormat", "docx"));    //Forzo il formato di open
                             x.open(ifile);
                             x.expandTables(true);
                             x.convertText();
@@ -1515,15 +1515,15 @@ namespace selbeZa
         /// </summary>
         /// <param name="mode"></param>
 
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             component.getDrawObject(mode.view);
-            mode.view.addLayer(getLayerName(mode), zenlelixColor.foreground, 0, true);
+            mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             // The previous layer is kept in l and restored at the end, so every branch must fall
             // through to that restore.
             String l = mode.view.changeLayer(getLayerName(mode));      // Memo layer corrente e se diverso setto quello del sottosistema
             component.drawReferences(mode, getLink());
-            if (mode.drawmode == (int)zenlelixMode.MODE_DRAW_SCHEMA)
+            if (mode.drawmode == (int)csiMode.MODE_DRAW_SCHEMA)
             {
                 if (TipoPosizione.Equals("curva"))
                     drawSchemaCurva(mode);
@@ -1534,14 +1534,14 @@ namespace selbeZa
                 else if (TipoPosizione.Equals("diramazione"))
                     drawSchemaDiramazione(mode);
             }
-            else if (mode.drawmode == (int)zenlelixMode.MODE_DRAW_3D)
+            else if (mode.drawmode == (int)csiMode.MODE_DRAW_3D)
             {
                 double Hblocco = getHBlocco();
                 // Three stacked solids: the lower trapezoid (depth hi) from z 0 to Si, then the
                 // pipe band and the top slab, both of depth hs, up to the block height.
-                zenlelixShape3D p1 = createBlockPart(Lmax, Lmin, hi, 0, Si, zenlelixColor.blue);
-                zenlelixShape3D p2 = createBlockPart(Lmax, Lint, hs, Si, Si + diametro / 1000, zenlelixColor.green);
-                zenlelixShape3D p3 = createBlockPart(Lmax, Lint, hs, Si + diametro / 1000, Hblocco, zenlelixColor.red);
+                csiShape3D p1 = createBlockPart(Lmax, Lmin, hi, 0, Si, csiColor.blue);
+                csiShape3D p2 = createBlockPart(Lmax, Lint, hs, Si, Si + diametro / 1000, csiColor.green);
+                csiShape3D p3 = createBlockPart(Lmax, Lint, hs, Si + diametro / 1000, Hblocco, csiColor.red);
 
                 p1.drawSolid(mode.cadView());
                 p2.drawSolid(mode.cadView());
@@ -1549,8 +1549,8 @@ namespace selbeZa
 
                 //DISEGNA TUBO
 
-                zenlelixShape3D sh = new zenlelixShape3D();
-                sh.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+                csiShape3D sh = new csiShape3D();
+                sh.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
                 sh.setTooltip("Tubo");
                 sh.setColor(0, 255, 0);                 // Colore
                 System.Collections.Generic.List<point3D> arrpts = new System.Collections.Generic.List<point3D>();
@@ -1561,7 +1561,7 @@ namespace selbeZa
                 sh.makePipeXY(arrpts.ToArray(), (diametro / 2 / 1000), getLayerName(mode));
                 sh.drawSolid(mode.cadView());
             }
-            else if ((mode.drawmode == (int)zenlelixMode.MODE_DRAW_SEZIONE) && (TipoPosizione.Equals("curva")))
+            else if ((mode.drawmode == (int)csiMode.MODE_DRAW_SEZIONE) && (TipoPosizione.Equals("curva")))
             {
                 //***********Quote Terreno********
                 double terreno_len = 3.2;
@@ -1582,12 +1582,12 @@ namespace selbeZa
         /// these 1-based indices. The wide side Lmax lies at x = 0, the narrow side (Lmin or Lint)
         /// at x = Lx.
         /// </summary>
-        private zenlelixShape3D createBlockPart(double Lmax, double Lmin, double Lx, double zMin, double zMax, zenlelixColor color)
+        private csiShape3D createBlockPart(double Lmax, double Lmin, double Lx, double zMin, double zMax, csiColor color)
         {
             //DISEGNA BLOCCO TRAPEZOIDALE
-            zenlelixShape3D p = new zenlelixShape3D();
+            csiShape3D p = new csiShape3D();
             p.color = color;
-            p.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            p.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             p.setTooltip("Blocco");
             p.addPoint(0, -Lmax / 2, zMin);
             p.addPoint(Lx, -Lmin / 2, zMin);
@@ -1606,14 +1606,14 @@ namespace selbeZa
             return p;
         }
 
-        public void drawSchemaCurva(zenlelixDrawMode mode)
+        public void drawSchemaCurva(csiDrawMode mode)
         {
             drawPlanimetriaTerreno(mode);          //PIANTA SEZIONE TERRENO
             drawPlanimetriaBlocco(mode);          //PIANTA BLOCCO
             drawPlanimetriaTubo(mode);            //PIANTA TUBO
             drawVerifica(mode);                //VERIFICA BLOCCO
         }
-        public void drawSchemaEstremita(zenlelixDrawMode mode)
+        public void drawSchemaEstremita(csiDrawMode mode)
         {
             double terreno_len = 3.2;
 
@@ -1623,7 +1623,7 @@ namespace selbeZa
             drawSezioneBlocco(mode, terreno_len, 4, 6);          //SEZIONE BLOCCO
             drawVerifica(mode);                //VERIFICA BLOCCO
         }
-        public void drawSchemaRiduzione(zenlelixDrawMode mode)
+        public void drawSchemaRiduzione(csiDrawMode mode)
         {
             double terreno_len = 3.2;
             drawPlanimetriaTerreno(mode);          //PIANTA SEZIONE TERRENO
@@ -1634,7 +1634,7 @@ namespace selbeZa
         }
 
 
-        public void drawSchemaDiramazione(zenlelixDrawMode mode)
+        public void drawSchemaDiramazione(csiDrawMode mode)
         {
             double terreno_len = 3.2;
             drawPlanimetriaTerreno(mode);          //PIANTA SEZIONE TERRENO
@@ -1644,23 +1644,23 @@ namespace selbeZa
             drawVerifica(mode);                //VERIFICA BLOCCO
         }
 
-        public void drawPlanimetriaTerreno(zenlelixDrawMode mode)
+        public void drawPlanimetriaTerreno(csiDrawMode mode)
         {
             //TITOLO PIANTA
-            zenlelixShape2D p = new zenlelixShape2D();
-            p.color = zenlelixColor.foreground;
+            csiShape2D p = new csiShape2D();
+            p.color = csiColor.foreground;
             p.addText(3, 3.8, "PIANTA", 0.10, 0, "");
             p.draw(mode.cadView());
         }
 
 
-        public void drawPlanimetriaBlocco(zenlelixDrawMode mode)
+        public void drawPlanimetriaBlocco(csiDrawMode mode)
         {
-            zenlelixShape2D p = new zenlelixShape2D();
-            p.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D p = new csiShape2D();
+            p.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             p.setTooltip("Blocco");
 
-            p.setPolyline("", zenlelixColor.foreground,
+            p.setPolyline("", csiColor.foreground,
                  new point3D[] {new point3D(0,-Lmax/2),
                                  new point3D(0,Lmax/2),
                                  new point3D(hi,Lmin/2),
@@ -1675,10 +1675,10 @@ namespace selbeZa
 
             p.draw(mode.cadView());
 
-            zenlelixShape2D s2 = new zenlelixShape2D();
-            s2.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D s2 = new csiShape2D();
+            s2.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             s2.setTooltip("Blocco");
-            s2.setPolyline("//", zenlelixColor.foreground, new point3D[] {
+            s2.setPolyline("//", csiColor.foreground, new point3D[] {
                     new point3D(0,-Lmax/2),
                     new point3D(0,Lmax/2),
                     new point3D(hs,Lint/2),
@@ -1688,7 +1688,7 @@ namespace selbeZa
             s2.draw(mode.cadView());
 
         }
-        public void drawPlanimetriaTubo(zenlelixDrawMode mode)
+        public void drawPlanimetriaTubo(csiDrawMode mode)
         {
             double r1, r2, r3, r4;              //RAGGI:1)INTERNO DELLA MAGGIORAZIONE
             r1 = diametro / 1000;
@@ -1705,19 +1705,19 @@ namespace selbeZa
             point2D pF2 = new point2D(centro.x - r2 * Math.Cos(alfa * Math.PI / 180), centro.y - r2 * Math.Sin(alfa * Math.PI / 180));   //FORO INFERIORE
 
             //struttura
-            zenlelixShape2D s = new zenlelixShape2D();
-            s.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D s = new csiShape2D();
+            s.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             s.setTooltip("Tubo");
             // The arcs run from 180 - alfa to 180 + alfa degrees, symmetric about the negative
             // x-axis. Example: alfa 30 spans 150 to 210 degrees.
             double alfa2 = (180 + alfa) * Math.PI / 180;
             double alfa3 = (180 - alfa) * Math.PI / 180;
-            s.addArc(centro.x, centro.y, r2, alfa3, alfa2, PenStyle.solid, "", zenlelixColor.blue);        //ARCO ESTERNO MAGGIORAZIONE
-            s.addArc(centro.x, centro.y, L1, alfa3, alfa2, PenStyle.solid, "", zenlelixColor.blue);       //ARCO ESTERNO
-            s.addArc(centro.x, centro.y, r3, alfa3, alfa2, PenStyle.solid, "", zenlelixColor.blue);         //ARCO INTERNO
-            s.addArc(centro.x, centro.y, r4, alfa3, alfa2, PenStyle.solid, "", zenlelixColor.blue);         //ARCO ESTERNO TUBO
-            s.addLine(pF.x, pF.y, pE.x, pE.y, PenStyle.dash, "", "", zenlelixColor.blue);
-            s.addLine(pF2.x, pF2.y, pE2.x, pE2.y, PenStyle.dash, "", "", zenlelixColor.blue);
+            s.addArc(centro.x, centro.y, r2, alfa3, alfa2, PenStyle.solid, "", csiColor.blue);        //ARCO ESTERNO MAGGIORAZIONE
+            s.addArc(centro.x, centro.y, L1, alfa3, alfa2, PenStyle.solid, "", csiColor.blue);       //ARCO ESTERNO
+            s.addArc(centro.x, centro.y, r3, alfa3, alfa2, PenStyle.solid, "", csiColor.blue);         //ARCO INTERNO
+            s.addArc(centro.x, centro.y, r4, alfa3, alfa2, PenStyle.solid, "", csiColor.blue);         //ARCO ESTERNO TUBO
+            s.addLine(pF.x, pF.y, pE.x, pE.y, PenStyle.dash, "", "", csiColor.blue);
+            s.addLine(pF2.x, pF2.y, pE2.x, pE2.y, PenStyle.dash, "", "", csiColor.blue);
 
 
             s.translate(hi, 1.5);
@@ -1727,10 +1727,10 @@ namespace selbeZa
 
 
 
-        public void drawSezioneTerreno(zenlelixDrawMode mode, double _quota_terreno, double _len_terreno, double _xSezione)
+        public void drawSezioneTerreno(csiDrawMode mode, double _quota_terreno, double _len_terreno, double _xSezione)
         {
 
-            zenlelixShape2D s = new zenlelixShape2D();
+            csiShape2D s = new csiShape2D();
             // The frame is drawn only when the section is offset beside the plan, as the schema
             // views do with 6.
             if (_xSezione != 0)
@@ -1747,16 +1747,16 @@ namespace selbeZa
 
 
         }
-        public void drawSezioneBlocco(zenlelixDrawMode mode, double _quota_terreno, double _len_terreno, double _xSezione)
+        public void drawSezioneBlocco(csiDrawMode mode, double _quota_terreno, double _len_terreno, double _xSezione)
         {
 
             double diam = diametro / 1000;
 
             //*** SEZIONE BLOCCO TRAPEZOIDALE INFERIORE
-            zenlelixShape2D s = new zenlelixShape2D();
-            s.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D s = new csiShape2D();
+            s.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             s.setTooltip("Blocco");
-            s.setPolyline("//", zenlelixColor.foreground, new point3D[] {
+            s.setPolyline("//", csiColor.foreground, new point3D[] {
                 new point3D(0,0),
                 new point3D(hi,0),
                 new point3D(hi,Si),
@@ -1774,10 +1774,10 @@ namespace selbeZa
             s.addMisureV(0, 0, -0.1, new double[] { Si, diam, Ss, r }, "Spessore inferiore blocco,diametro,spessore superiore blocco,rinterro", "");
             s.draw(mode.cadView());
             //*** SEZIONE BLOCCO TRAPEZOIDALE SUPERIORE
-            zenlelixShape2D s2 = new zenlelixShape2D();
-            s2.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D s2 = new csiShape2D();
+            s2.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             s2.setTooltip("Blocco");
-            s2.setPolyline("//", zenlelixColor.foreground, new point3D[] {
+            s2.setPolyline("//", csiColor.foreground, new point3D[] {
                 new point3D(0,Si),
                 new point3D(hs,Si),
                 new point3D(hs,Si+diam),
@@ -1788,10 +1788,10 @@ namespace selbeZa
             s2.draw(mode.cadView());
 
             //*** SEZIONE BLOCCO TRAPEZOIDALE SUPERIORE 2
-            zenlelixShape2D s3 = new zenlelixShape2D();
-            s3.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D s3 = new csiShape2D();
+            s3.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             s3.setTooltip("Blocco");
-            s3.setPolyline("//", zenlelixColor.foreground, new point3D[] {
+            s3.setPolyline("//", csiColor.foreground, new point3D[] {
                 new point3D(0,Si+diam),
                 new point3D(hs,Si+diam),
                 new point3D(hs,Si+diam+Ss),
@@ -1801,7 +1801,7 @@ namespace selbeZa
             s3.translate(_xSezione + 1, _quota_terreno - H);
             s3.draw(mode.cadView());
         }
-        public void drawSezioneTubo(zenlelixDrawMode mode, double _quota_terreno, double _len_terreno, double _xSezione)
+        public void drawSezioneTubo(csiDrawMode mode, double _quota_terreno, double _len_terreno, double _xSezione)
         {
 
             //*****Diametro del tubo************
@@ -1809,10 +1809,10 @@ namespace selbeZa
             double r = diam / 2;    //RAGGIO DEL TUBO
 
 
-            zenlelixShape2D s = new zenlelixShape2D();
-            s.setLink((int)zenlelixTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
+            csiShape2D s = new csiShape2D();
+            s.setLink((int)csiTypeName.OT_VERIFICA_BLOCCO_ANCORAGGIO, ID);
             s.setTooltip("Tubo DN" + diametro.ToString());
-            s.addCircle(0, 0, r, PenStyle.solid, "Tubo", zenlelixColor.blue);
+            s.addCircle(0, 0, r, PenStyle.solid, "Tubo", csiColor.blue);
 
 
             // The pipe centre sits one radius past hs and one radius above depth h below ground,
@@ -1822,13 +1822,13 @@ namespace selbeZa
 
             s.draw(mode.cadView());
         }
-        public void drawVerifica(zenlelixDrawMode mode)
+        public void drawVerifica(csiDrawMode mode)
         {
             //*****Stampo verifiche blocco********
             double textheight = 0.1;
             double xstart = 0;
             double ystart = 5;
-            zenlelixShape2D s = new zenlelixShape2D();
+            csiShape2D s = new csiShape2D();
             s.addText(xstart, ystart, "Verifica BLOCCO: " + Nome, textheight, 0, "");
             // Each result line sits two text heights below the previous one, starting at y 5.
             s.addText(xstart, ystart - 2 * textheight, "Verifica a scorrimento: " + fcScorrimento.ToString("0.0"), textheight, 0, "");

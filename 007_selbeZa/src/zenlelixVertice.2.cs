@@ -7,7 +7,7 @@ namespace selbeZa
 	/// Plan-view vertex stored as a data row; X, Y and Z are relative coordinates and every change
 	/// triggers a redraw.
 	/// </summary>
-	public class zenlelixVertice:zenlelixElement
+	public class csiVertice:csiElement
 	{
 		
 		[DescriptionAttribute("Posizione nell'elemento proprietario"),
@@ -50,8 +50,8 @@ namespace selbeZa
 				redraw();}
 		}
 
-		public zenlelixVertice(zenlelixComponent component):base(component){}
-		public zenlelixVertice(zenlelixComponent component,int index):base(component,index){}
+		public csiVertice(csiComponent component):base(component){}
+		public csiVertice(csiComponent component,int index):base(component,index){}
 
 		public override string objectName()
 		{
@@ -63,7 +63,7 @@ namespace selbeZa
 			return "Vertici";
 		}
 
-		public override int zenlelixType()
+		public override int csiType()
 		{
 			return 154;
 		}
@@ -135,9 +135,9 @@ namespace selbeZa
 		/// Order matters: the data row must exist before setDefault, and the coordinates are
 		/// written after it so defaults cannot overwrite them.
 		/// </summary>
-		public static zenlelixVertice add(zenlelixComponent component,point3D pt)
+		public static csiVertice add(csiComponent component,point3D pt)
 		{
-			zenlelixVertice vert=new zenlelixVertice(component);
+			csiVertice vert=new csiVertice(component);
 			vert.createDataRow();
 			vert.setDefault();
 			vert.X=pt.x;
@@ -152,15 +152,15 @@ namespace selbeZa
 		/// (0,0) against (3,4) gives a distance of 5, so it matches only if prec is above 5. The
 		/// comparison is strict, so prec 0 never matches. Returns null when nothing matches.
 		/// </summary>
-		public static zenlelixVertice find(zenlelixComponent component,int ot_type,point3D pt,double prec)
+		public static csiVertice find(csiComponent component,int ot_type,point3D pt,double prec)
 		{
-			zenlelixObject[] vertici=component.getObjects(ot_type);
+			csiObject[] vertici=component.getObjects(ot_type);
 			if(vertici!=null)
 			{
 		    	for(int i=1;i<=vertici.Length;i++)
 		    	{
 	   	   			// The cast throws if ot_type names objects that are not vertices.
-	   	   			zenlelixVertice v=(zenlelixVertice)vertici[i-1];
+	   	   			csiVertice v=(csiVertice)vertici[i-1];
 					double dist=Math.Sqrt(Math.Pow(v.getX()-pt.x,2)+Math.Pow(v.getY()-pt.y,2));
 					if(dist<prec)return v;
 				}
@@ -170,20 +170,20 @@ namespace selbeZa
 		#endregion =============================================================
 
 		#region ====================vista plan==============================
-		public override void draw(zenlelixDrawMode mode)
+		public override void draw(csiDrawMode mode)
 		{
 			// The layer is switched for drawing and the previous one is restored at the end, so
 			// the view's current layer is unchanged afterwards.
-			zenlelixObject vw=component.getDrawObject(mode.view);
+			csiObject vw=component.getDrawObject(mode.view);
 			string thisLayerName=getLayerName(mode);
-			mode.view.addLayer(thisLayerName, zenlelixColor.foreground, 0, true);
+			mode.view.addLayer(thisLayerName, csiColor.foreground, 0, true);
 			string idruls_1=mode.view.changeLayer(thisLayerName);
 
 			// Only draw mode 0 draws anything. The style's block replaces the default cross block
 			// only when its plan view is "Blocco".
 			if (mode.drawmode == 0)
 			{
-				zenlelixStile st=component.getStile(Stile);
+				csiStile st=component.getStile(Stile);
 				String nomeBlocco="puntoCroce.dwg";
 				double scalaBlocco=1d;
 				if (st != null)

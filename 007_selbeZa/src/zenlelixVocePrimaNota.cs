@@ -8,17 +8,17 @@ namespace selbeZa
     /// Journal entry: a debit account (DARE) and a credit account (AVERE), each with its own
     /// amount, plus an optional reference to a sales or purchase invoice.
     /// </summary>
-    public class zenlelixVocePrimaNota : zenlelixObject
+    public class csiVocePrimaNota : csiObject
     {
         const string catGenerale = "A) Generale";
         const string catRiferimento = "R) Riferimento";
 
-        public zenlelixVocePrimaNota(zenlelixComponent component) : base(component, 0) { }
-        public zenlelixVocePrimaNota(zenlelixComponent component, int index) : base(component, index)
+        public csiVocePrimaNota(csiComponent component) : base(component, 0) { }
+        public csiVocePrimaNota(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixVocePrimaNota(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiVocePrimaNota(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -31,18 +31,18 @@ namespace selbeZa
             return "VocePrimaNota";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return zenlelixType_VocePrimaNota;
+            return csiType_VocePrimaNota;
         }
 
         public override int getIcon(int mode)
         {
             return iconID_VocePrimaNota;
         }
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         public override string find(object sender, string varname, string value)
         {
@@ -50,13 +50,13 @@ namespace selbeZa
             {
                 // The DARE picker lists accounts of type DARE or DARE/AVERE. Cancelling it clears
                 // the field instead of keeping the current value.
-                zenlelixConto conto = (zenlelixConto)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona un conto DARE", 128, "Tipo='DARE' OR Tipo='DARE/AVERE'", true);
+                csiConto conto = (csiConto)csiActionCommand.SelectByListEditor(component, this, "Seleziona un conto DARE", 128, "Tipo='DARE' OR Tipo='DARE/AVERE'", true);
                 if (!Object.Equals(conto, null)) return conto.Nome;
                 return "";
             }
             if (varname.Equals("AVERE"))
             {
-                zenlelixConto conto = (zenlelixConto)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona un conto AVERE", 128, "Tipo='AVERE' OR Tipo='DARE/AVERE'", true);
+                csiConto conto = (csiConto)csiActionCommand.SelectByListEditor(component, this, "Seleziona un conto AVERE", 128, "Tipo='AVERE' OR Tipo='DARE/AVERE'", true);
                 if (!Object.Equals(conto, null)) return conto.Nome;
                 return "";
             }
@@ -105,15 +105,15 @@ namespace selbeZa
                 if (context.PropertyDescriptor.Name.Equals("DARE"))
                 {
                     // DARE and AVERE offer the same account list.
-                    return new TypeConverter.StandardValuesCollection(zenlelixContabilita._ListofConti);
+                    return new TypeConverter.StandardValuesCollection(csiContabilita._ListofConti);
                 }
                 if (context.PropertyDescriptor.Name.Equals("AVERE"))
                 {
-                    return new TypeConverter.StandardValuesCollection(zenlelixContabilita._ListofConti);
+                    return new TypeConverter.StandardValuesCollection(csiContabilita._ListofConti);
                 }
                 if (context.PropertyDescriptor.Name.Equals("Riferimento"))
                 {
-                    return new TypeConverter.StandardValuesCollection(zenlelixContabilita._ListofDocumenti);
+                    return new TypeConverter.StandardValuesCollection(csiContabilita._ListofDocumenti);
                 }
                 return null;
             }
@@ -151,7 +151,7 @@ namespace selbeZa
             get { return getVarS("Riferimento"); }
             set { setVar("Riferimento", value); }
         }
-        public zenlelixObject getRiferimento()
+        public csiObject getRiferimento()
         {
             // Riferimento holds the type prefix, one separator character, then the invoice number.
             // Substring(15) skips "FatturaVendita" (14 characters) plus the separator, and
@@ -159,29 +159,29 @@ namespace selbeZa
             if (Riferimento.Equals("") || Riferimento.Equals("(non assegnato)")) return null;
             if (Riferimento.StartsWith("FatturaVendita"))
             {
-                return component.getObject(zenlelixType_FatturaVendita, "Numero", Riferimento.Substring(15));
+                return component.getObject(csiType_FatturaVendita, "Numero", Riferimento.Substring(15));
             }
             if (Riferimento.StartsWith("FatturaAcquisto"))
             {
-                return component.getObject(zenlelixType_FatturaAcquisto, "Numero", Riferimento.Substring(16));
+                return component.getObject(csiType_FatturaAcquisto, "Numero", Riferimento.Substring(16));
             }
             return null;
         }
         public string getVarRiferimento(string varnameVendita, string varnameAcquisto)
         {
             string varname = "";
-            zenlelixObject obj = getRiferimento();
+            csiObject obj = getRiferimento();
             if(!object.Equals(obj, null))
             {
                 // Matches the exact full type name only, so any other type, subclasses included,
                 // yields "".
-                if (obj.GetType().FullName.Equals("selbeZa.zenlelixFatturaVendita"))
+                if (obj.GetType().FullName.Equals("selbeZa.csiFatturaVendita"))
                 {
-                    varname = ((zenlelixFatturaVendita)obj).getVarS(varnameVendita);
+                    varname = ((csiFatturaVendita)obj).getVarS(varnameVendita);
                 }
-                if (obj.GetType().FullName.Equals("selbeZa.zenlelixFatturaAcquisto"))
+                if (obj.GetType().FullName.Equals("selbeZa.csiFatturaAcquisto"))
                 {
-                    varname = ((zenlelixFatturaAcquisto)obj).getVarS(varnameAcquisto);
+                    varname = ((csiFatturaAcquisto)obj).getVarS(varnameAcquisto);
                 }
             }
             return varname;
@@ -210,9 +210,9 @@ namespace selbeZa
         {
             get { return setVarS("IVARif", getVarRiferimento("ImpIVA", "ImpIVA")); }
         }
-        public static zenlelixVocePrimaNota add(zenlelixComponent component, DateTime data, string Descrizione, string DARE, string AVERE, double ImportoDARE, double ImportoAVERE, string Riferimento)
+        public static csiVocePrimaNota add(csiComponent component, DateTime data, string Descrizione, string DARE, string AVERE, double ImportoDARE, double ImportoAVERE, string Riferimento)
         {
-            zenlelixVocePrimaNota obj = new zenlelixVocePrimaNota(component);
+            csiVocePrimaNota obj = new csiVocePrimaNota(component);
             obj.createDataRow();
             obj.setDefault();
             obj.Data = data;
@@ -255,7 +255,7 @@ namespace selbeZa
                     // is read as Riferimento, and anything beyond it is ignored.
                     if (v.Length >= 6)
                     {
-                        zenlelixVocePrimaNota tmp = (zenlelixVocePrimaNota)component.getObject(zenlelixType_VocePrimaNota);
+                        csiVocePrimaNota tmp = (csiVocePrimaNota)component.getObject(csiType_VocePrimaNota);
                         tmp.createDataRow();
                         tmp.setDefault();
                         // Conversion follows the current culture. A malformed date or amount
@@ -294,12 +294,12 @@ namespace selbeZa
             StreamWriter sw = new StreamWriter(filename);
             // header
             sw.WriteLine("#Data;Descrizione;DARE;AVERE;ImportoDARE;ImportoAVERE;Riferimento");
-            zenlelixObject[] objs = component.getObjects(zenlelixType_VocePrimaNota);
+            csiObject[] objs = component.getObjects(csiType_VocePrimaNota);
             if (!object.Equals(objs, null))
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixVocePrimaNota tmp = (zenlelixVocePrimaNota)objs[i - 1];
+                    csiVocePrimaNota tmp = (csiVocePrimaNota)objs[i - 1];
                     // Short date and amounts with up to two decimals, both in the current culture,
                     // which is the same culture the importer's Convert calls read. Fields are
                     // written unescaped.

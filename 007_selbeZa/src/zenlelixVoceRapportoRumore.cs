@@ -10,17 +10,17 @@ namespace selbeZa
     /// Report entry for one work activity's noise exposure. Every field lives in the object's
     /// variable store through getVarS, getVarD and setVar, with no local state.
     /// </summary>
-    public class zenlelixVoceRapportoRumore : zenlelixObject
+    public class csiVoceRapportoRumore : csiObject
     {
-        public zenlelixVoceRapportoRumore(zenlelixComponent component) : base(component) { }
+        public csiVoceRapportoRumore(csiComponent component) : base(component) { }
 
         /// <summary>
         /// Only the constructors that take an index run init. The component-only constructor leaves
         /// initialisation to the caller.
         /// </summary>
-        public zenlelixVoceRapportoRumore(zenlelixComponent component, int index) : base(component, index) { init(); }
+        public csiVoceRapportoRumore(csiComponent component, int index) : base(component, index) { init(); }
 
-        public zenlelixVoceRapportoRumore(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiVoceRapportoRumore(csiComponent component, int index, bool bInit) : base(component, index)
         { if (bInit) init(); }
 
         public override void setDefault()
@@ -39,7 +39,7 @@ namespace selbeZa
             return "VoceRapportoRumore";
         }
 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return (int)AllType.VoceRapportoRumore;
         }
@@ -49,11 +49,11 @@ namespace selbeZa
             return 1146;
         }
 
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
             // Always accepted: no field, not even the activity, is required or checked for
             // duplicates.
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
 
         // funzione esecuzione quando viene premuto il tasto test per leggere i dati
@@ -63,7 +63,7 @@ namespace selbeZa
             // current value back unchanged.
             if (varname.Equals("Lavorazione"))
             {
-                zenlelixLavorazione lav = (zenlelixLavorazione)zenlelixActionCommand.SelectByListEditor(component, this, "Seleziona da lista",
+                csiLavorazione lav = (csiLavorazione)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista",
                     (int)AllType.RefLavorazione, "", true);
                 // Cancelling the list clears the field, because an empty string replaces the
                 // previous title.

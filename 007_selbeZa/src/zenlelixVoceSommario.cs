@@ -15,24 +15,24 @@ namespace selbeZa
   /// One row of the cost summary (type 122). Rows are built by makeSommario from the price list
   /// (type 101) and the quantity entries (type 102), matched on Articolo.
   /// </summary>
-  public class zenlelixVoceSommario : zenlelixObject
+  public class csiVoceSommario : csiObject
   {
-    private zenlelixVoceElencoPrezzi voceEP;
+    private csiVoceElencoPrezzi voceEP;
 
     /// <summary>
     /// Skips init. makeSommario uses this form and calls createDataRow and setDefault itself.
     /// </summary>
-    public zenlelixVoceSommario(zenlelixComponent component)
+    public csiVoceSommario(csiComponent component)
       : base(component, 0)
     {
     }
 
-    public zenlelixVoceSommario(zenlelixComponent component, int index)
+    public csiVoceSommario(csiComponent component, int index)
       : base(component, index) { init(); }
     /// <summary>
     /// bInit false leaves Num and the shared pick lists as they are.
     /// </summary>
-    public zenlelixVoceSommario(zenlelixComponent component, int index,bool bInit)
+    public csiVoceSommario(csiComponent component, int index,bool bInit)
       : base(component, index)
     {
       if (bInit)
@@ -49,8 +49,8 @@ namespace selbeZa
     {
       base.setDefault();
 
-      this.copyFrom(this.component.getObject(this.zenlelixType()));
-      Num =Convert.ToInt16(this.component.getNextName(this.zenlelixType(), "Num", ""));
+      this.copyFrom(this.component.getObject(this.csiType()));
+      Num =Convert.ToInt16(this.component.getNextName(this.csiType(), "Num", ""));
     }
     /// <summary>
     /// Num is assigned only when it is zero, so an existing row keeps its order number.
@@ -59,7 +59,7 @@ namespace selbeZa
     {
       base.init();
       if (this.Num== 0)
-        Num = Convert.ToInt16(this.component.getNextName(this.zenlelixType(), "Num", ""));
+        Num = Convert.ToInt16(this.component.getNextName(this.csiType(), "Num", ""));
 
 
       System.Data.DataTable dt = this.component.getDataTable(101);
@@ -78,9 +78,9 @@ namespace selbeZa
     /// The cast throws InvalidCastException for any other type. Num, nPezzi and Importo are not
     /// copied.
     /// </summary>
-    public override void copyFrom(zenlelixObject zenlelixObj)
+    public override void copyFrom(csiObject csiObj)
     {
-      zenlelixVoceSommario obj = (zenlelixVoceSommario)zenlelixObj;
+      csiVoceSommario obj = (csiVoceSommario)csiObj;
       this.objLink = obj.objLink;
       this.Articolo = obj.Articolo;
       this.Tariffa = obj.Tariffa;
@@ -92,19 +92,19 @@ namespace selbeZa
     }
     public override string objectName() { return "VoceSommario"; }
     public override string objectListName() { return "Sommario"; }
-    public override int zenlelixType() { return 122; }
+    public override int csiType() { return 122; }
     public override int getIcon(int mode) { return (int)mResources.Sommario_16; }
 
     /// <summary>
     /// Both checks apply only on insert. An edited row may still have an empty Articolo or Tariffa.
     /// </summary>
-    public override zenlelixCheck getCheck(checkMode mode)
+    public override csiCheck getCheck(checkMode mode)
     {
       if (mode == checkMode.insert && this.Articolo.Equals(""))
-        return zenlelixCheck.getFalse("Articolo non assegnato");
+        return csiCheck.getFalse("Articolo non assegnato");
       if (mode == checkMode.insert && this.Tariffa.Equals(""))
-        return zenlelixCheck.getFalse("Tariffa non assegnata");
-      return zenlelixCheck.getTrue();
+        return csiCheck.getFalse("Tariffa non assegnata");
+      return csiCheck.getTrue();
     }
     public override string[] getHideProperties()
     {
@@ -124,7 +124,7 @@ namespace selbeZa
     [Description("Associato a"), Extended(true)]
     public string AssociatoA { get { string link = this.getVarS("objLink");
       if (!link.Equals(""))
-        return this.setVarS("AssociatoA", zenlelixObjectLink.getZenlelixObject(component,link).ToString());  
+        return this.setVarS("AssociatoA", csiObjectLink.getCsiObject(component,link).ToString());  
         return this.setVarS("AssociatoA","(non assegnato)"); 
     } }
     [DisplayName("Num."), Description("Numero d'ordine"), Category("A) Generale")]
@@ -144,19 +144,19 @@ namespace selbeZa
     [Description("Unità di misura"), Category("A) Generale")]
     public string UnMisura { get { return this.getVarS("UnMisura"); } set { this.setVar("UnMisura", value); } }
 
-    [DisplayName("Quantità"), Description("Quantità"), Category("A) Generale"), TypeConverter(typeof(selneNorDoubleCultureConverter))]
+    [DisplayName("Quantità"), Description("Quantità"), Category("A) Generale"), TypeConverter(typeof(edsLibraryDoubleCultureConverter))]
     public double Quantita { get { return this.getVarD("Quantita"); } set { this.setVar("Quantita", value); } }
 
-    [Description("Prezzo"), Category("A) Generale"), TypeConverter(typeof(selneNorDoubleCultureConverter))]
+    [Description("Prezzo"), Category("A) Generale"), TypeConverter(typeof(edsLibraryDoubleCultureConverter))]
     public double Prezzo { get { return this.getVarD("Prezzo"); } set { this.setVar("Prezzo", value); } }
 
     /// <summary>
     /// Has no setter. Each read recomputes and stores the value, for example 2.5 × 40 = 100.
     /// </summary>
-    [Description("Importo"), Category("A) Generale"), TypeConverter(typeof(selneNorDoubleCultureConverter))]
+    [Description("Importo"), Category("A) Generale"), TypeConverter(typeof(edsLibraryDoubleCultureConverter))]
     public double Importo { get { return this.setVarD("Importo", Quantita * Prezzo); } }
 
-    [DisplayName("Numero di pezzi"), Description("Numero di pezzi"), Category("P) Produzione"), TypeConverter(typeof(selneNorDoubleCultureConverter)), Extended(true),Position(-1, -1),Decimal( 0)]
+    [DisplayName("Numero di pezzi"), Description("Numero di pezzi"), Category("P) Produzione"), TypeConverter(typeof(edsLibraryDoubleCultureConverter)), Extended(true),Position(-1, -1),Decimal( 0)]
     public double nPezzi { get { return this.getVarD("nPezzi"); } set { this.setVar("nPezzi", value); } }
     #endregion
 
@@ -203,7 +203,7 @@ namespace selbeZa
     public string getDescrizioneArticolo()
     {
       if(object.Equals(voceEP,null))
-        voceEP = (zenlelixVoceElencoPrezzi)component.getObject(101, "Articolo", Articolo);
+        voceEP = (csiVoceElencoPrezzi)component.getObject(101, "Articolo", Articolo);
       if (!object.Equals(voceEP, null))
         return voceEP.Descrizione;
       return "";
@@ -214,7 +214,7 @@ namespace selbeZa
     public double getPrezzoArticolo()
     {
       if (object.Equals(voceEP, null))
-        voceEP = (zenlelixVoceElencoPrezzi)component.getObject(101, "Articolo", Articolo);
+        voceEP = (csiVoceElencoPrezzi)component.getObject(101, "Articolo", Articolo);
       if (!object.Equals(voceEP, null))
         return voceEP.Prezzo;
       return 0;
@@ -225,7 +225,7 @@ namespace selbeZa
     public string getCategoriaArticolo()
     {
       if (object.Equals(voceEP, null))
-        voceEP = (zenlelixVoceElencoPrezzi)component.getObject(101, "Articolo", Articolo);
+        voceEP = (csiVoceElencoPrezzi)component.getObject(101, "Articolo", Articolo);
       if (!object.Equals(voceEP, null))
         return voceEP.Categoria;
       return "";
@@ -235,7 +235,7 @@ namespace selbeZa
     /// <summary>
     /// "Senza prezzi" (cmd 1, mode 1) lists only columns without Prezzo or Importo.
     /// </summary>
-    public override zenlelixActionCommand checkActionCommand(zenlelixActionCommand ac)
+    public override csiActionCommand checkActionCommand(csiActionCommand ac)
     {
       if (ac.cmd == 1 && ac.mode == 1)
         ac.columns = "Num;Articolo;Descrizione;UnMisura;Quantita";
@@ -246,14 +246,14 @@ namespace selbeZa
     /// Commands are keyed by title. ExecuteAction finds them by title, so titles must stay unique
     /// and unchanged.
     /// </summary>
-    public override Dictionary<string, zenlelixActionCommand> getCommands()
+    public override Dictionary<string, csiActionCommand> getCommands()
     {
-      Dictionary<string, zenlelixActionCommand> cmds = new Dictionary<string, zenlelixActionCommand> ();
-      zenlelixActionCommand ac = null;
-      ac = new zenlelixActionCommand(this.component, this);
+      Dictionary<string, csiActionCommand> cmds = new Dictionary<string, csiActionCommand> ();
+      csiActionCommand ac = null;
+      ac = new csiActionCommand(this.component, this);
       ac.cmd = 1;
       ac.bRO = true;
-      ac.ot_type = zenlelixType();
+      ac.ot_type = csiType();
       ac.objID = this.ID;
       ac.mode = 1;
       ac.title = "Senza prezzi";
@@ -263,14 +263,14 @@ namespace selbeZa
       ac.bNoObjAction = true;
       cmds.Add(ac.title, ac);
 
-      ac = new zenlelixActionCommand(this.component, this);
+      ac = new csiActionCommand(this.component, this);
       ac.bSend2obj = true;
       // Equals 2, because "Senza prezzi" is already in the dictionary.
       ac.cmd = cmds.Count+1;
       ac.title = "Visualizza associazione";
       ac.bDataEditView = true;
       ac.bDataListView = true;
-      ac.icon = (int)mResources.zenlelix_Img_15;
+      ac.icon = (int)mResources.csi_Img_15;
       cmds.Add(ac.title, ac);
       return cmds;
 
@@ -283,9 +283,9 @@ namespace selbeZa
       string cmd = this.component.getCommandKey(getCommands(), action);
       if (cmd.Equals("Visualizza associazione"))
       {
-        zenlelixObject objLinked = zenlelixObjectLink.getZenlelixObject(component, objLink);
+        csiObject objLinked = csiObjectLink.getCsiObject(component, objLink);
         if (!object.Equals(objLinked,null))
-          zenlelixActionCommand.ShowDataEdit(component, this, objLinked.zenlelixType(), objLinked.ID);
+          csiActionCommand.ShowDataEdit(component, this, objLinked.csiType(), objLinked.ID);
         return true;
       }
 
@@ -298,7 +298,7 @@ namespace selbeZa
     /// are lost. Each price list entry gets the sum of Quantita over all type-102 entries with the
     /// same Articolo. Entries of 2, 3.5 and -1 give 4.5.
     /// </summary>
-    public static void makeSommario(zenlelixComponent component, int mode)
+    public static void makeSommario(csiComponent component, int mode)
     {
       component.addCommentMessage("Creazione sommario");
 
@@ -309,13 +309,13 @@ namespace selbeZa
         double qt = 0;
         double npz = 0; 
 
-        zenlelixVoceElencoPrezzi voceEP = (zenlelixVoceElencoPrezzi)component.getObject(101, i);
-        zenlelixObject[] objs = component.getObjects(102, "Articolo", voceEP.Articolo);
+        csiVoceElencoPrezzi voceEP = (csiVoceElencoPrezzi)component.getObject(101, i);
+        csiObject[] objs = component.getObjects(102, "Articolo", voceEP.Articolo);
         if (!object.Equals(objs, null))
         {
           for (int k = 1; k <= objs.Length; k++)
           {
-            zenlelixVoceComputo voceCM = (zenlelixVoceComputo)objs[k - 1];
+            csiVoceComputo voceCM = (csiVoceComputo)objs[k - 1];
             qt += voceCM.Quantita;
           }
 
@@ -327,7 +327,7 @@ namespace selbeZa
 
           // Fields are set after setDefault, because setDefault copies the template values over
           // the row.
-          zenlelixVoceSommario voce = new zenlelixVoceSommario(component);
+          csiVoceSommario voce = new csiVoceSommario(component);
           voce.createDataRow();
           voce.setDefault();
           voce.Articolo = voceEP.Articolo;
@@ -350,13 +350,13 @@ namespace selbeZa
         {
           double qt = 0;
           double npz = 0;
-          zenlelixVoceElencoPrezzi voceEP = (zenlelixVoceElencoPrezzi)component.cmpTipologie.getObject(101, i);
-          zenlelixObject[] objs = component.getObjects(102, "Articolo", voceEP.Articolo);
+          csiVoceElencoPrezzi voceEP = (csiVoceElencoPrezzi)component.cmpTipologie.getObject(101, i);
+          csiObject[] objs = component.getObjects(102, "Articolo", voceEP.Articolo);
           if (!object.Equals(objs, null))
           {
             for (int k = 1; k <= objs.Length; k++)
             {
-              zenlelixVoceComputo voceCM = (zenlelixVoceComputo)objs[k - 1];
+              csiVoceComputo voceCM = (csiVoceComputo)objs[k - 1];
               qt += voceCM.Quantita;
             }
 
@@ -364,7 +364,7 @@ namespace selbeZa
           if (qt != 0)
           {
 
-            zenlelixVoceSommario voce = new zenlelixVoceSommario(component);
+            csiVoceSommario voce = new csiVoceSommario(component);
             voce.createDataRow();
             voce.setDefault();
             voce.Articolo = voceEP.Articolo;

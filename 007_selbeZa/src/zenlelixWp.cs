@@ -10,7 +10,7 @@ namespace selbeZa
     /// ends. Items flagged Raggruppamento are groups whose cost and dates are rolled up from the
     /// items under their code.
     /// </summary>
-    public class zenlelixWp : zenlelixCodeTaxonomyItem
+    public class csiWp : csiCodeTaxonomyItem
     {
         /// <summary>
         /// Reference date for "KO+n" start dates on import. It is taken once, when the type is
@@ -28,17 +28,17 @@ namespace selbeZa
         /// <summary>
         /// Skips init(), unlike the overloads below.
         /// </summary>
-        public zenlelixWp(zenlelixComponent component)
+        public csiWp(csiComponent component)
             : base(component, 0)
         {
         }
 
-        public zenlelixWp(zenlelixComponent component, int index)
+        public csiWp(csiComponent component, int index)
             : base(component, index)
         {
             init();
         }
-        public zenlelixWp(zenlelixComponent component, int index, bool bInit)
+        public csiWp(csiComponent component, int index, bool bInit)
             : base(component, index)
         {
             if (bInit)
@@ -50,8 +50,8 @@ namespace selbeZa
             base.setDefault();
             // Starts from the component's template object of this type, then takes a fresh Codice
             // so a new item does not reuse the template's code.
-            copyFrom(component.getObject(zenlelixType()));
-            this.Codice = component.getNextName(zenlelixType(), "Codice", "");
+            copyFrom(component.getObject(csiType()));
+            this.Codice = component.getNextName(csiType(), "Codice", "");
         }
         public override void init()
         {
@@ -69,16 +69,16 @@ namespace selbeZa
         {
             return (int)edsIconType.ICT_WP;
         }
-        public override int zenlelixType()
+        public override int csiType()
         {
-            return (int)zenlelixEngine.OT.OT_WP;
+            return (int)csiEngine.OT.OT_WP;
         }
       
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
 
-            zenlelixWp wp= (zenlelixWp)zenlelixObj;
+            csiWp wp= (csiWp)csiObj;
 
             DataInizio = wp.DataInizio;
             DataFine = wp.DataFine;
@@ -89,14 +89,14 @@ namespace selbeZa
             this.setVar("Durata", DataFine.Subtract(DataInizio).Days+1);
         }
         [CategoryAttribute("A) Generale"), DescriptionAttribute("Data di inizio attività"), DisplayName("Data di inizio")]
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         public DateTime DataInizio
         {
             get { return this.getVarDateTime("DataInizio"); }
             set { this.setVar("DataInizio", value); }
         }
         [CategoryAttribute("A) Generale"), DescriptionAttribute("Data di fine attività"), DisplayName("Data di fine")]
-        [Editor(typeof(zenlelixDateTimeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(csiDateTimeEditor), typeof(UITypeEditor))]
         public DateTime DataFine
         {
             get { return this.getVarDateTime("DataFine"); }
@@ -117,11 +117,11 @@ namespace selbeZa
             get { return this.getVarD("Costo"); }
             set { this.setVar("Costo", value); }
         }
-        public override zenlelixCheck getCheck(zenlelixObject.checkMode mode)
+        public override csiCheck getCheck(csiObject.checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             string tooltip = "";
             if (Raggruppamento)
@@ -143,14 +143,14 @@ namespace selbeZa
                 return fCosto(this.Durata);
             return value;
         }
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
             IEdsCADView cadview = mode.cadView();
-            zenlelixRifInfo rif = this.component.getDrawObject(cadview).getChildRif(this);
-            zenlelixStile stile = this.component.getStile("Wp");
+            csiRifInfo rif = this.component.getDrawObject(cadview).getChildRif(this);
+            csiStile stile = this.component.getStile("Wp");
 
             string _riempimento_default = "X";
-            zenlelixColor _colore_riempimento_default = zenlelixColor.byLayer;
+            csiColor _colore_riempimento_default = csiColor.byLayer;
             if (stile != null)
             {
                 _riempimento_default = stile.RiempimentoPianta;
@@ -162,7 +162,7 @@ namespace selbeZa
             double thickness = rif.sc2;
             double length = this.Durata * rif.sc;
 
-            zenlelixColor oldcolor = cadview.getColor(); // salva il colore vecchio
+            csiColor oldcolor = cadview.getColor(); // salva il colore vecchio
             cadview.setTooltip(this.getTooltip(mode));
             cadview.setLink(this.getLink());
             
@@ -182,14 +182,14 @@ namespace selbeZa
         /// the third entry on, cmd is the entry's position (Count + 1), so reordering or inserting
         /// entries renumbers every later action.
         /// </summary>
-        public override Dictionary<string, zenlelixActionCommand> getCommands()
+        public override Dictionary<string, csiActionCommand> getCommands()
         {
-            Dictionary<string, zenlelixActionCommand> retval = new Dictionary<string, zenlelixActionCommand>();
+            Dictionary<string, csiActionCommand> retval = new Dictionary<string, csiActionCommand>();
 
-            zenlelixActionCommand subCmd;
-            subCmd = new zenlelixActionCommand(component, this);
-            subCmd.cmd = (int)zenlelixEngine.ACT.ACT_SHOW_PROPERTY;
-            subCmd.ot_type = zenlelixType();
+            csiActionCommand subCmd;
+            subCmd = new csiActionCommand(component, this);
+            subCmd.cmd = (int)csiEngine.ACT.ACT_SHOW_PROPERTY;
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "Proprietà";
             subCmd.icon = 14;
@@ -197,21 +197,21 @@ namespace selbeZa
             subCmd.bDataListView = true;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
-            subCmd.cmd = (int)zenlelixEngine.ACT.ACT_OBJ_EDIT;
-            subCmd.cmd_cad = (int)zenlelixEngine.ACT.ACT_SHOW_PROPERTY;
-            subCmd.ot_type = zenlelixType();
+            subCmd = new csiActionCommand(component, this);
+            subCmd.cmd = (int)csiEngine.ACT.ACT_OBJ_EDIT;
+            subCmd.cmd_cad = (int)csiEngine.ACT.ACT_SHOW_PROPERTY;
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "Aggiorna";
-            subCmd.icon = (int)zenlelixEngine.ICT.ICT_OBJ_EDIT;
+            subCmd.icon = (int)csiEngine.ICT.ICT_OBJ_EDIT;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.cmd = retval.Count + 1;
             subCmd.bSend2obj = true;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "Aggiorna Raggruppamento";
             subCmd.icon = (int)edsIconType.ICT_GROUP;
@@ -221,10 +221,10 @@ namespace selbeZa
             subCmd.bNoObjAction = true;
             retval.Add(subCmd.title, subCmd);
             
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.cmd = retval.Count + 1;
             subCmd.bSend2obj = true;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "Attiva/Disattiva Raggruppamento";
             subCmd.icon = (int)edsIconType.ICT_SELECT;
@@ -235,7 +235,7 @@ namespace selbeZa
 
             // No ot_type or objID is set: the shift applies to every item of this type, not to
             // this one.
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.cmd = retval.Count + 1;
             subCmd.bSend2obj = true;
             subCmd.title = "Trasla date";
@@ -243,13 +243,13 @@ namespace selbeZa
             subCmd.icon = (int)edsIconType.ICT_POINTTO;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.bSend2obj = true;
             subCmd.cmd = retval.Count + 1;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             subCmd.icon = (int)edsIconType.ICT_DATETIME_PLUS_1D;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "+1g";
             // The view is not refreshed by the framework, because ExecuteAction redraws the item
@@ -257,61 +257,61 @@ namespace selbeZa
             subCmd.bRefreshView = false;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.bSend2obj = true;
             subCmd.cmd = retval.Count + 1;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             subCmd.icon = (int)edsIconType.ICT_DATETIME_MINUS_1D;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "-1g";
             subCmd.bRefreshView = false;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.bSend2obj = true;
             subCmd.cmd = retval.Count + 1;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             subCmd.icon = (int)edsIconType.ICT_DATETIME_PLUS_1W;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "+1s";
             subCmd.bRefreshView = false;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.bSend2obj = true;
             subCmd.cmd = retval.Count + 1;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             subCmd.icon = (int)edsIconType.ICT_DATETIME_MINUS_1W;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "-1s";
             subCmd.bRefreshView = false;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.bSend2obj = true;
             subCmd.cmd = retval.Count + 1;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             subCmd.icon = (int)edsIconType.ICT_DATETIME_PLUS_1M;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "+1m";
             subCmd.bRefreshView = false;
             retval.Add(subCmd.title, subCmd);
 
-            subCmd = new zenlelixActionCommand(component, this);
+            subCmd = new csiActionCommand(component, this);
             subCmd.bSend2obj = true;
             subCmd.cmd = retval.Count + 1;
             subCmd.bCADView = true;
             subCmd.bDataEditView = true;
             subCmd.icon = (int)edsIconType.ICT_DATETIME_MINUS_1M;
-            subCmd.ot_type = zenlelixType();
+            subCmd.ot_type = csiType();
             subCmd.objID = ID;
             subCmd.title = "-1m";
             subCmd.bRefreshView = false;
@@ -324,7 +324,7 @@ namespace selbeZa
         {
             // param3 names the edited property. Editing Durata moves DataFine; editing either date
             // recomputes Durata. Example: start 1 Mar with Durata 10 gives an end of 10 Mar.
-            if (action == (int)zenlelixEngine.ACT.ACT_OBJ_AFTER_EDIT)
+            if (action == (int)csiEngine.ACT.ACT_OBJ_AFTER_EDIT)
             {
                 if (param3.Equals("Durata"))
                     setVar("DataFine", DataInizio.AddDays(Durata - 1));
@@ -338,7 +338,7 @@ namespace selbeZa
             string key = component.getCommandKey(getCommands(), action);
             if (key.Equals("Aggiorna Raggruppamento"))
             {
-                updateRaggruppamenti(component, zenlelixType());
+                updateRaggruppamenti(component, csiType());
             }
             else if (key.Equals("Attiva/Disattiva Raggruppamento"))
             {
@@ -355,7 +355,7 @@ namespace selbeZa
                 // years, for example "+10g" or "-2m". Empty input does nothing.
                 char trasla_param = 'g';
                 int trasla_valore = 10;
-                string inputtexts = zenlelixActionCommand.getInputString(component, this, "Trasla di:", "+10g");
+                string inputtexts = csiActionCommand.getInputString(component, this, "Trasla di:", "+10g");
                 if (!inputtexts.Equals(""))
                 {
                     switch (inputtexts[inputtexts.Length - 1])
@@ -372,10 +372,10 @@ namespace selbeZa
                     {
                         // Every item of the type is shifted, including groups. A value of zero
                         // leaves everything unchanged.
-                        zenlelixObject[] objs = this.component.getObjects(this.zenlelixType());
+                        csiObject[] objs = this.component.getObjects(this.csiType());
                         if (objs != null)
                         {                           
-                            foreach (zenlelixWp wp in objs)
+                            foreach (csiWp wp in objs)
                             {
                                 if (trasla_param == 'g')
                                 {
@@ -405,7 +405,7 @@ namespace selbeZa
                 // here.
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    this.redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                    this.redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -415,7 +415,7 @@ namespace selbeZa
                 this.DataFine = this.DataFine.AddDays(-1);
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    this.redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                    this.redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -425,7 +425,7 @@ namespace selbeZa
                 this.DataFine = this.DataFine.AddDays(7);
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    this.redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                    this.redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -435,7 +435,7 @@ namespace selbeZa
                 this.DataFine = this.DataFine.AddDays(-7);
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    this.redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                    this.redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -447,7 +447,7 @@ namespace selbeZa
                 this.DataFine = this.DataFine.AddMonths(1);
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    this.redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                    this.redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -457,7 +457,7 @@ namespace selbeZa
                 this.DataFine = this.DataFine.AddMonths(-1);
                 if (sender.ToString().Equals("melnoMex.edsCADView"))
                 {
-                    this.redraw(((IEdsCADView)sender).getZenlelixDrawMode());
+                    this.redraw(((IEdsCADView)sender).getCsiDrawMode());
                 }
                 return true;
             }
@@ -470,9 +470,9 @@ namespace selbeZa
         /// The new item gets a data row before defaults are applied, and its Pos is set to its ID
         /// so list order follows creation order. Durata is inclusive: 1 Mar to 5 Mar gives 5.
         /// </summary>
-        public static zenlelixWp add(zenlelixComponent component, int ot_type, string codice, string titolo, DateTime DataIni, DateTime DataEnd, double costo)
+        public static csiWp add(csiComponent component, int ot_type, string codice, string titolo, DateTime DataIni, DateTime DataEnd, double costo)
         {
-            zenlelixWp el = (zenlelixWp)component.getObject(ot_type, 0);
+            csiWp el = (csiWp)component.getObject(ot_type, 0);
             el.createDataRow();
             el.setDefault();
             el.Codice = codice;
@@ -517,18 +517,18 @@ namespace selbeZa
         /// Both limits start at today, so the range always includes today. With no items, both
         /// limits are today.
         /// </summary>
-        public static DateTime[] getLimits(zenlelixComponent component, int ot_type)
+        public static DateTime[] getLimits(csiComponent component, int ot_type)
         { 
             DateTime[] limiti = new DateTime[2];
             limiti[0] = System.DateTime.Today;
             limiti[1] = System.DateTime.Today;
 
-            zenlelixObject[] objs = component.getObjects(ot_type);
+            csiObject[] objs = component.getObjects(ot_type);
             if (objs != null)
             {
                 for (short i = 0; i < objs.Length; i++)
                 {
-                    zenlelixWp wp = (zenlelixWp)objs[i];
+                    csiWp wp = (csiWp)objs[i];
                     if (wp.DataInizio < limiti[0])
                         limiti[0] = wp.DataInizio;
                     if (wp.DataFine > limiti[1])
@@ -537,24 +537,24 @@ namespace selbeZa
             }
             return limiti;
         }
-        public static int getNumGiorni(zenlelixComponent component, int ot_type)
+        public static int getNumGiorni(csiComponent component, int ot_type)
         {
             DateTime[] limiti = getLimits(component, ot_type);
             // This count is not inclusive, unlike Durata: 1 Jan to 31 Jan gives 30. It overflows
             // above 32767 days.
             return Convert.ToInt16(limiti[1].Subtract(limiti[0]).TotalDays);
         }
-        public static zenlelixObject[] getWpRange(zenlelixComponent component, int ot_type, string filter, DateTime from, DateTime to, bool bIntersecate)
+        public static csiObject[] getWpRange(csiComponent component, int ot_type, string filter, DateTime from, DateTime to, bool bIntersecate)
         {
-            List<zenlelixObject> retval = new List<zenlelixObject>();
+            List<csiObject> retval = new List<csiObject>();
             // The filter is applied and results are ordered by Pos. The method returns an empty
             // array, never null.
-            zenlelixObject[] objwp = component.getObjectsFS(ot_type, filter, "Pos");
+            csiObject[] objwp = component.getObjectsFS(ot_type, filter, "Pos");
             if (objwp == null)
                 return retval.ToArray();
             for (int i=0; i<objwp.Length; i++)
             {
-                zenlelixWp wp = (zenlelixWp)objwp[i];
+                csiWp wp = (csiWp)objwp[i];
                 if (wp.isInternal(from, to, bIntersecate))
                 {
                     retval.Add(objwp[i]);
@@ -562,15 +562,15 @@ namespace selbeZa
             }            
             return retval.ToArray();
         }
-        public static double getCostoTotaleGiorno(zenlelixComponent component, int ot_type, DateTime day)
+        public static double getCostoTotaleGiorno(csiComponent component, int ot_type, DateTime day)
         {
             double retval=0;
-            zenlelixObject[] objwp = component.getObjects(ot_type);
+            csiObject[] objwp = component.getObjects(ot_type);
             if (objwp != null)
             {
                 for (int i = 0; i < objwp.Length; i++)
                 {
-                    zenlelixWp wp = (zenlelixWp)objwp[i];
+                    csiWp wp = (csiWp)objwp[i];
                     // The comparison is strict, so an item ending on the given day is not counted
                     // yet. The result is the cumulative cost of items finished before that day.
                     if (day > wp.DataFine)
@@ -581,14 +581,14 @@ namespace selbeZa
             }
             return retval;
         }
-        public static void updateRaggruppamenti(zenlelixComponent component, int ot_type)
+        public static void updateRaggruppamenti(csiComponent component, int ot_type)
         {
-            zenlelixObject[] grps = component.getObjects(ot_type, "Raggruppamento", "True");
+            csiObject[] grps = component.getObjects(ot_type, "Raggruppamento", "True");
             if (grps != null)            
             {
                 for (int i = 0; i < grps.Length; i++)
                 {
-                    zenlelixWp wp = (zenlelixWp)grps[i];
+                    csiWp wp = (csiWp)grps[i];
                     // A group with no leaf items under its code keeps its own cost and dates.
                     if (wp.numChildren()>0)
                     {
@@ -628,12 +628,12 @@ namespace selbeZa
             {
                 codice = this.Codice.Substring(0, pnt+1);
             }
-            zenlelixObject[] objs = component.getObjects(this.zenlelixType());
+            csiObject[] objs = component.getObjects(this.csiType());
             if (objs != null)
             {
                 for (int i = 0; i < objs.Length; i++)
                 {
-                    zenlelixWp wp = (zenlelixWp)objs[i];
+                    csiWp wp = (csiWp)objs[i];
                     // The item itself is excluded even though its code matches its own prefix.
                     if (!wp.Codice.Equals(this.Codice) && wp.Codice.StartsWith(codice))
                     {
@@ -677,12 +677,12 @@ namespace selbeZa
             {
                 codice = this.Codice.Substring(0, pnt + 1);
             }
-            zenlelixObject[] objs = component.getObjects(this.zenlelixType());
+            csiObject[] objs = component.getObjects(this.csiType());
             if (objs != null)
             {
                 for (int i = 0; i < objs.Length; i++)
                 {
-                    zenlelixWp wp = (zenlelixWp)objs[i];
+                    csiWp wp = (csiWp)objs[i];
                     if (!wp.Codice.Equals(this.Codice) && wp.Codice.StartsWith(codice))
                     {
                         if (wp.Raggruppamento)
@@ -726,7 +726,7 @@ namespace selbeZa
 
             // Items previously imported with this link are removed first, so reloading a file
             // replaces them instead of duplicating them.
-            component.clearData(this.zenlelixType(), "Link", zenlelixActivity._linkProcess);
+            component.clearData(this.csiType(), "Link", csiActivity._linkProcess);
 
             while (line != null)
             {
@@ -799,10 +799,10 @@ namespace selbeZa
                     }
 
                     //aggiunge attività                   
-                    zenlelixWp newattivita = add(component, this.zenlelixType(), codice, titolo, datain, dataend, costo);
+                    csiWp newattivita = add(component, this.csiType(), codice, titolo, datain, dataend, costo);
                     if (newattivita != null)
                     {
-                        newattivita.Link = zenlelixActivity._linkProcess; // zenlelixActivity._linkProcess deve essere registrato in Component come chiave esterna (e non figlia)
+                        newattivita.Link = csiActivity._linkProcess; // csiActivity._linkProcess deve essere registrato in Component come chiave esterna (e non figlia)
                         // Items at level 1 or below become groups.
                         newattivita.Raggruppamento = (this.getLevel(codice) <= 1);
                         newattivita.onAfterInsert("listloading");
@@ -822,12 +822,12 @@ namespace selbeZa
             System.IO.StreamWriter sw = new System.IO.StreamWriter(filename);
             sw.WriteLine("#WBS");            
             
-            zenlelixObject[] objs = component.getObjects(this.zenlelixType());
+            csiObject[] objs = component.getObjects(this.csiType());
             if (objs != null)
             {
                 for (int i = 1; i <= objs.Length; i++)
                 {
-                    zenlelixWp wp = (zenlelixWp)objs[i - 1];
+                    csiWp wp = (csiWp)objs[i - 1];
                     sw.WriteLine(wp.Codice + separator.ToString() + wp.Titolo + separator.ToString() + wp.DataInizio.ToShortDateString() + separator.ToString() + wp.DataFine.ToShortDateString() + separator.ToString() + wp.Costo.ToString());
                 }
             }

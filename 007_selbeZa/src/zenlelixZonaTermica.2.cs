@@ -4,7 +4,7 @@ using System.Drawing.Design;
 
 namespace selbeZa
 {
-	public class zenlelixZonaTermica : zenlelixObject
+	public class csiZonaTermica : csiObject
 	{
 		private const string catGenerale    = "1) Generale";
 		private const string catInvolucro   = "2) Involucro";
@@ -12,23 +12,23 @@ namespace selbeZa
 		private const string catPrestazioni = "4) Prestazioni";
 		private const string catVerifica    = "5) Verifica";
 
-		public zenlelixZonaTermica(zenlelixComponent component) : base(component, 0) { }
-		public zenlelixZonaTermica(zenlelixComponent component, int index) : base(component, index) { init(); } //with init()...
-		public zenlelixZonaTermica(zenlelixComponent component, int index, bool bInit) : base(component, index)
+		public csiZonaTermica(csiComponent component) : base(component, 0) { }
+		public csiZonaTermica(csiComponent component, int index) : base(component, index) { init(); } //with init()...
+		public csiZonaTermica(csiComponent component, int index, bool bInit) : base(component, index)
 		{
 			if (bInit) init();
 		}
 		public override void init() { base.init(); }
 		public override string objectName() { return "ZonaTermica"; }
-		public override int zenlelixType() { return 508; }
+		public override int csiType() { return 508; }
 		public override int getIcon(int mode) { return 1065; }
-		public override zenlelixCheck getCheck(checkMode mode) { return zenlelixCheck.getTrue(); }
+		public override csiCheck getCheck(checkMode mode) { return csiCheck.getTrue(); }
 
-		public override System.Collections.Generic.Dictionary<string, zenlelixActionCommand> getCommands()
+		public override System.Collections.Generic.Dictionary<string, csiActionCommand> getCommands()
 		{
-			System.Collections.Generic.Dictionary<string, zenlelixActionCommand> dic = new System.Collections.Generic.Dictionary<string, zenlelixActionCommand>();
-			zenlelixActionCommand ac;
-			ac = new zenlelixActionCommand(component, this);
+			System.Collections.Generic.Dictionary<string, csiActionCommand> dic = new System.Collections.Generic.Dictionary<string, csiActionCommand>();
+			csiActionCommand ac;
+			ac = new csiActionCommand(component, this);
 			ac.bSend2obj = true;
 			// The dictionary is empty here, so cmd is always 1.
 			ac.cmd = dic.Count + 1;

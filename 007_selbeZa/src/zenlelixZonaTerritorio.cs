@@ -10,23 +10,23 @@ namespace selbeZa
     /// Populated zone of a territory, drawn as a closed outline in plan view, where Abitanti and
     /// Densità are kept consistent through the zone area in km².
     /// </summary>
-    public class zenlelixZonaTerritorio : zenlelixAnnotation
+    public class csiZonaTerritorio : csiAnnotation
     {
         //================================================================
-        zenlelixTerritorio territorio = null;
+        csiTerritorio territorio = null;
         //================================================================
-        public zenlelixZonaTerritorio(zenlelixComponent component) : base(component, 0)
+        public csiZonaTerritorio(csiComponent component) : base(component, 0)
         {
         }
         /// <summary>
         /// Unlike the single-argument constructor, this one always runs init, so the territory link
         /// and the recalculated Abitanti are ready at once.
         /// </summary>
-        public zenlelixZonaTerritorio(zenlelixComponent component, int index) : base(component, index)
+        public csiZonaTerritorio(csiComponent component, int index) : base(component, index)
         {
             init();
         }
-        public zenlelixZonaTerritorio(zenlelixComponent component, int index, bool bInit) : base(component, index)
+        public csiZonaTerritorio(csiComponent component, int index, bool bInit) : base(component, index)
         {
             if (bInit) init();
         }
@@ -36,14 +36,14 @@ namespace selbeZa
             base.setDefault();
             // Defaults come from the component's template object of the same type, and then a
             // fresh name with prefix "Z" replaces the copied one.
-            copyFrom(component.getObject(zenlelixType()));
-            Nome = component.getNextName(zenlelixType(), "Z");
+            copyFrom(component.getObject(csiType()));
+            Nome = component.getNextName(csiType(), "Z");
         }
         public override void init()
         {
             base.init();
             //-------------------------------------------------------------
-            territorio = (zenlelixTerritorio)component.getObject(113, 1);
+            territorio = (csiTerritorio)component.getObject(113, 1);
             // Recalculating from Densità means that after init Abitanti is derived from the stored
             // density and the current area, not the other way round.
             recalc("Densità");
@@ -59,12 +59,12 @@ namespace selbeZa
             return "ZonaTerritorio"; 
         }
         // ritorna il tipo assegnato 
-        public override int zenlelixType()
+        public override int csiType()
         {
             return 514; 
         }
         // ritorna il tipo padre   
-        public override int zenlelixParent()
+        public override int csiParent()
         {
             return 113; 
         }
@@ -73,18 +73,18 @@ namespace selbeZa
         {
             return 377;
         }
-         public override zenlelixRifInfo getRif()
+         public override csiRifInfo getRif()
         {
             return territorio.getChildRif();
         }
-        public override zenlelixRifInfo getRif(double x, double y)
+        public override csiRifInfo getRif(double x, double y)
         {
             return territorio.getChildRif(x, y);
         }
         // ritorna true per dire che l'oggetto e' gestito
-        public override zenlelixCheck getCheck(checkMode mode)
+        public override csiCheck getCheck(checkMode mode)
         {
-            return zenlelixCheck.getTrue();
+            return csiCheck.getTrue();
         }
         //----------------------------------------------------------------
         public override string getGeometryType(string viewtype)
@@ -93,7 +93,7 @@ namespace selbeZa
             return "";
         }
         //================================================================
-        public override string getTooltip(zenlelixDrawMode drawmode)
+        public override string getTooltip(csiDrawMode drawmode)
         {
             string s = Nome + " S=" + Skmq.ToString("0.##") + " kmq \r\n"
                 + Abitanti.ToString("0") + " ab ("+Densità.ToString("0")+" ab/kmq)";
@@ -101,11 +101,11 @@ namespace selbeZa
             return s;
         }
 
-        public override void copyFrom(zenlelixObject zenlelixObj)
+        public override void copyFrom(csiObject csiObj)
         {
-            base.copyFrom(zenlelixObj);
+            base.copyFrom(csiObj);
             // copia gli attributi di un oggetto dello stesso tipo in uscita da una select di database 
-            zenlelixZonaTerritorio obj = (zenlelixZonaTerritorio)zenlelixObj;
+            csiZonaTerritorio obj = (csiZonaTerritorio)csiObj;
             // Only Abitanti is copied here; Densità is recomputed later through recalc.
             this.Abitanti = obj.Abitanti;
         }
@@ -138,18 +138,18 @@ namespace selbeZa
             return getSuperficie() / 10000 / 100;
         }
         //-------------------------------------------------------
-        public override bool newGraphObject(zenlelixNewObjectRequest req)
+        public override bool newGraphObject(csiNewObjectRequest req)
         {
             //------------------------------------------------------------
             // creazione di un nuovo oggetto
             //------------------------------------------------------------
-            zenlelixActionCommand cmd = new zenlelixActionCommand();
+            csiActionCommand cmd = new csiActionCommand();
             cmd.cmd = 24;
             cmd.target = req.view;
-            cmd.zenlelixObj = component.getObject(zenlelixType(), 0);
-            cmd.zenlelixObj.createDataRow();
-            cmd.zenlelixObj.setDefault();
-            cmd.ot_type = zenlelixType();
+            cmd.csiObj = component.getObject(csiType(), 0);
+            cmd.csiObj.createDataRow();
+            cmd.csiObj.setDefault();
+            cmd.ot_type = csiType();
             cmd.component = component;
             // The new object is created and set up before the command is sent; a non-null reply
             // from switchCommand is reported as failure.
@@ -192,15 +192,15 @@ namespace selbeZa
             get { return setVarD("Skmq", getSKmq()); }
         }
         //----------------------------------------------------
-        public override void draw(zenlelixDrawMode mode)
+        public override void draw(csiDrawMode mode)
         {
-            // drawObject is equal to mode.zenlelixObj in the case the object is a single object 
+            // drawObject is equal to mode.csiObj in the case the object is a single object 
             // But it is not the same the case it is a child object 
-            zenlelixObject drawObject = component.getDrawObject(mode.view);
+            csiObject drawObject = component.getDrawObject(mode.view);
 
             // Zones get their own layer named after the class; the previous layer is restored at
             // the end so later drawing is not affected.
-            mode.cadView().addLayer(objectName(), zenlelixColor.foreground, 0, true);
+            mode.cadView().addLayer(objectName(), csiColor.foreground, 0, true);
             string prevLayer = mode.cadView().changeLayer(objectName());
 
             if (mode.drawmode == 0)
@@ -208,7 +208,7 @@ namespace selbeZa
                 //-------------------------------------------------------------
                 // Draw a particular shape2D of the object
                 //-------------------------------------------------------------
-                zenlelixShape2D s = getShape2D(mode, getRif(drawObject));
+                csiShape2D s = getShape2D(mode, getRif(drawObject));
                 if (!object.Equals(s, null)) s.draw(mode.cadView());
 
             } else if (mode.drawmode == 1)
@@ -221,12 +221,12 @@ namespace selbeZa
             return;
         }
         //=======================================================
-        public override zenlelixShape2D getShape2D(zenlelixDrawMode mode, zenlelixRifInfo rif)
+        public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            zenlelixShape2D s = new zenlelixShape2D(this);
+            csiShape2D s = new csiShape2D(this);
             s.setTooltip(getTooltip(mode));
-            s.setLink(this.zenlelixType(), ID);
-            s.color = zenlelixColor.black;
+            s.setLink(this.csiType(), ID);
+            s.color = csiColor.black;
             //------------------------------------------------------
             // translate all coordinates with respect to the first one
             //---------------------------------------------------------
@@ -242,11 +242,11 @@ namespace selbeZa
                 p.y = p.y - c[0].y;
             }
             // The last argument to setPolyline is true, which draws the outline as a closed ring.
-            s.setPolyline("//", zenlelixColor.black, c, true, 0, "");
+            s.setPolyline("//", csiColor.black, c, true, 0, "");
             // relocate all sh.points to the new original position 
             if (!object.Equals(rif, null)) s.translate(rif.x + X, rif.y + Y);
             // Calc the shape'center
-            point3D b = zenlelixRappresentazioneArea.getBaricentro(c);
+            point3D b = csiRappresentazioneArea.getBaricentro(c);
             return s;
         }
     }
