@@ -4,7 +4,7 @@ using System.Linq;
 using NTC18;
 using Newtonsoft.Json;
 
-using csiParameter;
+using static selbeZa.csiParameter;
 
 
 namespace selbeZa

@@ -1,5 +1,5 @@
 using csiIO;
-using csiParameter;
+using static selbeZa.csiParameter;
 using System;
 using System.Collections.Generic;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using csiParameter;
+using static selbeZa.csiParameter;
 using DocumentFormat.OpenXml.Bibliography;
 
 namespace selbeZa

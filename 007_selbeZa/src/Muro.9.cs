@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using csiParameter;
+using static selbeZa.csiParameter;
 
 namespace selbeZa
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using csiParameter;
+using static selbeZa.csiParameter;
 
 namespace selbeZa
 {

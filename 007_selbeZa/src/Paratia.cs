@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using System.Linq;
 using System.Drawing.Printing;
 using System.Reflection.Emit;
+using static selbeZa.csiParameter;
 
 namespace selbeZa
 {

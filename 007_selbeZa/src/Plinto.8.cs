@@ -1,4 +1,4 @@
-using csiParameter;
+using static selbeZa.csiParameter;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using selbeZa;

@@ -48,7 +48,7 @@ namespace selbeZa
         //dati provenienti in uscita dalla libreria  
         private DatiProfilo dati;
         public List<DatiProfilo> results;
-        public List<csiGeometry.point3D> points;
+        public List<point3D> points;
         public class DatiTratto
         {
             public double L;
@@ -85,7 +85,7 @@ namespace selbeZa
         public PrfCor()
         {
             results = new List<DatiProfilo>();
-            points = new List<csiGeometry.point3D>();
+            points = new List<point3D>();
             tratti = new List<DatiTratto>();
         }
 
@@ -94,7 +94,7 @@ namespace selbeZa
             double Lung = L;
             if (points.Count > 0)
             {
-                return csiGeometry.geometry.getLung(points.ToArray(), false);
+                return geometry.getLung(points.ToArray(), false);
             }
             return Lung;
         }        

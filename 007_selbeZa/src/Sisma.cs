@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 
 
-using csiParameter;
+using static selbeZa.csiParameter;
 
 namespace selbeZa
 {

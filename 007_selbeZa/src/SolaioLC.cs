@@ -1,5 +1,5 @@
 using csiStruct;
-using csiParameter;
+using static selbeZa.csiParameter;
 using csiProfili;
 using csiVerCA;
 using csiVerLegno;

@@ -110,7 +110,7 @@ namespace selbeZa
 		/// <summary>
 		/// Ritorna la stringa (tooltip) che rappresenta il nodo
 		/// </summary>
-		public override string getTooltip(csiDraw.csiDrawMode mode)
+		public override string getTooltip(csiDrawMode mode)
 		{
 			string stringa = "Vasca " + Nome;
 			// Volume is printed with up to 2 decimals, e.g. 12.5 → "12.5".

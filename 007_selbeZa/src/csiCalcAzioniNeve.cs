@@ -202,7 +202,7 @@ namespace selbeZa
 		[System.ComponentModel.DisplayName("Valore caratteristico")]
 		[System.ComponentModel.Description("Valore caratteristico di riferimento del carico neve al suolo")]
 		[System.ComponentModel.Category(catNeve)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		public double qsk
 		{
 			get { return getVarD("qsk"); }
@@ -211,7 +211,7 @@ namespace selbeZa
 		[System.ComponentModel.DisplayName("Presenza parapetto")]
 		[System.ComponentModel.Description("Eventuale presenza di un parapetto nella parte più bassa della falda")]
 		[System.ComponentModel.Category(catNeve)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsBooleanConverter))]
 		public Boolean Parapetto
 		{
 			get { return getVarB("Parapetto"); }
@@ -221,7 +221,7 @@ namespace selbeZa
 		/// <summary>
 		/// Slope of the single-pitch roof, in degrees.
 		/// </summary>
-		[edsLibrary.SdM(uSdM.grado_c, uSdM.grado_c)]
+		[SdM(uSdM.grado_c, uSdM.grado_c)]
 		[System.ComponentModel.DisplayName("Inclinazione falda")]
 		[System.ComponentModel.Description("Inclinazione falda")]
 		[System.ComponentModel.Category(catEdificio1Falda)]
@@ -230,11 +230,11 @@ namespace selbeZa
 			get { return getVarD("alfa"); }
 			set { setVar("alfa", value); }
 		}
-		[edsLibrary.SdM(uSdM.kN_mq, uSdM.kN_mq)]
+		[SdM(uSdM.kN_mq, uSdM.kN_mq)]
 		[System.ComponentModel.DisplayName("Carico sulla copertura")]
 		[System.ComponentModel.Description("Carico di neve sulla copertura")]
 		[System.ComponentModel.Category(catEdificio1Falda)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		public double qs
 		{
 			get { return getVarD("qs"); }
@@ -243,7 +243,7 @@ namespace selbeZa
 		/// Slopes of the two pitches, in degrees. They feed the load conditions reported in qs1 to
 		/// qs4.
 		/// </summary>
-		[edsLibrary.SdM(uSdM.grado_c, uSdM.grado_c)]
+		[SdM(uSdM.grado_c, uSdM.grado_c)]
 		[System.ComponentModel.DisplayName("Inclinazione prima falda")]
 		[System.ComponentModel.Description("Inclinazione della prima falda")]
 		[System.ComponentModel.Category(catEdificio2Falde)]
@@ -252,7 +252,7 @@ namespace selbeZa
 			get { return getVarD("alfa1"); }
 			set { setVar("alfa1", value); }
 		}
-		[edsLibrary.SdM(uSdM.grado_c, uSdM.grado_c)]
+		[SdM(uSdM.grado_c, uSdM.grado_c)]
 		[System.ComponentModel.DisplayName("Inclinazione seconda falda")]
 		[System.ComponentModel.Description("Inclinazione seconda falda")]
 		[System.ComponentModel.Category(catEdificio2Falde)]
@@ -261,38 +261,38 @@ namespace selbeZa
 			get { return getVarD("alfa2"); }
 			set { setVar("alfa2", value); }
 		}
-		[edsLibrary.SdM(uSdM.kN_mq, uSdM.kN_mq)]
+		[SdM(uSdM.kN_mq, uSdM.kN_mq)]
 		[System.ComponentModel.DisplayName("Carico su 1° falda (cond.1,2)")]
 		[System.ComponentModel.Description("Carico di neve sulla 1° falda nelle Condizioni 1,2")]
 		[System.ComponentModel.Category(catEdificio2Falde)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		public double qs1
 		{
 			get { return getVarD("qs1"); }
 		}
-		[edsLibrary.SdM(uSdM.kN_mq, uSdM.kN_mq)]
+		[SdM(uSdM.kN_mq, uSdM.kN_mq)]
 		[System.ComponentModel.DisplayName("Carico su 2° falda (cond.1,3)")]
 		[System.ComponentModel.Description("Carico di neve sulla 2° falda nelle Condizioni 1,3")]
 		[System.ComponentModel.Category(catEdificio2Falde)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		public double qs2
 		{
 			get { return getVarD("qs2"); }
 		}
-		[edsLibrary.SdM(uSdM.kN_mq, uSdM.kN_mq)]
+		[SdM(uSdM.kN_mq, uSdM.kN_mq)]
 		[System.ComponentModel.DisplayName("Carico su 1° falda (cond.3)")]
 		[System.ComponentModel.Description("Carico di neve sulla 1° falda nella Condizione 3")]
 		[System.ComponentModel.Category(catEdificio2Falde)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		public double qs3
 		{
 			get { return getVarD("qs3"); }
 		}
-		[edsLibrary.SdM(uSdM.kN_mq, uSdM.kN_mq)]
+		[SdM(uSdM.kN_mq, uSdM.kN_mq)]
 		[System.ComponentModel.DisplayName("Carico su 2° falda (cond.2)")]
 		[System.ComponentModel.Description("Carico di neve sulla 2° falda nella Condizione 2")]
 		[System.ComponentModel.Category(catEdificio2Falde)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		public double qs4
 		{
 			get { return getVarD("qs4"); }

@@ -196,7 +196,7 @@ namespace selbeZa
         /// Copies the unit's surfaces, price and coefficients into imm; the _klist keys must not
         /// already be present, since Add on an existing key throws.
         /// </summary>
-        public static void fillUnità(csiComponent component, csiUnitaImmobiliare u, SpecialPurpose.StiImm.Immobile imm)
+        public static void fillUnità(csiComponent component, csiUnitaImmobiliare u, StiImm.Immobile imm)
         {
             imm.nome = u.Nome;
             imm.data = u.DataR;
@@ -568,7 +568,7 @@ namespace selbeZa
         /// The discount coefficient is shown with four decimals and the discounted flow with two.
         /// </summary>
         [Description("Coefficiente di sconto"), Category("A) Generale")]
-        [TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         [DecimalAttribute(4)]
         public double Sconto
         {
@@ -576,7 +576,7 @@ namespace selbeZa
         }
 
         [Description("Flusso scontato [euro]"), Category("A) Generale")]
-        [TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+        [TypeConverter(typeof(edsLibraryDoubleConverter))]
         [DecimalAttribute(2)]
         public double FlussoScontato
         {

@@ -55,7 +55,7 @@ namespace selbeZa
 
 		#region INTERNI
 
-		[System.ComponentModel.Editor(typeof(selbeZa.UI.edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[System.ComponentModel.Editor(typeof(selbeZa.edsFindObjectEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		[System.ComponentModel.Description("Comune")]
 		[System.ComponentModel.Category("A) Generale")]
 		public string Comune
@@ -74,8 +74,8 @@ namespace selbeZa
 			set { this.setVar("Prov", value); }
 		}
 
-		[System.ComponentModel.Editor(typeof(selbeZa.UI.edsTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-		[System.ComponentModel.TypeConverter(typeof(selbeZa.UI.edsMultilineStringConverter))]
+		[System.ComponentModel.Editor(typeof(selbeZa.edsTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[System.ComponentModel.TypeConverter(typeof(selbeZa.edsMultilineStringConverter))]
 		[System.ComponentModel.Description("Descrizione")]
 		[System.ComponentModel.Category("A) Generale")]
 		public string Descrizione
@@ -84,7 +84,7 @@ namespace selbeZa
 			set { this.setVar("Descrizione", value); }
 		}
 
-		[System.ComponentModel.Editor(typeof(selbeZa.UI.edsLatLonEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[System.ComponentModel.Editor(typeof(selbeZa.edsLatLonEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		[System.ComponentModel.DisplayName("Latitudine e longitudine")]
 		[System.ComponentModel.Description("Latitudine e longitudine")]
 		[System.ComponentModel.Category("A) Generale")]

@@ -77,8 +77,8 @@ namespace selbeZa
 		/// <summary>
 		/// Shown with three decimals.
 		/// </summary>
-		[edsLibrary.DecimalAttribute(3)]
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[DecimalAttribute(3)]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		[System.ComponentModel.DisplayName("Coefficiente")]
 		[System.ComponentModel.Description("Coeff. totale")]
 		[System.ComponentModel.Category("A) Generale")] 
@@ -88,7 +88,7 @@ namespace selbeZa
 			set { setVar("CoeffTot", value); }
 		}
 
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		[System.ComponentModel.DisplayName("Prezzo unitario")]
 		[System.ComponentModel.Description("Prezzo unitario [euro/mq]")]
 		[System.ComponentModel.Category("A) Generale")] 
@@ -99,7 +99,7 @@ namespace selbeZa
 		}
 
 
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		[System.ComponentModel.DisplayName("Superficie commerciale")]
 		[System.ComponentModel.Description("Superficie commerciale [mq]")]
 		[System.ComponentModel.Category("A) Generale")] 
@@ -109,7 +109,7 @@ namespace selbeZa
 			set { setVar("SupComm", value); }
 		}
 
-		[System.ComponentModel.TypeConverter(typeof(edsLibrary.edsLibraryDoubleConverter))]
+		[System.ComponentModel.TypeConverter(typeof(edsLibraryDoubleConverter))]
 		[System.ComponentModel.DisplayName("Prezzo")]
 		[System.ComponentModel.Description("Prezzo [euro]")]
 		[System.ComponentModel.Category("A) Generale")] 

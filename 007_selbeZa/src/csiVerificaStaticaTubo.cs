@@ -2636,7 +2636,6 @@ namespace selbeZa
                 
             }
         }
-    }
 
     /// <summary>
     /// Holds the result of one verification: status is the text stored as Verifica, and bResult is
@@ -2646,5 +2645,6 @@ namespace selbeZa
     {
         public string status = "";
         public bool bResult = false;
+    }
     }
 }

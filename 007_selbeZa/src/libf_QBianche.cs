@@ -1,5 +1,5 @@
 using System;
-using selbeZa.ExtMath;
+using static selbeZa.ExtMath;
 namespace selbeZa
 {
     public class libf_QBianche

@@ -360,8 +360,8 @@ namespace selbeZa
             set { setVar("Descrizione", value); }
         }
 
-        [System.ComponentModel.Editor(typeof(edsLibrary.edsTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
-        [System.ComponentModel.TypeConverter(typeof(edsLibrary.edsMultilineStringConverter))]
+        [System.ComponentModel.Editor(typeof(edsTextEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.TypeConverter(typeof(edsMultilineStringConverter))]
         [System.ComponentModel.Description("Criterio di valutazione del prezzo marginale")]
         [System.ComponentModel.Category("A) Generale")]
         public System.String Criterio
@@ -373,7 +373,7 @@ namespace selbeZa
         [System.ComponentModel.Description("Caratteristica disabilitata")]
         [System.ComponentModel.Category("A) Generale")]
         [Extended(true)]
-        [System.ComponentModel.TypeConverter(typeof(edsLibrary.edsBooleanConverter))]
+        [System.ComponentModel.TypeConverter(typeof(edsBooleanConverter))]
         public bool Disabilitato
         {
             get { return getVarB("Disabilitato"); }

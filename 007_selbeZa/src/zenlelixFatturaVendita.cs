@@ -93,7 +93,7 @@ namespace selbeZa
             return csiComponent.FATTURAVENDITA_TYPE;
         }
 
-        public override int getIcon(csiObject.iconMode mode)
+        public override int getIcon(int mode)
         {
             return csiComponent.ICON_FATTURA;
         }
@@ -103,7 +103,7 @@ namespace selbeZa
             return true;
         }
 
-        public override String getDataEditTemplate(csiObject.iconMode mode)
+        public override String getDataEditTemplate(int mode)
         {
             if (!Modello.Equals("(non assegnato)") && !Modello.Equals(""))
                 return component.getModulePath() + "output\\" + getExt() + "\\modelli_fattura\\" + Modello + ".docx";
@@ -448,7 +448,7 @@ namespace selbeZa
         public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
             // Sets the list columns only for command 1 shown in List mode.
-            if ((ac.cmd == 1) && (ac.mode == csiObject.iconMode.List))
+            if ((ac.cmd == 1) && (ac.mode == 0))
                 ac.columns = "Data;Numero;Stato;Cliente;Conto;Totale;Netto;Pagato";
             return ac;
         }

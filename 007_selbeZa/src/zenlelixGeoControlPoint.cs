@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.ComponentModel;
-using GIS;
+using static selbeZa.GIS;
 
 namespace selbeZa
 {

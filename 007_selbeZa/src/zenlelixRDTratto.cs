@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing.Design;
-using csiObjType = selbeZa.csiType;
+using csiObjType = selbeZa.csiComponent.csiType;
 
 namespace selbeZa
 {

@@ -1,0 +1,90 @@
+namespace melnoMex
+{
+    partial class frmSubTipologie
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SubDataGridView = new System.Windows.Forms.DataGridView();
+            this.ButtonsPanel = new System.Windows.Forms.Panel();
+            this.CloseButton_ = new System.Windows.Forms.Button();
+            this.ButtonsPanel.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // SubDataGridView
+            // 
+            this.SubDataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.SubDataGridView.AllowUserToAddRows = false;
+            this.SubDataGridView.AllowUserToDeleteRows = false;
+            this.SubDataGridView.ReadOnly = true;
+            this.SubDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.SubDataGridView.Location = new System.Drawing.Point(0, 0);
+            this.SubDataGridView.Size = new System.Drawing.Size(460, 280);
+            this.SubDataGridView.Name = "SubDataGridView";
+            // 
+            // ButtonsPanel
+            // 
+            this.ButtonsPanel.Controls.Add(this.CloseButton_);
+            this.ButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.ButtonsPanel.Size = new System.Drawing.Size(460, 40);
+            this.ButtonsPanel.Name = "ButtonsPanel";
+            // 
+            // CloseButton_
+            // 
+            this.CloseButton_.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.CloseButton_.Location = new System.Drawing.Point(370, 8);
+            this.CloseButton_.Size = new System.Drawing.Size(75, 23);
+            this.CloseButton_.Text = "Chiudi";
+            this.CloseButton_.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.CloseButton_.UseVisualStyleBackColor = true;
+            this.CloseButton_.Click += new System.EventHandler(this.CloseButton__Click);
+            this.CloseButton_.Name = "CloseButton_";
+            // 
+            // frmSubTipologie
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(460, 320);
+            this.Controls.Add(this.ButtonsPanel);
+            this.Controls.Add(this.SubDataGridView);
+            this.Load += new System.EventHandler(this.frmSubTipologie_Load);
+            this.Name = "frmSubTipologie";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Sottotipologie";
+            this.ButtonsPanel.ResumeLayout(false);
+            this.ButtonsPanel.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.DataGridView SubDataGridView;
+        private System.Windows.Forms.Panel ButtonsPanel;
+        private System.Windows.Forms.Button CloseButton_;
+    }
+}

@@ -1,0 +1,120 @@
+namespace melnoMex
+{
+    partial class frmTimePattern
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.PatternDataGridView = new System.Windows.Forms.DataGridView();
+            this.HourColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.CoeffColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ButtonsPanel = new System.Windows.Forms.Panel();
+            this.OKButton = new System.Windows.Forms.Button();
+            this.CancelButton_ = new System.Windows.Forms.Button();
+            this.ButtonsPanel.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // PatternDataGridView
+            // 
+            this.PatternDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.HourColumn, this.CoeffColumn });
+            this.PatternDataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.PatternDataGridView.AllowUserToAddRows = false;
+            this.PatternDataGridView.AllowUserToDeleteRows = false;
+            this.PatternDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.PatternDataGridView.Location = new System.Drawing.Point(0, 0);
+            this.PatternDataGridView.Size = new System.Drawing.Size(300, 420);
+            this.PatternDataGridView.Name = "PatternDataGridView";
+            // 
+            // HourColumn
+            // 
+            this.HourColumn.HeaderText = "Ora";
+            this.HourColumn.ReadOnly = true;
+            this.HourColumn.Width = 80;
+            this.HourColumn.Name = "HourColumn";
+            // 
+            // CoeffColumn
+            // 
+            this.CoeffColumn.HeaderText = "Coefficiente";
+            this.CoeffColumn.Width = 150;
+            this.CoeffColumn.Name = "CoeffColumn";
+            // 
+            // ButtonsPanel
+            // 
+            this.ButtonsPanel.Controls.Add(this.CancelButton_);
+            this.ButtonsPanel.Controls.Add(this.OKButton);
+            this.ButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.ButtonsPanel.Size = new System.Drawing.Size(300, 40);
+            this.ButtonsPanel.Name = "ButtonsPanel";
+            // 
+            // OKButton
+            // 
+            this.OKButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.OKButton.Location = new System.Drawing.Point(130, 8);
+            this.OKButton.Size = new System.Drawing.Size(75, 23);
+            this.OKButton.Text = "OK";
+            this.OKButton.UseVisualStyleBackColor = true;
+            this.OKButton.Click += new System.EventHandler(this.OKButton_Click);
+            this.OKButton.Name = "OKButton";
+            // 
+            // CancelButton_
+            // 
+            this.CancelButton_.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.CancelButton_.Location = new System.Drawing.Point(210, 8);
+            this.CancelButton_.Size = new System.Drawing.Size(75, 23);
+            this.CancelButton_.Text = "Annulla";
+            this.CancelButton_.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.CancelButton_.UseVisualStyleBackColor = true;
+            this.CancelButton_.Name = "CancelButton_";
+            // 
+            // frmTimePattern
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(300, 460);
+            this.Controls.Add(this.ButtonsPanel);
+            this.Controls.Add(this.PatternDataGridView);
+            this.CancelButton = this.CancelButton_;
+            this.Load += new System.EventHandler(this.frmTimePattern_Load);
+            this.Name = "frmTimePattern";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Coefficienti orari";
+            this.ButtonsPanel.ResumeLayout(false);
+            this.ButtonsPanel.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.DataGridView PatternDataGridView;
+        private System.Windows.Forms.DataGridViewTextBoxColumn HourColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn CoeffColumn;
+        private System.Windows.Forms.Panel ButtonsPanel;
+        private System.Windows.Forms.Button OKButton;
+        private System.Windows.Forms.Button CancelButton_;
+    }
+}

@@ -1,0 +1,116 @@
+namespace melnoMex
+{
+    partial class frmTimeSeries
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SeriesDataGridView = new System.Windows.Forms.DataGridView();
+            this.TimeColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ValueColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.ButtonsPanel = new System.Windows.Forms.Panel();
+            this.OKButton = new System.Windows.Forms.Button();
+            this.CancelButton_ = new System.Windows.Forms.Button();
+            this.ButtonsPanel.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // SeriesDataGridView
+            // 
+            this.SeriesDataGridView.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { this.TimeColumn, this.ValueColumn });
+            this.SeriesDataGridView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.SeriesDataGridView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.SeriesDataGridView.Location = new System.Drawing.Point(0, 0);
+            this.SeriesDataGridView.Size = new System.Drawing.Size(300, 360);
+            this.SeriesDataGridView.Name = "SeriesDataGridView";
+            // 
+            // TimeColumn
+            // 
+            this.TimeColumn.HeaderText = "Tempo";
+            this.TimeColumn.Width = 120;
+            this.TimeColumn.Name = "TimeColumn";
+            // 
+            // ValueColumn
+            // 
+            this.ValueColumn.HeaderText = "Valore";
+            this.ValueColumn.Width = 120;
+            this.ValueColumn.Name = "ValueColumn";
+            // 
+            // ButtonsPanel
+            // 
+            this.ButtonsPanel.Controls.Add(this.CancelButton_);
+            this.ButtonsPanel.Controls.Add(this.OKButton);
+            this.ButtonsPanel.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.ButtonsPanel.Size = new System.Drawing.Size(300, 40);
+            this.ButtonsPanel.Name = "ButtonsPanel";
+            // 
+            // OKButton
+            // 
+            this.OKButton.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.OKButton.Location = new System.Drawing.Point(130, 8);
+            this.OKButton.Size = new System.Drawing.Size(75, 23);
+            this.OKButton.Text = "OK";
+            this.OKButton.UseVisualStyleBackColor = true;
+            this.OKButton.Click += new System.EventHandler(this.OKButton_Click);
+            this.OKButton.Name = "OKButton";
+            // 
+            // CancelButton_
+            // 
+            this.CancelButton_.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
+            this.CancelButton_.Location = new System.Drawing.Point(210, 8);
+            this.CancelButton_.Size = new System.Drawing.Size(75, 23);
+            this.CancelButton_.Text = "Annulla";
+            this.CancelButton_.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.CancelButton_.UseVisualStyleBackColor = true;
+            this.CancelButton_.Name = "CancelButton_";
+            // 
+            // frmTimeSeries
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(300, 400);
+            this.Controls.Add(this.ButtonsPanel);
+            this.Controls.Add(this.SeriesDataGridView);
+            this.CancelButton = this.CancelButton_;
+            this.Name = "frmTimeSeries";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Serie temporale";
+            this.ButtonsPanel.ResumeLayout(false);
+            this.ButtonsPanel.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.DataGridView SeriesDataGridView;
+        private System.Windows.Forms.DataGridViewTextBoxColumn TimeColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ValueColumn;
+        private System.Windows.Forms.Panel ButtonsPanel;
+        private System.Windows.Forms.Button OKButton;
+        private System.Windows.Forms.Button CancelButton_;
+    }
+}
