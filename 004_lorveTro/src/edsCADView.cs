@@ -11,7 +11,7 @@ using VectorDraw.Professional.vdFigures;
 using VectorDraw.Serialize;
 using System.IO;
 using System.Collections.Generic;
-using selbeZa.GIS;
+using static selbeZa.GIS;
 
 namespace lorveTro
 {

@@ -10,6 +10,11 @@ namespace selbeZa
         public const String MetodiEstesi 	= "Invaso;Corrivazione;Invaso-K;Invaso-Iannelli";
         public const String Formule	    	= "Gauckler-Strickler;Manning-Strickler;Chezy-Bazin;Chezy-Kutter";
         public const String FormuleK	    = "Desbordes;Ciaponi e Papiri";
+        /// <summary>
+        /// estensioni dei modelli di fognatura: profili e verifica idraulica
+        /// </summary>
+        public const String ExtProfile = "prffgn";
+        public const String ExtVerifica = "fgn";
 
         public int formulaK;
 

@@ -168,7 +168,7 @@ namespace selbeZa
             for (int i = 1; i <= Carichi.Count; i++)
             {
                 Carico carico = Carichi[i - 1];
-                if (carico.forma == Carico.tipoCarico.uniforme)
+                if (carico.forma == TipoFormaCarico.uniforme)
                 {
                     CalcolaCaricoUniformeSisma(carico);
                 }
@@ -1096,6 +1096,11 @@ namespace selbeZa
             // IsCalc is set only after a full pass.
             IsCalc = true;           
 
+        }
+
+        static double ConvDegRad(double gradi)
+        {
+            return gradi * Math.PI / 180.0;
         }
     }
 }

@@ -297,7 +297,7 @@ namespace selbeZa
 		    SpintaT.gammaAH = 1;
 		    SpintaT.gammaAV = 1;
 
-		    if (combMuro.analisi == TipoAnalisi.normale)
+		    if (combMuro.analisi == TipoAnalisi.statica)
             {
 			    if (combMuro.verifica == TipoVerifica.scorrimento)
                 {
@@ -411,7 +411,7 @@ namespace selbeZa
 		    }
 		
 		    //coefficiente sismico
-		    if (combMuro.analisi == TipoAnalisi.normale)
+		    if (combMuro.analisi == TipoAnalisi.statica)
             {
 			    Kh = 0;
 			    Kv = 0;

@@ -146,7 +146,7 @@ namespace selbeZa
             if (!bPali)
             {
                 VerificaPortanza(Gm - Gmarc);
-                if (combMuro.verifica == TipoVerifica.ribaltamento_scorrimento)
+                if (combMuro.verifica == TipoVerifica.scorrimento)
                 {
                     VerificaScorrimento(Gm - Gmarc);
                 }
@@ -517,8 +517,8 @@ namespace selbeZa
 
         public void setOpzioniFessurazione(string ambiente, string armatura)
         {
-            AmbFess = csiParameter.ExtStrings.indexOf(ambiente, selbeZa.NTC08._ListofTipoAmbiente);
-            ArmFess = csiParameter.ExtStrings.indexOf(armatura, selbeZa.NTC08._ListofTipoArmatura);
+            AmbFess = ExtStrings.indexOf(ambiente, selbeZa.NTC08._ListofTipoAmbiente);
+            ArmFess = ExtStrings.indexOf(armatura, selbeZa.NTC08._ListofTipoArmatura);
         }
 
         //GET

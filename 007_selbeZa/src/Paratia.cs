@@ -852,8 +852,8 @@ namespace selbeZa
             c.opzioniSismiche = opzioniSismiche;
             // The enum value is the result of ExtStrings.indexOf less one, so Muro.TipoVerifica
             // and Muro.TipoAnalisi must follow the order of these arrays.
-            c.verifica = (Muro.TipoVerifica)(Library.ExtStrings.indexOf(verifica, _ListofVerifica) - 1);
-            c.analisi = (Muro.TipoAnalisi)(Library.ExtStrings.indexOf(analisi, _ListofAnalisi) - 1);
+            c.verifica = (Muro.TipoVerifica)(ExtStrings.indexOf(verifica, _ListofVerifica) - 1);
+            c.analisi = (Muro.TipoAnalisi)(ExtStrings.indexOf(analisi, _ListofAnalisi) - 1);
             Combinazioni.Add(c);
         }
         public ParametersList getParametersCombinazione(string Nome)

@@ -338,7 +338,111 @@ namespace selbeZa
         /// <summary>
         /// bar
         /// </summary>
-        bar
+        bar,
+        /// <summary>
+        /// kilonewton
+        /// </summary>
+        kN,
+        /// <summary>
+        /// kilonewton per metro (momento)
+        /// </summary>
+        kNm,
+        /// <summary>
+        /// metro cubo
+        /// </summary>
+        mc,
+        /// <summary>
+        /// metri di colonna d'acqua
+        /// </summary>
+        mca,
+        /// <summary>
+        /// centimetro quadrato
+        /// </summary>
+        cmq,
+        /// <summary>
+        /// newton al millimetro quadrato
+        /// </summary>
+        N_mmq,
+        /// <summary>
+        /// minuti
+        /// </summary>
+        min,
+        /// <summary>
+        /// ore
+        /// </summary>
+        ore,
+        /// <summary>
+        /// kilowattora
+        /// </summary>
+        kWh,
+        /// <summary>
+        /// secondi
+        /// </summary>
+        sec,
+        /// <summary>
+        /// millibar
+        /// </summary>
+        mbar,
+        /// <summary>
+        /// tonnellate per metro (momento)
+        /// </summary>
+        tm,
+        /// <summary>
+        /// millimetro quadrato
+        /// </summary>
+        mmq,
+        /// <summary>
+        /// giorni
+        /// </summary>
+        gg,
+        /// <summary>
+        /// litri
+        /// </summary>
+        litri,
+        /// <summary>
+        /// ettaro
+        /// </summary>
+        ha,
+        /// <summary>
+        /// pascal
+        /// </summary>
+        Pa,
+        /// <summary>
+        /// chilogrammi
+        /// </summary>
+        kg,
+        /// <summary>
+        /// anni
+        /// </summary>
+        anno,
+        /// <summary>
+        /// chilometro quadrato
+        /// </summary>
+        kmq,
+        /// <summary>
+        /// grado (latitudine e longitudine)
+        /// </summary>
+        g,
+        /// <summary>
+        /// chilogrammi al centimetro quadrato
+        /// </summary>
+        kg_cmq,
+        /// <summary>
+        /// megajoule
+        /// </summary>
+        MJ,
+        /// <summary>
+        /// indefinita, come undefinited
+        /// </summary>
+        undefined = undefinited,
+        /// <summary>
+        /// nessuna unità, come undefinited
+        /// </summary>
+        None = undefinited,
+        /// <summary>
+        /// nessuna unità, come undefinited
+        /// </summary>
+        none = undefinited
     }
 
     /// <summary>
@@ -571,7 +675,7 @@ namespace selbeZa
         /// Factors to cubic centimetres, aligned with uSdM_V. For example cu_ft = 30.48^3 ≈ 28316.8
         /// cmc, and mc = 100^3 = 1,000,000 cmc.
         /// </summary>
-        public static double[] _convV = new double[] { 1, Math.Pow(2.54, 3.0), 10000, Math.Pow(30.48, 3.0), Math.Pow(91.44, 3.0), Math.Pow(100.0, 3.0) };
+        public static double[] _convV = new double[] { 1, Math.Pow(2.54, 3.0), 1000, Math.Pow(30.48, 3.0), Math.Pow(91.44, 3.0), Math.Pow(100.0, 3.0) };
 
         public static string[] _unitàM = new string[] { "g", "N", "kg", "daN", "kN", "t" };
 
@@ -757,6 +861,12 @@ namespace selbeZa
                 s = "kcal/h";
             else if (u == uSdM.MJ_mq)
                 s = "MJ/mq";
+            else if (u == uSdM.N_mmq)
+                s = "N/mmq";
+            else if (u == uSdM.kg_cmq)
+                s = "kg/cmq";
+            else if (u == uSdM.g)
+                s = "°";
 
             // The label is always wrapped in square brackets, for example "[kN/m]".
             return "[" + s + "]";
@@ -855,6 +965,14 @@ namespace selbeZa
 
             else if (u == uSdM.MPa)
                 t = uSdM_Type.pressione;
+            else if (u == uSdM.N_mmq || u == uSdM.Pa || u == uSdM.mbar || u == uSdM.kg_cmq)
+                t = uSdM_Type.pressione;
+            else if (u == uSdM.mca)
+                t = uSdM_Type.pressioni;
+            else if (u == uSdM.mc)
+                t = uSdM_Type.mc;
+            else if (u == uSdM.g)
+                t = uSdM_Type.angolo;
             // The result is undefined both for units with no category and for units that are
             // simply not listed.
             return t;

@@ -244,7 +244,7 @@ namespace selbeZa
             // Otherwise every node goes to the base rule.
             if (csiTaskManager.isEI())
             {
-                bool ProfiliLongitudinali = csiActionCommand.CheckFlag(this, this, "ACQ.7");
+                bool ProfiliLongitudinali = csiActionCommand.CheckFlag(this, this, "ACQ.7", false);
                 if (node.ot_type == (int)ot.DatiProfilo ||
                     node.ot_type == (int)ot.AreaConsumo ||
                     node.ot_type == (int)ot.ArchivioDatiProfilo)
@@ -255,30 +255,30 @@ namespace selbeZa
                     node.ot_type == (int)ot.ModelloDigitaleTerreno ||
                     node.ot_type == (int)ot.LineaDati)
                 {
-                    if (!csiActionCommand.CheckFlag(this, this, "DTM")) return false;
+                    if (!csiActionCommand.CheckFlag(this, this, "DTM", false)) return false;
                 }
                 if (node.ot_type == (int)ot.Profilo ||
                     node.ot_type == (int)ot.CalcoloMovimentiTerra ||
                     node.ot_type == (int)ot.TavolaProfilo ||
                     node.ot_type == (int)ot.TavolaMovimentiTerra)
                 {
-                    if (!csiActionCommand.CheckFlag(this, this, "profili longitudinali")) return false;
+                    if (!csiActionCommand.CheckFlag(this, this, "profili longitudinali", false)) return false;
                 }
 
                 if (node.ot_type == (int)ot.PosaInterrata)
-                    if (!csiActionCommand.CheckFlag(this, this, "interrate")) return false;
+                    if (!csiActionCommand.CheckFlag(this, this, "interrate", false)) return false;
                 if (node.ot_type == (int)ot.RilevamentoElemTopografico)
-                    if (!csiActionCommand.CheckFlag(this, this, "Simulazione")) return false;
+                    if (!csiActionCommand.CheckFlag(this, this, "Simulazione", false)) return false;
                 if (node.ot_type == (int)ot.EstraiDatiPercorsi)
                     if (!ProfiliLongitudinali) return false;
 
                 // A terrain profile needs the "DTM" flag, and this applies after the general
                 // profile flag test above.
                 if (node.ot_type == (int)ot.Profilo && node.caption.Contains("terreno"))
-                    if (!csiActionCommand.CheckFlag(this, this, "DTM")) return false;
+                    if (!csiActionCommand.CheckFlag(this, this, "DTM", false)) return false;
 
                 if (node.caption.Contains("Movimenti di terra"))
-                    if (!csiActionCommand.CheckFlag(this, this, "profili longitudinali")) return false;
+                    if (!csiActionCommand.CheckFlag(this, this, "profili longitudinali", false)) return false;
                 if (node.caption.Equals("Tavole grafiche"))
                     if (!app.getFlag("ACQ.8")) return false;
             }

@@ -496,7 +496,7 @@ namespace selbeZa
                     acmd = new csiActionCommand(component, this)
                     {
                         cmd = (int)csiConMenu.ActionCmd.aAddObject,
-                        ot_type = (int)csiVerificaStatica.csiTypeEnum,
+                        ot_type = 3124,
                         icon = 1119,
                         title = "Verifiche statiche",
                         filter = "ID>1",
@@ -908,7 +908,7 @@ namespace selbeZa
                 string layName = "";
                 // The layer name comes from the static-check object. Without that object, or
                 // without a layer name, no check results are drawn.
-                csiObject acqCalc = component.getObject((int)csiVerificaStatica.csiTypeEnum);
+                csiObject acqCalc = component.getObject(3124);
                 if (acqCalc != null)
                 {
                     layName = acqCalc.getLayerName(mode);
@@ -923,7 +923,7 @@ namespace selbeZa
                 {
                     mode.view.changeLayer(layName);
                     csiObject[] verStaticas = component.getObjectsFS(
-                        (int)csiVerificaStatica.csiTypeEnum,
+                        3124,
                         "ID>1", "");
                     if (verStaticas != null && verStaticas.Length > 0)
                     {

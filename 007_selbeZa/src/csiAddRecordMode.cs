@@ -295,6 +295,16 @@ namespace selbeZa
     /// tipologia di grafico da visualizzare
     /// </summary>
     public int mode;
+    /// <summary>
+    /// grafici della simulazione di un nodo: portata (Q), prevalenza (H), pressione (Pt)
+    /// </summary>
+    public enum MODE
+    {
+      PORTATA = 1,
+      PREVALENZA = 2,
+      PRESSIONE = 3
+    }
+
     public csiChartMode(IEdsChartView chartView, int mode)
     {
       this.chartView = chartView;

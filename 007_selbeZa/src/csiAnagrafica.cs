@@ -123,6 +123,7 @@ namespace selbeZa
         {
             return Codice;
         }
+        public const int csiClass = 100;
         /// <summary>
         /// This function returns the selbeZa number associated to this csiObject.
         /// selbeZa permits to easily identify a csiObject without knowing the class

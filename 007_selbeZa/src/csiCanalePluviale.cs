@@ -44,6 +44,7 @@ namespace selbeZa
          }
 		public override string objectName() { return "CanalePluviale"; }
 		public override string objectListName() { return "CanaliPluviale"; }
+		public const int _CSI_TYPE = (int)csiObjectType.csiCanalePluvialeId;
 		public override int csiType() { return (int)csiObjectType.csiCanalePluvialeId; }
 		public override double[] getBlockInsert( int drawmode )
 		{
@@ -170,7 +171,7 @@ namespace selbeZa
 		public override List<csiObjectEvent> getListener()
 		{
 			List<csiObjectEvent> list = new List<csiObjectEvent>();
-			list.Add(new csiObjectEvent(csiObjectEvent.event_type.changeProperty, this.csiType(), (int)csiObjectType.csiPluvialeId, "Nome"));
+			list.Add(new csiObjectEvent(event_type.changeProperty, this.csiType(), (int)csiObjectType.csiPluvialeId, "Nome"));
 			return list;
 		}
 		/// <summary>
@@ -179,7 +180,7 @@ namespace selbeZa
 		/// </summary>
 		public override void onEvent( csiObjectEvent objEvent )
 		{
-			if (objEvent.ot_type_event == (int)csiObjectType.csiPluvialeId && objEvent.type == csiObjectEvent.event_type.changeProperty
+			if (objEvent.ot_type_event == (int)csiObjectType.csiPluvialeId && objEvent.type == event_type.changeProperty
 				&& objEvent.name.Equals("Nome") && Recapito.Equals("Pluviale." + objEvent.oldValue))
 			{
 				Recapito = "Pluviale." + objEvent.newValue;

@@ -77,6 +77,7 @@ namespace selbeZa
         public override string getNewCommand() { return "cs"; }
         public override string objectListName() { return "Collettori di Scarico"; }
 
+        public const int _csiType = 115;
         public override int csiType() { return 115; }
         public override string getBlockRef(int mode)
         {
@@ -2224,7 +2225,7 @@ namespace selbeZa
                             Convert.ToDouble(pt1.x),
                             Convert.ToDouble(pt1.y), false);
                         //distanza di pt1 dal vertice
-                        d1 = this.geometry.getDist(pt1, this.coords[idx - 1], true);
+                        d1 = geometry.getDist(pt1, this.coords[idx - 1], true);
                         // A pick within tolerance of an interior vertex splits the pipe at that
                         // vertex. A pick near the first or last vertex does not split it.
                         if (idx > 1 && idx < this.coords.Length && d1 <= dmin)
@@ -2430,8 +2431,8 @@ namespace selbeZa
             altezza_di_polilinea = getTipologia().Forma2D.getAltezza(uSdM_L.m);
             }
             catch { }
-            if (this.territorio != null)
-                return this.territorio.getZ(this.coords[0].x,
+            if (territorio != null)
+                return territorio.getZ(this.coords[0].x,
                                            this.coords[0].y, uSdM.m, false) - 
                                            this.coords[0].z - altezza_di_polilinea;
             return 0;
@@ -2451,8 +2452,8 @@ namespace selbeZa
                 altezza_di_polilinea = getTipologia().Forma2D.getAltezza(uSdM_L.m);
             }
             catch { }
-            if (this.territorio != null)
-                return this.territorio.getZ(this.coords[coords.Length - 1].x,
+            if (territorio != null)
+                return territorio.getZ(this.coords[coords.Length - 1].x,
                                            this.coords[coords.Length - 1].y, uSdM.m, false)
                      - this.coords[coords.Length - 1].z
                      - this.getNumSalti(this.coords.Length, true) - altezza_di_polilinea;

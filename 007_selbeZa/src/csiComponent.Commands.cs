@@ -92,14 +92,26 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// esegue il comando con il gestore assegnato
+        /// esegue il comando con il gestore del suo gruppo: import/export, BIM, GIS, CAD, altrimenti (o se il gruppo
+        /// non ha gestore) il gestore generale; un comando sia CAD che GIS va al GIS se viene dalla mappa
         /// </summary>
         public Dictionary<string, string> switchCommand(csiActionCommand ac)
         {
             if (ac.component == null)
                 ac.component = this;
-            if (handleCommand != null)
-                return handleCommand(ac);
+            handleCommandFunction h = handleCommand;
+            if (ac.isActionBridge())
+                h = handleCommandBridge;
+            else if (ac.isActionBIM())
+                h = handleCommandBIM;
+            else if (ac.isActionGIS() && (!ac.isActionCAD() || ac.view is IEdsGISView || ac.sender is IEdsGISView))
+                h = handleCommandGIS;
+            else if (ac.isActionCAD())
+                h = handleCommandCAD;
+            if (h == null)
+                h = handleCommand;
+            if (h != null)
+                return h(ac);
             return null;
         }
 
@@ -355,6 +367,23 @@ namespace selbeZa
             foreach (IEdsView view in views.ToArray())
                 view.RefreshView(obj);
         }
+
+        /// <summary>
+        /// aggiorna tutte le viste del tipo (0 tutte)
+        /// </summary>
+        public void UpdateViews(int typeView)
+        {
+            foreach (IEdsView view in views.ToArray())
+            {
+                if (typeView == 0 || view.getTypeView() == typeView)
+                    view.RefreshView();
+            }
+        }
+
+        /// <summary>
+        /// aggiorna tutte le viste dopo un cambio di stato del modello
+        /// </summary>
+        public void UpdateViews(componentState state) { UpdateViews(0); }
 
         private bool bRefreshViews = true;
 

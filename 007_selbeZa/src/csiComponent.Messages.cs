@@ -71,6 +71,24 @@ namespace selbeZa
             addMessage(new csiObjectMsgLink(this, msg, ot_type, objID, csiObjectMsgLink.Tipo.error));
         }
 
+        /// <summary>
+        /// messaggio di errore gia' composto
+        /// </summary>
+        public void addError(csiObjectMsgLink msg)
+        {
+            msg.tipo = csiObjectMsgLink.Tipo.error;
+            addMessage(msg);
+        }
+
+        /// <summary>
+        /// avviso gia' composto
+        /// </summary>
+        public void addWarning(csiObjectMsgLink msg)
+        {
+            msg.tipo = csiObjectMsgLink.Tipo.warning;
+            addMessage(msg);
+        }
+
         /// <exclude />
         public void addWarning(string msg)
         {

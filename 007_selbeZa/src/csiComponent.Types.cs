@@ -64,6 +64,23 @@ namespace selbeZa
             public const int CSISTATISTICAPIOGGIA = 5018;
             public const int PROFILO = 5026;
             public const int PROFILOTERRENO = 5026;
+            public const int Ext_Profilo = 5026;
+            public const int Ext_ProfiloLibero = 10; // Tipo del profilo lungo i tratti di deflusso (csiProfilo.getElementType: 1002)
+            public const int Ext_Stile = 258;
+            public const int RD_Vertex = 154;
+            public const int RD_Nodo = 1001;
+            public const int RD_Tratto = 1002;
+            public const int RD_Bacino = 1004;
+            public const int RD_Rete = 5076;
+            // usati dal profilo (csiProfilo.3.cs); i codici sono quelli della sua copia zenlelixProfilo.4.2.cs
+            public const int EmissarioTratto = 115;
+            public const int Salto = 116;
+            public const int FognaturaTratto = 124;
+            public const int CanaleTratto = 127;
+            public const int PozzettoFognatura = 143;
+            public const int Tracciato = 198;
+            public const int PicchettoProfilo = 467;
+            public const int SezioneTracciato = 484;
             public const int PROBABILITAPIOGGIA = 5034;
             public const int CSIPROBABILITAPIOGGIA = 5034;
             public const int DATOEVENTOPIOGGIA = 5041;
@@ -74,8 +91,8 @@ namespace selbeZa
             public const int FOSSO = 9103;
             public const int PARTITORE = 9104;
             public const int STILETESTO = 9105;
-            public const int TIMESERIE = 9106;
-            public const int TIMEPATTERN = 9107;
+            public const int TIMESERIE = 266; // come getObjects(266) di csiRetiDeflusso
+            public const int TIMEPATTERN = 182; // come getObjects(182) di csiRetiDeflusso
             public const int CURVATABELLA = 9108;
             public const int SezioneEMTrasporto = 9109;
             public const int SEZIONEPROFILO = 9110;
@@ -91,6 +108,9 @@ namespace selbeZa
             public const int ntCanale = 9120;
             public const int ntCondotta = 9121;
             public const int ntStrade = 9122;
+            public const int EmissarioPunto = 9123;
+            public const int Margine = 9124;
+            public const int Sistemazione = 9125;
         }
 
         /// <summary>

@@ -405,6 +405,14 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// numero di oggetti con campo = valore (valore come oggetto, scritto come testo)
+        /// </summary>
+        public int getDataCount(int ot_type, string field, object value)
+        {
+            return getDataCount(ot_type, field, Convert.ToString(value, CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
         /// numero di oggetti con campo1 = valore1 e campo2 = valore2
         /// </summary>
         public int getDataCount(int ot_type, string field1, string value1, string field2, string value2)
@@ -525,6 +533,14 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// primo oggetto con campo = valore (valore come oggetto, scritto come testo)
+        /// </summary>
+        public csiObject getObject(int ot_type, string field, object value)
+        {
+            return getObject(ot_type, field, Convert.ToString(value, CultureInfo.InvariantCulture), true);
+        }
+
+        /// <summary>
         /// primo oggetto con campo = valore
         /// </summary>
         public csiObject getObject(int ot_type, string field, string value)
@@ -606,6 +622,14 @@ namespace selbeZa
             for (int i = 1; i <= n; i++)
                 v.Add(getObject(ot_type, i, bInit));
             return v.ToArray();
+        }
+
+        /// <summary>
+        /// oggetti che soddisfano il filtro
+        /// </summary>
+        public csiObject[] getObjects(int ot_type, string filter)
+        {
+            return getObjectsFS(ot_type, filter, "");
         }
 
         /// <summary>
@@ -736,16 +760,11 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// rimuove l'oggetto all'indice (da 1)
+        /// rimuove l'oggetto con l'ID dato
         /// </summary>
-        public void removeObject(int ot_type, int index)
+        public int removeObject(int ot_type, int ID)
         {
-            DataRow r = getDataRow(ot_type, index);
-            if (r == null)
-                return;
-            onRemoving(ot_type, "ID", r["ID"].ToString());
-            r.Table.Rows.Remove(r);
-            setModified(ot_type, true);
+            return removeObjects(ot_type, "ID", ID.ToString());
         }
 
         /// <summary>
@@ -842,6 +861,30 @@ namespace selbeZa
                 return prefix + n.ToString();
             while (selectRows(ot_type, makeFilter(field, prefix + n.ToString()), "").Length > 0)
                 n++;
+            return prefix + n.ToString();
+        }
+
+        /// <summary>
+        /// nuovo valore libero del campo comune a piu' tipi: prefisso + numero non usato da nessuno
+        /// </summary>
+        public string getNextName(int[] ot_types, string field, string prefix)
+        {
+            int n = 1;
+            foreach (int t in ot_types)
+                n += getDataCount(t);
+            bool bUsed = true;
+            while (bUsed)
+            {
+                bUsed = false;
+                foreach (int t in ot_types)
+                {
+                    DataTable dt = getDataTable(t);
+                    if (dt != null && dt.Columns.Contains(field) && selectRows(t, makeFilter(field, prefix + n.ToString()), "").Length > 0)
+                        bUsed = true;
+                }
+                if (bUsed)
+                    n++;
+            }
             return prefix + n.ToString();
         }
 
@@ -984,7 +1027,7 @@ namespace selbeZa
                 }
             }
             while (getDataCount(ot_type) > 1)
-                removeObject(ot_type, getDataCount(ot_type));
+                removeObject(ot_type, Convert.ToInt32(getDataRow(ot_type, getDataCount(ot_type))["ID"]));
         }
 
         /// <summary>

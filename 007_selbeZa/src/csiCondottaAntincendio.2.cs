@@ -299,7 +299,7 @@ namespace selbeZa
 									{
 										//inserimento pezzo a croce o pezzo a te
 										component.ExecuteAction(sender, 187, _ot_type, this.csiType(), this.ID.ToString());
-										csiActionCommand.Redraw(component, sender, csiType(), ID);
+										csiActionCommand.Redraw(component, sender, csiType(), ID, false);
 										break;
 									}
 								case (int)csiCad.eViewType.vt3D:

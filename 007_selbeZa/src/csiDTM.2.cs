@@ -64,6 +64,7 @@ namespace selbeZa
         {
             return "DTM";
         }
+        public const int csiClass = 256;
         public override int csiType()
         {
             return 256;

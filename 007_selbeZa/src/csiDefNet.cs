@@ -613,7 +613,7 @@ namespace selbeZa
                     n++;
                     csiTipologia td = (csiTipologia)canale.getTipologia();
                     csiForma2D sd = td.Forma2D;
-                    canale.coords = canale.loadCoords();
+                    canale.coords = canale.loadCoords(0);
                     //here the crossection
                     string crossSectionType = "";
                     double curbLength = 0;
@@ -854,7 +854,7 @@ namespace selbeZa
                         point3D[] arr = null;
                         if (arr != null)
                         {
-                            canale.coords = canale.loadCoords();
+                            canale.coords = canale.loadCoords(0);
                             canale.coords = point3D.toScale(canale.coords, 0.01);
                             curgeom.addReach(canale.Nome, canale.Categoria, point2D.getList2D(canale.coords), "");
                             ///make station

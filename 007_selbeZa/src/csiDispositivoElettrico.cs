@@ -359,7 +359,7 @@ namespace selbeZa
 				if (ob != null) parent = ob.getLinkName();
 				// An empty reply adds nothing. A non-numeric reply makes Convert.ToInt16 throw,
 				// and a reply of 0 or less runs no iterations.
-				string input = csiActionCommand.getInputNumber(component, this, "Quantità?", "", "1");
+				string input = csiActionCommand.getInputNumber(component, this, "Quantità?", "", "1", 0);
 				if (!input.Equals(""))
 				{
 					// Each iteration adds a separate device, so a reply of 3 creates three devices

@@ -947,6 +947,8 @@ namespace selbeZa
         {
             return csiRappresentazioneMultiLinea.getVertex(this, index);
         }
+        public void removeVertex(int index) { csiRappresentazioneMultiLinea.removeVertex(this, index); }
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op) { return ""; }
         //############################################################################
         public virtual void invertVertex()
         {

@@ -722,7 +722,7 @@ namespace selbeZa
 		
 		public override void onAlternativeNewObject()
 		{
-			csiActionCommand.ShowWizard(component,this,csiType());
+			csiActionCommand.ShowWizard(component,this,csiType(),0);
 
  		}
 
@@ -1236,6 +1236,8 @@ namespace selbeZa
 		{
 			return "";
 		}
+		public point3D getVertex(int index) { return csiRappresentazioneArea.getVertex(this, index); }
+		public void removeVertex(int index) { csiRappresentazioneArea.removeVertex(this, index); }
 
 		/// <summary>
 		/// A missing footprint returns four values, and a normal footprint returns three: the X, Y

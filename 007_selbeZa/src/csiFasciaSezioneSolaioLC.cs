@@ -45,6 +45,7 @@ namespace selbeZa
             return ("FasceSezioneSolaioLC");
         }
 
+        public const int ot_type = 533;
         public override int csiType()
         {
             return 533;

@@ -79,6 +79,7 @@ namespace selbeZa
     }
 
     public override string objectName() { return "GeneraSolaio"; }
+    public const int ot_type = (int)csiOT.generaSolaio;
     public override int csiType() { return (int)csiOT.generaSolaio; }
     public override bool isSingle() { return true; }
 

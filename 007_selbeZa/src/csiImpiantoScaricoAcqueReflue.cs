@@ -42,7 +42,7 @@ namespace selbeZa
 		public override void setWizardData(object data)
 		{
 			csiWizardDataImpianto data1 = (csiWizardDataImpianto)data;
-			if (data1.mode == csiWizardDataImpianto.importMode.file)
+			if (data1.mode == csiWizardDataImpianto.modalita.schema)
 				setVar("Modalita", "Schema");
 			else
 				setVar("Modalita", "Modello");

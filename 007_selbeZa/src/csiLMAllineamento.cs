@@ -75,6 +75,7 @@ namespace selbeZa
 		}
 
 		// accede alla funzione di restituzione del tipo dell'oggetto
+		public const int csiClass = 525;
 		public override int csiType()
 		{
 			return 525;

@@ -130,6 +130,7 @@ namespace selbeZa
 		}
 
 		// accede alla funzione di restituzione del tipo dell'oggetto
+		public const int csiClass = 517;
 		public override int csiType()
 		{
 			return 517;

@@ -104,6 +104,7 @@ namespace selbeZa
 		}
 
 		// accede alla funzione di restituzione del tipo dell'oggetto
+		public const int csiClass = 526;
 		public override int csiType()
 		{
 			return 526;

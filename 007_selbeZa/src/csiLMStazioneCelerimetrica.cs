@@ -68,6 +68,7 @@ namespace selbeZa
 		}
 
 		// accede alla funzione di restituzione del tipo dell'oggetto
+		public const int csiClass = 512;
 		public override int csiType()
 		{
 			return 512;

@@ -67,7 +67,7 @@ namespace selbeZa
 
             // The terrain is taken once here and used by getRif and getZo, so init must run before
             // those.
-            territorio = (csiTerritorio)component.getObject(csiTypes.Territorio, 1);
+            territorio = (csiTerritorio)component.getObject((int)csiTypes.Territorio, 1);
 
             // coordinate
             // Dati posizioni da file, se non trovati li inizializza
@@ -84,7 +84,7 @@ namespace selbeZa
             }
 
             //se non ci sono terreni nella lista inserisco uno di default
-            _ListofTerreni = component.fillStringList(_ListofTerreni, csiTypes.Terreno, "Nome", "Categoria", "Terreni",true);
+            _ListofTerreni = component.fillStringList(_ListofTerreni, (int)csiTypes.Terreno, "Nome", "Categoria", "Terreni",true);
         }
         /// <summary>
         /// Inserisce valori di default
@@ -131,7 +131,7 @@ namespace selbeZa
 
         public override int csiType()
         {
-            return csiTypes.MuroSostegno;
+            return (int)csiTypes.MuroSostegno;
         }
 
         public override int getIcon(int mode)
@@ -150,7 +150,7 @@ namespace selbeZa
 
         public override int csiParent()
         {
-            return csiTypes.Territorio;
+            return (int)csiTypes.Territorio;
         }
 
         public override csiRifInfo getRif()
@@ -226,7 +226,7 @@ namespace selbeZa
             double Copr = 0;
             if (!object.ReferenceEquals(progetto, null)) Copr = progetto.Copr;
 
-            if (csiObj.csiType() == csiTypes.GeomFerroCA)
+            if (csiObj.csiType() == (int)csiTypes.GeomFerroCA)
             {
                 csiFerroCA FerroCA = (csiFerroCA)csiObj;
 
@@ -542,7 +542,7 @@ namespace selbeZa
 
         public int getNumFerro(csiFerroCA ferro)
         {
-            csiObject[] objList = component.getObjects(csiTypes.GeomFerroCA,
+            csiObject[] objList = component.getObjects((int)csiTypes.GeomFerroCA,
             "Link", getLink(), "Posizione", ferro.Posizione, false);
             if (!object.ReferenceEquals(objList, null))
                 for (int i = 1; i <= objList.Length; i++)
@@ -557,7 +557,7 @@ namespace selbeZa
 
         public csiProgettoMuroSostegno getProgetto()
         {
-            return (csiProgettoMuroSostegno)component.getObject(csiTypes.ProgettoMuroSostegno, 1);
+            return (csiProgettoMuroSostegno)component.getObject((int)csiTypes.ProgettoMuroSostegno, 1);
         }
         public Muro getMuro()
         {
@@ -645,7 +645,7 @@ namespace selbeZa
 
             cmd = new csiActionCommand(component, this);
             cmd.cmd = 1;
-            cmd.ot_type = csiTypes.CombinazioneMuroSostegno;
+            cmd.ot_type = (int)csiTypes.CombinazioneMuroSostegno;
             cmd.icon = 97;
             cmd.title = "Riepilogo verifiche";
             cmd.bDataEditView = true;
@@ -727,8 +727,8 @@ namespace selbeZa
 
             else if (cmd.Equals("Pali") && Pali)
             {
-                csiActionCommand parentCmd = csiActionCommand.ShowListEditor(
-                component, sender, csiTypes.Palo, "Pali", true);
+                csiActionCommand.ShowListEditor(
+                component, sender, (int)csiTypes.Palo, "Pali", true);
             }
 
             else if (cmd.Equals("Calcola")) // Calcolo
@@ -1271,7 +1271,7 @@ namespace selbeZa
             {
                 string Value = "Assente";
                 csiSondaggio Sondaggio =
-                (csiSondaggio)component.getObject(csiTypes.Sondaggio,
+                (csiSondaggio)component.getObject((int)csiTypes.Sondaggio,
                 "Nome", TerrenoMonte);
 
                 if (!object.ReferenceEquals(Sondaggio, null))
@@ -1727,7 +1727,7 @@ namespace selbeZa
                 DiagrammaMomenti = true;
                 DiagrammaTagli = true;
                 _ListofCombinazioni = component.fillStringList(
-                _ListofCombinazioni, csiTypes.CombinazioneMuroSostegno, "Nome", false);
+                _ListofCombinazioni, (int)csiTypes.CombinazioneMuroSostegno, "Nome", false);
             }
 
             [Description("Vista della sezione")]
@@ -1839,7 +1839,7 @@ namespace selbeZa
             }
 
             progetto = (csiProgettoMuroSostegno)component.getObject(
-            csiTypes.ProgettoMuroSostegno, 1);
+            (int)csiTypes.ProgettoMuroSostegno, 1);
             if (object.ReferenceEquals(progetto, null))
             {
                 csiActionCommand.ShowMessage(component, this, "Progetto non presente");
@@ -1865,7 +1865,7 @@ namespace selbeZa
             {
                 csiSondaggio sondaggio =
                 (csiSondaggio)csiActionCommand.SelectByListEditor(component, this,
-                "Seleziona da lista", csiTypes.Sondaggio, "", true);
+                "Seleziona da lista", (int)csiTypes.Sondaggio, "", true);
                 if (!object.ReferenceEquals(sondaggio, null))
                     return sondaggio.Nome;
                 return "";
@@ -1875,7 +1875,7 @@ namespace selbeZa
             {
                 csiCondizioneCarico nome =
                 (csiCondizioneCarico)csiActionCommand.SelectByListEditor(component, this,
-                "Seleziona da lista", csiTypes.CondizioneCarico, "", true);
+                "Seleziona da lista", (int)csiTypes.CondizioneCarico, "", true);
                 if (!object.ReferenceEquals(nome, null))
                     return nome.Nome;
                 return "";
@@ -2235,7 +2235,7 @@ namespace selbeZa
             if (!Falda.Equals("Assente"))
             {
                 csiSondaggio Sondaggio =
-                (csiSondaggio)component.getObject(csiTypes.Sondaggio,
+                (csiSondaggio)component.getObject((int)csiTypes.Sondaggio,
                 "Nome", TerrenoMonte);
                 if (!object.ReferenceEquals(Sondaggio, null))
                 {
@@ -2382,7 +2382,7 @@ namespace selbeZa
             // area grafica
             IEdsCADView cadView = mode.cadView();
 
-            csiObject[] objList = component.getObjects(csiTypes.Carico,
+            csiObject[] objList = component.getObjects((int)csiTypes.Carico,
              "Link", csiType().ToString() + "." + ID.ToString());
 
             if (!object.ReferenceEquals(objList, null) &&
@@ -2628,7 +2628,7 @@ namespace selbeZa
             if (!checkCalcolo(options))
                 return;
 
-            csiObject[] objList = component.getObjects(csiTypes.CombinazioneMuroSostegno);
+            csiObject[] objList = component.getObjects((int)csiTypes.CombinazioneMuroSostegno);
             // Fewer than two combinations means no diagram is drawn.
             if (object.ReferenceEquals(objList, null) || objList.Length < 2)
                 return;
@@ -2767,7 +2767,7 @@ namespace selbeZa
             if (!checkCalcolo(options))
                 return;
 
-            csiDataRow[] verificheFls = component.getCsiDataRows(csiTypes.VerificaParamento);
+            csiDataRow[] verificheFls = component.getCsiDataRows((int)csiTypes.VerificaParamento);
             // At least two rows are needed, because the spacing Dz comes from rows 0 and 1.
             if (object.ReferenceEquals(verificheFls, null) ||
             verificheFls.Length < 2)
@@ -3033,7 +3033,7 @@ namespace selbeZa
         {
             //esco se non c'è progetto
             progetto = (csiProgettoMuroSostegno)component.getObject(
-            csiTypes.ProgettoMuroSostegno, 1);
+            (int)csiTypes.ProgettoMuroSostegno, 1);
             if (object.ReferenceEquals(progetto, null))
                 return;
 
@@ -3047,7 +3047,7 @@ namespace selbeZa
 
             // Lista ferri di armatura del paramento
             csiObject[] objList = component.getObjects(
-            csiTypes.GeomFerroCA, "Link", getLink());
+            (int)csiTypes.GeomFerroCA, "Link", getLink());
             if (!object.ReferenceEquals(objList, null))
             {
                 // Clears the shared schedule before the bars are drawn again, so earlier views do

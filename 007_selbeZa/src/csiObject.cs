@@ -1096,7 +1096,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="drawmode"></param>
         /// <returns></returns>
-        public virtual double getX(int drawmode)
+        public virtual double getX(int drawmode = 0)
         {
             // Drawmode 4 reads XLog/YLog, 10 reads Lat/Lng, and every other mode reads plain X/Y.
             if (drawmode == 4)
@@ -1114,7 +1114,7 @@ namespace selbeZa
         /// </summary>
         /// <param name="drawmode"></param>
         /// <returns></returns>
-        public virtual double getY(int drawmode)
+        public virtual double getY(int drawmode = 0)
         {
             if (drawmode == 4)
             {

@@ -86,6 +86,8 @@ namespace selbeZa
         {
             return "Piani";
         }
+        public const int _csiType = (int)csiComponent.csiOTType.Piano;
+        public const int _CSI_TYPE = (int)csiComponent.csiOTType.Piano;
         public override int csiType()
         {
             return (int)csiComponent.csiOTType.Piano; // 400
@@ -833,7 +835,7 @@ namespace selbeZa
                 )
             {
                 csiObject file = component.getCsiObjectByName(child);
-                csiObject obj = mode.view.getObjectDraw();
+                csiObject obj = (csiObject)mode.view.getObjectDraw();
                 // Fire and water network elements are allowed only if their own class enables them
                 // for the object drawn in the view.
                 return !Object.Equals(file, null) && !Object.Equals(obj, null) && file.isEnabledInView(obj);
@@ -1587,6 +1589,10 @@ namespace selbeZa
         {
             csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
         }
+        public point3D getVertex(int index) { return csiRappresentazioneArea.getVertex(this, index); }
+        public void removeVertex(int index) { csiRappresentazioneArea.removeVertex(this, index); }
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op) { return ""; }
+        public double getLunghezza(bool b3D) { return csiRappresentazioneMultiLinea.getLunghezza(this, b3D); }
 
         #endregion csiPolylineShape
 

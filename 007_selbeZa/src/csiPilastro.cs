@@ -109,7 +109,7 @@ namespace selbeZa
             if (tip == null)
                 return null;
 
-            csiShape2D p = tip.getShape2D(mode);
+            csiShape2D p = tip.getShape2D(mode, null);
             p.setTooltip(getTooltip(mode));
             p.setLink(csiType(), ID);
             // With no reference, the shape stays at its own origin and X/Y are not applied.
@@ -129,7 +129,7 @@ namespace selbeZa
 
             csiTipologia tip = getTipologia();
             double h = pi.h;
-            csiShape3D p = tip.getShape3D(mode);
+            csiShape3D p = tip.getShape3D(mode, null);
             p.setTooltip(getTooltip(mode));
             p.setLink(csiType(), ID);
             if (rif != null)

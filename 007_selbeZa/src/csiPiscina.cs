@@ -29,7 +29,7 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-            territorio = (csiTerritorio)component.getObject(csiElement.type.territorio, 1);
+            territorio = (csiTerritorio)component.getObject(csiTerritorio.csiClass, 1);
         }
 
         public override string objectName() { return "Piscina"; }

@@ -38,6 +38,8 @@ namespace selbeZa
 		{
 			return "Pozzetti di fognatura";
 		}
+		public const int _csiType = 116;
+		public const int _CSI_TYPE = 116;
 		public override int csiType()
 		{
 			return 116;

@@ -34,6 +34,20 @@ namespace selbeZa
         public int currentTable = 0;
 
         /// <summary>
+        /// modo di stampa dei documenti: vista (formato Document.ViewFormat) o modifica (Document.EditFormat)
+        /// </summary>
+        public enum printMode
+        {
+            view,
+            edit
+        }
+
+        /// <summary>
+        /// modo di stampa per l'editor (printMode.edit)
+        /// </summary>
+        public const int renderForEditor = (int)printMode.edit;
+
+        /// <summary>
         /// Matches one brace-wrapped token of word characters, '.', '=', '$' and '|', since '|'
         /// inside brackets is a literal, not an alternation. For example "{Progetto.Nome}" or
         /// "{x=5}" match; tokens with spaces or nested braces do not.

@@ -81,7 +81,7 @@ namespace selbeZa
                             // A drop adds a second stake at the same chainage with Parziale 0 and
                             // every level lowered by the drop. Its empty Nome uses no number from
                             // c.
-                            if (pe.csiType() == csiType.Salto && pe.getVarD("salto") > 0)
+                            if (pe.csiType() == csiComponent.csiType.Salto && pe.getVarD("salto") > 0)
                             {
                                 double s = pe.getVarD("salto");
                                 dataPic dS = new dataPic();
@@ -181,7 +181,7 @@ namespace selbeZa
             // getNumSalti feeds the level calculation of this stake. The separate drop stake below
             // uses getSalto instead.
             salto = elemEMT.getNumSalti(i);
-            if (elemEMT.csiType() == csiType.EmissarioTratto || elemEMT.csiType() == csiType.CanaleTratto)
+            if (elemEMT.csiType() == csiComponent.csiType.EmissarioTratto || elemEMT.csiType() == csiComponent.csiType.CanaleTratto)
             {
                 p.h = elemEMT.getParamByProg(p.Progressiva, "h");
                 p.hu = elemEMT.getVarD("h") / 100;
@@ -191,7 +191,7 @@ namespace selbeZa
                 p.Ht = p.h + Math.Pow(elemEMT.getVarD("V"), 2) / (2 * 9.81);
             }
             calcQuotePic(ref p, elemEMT, coords[i - 1].z, salto);
-            if (elemEMT.csiType() == csiType.FognaturaTratto)
+            if (elemEMT.csiType() == csiComponent.csiType.FognaturaTratto)
             {
                 // The key is the chainage local to the element. A single value sets both Qpz and
                 // Qpz2, "a;b" sets them separately, and any other count of parts leaves them
@@ -324,10 +324,10 @@ namespace selbeZa
                     if (pl != null && o.GetType().IsSubclassOf(Type.GetType("selbeZa.csiEMTrasporto")))
                     {
                         et = pl as csiEMTrasporto;
-                        et.loadCoords();
+                        et.loadCoords(0);
                         //calcola dei dati dei picchetti
                         csiElementoTracciato elT = null;
-                        csiObject[] tr = component.getObjects(csiType.Tracciato, "Elemento", et.getLinkName());
+                        csiObject[] tr = component.getObjects(csiComponent.csiType.Tracciato, "Elemento", et.getLinkName());
                         // If any element has no route, the method returns false and leaves the
                         // stakes collected so far in the list.
                         if (tr != null)
@@ -335,7 +335,7 @@ namespace selbeZa
                             foreach (csiElementoTracciato e in tr)
                             {
                                 elT = e as csiElementoTracciato;
-                                csiObject[] secs = component.getObjects(csiType.SezioneTracciato, "Link", elT.getLink());
+                                csiObject[] secs = component.getObjects(csiComponent.csiType.SezioneTracciato, "Link", elT.getLink());
                                 if (secs != null && secs.Length > 0)
                                 {
                                     for (int i = 1; i <= secs.Length; i++)
@@ -425,7 +425,7 @@ namespace selbeZa
             datiPicchetti.Clear();
             String ext = this.getExt();
             // Stored stakes are read already sorted by Progressiva.
-            csiObject[] pics = component.getObjectsFS(csiType.PicchettoProfilo, "Profilo='" + filterValue(Nome) + "'", "Progressiva");
+            csiObject[] pics = component.getObjectsFS(csiComponent.csiType.PicchettoProfilo, "Profilo='" + filterValue(Nome) + "'", "Progressiva");
             if (pics != null)
             {
                 foreach (csiPicchettoProfilo pe in pics)
@@ -501,7 +501,7 @@ namespace selbeZa
 
             // Sections are read in chainage order. Without sections the stakes are built from the
             // vertices instead.
-            csiObject[] sezs = component.getObjectsFS(csiType.SezioneTracciato, "LinkET='" + filterValue(elem.getLink()) + "'", "Progressiva");
+            csiObject[] sezs = component.getObjectsFS(csiComponent.csiType.SezioneTracciato, "LinkET='" + filterValue(elem.getLink()) + "'", "Progressiva");
             if (sezs == null || sezs.Length == 0)
                 return generaPicchettiByVertici(elem, nMax, prog);
             else
@@ -540,7 +540,7 @@ namespace selbeZa
             csiTipo sezTipo = null;
             sezTipo = (csiTipo)component.getTipo("Sezioni scavo", elem.getVarS("TipologiaScavo"));
             int[] types = null;
-            if (elem.csiType() != csiType.EmissarioPunto)
+            if (elem.csiType() != csiComponent.csiType.EmissarioPunto)
             {
                 types = ((csiEMTrasporto)elem).getTipoElementiInterni().ToArray();
                 if (types != null && types.Length > 0) //load internal elements
@@ -578,7 +578,7 @@ namespace selbeZa
                 // For open sections the bottom wall is not subtracted when Qfp is computed.
                 aperta = tipo.Forma2D.isAperta();
             }
-            point3D[] coords = elem.loadCoords();
+            point3D[] coords = elem.loadCoords(0);
             if (coords == null || coords.Length == 0) return prog;
             // Internal elements between the previous vertex and this one are written before this
             // vertex's stake, so the stakes come out in chainage order.
@@ -589,7 +589,7 @@ namespace selbeZa
                     double from = csiRappresentazioneMultiLinea.getProg(elem, i - 1, bLunghezze3D);
                     double to = csiRappresentazioneMultiLinea.getProg(elem, i, bLunghezze3D);
                     csiObject[] ei = null;
-                    if (elem.csiType() != csiType.EmissarioPunto)
+                    if (elem.csiType() != csiComponent.csiType.EmissarioPunto)
                         ei = ((csiEMTrasporto)elem).getElementiInterni(from, to);
                     if (ei != null && ei.Length > 0)
                     {
@@ -625,7 +625,7 @@ namespace selbeZa
                             if (component.addNewObject(pic))
                                 pic_prec = pic;
 
-                            if (pe.csiType() == csiType.Salto && pe.getVarD("salto") > 0)
+                            if (pe.csiType() == csiComponent.csiType.Salto && pe.getVarD("salto") > 0)
                             {
                                 double s = pe.getVarD("salto");
                                 csiPicchettoProfilo picS = new csiPicchettoProfilo(component);
@@ -659,7 +659,7 @@ namespace selbeZa
                 if (i > 1)
                     locProg = csiRappresentazioneMultiLinea.getProg(elem, i, this.bLunghezze3D) - csiRappresentazioneMultiLinea.getProg(elem, 1, this.bLunghezze3D);
                 salto = 0;
-                if (elem.csiType() != csiType.EmissarioPunto)
+                if (elem.csiType() != csiComponent.csiType.EmissarioPunto)
                 {
                     // salto_v drives the extra drop stake after the vertex, while salto is
                     // subtracted from this vertex's own levels.
@@ -694,10 +694,10 @@ namespace selbeZa
                 if (et != null)
                 {
                     string lnk = et.getLink();
-                    if (et.csiType() == csiType.FognaturaTratto)
-                        ty = csiType.PozzettoFognatura;
-                    else if (et.csiType() == csiType.EmissarioTratto)
-                        ty = csiType.Salto;
+                    if (et.csiType() == csiComponent.csiType.FognaturaTratto)
+                        ty = csiComponent.csiType.PozzettoFognatura;
+                    else if (et.csiType() == csiComponent.csiType.EmissarioTratto)
+                        ty = csiComponent.csiType.Salto;
                     // Only the first vertex looks for a manhole whose link contains ".I", and only
                     // the last looks for ".E". Quotes in the link are doubled so the LIKE filter
                     // stays well formed.
@@ -753,7 +753,7 @@ namespace selbeZa
                 double ty1 = y0 + coords[i - 1].y;
                 p.setVar("X", tx);
                 p.setVar("Y", ty1);
-                if (elem.csiType() != csiType.EmissarioPunto)
+                if (elem.csiType() != csiComponent.csiType.EmissarioPunto)
                     p.Nota = (elem as csiEMTrasporto).getNota(tx, ty1);
                 p.Qt = Math.Round(territorio.getZ(tx, ty1, uSdM.m), 2);
                 // The vertex z is used as a depth below ground, not as an elevation. For example,
@@ -844,9 +844,9 @@ namespace selbeZa
             component.addMessage("GENERAZIONE PICCHETTI");
 
             // A value of -1 disables the limit check in generaPicchettiByVertici.
-            int nMax = component.getNumMaxObjects(csiType.PicchettoProfilo);
+            int nMax = component.getNumMaxObjects(csiComponent.csiType.PicchettoProfilo);
             //cancella i vecchi 
-            component.clearData(csiType.PicchettoProfilo, "Profilo", Nome);
+            component.clearData(csiComponent.csiType.PicchettoProfilo, "Profilo", Nome);
             pic_prec = null;
             //per ogni Elemento genero i picchetti
             foreach (csiObjectInSelection os in Elementi)
@@ -854,10 +854,10 @@ namespace selbeZa
                 csiObject o = os.getCsiObject(component);
                 // Margine objects never produce stakes. Sistemazione objects are checked for
                 // SezioneTipo instead of TipologiaScavo, and an exception from getVarS is ignored.
-                if (o != null && o.csiType() != csiType.Margine)
+                if (o != null && o.csiType() != csiComponent.csiType.Margine)
                 {
                     csiProduct k = (csiProduct)o;
-                    if (k.csiType() != csiType.Sistemazione)
+                    if (k.csiType() != csiComponent.csiType.Sistemazione)
                     {
                         try
                         {
@@ -904,7 +904,7 @@ namespace selbeZa
                 }
             }
             this.setVar("Lunghezza", prog);
-            component.addMessage("Numero di picchetti: " + component.getDataCount(csiType.PicchettoProfilo, "Profilo", this.Nome).ToString());
+            component.addMessage("Numero di picchetti: " + component.getDataCount(csiComponent.csiType.PicchettoProfilo, "Profilo", this.Nome).ToString());
             component.addMessage("Ltotale: " + prog.ToString("0.##") + " m");
             // Tipo 3 profiles are exempt from the missing excavation section warning.
             if (!this.bSezioniScavo && Tipo != 3)

@@ -104,7 +104,7 @@ namespace selbeZa
                 case "Progettista":
                     // Picks a record from the anagrafica archive and returns only its Nominativo.
                     // If nothing is picked, the result is an empty string, not the previous value.
-                    csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100, "", false, component.getCmpArchivio("anagrafica"));
+                    csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100, "", false, component.getCmpArchivio("anagrafica"), false);
                     if (!Equals(a, null)) return a.Nominativo;
                     return "";
                 case "Luogo":

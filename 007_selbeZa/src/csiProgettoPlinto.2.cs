@@ -229,7 +229,7 @@ namespace selbeZa
 				// cancelled, the stored tab2_5_I is left unchanged.
 				System.Data.DataTable table = NTC08.getTableTab2_5_I(tab2_5_I);
 				if (table != null)
-					if (csiActionCommand.ShowDataSheet(component, this, "tab 2.5.I", table))
+					if (csiActionCommand.ShowDataSheet(component, this, "tab 2.5.I", table, null))
 					{
 						tab2_5_I = NTC08.getDataTab2_5_I(table);
 					}
@@ -239,7 +239,7 @@ namespace selbeZa
 			{
 				System.Data.DataTable table = NTC08.getTableTab2_6_I(tab2_6_I);
 				if (table != null)
-					if (csiActionCommand.ShowDataSheet(component, this, "tab 2.6.I", table))
+					if (csiActionCommand.ShowDataSheet(component, this, "tab 2.6.I", table, null))
 					{
 						tab2_6_I = NTC08.getDataTab2_6_I(table);
 					}

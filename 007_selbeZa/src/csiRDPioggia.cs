@@ -372,7 +372,7 @@ namespace selbeZa
 
         public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            csiActionCommand nA = component.getCommandKey(getCommands(), action);
+            string nA = component.getCommandKey(getCommands(), action);
             return base.ExecuteAction(sender, action, param1, param2, param3);
         }
 

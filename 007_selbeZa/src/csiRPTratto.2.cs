@@ -1295,7 +1295,7 @@ namespace selbeZa
                 y[i - 1] = points[i - 1].y;
             }
 
-            return this.geometry.calcGeometriaPolilinea(x, y);
+            return geometry.calcGeometriaPolilinea(x, y);
         }
 
         /// <summary>

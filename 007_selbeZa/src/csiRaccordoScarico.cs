@@ -22,6 +22,7 @@ namespace selbeZa
     public override void setDefault() { base.setDefault(); }
     public override string objectName() { return "RaccordoScarico"; }
     public override string objectListName() { return "RaccordiScarico"; }
+    public const int _csiType = 456;
     public override int csiType() { return 456; }
     public override int getIcon(int mode) { return 1068; }
 

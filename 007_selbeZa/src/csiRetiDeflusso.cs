@@ -451,7 +451,7 @@ namespace selbeZa
                 if (bac.Infiltrazione.Equals(SWMM._ListofInfiltrationRD[0])) //HORTON
                     swmm.addInfiltrationHorton(bac.Nome, bac.InfilIni, bac.InfilEnd, bac.KDecay, bac.DryTime, bac.InfilMaxVol);
 
-                bac.coords = bac.loadCoords();
+                bac.coords = bac.loadCoords(0);
                 if (bac.coords != null)
                 {
                     foreach (var pt in bac.coords)
@@ -509,7 +509,7 @@ namespace selbeZa
                         throw new Exception("Sezione <" + lin.Forma + "> non applicabile nel tratto: " + lin.Nome);
                 }
 
-                var coords = lin.loadCoords();
+                var coords = lin.loadCoords(0);
                 // Only interior points become vertices, because the end points coincide with the
                 // end nodes. A line with two points adds no vertex.
                 if (coords != null && coords.Length > 2)

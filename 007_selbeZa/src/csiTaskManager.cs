@@ -32,6 +32,16 @@ namespace selbeZa
 		public static csiComponent activeDomain;
 		public static IEdsView activeView;
 		/// <summary>
+		/// avanzamento (executeProcess, in percentuale) delle fasi di un calcolo
+		/// </summary>
+		public enum process
+		{
+			CHECKING_ELEMENTS = 10,
+			CHECKING_ELEMENTS_PERC = 70,
+			CALCULATING = 10,
+			TASK_COMPLETE = 100
+		}
+		/// <summary>
 		/// Every component in this list receives this same list instance through notifyDomains, so
 		/// adding or removing here is seen by all of them.
 		/// </summary>
@@ -58,6 +68,16 @@ namespace selbeZa
 		public static csiComponent.handleCommandFunction handleCommandGIS = null;
 		public static csiComponent.handleCommandFunction handleCommandBIM = null;
 		public static csiComponent.handleCommandFunction handleCommandBridge = null;
+		/// <summary>
+		/// avanzamento (in percentuale, per component.executeProcess) delle fasi di un calcolo di impianto
+		/// </summary>
+		public enum process
+		{
+			CHECKING_ELEMENTS = 10,
+			CHECKING_ELEMENTS_PERC = 70,
+			CALCULATING = 10,
+			TASK_COMPLETE = 100
+		}
 		/// <summary>
 		/// Most recently created or opened component; also used as the parent for messages when no
 		/// other one is at hand. It is set even when creation returned null.
@@ -2400,7 +2420,7 @@ namespace selbeZa
 			}
 
 			// verifica la validità del flag
-			long flag = authObj.flags;
+			long flag = authObj.getFlag();
 			if( authObj.getFlag() > long.MaxValue) {
 				return;
 			}

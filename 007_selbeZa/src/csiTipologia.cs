@@ -17,7 +17,7 @@ namespace selbeZa
     /// Classe che eredita csiObject
     /// Permette di gestire le tipologie di elementi
     /// </summary>
-    public class csiTipologia : csiObject, IEdsTreeObject
+    public class csiTipologia : csiObject
     {
 
 

@@ -52,6 +52,13 @@ namespace selbeZa
     public class csiWizardDataImpianto : csiObject
     {
         public int mode;
+        /// <summary>
+        /// valori di mode: 0 schematico, 1 modello (frmWizardImp)
+        /// </summary>
+        public static class modalita
+        {
+            public const int schema = 0;
+        }
         public int NumMontantiAntincendio;
         public bool bPompaggioAntincendio;
         public bool bCentralizzato;

@@ -174,7 +174,7 @@ namespace selbeZa
             // above.
             if (sCommand.StartsWith("Modifica template"))
                 {
-                string template = csiActionCommand.getInputList(component, this, "Modifica template", _ListofTemplate);
+                string template = csiActionCommand.getInputList(component, this, "Modifica template", _ListofTemplate, "", 0);
                 // An empty string means no template was chosen, so nothing is opened.
                 if (!template.Equals(""))
                     modificaTemplate(template);
@@ -399,7 +399,7 @@ namespace selbeZa
             if (File.Exists(pos_template))
                 {
                 csiActionCommand cm = new csiActionCommand(component, this);
-                cm.ShowDocumentEditor(pos_template);
+                cm.ShowDocumentEditor(pos_template, false);
                 }
             }
 

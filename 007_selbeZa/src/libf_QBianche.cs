@@ -129,6 +129,16 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// modo di getUC: unità di carico per acqua fredda, calda, fredda e calda
+        /// </summary>
+        public enum UCtype
+        {
+            UCf,
+            UCc,
+            UCfc
+        }
+
+        /// <summary>
         /// Funzione che calcola lo scarico in base alla denominazione dell'apparecchio
         /// </summary>
         /// <param name="Tipo">Denominazione dispositivo</param>

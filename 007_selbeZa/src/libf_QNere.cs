@@ -1,6 +1,6 @@
 using System;
 using selbeZa;
-using ExtMath;
+using static selbeZa.ExtMath;
 
 namespace selbeZa
 {

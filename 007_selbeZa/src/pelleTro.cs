@@ -658,7 +658,7 @@ namespace selbeZa
             // first point.
             if (action == 99 && param3.Equals("pendenza"))
             {
-                coords = loadCoords(); //in base 0
+                coords = loadCoords(0); //in base 0
                 if (!Equals(coords, null))//recalcola le quote dei punti in base alla pendenza ed alla quota di progetto
                     recalcQuote(coords[0].z);
 
@@ -667,7 +667,7 @@ namespace selbeZa
             else if (commandkey.StartsWith("Assegna"))
             {
                 if (Equals(coords, null))
-                    coords = loadCoords();
+                    coords = loadCoords(0);
                 if (Equals(csiEMTrasporto.territorio, null))
                     csiEMTrasporto.territorio = (csiTerritorio)getParent();
 
@@ -807,7 +807,7 @@ namespace selbeZa
         public override void recalcQuote(double ZIni)
         {
             if (Equals(coords, null))
-                coords = loadCoords();
+                coords = loadCoords(0);
             // A polyline with fewer than two points is left untouched and nothing is saved.
             if (coords.Length < 2)
                 return;
@@ -854,10 +854,10 @@ namespace selbeZa
         {
             if (Equals(precElem, null))
                 return false;
-            precElem.coords = precElem.loadCoords();
+            precElem.coords = precElem.loadCoords(0);
             if (Equals(precElem.coords, null))
                 return false;
-            coords = loadCoords();
+            coords = loadCoords(0);
             if (Equals(coords, null))
                 return false;
             // Only the elevation is carried over from the last point of the previous element. The

@@ -309,16 +309,16 @@ namespace selbeZa
                     // ±10000 marks a neutral axis far outside the section: fully compressed for N
                     // > 0, fully tensioned otherwise.
                     xcl[0] = 10000;
-                    sigmab_primo = this.Rb_primo;
-                    sigmaa = this.Ra_star;
-                    sigmaa_primo = this.Ra_star;
+                    sigmab_primo = Rb_primo;
+                    sigmaa = Ra_star;
+                    sigmaa_primo = Ra_star;
                 }
                 else
                 {
                     xcl[0] = -10000;
                     sigmab_primo = 0;
-                    sigmaa = this.Ra_star;
-                    sigmaa_primo = this.Ra_star;
+                    sigmaa = Ra_star;
+                    sigmaa_primo = Ra_star;
                 }
                 Ks[0] = Math.Abs(Nu[0] / N);
             }

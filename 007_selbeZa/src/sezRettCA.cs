@@ -641,5 +641,15 @@ namespace selbeZa
                 return Alt;
             return base.getVar(name);
         }
+
+        static double sqr(double x)
+        {
+            return x * x;
+        }
+
+        static double cube(double x)
+        {
+            return x * x * x;
+        }
     }
 }

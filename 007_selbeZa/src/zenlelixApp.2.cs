@@ -7,6 +7,10 @@ namespace selbeZa
 {
     public class csiApp
     {
+        /// <summary>
+        /// codice dell'app Reti in pressione (csiRetiPressione.getCodeApp)
+        /// </summary>
+        public const int RetiPressione = 109;
         public string code;
         public string Name = "";
         public bool bTest;

@@ -354,11 +354,11 @@ namespace selbeZa
                 double dz2 = z2 - coords[coords.Length - 1].z;
                 string sZ1 = dz1.ToString("0.##");
                 string sZ2 = dz2.ToString("0.##");
-                sZ1 = csiActionCommand.getInputNumber(component, this, "Q iniziale", "", sZ1);
+                sZ1 = csiActionCommand.getInputNumber(component, this, "Q iniziale", "", sZ1, 0);
                 // An empty answer or a cancelled prompt ends the command with no change to coords
                 // or pendenza.
                 if (Equals(sZ1, null) || sZ1.Equals("")) return true;
-                sZ2 = csiActionCommand.getInputNumber(component, this, "Q finale", "", sZ2);
+                sZ2 = csiActionCommand.getInputNumber(component, this, "Q finale", "", sZ2, 0);
                 if (Equals(sZ2, null) || sZ2.Equals("")) return true;
                 if (!sZ1.Equals("") && !sZ2.Equals(""))
                 {

@@ -64,6 +64,7 @@ namespace selbeZa
         {
             return "Carichi";
         }
+        public const int ot_type = 136;
         public override int csiType()
         {
             return 136;

@@ -47,6 +47,8 @@ namespace selbeZa
         {
             return "Diramazioni di Scarico";
         }
+        public const int _csiType = 420;
+        public const int _CSI_TYPE = 420;
         public override int csiType()
         {
             return 420;

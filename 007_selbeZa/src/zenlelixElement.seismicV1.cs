@@ -224,7 +224,7 @@ namespace selbeZa
         /// </summary>
         public override void draw(csiDrawMode mode)
         {
-            IEdsCADView v = component.getDrawObject(mode.view);
+            csiObject v = component.getDrawObject(mode.view);
 
             mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             string old_layer = mode.view.changeLayer(getLayerName(mode));

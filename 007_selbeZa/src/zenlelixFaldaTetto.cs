@@ -64,6 +64,7 @@ namespace selbeZa
             return "Falde";
         }
 
+        public const int _CSI_TYPE = 432;
         public override int csiType()
         {
             return 432;

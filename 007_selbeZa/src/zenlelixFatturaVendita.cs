@@ -123,7 +123,7 @@ namespace selbeZa
                 System.IO.Directory.CreateDirectory(folder);
             return folder + strNumero + ".pdf";
         }
-        public override void setPrintObjectOption(iconMode mode, csiPrintDocument print)
+        public override void setPrintObjectOption(int mode, csiPrintDocument print)
         {
             // Limits the printed rows to this invoice. The number is escaped because it sits
             // inside a quoted filter literal.
@@ -1019,7 +1019,7 @@ namespace selbeZa
             // "1068.8" and 1000 becomes "1000".
             String importo = Netto.ToString("0.##");
             if (!bTotal)
-                importo = csiActionCommand.getInputNumber(component, this, "Importo incassato", "", Netto.ToString("0.##"));
+                importo = csiActionCommand.getInputNumber(component, this, "Importo incassato", "", Netto.ToString("0.##"), 0);
 
             // An empty answer or "0" posts nothing and shows no message.
             if (!importo.Equals("") && !importo.Equals("0"))

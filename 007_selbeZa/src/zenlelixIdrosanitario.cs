@@ -77,6 +77,7 @@ namespace selbeZa
             return "Idrosanitari";
         }
 
+        public const int _csiType = (int)csiKey.TYPE_FLOW_IDROSANITARIO;
         public override int csiType()
         {
             return (int)csiKey.TYPE_FLOW_IDROSANITARIO;

@@ -232,7 +232,7 @@ namespace selbeZa
             csiWizardDataImpianto wd = (csiWizardDataImpianto)data;
             // All network elements and floors are cleared before the floors are rebuilt from the
             // wizard, so any earlier layout is lost.
-            component.clearData(csiPiano.getType());
+            component.clearData(csiPiano._csiType);
             component.clearData((int)csiProduct.tipo.CONDOTTAACQUEDOTTO);
             component.clearData((int)csiProduct.tipo.COLONNAANTINCENDIO);
             component.clearData((int)csiProduct.tipo.SERBATOIO_ACCUMULO);

@@ -61,6 +61,7 @@ namespace selbeZa
             return "Massetti";
         }
 
+        public const int _CSI_TYPE = 431;
         public override int csiType()
         {
             return 431;

@@ -262,6 +262,7 @@ namespace selbeZa
         {
             return "AfflussoDeflusso";
         }
+        public const int objType = 612;
         /// <summary>
         /// tipo oggetto
         /// </summary>

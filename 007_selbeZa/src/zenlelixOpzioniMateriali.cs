@@ -69,6 +69,7 @@ namespace selbeZa
       {
          return "OpzioniMateriali";
       }
+      public const int ot_type = 3147;
       public override int csiType()
       {
          return 3147;

@@ -50,6 +50,7 @@ namespace selbeZa
         //Properties
         public override string objectName() { return "Pluviale"; }
         public override string objectListName() { return "Pluviali"; }
+        public const int _CSI_TYPE = 429;
         public override int csiType() { return 429; }
         public override string getTooltip(csiDrawMode mode)
         {

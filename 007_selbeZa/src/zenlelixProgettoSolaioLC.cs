@@ -819,7 +819,7 @@ namespace selbeZa
                 DataTable tb25I = NTC18.getTableTab2_5_I(tab2_5_I);
 
                 // Permette la modifica della tabella utente
-                if (tb25I != null && csiActionCommand.ShowDataSheet(component, this, "tab 2.5.I", tb25I))
+                if (tb25I != null && csiActionCommand.ShowDataSheet(component, this, "tab 2.5.I", tb25I, null))
                 {
                     // The edited table is written back only when the sheet returns true. A null
                     // table skips the editor, but the action still counts as handled.
@@ -835,7 +835,7 @@ namespace selbeZa
                 DataTable tb26I = NTC18.getTableTab2_6_I(tab2_6_I);
 
                 // Permette la modifica della tabella utente
-                if (tb26I != null && csiActionCommand.ShowDataSheet(component, this, "tab 2.6.I", tb26I))
+                if (tb26I != null && csiActionCommand.ShowDataSheet(component, this, "tab 2.6.I", tb26I, null))
                 {
                     tab2_6_I = NTC18.getDataTab2_6_I(tb26I);
                 }
@@ -857,7 +857,7 @@ namespace selbeZa
             {
                 // Richiama la lista anagrafica per la selezione del nominativo
                 csiAnagrafica schemalist = (csiAnagrafica)csiActionCommand.SelectByListEditor(component.getCmpBase("anagrafica"), this, "Seleziona da lista anagrafica", 100,
-                    "", false, component.getCmpArchivio("anagrafica"));
+                    "", false, component.getCmpArchivio("anagrafica"), false);
 
                 // Assegna il nominativo selezionato dall'utente
                 if (!object.Equals(schemalist, null))

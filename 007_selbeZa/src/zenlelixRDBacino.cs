@@ -315,7 +315,7 @@ namespace selbeZa
 
 		public override bool ExecuteAction(object sender, int action, int param1, int param2, string param3)
 		{
-			Dictionary<string, csiActionCommand> _commands = this.component.getCommandKey(this.getCommands(), action);
+			string _commands = this.component.getCommandKey(this.getCommands(), action);
 			return base.ExecuteAction(sender, action, param1, param2, param3);
 		}
 
@@ -580,7 +580,7 @@ namespace selbeZa
             {
                 newx[i - 1] = points[i - 1].x; newy[i - 1] = points[i - 1].y;
             }
-            return this.geometry.calcGeometriaPolilinea(newx, newy);
+            return geometry.calcGeometriaPolilinea(newx, newy);
 		}
 		/// <summary>
 		/// Returns the 1-based index of the first vertex within eps on both axes (a square test,
@@ -605,10 +605,10 @@ namespace selbeZa
 		{
 			if (Object.Equals(coords, null) || coords.Length == 0) return 0;
 			point3D pt = new point3D(x, y, 0);
-			int index = 1; double min = this.geometry.getDist(pt, coords[0], true);
+			int index = 1; double min = geometry.getDist(pt, coords[0], true);
 			for (int i = 2; i <= coords.Length; i++)
 			{
-				double d = this.geometry.getDist(pt, coords[i - 1], true);
+				double d = geometry.getDist(pt, coords[i - 1], true);
 				if (d < min) { min = d; index = i; }
 			}
 			return index;

@@ -42,6 +42,7 @@ namespace selbeZa
         //Properties
         public override string objectName() { return "ScaricoPluviale"; }
         public override string objectListName() { return "ScarichiPluviali"; }
+        public const int _CSI_TYPE = 547;
         public override int csiType() { return 547; }
         public override int csiParent() { return csiPiano._CSI_TYPE; }
         public override string[] csiParentRelation() { return new string[] { "Piano", "Nome" }; }
@@ -302,6 +303,8 @@ namespace selbeZa
         //Properties
         public override string objectName() { return "ColonnaScarico"; }
         public override string objectListName() { return "ColonnaScarico"; }
+        public const int _csiType = 418;
+        public const int _CSI_TYPE = 418;
         public override int csiType() { return 418; }
         //Dati di visualizzazione
         public override int getIcon(int mode) { return 1024; }

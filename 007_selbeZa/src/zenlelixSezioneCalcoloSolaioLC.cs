@@ -152,6 +152,7 @@ namespace selbeZa
         #endregion
 
         #region type:csi
+        public const int ot_type = 440;
         /// <summary>
         /// 440 identifies this type; getSezione and csiParent refer to its parent as 439.
         /// </summary>

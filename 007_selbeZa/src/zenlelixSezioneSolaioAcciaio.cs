@@ -941,7 +941,7 @@ namespace selbeZa
                 if (i == 1)
                 {
 
-                    if (this.solaio.bSbalzoSx)
+                    if (solaio.bSbalzoSx)
                     {
                         sez.Nome = "Sbalzo a sinistra";
                         sez.setVar("Appoggio1", "");
@@ -958,7 +958,7 @@ namespace selbeZa
                         if (object.Equals(obj, null) == false)
                             sez.setVar("Appoggio1", obj.getVarS("Nome"));
 
-                        na = this.solaio.getLinkAppoggio(2);
+                        na = solaio.getLinkAppoggio(2);
                         obj = csiObjectLink.getCsiObject(component, na);
                         if (object.Equals(obj, null) == false)
                             sez.setVar("Appoggio2", obj.getVarS("Nome"));
@@ -966,48 +966,48 @@ namespace selbeZa
                 }
                 else if (i == solaio.getNumLuci())
                 {
-                    if (this.solaio.bSbalzoDx)
+                    if (solaio.bSbalzoDx)
                     {
                         int ip = i;
                         // The right cantilever hangs from the last support. That support's index
                         // drops by one when a left cantilever also occupies a span slot.
-                        if (this.solaio.bSbalzoSx) ip = i - 1;
+                        if (solaio.bSbalzoSx) ip = i - 1;
                         sez.Nome = "Sbalzo a destra";
-                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(ip)).getVarS("Nome"));
+                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(ip)).getVarS("Nome"));
                         sez.setVar("Appoggio2", "");
                     }
-                    else if (this.solaio.bSbalzoSx)
+                    else if (solaio.bSbalzoSx)
                     {
                         sez.Nome = "Campata " + (i - 1).ToString();
-                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
-                        sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
+                        sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
                     }
                     else
                     {
                         sez.Nome = "Campata " + i.ToString();
-                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
-                        sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
+                        sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                        sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
                     }
                 }
-                else if (this.solaio.bSbalzoSx)
+                else if (solaio.bSbalzoSx)
                 {
                     // With a left cantilever, span i is numbered i - 1 and lies between supports i
                     // - 1 and i. Without one, it lies between supports i and i + 1.
                     sez.Nome = "Campata " + (i - 1).ToString();
-                    sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
-                    sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                    sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i - 1)).getVarS("Nome"));
+                    sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
                 }
                 else
                 {
                     sez.Nome = "Campata " + i.ToString();
-                    sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i)).getVarS("Nome"));
-                    sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, this.solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
+                    sez.setVar("Appoggio1", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i)).getVarS("Nome"));
+                    sez.setVar("Appoggio2", csiObjectLink.getCsiObject(component, solaio.getLinkAppoggio(i + 1)).getVarS("Nome"));
                 }
 
-                sez.Luce = this.solaio.getLuceTratto(i);
-                sez.H = this.solaio.getHTratto(i);
-                sez.Lt = this.solaio.getLtTratto(i);
-                sez.It = this.solaio.getItTratto(i);
+                sez.Luce = solaio.getLuceTratto(i);
+                sez.H = solaio.getHTratto(i);
+                sez.Lt = solaio.getLtTratto(i);
+                sez.It = solaio.getItTratto(i);
 
                 sez.setVar("G1", campo.G1);
                 sez.setVar("G2", campo.G2);
@@ -1018,12 +1018,12 @@ namespace selbeZa
 
                 // Every load, moment and shear read from solaio gets the same division by 100.
                 // Change all six together, or the stored values will no longer be on one scale.
-                sez.Q = this.solaio.getQ( i) / 100.0;
-                sez.M1 = this.solaio.getM1( i) / 100.0;
-                sez.M2 = this.solaio.getM2( i) / 100.0;
-                sez.T1 = this.solaio.getT1( i) / 100.0;
-                sez.T2 = this.solaio.getT2( i) / 100.0;
-                sez.M12 = this.solaio.getM12( i) / 100.0;
+                sez.Q = solaio.getQ( i) / 100.0;
+                sez.M1 = solaio.getM1( i) / 100.0;
+                sez.M2 = solaio.getM2( i) / 100.0;
+                sez.T1 = solaio.getT1( i) / 100.0;
+                sez.T2 = solaio.getT2( i) / 100.0;
+                sez.M12 = solaio.getM12( i) / 100.0;
                 component.addNewObject(sez);
             }
         }
@@ -1037,23 +1037,23 @@ namespace selbeZa
         {
             // This returns silently when there is no schema, and throws when the schema belongs to
             // another name. Results are requested in m, cm², kN/m², kN and kNm.
-            if (object.Equals(this.solaio, null)) return;
+            if (object.Equals(solaio, null)) return;
             if (NomeSchema.Equals(Nome) == false)
                 throw new Exception("Calcolare lo schema prima di visualizzare i risultati");
 
-            this.solaio.setOutputSdM(uSdM.m, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
+            solaio.setOutputSdM(uSdM.m, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
 
-            this.solaio.setCombinazione(4);
-            this.solaio.setCondizione(1);
+            solaio.setCombinazione(4);
+            solaio.setCondizione(1);
 
             //cancello la DC delle sezioni
             component.clearData((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLU, "Sezione", Nome);
 
             double xpos = 0.0;
-            for (int i = 1; i <= this.solaio.getNumLuci(); i++)
+            for (int i = 1; i <= solaio.getNumLuci(); i++)
             {
                 //cre la sezione di solaio SLU
-                double[] xu = this.solaio.getProgVerificheSLU(i);
+                double[] xu = solaio.getProgVerificheSLU(i);
 
                 if (object.Equals(xu, null) == false)
                 {
@@ -1065,33 +1065,33 @@ namespace selbeZa
                         sezione.createDataRow();
                         sezione.setDefault();
                         sezione.setVar("Sezione", Nome);
-                        sezione.fill((SolaioInAcciaio)this.solaio, i, xu[ns-1]);
+                        sezione.fill((SolaioInAcciaio)solaio, i, xu[ns-1]);
                         component.addNewObject(sezione);
                     }
                 }
-                xpos += this.solaio.getLuceTratto(i);
+                xpos += solaio.getLuceTratto(i);
             }
         }
         public void getRisultatiSLE()
         {
             // Same preconditions and output units as getRisultatiSLU. Only the load condition is
             // set here.
-            if (object.Equals(this.solaio, null)) return;
+            if (object.Equals(solaio, null)) return;
             if (NomeSchema.Equals(Nome) == false)
                 throw new Exception("Calcolare lo schema prima di visualizzare i risultati");
 
-            this.solaio.setOutputSdM(uSdM.m, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
+            solaio.setOutputSdM(uSdM.m, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
 
-            this.solaio.setCondizione(1);
+            solaio.setCondizione(1);
 
             //cancello la DC delle sezioni
             component.clearData((int)csiClassNames.csiSezioneVerificaSolaioAcciaioSLE, "Sezione", Nome);
 
             double xpos = 0.0;
-            for (int i = 1; i <= this.solaio.getNumLuci(); i++)
+            for (int i = 1; i <= solaio.getNumLuci(); i++)
             {
                 //cre la sezione di solaio SLE
-                double[] xu = this.solaio.getProgVerificheSLE(i);
+                double[] xu = solaio.getProgVerificheSLE(i);
 
                 for (int nsx = 1; nsx <= xu.Length; nsx++)
                 {
@@ -1099,10 +1099,10 @@ namespace selbeZa
                     sezione.createDataRow();
                     sezione.setDefault();
                     sezione.Sezione = Nome;
-                    sezione.fill((SolaioInAcciaio)this.solaio, i, xu[nsx - 1]);
+                    sezione.fill((SolaioInAcciaio)solaio, i, xu[nsx - 1]);
                     component.addNewObject(sezione);
                 }
-                xpos += this.solaio.getLuceTratto(i);
+                xpos += solaio.getLuceTratto(i);
             }
         }
         /// <summary>

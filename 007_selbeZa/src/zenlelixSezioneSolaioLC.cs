@@ -103,6 +103,7 @@ namespace selbeZa
 		#region Framework
 		public override String objectName() { return "SezioneSolaioLC"; }
 		public override String objectListName() { return "SezioniSolaiLC"; }
+		public const int ot_type = (int)csiTypes.ot_SezSolaioLC;
 		public override int csiType() { return (int)csiTypes.ot_SezSolaioLC; }
 
         /// <summary>
@@ -437,7 +438,7 @@ namespace selbeZa
             else if (cmd.Equals("Verifica"))
             {
                 // Verifica needs at least one linked bar; without bars nothing is calculated.
-                if (component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink()) == 0)
+                if (component.getDataCount((int)csiTypes.ot_Ferro_CA, "Link", getLink()) == 0)
                 {
                     csiActionCommand.ShowMessage(component, this, "Non sono presenti ferri di armatura. Impossibile calcolare");
                 }
@@ -460,7 +461,7 @@ namespace selbeZa
             {
                 // The user is asked only when bars already exist. Answering no returns before
                 // anything is deleted.
-                if (component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink()) > 0)
+                if (component.getDataCount((int)csiTypes.ot_Ferro_CA, "Link", getLink()) > 0)
                 {
                     if (csiActionCommand.ShowQueryYesNo(component, this, "Sei sicuro di vole predimensionare varranno eliminati i ferri di armatura esistenti?") == false)
                     { return true; }
@@ -468,7 +469,7 @@ namespace selbeZa
 
                 // Existing bars are removed before sizing; predimensionaArmature clears them again
                 // itself.
-                component.clearData(csiTypes.ot_Ferro_CA, "Link", getLink());
+                component.clearData((int)csiTypes.ot_Ferro_CA, "Link", getLink());
                 try
                 {
                     predimensionaArmature();
@@ -498,7 +499,7 @@ namespace selbeZa
             {
                 // Bands are sized with the bars loaded into the model, so at least one bar is
                 // required.
-                if (component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink()) == 0)
+                if (component.getDataCount((int)csiTypes.ot_Ferro_CA, "Link", getLink()) == 0)
                 {
                     csiActionCommand.ShowMessage(component, this, "Non sono presenti ferri di armatura. Impossibile calcolare");
                 }
@@ -667,7 +668,7 @@ namespace selbeZa
         /// <returns></returns>
 		public bool isArmature()
 		{
-			return component.getDataCount(csiTypes.ot_Ferro_CA,"Link",getLink()) > 0;
+			return component.getDataCount((int)csiTypes.ot_Ferro_CA,"Link",getLink()) > 0;
 		}
         #region Override Proprietà
         /// <summary>
@@ -723,7 +724,7 @@ namespace selbeZa
         {
             // Bars are numbered from 1 among those with the same link and position, in the order
             // getObjects returns them. 0 means the bar was not found.
-            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink(), "Posizione", ferro.Posizione, false);
+            csiObject[] ferri = component.getObjects((int)csiTypes.ot_Ferro_CA, "Link", getLink(), "Posizione", ferro.Posizione, false);
             if (!Object.Equals(ferri, null))
             {
                 for (int ii = 1; ii <= ferri.Length; ii++)
@@ -889,8 +890,8 @@ namespace selbeZa
         {
             // Removing the section also removes its bars (by link) and its span rows (by section
             // name). The return value is the total number removed.
-            return component.removeObjects(csiTypes.ot_Ferro_CA, "Link", getLink()) +
-                   component.removeObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome) +
+            return component.removeObjects((int)csiTypes.ot_Ferro_CA, "Link", getLink()) +
+                   component.removeObjects((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome) +
                    base.onRemoving();
         }
         #endregion
@@ -999,7 +1000,7 @@ namespace selbeZa
             travi.setElements(elementi);
             travi.bAuto = true;
             // Span rows of the new section are cleared so they are rebuilt from the model.
-            component.clearData(csiTypes.ot_TrattoSezioneSolaioLC, "sezione", travi.Nome);
+            component.clearData((int)csiTypes.ot_TrattoSezioneSolaioLC, "sezione", travi.Nome);
         }
         #endregion
 
@@ -1261,7 +1262,7 @@ namespace selbeZa
 			((SolaioLC)solaio).CancellaArmature();
 			
             // The model's bars were cleared first, so repeated calls do not add them twice.
-            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink());
+            csiObject[] ferri = component.getObjects((int)csiTypes.ot_Ferro_CA, "Link", getLink());
 			if (!Object.Equals(ferri,null))
 			{
                 foreach (csiFerroCA ferro in ferri)
@@ -1274,7 +1275,7 @@ namespace selbeZa
                         if (num != 0)
                         {
                             // Span length in centimetres, used to clip bar ends in the last span.
-                            double ll = this.solaio.getLuceTratto(num) * 100;
+                            double ll = solaio.getLuceTratto(num) * 100;
                             xini = ferro.Xo;
 
                             // The bar length is the ro of its first segment; a bar without
@@ -1291,7 +1292,7 @@ namespace selbeZa
                             {
                                 if (xini < 0) { xini = 0; }
                             }
-                            else if (num == this.solaio.getNumLuci())
+                            else if (num == solaio.getNumLuci())
                             {
                                 if (xfin > ll) { xfin = ll; }
                             }
@@ -1305,7 +1306,7 @@ namespace selbeZa
                         int num = System.Convert.ToInt16(ferro.Posizione.Substring(8));
                         if (num != 0)
                         {
-                            double ll = this.solaio.getXAppoggio(num);
+                            double ll = solaio.getXAppoggio(num);
                             xini = ferro.Xo;
 
                             double l1 = 0;
@@ -1322,7 +1323,7 @@ namespace selbeZa
                             {
                                 if (xini < 0 && !this.SbalzoSx) { xini = 0; }
                             }
-                            else if (num == this.solaio.getNumAppoggi())
+                            else if (num == solaio.getNumAppoggi())
                             {
                                 if (xfin > 0 && !this.SbalzoDx) { xfin = 0; }
                             }
@@ -1342,7 +1343,7 @@ namespace selbeZa
             ((SolaioLC)solaio).CancellaFasce();
 
 			// Bands are found by section name.
-			csiObject[] fasce = component.getObjects(csiTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
+			csiObject[] fasce = component.getObjects((int)csiTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
 			if (Object.Equals(fasce,null)) { return; }
             foreach (csiFasciaSezioneSolaioLC fascia in fasce)
             {
@@ -1526,7 +1527,7 @@ namespace selbeZa
 
                 
                 // Existing bands linked to this section are removed before new ones are generated.
-                component.clearData(csiTypes.ot_FasciaSezioneSolaioLC,"Link",this.getLink());
+                component.clearData((int)csiTypes.ot_FasciaSezioneSolaioLC,"Link",this.getLink());
                 
                 try
                 {
@@ -1578,7 +1579,7 @@ namespace selbeZa
                 csiRifInfo rif = this.getRif(piano);
                 csiTipo feb = opzioniMateriali.getAcciaio();
                 
-                component.clearData(csiTypes.ot_Ferro_CA, "Link", getLink());
+                component.clearData((int)csiTypes.ot_Ferro_CA, "Link", getLink());
                 
                 try
                 {
@@ -1615,7 +1616,7 @@ namespace selbeZa
 						// Bar labels skip a left cantilever. With a left cantilever and two spans,
 						// model spans 1, 2 and 3 become "Luce0", "Luce1" and "Luce2".
 						int num = i;
-						if (this.solaio.bSbalzoSx) { num--; }
+						if (solaio.bSbalzoSx) { num--; }
 						
                         csiFerroCA ferro = csiFerroCA.add(component,getLink(),"","Luce"+num.ToString(),"diritto orizzontale",1,nferri,lferro.ToString("0")+";0","S"+Nome+".Pos");
                         ferro.Tipologia = feb.Nome;
@@ -1640,12 +1641,12 @@ namespace selbeZa
 							ferro.Ancoraggio1 = "100;180";
 							ferro.Ancoraggio2 = "100;0";
 						}
-						else if (i==this.solaio.getNumLuci() && !SbalzoDx)
+						else if (i==solaio.getNumLuci() && !SbalzoDx)
 						{
 							ferro.Ancoraggio1 = "100;180";
 							ferro.Ancoraggio2 = lanc.ToString("0")+";0;"+HH.ToString("0")+";90";
 						}						
-                        else if (i == this.solaio.getNumLuci() && SbalzoDx)
+                        else if (i == solaio.getNumLuci() && SbalzoDx)
                         {
 							ferro.Ancoraggio1 = "100;180";
 							ferro.Ancoraggio2 = "100;0";
@@ -1735,7 +1736,7 @@ namespace selbeZa
                 }
             }
             // The count covers every bar now linked, including when sizing stopped early.
-            int num2 = component.getDataCount(csiTypes.ot_Ferro_CA, "Link", getLink());
+            int num2 = component.getDataCount((int)csiTypes.ot_Ferro_CA, "Link", getLink());
             csiActionCommand.ShowMessage(component, this, "Armature dimensionate: generati " + num2.ToString() + " ferri");
 		}
 
@@ -1799,7 +1800,7 @@ namespace selbeZa
 
         public void generaSezioniDiCalcolo()
         {
-            component.clearData(csiTypes.ot_VerificaSLUSolaioLC);
+            component.clearData((int)csiTypes.ot_VerificaSLUSolaioLC);
             generaTratti();
         }
 
@@ -1808,7 +1809,7 @@ namespace selbeZa
             
             // Previous span rows of this section are removed first, leaving one row per model span
             // afterwards.
-            component.clearData(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            component.clearData((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
 
             for (int i = 1; i<=solaio.getNumLuci(); i++)
             {
@@ -1965,7 +1966,7 @@ namespace selbeZa
             solaio.setCombinazione(comb);
             solaio.setCondizione(cond);
 
-            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             // Rows are matched to spans by position, sezioni[i - 1] to span i. getObjects must
             // therefore return exactly one row per span, in span order. A count mismatch means the
             // rows no longer match the model and the results cannot be placed.
@@ -1996,7 +1997,7 @@ namespace selbeZa
 
             // Only this section's SLU rows are deleted. One row is then added for each check
             // position the model returns for each span.
-            component.clearData(csiTypes.ot_VerificaSLUSolaioLC, "Sezione", Nome);
+            component.clearData((int)csiTypes.ot_VerificaSLUSolaioLC, "Sezione", Nome);
 
             double pos = 0;
             for (int ii = 1; ii <= solaio.getNumLuci(); ii++)
@@ -2024,7 +2025,7 @@ namespace selbeZa
             solaio.setOutputSdM(uSdM.m, uSdM.cmq, uSdM.kN_mq, uSdM.kN, uSdM.kNm);
 
             // As in getRisultatiSLU, but for the service checks.
-            component.clearData(csiTypes.ot_VerificaSLESolaioLC, "Sezione", Nome);
+            component.clearData((int)csiTypes.ot_VerificaSLESolaioLC, "Sezione", Nome);
 
             double pos = 0;
             for (int ii = 1; ii <= solaio.getNumLuci(); ii++)
@@ -2341,7 +2342,7 @@ namespace selbeZa
             cad.setMisure(1, 0);
             cad.setTextHeight(5);
 
-            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (object.Equals(null, sezioni) || sezioni.Length == 0) { return; }
 
             for (int i = 1; i <= sezioni.Length; i++)
@@ -2564,7 +2565,7 @@ namespace selbeZa
             // carmax high, so the largest is d = 10 high; with carmax = 4, a load of 2 is 5 high.
             // The q > 0 tests keep a zero carmax from being divided by.
             double carmax = 0;//setto il massimo carico
-            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (Object.Equals(sezioni, null))  { return; }
             
 
@@ -2670,7 +2671,7 @@ namespace selbeZa
             }
             
 
-            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (Object.Equals(sezioni, null))
             {
                 return;
@@ -2820,7 +2821,7 @@ namespace selbeZa
             }
             IEdsCADView cad = mode.cadView();
 
-            csiObject[] sezioni = component.getObjects(csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
+            csiObject[] sezioni = component.getObjects((int)csiTypes.ot_TrattoSezioneSolaioLC, "Sezione", Nome);
             if (Object.Equals(sezioni, null))
             {
                 return;
@@ -3264,7 +3265,7 @@ namespace selbeZa
         public void drawFasce(csiDrawMode mode, ViewOption options, point3D pto)
         {
             //disegnamento fasce
-			csiObject[] fasce = component.getObjects(csiTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
+			csiObject[] fasce = component.getObjects((int)csiTypes.ot_FasciaSezioneSolaioLC,"Sezione",Nome);
 			// Bands are found by section name, and each draws itself.
 			if (Object.Equals(fasce,null)) { return; }
 			foreach (csiObject fasc in fasce)
@@ -3276,7 +3277,7 @@ namespace selbeZa
         public void drawArmature(csiDrawMode mode, ViewOption options, point3D orgDistinta)
         {
             
-            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink());
+            csiObject[] ferri = component.getObjects((int)csiTypes.ot_Ferro_CA, "Link", getLink());
             if (!Object.Equals(ferri, null))
             {
                 foreach (csiFerroCA ferro in ferri)
@@ -3324,7 +3325,7 @@ namespace selbeZa
 			// The plan places bars from the section's start point; support bars are not drawn
 			// here.
 			point3D orgDistinta = new point3D(X,Y,0);
-            csiObject[] ferri = component.getObjects(csiTypes.ot_Ferro_CA, "Link", getLink());
+            csiObject[] ferri = component.getObjects((int)csiTypes.ot_Ferro_CA, "Link", getLink());
             if (!Object.Equals(ferri, null))
             {
                 foreach (csiFerroCA ferro in ferri)

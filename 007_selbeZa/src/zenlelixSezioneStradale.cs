@@ -127,7 +127,7 @@ namespace selbeZa
         }
         public override void onAlternativeNewObject()
         {
-            csiActionCommand.ShowWizard(component, this, this.csiType());
+            csiActionCommand.ShowWizard(component, this, this.csiType(), 0);
         }
         #endregion
 

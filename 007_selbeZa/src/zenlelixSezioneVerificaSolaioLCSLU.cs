@@ -59,6 +59,7 @@ namespace selbeZa
 			return "SezioniVerificaSolaiLCSLU";
 		}
 
+		public const int ot_type = (int)csiTypeManager.ot_type.SLUTRV;
 		public override int csiType()
 		{
 			return (int)csiTypeManager.ot_type.SLUTRV;

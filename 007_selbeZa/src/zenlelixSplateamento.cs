@@ -34,7 +34,7 @@ namespace selbeZa
             // The terrain is looked up here and kept. getRif and the default elevation in
             // setLocation read it, so with bInit false it stays null until init runs.
             territorio = (csiTerritorio)component.getObject(csiTerritorio.csiClass, 1);
-            coords = loadCoords();
+            coords = loadCoords(0);
         }
         public override void setDefault()
         {
@@ -190,7 +190,7 @@ namespace selbeZa
         {
             // Recomputed from the vertices on every call (label, tooltip, check), not read from
             // SupArea. It follows geometry edits even before recalc runs.
-            return csiRappresentazioneArea.getSuperficie(loadCoords(), 0.01);
+            return csiRappresentazioneArea.getSuperficie(loadCoords(0), 0.01);
         }
 
 
@@ -204,7 +204,7 @@ namespace selbeZa
             // Reset first, so no vertices, a null result or a missing "volume" key leaves 0 rather
             // than an old figure.
             setVar("Volume", 0);
-            point3D[] coords1 = loadCoords();
+            point3D[] coords1 = loadCoords(0);
             if (!object.Equals(coords1, null) && coords1.Length != 0)
             {
                 // Every vertex is set to Quota, so the polygon handed to calcVolumeSurface is the
@@ -432,5 +432,9 @@ namespace selbeZa
         {
             csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
         }
+        public point3D getVertex(int index) { return csiRappresentazioneArea.getVertex(this, index); }
+        public void removeVertex(int index) { csiRappresentazioneArea.removeVertex(this, index); }
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op) { return ""; }
+        public double getLunghezza(bool b3D) { return csiRappresentazioneMultiLinea.getLunghezza(this, b3D); }
     }
 }

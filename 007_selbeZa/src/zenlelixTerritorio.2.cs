@@ -408,6 +408,7 @@ namespace selbeZa
             return Comune;
         }
 
+        public const int csiClass = 113;
         public override int csiType()
         {
             return 113;

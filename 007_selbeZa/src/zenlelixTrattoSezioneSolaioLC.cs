@@ -45,6 +45,7 @@ public class csiTrattoSezioneSolaioLC: csiTrattoSezioneSolaio
         return "TrattiSezioneSolaioLC";
     }
 
+    public const int ot_type = (int)csiTypeManager.ot_type.SCLC_Tratto;
     public override int csiType()
 	{
 		return (int)csiTypeManager.ot_type.SCLC_Tratto;

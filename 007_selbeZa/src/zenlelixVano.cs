@@ -2089,7 +2089,7 @@ namespace selbeZa
         /// </summary> 
         public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiObject.csiNewObjectRequest req, int index)
         {
-            csiObject obge = mode.view.getObjectDraw();
+            csiObject obge = (csiObject)mode.view.getObjectDraw();
             if (obge != null && obge.csiType() == (int)ObjectTypes.Piano)
             {
                 // When the room is drawn on a floor view, it takes that floor's name and building.
@@ -2989,6 +2989,10 @@ namespace selbeZa
         {
             csiRappresentazioneArea.setFirstPointVertex(this, mode, index);
         }
+        public point3D getVertex(int index) { return csiRappresentazioneArea.getVertex(this, index); }
+        public void removeVertex(int index) { csiRappresentazioneArea.removeVertex(this, index); }
+        public string checkOperation(csiDrawMode mode, csiPolylineOperation op) { return ""; }
+        public double getLunghezza(bool b3D) { return csiRappresentazioneMultiLinea.getLunghezza(this, b3D); }
         #endregion
     }
 }

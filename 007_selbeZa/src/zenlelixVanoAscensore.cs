@@ -158,7 +158,7 @@ namespace selbeZa
 			ac.csiObj.setDefault();
 			ac.ot_type = csiType();
 			ac.component = component;
-			csiActionCommand acr = component.switchCommand(req.view, ac);
+			System.Collections.Generic.Dictionary<string, string> acr = component.switchCommand(req.view, ac);
 			if (!object.Equals(acr, null))
 				return false;
 			return true;

@@ -224,7 +224,7 @@ namespace selbeZa
 			ac.csiObj.setDefault();
 			ac.ot_type = csiType();
 			ac.component = component;
-			csiActionCommand acr = component.switchCommand(req.view, ac);
+			Dictionary<string, string> acr = component.switchCommand(req.view, ac);
 			if (!object.Equals(acr, null))
 				return false;
 			return true;

@@ -45,7 +45,7 @@ namespace selbeZa
         {
             // Only the Add command gets a column layout; mode 2 adds the "Q,h" column, other modes
             // keep what the caller set.
-            if (ac.cmd == ac.Add)
+            if (ac.cmd == csiActionCommand.cmd_SHOW_LISTEDITOR)
             {
                 if (ac.mode == 0 || ac.mode == 1) ac.columns = "Nome;Pendenza;Qmax";
                 else if (ac.mode == 2) ac.columns = "Nome;Pendenza;Qmax;Q,h";

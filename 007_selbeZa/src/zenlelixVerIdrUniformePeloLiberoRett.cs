@@ -35,7 +35,7 @@ namespace selbeZa
 
         public override csiActionCommand checkActionCommand(csiActionCommand ac)
         {
-            if (ac.cmd == ac.Add)
+            if (ac.cmd == csiActionCommand.cmd_SHOW_LISTEDITOR)
             {
                 if (ac.mode == 0 || ac.mode == 1) ac.columns = "Nome;Base;Altezza;K;Pendenza;Qmax";
                 else if (ac.mode == 2) ac.columns = "Nome;Base;Altezza;K;Pendenza;Qmax;Q,h";

@@ -173,11 +173,13 @@ namespace vdControls
     /// </summary>
     public class vdFramedControl : UserControl
     {
-        readonly VectorDrawBaseControl BaseControl = new VectorDrawBaseControl { Dock = DockStyle.Fill };
+        public readonly VectorDrawBaseControl BaseControl = new VectorDrawBaseControl { Dock = DockStyle.Fill };
+        public readonly vdCommandLine CommandLine;
 
         public vdFramedControl()
         {
             Controls.Add(BaseControl);
+            CommandLine = new vdCommandLine(BaseControl);
         }
 
         // Settings of the frame's command line, menus and property grid, which this frame
@@ -187,6 +189,30 @@ namespace vdControls
         public bool LoadCommandstxt { get; set; }
         public bool LoadMenutxt { get; set; }
         public uint PropertyGridWidth { get; set; }
+    }
+}
+
+namespace vdControls
+{
+    /// <summary>
+    /// The frame's command line: typed commands go to the document, which does not run them
+    /// here (see vdDocument.PostCommandActionString); Visible only records whether it is shown.
+    /// </summary>
+    public class vdCommandLine
+    {
+        readonly VectorDrawBaseControl control;
+
+        internal vdCommandLine(VectorDrawBaseControl control)
+        {
+            this.control = control;
+        }
+
+        public bool Visible { get; set; } = true;
+
+        public bool ExecuteCommand(string command)
+        {
+            return control.ActiveDocument.PostCommandActionString(control, command);
+        }
     }
 }
 

@@ -381,6 +381,16 @@ namespace VectorDraw.Professional.vdFigures
         public vdMultilineStyle MultilineStyle { get; set; }
         public double ScaleFactor { get; set; } = 1;
 
+        public vdMultiline()
+        {
+        }
+
+        public vdMultiline(vdDocument doc)
+        {
+            SetUnRegisterDocument(doc);
+            setDocumentDefaults();
+        }
+
         internal override IEnumerable<gPoint> Outline()
         {
             return VertexList;
@@ -422,6 +432,16 @@ namespace VectorDraw.Professional.vdFigures
         public double Radius { get; set; }
         public double StartAngle { get; set; }
         public double EndAngle { get; set; }
+
+        public vdArc()
+        {
+        }
+
+        public vdArc(vdDocument doc)
+        {
+            SetUnRegisterDocument(doc);
+            setDocumentDefaults();
+        }
 
         List<gPoint> Arc()
         {
@@ -809,6 +829,16 @@ namespace VectorDraw.Professional.vdFigures
         public double ImageScale { get; set; } = 1;
         public double Rotation { get; set; }
 
+        public vdImage()
+        {
+        }
+
+        public vdImage(vdDocument doc)
+        {
+            SetUnRegisterDocument(doc);
+            setDocumentDefaults();
+        }
+
         Image image;
         string loaded;
 
@@ -855,12 +885,80 @@ namespace VectorDraw.Professional.vdFigures
         }
     }
 
+    /// <summary>
+    /// A leader: the line through its vertices, with an arrow of ArrowSize at the first one.
+    /// </summary>
     public class vdLeader : vdFigure
     {
+        public Vertexes VertexList { get; set; } = new Vertexes();
+        public double ArrowSize { get; set; }
+
+        public vdLeader()
+        {
+        }
+
+        public vdLeader(vdDocument doc)
+        {
+            SetUnRegisterDocument(doc);
+            setDocumentDefaults();
+        }
+
+        internal override IEnumerable<gPoint> Outline()
+        {
+            return VertexList;
+        }
+
+        internal override void Draw(vdRender r)
+        {
+            Lines(r, VertexList.Cast<gPoint>().ToList(), false);
+            if (VertexList.Count < 2 || ArrowSize <= 0)
+                return;
+            gPoint a = VertexList[0], b = VertexList[1];
+            double len = Math.Sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y));
+            if (len == 0)
+                return;
+            double ux = (b.x - a.x) / len, uy = (b.y - a.y) / len, w = ArrowSize / 3;
+            gPoint c = new gPoint(a.x + ux * ArrowSize, a.y + uy * ArrowSize);
+            Lines(r, new List<gPoint> { a, new gPoint(c.x - uy * w, c.y + ux * w), new gPoint(c.x + uy * w, c.y - ux * w) }, true);
+        }
     }
 
+    /// <summary>
+    /// A line through BasePoint along Direction, without ends: drawn across the whole view.
+    /// </summary>
     public class vdInfinityLine : vdFigure
     {
+        public gPoint BasePoint { get; set; } = new gPoint();
+        public Vector Direction { get; set; } = new Vector(1, 0, 0);
+
+        public vdInfinityLine()
+        {
+        }
+
+        public vdInfinityLine(vdDocument doc)
+        {
+            SetUnRegisterDocument(doc);
+            setDocumentDefaults();
+        }
+
+        internal override IEnumerable<gPoint> Outline()
+        {
+            yield return BasePoint;
+        }
+
+        internal override void Draw(vdRender r)
+        {
+            // Long enough to cross the view from wherever the base point lies.
+            RectangleF v = r.G.VisibleClipBounds;
+            PointF p = r.P(BasePoint);
+            double cx = v.X + v.Width / 2 - p.X, cy = v.Y + v.Height / 2 - p.Y;
+            double len = (Math.Sqrt(v.Width * v.Width + v.Height * v.Height) + Math.Sqrt(cx * cx + cy * cy)) / r.Scale;
+            double d = Math.Sqrt(Direction.x * Direction.x + Direction.y * Direction.y);
+            if (d == 0)
+                return;
+            double k = len / d;
+            r.G.DrawLine(r.Pen, r.P(BasePoint.x - Direction.x * k, BasePoint.y - Direction.y * k), r.P(BasePoint.x + Direction.x * k, BasePoint.y + Direction.y * k));
+        }
     }
 
     /// <summary>

@@ -88,6 +88,10 @@ namespace VectorDraw.Geometry
         public Vector()
         {
         }
+
+        public Vector(double x, double y, double z) : base(x, y, z)
+        {
+        }
     }
 
     /// <summary>

@@ -12,6 +12,9 @@ namespace selbeZa
         void regen();
         void redraw();
         int getTypeView();
+        int getObjType();
+        void ActivateView();
+        void ToogleMDI();
     }
 
     /// <summary>
@@ -58,6 +61,12 @@ namespace selbeZa
         void setLinkModel(int model);
         void setViewMode(int ot_type, int mode);
         void setObjectSel(csiObject obj);
+        int getDrawMode();
+        string[] getLayers();
+        void activateTheme(bool active);
+        void onTags();
+        double[] getRectangle(string label);
+        point3D[] selectObjectPolyline(string title, bool bDelete, out string link);
         void sendToBack();
         void addLine(double x1, double y1, double x2, double y2);
         void addText(double x, double y, string text, double h);
@@ -68,29 +77,30 @@ namespace selbeZa
         void addRectangle3D(double x, double y, double z, double l, double b, double h, double angle);
         void addInfinityLine(double x, double y, double angle);
         void addPolyline(csiColor color, string hatch, point2D[] points, bool bClose);
+        void polyline(csiColor color, string hatch, Polygon pl);
         void addLeader(double[] points, string text, double dimFreccia, double dimText);
         void addAttrib(string name, string value);
-        void addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation);
-        void addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation, string link, bool bExplode);
-        void addBlockClipped(double x, double y, string block, double lx, double ly, double angle, point3D[] boundary);
+        string addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation);
+        string addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation, string link, bool bSetOrigin);
+        bool addBlockClipped(double x, double y, string block, double xscale, double yscale, double angle, point3D[] boundary);
         void addCilindro(double x, double y, double z, double r, double h);
         void add3DPipe(double[,] points, double radius);
         void add3DWall(double[,] points, double width, double height);
         void add3DPolyface(point3D[] points, int[,] faces, string[] trasforms, csiColor color);
         void addSolidoEstruso(double[,] path, double thickness);
         void addGroundSurface(double[,] points, int count, bool bShow, bool bCurveLivello, double passoCurve);
-        void addGroundSurface(double[,] points, int count, bool bShow, bool bCurveLivello, double passoCurve, double[,] holes, int holesCount);
+        int addGroundSurface(double[,] points, int count, bool bShow, bool bCurveLivello, double passoCurve, double[,] holes, int holesCount);
         void polylineStart(csiColor color, string hatch, int count);
         void polylineAdd(double x, double y);
         void polylineEnd(bool bClose);
         void polyline3DStart(csiColor color, string hatch, int count);
         void polyline3DAdd(double x, double y, double z);
-        void polyline3DEnd(bool bClose);
-        void polyline3DEnd(bool bClose, bool bSpline);
+        string polyline3DEnd(bool bClose);
+        string polyline3DEnd(bool bClose, int SplineFlag);
         void multiline3DStart(csiColor color, string hatch, int count);
         void multiline3DAdd(double x, double y, double z);
-        void multiline3DEnd(bool bClose);
-        void multiline3DEnd(bool bClose, bool bSpline);
+        string multiline3DEnd(bool bClose);
+        string multiline3DEnd(bool bClose, int SplineFlag);
         void misureH(double x, double y, double offset, params double[] misure);
         void misureV(double x, double y, double offset, params double[] misure);
         void setDimension(double x1, double y1, double x2, double y2, double xText, double yText);
@@ -102,6 +112,23 @@ namespace selbeZa
         int getFilterColorObject();
         string getFilterColorParameter();
         csiColor getNotFilterColor();
+        void zoom(ZoomMode mode);
+        void toogleCommandLine();
+        void insertView();
+        void save();
+        void saveAs();
+    }
+
+    /// <summary>
+    /// Modi di zoom della vista CAD: finestra, estensione, avvicina, allontana, precedente
+    /// </summary>
+    public enum ZoomMode
+    {
+        zoomW,
+        zoomE,
+        zoomIn,
+        zoomOut,
+        zoomP
     }
 
     /// <summary>

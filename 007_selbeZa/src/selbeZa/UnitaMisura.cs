@@ -39,6 +39,8 @@ namespace selbeZa
         public const uSdM yd = uSdM.yd;
         public const uSdM mm_h = uSdM.mm_h;
         public const uSdM mc_sec = uSdM.mc_sec;
+        public const uSdM mc = uSdM.mc;
+        public const uSdM anno = uSdM.anno;
     }
 
     /// <summary>

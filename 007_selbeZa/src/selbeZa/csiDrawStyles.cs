@@ -134,6 +134,7 @@ namespace selbeZa
     /// </summary>
     public enum csiModules
     {
+        Library,
         AcqNet,
         BuildMod,
         DefNet,
@@ -144,5 +145,14 @@ namespace selbeZa
         RetiDeflusso,
         RetiPressione,
         RoadNet
+    }
+
+    /// <summary>
+    /// Stato del modello per cui si aggiornano le viste (csiComponent.UpdateViews)
+    /// </summary>
+    public enum componentState
+    {
+        modified,
+        active
     }
 }

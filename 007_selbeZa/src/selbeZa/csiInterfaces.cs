@@ -23,6 +23,7 @@ namespace selbeZa
     {
         point3D[] loadCoords(int drawmode);
         double getLunghezza(bool b3D);
+        double getProg(int v, bool b3D);
         string checkOperation(csiDrawMode mode, csiPolylineOperation op);
         point3D getVertex(int index);
         void removeVertex(int index);

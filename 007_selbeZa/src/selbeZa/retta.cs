@@ -43,6 +43,11 @@ namespace selbeZa
             this.bSegmento = bSegmento;
         }
 
+        public void set(point3D p1, point3D p2, bool bSegmento)
+        {
+            set(p1.x, p1.y, p2.x, p2.y, bSegmento);
+        }
+
         /// <summary>
         /// inclinazione in gradi, da (x1,y1) verso (x2,y2)
         /// </summary>
@@ -91,6 +96,17 @@ namespace selbeZa
             y1 = r.y1 + d * ny;
             x2 = r.x2 + d * nx;
             y2 = r.y2 + d * ny;
+        }
+
+        /// <summary>
+        /// retta per (x,y) parallela a r
+        /// </summary>
+        public void rettaParall(double x, double y, retta r)
+        {
+            x1 = x;
+            y1 = y;
+            x2 = x + (r.x2 - r.x1);
+            y2 = y + (r.y2 - r.y1);
         }
 
         /// <summary>
@@ -153,9 +169,52 @@ namespace selbeZa
     }
 
     /// <summary>
-    /// Cerchio nel piano (argomento di strade.calcClotoide2Rettifili)
+    /// Cerchio nel piano di centro (xc,yc) e raggio r
     /// </summary>
     public class cerchio
     {
+        public double xc, yc, r;
+
+        public cerchio(double xc, double yc, double r)
+        {
+            this.xc = xc;
+            this.yc = yc;
+            this.r = r;
+        }
+
+        /// <summary>
+        /// angolo (radianti, tra 0 e 2π) del punto p visto dal centro
+        /// </summary>
+        public double getAngle(point2D p)
+        {
+            double a = Math.Atan2(p.y - yc, p.x - xc);
+            if (a < 0) a += 2 * Math.PI;
+            return a;
+        }
+
+        /// <summary>
+        /// cerchi di raggio R per i punti p1 e p2, come coefficienti D, E, F di x² + y² + Dx + Ey + F = 0:
+        /// 3 valori se il cerchio è uno solo (p1 e p2 agli estremi di un diametro), 6 se sono due,
+        /// null se i punti coincidono o distano più di 2R
+        /// </summary>
+        public static double[] getEqBy2PAndR(point2D p1, point2D p2, double R)
+        {
+            double dx = p2.x - p1.x, dy = p2.y - p1.y;
+            double d = Math.Sqrt(dx * dx + dy * dy);
+            if (d == 0 || d > 2 * R) return null;
+            double mx = (p1.x + p2.x) / 2, my = (p1.y + p2.y) / 2;
+            double h = Math.Sqrt(Math.Max(0, R * R - d * d / 4));
+            if (h < 1e-9)
+                return eq(mx, my, R);
+            double ux = -dy / d, uy = dx / d;
+            double[] c1 = eq(mx + h * ux, my + h * uy, R);
+            double[] c2 = eq(mx - h * ux, my - h * uy, R);
+            return new double[] { c1[0], c1[1], c1[2], c2[0], c2[1], c2[2] };
+        }
+
+        static double[] eq(double a, double b, double R)
+        {
+            return new double[] { -2 * a, -2 * b, a * a + b * b - R * R };
+        }
     }
 }
