@@ -818,8 +818,8 @@ namespace melnoMex
                 if (f.csiObj != null)
                     f.ShowDialog();
             }
-			else if (ac.ot_type == (int)csiType.csi_ALPluvialeAcque || ac.ot_type==(int)csiType.csi_ALFognarioAcque ||
-                ac.ot_type==(int)csiType.csiAlPluvialeCondotta)
+			else if (ac.ot_type == commandType.createSolaio || ac.ot_type==commandType.createSolaioLegno ||
+                ac.ot_type==commandType.createSolaioAcciaio)
             {
                 /// un wizard che accoglie un solaio e un'altro una sezione
                 frmWizardSezioneSolaio f = new frmWizardSezioneSolaio();
@@ -1661,7 +1661,7 @@ namespace melnoMex
                 if (archObj != null)
                 {
                     csiActionCommand ac = new csiActionCommand(archObj.component, sender);
-                    ac.ot_type = (int)csiType.csiTipoTipologia;
+                    ac.ot_type = csiComponent.csiType.TIPOLOGIA;
                     ac.objID = archObj.ID;
                     ShowDataEditor(ac);
                 }
@@ -2181,7 +2181,7 @@ namespace melnoMex
             }
             dlg.selClassObj = dlg.selObjParent.getCurrentClass(propertyName);   // restituisce la classe corrente dell'oggetto 
                                                                                 // caller del predicate selezionato in precedenza
-            if (dlg.selClassObj != null && dlg.selClassObj.Equals("") && ac.csiObj.csiType() == (int)csiType.csiTipoTipologia) // se non ci sono ancora tipologie selezionate
+            if (dlg.selClassObj != null && dlg.selClassObj.Equals("") && ac.csiObj.csiType() == csiComponent.csiType.TIPOLOGIA) // se non ci sono ancora tipologie selezionate
             {
                 /// se non ho selezioni precedentemente archiviate, seleziono la tipologia di default
                 dlg.selClassObj = ac.csiObj.getDefaultClass("Tipologia");
@@ -3644,7 +3644,7 @@ namespace melnoMex
                                 csiDataListInfo objDataInfo = (csiDataListInfo)ac.component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ac.csiObj.csiType().ToString());
                                 if (objDataInfo != null)
                                 {
-                                    csiTaskManager.activeView.getData(objDataInfo);
+                                    (csiTaskManager.activeView as frmDataGridEditor).getData(objDataInfo);
                                     ac.EditObject((int)csi_ot_types.csi_ot_dlistinfo, objDataInfo.ID, "", false);
                                 }
                             }
@@ -4160,22 +4160,22 @@ namespace melnoMex
                     CopyChildreen(action.sender, action.component, action.ot_type, action.objID);
                     break;
                 case (int)csiTypeCommand.cmdGraphObject:
-                    NewGraphObject(action.view, action.component, action.ot_type, (csiObject)action.sender, action.action);
+                    NewGraphObject(action.view as IEdsCADView, action.component, action.ot_type, (csiObject)action.sender, action.action);
                     break;
                 case (int)csiTypeCommand.cmdGraphObjectAlias:
-                    NewGraphObjectAlias(action.view, action.component, action.ot_type, (csiObject)action.sender, action.action);
+                    NewGraphObjectAlias(action.view as IEdsCADView, action.component, action.ot_type, (csiObject)action.sender, action.action);
                     break;
                 case (int)csiTypeCommand.cmdNewEdiMod:
-                    NewEdiMod(action.view, action.component, action.filter);
+                    NewEdiMod(action.view as IEdsCADView, action.component, action.filter);
                     break;
                 case (int)csiTypeCommand.cmdNewBuildMod:
-                    NewBuildMod(action.view, action.component, action.filter);
+                    NewBuildMod(action.view as IEdsCADView, action.component, action.filter);
                     break;
                 case (int)csiTypeCommand.cmdNewAcqNet:
-                    NewAcqNet(action.view, action.component, action.filter);
+                    NewAcqNet(action.view as IEdsCADView, action.component, action.filter);
                     break;
                 case (int)csiTypeCommand.cmdNewFgnNet:
-                    NewFgnNet(action.view, action.component, action.filter);
+                    NewFgnNet(action.view as IEdsCADView, action.component, action.filter);
                     break;
                 case (int)csiTypeCommand.cmdOpenEditorSendMail:
                     ShowSendMail(action.sender, action.component, "selected");

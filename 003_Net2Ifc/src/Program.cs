@@ -370,8 +370,8 @@ namespace Net2Ifc
                 if (territorio != null)
                 {
                     // load from territorio quote terreno posizione iniziale e finale
-                    _z1 = territorio.getZ(_x1, _y1, selbeZa.uSdM.CSIM, false);
-                    z2 = territorio.getZ(x2, y2, selbeZa.uSdM.CSIM, false);
+                    _z1 = territorio.getZ(_x1, _y1, selbeZa.uSdM.m, false);
+                    z2 = territorio.getZ(x2, y2, selbeZa.uSdM.m, false);
 
                     // z relativa del tubo
                     _z1 -= pts[i - 1].z;

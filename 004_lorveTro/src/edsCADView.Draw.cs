@@ -30,6 +30,16 @@ namespace lorveTro
             return 1;
         }
 
+        public int getDrawMode()
+        {
+            return drawmode;
+        }
+
+        public void ActivateView()
+        {
+            if (form != null) form.Activate();
+        }
+
         public void RefreshView()
         {
             eraseAutomatedlayers();
@@ -99,6 +109,25 @@ namespace lorveTro
         {
             CsiDraw.ActiveDocument.CommandAction.Zoom("e", null, null);
             redraw();
+        }
+
+        /// <summary>
+        /// zoomW chiede il riquadro da inquadrare, zoomE mostra tutto il disegno, zoomIn/zoomOut
+        /// ingrandiscono/riducono di due volte, zoomP torna alla vista precedente
+        /// </summary>
+        public void zoom(ZoomMode mode)
+        {
+            switch (mode)
+            {
+                case ZoomMode.zoomW:
+                    double[] r = getRectangle("Seleziona il riquadro da inquadrare");
+                    if (r != null) CsiDraw.ActiveDocument.CommandAction.Zoom("w", new gPoint(r[0], r[1]), new gPoint(r[2], r[3]));
+                    break;
+                case ZoomMode.zoomE: zoomExtend(); break;
+                case ZoomMode.zoomIn: CsiDraw.ActiveDocument.CommandAction.Zoom("i", null, null); break;
+                case ZoomMode.zoomOut: CsiDraw.ActiveDocument.CommandAction.Zoom("o", null, null); break;
+                case ZoomMode.zoomP: CsiDraw.ActiveDocument.CommandAction.Zoom("p", null, null); break;
+            }
         }
 
         /// <summary>
@@ -283,9 +312,17 @@ namespace lorveTro
             return ml;
         }
 
-        public int addGroundSurface(double[,] points, int npoints, bool bFillGradient, bool bCdL, double passoCdL)
+        public void addGroundSurface(double[,] points, int npoints, bool bFillGradient, bool bCdL, double passoCdL)
         {
-            return addGroundSurface(points, npoints, bFillGradient, bCdL, passoCdL, null, 0);
+            addGroundSurface(points, npoints, bFillGradient, bCdL, passoCdL, null, 0);
+        }
+
+        public void polyline(csiColor color, string hatch, Polygon pl)
+        {
+            polyline3DStart(color, hatch, pl.vertici.Count);
+            foreach (point3D pt in pl.vertici)
+                polyline3DAdd(pt.x, pt.y, pt.z);
+            polyline3DEnd(true);
         }
 
         /// <summary>

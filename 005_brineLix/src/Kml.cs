@@ -161,7 +161,7 @@ namespace brineLix
                     p.Geometry = condotta_l;
                     p.Name = condotta.getVarS("Nome");
                     p.Description = new Description();
-                    p.Description.Text = condotta.getTooltip(new csiDrawMode(null));
+                    p.Description.Text = condotta.getTooltip(new csiDrawMode());
 
                     p.StyleUrl = new Uri("#condotta", UriKind.Relative);
                     condotte.AddFeature(p);
@@ -227,7 +227,7 @@ namespace brineLix
                         // the whole import.
                         var lat = placemark.CalculateLookAt().Latitude;
                         var lon = placemark.CalculateLookAt().Longitude;
-                        selbeZa.GIS.LLtoUTM(lat.Value, lon.Value, ref utmX, ref utmY, ref utmZone);
+                        selbeZa.GIS.LLtoUTM(lat.Value, lon.Value, out utmY, out utmX, out utmZone);
                         var p = new point3D(utmX, utmY, placemark.CalculateLookAt().Altitude.Value);
                         var name = placemark.Name;
                         // A null name is not replaced, because only the empty string gets a

@@ -121,7 +121,7 @@ namespace brineLix
 
             //Dati pagamento
             //--------------------------------
-            bool pagato = fattura.Pagato;
+            double pagato = fattura.Pagato;
 
             XmlWriterSettings xs = new XmlWriterSettings { Indent = true };
             // An existing file at filename is overwritten; the using block closes the writer even

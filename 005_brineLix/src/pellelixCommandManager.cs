@@ -19,7 +19,7 @@ namespace brineLix
         {
             csiObject obj = null;
             results = null;
-            if (action.ot_type != csiObjectType.generic)
+            if (action.ot_type != csiComponent.csiObjectType.generic)
             {
                 obj = action.component.getObject(action.ot_type);
                 // When the target object returns null from checkActionCommand, the command stops

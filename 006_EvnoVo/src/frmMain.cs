@@ -588,7 +588,7 @@ namespace EvnoVo
                             rb = (RibbonButton)(rbnParent.DropDownItems.Find(b => b.Text.Contains("Inserisci vista")));
                             if (rb != null && comp != null)
                             {
-                                rb.Visible = (o as csiObject).csiType() == CsiStrType.view;
+                                rb.Visible = (o as csiObject).csiType() == csiComponent.csiType.CSIVIEW2D;
                             }
                         }
                     }
@@ -599,7 +599,7 @@ namespace EvnoVo
                 // active one.
                 _mainRibbon.ActiveTab = _tabCAD;
                 _mainRibbon.ActiveTab = _tabCADModel;
-                if ((view as IEdsCADView).is3D() == true)
+                if ((view as IEdsCADView).getDrawMode() == 1)
                     _tabCAD3D.Visible = true;
 
                 csiTaskManager.activeView = view as IEdsView;

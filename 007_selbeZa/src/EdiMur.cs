@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NTC18;
+using static selbeZa.NTC18;
 using Newtonsoft.Json;
 
 using static selbeZa.csiParameter;

@@ -78,7 +78,7 @@ namespace selbeZa
             return h.ToString("00")+":"+m.ToString("00");
         }
 
-        public static string getHHMM(double h)
+        public static string getHHMM(this double h)
         {
             // Rounds to hundredths of an hour before splitting, so 1.999 becomes 2.00, giving
             // "02:00". Minutes can round up to 60, for example 1.995 gives "02:00" only after that

@@ -1136,7 +1136,7 @@ namespace selbeZa
                         // zero.
                         if (n2 == 0)
                         {
-                            af = this.ferroCA.getAf(1, d1 / 1000.0);
+                            af = ferroCA.getAf(1, d1 / 1000.0);
                             if (n1 == 1)
                             {
                                 af2 = 0.0;
@@ -1148,8 +1148,8 @@ namespace selbeZa
                         }
                         else
                         {
-                            af = this.ferroCA.getAf(1, d1 / 1000.0);
-                            af2 = this.ferroCA.getAf(1, d2 / 1000.0);
+                            af = ferroCA.getAf(1, d1 / 1000.0);
+                            af2 = ferroCA.getAf(1, d2 / 1000.0);
                         }
                         this.AddLog("Aree necessarie: " + ((af * 10000.0)).ToString("0.##") + "+"
                             + ((af2 * 10000.0)).ToString("0.##") + " cmq");
@@ -1676,7 +1676,7 @@ namespace selbeZa
             // supports.
             return sommaQD2 / sommaQD;
         }
-        public double getMrInf(int t, double x)
+        public override double getMrInf(int t, double x)
         {
             sezStructCA sez = this.getSezCA(t, x);
             sez.Aft = this.getAfInf(t, x);
@@ -1691,7 +1691,7 @@ namespace selbeZa
             // The covers and fck are static, so they are set before the section is evaluated.
             return verStructCA.createVerSLU(sez, uSdM.tm, 1.0, 0.0).getMlim(uSdM.tm) * fOutMomenti;
         }
-        public double getMrSup(int t, double x)
+        public override double getMrSup(int t, double x)
         {
             sezStructCA sez = this.getSezCA(t, x);
             sez.Aft = this.getAfSup(t, x);

@@ -297,6 +297,11 @@ namespace selbeZa
         /// </summary>
         public static string[] _ListofTipo = { "(non assegnato)" };
 
+        public const string _CAT_B_POSIZIONE = "B) Posizione";
+        public const string _CAT_D_CALCOLO = "D) Calcolo";
+
+        public csiComponent getComponent() { return component; }
+
         public csiDistributionFlowElement(csiComponent component) : base(component, 0)
         {
         }

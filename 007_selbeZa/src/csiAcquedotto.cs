@@ -903,7 +903,7 @@ namespace selbeZa
             base.draw(mode);
 
             if (mode.drawmode == (int)csiDrawMode.DrawMode.Planimetria &&
-                mode.viewmode == (int)csiDrawMode.ViewMode.Analisi)
+                mode.viewmode == (int)ViewMode.Analisi)
             {
                 string layName = "";
                 // The layer name comes from the static-check object. Without that object, or

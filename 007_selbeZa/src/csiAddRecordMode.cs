@@ -47,7 +47,7 @@ namespace selbeZa
   /// <summary>
   /// Modo di visualizzazione della classe csiComponentView che controlla la generazione delle viste 2D e 3D  per individuare gli oggetti da disegnare
   /// </summary>
-  public class csiDrawMode
+  public partial class csiDrawMode
   {
     /// <summary>
     /// Vista di appartenenza solo se la classe csiDrawMode viene passata all'oggetto csiObject altrimenti è nullo

@@ -54,7 +54,7 @@ namespace selbeZa
         {
             string res = "";
             this.getParent();
-            csiCanvas2D g = component.getDrawObject(mode.view);
+            csiObject g = component.getDrawObject(mode.view);
             csiTipologia t = this.getTipologia();
             if (!Object.Equals(t, null))
             {

@@ -8,6 +8,7 @@ namespace selbeZa
     /// </summary>
     public class csiAreaIrrigua:csiAnnotation
     {
+        public const string catGenerale = "A) Generale";
         /// <summary>
         /// This stays null when no System object with index 1 exists; getRif then falls back to a
         /// default frame.

@@ -1,3 +1,4 @@
+using geldart = selbeZa;
 namespace selbeZa
 {
     #region ### Class | csiCalcScarSan ###

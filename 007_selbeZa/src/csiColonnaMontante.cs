@@ -375,7 +375,7 @@ namespace selbeZa
 			return shape3D;
 		}
 
-		public override csiVerifica getVerifica(int mode)
+		public override csiVerifica getVerifica(int mode = 0)
 		{
 			//Unused parameter(s): mode
 

@@ -257,6 +257,65 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// registra la vista tra quelle del modello e la rende attiva
+        /// </summary>
+        public void ActivateView(IEdsView view)
+        {
+            addRefView(view);
+            view.ActivateView();
+        }
+
+        /// <summary>
+        /// seleziona l'oggetto nelle viste CAD aperte sul modello
+        /// </summary>
+        public void SelectObjectInViews(int ot_type, int objID)
+        {
+            csiObject obj = getObject(ot_type, "ID", objID.ToString());
+            if (obj == null)
+                return;
+            foreach (IEdsView view in views.ToArray())
+            {
+                if (view is IEdsCADView)
+                    ((IEdsCADView)view).setObjectSel(obj);
+            }
+        }
+
+        /// <summary>
+        /// applica all'oggetto appena disegnato (del tipo padre dell'alias) la tipologia e il nome
+        /// di default del tipo alias, e lo ridisegna nella vista
+        /// </summary>
+        public void updateAliasObject(int ot_type_alias, IEdsCADView cadview, int objID)
+        {
+            csiObjectAlias alias = getAlias(ot_type_alias);
+            if (alias == null)
+                return;
+            csiObject obj = getObject(alias.ot_type_parent, "ID", objID.ToString());
+            if (obj == null)
+                return;
+            csiTypeObject tObj = getTypeObject(ot_type_alias);
+            if (tObj.defaultTipologia != null && !tObj.defaultTipologia.Equals(""))
+                obj.setVar("Tipologia", tObj.defaultTipologia);
+            if (tObj.defaultRadixName != null && !tObj.defaultRadixName.Equals(""))
+                obj.setVar("Nome", getNextName(alias.ot_type_parent, tObj.defaultRadixName));
+            if (cadview != null)
+                cadview.RefreshView(obj);
+        }
+
+        /// <summary>
+        /// pagina di aiuto della lista dell'oggetto (o, se manca, dell'oggetto)
+        /// </summary>
+        public void showListHelp(csiObject obj)
+        {
+            if (obj == null)
+                return;
+            string helpFilename = createHelpObject(obj, "list");
+            if (!helpFilename.StartsWith("http") && !File.Exists(helpFilename))
+                helpFilename = createHelpObject(obj, "object");
+            if (helpFilename.StartsWith("http") || File.Exists(helpFilename))
+                csiActionCommand.ShowHelp(this, csiTaskManager.mainForm, helpFilename);
+        }
+
+        /// <summary>
         /// pagina di aiuto dell'oggetto
         /// </summary>
         public string createHelpObject(csiObject obj, string mode)
@@ -346,7 +405,12 @@ namespace selbeZa
             foreach (IEdsView view in views.ToArray())
             {
                 if (typeView == 0 || view.getTypeView() == typeView)
-                    view.regen();
+                {
+                    if (view is IEdsDrawView)
+                        ((IEdsDrawView)view).regen();
+                    else
+                        view.RefreshView();
+                }
             }
         }
 
@@ -404,8 +468,8 @@ namespace selbeZa
                 return;
             foreach (IEdsView view in views.ToArray())
             {
-                if (bRegen)
-                    view.regen();
+                if (bRegen && view is IEdsDrawView)
+                    ((IEdsDrawView)view).regen();
                 else
                     view.RefreshView(obj);
             }

@@ -137,6 +137,7 @@ namespace selbeZa
         /// </summary>
         public static class csiObjectType
         {
+            public const int generic = 0;
             public const int OT_PREZZO_ELEMENTARE = 131;
             public const int OT_ANALISI_PREZZO = 1120;
             public const int OT_VOCE_ANALISI_PREZZO = 1121;

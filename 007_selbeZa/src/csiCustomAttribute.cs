@@ -59,6 +59,8 @@ namespace selbeZa
         public int prop_pos;
         public int modlist_pos;
 
+        public PositionAttribute(int list_pos) : this(list_pos, -1) { }
+
         /// <summary>
         /// With two arguments, modlist_pos takes the value of list_pos.
         /// </summary>
@@ -113,6 +115,10 @@ namespace selbeZa
     {
         public csiRefreshMode mode;
 
+        public RefreshAttribute() : this(true) { }
+
+        public RefreshAttribute(bool bExtension) : this(bExtension, false, false) { }
+
         /// <summary>
         /// The refresh mode is built once, when the attribute instance is created.
         /// </summary>
@@ -136,6 +142,8 @@ namespace selbeZa
     {
         public bool bEsteso;
 
+        public ExtendedAttribute() : this(true) { }
+
         public ExtendedAttribute(bool bEsteso)
         {
             this.bEsteso = bEsteso;
@@ -148,6 +156,13 @@ namespace selbeZa
         /// Units are kept in constructor order, two or three of them.
         /// </summary>
         public List<uSdM> udm = new List<uSdM>();
+
+        public SdMAttribute(uSdM si) : this(si, si) { }
+
+        /// <summary>
+        /// The number (1 or -3 in the callers) is not kept: the unit is the same in both modes.
+        /// </summary>
+        public SdMAttribute(uSdM si, int scale) : this(si, si) { }
 
         public SdMAttribute(uSdM si, uSdM sa)
         {

@@ -413,7 +413,7 @@ namespace selbeZa
 		/// Zero flow fails before velocity is looked at, and a Vmax of zero or less disables the
 		/// velocity limit. The status text is also stored in Verifica.
 		/// </summary>
-		public override csiVerifica getVerifica( int mode )
+		public override csiVerifica getVerifica( int mode = 0 )
 		{
 			csiVerificaIdraulica verifica = new csiVerificaIdraulica();
 			double Vmax = csiParser.resolveD( getComponent(), "ImpiantoIdrico.VmaxDir" );

@@ -2010,7 +2010,7 @@ namespace selbeZa
                     cCmd.ot_type = (int)uTipoElemento.SezioneAlveo;
                 }
                 cCmd.link = getLink();
-                component.handleCommand((csiCommand)cCmd);
+                component.handleCommand(cCmd);
                 return true;
             }
             if (skey.Equals("Genera tracciato planimetrico"))

@@ -1328,7 +1328,7 @@ namespace selbeZa
 			
 			// Indexes 1 and 2 of the polygon data are used as the point where the terrain height
 			// is sampled.
-			return territorio.getZ(ds[1],ds[2]);
+			return territorio.getZ(ds[1],ds[2], uSdM.m);
 		}
 
 		public double getH(double x, double y)

@@ -5,6 +5,7 @@ namespace selbeZa
 {
     public class csiLivellettaProfilo : csiObject
     {
+        public const string catGenerale = "A) Generale";
         #region Cache
         /// <summary>
         /// Shared by every instance and refilled on each init. It supplies both the default profile

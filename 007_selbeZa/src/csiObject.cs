@@ -17,7 +17,7 @@ namespace selbeZa
     /// own row field. Property metadata comes from attributes on subclass properties, which are
     /// matched by the attribute's simple type name.
     /// </summary>
-    public class csiObject : ICsiObject, IObjectEditor
+    public partial class csiObject : ICsiObject, IObjectEditor
    , ICustomTypeDescriptor, IDisposable, IConfigurableElement
     {
         /// <summary>
@@ -2878,7 +2878,7 @@ namespace selbeZa
         /// <param name="x"></param>
         /// <param name="y"></param>
         /// <returns></returns>
-        public virtual double getZ(double x, double y, uSdM u, bool bFast)
+        public virtual double getZ(double x, double y, uSdM u, bool bFast = false)
         {
             return 0;
         }

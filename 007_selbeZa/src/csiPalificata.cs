@@ -12,6 +12,9 @@ namespace selbeZa
 	/// </summary>
 	public class csiPalificata : csiFondazione
 	{
+		// modi di disegno: pianta e sezione (getViewMode risponde alla sezione)
+		private const int cdrawPlan = 0;
+		private const int cdrawSection = 2;
 		private const string catGenerale = "A) Generale";
 		private const string catTerreno = "B) Caratteristiche terreno";
 		private const string catGeometria = "C.1) Geometria";

@@ -7,6 +7,7 @@ using System.Drawing.Design;
 using System.IO;
 using System.Text;
 using System.Xml;
+using csiOTType = selbeZa.csiComponent.csiOTType;
 
 namespace selbeZa
 {

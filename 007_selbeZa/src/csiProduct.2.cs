@@ -21,6 +21,29 @@ namespace selbeZa
         public csiTipologia _tipologia = null;
         public string _curLayer = "";
 
+        /// <summary>
+        /// codici dei tipi degli elementi degli impianti (uguali a quanto restituito dal loro csiType())
+        /// </summary>
+        public enum tipo
+        {
+            CONDOTTAACQUEDOTTO = 124,       // csiCondotta
+            POZZETTOACQUEDOTTO = 143,       // csiPozzettoAcquedotto
+            POZZETTOANTINCENDIO = 143,      // la rete antincendio usa i pozzetti dell'acquedotto
+            POMPA = 148,                    // csiPompa
+            VALVOLAANTINCENDIO = 194,       // csiValvolaAntincendio
+            COLONNAMONTANTE = 463,          // csiColonnaMontante
+            DIRAMAZIONEANTINCENDIO = 564,   // csiDiramazioneAntincendio
+            COLONNAANTINCENDIO = 567,       // csiColonnaMontanteAntincendio
+            IDRANTEANTINCENDIOINTERNO = 568,// csiIdranteAntincendioInterno
+            RACCORDOCOLLETTORE = 570,       // csiRaccordoAntincendio
+            RACCORDO = 570,
+            IDRANTEANTINCENDIOESTERNO = 571,// csiIdranteAntincendioEsterno
+            CONDOTTAANTINCENDIO = 573,      // le linee cercate da csiIdranteAntincendioEsterno.findElements (573, 124)
+            VASCA = 575,                    // csiVascaAccumulo
+            SERBATOIO_ACCUMULO = 575,
+            IMPIANTOANTINCENDIO = 9701      // csiImpiantoAntincendio: nessuna copia ne dichiara il codice
+        }
+
         public csiProduct(csiComponent component) : base(component, 0) { }
         public csiProduct(csiComponent component, int index) : base(component, index) { }
         public csiProduct(csiComponent component, int index, bool bInit) : base(component, index)
@@ -189,8 +212,8 @@ namespace selbeZa
             if (drawmode == 4) return getVarD("ZLog");
             else return getVarD("Z");
         }
-        public virtual double getX2(int drawmode) { return getVarD("X2"); }
-        public virtual double getY2(int drawmode) { return getVarD("Y2"); }
+        public virtual double getX2(int drawmode = 0) { return getVarD("X2"); }
+        public virtual double getY2(int drawmode = 0) { return getVarD("Y2"); }
         public virtual void setZ(int drawmode, double z)
         {
             if (drawmode == 0 || drawmode == 10) setVar("Z", z);
@@ -200,7 +223,7 @@ namespace selbeZa
         public virtual void setY2(int drawmode, double y) { if (drawmode == 0) setVar("Y2", y); }
         public virtual double getRotZ() { return rotZ; }
         public virtual void setRotZ(double z) { rotZ = z; }
-        public virtual double getProg(int v, bool b3D) { return csiRappresentazioneMultiLinea.getProg(this, v, b3D); }
+        public virtual double getProg(int v, bool b3D = false) { return csiRappresentazioneMultiLinea.getProg(this, v, b3D); }
         public override string getStyle()
         {
             return Stile;
@@ -669,7 +692,7 @@ namespace selbeZa
         public virtual double getVolume() { return 0; }
         public virtual double getSuperficie() { return 0; }
         public virtual double getPerimetro() { return 0; }
-        public virtual double getLunghezza(int drawmode)
+        public virtual double getLunghezza(int drawmode = 0)
         {
             double lung = 0.0;
             // Sums straight segment distances, e.g. points (0,0),(3,4),(3,10) give 5 + 6 = 11; one
@@ -683,7 +706,7 @@ namespace selbeZa
             return lung;
         }
         public virtual double getPeso() { return 0; }
-        public virtual csiVerifica getVerifica(int mode)
+        public virtual csiVerifica getVerifica(int mode = 0)
         {
             return new csiVerifica("Non disponibile", false);
         }

@@ -323,7 +323,7 @@ namespace selbeZa
         {
             csiObject mdo = component.getDrawObject(mode.view);
 
-            csiView view = mode.view;
+            IEdsDrawView view = mode.view;
             view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
             string oldLayer = view.changeLayer(getLayerName(mode));
 

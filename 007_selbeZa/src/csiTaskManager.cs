@@ -32,16 +32,6 @@ namespace selbeZa
 		public static csiComponent activeDomain;
 		public static IEdsView activeView;
 		/// <summary>
-		/// avanzamento (executeProcess, in percentuale) delle fasi di un calcolo
-		/// </summary>
-		public enum process
-		{
-			CHECKING_ELEMENTS = 10,
-			CHECKING_ELEMENTS_PERC = 70,
-			CALCULATING = 10,
-			TASK_COMPLETE = 100
-		}
-		/// <summary>
 		/// Every component in this list receives this same list instance through notifyDomains, so
 		/// adding or removing here is seen by all of them.
 		/// </summary>

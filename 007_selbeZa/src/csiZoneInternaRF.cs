@@ -583,7 +583,7 @@ namespace selbeZa
             double pu = ii.calcPU();
             // The line is found by its number as text. An installation whose line is not found is
             // skipped without error.
-            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Numero", ii.Linea.ToString());
+            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Num", ii.Linea.ToString());
             if (linea != null)
             {
               double NL = linea.NL;
@@ -611,7 +611,7 @@ namespace selbeZa
           if (ii.serveZona(Num))
           {
             double pv = ii.calcPV();
-            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Numero", ii.Linea.ToString());
+            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Num", ii.Linea.ToString());
             if (linea != null)
             {
               double NL = linea.NL;
@@ -641,7 +641,7 @@ namespace selbeZa
           if (ii.serveZona(Num))
           {
             double pw = ii.calcPW();
-            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Numero", ii.Linea.ToString());
+            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Num", ii.Linea.ToString());
             if (linea != null)
             {
               double NL = linea.NL;
@@ -668,7 +668,7 @@ namespace selbeZa
           if (ii.serveZona(Num))
           {
             double pz = ii.calcPZ();
-            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Numero", ii.Linea.ToString());
+            csiLineaRF linea = (csiLineaRF)component.getObject((int)csiCommand.LineaRF, "Num", ii.Linea.ToString());
             if (linea != null)
             {
               double NL = linea.NL;

@@ -162,6 +162,7 @@ namespace selbeZa
                 if (!dati.TryGetValue(pName, out s)) return defaultRes;
                 return (s);
             }
+            public double get(string pName) { return get(pName, 0.0); }
             public double get(string pName, double defaultRes)
             {
                 string ss = "";

@@ -12,7 +12,7 @@ namespace selbeZa
     /// never reset the others. A reused instance therefore carries values from earlier calls into
     /// later ones.
     /// </summary>
-    public class csiActionCommand
+    public partial class csiActionCommand
     {
         #region Private
         #endregion

@@ -343,8 +343,8 @@ namespace selbeZa
                 double ag = s.ag_g_SLV;		// Accelerazione massima/ag su sito di riferimento rigido
                 double Fo = s.Fo_SLV;			// Fattore di amplificazione dello spettro in accelerazione in superficie
                 double Tc = s.Tc_SLV;			// Periodo di inizio del tratto a velocità costante dello spettro (S)
-                int T = s.Topografia;			// Categoria/larghezza di amplificazione topografica
-                int S = s.Suolo;				// Categoria del sottosuolo
+                string T = s.Topografia;			// Categoria/larghezza di amplificazione topografica
+                string S = s.Suolo;				// Categoria del sottosuolo
                 // Divides by 9.81, so an Se of 2.943 gives 0.300.
                 return NTC18.Sisma.Se(ag, Fo, Tc, T, S, q, T1) / 9.81;
             }

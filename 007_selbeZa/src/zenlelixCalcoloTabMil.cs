@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Linq;
+using static selbeZa.Anagrafica;
 
 namespace selbeZa
 {

@@ -20,6 +20,7 @@ namespace selbeZa
     public class csiCombinazionePlinto : csiObject {
 
         const string catKSpinte = "K) Coeff. di Spinta",
+                     catGenerale = "A) Generale",
                      catInerzie = "I) Inerzie",
                      catPesi = "P) Pesi",
                      catSpinteH = "S.1) Componente orizzontale spinte",

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
+using csiText = selbeZa.csiShape2D.text2D;
 
 namespace selbeZa
 {

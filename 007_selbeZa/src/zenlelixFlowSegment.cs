@@ -529,7 +529,7 @@ namespace selbeZa
 						{
 							double prec = 1.0;
 							string inp = "";
-							csiProject project = getParent();
+							csiObject project = getParent();
 							if (Origine.Equals("(non assegnato)") || Origine.Equals(""))
 							{
 								point3D pt = coords[0];

@@ -454,7 +454,7 @@ namespace selbeZa
             return (csiImpianto)component.getObject(csiKey.TYPE_IMPIANTO, 1);
         }
 
-        public override csiVerifica getVerifica(int mode)
+        public override csiVerifica getVerifica(int mode = 0)
         {
             // getVerifica casts this to csiImpiantoIdrico, so the plant must be of that type.
             var Pmin = ((csiImpiantoIdrico)getImpianto()).Pmin;

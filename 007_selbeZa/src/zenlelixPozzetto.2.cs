@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.Collections.Generic;
+using edsCADLib = selbeZa;
 
 namespace selbeZa
 {
@@ -791,12 +792,12 @@ namespace selbeZa
 
                 // qtA - coords[0].z is the gap between ground and pipe at the start vertex. The
                 // depth elsewhere is taken relative to it.
-                double qtA = territorio.getZ(ac.coords[0].x, ac.coords[0].y);
+                double qtA = territorio.getZ(ac.coords[0].x, ac.coords[0].y, uSdM.m);
 
                 double dqAE = qtA - ac.coords[0].z;
                 dZ = (ac as csiEMTrasporto).getDZ(prog);
 
-                Z = territorio.getZ(X, Y);
+                Z = territorio.getZ(X, Y, uSdM.m);
                 double hStrada = 0;
                 if (ac.Tipologia != null)
                 {
@@ -813,7 +814,7 @@ namespace selbeZa
 				// A chamber at pipe ends with no link has no pipes to measure, so its height is 0.
 				if(this.Link.Equals("")) return 0;
 				double zmax = getZmax();
-				Z = territorio.getZ(X, Y);
+				Z = territorio.getZ(X, Y, uSdM.m);
 				// For a chamber at pipe ends, zmax is used directly as the depth term and the
 				// local ground Z is only stored.
 				salto = zmax + DHAutom;
@@ -943,7 +944,7 @@ namespace selbeZa
         {
             double qt = 0;
 			if(territorio==null) territorio=(csiTerritorio)component.getTerritorio();
-			if (territorio != null) qt = territorio.getZ(X, Y);
+			if (territorio != null) qt = territorio.getZ(X, Y, uSdM.m);
             return qt;
         }
         //max altezza 

@@ -1390,7 +1390,7 @@ namespace selbeZa
         /// Calcola la progressiva di un vertice localmente nel prodotto
         /// </summary>
         /// <param name="v">vertice</param>
-        public static double getProg(csiProduct elem, int v, bool b3D)
+        public static double getProg(csiProduct elem, int v, bool b3D = false)
         {
             double ret = 0;
 
@@ -1418,7 +1418,7 @@ namespace selbeZa
         /// <summary>
         /// This overload always reloads the coordinates and rounds only the final sum.
         /// </summary>
-        public static double getProg(csiObject elem, int v, bool b3D)
+        public static double getProg(csiObject elem, int v, bool b3D = false)
         {
             double ret = 0;
 
@@ -1484,7 +1484,7 @@ namespace selbeZa
             return 0;
         }
 
-        public static retta getTangenteByProg(csiProduct elem, double prog, bool b3D)
+        public static retta getTangenteByProg(csiProduct elem, double prog, bool b3D = false)
         {
             double d0 = 0;
             // Needs at least two vertices. Returns the line of the segment that contains prog, and
@@ -1511,7 +1511,7 @@ namespace selbeZa
             return null;
         }
 
-        public static point3D getPointByProg(csiProduct elem, double prog, bool b3D)
+        public static point3D getPointByProg(csiProduct elem, double prog, bool b3D = false)
         {
             double dist = 0;
             if (elem.coords == null)

@@ -1401,44 +1401,44 @@ namespace selbeZa
             if (progetto.getVarS("Normativa").StartsWith("NTC")) { solaio.Metodo = 1; }
             else { solaio.Metodo = 0; }
             
-            solaio.Lanc = progetto.getVarD("Lanc");
-            solaio.csup = progetto.getVarD("copr_sup");
-            solaio.cinf = progetto.getVarD("copr_inf");
-            solaio.interf = progetto.getVarD("interferro");
+            sol.Lanc = progetto.getVarD("Lanc");
+            sol.csup = progetto.getVarD("copr_sup");
+            sol.cinf = progetto.getVarD("copr_inf");
+            sol.interf = progetto.getVarD("interferro");
 
-            component.addMessage("Lunghezza di ancoraggio: " + solaio.Lanc.ToString());
-            component.addMessage("Copriferro superiore: " + solaio.csup.ToString());
-            component.addMessage("Copriferro inferiore: " + solaio.cinf.ToString());
-            component.addMessage("Interferro: " + solaio.interf.ToString());
+            component.addMessage("Lunghezza di ancoraggio: " + sol.Lanc.ToString());
+            component.addMessage("Copriferro superiore: " + sol.csup.ToString());
+            component.addMessage("Copriferro inferiore: " + sol.cinf.ToString());
+            component.addMessage("Interferro: " + sol.interf.ToString());
 
             // Projects without the Fasce property get bands enabled, with limits 0 to 100.
             if (progetto.existProperty("Fasce"))
             {
-                solaio.bFasce = progetto.getVarB("Fasce");
-                solaio.FasciaMin = progetto.getVarD("FLmin");
-                solaio.FasciaMax = progetto.getVarD("FLmax");
+                sol.bFasce = progetto.getVarB("Fasce");
+                sol.FasciaMin = progetto.getVarD("FLmin");
+                sol.FasciaMax = progetto.getVarD("FLmax");
             }
             else
             {
-                solaio.bFasce = true;
-                solaio.FasciaMin = 0;
-                solaio.FasciaMax = 100;
+                sol.bFasce = true;
+                sol.FasciaMin = 0;
+                sol.FasciaMax = 100;
             }
             // The semi-fixed end moment option and its factor, and the compressed-reinforcement
             // option, come straight from the project.
             solaio.bOpt_Semincastro = progetto.getVarB("MomSemiInc");
-            solaio.bOpt_AfCompr = progetto.getVarB("Afcompressa");
+            sol.bOpt_AfCompr = progetto.getVarB("Afcompressa");
             solaio.FSemiInc = progetto.getVarD("FSemiInc");
 
             component.addMessage("Opzione momento di semi-incastro: " + solaio.bOpt_Semincastro.ToString());
-            component.addMessage("Opzione Af compressa: " + solaio.bOpt_AfCompr.ToString());
+            component.addMessage("Opzione Af compressa: " + sol.bOpt_AfCompr.ToString());
 
             csiProgettoSolaioLC prj = progetto as csiProgettoSolaioLC;
             if (prj != null)
             {
                 // Environment and reinforcement types become 0-based indexes; a value not in the
                 // list gives -1.
-                solaio.iOpt_AmbFess = ExtStrings.indexOf(prj.SLF_ambiente, selbeZa.Solaio._ListofTipoAmbiente) - 1;
+                sol.iOpt_AmbFess = ExtStrings.indexOf(prj.SLF_ambiente, selbeZa.Solaio._ListofTipoAmbiente) - 1;
                 solaio.iOpt_ArmFess = ExtStrings.indexOf(prj.SLF_armatura, SolaioLC._ListofTipoArmatura) - 1;
 
                 // Partial factors of 1.5 for concrete and 1.15 for steel are set only for
@@ -1544,7 +1544,7 @@ namespace selbeZa
                 int ii = 0;
                 for (int i = 1; i <= csiSezioneSolaio.solaio.getNumAppoggi(); i++)
                 {
-                    double[] flsx = solaio.getFasciaAppoggioSx(i);
+                    double[] flsx = ((SolaioLC)solaio).getFasciaAppoggioSx(i);
 
                     // A band is created only when both values returned for support i are positive.
                     if (flsx[0] > 0 && flsx[1] > 0)

@@ -1707,7 +1707,7 @@ namespace selbeZa
             return coords[0].z;
         }
 
-        public override double getZ(double x, double y, uSdM u, bool bFast)
+        public override double getZ(double x, double y, uSdM u, bool bFast = false)
         {
             // A live CAD view surface has priority; when it returns NaN (outside the surface) the
             // height comes from distance-weighted interpolation instead.

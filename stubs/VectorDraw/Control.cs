@@ -52,13 +52,54 @@ namespace VectorDraw.Professional.Control
             get { return scale > 0 ? 1 / scale : 1; }
         }
 
+        // the view before the last zoom, for ZoomPrevious
+        double pcx, pcy, pscale;
+
+        void KeepView()
+        {
+            pcx = cx;
+            pcy = cy;
+            pscale = scale;
+        }
+
         internal void ZoomExtents()
         {
+            KeepView();
             scale = 0;
             Invalidate();
         }
 
+        /// <summary>
+        /// Scales the view about its centre (2 shows things twice as large).
+        /// </summary>
+        internal void ZoomScale(double factor)
+        {
+            if (scale <= 0)
+                Fit();
+            KeepView();
+            scale *= factor;
+            Invalidate();
+        }
+
+        internal void ZoomPrevious()
+        {
+            double x = cx, y = cy, s = scale;
+            cx = pcx;
+            cy = pcy;
+            scale = pscale;
+            pcx = x;
+            pcy = y;
+            pscale = s;
+            Invalidate();
+        }
+
         internal void ZoomWindow(gPoint p1, gPoint p2)
+        {
+            KeepView();
+            SetWindow(p1, p2);
+        }
+
+        void SetWindow(gPoint p1, gPoint p2)
         {
             double w = Math.Abs(p2.x - p1.x), h = Math.Abs(p2.y - p1.y);
             cx = (p1.x + p2.x) / 2;
@@ -81,7 +122,7 @@ namespace VectorDraw.Professional.Control
                 scale = 1;
                 return;
             }
-            ZoomWindow(new gPoint(b.Left, b.Bottom), new gPoint(b.Right, b.Top));
+            SetWindow(new gPoint(b.Left, b.Bottom), new gPoint(b.Right, b.Top));
         }
 
         PointF ToScreen(gPoint p)

@@ -3,8 +3,8 @@
 // figure keeps the geometry and the properties it is given (label, tooltip, layer, pen colour and
 // width, line type, highlight, visibility), gives its bounding box and grip points, and draws
 // itself plainly in plan (x, y) for the control: lines, polylines, circles, arcs, ellipses,
-// rectangles, points, texts, block inserts, 3D faces and polyfaces as edges, ground surfaces as
-// their triangles, raster images from their file. Line types, hatches, dimension text and 3D
+// rectangles, points, texts, leaders, infinite lines, block inserts, 3D faces and polyfaces as
+// edges, ground surfaces as their triangles, raster images from their file. Line types, hatches, dimension text and 3D
 // views are not drawn. A ground surface triangulates its points (Delaunay) and traces its contour
 // lines; sweeps along a path and mesh conversions are not rebuilt (they report failure).
 using System;

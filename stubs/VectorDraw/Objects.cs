@@ -246,7 +246,7 @@ namespace VectorDraw.Professional.vdObjects
 
     /// <summary>
     /// The commands of the CAD engine. Interactive ones find no user input here and return
-    /// false; Zoom and RegenAll act on the control; 3D face, box and cone add their figure.
+    /// false; Zoom (w window, e extents, i in, o out, p previous) and RegenAll act on the control; 3D face, box and cone add their figure.
     /// </summary>
     public class vdCommandAction
     {
@@ -268,6 +268,12 @@ namespace VectorDraw.Professional.vdObjects
                 return false;
             if (how == "w" || how == "W")
                 doc.ActiveLayOut.Control.ZoomWindow(p1, p2);
+            else if (how == "i" || how == "I")
+                doc.ActiveLayOut.Control.ZoomScale(2);
+            else if (how == "o" || how == "O")
+                doc.ActiveLayOut.Control.ZoomScale(0.5);
+            else if (how == "p" || how == "P")
+                doc.ActiveLayOut.Control.ZoomPrevious();
             else
                 doc.ActiveLayOut.Control.ZoomExtents();
             return true;

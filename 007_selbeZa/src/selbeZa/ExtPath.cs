@@ -7,13 +7,13 @@ namespace selbeZa
     /// <summary>
     /// Operazioni sui nomi dei file. I percorsi restituiti usano "\" come separatore.
     /// </summary>
-    public class ExtPath
+    public static class ExtPath
     {
         /// <summary>
         /// Aggiunge un testo al nome del file prima dell'estensione: ("c:\t\x.docx", "_1") dà
         /// "c:\t\x_1.docx". Senza estensione il testo va in coda.
         /// </summary>
-        public static string AppendTo(string path, string addon)
+        public static string AppendTo(this string path, string addon)
         {
             if (path == null)
                 return addon;

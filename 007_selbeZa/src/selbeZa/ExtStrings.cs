@@ -11,13 +11,13 @@ namespace selbeZa
     /// vuol dire "non trovato", come in ExtList. Un elenco in una sola stringa ha le voci separate
     /// da ';' ("Tipologia;Qd"). I numeri si scrivono con il punto decimale.
     /// </summary>
-    public class ExtStrings
+    public static class ExtStrings
     {
         #region ricerca negli elenchi
         /// <summary>
         /// Posizione (da 1) di value nell'elenco, confronto esatto; 0 se non c'è.
         /// </summary>
-        public static int indexOf(string value, string[] list)
+        public static int indexOf(this string value, string[] list)
         {
             return indexOf(value, list, true);
         }
@@ -71,7 +71,7 @@ namespace selbeZa
         /// <summary>
         /// Vero se value è una delle voci dell'elenco separato da ';'.
         /// </summary>
-        public static bool existsString(string value, string list)
+        public static bool existsString(this string value, string list)
         {
             if (list == null)
                 return false;
@@ -130,7 +130,7 @@ namespace selbeZa
         /// Elenco di numeri separati da ',' o ';' ("10,20,210,40"); una stringa vuota dà un
         /// elenco vuoto, una voce non numerica vale 0.
         /// </summary>
-        public static double[] splitToDoubles(string s)
+        public static double[] splitToDoubles(this string s)
         {
             if (s == null)
                 return new double[0];
@@ -175,6 +175,20 @@ namespace selbeZa
             if ((c == '"' || c == '\'') && s[s.Length - 1] == c)
                 return s.Substring(1, s.Length - 2);
             return s;
+        }
+
+        /// <summary>
+        /// Riduce a uno solo i caratteri c ripetuti di seguito: ("a   b  c", ' ') dà "a b c".
+        /// </summary>
+        public static string eraseMultipleChar(this string s, char c)
+        {
+            if (s == null)
+                return s;
+            StringBuilder sb = new StringBuilder(s.Length);
+            for (int i = 0; i < s.Length; i++)
+                if (s[i] != c || sb.Length == 0 || sb[sb.Length - 1] != c)
+                    sb.Append(s[i]);
+            return sb.ToString();
         }
 
         /// <summary>
@@ -225,7 +239,7 @@ namespace selbeZa
         /// Vero se il pezzo di un'espressione è il nome di una variabile (Classe.Proprieta, x ...)
         /// e non un numero, un operatore o un pezzo vuoto.
         /// </summary>
-        public static bool isTokenVar(string token)
+        public static bool isTokenVar(this string token)
         {
             if (token == null)
                 return false;

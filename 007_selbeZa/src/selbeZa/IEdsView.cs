@@ -9,8 +9,6 @@ namespace selbeZa
     {
         void RefreshView();
         void RefreshView(csiObject obj);
-        void regen();
-        void redraw();
         int getTypeView();
         int getObjType();
         void ActivateView();
@@ -22,6 +20,11 @@ namespace selbeZa
     /// </summary>
     public interface IEdsDrawView : IEdsView
     {
+        void regen();
+        void redraw();
+        void onAction(string key);
+        void onChildAction(string key);
+        void onCreate(string tag);
         csiDrawMode getCsiDrawMode();
         string getCsiObject();
         object getObjectDraw();
@@ -117,6 +120,35 @@ namespace selbeZa
         void insertView();
         void save();
         void saveAs();
+        void onCadCommand(string cmd);
+        void onViewModeCommand(int viewMode, string viewModeName);
+        void onTema();
+        void onDataExplorer();
+        void changeTipologie();
+        void changeCADOptions(int mode);
+        void setLayers();
+        void setPointStyles();
+        void setTextStyles();
+        void setDimStyles();
+        void setMLineStyles();
+        void setOSNAP();
+        void setBackground();
+        void toogleBackground();
+        void startFilterColor();
+        void getPosition();
+        void getDist();
+        void viewExternalEditor();
+        void viewDefaultEditor();
+        void viewObjectOption();
+        void viewPropertyObject(bool bCtrl);
+        void goFirst();
+        void goPrevious();
+        void goNext();
+        void goLast();
+        void pan();
+        void print();
+        void export();
+        csiObjectLink getLastObject();
     }
 
     /// <summary>
@@ -139,6 +171,13 @@ namespace selbeZa
         void addPoint(double lat, double lng, System.Drawing.Bitmap image);
         void addPolyline(csiColor color, int width, point2D[] points);
         void addPolygon(csiColor color, csiColor brushColor, string brushHatch, point2D[] points);
+        void onEraseCurrentSelection();
+        void onModifyCurrentSelection();
+        void onChangeTypeMap();
+        void ZoomToContainer();
+        void ToogleContainer();
+        void SetToContainer();
+        void ExportToGE();
     }
 
     /// <summary>

@@ -54,6 +54,30 @@ namespace selbeZa
         /// </summary>
         public class Sisma : NTC08.Sisma
         {
+            /// <summary>
+            /// Spettro di progetto (§3.2.3.5): lo spettro elastico con eta = 1/q, in m/s².
+            /// </summary>
+            public static double Se(double T, double q)
+            {
+                eta = 1.0 / q;
+                return Se(T);
+            }
+
+            /// <summary>
+            /// Spettro di progetto in m/s² del sito dato da ag (in g), Fo, Tc*, categoria
+            /// topografica e di sottosuolo, per il fattore di struttura q e il periodo T. Lascia
+            /// in Sisma i parametri del sito, come calc().
+            /// </summary>
+            public static double Se(double ag_g, double fo, double tc_star, string top, string suo, double q, double T)
+            {
+                ag = ag_g * const_g;
+                Fo = fo;
+                Tc_star = tc_star;
+                topografia = top;
+                suolo = suo;
+                calc();
+                return Se(T, q);
+            }
         }
 
         /// <summary>

@@ -109,6 +109,7 @@ namespace selbeZa
     /// </summary>
     public interface IObjectEditor
     {
+        csiSwapData getSwap();
     }
 
     /// <summary>

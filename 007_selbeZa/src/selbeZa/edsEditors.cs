@@ -383,8 +383,38 @@ namespace selbeZa
     /// <summary>
     /// Tabella di una curva (coppie x, y; es. tempo e portata di un idrogramma)
     /// </summary>
-    public class CurveTabCollection : System.Collections.ObjectModel.Collection<point2D>
+    public class CurveTabCollection : System.Collections.ObjectModel.Collection<CurveTab>
     {
+        public CurveTabCollection()
+        {
+        }
+
+        /// <summary>
+        /// legge le coppie dal testo "x1;y1;x2;y2;..." (numeri con il punto decimale)
+        /// </summary>
+        public CurveTabCollection(string values, char separator)
+        {
+            string[] v = (values ?? "").Split(new char[] { separator }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 1; i + 1 <= v.Length; i += 2)
+                Add(new CurveTab(Convert.ToDouble(v[i - 1], System.Globalization.CultureInfo.InvariantCulture),
+                    Convert.ToDouble(v[i], System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>
+        /// scrive le coppie come "x1;y1;x2;y2;..." (numeri con il punto decimale)
+        /// </summary>
+        public string ToString(char separator)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (CurveTab t in this)
+            {
+                if (sb.Length > 0) sb.Append(separator);
+                sb.Append(t.value1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                sb.Append(separator);
+                sb.Append(t.value2.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            }
+            return sb.ToString();
+        }
     }
 
     /// <summary>
@@ -398,7 +428,7 @@ namespace selbeZa
 
         protected override Type CreateCollectionItemType()
         {
-            return typeof(point2D);
+            return typeof(CurveTab);
         }
     }
 }

@@ -1,0 +1,82 @@
+using System;
+using System.ComponentModel;
+
+namespace selbeZa
+{
+    /// <summary>
+    /// Verifica SLE del solaio in legno: deformabilità della luce Tratto all'ascissa x. La freccia permanente è quella della
+    /// combinazione quasi permanente, la variabile la differenza con la rara; i limiti sono L/200
+    /// per la totale e L/300 per la variabile.
+    /// </summary>
+    public class csiSezioneVerificaSolaioLegnoSLE : csiObject
+    {
+        const string catPosizione = "B) Posizione";
+        const string catCarichi = "D) Carichi";
+        const string catDeformazioni = "T) Tensioni e deformazioni";
+        const string catVerifica = "V) Verifica";
+
+        public const int ot_type = 635;
+        public csiSezioneVerificaSolaioLegnoSLE(csiComponent component) : base(component) { }
+        public csiSezioneVerificaSolaioLegnoSLE(csiComponent component, int index) : base(component, index) { init(); }
+        public csiSezioneVerificaSolaioLegnoSLE(csiComponent component, int index, bool bInit) : base(component, index)
+        {
+            if (bInit) init();
+        }
+        public override string objectName() { return "SezioneVerificaSolaioLegnoSLE"; }
+        public override string objectListName() { return "SezioniVerificaSolaiLegnoSLE"; }
+        public override int csiType() { return ot_type; }
+        public override int getIcon(int mode) { return 1103; }
+        public override int csiParent() { return 579; }
+        public override string[] csiParentRelation() { return new string[] { "Sezione", "Nome" }; }
+
+        public void fill(SolaioInLegno solaio, int t, double x)
+        {
+            int comb = solaio.getCombinazione();
+            solaio.setCombinazione(2);
+            double qFreq = solaio.getQ(t);
+            solaio.setCombinazione(1);
+            double qQp = solaio.getQ(t);
+            solaio.setCombinazione(comb);
+            double L = solaio.tratti[t - 1].L;
+            double fPerm = solaio.getFreccia(t, x, tCombinazione.qpermanente) * 1000.0;
+            double fTot = solaio.getFreccia(t, x, tCombinazione.rara) * 1000.0;
+            setVar("Tratto", t);
+            setVar("x", Math.Round(x, 2));
+            setVar("Q_freq", Math.Round(qFreq, 2));
+            setVar("Q_qp", Math.Round(qQp, 2));
+            setVar("f_perm", Math.Round(fPerm, 2));
+            setVar("f_var", Math.Round(fTot - fPerm, 2));
+            setVar("flim_tot", Math.Round(L * 1000.0 / 200, 2));
+            setVar("flim_var", Math.Round(L * 1000.0 / 300, 2));
+            string v = "";
+            if (f_perm + f_var > flim_tot) v += "f>flim_tot";
+            if (f_var > flim_var) v += " f_var>flim_var";
+            if (v.Equals("")) v = "deformazione verificata";
+            setVar("Ver_def", v);
+        }
+
+        [Browsable(false)]
+        [Description("Sezione")]
+        [Position(1, -1)]
+        [RefKey(2, "Sezione.Nome")]
+        public string Sezione { get { return getVarS("Sezione"); } set { setVar("Sezione", value); } }
+        [Category(catPosizione), Description("Tratto")]
+        public int Tratto { get { return getVarI("Tratto"); } }
+        [Category(catPosizione), Description("Ascissa parziale del tratto"), SdM(uSdM.m, uSdM.inch)]
+        public double x { get { return getVarD("x"); } }
+        [Category(catCarichi), Description("Carico nella combinazione frequente"), SdM(uSdM.kN_m, uSdM.kN_m)]
+        public double Q_freq { get { return getVarD("Q_freq"); } }
+        [Category(catCarichi), Description("Carico nella combinazione quasi permanente"), SdM(uSdM.kN_m, uSdM.kN_m)]
+        public double Q_qp { get { return getVarD("Q_qp"); } }
+        [Category(catDeformazioni), Description("Freccia dei carichi permanenti [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double f_perm { get { return getVarD("f_perm"); } }
+        [Category(catDeformazioni), Description("Freccia dei carichi variabili [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double f_var { get { return getVarD("f_var"); } }
+        [Category(catDeformazioni), Description("Freccia limite totale L/200 [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double flim_tot { get { return getVarD("flim_tot"); } }
+        [Category(catDeformazioni), Description("Freccia limite dei carichi variabili L/300 [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double flim_var { get { return getVarD("flim_var"); } }
+        [Category(catVerifica), Description("Verifica di deformabilità")]
+        public string Ver_def { get { return getVarS("Ver_def"); } }
+    }
+}
