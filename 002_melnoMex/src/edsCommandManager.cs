@@ -3083,7 +3083,7 @@ namespace melnoMex
                             ac.component.switchCommand(ac);
                         }
                         else
-                            ac.component.ExecuteAction(csiTaskManager.activeView, ac.cmd);
+                            ac.component.ExecuteAction(csiTaskManager.activeView, ac.cmd, 0, 0, "");
                     }
                 }
             }

@@ -60,6 +60,15 @@ namespace melnoMex
         /// Sent by the data editor after a property changed, with the property name as the text
         /// parameter; no object of the tree handles it, so the base ExecuteAction answers false.
         /// </summary>
-        changePropertyValue = 1000
+        changePropertyValue = 1000,
+        /// <summary>
+        /// Copy and paste buttons of the data editor: copy, then changeObject with the type and ID
+        /// of the object copied; paste with the type of the object that receives the values. Like
+        /// changePropertyValue they go to the component's ExecuteAction, which hands them to the
+        /// sub-components.
+        /// </summary>
+        copy = 1001,
+        changeObject = 1002,
+        paste = 1003
     }
 }

@@ -174,9 +174,9 @@ namespace melnoMex
             InfoProcessLabel.Refresh();
 
             // Counts come from the component's messages, not from the returned list.
-            nChecks = component.getCountMessages(csiObjectMsgLink.Tipo.CHECK);
-            nWarnings = component.getCountMessages(csiObjectMsgLink.Tipo.WARNING);
-            nErrors = component.getCountMessages(csiObjectMsgLink.Tipo.ERROR);
+            nChecks = component.getCountMessages(csiObjectMsgLink.Tipo.checkmodel);
+            nWarnings = component.getCountMessages(csiObjectMsgLink.Tipo.warning);
+            nErrors = component.getCountMessages(csiObjectMsgLink.Tipo.error);
 
             load_list();            
         }

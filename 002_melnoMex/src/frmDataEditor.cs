@@ -168,7 +168,7 @@ namespace melnoMex
 		public void ToogleMDI()
 		{
 			if (this.MdiParent == null)
-				this.MdiParent = csiTaskManager.mainForm;
+				this.MdiParent = (Form)csiTaskManager.mainForm;
 			else
 				this.MdiParent = null;
 		}
@@ -792,7 +792,7 @@ namespace melnoMex
 		/// </summary>
 		private void AcceptNewObj()
 		{
-			csiCheck s=defaultCsiObject.getCheck(csiObject.checkMode.cmUpdate);
+			csiCheck s=defaultCsiObject.getCheck(csiObject.checkMode.update);
             if (Equals(s,null))
             {
                 if (!Equals(this.datarow, null))

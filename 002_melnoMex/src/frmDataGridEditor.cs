@@ -96,7 +96,7 @@ namespace melnoMex {
         public void ToogleMDI()
         {
             if (this.MdiParent == null)
-                this.MdiParent = csiTaskManager.mainForm;
+                this.MdiParent = (Form)csiTaskManager.mainForm;
             else this.MdiParent = null;
         }
 
@@ -614,7 +614,7 @@ namespace melnoMex {
                 }
                 // For Tipologie lists the last selection, saved statically when the form closes,
                 // is restored if it is still among the items.
-                if (ot_type == (int)csiObjectType.Tipologie && ParentToolStripComboBox.Items.Count > 0) {
+                if (ot_type == csiComponent.csiType.TIPOLOGIA && ParentToolStripComboBox.Items.Count > 0) {
                     int index = ParentToolStripComboBox.Items.IndexOf(csiTipologia._defaultFilter);
                     if (index >= 0)
                         ParentToolStripComboBox.SelectedIndex = index;
@@ -796,7 +796,7 @@ namespace melnoMex {
         /// </summary>
         private void frmDataGridEditor_Load(object sender, EventArgs e) {
             component.addRefView(this);
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             // A missing settings record is created with defaults, takes the current window bounds
             // and is registered with the component, so later lookups by objType find it.
             if ( object.Equals(objDataListInfo, null) ) {
@@ -908,7 +908,7 @@ namespace melnoMex {
         private void frmDataGridEditor_FormClosing(object sender, FormClosingEventArgs e) {
             // The selected parent is kept in a static field shared across windows and is restored
             // the next time a Tipologie list is created.
-            if (ot_type == (int)csiObjectType.Tipologie && ParentToolStripComboBox.Items.Count > 0)
+            if (ot_type == csiComponent.csiType.TIPOLOGIA && ParentToolStripComboBox.Items.Count > 0)
                 csiTipologia._defaultFilter = (string) ParentToolStripComboBox.SelectedItem;
         }
 
@@ -1192,11 +1192,11 @@ namespace melnoMex {
         }
 
         private void OptionToolStripButton_Click(object sender, EventArgs e) {
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null) ) {
                 getData(objDataListInfo);
                 csiActionCommand cmd = new csiActionCommand(component, this);
-                cmd.EditObject((int)csiObjectType.DataListInfo, objDataListInfo.ID, "", false);
+                cmd.EditObject((int)csi_ot_types.csi_ot_dlistinfo, objDataListInfo.ID, "", false);
             }
         }
 
@@ -1394,7 +1394,7 @@ namespace melnoMex {
         private void disattivaFiltroToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Clearing the filter empties only the user part. Base and relationship filters stay.
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1470,7 +1470,7 @@ namespace melnoMex {
             // Each filter item re-reads the settings record, saves current bounds and sort into
             // it, replaces its whole filtro with the chosen expression and refreshes. Any earlier
             // user filter is dropped.
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (objDataListInfo != null)
             {
                 getData(objDataListInfo);
@@ -1481,7 +1481,7 @@ namespace melnoMex {
 
         private void FiltroUEToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1492,7 +1492,7 @@ namespace melnoMex {
 
         private void filtroLEToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1503,7 +1503,7 @@ namespace melnoMex {
 
         private void FiltroUToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);
@@ -1514,7 +1514,7 @@ namespace melnoMex {
 
         private void filtroLToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            objDataListInfo = (csiDataListInfo)component.getObject((int)csiObjectType.DataListInfo, "objType", ot_type.ToString());
+            objDataListInfo = (csiDataListInfo)component.getObject((int)csi_ot_types.csi_ot_dlistinfo, "objType", ot_type.ToString());
             if (!object.Equals(objDataListInfo, null))
             {
                 getData(objDataListInfo);

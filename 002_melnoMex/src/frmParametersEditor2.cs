@@ -388,7 +388,7 @@ namespace melnoMex
                         // The data sheet edits _data in place; the grid value is rebuilt from it
                         // once ShowDataSheet returns.
                         _data = createData(param.Descrizione, param.Tipo, (string)dataGridView1.SelectedRows[0].Cells[2].Value, param.Udm);
-                        csiActionCommand.ShowDataSheet(component, this, "Dati " + param.Descrizione, _data);
+                        csiActionCommand.ShowDataSheet(component, this, "Dati " + param.Descrizione, _data, null);
                         dataGridView1.SelectedRows[0].Cells[2].Value = getUpdateData(param.Tipo);
                     }
                     else if(param.Tipo.Contains("string#")) // sottotipo Filtro
@@ -398,7 +398,7 @@ namespace melnoMex
                         string arch = param.Tipo.Substring(7);
                         if (!arch.Equals(""))
                         {
-                            csiTipologia tip = (csiTipologia)csiActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona da lista", 208, "Categoria LIKE '" + arch + "'", false, component.getCmpArchivio("tipologie"));
+                            csiTipologia tip = (csiTipologia)csiActionCommand.SelectByListEditor(component.getCmpBase("tipologie"), this, "Seleziona da lista", 208, "Categoria LIKE '" + arch + "'", false, component.getCmpArchivio("tipologie"), false);
                             if(tip!=null)
                                 dataGridView1.SelectedRows[0].Cells[2].Value = tip.Nome;
                         }

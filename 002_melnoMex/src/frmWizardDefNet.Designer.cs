@@ -198,7 +198,7 @@ namespace melnoMex
                 if (data.bCalc)
                 {
                     if (TipoCanaleComboBox.SelectedItem != null)
-                        canaleDefault.Tipologia = component.getTipologiaByNome(TipoCanaleComboBox.Text).Nome;
+                        canaleDefault.Tipologia = component.getTipologia(TipoCanaleComboBox.Text).Nome;
 
                     canaleDefault.Wp = Convert.ToDouble(WpNumericUpDown.Value);
                     component.setDefaultObject(canaleDefault);

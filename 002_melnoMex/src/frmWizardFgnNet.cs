@@ -214,7 +214,7 @@ namespace melnoMex
 				if (TipoCollettoreComboBox.SelectedItem != null) data.collettore.Tipologia = ((csiTipologia)TipoCollettoreComboBox.SelectedItem).Nome;
 				if (data.bCalc)
 				{
-					csiTipologia t=component.getTipologiaByNome(TipoCollettoreComboBox.Text);
+					csiTipologia t=component.getTipologia(TipoCollettoreComboBox.Text);
 	                // The type is looked up again by its displayed text. If no type matches, the
 	                // collector keeps its previous Tipologia.
 	                if(t!=null)collettoreDefault.Tipologia = t.Nome;
@@ -468,19 +468,19 @@ namespace melnoMex
 					onStartPage();
 					break;
 				case "ReteTabPage":
-					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.rete");
+					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.rete", false);
 					onRetePage();
 					break;
 				case "TipologieTabPage":
-					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.tipologie");
+					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.tipologie", false);
 					onTipologiePage();
 					break;
 				case "CalcoloTabPage":
-					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.calcolo");
+					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.calcolo", false);
 					onCalcoloPage();
 					break;
 				case "CollettoreTabPage":
-					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.collettore");
+					csiActionCommand.ShowTutor(component, this, "wizard.fognatura.collettore", false);
 					onCollettorePage();
 					break;
 				case "SimulazioneTabPage":

@@ -222,7 +222,7 @@ namespace melnoMex
                 // For units other than "condo", SupComm is read here from the rooms that exist
                 // before removeObjects below. This is the value passed to calc further down. It is
                 // read again after the new rooms are added.
-                ui.SupComm = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.SUPERFICIE_COMMERCIALE);
+                ui.SupComm = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.commerciale);
             }
 
             // Rooms are tied to the unit by its name. Those already carrying this name are removed
@@ -370,12 +370,12 @@ namespace melnoMex
             // The gross area is read from its field on every OK and is not remembered between
             // dialogs.
             ui.SupUtileLorda = Convert.ToDouble(numSupLorda.Value);
-            ui.SupMuri = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_MURI);
-            ui.SupPrincipale = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_PRINCIPALE);
-            ui.SupSecondaria = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_SECONDARIA);
-            ui.SupOrnamento = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_ORNAMENTO);
-            ui.SupServizio = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.MQ_SERVIZIO);
-            ui.SupComm = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.SUPERFICIE_COMMERCIALE);
+            ui.SupMuri = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.muri);
+            ui.SupPrincipale = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.principale);
+            ui.SupSecondaria = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.secondaria);
+            ui.SupOrnamento = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.ornamento);
+            ui.SupServizio = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.servizio);
+            ui.SupComm = ui.getSuperficie(csiUnitaImmobiliare.TipoSuperficie.commerciale);
             if (csiObj.getExt().Equals("stima"))
             {
                 ui.Prezzo = Convert.ToDouble(numPrezzo.Value);

@@ -131,6 +131,50 @@ namespace lorveTro
         }
 
         /// <summary>
+        /// sposta la vista trascinandola: il comando Pan della riga di comando del CAD
+        /// </summary>
+        public void pan()
+        {
+            onCadCommand("Pan");
+        }
+
+        /// <summary>
+        /// navigazione tra gli oggetti del tipo disegnato: la vista passa al primo, precedente,
+        /// successivo o ultimo oggetto (nell'ordine del modello) e ne carica il disegno
+        /// </summary>
+        public void goFirst()
+        {
+            goToIndex(component.getFirstObject(ot_type));
+        }
+
+        public void goPrevious()
+        {
+            goToIndex(component.getPreviousObject(ot_type, component.getIndexObject(ot_type, objID)));
+        }
+
+        public void goNext()
+        {
+            goToIndex(component.getNextObject(ot_type, component.getIndexObject(ot_type, objID)));
+        }
+
+        public void goLast()
+        {
+            goToIndex(component.getLastObject(ot_type));
+        }
+
+        private void goToIndex(int index)
+        {
+            if (ot_type == 0 || index < 1)
+                return;
+            csiObject obj = component.getObject(ot_type, index);
+            if (obj == null || obj.ID == objID)
+                return;
+            objID = obj.ID;
+            bLoaded = false;
+            regen();
+        }
+
+        /// <summary>
         /// Estensione del disegno { xmin, ymin, xmax, ymax }; con bRel nel riferimento globale
         /// </summary>
         public double[] getBoundingBox(bool bRel)

@@ -366,9 +366,7 @@ namespace lorveTro
                     defaultModel = "default_3D.dwg";
                     defaultModelExt = "default_3D.dwg";
                 }
-                // The view name is read from csiObj, while the final fallback reads it from
-                // csiObjDraw.
-                string viewName = csiObj.getViewName(getCsiDrawMode());
+                string viewName = csiObjDraw.getViewName(getCsiDrawMode());
                 if (File.Exists(viewName))
                 {
                     filename = viewName;

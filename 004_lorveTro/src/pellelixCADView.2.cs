@@ -42,7 +42,7 @@ namespace lorveTro
                 // Coordinates are stored relative to the global reference: the picked point minus
                 // its origin. Example: a pick at (1000, 2000) with origin (900, 1500, 10) gives
                 // (100, 500, -10).
-                bool bOk = csiObj.setLocation(getCsiDrawMode(), point[0] - rifCoord.x, point[1] - rifCoord.y, 0 - rifCoord.z, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), point[0] - rifCoord.x, point[1] - rifCoord.y, 0 - rifCoord.z, ref req, 1);
                 if (bOk)
                 {
                     component.addNewObject(csiObj);
@@ -66,7 +66,7 @@ namespace lorveTro
                 csiObject.csiNewObjectRequest reqOut = new csiObject.csiNewObjectRequest();
                 // In the complete branch the location is set in absolute coordinates, without
                 // subtracting the global reference, so the editor opens on the raw picked point.
-                csiObj.setLocation(getCsiDrawMode(), point[0], point[1], 0, ref reqOut);
+                csiObj.setLocation(getCsiDrawMode(), point[0], point[1], 0, ref reqOut, 1);
 
 
                 // The object is added and drawn only when the editor closes with OK; any other
@@ -118,7 +118,7 @@ namespace lorveTro
             }
             component.setRefreshViews(true);
             //pannello controllo
-            csiCheck check = csiObj.getCheck(csiObject.checkMode.onCreate);
+            csiCheck check = csiObj.getCheck(csiObject.checkMode.insert);
             // getCheck must return a result; a null result fails the assert, and the following
             // dereference would then throw.
             System.Diagnostics.Trace.Assert(check != null, "l'oggetto " + csiObj.objectName() + " non ha implementato la getCheck()!");
@@ -165,7 +165,7 @@ namespace lorveTro
                     x[i - 1] -= rifCoord.x;
                     y[i - 1] -= rifCoord.y;
                 }
-                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req, 1);
                 if (bOk) {
                     component.addNewObject(csiObj);
                     lastObject = csiObj;
@@ -224,7 +224,7 @@ namespace lorveTro
                     x[i - 1] -= rifCoord.x;
                     y[i - 1] -= rifCoord.y;
                 }
-                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req, 1);
                 if (bOk) {
                     component.addNewObject(csiObj);
                     lastObject = csiObj;
@@ -430,7 +430,7 @@ namespace lorveTro
                             double z = vert.z;
                             if (isBbox2D)  //se la bbox della polilinea appartiene a X-Y, acquisisco la Z dal territorio
                             {
-                                z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
+                                z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.m);
                             }
                             // The setLocation result is ignored on this path, so the object is
                             // added even when placement was refused.
@@ -515,7 +515,7 @@ namespace lorveTro
             if (table_layers.Count == 0) return false;
 
             // The first layer is offered as the default. An empty answer cancels.
-            string sel_layer = csiActionCommand.getInputList(component, this, "Seleziona layer", table_layers.ToArray(), table_layers[0]);
+            string sel_layer = csiActionCommand.getInputList(component, this, "Seleziona layer", table_layers.ToArray(), table_layers[0], 0);
 
             if (sel_layer.Equals("")) return false;
 
@@ -593,7 +593,7 @@ namespace lorveTro
                                 double z = vert.z;
                                 if (isBbox2D)  //se la bbox della polilinea appartiene a X-Y, acquisisco la Z dal territorio
                                 {
-                                    z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
+                                    z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.m);
                                 }
                                 csiObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
 
@@ -719,7 +719,7 @@ namespace lorveTro
                                 double z = vert.z;
                                 if (isBbox2D)  //se la bbox della polilinea appartiene a X-Y, acquisisco la Z dal territorio
                                 {
-                                    z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.terreno);
+                                    z = csiTer.getZ(vert.x, vert.y, selbeZa.uSdM.m);
                                 }
                                 csiObj.setLocation(selDrawMode, vert.x, vert.y, z, ref req, i);
 
@@ -855,7 +855,7 @@ namespace lorveTro
                 csiObject.csiNewObjectRequest req = new csiObject.csiNewObjectRequest();
                 // The rectangle is stored in raw drawing coordinates, without subtracting the
                 // global reference.
-                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
+                bool bOk = csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req, 1);
                 if (bOk)
                 {
                     component.addNewObject(csiObj);
@@ -908,7 +908,7 @@ namespace lorveTro
                 csiObject.csiNewObjectRequest req = new csiObject.csiNewObjectRequest();
                 // The setLocation result is ignored, and the temporary circle entity is never
                 // erased on this path.
-                csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req);
+                csiObj.setLocation(getCsiDrawMode(), x, y, null, ref req, 1);
                 component.addNewObject(csiObj);
                 lastObject = csiObj;
                 csiObj.draw(new csiDrawMode(this, drawmode, true, true));

@@ -80,7 +80,7 @@ namespace lorveTro
             csiObj.setLocation(this.getCsiDrawMode(), point1[0], point1[1], 0, point2[0], point2[1], 0);
 
             // inserisce la sezione
-            csiCheck ck = csiObj.getCheck(csiObject.checkMode.TYPE_INSERT);
+            csiCheck ck = csiObj.getCheck(csiObject.checkMode.insert);
 
             // Every object used as a section must return a check for insert; a null check stops
             // here in debug traces.

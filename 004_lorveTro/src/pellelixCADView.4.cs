@@ -304,7 +304,7 @@ namespace lorveTro
                 point3D basePoint = objproduct.getBasePoint();
                 // Z is not the picked Z. It comes from the drawing object's own surface at that
                 // X,Y.
-                point3.z = objproduct.getZ(point3.x, point3.y, uSdM.sdmZ, false);
+                point3.z = objproduct.getZ(point3.x, point3.y, uSdM.m, false);
                 if (bRelCoords)
                 {
                     point3.x -= basePoint.x;
@@ -954,7 +954,7 @@ namespace lorveTro
                     // Without the full editor, the object must pass the exclusive check before it
                     // is added. Otherwise the user sees the status and nothing is added.
                     csiObj.setLocation(getCsiDrawMode(), point1[0],point1[1],0, xpos,ypos,0);
-                    csiCheck check = csiObj.getCheck(csiObject.checkMode.cmOnlyExclusive);
+                    csiCheck check = csiObj.getCheck(csiObject.checkMode.insert);
                     if (!check.bResult)
                     {
                         MessageBox.Show("Impossibile inserire l'elemento: "+check.status);

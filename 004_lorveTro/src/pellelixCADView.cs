@@ -252,7 +252,7 @@ namespace lorveTro
             if (File.Exists(file))
             {
                 component.clearData(261);
-                if (csiComponent.loadExternalData(component, 261, file))
+                if (component.LoadExternalData(261, file))
                     activateTheme(true);
             }
         }

@@ -320,7 +320,7 @@ namespace selbeZa
             string title = component.getCommandKey(getCommands(),action);
             if(title.Contains("Check"))
             {
-                component.ExecuteAction(this,(int)EAction.MODELCHECK);
+                component.ExecuteAction(this,(int)EAction.MODELCHECK, 0, 0, "");
                 return true;
             }
             if (title.Equals("Definisci Profilo"))

@@ -2031,7 +2031,7 @@ namespace selbeZa
         // Dimensionamento pozzetti
         private int addPozzettiInProfiloPerProgressiva(csiProfilo profilo, double passo, double Lmin, string tipologia)
         {
-            double lungh = profilo.getLunghezza();
+            double lungh = profilo.getLunghezza(0);
             int nPozzetti = 0;
 
             if (lungh > 0 && passo > 0)

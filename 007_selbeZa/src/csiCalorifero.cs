@@ -344,7 +344,7 @@ namespace selbeZa
                     Dir = tipo.Forma3D.getLarghezza(uSdM_L.m);
                     Dim = tipo.Forma3D.getLunghezza(uSdM_L.m) * this.Elementi;
                 }
-                s2d.setRectangle(RifDisegno, colore, Dir, Dim);
+                s2d.setRectangle(RifDisegno, colore, Dir, Dim, "");
                 if (Stile != null)
                     s2d.color = Stile.ColoreLineaPianta;
             }
@@ -378,7 +378,7 @@ namespace selbeZa
                 // A missing drawing file gives no shape rather than an error.
                 if (!System.IO.File.Exists(fileName))
                     return null;
-                s2d.setBlock(fileName, bsc, bsc, 0);
+                s2d.setBlock(fileName, bsc, bsc, 0, "");
             }
             s2d.setTooltip(this.getTooltip(mode));
             s2d.setLink(this.csiType(), this.ID);

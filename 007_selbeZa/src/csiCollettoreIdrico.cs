@@ -169,7 +169,7 @@ namespace selbeZa
 			{
 				csiActionCommand csiActionCommand2 = new csiActionCommand(component, this);
 				// Lists this manifold's branches, leaving out those of type 'ritorno'.
-				csiActionCommand2.ShowListEditor("Elenco diramazioni", getTipoDiramazione(), "Origine='" + getLinkName() + "' AND Tipo<>'ritorno'", 0, bFilterVisible: true);
+				csiActionCommand2.ShowListEditor("Elenco diramazioni", getTipoDiramazione(), "Origine='" + getLinkName() + "' AND Tipo<>'ritorno'", 0, true);
 				return true;
 			}
 			return base.ExecuteAction(sender, action, param1, param2, param3);

@@ -448,7 +448,7 @@ namespace selbeZa
 			for (int i = 1; i < quotePiani.Length && quotePiani[i] <= quota_pc; i++)
 			{
 				double num2 = calcQi(quotePiani[i]);
-				double num3 = global::libf_QBianche.calcJ(diametro / 1000.0, kcw / 1000.0, num2 / 1000.0);
+				double num3 = libf_QBianche.calcJ(diametro / 1000.0, kcw / 1000.0, num2 / 1000.0);
 				double num4 = Math.Abs(quotePiani[i] - quotePiani[i - 1]);
 				// J is scaled by storey height / 100: J = 2 over 3 m gives 0.06.
 				double num5 = num3 * num4 / 100.0;

@@ -652,7 +652,7 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// statistiche del campo degli oggetti: [0] numero, [1] somma, [2] minimo, [3] massimo, [4] media
+        /// statistiche del campo degli oggetti: [0] numero, [1] somma, [2] media, [3] minimo, [4] massimo
         /// </summary>
         public double[] getStatisticData(int ot_type, string field)
         {
@@ -723,12 +723,12 @@ namespace selbeZa
                     double.TryParse(Convert.ToString(r[field], CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out x);
                 d[0]++;
                 d[1] += x;
-                if (bFirst || x < d[2]) d[2] = x;
-                if (bFirst || x > d[3]) d[3] = x;
+                if (bFirst || x < d[3]) d[3] = x;
+                if (bFirst || x > d[4]) d[4] = x;
                 bFirst = false;
             }
             if (d[0] > 0)
-                d[4] = d[1] / d[0];
+                d[2] = d[1] / d[0];
             return d;
         }
 

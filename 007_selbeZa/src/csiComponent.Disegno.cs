@@ -82,6 +82,34 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// imposta il disegno condiviso in cui rappresentare l'oggetto (proprieta' SharedCad)
+        /// </summary>
+        public void setSharedCad(csiObject obj, csiDrawMode mode, string filename)
+        {
+            DataRow r = obj.getDataRow();
+            if (r == null || !r.Table.Columns.Contains("SharedCad"))
+                return;
+            obj.setVar("SharedCad", filename);
+            setModified(true);
+        }
+
+        /// <summary>
+        /// immagine di mappa dello stile (ImmagineMappa, nella cartella delle immagini di mappa); null se manca
+        /// </summary>
+        public System.Drawing.Bitmap getImageStile(string stile)
+        {
+            csiObject s = getObject(csiType.STILE, "Nome", stile);
+            if (s == null)
+                return null;
+            string name = s.getVarS("ImmagineMappa");
+            if (name.Equals("") || name.Equals("0") || !Directory.Exists(getMapImagesPath()))
+                return null;
+            foreach (string f in Directory.GetFiles(getMapImagesPath(), name + ".*"))
+                return new System.Drawing.Bitmap(f);
+            return null;
+        }
+
+        /// <summary>
         /// chiamato dopo il disegno dei figli del piano: i componenti vi aggiungono i propri elementi
         /// </summary>
         public virtual void onPianoDrawChildren(csiPiano piano, csiDrawMode mode)
@@ -379,11 +407,12 @@ namespace selbeZa
         /// <summary>
         /// importa nel tipo i dati del file esterno
         /// </summary>
-        public void LoadExternalData(int ot_type, string filename)
+        public bool LoadExternalData(int ot_type, string filename)
         {
             csiObject o = getObject(ot_type, 0);
             if (o != null)
-                o.loadExternalData(filename);
+                return o.loadExternalData(filename);
+            return false;
         }
 
         #endregion

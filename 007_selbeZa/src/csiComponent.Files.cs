@@ -150,6 +150,117 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// salva il modello con un altro nome, che diventa il suo file
+        /// </summary>
+        public void Save(string filename)
+        {
+            FileName = filename;
+            Save();
+        }
+
+        /// <summary>
+        /// ricarica il modello dal suo file e aggiorna le viste
+        /// </summary>
+        public void Reload()
+        {
+            Load(FileName, false);
+            UpdateViews(0);
+        }
+
+        /// <summary>
+        /// true se la tabella del tipo sta su un database esterno (solo per i modelli su database)
+        /// </summary>
+        public bool IsExtDBTable(int ot_type)
+        {
+            return isDb() && getDataTable(ot_type) != null;
+        }
+
+        /// <summary>
+        /// rilegge dal file del modello le righe della tabella del tipo
+        /// </summary>
+        public void RefreshExtTable(int ot_type)
+        {
+            DataTable dst = getDataTable(ot_type);
+            if (dst == null || FileName == null || !File.Exists(FileName))
+                return;
+            DataSet ds = new DataSet();
+            ds.ReadXml(FileName, XmlReadMode.ReadSchema);
+            if (!ds.Tables.Contains(dst.TableName))
+                return;
+            dst.Rows.Clear();
+            foreach (DataRow r in ds.Tables[dst.TableName].Rows)
+            {
+                DataRow n = dst.NewRow();
+                foreach (DataColumn col in r.Table.Columns)
+                {
+                    if (dst.Columns.Contains(col.ColumnName) && !r.IsNull(col))
+                        n[col.ColumnName] = r[col];
+                }
+                dst.Rows.Add(n);
+            }
+            dst.AcceptChanges();
+            UpdateViews(0);
+        }
+
+        /// <summary>
+        /// scrive il modello come script SQL: bCreate le CREATE TABLE, bInsert le INSERT delle righe;
+        /// lo scrittore e' chiuso alla fine
+        /// </summary>
+        public void ExportSQL(TextWriter writer, bool bCreate, bool bInsert)
+        {
+            try
+            {
+                foreach (DataTable t in csiDataSet.Tables)
+                {
+                    string table = "[" + t.TableName.Replace("]", "]]") + "]";
+                    if (bCreate)
+                    {
+                        List<string> cols = new List<string>();
+                        foreach (DataColumn col in t.Columns)
+                            cols.Add("[" + col.ColumnName.Replace("]", "]]") + "] " + sqlType(col.DataType));
+                        writer.WriteLine("CREATE TABLE " + table + " (" + string.Join(", ", cols) + ");");
+                    }
+                    if (bInsert)
+                    {
+                        foreach (DataRow r in t.Rows)
+                        {
+                            List<string> values = new List<string>();
+                            foreach (DataColumn col in t.Columns)
+                                values.Add(sqlValue(r[col]));
+                            writer.WriteLine("INSERT INTO " + table + " VALUES (" + string.Join(", ", values) + ");");
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                writer.Close();
+            }
+        }
+
+        private static string sqlType(Type type)
+        {
+            if (type == typeof(int) || type == typeof(long) || type == typeof(short) || type == typeof(bool))
+                return "INTEGER";
+            if (type == typeof(double) || type == typeof(float) || type == typeof(decimal))
+                return "REAL";
+            return "TEXT";
+        }
+
+        private static string sqlValue(object v)
+        {
+            if (v == null || v == DBNull.Value)
+                return "NULL";
+            if (v is bool)
+                return (bool)v ? "1" : "0";
+            if (v is int || v is long || v is short || v is double || v is float || v is decimal)
+                return Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
+            if (v is DateTime)
+                return "'" + ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            return "'" + Convert.ToString(v).Replace("'", "''") + "'";
+        }
+
+        /// <summary>
         /// chiude il modello
         /// </summary>
         public void Close()

@@ -48,7 +48,7 @@ namespace selbeZa
         /// <summary>
         /// limiti dei valori delle proprieta' per "oggetto.proprieta'"
         /// </summary>
-        public static Dictionary<string, double[]> propertiesLimits = null;
+        public static Dictionary<string, string> propertiesLimits = null;
 
         #endregion
 

@@ -62,6 +62,64 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// elimina la selezione con il nome indicato
+        /// </summary>
+        public void removeSelection(string name)
+        {
+            selections.Remove(name);
+        }
+
+        /// <summary>
+        /// elemento (da 1) della selezione: il collegamento "tipo.ID" dell'oggetto; "" se manca
+        /// </summary>
+        public string getDataSelection(string name, int index)
+        {
+            List<string> v;
+            if (!selections.TryGetValue(name, out v) || index < 1 || index > v.Count)
+                return "";
+            return v[index - 1];
+        }
+
+        /// <summary>
+        /// statistiche del campo degli oggetti della selezione, come getStatisticData:
+        /// [0] numero, [1] somma, [2] minimo, [3] massimo, [4] media
+        /// </summary>
+        public double[] getStatisticSelection(string name, string field)
+        {
+            double[] d = new double[5];
+            bool bFirst = true;
+            foreach (csiObject o in getSelectionObjects(name))
+            {
+                DataRow r = o.getDataRow();
+                if (r == null || !r.Table.Columns.Contains(field))
+                    continue;
+                double x = 0;
+                if (!r.IsNull(field))
+                    double.TryParse(Convert.ToString(r[field], CultureInfo.InvariantCulture), NumberStyles.Any, CultureInfo.InvariantCulture, out x);
+                d[0]++;
+                d[1] += x;
+                if (bFirst || x < d[2]) d[2] = x;
+                if (bFirst || x > d[3]) d[3] = x;
+                bFirst = false;
+            }
+            if (d[0] > 0)
+                d[4] = d[1] / d[0];
+            return d;
+        }
+
+        /// <summary>
+        /// scrive i tag (separati da ';') negli oggetti
+        /// </summary>
+        public void setTags(csiObject[] objs, string tags)
+        {
+            if (objs == null)
+                return;
+            foreach (csiObject o in objs)
+                o.setVar("Tags", tags);
+            setModified(true);
+        }
+
+        /// <summary>
         /// oggetti della selezione
         /// </summary>
         public csiObject[] getSelectionObjects(string name)
@@ -205,6 +263,32 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// tipi di associazione in cui la classe indicata sta dal lato del campo (Classe1 o Classe2)
+        /// </summary>
+        public csiObject[] getTipoAssociazioni(string className, string field)
+        {
+            if (getDataTable(TIPOASSOCIAZIONE_TYPE) == null)
+                return new csiObject[0];
+            return getObjects(TIPOASSOCIAZIONE_TYPE, field, className);
+        }
+
+        /// <summary>
+        /// associa all'oggetto gli elementi della Classe2 del tipo di associazione scelti dall'utente
+        /// </summary>
+        public void executeTipoAssociatione(csiObject obj, string tipo)
+        {
+            csiObject t = getObject(TIPOASSOCIAZIONE_TYPE, "Nome", tipo);
+            if (obj == null || t == null)
+                return;
+            int ot_type2 = getCsiTypeByName(t.getVarS("Classe2"));
+            if (ot_type2 == 0)
+                return;
+            csiObject sel = csiActionCommand.SelectByListEditor(this, obj, t.getVarS("Descrizione") + " " + t.getVarS("Classe2"), ot_type2, "", false);
+            if (sel != null)
+                addAssociazione(obj.getLink(), tipo, sel.getLink());
+        }
+
+        /// <summary>
         /// associa link1 a link2 con il tipo (se non sono gia' associati)
         /// </summary>
         public csiAssociazione addAssociazione(string link1, string tipo, string link2)
@@ -264,6 +348,37 @@ namespace selbeZa
         #endregion
 
         #region "Liste, archivi e copie"
+
+        /// <summary>
+        /// disabilita (o riabilita) tutti gli oggetti del tipo (campo Disabilitato)
+        /// </summary>
+        public void disableList(int ot_type, bool bDisabled)
+        {
+            DataTable t = getDataTable(ot_type);
+            if (t == null || !t.Columns.Contains("Disabilitato"))
+                return;
+            foreach (csiObject o in getObjects(ot_type))
+                o.setVar("Disabilitato", bDisabled);
+            setModified(true);
+        }
+
+        /// <summary>
+        /// numera da 1 le posizioni logiche (Pos) degli oggetti del tipo che soddisfano il filtro,
+        /// nell'ordine delle posizioni attuali
+        /// </summary>
+        public void initLogicalPos(int ot_type, string filter)
+        {
+            DataTable t = getDataTable(ot_type);
+            if (t == null || !t.Columns.Contains("Pos"))
+                return;
+            int pos = 0;
+            foreach (DataRow r in selectRows(ot_type, filter, "Pos, ID"))
+            {
+                pos++;
+                if (r.IsNull("Pos") || Convert.ToInt32(r["Pos"]) != pos)
+                    r["Pos"] = pos;
+            }
+        }
 
         /// <summary>
         /// aggiorna la lista condivisa delle anagrafiche con il campo indicato
@@ -667,6 +782,14 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// livello (da 0) del piano che contiene la quota
+        /// </summary>
+        public int getLevel(double quota)
+        {
+            return getLevel(quota.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
         /// assegna ai punti topografici la quota del terreno del territorio
         /// </summary>
         public void getElevations()
@@ -748,7 +871,7 @@ namespace selbeZa
         /// </summary>
         public static void loadLimits()
         {
-            propertiesLimits = new Dictionary<string, double[]>();
+            propertiesLimits = new Dictionary<string, string>();
             string filename = installPath + "\\etc\\limits.xml";
             if (!File.Exists(filename))
                 return;
@@ -758,12 +881,10 @@ namespace selbeZa
             {
                 if (n.Attributes["Nome"] == null)
                     continue;
-                double min = double.MinValue, max = double.MaxValue;
-                if (n.Attributes["Min"] != null)
-                    double.TryParse(n.Attributes["Min"].Value, NumberStyles.Any, CultureInfo.InvariantCulture, out min);
-                if (n.Attributes["Max"] != null)
-                    double.TryParse(n.Attributes["Max"].Value, NumberStyles.Any, CultureInfo.InvariantCulture, out max);
-                propertiesLimits[n.Attributes["Nome"].Value] = new double[] { min, max };
+                string min = n.Attributes["Min"] != null ? n.Attributes["Min"].Value : "";
+                string max = n.Attributes["Max"] != null ? n.Attributes["Max"].Value : "";
+                // intervallo chiuso "[min;max]" letto da csiRange.inRange; un estremo vuoto non limita
+                propertiesLimits[n.Attributes["Nome"].Value] = "[" + min + ";" + max + "]";
             }
         }
 

@@ -74,6 +74,72 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// categorie standard delle tipologie: i tipi di elemento di etc\elementi.xml
+        /// </summary>
+        public static string[] getTipologiaCategorieStandard()
+        {
+            return new List<string>(loadTipologie().Keys).ToArray();
+        }
+
+        /// <summary>
+        /// parametri (separati da ';') delle forme 2D e 3D del tipo di elemento, senza ripetizioni
+        /// </summary>
+        public static string getTipologiaParameters(string categoria)
+        {
+            TipoElemento te;
+            List<string> pars = new List<string>();
+            if (categoria == null || !loadTipologie().TryGetValue(categoria, out te))
+                return "";
+            List<string> forme = new List<string>(te.forme2D.Values);
+            forme.AddRange(te.forme3D.Values);
+            foreach (string f in forme)
+            {
+                foreach (string p in f.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    if (!pars.Contains(p.Trim()))
+                        pars.Add(p.Trim());
+                }
+            }
+            return string.Join(";", pars);
+        }
+
+        /// <summary>
+        /// forme 2D (separate da ';') del tipo di elemento
+        /// </summary>
+        public static string getTipologiaShapes(string categoria)
+        {
+            TipoElemento te;
+            if (categoria == null || !loadTipologie().TryGetValue(categoria, out te))
+                return "";
+            return string.Join(";", te.forme2D.Keys);
+        }
+
+        /// <summary>
+        /// unita' di misura del parametro delle tipologie ("" se il parametro non c'e')
+        /// </summary>
+        public string getParameterUdM(string nome)
+        {
+            int ot_type = getCsiTypeByName("Parametro");
+            csiObject p = ot_type == 0 ? null : getObject(ot_type, "Nome", nome);
+            if (p == null && cmpTipologie != null && cmpTipologie != this)
+                return cmpTipologie.getParameterUdM(nome);
+            return p == null ? "" : p.getVarS("Udm");
+        }
+
+        /// <summary>
+        /// parametri (separati da ';') della categoria di tipologie scritta come "[Descrizione]"
+        /// </summary>
+        public string extractParametersFromCategoria(string categoria)
+        {
+            string descrizione = categoria.Trim().TrimStart('[').TrimEnd(']');
+            int ot_type = getCsiTypeByName("CategoriaTipologia");
+            csiObject c = ot_type == 0 ? null : getObject(ot_type, "Descrizione", descrizione);
+            if (c == null && cmpTipologie != null && cmpTipologie != this)
+                return cmpTipologie.extractParametersFromCategoria(categoria);
+            return c == null ? "" : c.getVarS("Parametri");
+        }
+
+        /// <summary>
         /// azzera l'indicatore Utilizzata delle tipologie
         /// </summary>
         public void ClearUtilizzoTipologie()

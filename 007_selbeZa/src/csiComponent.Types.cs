@@ -7,7 +7,7 @@ namespace selbeZa
         /// <summary>
         /// codici dei tipi di oggetto (uguali a quanto restituito da csiObject.csiType())
         /// </summary>
-        public static class csiType
+        public class csiType
         {
             public const int VEP = 101;
             public const int TERRITORIO = 113;
@@ -139,8 +139,8 @@ namespace selbeZa
         {
             public const int generic = 0;
             public const int OT_PREZZO_ELEMENTARE = 131;
-            public const int OT_ANALISI_PREZZO = 1120;
-            public const int OT_VOCE_ANALISI_PREZZO = 1121;
+            public const int OT_ANALISI_PREZZO = 132;
+            public const int OT_VOCE_ANALISI_PREZZO = 133;
         }
 
         /// <summary>

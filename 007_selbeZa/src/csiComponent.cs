@@ -39,7 +39,7 @@ namespace selbeZa
         /// <summary>
         /// alias dei tipi di oggetto
         /// </summary>
-        public List<csiObjectAlias> csiAliasObjects = new List<csiObjectAlias>();
+        public Dictionary<int, csiObjectAlias> csiAliasObjects = new Dictionary<int, csiObjectAlias>();
 
         /// <summary>
         /// configurazione degli oggetti per tipo
@@ -289,7 +289,7 @@ namespace selbeZa
                 if (obj.GetType().Name.Equals(typename) || obj.objectName().Equals(typename))
                     return obj;
             }
-            foreach (csiObjectAlias alias in csiAliasObjects)
+            foreach (csiObjectAlias alias in csiAliasObjects.Values)
             {
                 if (alias.objectName.Equals(typename))
                     return getCsiObject(alias.ot_type);
@@ -324,7 +324,7 @@ namespace selbeZa
         /// </summary>
         public csiObjectAlias getAlias(int ot_type)
         {
-            foreach (csiObjectAlias alias in csiAliasObjects)
+            foreach (csiObjectAlias alias in csiAliasObjects.Values)
             {
                 if (alias.ot_type == ot_type)
                     return alias;
@@ -992,6 +992,67 @@ namespace selbeZa
             if (index == 0)
                 return null;
             return getObject(ot_type, index);
+        }
+
+        /// <summary>
+        /// nome dell'oggetto corrente del tipo ("" se il tipo non ha oggetti)
+        /// </summary>
+        public string getCurrentObjectName(int ot_type)
+        {
+            csiObject obj = getCurrentObject2(ot_type);
+            if (obj == null)
+                return "";
+            return obj.getVarS("Nome");
+        }
+
+        /// <summary>
+        /// direzione del nord (gradi) dell'edificio corrente; 1000 se non c'e' un edificio
+        /// </summary>
+        public double getNORD()
+        {
+            csiObject edificio = getCurrentObject2(csiOTType.Edificio);
+            if (edificio == null)
+                return 1000;
+            return edificio.getVarD("Nord");
+        }
+
+        /// <summary>
+        /// controllo del modello sull'eliminazione dell'oggetto: una tipologia usata dagli oggetti
+        /// del modello o un oggetto con associazioni chiedono conferma
+        /// </summary>
+        public csiCheck canRemove(csiObject obj)
+        {
+            csiCheck check = new csiCheck("", true);
+            if (obj == null)
+                return check;
+            if (obj.csiType() == csiType.TIPOLOGIA && getTipologieUsate("").Contains(obj.getVarS("Nome")))
+                check.setQuery("La tipologia <" + obj.getVarS("Nome") + "> è usata da elementi del modello. Eliminarla comunque?");
+            else if (queryAssociazioni(obj.getLink(), "", "").Length > 0 || queryAssociazioni("", "", obj.getLink()).Length > 0)
+                check.setQuery("L'elemento <" + obj.getName() + "> ha delle associazioni. Eliminarlo comunque?");
+            return check;
+        }
+
+        /// <summary>
+        /// prove standard della classe dell'oggetto (modo test): nome, tipo, controlli di
+        /// inserimento, modifica e verifica, comandi
+        /// </summary>
+        public string testObjStandard(csiObject obj)
+        {
+            if (obj == null)
+                return "";
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            sb.Append("Classe: " + obj.GetType().Name + " (" + obj.objectName() + ", tipo " + obj.csiType().ToString() + ")\r\n");
+            foreach (csiObject.checkMode mode in new csiObject.checkMode[] { csiObject.checkMode.insert, csiObject.checkMode.update, csiObject.checkMode.verify })
+            {
+                csiCheck check = obj.getCheck(mode);
+                if (check == null)
+                    sb.Append("getCheck(" + mode.ToString() + "): non implementata\r\n");
+                else
+                    sb.Append("getCheck(" + mode.ToString() + "): " + (check.bResult ? "ok" : "fallita") + (check.status != null && !check.status.Equals("") ? " - " + check.status : "") + "\r\n");
+            }
+            Dictionary<string, csiActionCommand> commands = obj.getCommands();
+            sb.Append("Comandi: " + (commands != null ? commands.Count : 0).ToString());
+            return sb.ToString();
         }
 
         /// <summary>

@@ -856,12 +856,12 @@ namespace selbeZa
                         {
                             canale.coords = canale.loadCoords(0);
                             canale.coords = point3D.toScale(canale.coords, 0.01);
-                            curgeom.addReach(canale.Nome, canale.Categoria, point2D.getList2D(canale.coords), "");
+                            curgeom.addReach(canale.Nome, canale.Categoria, point2D.getList2D(canale.coords, 1, 1), "");
                             ///make station
                             double curChannnelDistance = 10;
                             int nSubVertex = 5;
                             double cumulativeDistance = 1;
-                            point2D[] arr2d = point2D.getList2D(arr);
+                            point2D[] arr2d = point2D.getList2D(arr, 1, 1);
                             double minx = arr2d.Min(p => p.x);
                             for(int i=1;i <= arr2d.Length; i++)
                             {

@@ -180,7 +180,7 @@ namespace selbeZa
         }
         public override int getCodeApp()
         {
-            return (int)codeApp.clt_depMod;
+            return (int)codeApp;
         }
         public override string getDriverName()
         {

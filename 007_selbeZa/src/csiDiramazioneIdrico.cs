@@ -376,7 +376,7 @@ namespace selbeZa
 		/// Recapito, and the result is also stored in UC. With no Recapito or the other Tipo, it
 		/// returns 0 and leaves UC as it was.
 		/// </summary>
-		public override double getImpiantoProperty( string Name, int dir, ICsiElementoImpianto end )
+		public override double getImpiantoProperty( string Name, int dir = 0, ICsiElementoImpianto end = null )
 		{
 			double ret = 0;
 			if (Name.Equals( "UCf" ) && Tipo.Equals( _ListofTipo[0] )) {

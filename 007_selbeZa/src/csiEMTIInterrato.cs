@@ -169,7 +169,7 @@ namespace selbeZa
                         coord.y = Convert.ToDouble(s[1]);
                         // getIndexVertex gives a 1-based vertex index. The picked point snaps to
                         // that vertex's exact coordinates and its progressive.
-                        i = this.getIndexVertex(coord.x, coord.y, csiEMTrasporto.tolleranzaXYselezione);
+                        i = csiRappresentazioneMultiLinea.getIndexVertex(this, coord.x, coord.y, csiEMTrasporto.tolleranzaXYselezione);
                         if (i > 0)
                         {
                             coord.x = coords[i - 1].x;
@@ -212,7 +212,7 @@ namespace selbeZa
             // Searches segments between consecutive vertices and returns the section at the
             // segment's start vertex. A progressive exactly on an inner vertex matches the earlier
             // segment. Values outside the route return null.
-            for (int i = 1; i < this.getNumVertex(); i++)
+            for (int i = 1; i < csiRappresentazioneMultiLinea.getNumVertex(this); i++)
             {
                 double pi = this.getProg(i, false);
                 double pf = this.getProg(i + 1, false);

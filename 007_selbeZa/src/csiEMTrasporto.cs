@@ -2858,7 +2858,7 @@ namespace selbeZa
         /// <param name="v"></param>
         /// <param name="bIncludiSaltoVertice"></param>
         /// <returns></returns>
-        public virtual double getNumSalti(int v, bool bIncludiSaltoVertice)
+        public virtual double getNumSalti(int v, bool bIncludiSaltoVertice = false)
         {
             return 0;
         }
@@ -2868,7 +2868,7 @@ namespace selbeZa
         /// <param name="prog"></param>
         /// <param name="bIncludiSaltoProg"></param>
         /// <returns></returns>
-        public virtual double getNumSalti(double prog, bool bIncludiSaltoProg)
+        public virtual double getNumSalti(double prog, bool bIncludiSaltoProg = false)
         {
             return 0;
         }

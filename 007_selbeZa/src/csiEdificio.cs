@@ -102,13 +102,13 @@ namespace selbeZa
 				// The coefficient tables are set up first so the getCoeffLabel calls below read
 				// from them.
 				csiProgettoStiImm.setEDICoeff(component);
-				if(DotazioniEdificio.Equals("(non assegnato)")) DotazioniEdificio = csiCoefficienteEdificioStiImm.getCoeffLabel(component,"Dotazioni");
-				if(StatoEdificio.Equals("(non assegnato)")) StatoEdificio = csiCoefficienteEdificioStiImm.getCoeffLabel(component,"Stato");
-				if(TipologiaEdificio.Equals("(non assegnato)")) TipologiaEdificio = csiCoefficienteEdificioStiImm.getCoeffLabel(component,"Tipologia");
-				if(ServiziAmbiente.Equals("(non assegnato)")) ServiziAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Servizi");
-				if(ParcheggiAmbiente.Equals("(non assegnato)")) ParcheggiAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Parcheggi");
-				if(VerdeAmbiente.Equals("(non assegnato)")) VerdeAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Verde");
-				if(LivelloAmbiente.Equals("(non assegnato)")) LivelloAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Ambiente");
+				if(DotazioniEdificio.Equals("(non assegnato)")) DotazioniEdificio = csiCoefficienteEdificioStiImm.getCoeffLabel(component,"Dotazioni",1.0);
+				if(StatoEdificio.Equals("(non assegnato)")) StatoEdificio = csiCoefficienteEdificioStiImm.getCoeffLabel(component,"Stato",1.0);
+				if(TipologiaEdificio.Equals("(non assegnato)")) TipologiaEdificio = csiCoefficienteEdificioStiImm.getCoeffLabel(component,"Tipologia",1.0);
+				if(ServiziAmbiente.Equals("(non assegnato)")) ServiziAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Servizi",1.0);
+				if(ParcheggiAmbiente.Equals("(non assegnato)")) ParcheggiAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Parcheggi",1.0);
+				if(VerdeAmbiente.Equals("(non assegnato)")) VerdeAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Verde",1.0);
+				if(LivelloAmbiente.Equals("(non assegnato)")) LivelloAmbiente = csiCoefficienteTerritorioStiImm.getCoeffLabel(component,"Ambiente",1.0);
 			}
 		
 

@@ -190,7 +190,7 @@ namespace selbeZa
         /// are set. When points is null, the geometry is left unset, and the default rectangle is
         /// created on first read.
         /// </summary>
-        public static csiElementoSezioneStradale add(csiComponent component, String Link, String Tipo, Double X, Double Y, Double Lunghezza, Double Altezza, Double Pendenza, point3D[] points)
+        public static csiElementoSezioneStradale add(csiComponent component, String Link, String Tipo, Double X, Double Y, Double Lunghezza, Double Altezza, Double Pendenza, point3D[] points = null)
         {
             csiElementoSezioneStradale o = new csiElementoSezioneStradale(component, 0);
             o.createDataRow();

@@ -55,7 +55,7 @@ namespace selbeZa
 
 		public override int getCodeApp()
 		{
-			return app.APP_FOGNATURA_RETE;
+			return 2;
 		}
 
 		public override string getDriverName()
@@ -282,7 +282,7 @@ namespace selbeZa
 
 		public override int getSimulationType()
 		{
-			return app.SIMUL_SWMM;
+			return 184;
 		}
 
 		public override csiSimulazione getSimulObject()
@@ -1977,7 +1977,7 @@ namespace selbeZa
       string filename = getActiveFileName(fileType.bin);
       // The solver is expected at edsPath\SWMM\swmm5.exe. It receives the .inp, .rpt and .out
       // paths, quoted so that paths with spaces arrive as one argument each.
-      string appfilename = csiComponent.edsPath + "\\SWMM\\swmm5.exe";
+      string appfilename = edsPath + "\\SWMM\\swmm5.exe";
       string inpfilename = Path.ChangeExtension(filename, "inp");
       string rptfilename = Path.ChangeExtension(filename, "rpt");
       string outfilename = Path.ChangeExtension(filename, "out");

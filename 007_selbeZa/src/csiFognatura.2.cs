@@ -469,7 +469,7 @@ namespace selbeZa
 
             if (title.Contains("Check"))
             {
-                component.ExecuteAction(this, (int)csiCmdCad.CHECK);
+                component.ExecuteAction(this, (int)csiCmdCad.CHECK, 0, 0, "");
                 return true;
             }
 
@@ -963,7 +963,7 @@ namespace selbeZa
                 if (System.IO.File.Exists(tipologiafile))
                 {
                     component.UpdateUtilizzoTipologie(td, "CollettoreScarico");
-                    csiPrintDocument tipologiadoc = new csiPrintDocument(component, "Tipologia");
+                    csiPrintDocument tipologiadoc = new csiPrintDocument(component, "Tipologia", 1);
                     tipologiadoc.setFormatExt("docx");
                     tipologiadoc.addFilter((int)csiObjectType.TIPO_TUBAZIONE, "Utilizzata=true");
                     tipologiadoc.open(tipologiafile);

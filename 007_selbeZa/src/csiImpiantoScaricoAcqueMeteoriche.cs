@@ -281,7 +281,7 @@ namespace selbeZa {
 				int count = component.getDataCount(objs[i - 1]);
 				for (int j = 1; j <= count; j++) {
 					csiObject obj = component.getObject(objs[i - 1], j);
-					obj.ExecuteAction(this, (int)csiActionCommand.cmdEvents.CheckGeometry);
+					obj.ExecuteAction(this, (int)csiActionCommand.cmdEvents.CheckGeometry, 0, 0, "");
 					csiCheck check = obj.getCheck(csiObject.checkMode.verify);
 					if (!Object.Equals(check, null)) if (!check.bResult) component.addWarning(obj.objectName() + "." + obj.getName() + ": " + check.status, obj.csiType(), obj.ID);
 				}
@@ -566,7 +566,7 @@ namespace selbeZa {
 				int count = component.getDataCount(catobjs[a - 1]);
 				for (int j = 1; j <= count; j++) {
 					csiObject obj = component.getObject(catobjs[a - 1], j);
-					obj.ExecuteAction(this, (int)csiActionCommand.cmdEvents.CheckGeometry);
+					obj.ExecuteAction(this, (int)csiActionCommand.cmdEvents.CheckGeometry, 0, 0, "");
 					csiCheck check = obj.getCheck(csiObject.checkMode.verify);
 					if (!object.Equals(check, null)) if (!check.bResult) component.addWarning(obj.objectName() + "." + obj.getName() + ": " + check.status, obj.csiType(), obj.ID);
 				}
@@ -702,7 +702,7 @@ namespace selbeZa {
 			for (int c = 1; c <= collobjs.Length; c++) {
 				for (i = 1; i <= component.getDataCount(collobjs[c - 1]); i++) {
 					csiProduct objp = (csiProduct)component.getObject(collobjs[c - 1], i);
-					objp.ExecuteAction(this, (int)csiActionCommand.cmdEvents.CheckVerification);
+					objp.ExecuteAction(this, (int)csiActionCommand.cmdEvents.CheckVerification, 0, 0, "");
 					csiVerifica verifica = objp.getVerifica();
 					if (!Object.Equals(verifica, null)) {
 						if (!verifica.bResult)

@@ -403,7 +403,7 @@ namespace selbeZa
 					}
 					else
 					{
-						string quota = diraScar.getQuota(0);
+						double quota = diraScar.getQuota(0);
 						int nLevel = component.getLevel(quota);
 						// A branch ending on a column is attached to that column's node for the
 						// floor level of its first quota, e.g. "ColonnaScarico.C1_N2". The node

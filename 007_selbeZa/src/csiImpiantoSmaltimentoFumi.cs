@@ -98,7 +98,7 @@ namespace selbeZa
             {
                 for (int i = 1; i <= wizard.NumCamini; i++)
                 {
-                    csiCondottoImpiantoFumi.addToSchema(component);
+                    csiCondottoImpiantoFumi.addToSchema(component, "");
                 }
             }
         }
@@ -440,12 +440,12 @@ namespace selbeZa
                 
                 // t2 is still null at this point, so t1 starts with no destination. It is linked
                 // to t2 once t2 exists, because t2 needs t1 as its origin.
-                t1 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_fumi, gen1, t2, canale.lunghezza_calc, canale.DH, canale.getLinkName());
+                t1 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_fumi, gen1, t2, canale.lunghezza_calc, canale.DH, canale.getLinkName(), "");
                 t1.setFormaCircolare(canale.diametro_interno, canale.getTipologia().getParameter("iso-spess"));
                               
                 // The duct passes lunghezza_calc as both length and rise, so it is treated as
                 // vertical over its whole length. The channel uses its own DH instead.
-                t2 = new ImpiantoSmaltimentoFumi.Tratto(condotto.Nome, ImpiantoSmaltimentoFumi.tElemento.condotto_fumi, t1, com1, condotto.lunghezza_calc, condotto.lunghezza_calc, condotto.getLinkName());                
+                t2 = new ImpiantoSmaltimentoFumi.Tratto(condotto.Nome, ImpiantoSmaltimentoFumi.tElemento.condotto_fumi, t1, com1, condotto.lunghezza_calc, condotto.lunghezza_calc, condotto.getLinkName(), "");                
                 t2.setFormaCircolare(condotto.diametro_interno, condotto.getTipologia().getParameter("iso-spess"));
                 // This closes the link from t1 to t2. Without it the flue channel would have no
                 // destination.
@@ -453,12 +453,12 @@ namespace selbeZa
                 
                 if (canale.Tipo.Contains("concentrici")) 
                 {
-                    t3 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_aria, t4, gen1, canale.lunghezza_calc, canale.DH, canale.getLinkName());
+                    t3 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_aria, t4, gen1, canale.lunghezza_calc, canale.DH, canale.getLinkName(), "");
                     t3.setFormaCircolare(canale.diametro_interno, canale.getTipologia().getParameter("iso-spess"));
                 }
                 if (condotto.Tipo.Contains("concentrici"))
                 {
-                    t4 = new ImpiantoSmaltimentoFumi.Tratto(condotto.Nome, ImpiantoSmaltimentoFumi.tElemento.condotto_aria, com1, t3, condotto.lunghezza_calc, condotto.lunghezza_calc, condotto.getLinkName());
+                    t4 = new ImpiantoSmaltimentoFumi.Tratto(condotto.Nome, ImpiantoSmaltimentoFumi.tElemento.condotto_aria, com1, t3, condotto.lunghezza_calc, condotto.lunghezza_calc, condotto.getLinkName(), "");
                     t4.setFormaCircolare(condotto.diametro_interno, condotto.getTipologia().getParameter("iso-spess"));
                     // t3 was created before t4 and got a null origin, so it is linked here. If
                     // only the channel is concentric, t3 keeps no origin. Air sections are added
@@ -882,7 +882,7 @@ namespace selbeZa
 
 				    if(dest != null)
 				    {
-					    ImpiantoSmaltimentoFumi.Tratto t3 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_fumi, gen2, dest, (canale.lunghezza_calc), canale.DH, canale.getLinkName());
+					    ImpiantoSmaltimentoFumi.Tratto t3 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_fumi, gen2, dest, (canale.lunghezza_calc), canale.DH, canale.getLinkName(), "");
 					    if (t3 != null) {
 						    t3.setFormaCircolare(canale.diametro_interno, canale.getTipologia().getParameter("iso-spess"));
 						    t3.rugosità = canale.K / 1000;
@@ -896,7 +896,7 @@ namespace selbeZa
 				    dest = impianto2.findTratto(ImpiantoSmaltimentoFumi.tElemento.condotto_aria, adest2);
 				    if(dest != null)
 				    {
-					    ImpiantoSmaltimentoFumi.Tratto t4 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_aria, dest, gen2, (canale.lunghezza_calc), canale.DH/100, canale.getLinkName());
+					    ImpiantoSmaltimentoFumi.Tratto t4 = new ImpiantoSmaltimentoFumi.Tratto(canale.Nome, ImpiantoSmaltimentoFumi.tElemento.canale_aria, dest, gen2, (canale.lunghezza_calc), canale.DH/100, canale.getLinkName(), "");
 					    if (t4 != null) 
 						    {
 						    t4.setFormaCircolare(canale.diametro_interno, canale.getTipologia().getParameter("iso-spess"));

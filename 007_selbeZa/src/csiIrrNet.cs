@@ -2264,7 +2264,7 @@ namespace selbeZa
         #region Definizione dei pozzetti di ispezione
         private int addPozzettiInProfiloPerProgressiva(csiProfilo profilo, double passo, double Lmin, string tipologia)
         {
-            double Lc = profilo.getLunghezza();
+            double Lc = profilo.getLunghezza(0);
             int npozzetti = 0;
             if (Lc > 0 && passo > 0)
             {

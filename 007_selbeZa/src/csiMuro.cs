@@ -1187,7 +1187,7 @@ namespace selbeZa
                     view.setColor(csiColor.foreground);
                     // The pen width is saved before each opening rectangle and restored after it.
                     double pw = view.getPenWidth();
-                    view.addRectangle(color1, "VUOTO", csiAp.getX(), csiAp.getZ(), csiAp.getTipologia().Forma3D.getLarghezza(uSdM_L.m), csiAp.getTipologia().Forma3D.getAltezza(uSdM_L.m), 0.0);
+                    view.addRectangle(color1, "VUOTO", csiAp.getX(), csiAp.getZ(0), csiAp.getTipologia().Forma3D.getLarghezza(uSdM_L.m), csiAp.getTipologia().Forma3D.getAltezza(uSdM_L.m), 0.0);
                     view.setPenWidth(pw);
                 }
             }

@@ -2527,7 +2527,7 @@ namespace selbeZa
                         Xp = Vertici[4].x;
                         double //grazie a talvolta poco precisi arctan
                         Yp = Vertici[4].y + 10 * getHTot();
-                        double //altezza carico uniforme
+                        //altezza carico uniforme
                         Y = Vertici[4].y + 25 * getHTot();
 
                         if (InclPianoCampagna != 0)

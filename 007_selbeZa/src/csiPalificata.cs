@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Collections.Generic;
 using System.ComponentModel;
+using static selbeZa.csiCodiciOggetto;
 
 namespace selbeZa
 {
@@ -773,7 +774,7 @@ namespace selbeZa
 		{
 			double ratio = 0.1;
 			IEdsCADView cadView = mode.cadView();
-			Color col = csiColor.foreground;
+			csiColor col = csiColor.foreground;
 			cadView.setTooltip(getTooltip(mode));
 			// The origin moves to the first coordinate. It is reset to zero at the end so later
 			// objects are not offset.
@@ -814,7 +815,7 @@ namespace selbeZa
 		public void drawSezione(csiDrawMode mode, ViewOption options)
 		{
 			IEdsCADView cadView = mode.cadView();
-			Color col = csiColor.foreground;
+			csiColor col = csiColor.foreground;
 			cadView.setTooltip(getTooltip(mode));
 			cadView.setGlobal(coords[0].x, coords[0].y, 1, 0);
 			cadView.setLink(getLink());			

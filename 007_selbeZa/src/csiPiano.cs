@@ -426,8 +426,8 @@ namespace selbeZa
             return cnt;
         }
         static public csiPiano add(csiComponent component,
-            string Nome, point3D[] coords,
-            double quota_pc, double h, double hSolaio)
+            string Nome, point3D[] coords = null,
+            double quota_pc = -1, double h = 0, double hSolaio = 0)
         {
             csiPiano obj = (csiPiano)component.getObject((int)csiComponent.csiOTType.Piano);
             obj.createDataRow();

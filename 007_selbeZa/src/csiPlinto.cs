@@ -954,7 +954,7 @@ namespace selbeZa
         {
             double TextHeight = 0.1;
             IEdsCADView view = mode.cadView();
-            int colore = csiColor.foreground;
+            csiColor colore = csiColor.foreground;
 
             view.setTooltip(getTooltip(mode));
             view.setGlobal(coords[0].x, coords[0].y, 1, 0);
@@ -991,7 +991,7 @@ namespace selbeZa
         {
             double TextHeight = 0.1;
             IEdsCADView view = mode.cadView();
-            int colore = csiColor.foreground;
+            csiColor colore = csiColor.foreground;
 
             view.setTooltip(getTooltip(mode));
             view.setGlobal(coords[0].x, coords[0].y, 1, 0);

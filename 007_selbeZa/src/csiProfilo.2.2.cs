@@ -128,7 +128,7 @@ namespace selbeZa
 
                 mode.view.addLayer(getLayerName(mode), csiColor.foreground, 0, true);
                 string oldLayer = mode.view.changeLayer(getLayerName(mode));
-                if (mode.drawmode == csiDrawMode.view)
+                if (mode.drawmode == csiDrawMode.DRAW_PIANTA)
                 {
                     if (Elementi != null)
                     {

@@ -542,7 +542,7 @@ namespace selbeZa
 					{
 						mode.cadView().setTextJustify(HTextJustifyStyle.center, VTextJustifyStyle.top);
 						mode.cadView().addText((x1 + x2) / 2, q + (h / 2) + a2 / 2, format, a);
-						mode.cadView().setTextJustify(hTextJustify: HTextJustifyStyle.def, vTextJustify: VTextJustifyStyle.def);
+						mode.cadView().setTextJustify(HTextJustifyStyle.def, VTextJustifyStyle.def);
 					}
 					else
 					{
@@ -939,7 +939,7 @@ namespace selbeZa
 						}
 					}
 				}
-				progr2 += Math.Round(p.getLunghezza(0), 2);
+				progr2 += Math.Round(p.getLunghezza(false), 2);
 			}
 
 			// Stakes from different elements are collected in element order, then sorted by

@@ -182,7 +182,7 @@ namespace selbeZa
         public String Tipo
             {
             // Restricted by objStringConverter to the entries of _ListofTipo.
-            get { return getCheckString("Tipo"); }
+            get { return getCheckString("Tipo", _ListofTipo); }
             set { setVar("Tipo", value); }
             }
 
@@ -194,7 +194,7 @@ namespace selbeZa
             {
             // Holds a cover template name without folder or extension, as produced in init, or the
             // placeholder when none exist.
-            get { return getCheckString("Copertina"); }
+            get { return getCheckString("Copertina", _ListofModelloCopertina); }
             set { setVar("Copertina", value); }
             }
 

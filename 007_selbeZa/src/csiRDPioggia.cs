@@ -100,7 +100,7 @@ namespace selbeZa
 
         public override int csiType()
         {
-            return (int)type.RDPIOGGIA;
+            return (int)csiComponent.csiType.RDPIOGGIA;
         }
 
         public override int getIcon(int mode)
@@ -150,7 +150,7 @@ namespace selbeZa
         {
             if (varname.Equals("TimeSerie"))
             {
-                csiRDTimeSeries ts = (csiRDTimeSeries)csiActionCommand.SelectByListEditor(component, this, "Seleziona una time serie:", (int)type.RDTIMESERIES, "", true);
+                csiRDTimeSeries ts = (csiRDTimeSeries)csiActionCommand.SelectByListEditor(component, this, "Seleziona una time serie:", (int)GestioneRete.csiIDModello.RDTimeSeries, "", true);
                 if (ts != null)
                 {
                     return ts.Nome;

@@ -143,7 +143,7 @@ namespace selbeZa
 
         public override csiShape2D getShape2D(csiDrawMode mode, csiRifInfo rif)
         {
-            return csiRappresentazioneMultiLinea.getShape2D(this, mode);
+            return csiRappresentazioneMultiLinea.getShape2D(this, mode, rif);
         }
 
         public override csiShape3D getShape3D(csiDrawMode mode, csiRifInfo rif)
@@ -202,7 +202,7 @@ namespace selbeZa
                     if (sty != null) col = sty.ColoreMappa;
                     giscad.setTooltip(getTooltip(mode));
                     giscad.setLink(getLink());
-                    giscad.addPolyline(col, 1, point2D.getList2D(coords));
+                    giscad.addPolyline(col, 1, point2D.getList2D(coords, 1, 1));
                 }
             }
             // Puts back the layer that was current before this draw, in every draw mode.
@@ -268,7 +268,7 @@ namespace selbeZa
             {
                 cad.polyline3DAdd(pt.x, pt.y, pt.z);
             }
-            cad.polyline3DEnd();
+            cad.polyline3DEnd(false);
             // Restores the caller's colour. The pen is reset to solid rather than to its previous
             // style.
             cad.setColor(prev_color);
@@ -280,7 +280,7 @@ namespace selbeZa
 
         public override bool setLocation(csiDrawMode mode, double[] X, double[] Y, double[] Z, ref csiNewObjectRequest req, int index)
         {
-            bool b = csiRappresentazioneMultiLinea.setLocation(this, mode, X, Y, Z);
+            bool b = csiRappresentazioneMultiLinea.setLocation(this, mode, X, Y, Z, false);
             if (b)
             {
                 // Reloads the vertices just written by setLocation. The first vertex depth is then

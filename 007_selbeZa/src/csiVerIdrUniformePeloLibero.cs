@@ -650,7 +650,7 @@ namespace selbeZa {
                 }
             }
             //---
-            point2D corda_max = this.sez.getCordaMax();
+            double corda_max = this.sez.getCordaMax();
             double y = this.sez.getHTot();
             // Text starts 0.1 above the section top, with rows 2 * hCar apart. With hCar = 0.02
             // they sit at y + 0.1, 0.06, 0.02, -0.02, -0.06 and -0.1 relative to the top.
@@ -663,13 +663,13 @@ namespace selbeZa {
         /// are added only for h &gt; 0.
         /// </summary>
         public void drawDati(csiShape2D shape, double x, double y, double hCar) {
-            shape.addText(x, y, "Nome: " + this.Nome, hCar);
-            shape.addText(x, y - (2 * hCar), "Q[mc/s]= " + this.Q.ToString("0.00"), hCar);
-            shape.addText(x, y - (4 * hCar), "h[m]= " + this.h.ToString("0.00"), hCar);
-            shape.addText(x, y - (6 * hCar), "J[m/m]= " + this.Pendenza.ToString("0.0000"), hCar);
+            shape.addText(x, y, "Nome: " + this.Nome, hCar, 0, "");
+            shape.addText(x, y - (2 * hCar), "Q[mc/s]= " + this.Q.ToString("0.00"), hCar, 0, "");
+            shape.addText(x, y - (4 * hCar), "h[m]= " + this.h.ToString("0.00"), hCar, 0, "");
+            shape.addText(x, y - (6 * hCar), "J[m/m]= " + this.Pendenza.ToString("0.0000"), hCar, 0, "");
             if (this.h > 0) {
-                shape.addText(x, y - (8 * hCar), "A[mq]= " + this.sez.getSigma(this.h).ToString("0.00"), hCar);
-                shape.addText(x, y - (10 * hCar), "V[m/s]= " + this.sez.getVu(this.h, this.Pendenza / 100.0).ToString("0.00"), hCar);
+                shape.addText(x, y - (8 * hCar), "A[mq]= " + this.sez.getSigma(this.h).ToString("0.00"), hCar, 0, "");
+                shape.addText(x, y - (10 * hCar), "V[m/s]= " + this.sez.getVu(this.h, this.Pendenza / 100.0).ToString("0.00"), hCar, 0, "");
             }
         }
 

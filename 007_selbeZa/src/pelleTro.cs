@@ -457,7 +457,7 @@ namespace selbeZa
 
                     if (!mode.viewmodeName.Equals("Verifica idraulica"))
                     {
-                        csiRifInfo riffinfo = getTipologia();
+                        csiTipologia riffinfo = getTipologia();
                         sTemp += "L=" + Lunghezza.ToString("0.##") + "m P=" + pendenza.ToString() + "%";
                     }
                     else if (mode.viewmodeName.Equals("Verifica idraulica"))
@@ -478,7 +478,7 @@ namespace selbeZa
             }
             else if (mode.drawmode ==3)
             {
-                csiRifInfo riffinfo = getTipologia();
+                csiTipologia riffinfo = getTipologia();
                 sTemp += "L=" + Lunghezza.ToString("0.##") + "m P=" + pendenza.ToString() + "%";
             }
             return sTemp;
@@ -744,7 +744,7 @@ namespace selbeZa
                     Profilo.Q = Qo;
                     Profilo.sez = sez;
                     Profilo.L = Lunghezza;
-                    Profilo.Calculate(getSezioniAlveo(), Qo, hini);
+                    Profilo.Calculate(getSezioniAlveo(), Qo, hini, 0);
                     if (Profilo.results.Count > 0)
                     {
                         // Earlier profile rows are cleared only when the new calculation gave
@@ -1016,7 +1016,7 @@ namespace selbeZa
                 double p = getPendenzaMedia();
                 double k = getKMedio();
                 double b = getLarghezzaMedia();
-                double l = getLunghezza();
+                double l = getLunghezza(0);
                 double h = getAltezzaMedia();
 
                 // The section width, height and roughness come from the getLarghezzaMedia,

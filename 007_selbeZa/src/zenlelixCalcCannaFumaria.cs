@@ -118,7 +118,7 @@ namespace selbeZa
             // This call must come after every input above and before any result below is read.
             impianto.calcola();
 
-            int RARIA = ImpiantoSmaltimentoFumi.RARIA;
+            double RARIA = ImpiantoSmaltimentoFumi.RARIA;
 
             double PL = impianto.PL;
             double roest = impianto.roest;

@@ -296,7 +296,7 @@ namespace selbeZa
             return ((ICsiElementoImpianto)component.getObject(csiKey.TYPE_FLOW_DIRAMAZIONE_FOGNARIA, "Recapito", getLinkName()));
         }
 
-        public override double getImpiantoProperty(string Name, int dir, ICsiElementoImpianto end)
+        public override double getImpiantoProperty(string Name, int dir = 0, ICsiElementoImpianto end = null)
         {
             double rv = 0;
             if (getExt().Equals("idrosan"))
@@ -391,7 +391,7 @@ namespace selbeZa
                                 // Unlike the cold head, this adds the floor elevation and the
                                 // fixture's Z to the generator pressure. With Pacs 25, quota_pc 3,
                                 // Z 1 and losses of 2, the result is 27.
-                                if (piano != null) return Ph + piano.quota_pc + getZ() - dh;
+                                if (piano != null) return Ph + piano.quota_pc + getZ(0) - dh;
                                 return Ph - dh;
                             }
                         }

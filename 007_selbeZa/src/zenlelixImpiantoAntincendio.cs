@@ -647,7 +647,7 @@ namespace selbeZa
                     component.addMessage("Condotta: " + condA.Nome + " L=" + ExtConvert.ToString(condA.Lunghezza + condA.La) + "m D=" + Convert.ToString(condA.diametro) + "mm C=" + khw.ToString());
 
                     // controlla se sulla tratta ci sono valvole o pompe
-                    csiObject[] objects = condA.getElementiInterni((int)csiProduct.tipo.POMPA);
+                    csiObject[] objects = condA.getElementiInterni(new int[] { (int)csiProduct.tipo.POMPA });
                     if (!Object.Equals(objects, null) && objects.Length > 0)
                     {
                         condP = condA;

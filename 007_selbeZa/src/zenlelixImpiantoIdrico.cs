@@ -1014,7 +1014,7 @@ namespace selbeZa
                     csiDiramazioneIdrico diramazione = (csiDiramazioneIdrico)diramazioni[i - 1];
 
                     //Calcolo portata istantanea
-                    diramazione.Qo = libf_QBianche.calcQDiramazione(diramazione.UC);
+                    diramazione.Qo = libf_QBianche.calcQDiramazione(diramazione.UC, 0);
 
                     //Calcolo della velocità
                     diramazione.setVar("V", libf_QBianche.calcVmaxDiramazione(diramazione.Qo, diramazione.diametro));
@@ -1041,7 +1041,7 @@ namespace selbeZa
                     csiColonnaMontante montante = (csiColonnaMontante)this.montanti[i - 1];
 
                     //Calcolo portata istantanea
-                    montante.Qo = libf_QBianche.calcQDiramazione(montante.UC);
+                    montante.Qo = libf_QBianche.calcQDiramazione(montante.UC, 0);
 
                     //Calcolo della velocità
                     montante.setVar("V", libf_QBianche.calcVmaxDiramazione(montante.Qo, montante.diametro));

@@ -89,7 +89,7 @@ namespace selbeZa
             {
                 // Tecnico is chosen from the anagrafica list and stored as that entry's
                 // Nominativo. Cancelling returns an empty string rather than the current value.
-                csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", csiAnagrafica.csiClass);
+                csiAnagrafica a = (csiAnagrafica)csiActionCommand.SelectByListEditor(component, this, "Seleziona da lista anagrafica", csiAnagrafica.csiClass, "", true);
                 if (!Equals(a, null))
                     return a.Nominativo;
                 return "";

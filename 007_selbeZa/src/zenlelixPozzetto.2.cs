@@ -222,7 +222,7 @@ namespace selbeZa
                     // A vertex past the end of the pipe, for example after vertices were removed,
                     // hides the chamber instead of indexing out of range.
                     if (vtx > csiRappresentazioneMultiLinea.getNumVertex(pr)) return null;
-                    setRotZ(csiRappresentazioneMultiLinea.getRotZVertex(pr, vtx));
+                    setRotZ(csiRappresentazioneMultiLinea.getRotZVertex(pr, vtx, 0));
                     // coords is 0-based while the vertex index is 1-based, so vertex 1 reads
                     // coords[0].
                     X = coords[vtx - 1].x;
@@ -795,7 +795,7 @@ namespace selbeZa
                 double qtA = territorio.getZ(ac.coords[0].x, ac.coords[0].y, uSdM.m);
 
                 double dqAE = qtA - ac.coords[0].z;
-                dZ = (ac as csiEMTrasporto).getDZ(prog);
+                dZ = (ac as csiEMTrasporto).getDZ(prog, false);
 
                 Z = territorio.getZ(X, Y, uSdM.m);
                 double hStrada = 0;

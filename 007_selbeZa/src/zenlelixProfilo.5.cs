@@ -647,6 +647,9 @@ namespace selbeZa
 			}
 		}
 
+		// Tipo del profilo su un percorso di canali (127), letto da loadExternalData
+		public const int PERCORSO_SINGLE = 3;
+
 		[DescriptionAttribute("Tipo"), CategoryAttribute("A) Generale"), Browsable(false)]
 		public int Tipo
 		{

@@ -179,7 +179,7 @@ namespace selbeZa
             // New names are drawn from one counter shared by the node, link and pipe types, so a
             // name stays unique across all three. The step is skipped while loading, so stored
             // names are kept.
-            if (!csiComponent.bLoading) Nome = component.getNextName(new int[] { (int)csiOT.RPNode, (int)csiOT.RPLink, (int)csiOT.RPPipe }, "Nome");
+            if (!csiComponent.bLoading) Nome = component.getNextName(new int[] { (int)csiOT.RPNode, (int)csiOT.RPLink, (int)csiOT.RPPipe }, "Nome", "");
             Stile = objectName();
         }
         public override void init()
@@ -549,7 +549,7 @@ namespace selbeZa
                     // If the block file is missing, nothing is drawn for this node in CAD.
                     if (!File.Exists(fileBlock)) return null;
 
-                    shape.setBlock(fileBlock, scala, scala, 0);
+                    shape.setBlock(fileBlock, scala, scala, 0, "");
                     shape.setTooltip(getTooltip(mode));
                     shape.setLink(csiType(), ID);
                     shape.translate(X, Y);

@@ -5,6 +5,7 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using static selbeZa.csiCodiciOggetto;
 
 namespace selbeZa
 {

@@ -368,12 +368,11 @@ namespace selbeZa
             }
         }
 
-        public class leader2D
+        public class leader2D : csiColoredObject
         {
             public string text;
             public point2D[] points; 
             public string hatchBlock;
-            public csiColor color = csiColor.foreground;
             public bool bClose = true;
             public string layer = "";
             public double dimFreccia = 5; //altezza relativa frecce

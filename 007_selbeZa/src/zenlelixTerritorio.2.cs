@@ -1870,7 +1870,7 @@ namespace selbeZa
                     p.x -= P0[0].x;
                     p.y -= P0[0].y;
                 }
-            shape.setPolyline("VUOTO", csiColor.black, P0, true);
+            shape.setPolyline("VUOTO", csiColor.black, P0, true, 0, "");
             return shape;
         }
 
@@ -2052,11 +2052,11 @@ namespace selbeZa
             mode.view.addLayer(component.getPrefixLayer() + "Triangolazione", csiColor.foreground, 0, true);
             String s = mode.view.changeLayer(component.getPrefixLayer() + "Triangolazione");
             if (pnz == null || pnz.Length == 0)
-                mode.cadView().addGroundSurface(point3D.toMatrix3D(points.ToArray()),
+                mode.cadView().addGroundSurface(point3D.toMatrix3D(points.ToArray(), 1, 1, 1),
                     points.Count, false, dtm.VisualizzaCdL, dtm.PassoCdL, null, 0);
             else
-                mode.cadView().addGroundSurface(point3D.toMatrix3D(points.ToArray()),
-                    points.Count, false, dtm.VisualizzaCdL, dtm.PassoCdL, point3D.toMatrix3D(pnz), pnz.Length);
+                mode.cadView().addGroundSurface(point3D.toMatrix3D(points.ToArray(), 1, 1, 1),
+                    points.Count, false, dtm.VisualizzaCdL, dtm.PassoCdL, point3D.toMatrix3D(pnz, 1, 1, 1), pnz.Length);
             mode.view.changeLayer(s);
             cadView = mode.cadView();
         }

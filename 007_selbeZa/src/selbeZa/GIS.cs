@@ -63,6 +63,17 @@ namespace selbeZa
         }
 
         /// <summary>
+        /// il punto con le coordinate UTM (N, E) calcolate dalla sua latitudine e longitudine
+        /// </summary>
+        public static geoPoint3D LLtoUTM(geoPoint3D p)
+        {
+            double N, E;
+            string zone;
+            LLtoUTM(p.Lat, p.Lon, out N, out E, out zone);
+            return new geoPoint3D(p.Lat, p.Lon, N, E);
+        }
+
+        /// <summary>
         /// UTM (N, E in metri, zona es. "33T") in latitudine/longitudine (gradi)
         /// </summary>
         public static void UTMtoLL(double UTMNorthing, double UTMEasting, string UTMZone, out double Lat, out double Long)
@@ -248,6 +259,11 @@ namespace selbeZa
             public double Lon;
             public double N;
             public double E;
+
+            public geoPoint3D(double Lat, double Lon)
+                : this(Lat, Lon, 0, 0)
+            {
+            }
 
             public geoPoint3D(double Lat, double Lon, double N, double E)
             {

@@ -85,6 +85,7 @@ namespace selbeZa
         void addAttrib(string name, string value);
         string addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation);
         string addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation, string link, bool bSetOrigin);
+        string addBlock3d(double x, double y, double z, string block, double scaleX, double scaleY, double rotation, string link, bool bSetOrigin, Dictionary<string, string> attributes);
         bool addBlockClipped(double x, double y, string block, double xscale, double yscale, double angle, point3D[] boundary);
         void addCilindro(double x, double y, double z, double r, double h);
         void add3DPipe(double[,] points, double radius);

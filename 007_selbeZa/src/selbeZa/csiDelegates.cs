@@ -29,7 +29,7 @@ namespace selbeZa
     /// <summary>
     /// Simulazione tra due date
     /// </summary>
-    public delegate void simulateProcessDelegate(DateTime DataInizio, DateTime DataFine);
+    public delegate bool simulateProcessDelegate(DateTime DataInizio, DateTime DataFine);
 
     /// <summary>
     /// Lista di nomi a partire da un nome (es. recapiti di un'area)

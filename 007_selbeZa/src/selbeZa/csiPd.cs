@@ -9,5 +9,11 @@ namespace selbeZa
         public csiPd(csiComponent component, int index) : base(component, index)
         {
         }
+
+        public string Descrizione
+        {
+            get { return getVarS("Descrizione"); }
+            set { setVar("Descrizione", value); }
+        }
     }
 }

@@ -38,5 +38,32 @@ namespace selbeZa
             }
             return true;
         }
+
+        /// <summary>
+        /// estremo inferiore dell'intervallo "[min;max]" (0 se non e' scritto)
+        /// </summary>
+        public static double getMin(string range)
+        {
+            string[] s = getBounds(range);
+            return s[0].Length > 0 ? ExtConvert.ToDouble(s[0]) : 0;
+        }
+
+        /// <summary>
+        /// estremo superiore dell'intervallo "[min;max]" (0 se non e' scritto)
+        /// </summary>
+        public static double getMax(string range)
+        {
+            string[] s = getBounds(range);
+            return s[1].Length > 0 ? ExtConvert.ToDouble(s[1]) : 0;
+        }
+
+        private static string[] getBounds(string range)
+        {
+            string r = range == null ? "" : range.Trim();
+            int sep = r.IndexOf(';');
+            if (r.Length < 3 || sep < 0)
+                return new string[] { "", "" };
+            return new string[] { r.Substring(1, sep - 1).Trim().Replace(',', '.'), r.Substring(sep + 1, r.Length - sep - 2).Trim().Replace(',', '.') };
+        }
     }
 }
