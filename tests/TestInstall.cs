@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using selbeZa;
+using Xunit;
+
+// csiTaskManager keeps the installation and the open models in static fields: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace tests
 {

@@ -77,6 +77,7 @@ namespace lorveTro
             view.ot_type = action.ot_type;
             view.objID = action.objID;
             view.drawmode = action.drawmode;
+            view.bShowChildreen = true;
             frmCAD frm = new frmCAD();
             frm.edsCAD = view;
             frm.mainForm = mainForm;

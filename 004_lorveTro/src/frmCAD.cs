@@ -28,6 +28,17 @@ namespace lorveTro
         {
             edsCAD.setDraw(vdFramedControl1.BaseControl, null, this);
             edsCAD.component.addRefView(edsCAD);
+            // le opzioni della vista (csiCadInfo) sono per tipo di oggetto: la prima vista del tipo le crea
+            csiCadInfo info = (csiCadInfo)edsCAD.component.getObject(301, "objType", edsCAD.ot_type.ToString());
+            if (info == null)
+            {
+                info = new csiCadInfo(edsCAD.component);
+                info.createDataRow();
+                info.setDefault();
+                info.objType = edsCAD.ot_type;
+                edsCAD.component.addNewObject(info);
+            }
+            edsCAD.getData(info);
             // la vista carica il disegno dell'oggetto (ot_type, objID) e lo rigenera dal modello
             edsCAD.bCmdRegen = true;
             edsCAD.bCmdZoomExtend = true;

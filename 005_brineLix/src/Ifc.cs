@@ -51,7 +51,7 @@ namespace brineLix
         public static void export(csiComponent component, string filenameOut, string[] options)
         {
             //---------------------------------------------------
-            String application = csiTaskManager.EdsDIR + "\\tools\\Net2Ifc.exe";
+            String application = Path.Combine(csiTaskManager.EdsDIR, "tools", "Net2Ifc.exe");
             if (application.Equals(""))
                 return;
 

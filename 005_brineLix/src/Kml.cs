@@ -161,7 +161,7 @@ namespace brineLix
                     p.Geometry = condotta_l;
                     p.Name = condotta.getVarS("Nome");
                     p.Description = new Description();
-                    p.Description.Text = condotta.getTooltip(new csiDrawMode());
+                    p.Description.Text = condotta.getTooltip(new csiDrawMode(null, 0, false, false));
 
                     p.StyleUrl = new Uri("#condotta", UriKind.Relative);
                     condotte.AddFeature(p);

@@ -21,6 +21,28 @@ namespace brineLix
             return modes;
         }
 
+        public static string[] getExportOptions(csiComponent component, int mode)
+        {
+            if (component.getModelExt().Equals(".acq"))
+                return new string[] { "Territorio", "Acquedotto", "Calcolo", "Punti", "Pozzetti", "Condotte", "Verifiche" };
+            if (component.getModelExt().Equals(".fgn"))
+                return new string[] { "Territorio", "Fognatura", "Legge di pioggia", "Calcolo", "Punti", "Pozzetti", "Collettori", "Tabella pioggia", "Verifica portate massime", "Verifica portate nere", "Verifica portate nere di punta", "Elenco prezzi" };
+            return null;
+        }
+
+        public static void export(csiComponent component, string filenameOut, string[] options)
+        {
+            string ext = component.getModelExt();
+            if (ext.Equals(".acq"))
+            {
+                exportAcq(component, filenameOut, options);
+            }
+            if (ext.Equals(".fgn"))
+            {
+                exportFgn(component, filenameOut, options);
+            }
+        }
+
         /// <summary>
         /// Writes one sheet for each option selected by prefix, then applies the header style at
         /// the end. The Open XML package is saved and closed only on the last lines, so an

@@ -107,6 +107,7 @@ namespace brineLix
                     {
                         exportOptions = Ifc.getExportOptions(component, 1);
                     }
+                    if (ext == "xls") exportOptions = Xls.getExportOptions(component, 1);
                     if (exportOptions != null && exportOptions.Length > 0) 
                     { 
                         this.CheckOptions1.Items.AddRange(exportOptions); 
@@ -156,9 +157,8 @@ namespace brineLix
 
             try
             {
-                // xls has no branch here and falls to the "not supported" message, though the file
-                // dialog offers it.
-                if (ext == "kml") { Kml.export(component, filenameOut, sel.ToArray()); }
+                if (ext == "xls") { Xls.export(component, filenameOut, sel.ToArray()); }
+                else if (ext == "kml") { Kml.export(component, filenameOut, sel.ToArray()); }
                 else if (ext == "ifc") { Ifc.export(component, filenameOut, sel.ToArray()); }
                 else if (ext == "swmm") { Swmm.export(component, filenameOut, optionsMap); }
                 else { csiActionCommand.ShowMessage(component, this, "Esportazione non supportata"); return; }

@@ -419,7 +419,7 @@ namespace selbeZa
                 }
                 else
                 {
-                    Nq = Math.Pow(Math.Exp((3 * Math.PI / 4 - phi / 2)) * Math.Tan(phi), 2) / (2 * Math.Pow(Math.Cos(Math.PI / 4 + phi / 2), 2));
+                    Nq = Math.Pow(Math.Exp((3 * Math.PI / 4 - phi / 2) * Math.Tan(phi)), 2) / (2 * Math.Pow(Math.Cos(Math.PI / 4 + phi / 2), 2));
                     Nc = (Nq - 1) / Math.Tan(phi);
                     Ng = (Nq - 1) * Math.Tan(1.4 * phi);
                 }

@@ -83,6 +83,8 @@ namespace selbeZa
                     t.Rows.Clear();
                 if (File.Exists(filename) && new FileInfo(filename).Length > 0)
                     readDataSet(filename);
+                if (bNew)
+                    setFileInfo();
                 foreach (ISubComponent csiSub in subComponents)
                 {
                     if (csiSub != null)
@@ -95,6 +97,24 @@ namespace selbeZa
                 bLoading = false;
             }
             setModified(false);
+        }
+
+        /// <summary>
+        /// scrive nelle informazioni sul file (create se mancano) il dominio, l'applicazione e la versione
+        /// che crea il documento: un documento con la versione corrente non e' convertito al caricamento
+        /// </summary>
+        private void setFileInfo()
+        {
+            csiFileInfo info = getFileInfo();
+            if (info == null)
+            {
+                info = (csiFileInfo)getObject(304, 0, false);
+                if (info == null || !addNewObject(info))
+                    return;
+            }
+            info.setVar("dominio", getDriverName());
+            info.setVar("appName", csiTaskManager.getAppName());
+            info.setVar("appVersion", csiTaskManager.mainTitle);
         }
 
         /// <summary>

@@ -171,6 +171,14 @@ namespace selbeZa
             registerObject(new csiTipologia(this));
             registerObject(new csiStile(this));
             registerObject(new csiPuntoTopografico(this));
+            registerObject(new csiFileInfo(this));
+            registerObject(new csiForma2D(this));
+            registerObject(new csiForma3D(this));
+            registerObject(new csiDataEditInfo(this));
+            registerObject(new csiDataListInfo(this));
+            registerObject(new csiCadInfo(this));
+            registerObject(new csiGeoreferenziazione(this));
+            registerObject(new csiGeoControlPoint(this));
         }
 
         /// <summary>
@@ -219,7 +227,7 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// crea la tabella del tipo di oggetto con una colonna per ogni proprieta'
+        /// crea la tabella del tipo di oggetto con una colonna per ogni proprieta' (anche di sola lettura: parent, ... si scrivono con setVar)
         /// </summary>
         protected DataTable createTable(csiObject obj)
         {
@@ -230,10 +238,10 @@ namespace selbeZa
             string name = getTableName(obj);
             t = new DataTable(name);
             t.ExtendedProperties["ot_type"] = ot_type.ToString();
-            t.Columns.Add("ID", typeof(int));
+            t.Columns.Add("ID", typeof(int)).DefaultValue = 0;
             foreach (System.Reflection.PropertyInfo info in obj.GetType().GetProperties())
             {
-                if (t.Columns.Contains(info.Name) || info.GetIndexParameters().Length > 0 || !info.CanWrite)
+                if ((t.Columns.Contains(info.Name) && t.Columns[info.Name].ColumnName == info.Name) || info.GetIndexParameters().Length > 0)
                     continue;
                 Type ct = getColumnType(info.PropertyType);
                 if (ct != null)
@@ -245,7 +253,7 @@ namespace selbeZa
 
         private string getTableName(csiObject obj)
         {
-            string name = obj.GetType().Name;
+            string name = obj.objectName();
             if (csiDataSet.Tables.Contains(name))
                 name = name + "_" + obj.csiType().ToString();
             return name;
@@ -261,7 +269,7 @@ namespace selbeZa
                 return typeof(bool);
             if (pt == typeof(DateTime))
                 return typeof(DateTime);
-            if (pt == typeof(string) || pt.IsEnum)
+            if (pt == typeof(string) || pt.IsEnum || pt == typeof(point3D[]) || pt == typeof(csiFerriCA) || typeof(csiObject).IsAssignableFrom(pt))
                 return typeof(string);
             return null;
         }
@@ -467,7 +475,7 @@ namespace selbeZa
         /// </summary>
         public csiObject getObject(int ot_type)
         {
-            return getObject(ot_type, 0, true);
+            return getObject(ot_type, 0, false);
         }
 
         /// <summary>
@@ -483,6 +491,8 @@ namespace selbeZa
         /// </summary>
         public virtual csiObject getObject(int ot_type, int index, bool bInit)
         {
+            if (index >= (int)csiy.INDEXED_OBJECT_TEMP)
+                return getTempObject(ot_type, index);
             if (index > 0 && index > getDataCount(ot_type))
                 return null;
             csiObject o = null;
@@ -501,6 +511,27 @@ namespace selbeZa
                 o.createDataRow();
             return o;
         }
+
+        /// <summary>
+        /// oggetto temporaneo del tipo (indice INDEXED_OBJECT_TEMP o INDEXED_OBJECT_ALTERNATIVE), fuori dal
+        /// modello: uno solo per tipo e indice, con la sua riga
+        /// </summary>
+        private csiObject getTempObject(int ot_type, int index)
+        {
+            string key = ot_type.ToString() + "." + index.ToString();
+            csiObject o;
+            if (!tempObjects.TryGetValue(key, out o))
+            {
+                o = getObjectAutomatic(ot_type, 0, false);
+                if (o == null)
+                    return null;
+                o.createDataRow();
+                tempObjects[key] = o;
+            }
+            return o;
+        }
+
+        private Dictionary<string, csiObject> tempObjects = new Dictionary<string, csiObject>();
 
         /// <summary>
         /// crea l'oggetto dalla classe registrata per il tipo

@@ -23,6 +23,8 @@ namespace selbeZa
             registerObject(new csiImpiantoDepurazione(this));
             registerObject(new csiCollettoreScarico(this));
             registerObject(new csiPozzettoFogna(this));
+            registerObject(new csiPozzettoAcquedotto(this));
+            registerObject(new csiCondotta(this));
             registerObject(new csiSollevamento(this));
             registerObject(new csiScaricatore(this));
             registerObject(new csiVascaAccumulo(this));
@@ -39,6 +41,7 @@ namespace selbeZa
             registerObject(new csiDepDigestioneAnaerobica(this));
             registerObject(new csiDepStabilizzazioneChimica(this));
             registerObject(new csiDepNormativa(this));
+            registerObject(new csiDepLimiti(this));
             if (!Object.Equals(wizardData, null))
                 wizardData = null;
             foreach (ISubComponent c in subComponents)
@@ -145,6 +148,7 @@ namespace selbeZa
             base.onLoad(bNew);
             checkSingleObj((int)objects.ot_impiantoDepur);
             checkSingleObj((int)objects.ot_impnormativa);
+            checkSingleObj(293);
             checkSingleObj((int)objects.ot_imp_griglie);
             checkSingleObj((int)objects.ot_imp_vasca_sab);
             checkSingleObj((int)objects.ot_imp_sollevamento);

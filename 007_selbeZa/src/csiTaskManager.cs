@@ -653,6 +653,7 @@ namespace selbeZa
 			}
 
 			DomainsInfo.Clear();
+			Archives.Clear();
 
 			// Paths are relative to the document, so the root element must be ApplicationDataSet.
 			XmlNodeList nodeListDomains = doc.SelectNodes("ApplicationDataSet/Domains");

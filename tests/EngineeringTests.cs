@@ -1,0 +1,206 @@
+using System;
+using System.IO;
+using selbeZa;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// The calculators of the resources document (standard.mapps), opened as the program opens them:
+    /// the types are registered by etc\application.xml, initialize loads the document as cmpResources,
+    /// and each tool is taken as executeTool "0|name" takes it (getCsiTypeByName, checkSingleObj,
+    /// getObject(type, 1)); the values are then entered and recalculated as the data editor does.
+    /// </summary>
+    static class Risorse
+    {
+        public static csiComponent Apri(params string[] tipi)
+        {
+            string dir = TestInstall.Create();
+            string xml = Path.Combine(dir, "etc", "application.xml");
+            string reg = "";
+            foreach (string t in tipi)
+                reg += "<RegisterObj typename=\"" + t + "\" checkSingle=\"true\" />";
+            string anchor = "<RegisterObj typename=\"csiCalcAddSan\" checkSingle=\"true\" />";
+            File.WriteAllText(xml, File.ReadAllText(xml).Replace(anchor, anchor + reg));
+            csiTaskManager.initialize(false, null);
+            Assert.NotNull(csiTaskManager.cmpResources);
+            return csiTaskManager.cmpResources;
+        }
+
+        public static csiObject Strumento(csiComponent r, string nome)
+        {
+            int ot_type = r.getCsiTypeByName(nome);
+            Assert.True(ot_type > 0, nome);
+            r.checkSingleObj(ot_type);
+            csiObject obj = r.getObject(ot_type, 1);
+            Assert.NotNull(obj);
+            return obj;
+        }
+    }
+
+    public class PlantsTests
+    {
+        // EN 12056-2 system I: 2 washbasins 0.5, 1 bidet 0.5, 2 WC 9 l 2.5, 1 shower 0.6, 1 sink 0.8
+        // give DU = 7.9 and Qww = 0.5 * sqrt(7.9) = 1.4053 l/s; a DN 75 branch carries 1.75 l/s
+        // (between 1.5 at DN 70 and 2.0 at DN 80), a DN 60 one only 1.0.
+        static csiCalcScarSan Bagno(double D)
+        {
+            csiComponent r = Risorse.Apri();
+            csiCalcScarSan s = (csiCalcScarSan)Risorse.Strumento(r, "CalcScarSan");
+            s.Sistema = "1";
+            s.lavabi = 2; s.bidet = 1; s.vasi = 2; s.vasche = 0; s.docce = 1; s.lavelli = 1;
+            s.D = D;
+            Assert.True(s.recalc("D"));
+            return s;
+        }
+
+        [Fact]
+        public void ScarichiSanitariBranchDischarge()
+        {
+            csiCalcScarSan s = Bagno(75);
+            Assert.Equal(7.9, s.Qt, 6);
+            Assert.Equal(1.4053, s.Qww, 4);
+            Assert.Equal(1.75, s.Qmax, 6);
+            Assert.Equal("verifica soddisfatta", s.Verifica);
+        }
+
+        [Fact]
+        public void ScarichiSanitariTooSmallBranch()
+        {
+            csiCalcScarSan s = Bagno(60);
+            Assert.Equal(1.0, s.Qmax, 6);
+            Assert.Equal("diametro insufficiente", s.Verifica);
+        }
+    }
+
+    public class TopographyTests
+    {
+        // 45°N 9°E lies on the central meridian of zone 32: E = 500000 m, N = k0 * M(45°)
+        // = 0.9996 * 4984944.38 = 4982950.4 m (WGS84 meridian arc).
+        [Fact]
+        public void ConversioniGeoLatLonToUtm()
+        {
+            csiComponent r = Risorse.Apri("csiCalcConversioniGeo");
+            csiCalcConversioniGeo c = (csiCalcConversioniGeo)Risorse.Strumento(r, "CalcConversioniGeo");
+            c.Trasformazione = "WGS84.LatLon->UTM";
+            c.WGS84_Lat = 45.0;
+            c.WGS84_Lon = 9.0;
+            Assert.True(c.recalc("@calc"));
+            Assert.Equal(500000.0, c.WGS84_E, 0);
+            Assert.Equal(4982950.4, c.WGS84_N, 0);
+            Assert.StartsWith("32", c.WGS84_Zone);
+        }
+    }
+
+    public class StudioTests
+    {
+        // Fees 2000, expenses 150, fund 4 %, VAT 22 %, withholding 20 %: fund 80, taxable 2230,
+        // VAT 490.60, total 2720.60, withholding 400, net 2320.60.
+        [Fact]
+        public void FatturaProfessionistaTotals()
+        {
+            csiComponent r = Risorse.Apri("csiCalcFatturaProfessionista");
+            csiCalcFatturaProfessionista f = (csiCalcFatturaProfessionista)Risorse.Strumento(r, "CalcFatturaProfessionista");
+            f.Competenze = 2000; f.Spese = 150; f.PercCassa = 4; f.PercIVA = 22; f.PercRitenuta = 20;
+            Assert.True(f.recalc(""));
+            Assert.Equal(80.0, f.ImpCassa, 6);
+            Assert.Equal(2230.0, f.Imponibile, 6);
+            Assert.Equal(490.6, f.ImpIVA, 6);
+            Assert.Equal(2720.6, f.Totale, 6);
+            Assert.Equal(400.0, f.ImpRitenuta, 6);
+            Assert.Equal(2320.6, f.Netto, 6);
+        }
+    }
+
+    public class GeotechnicsTests
+    {
+        // Permanent anchor, A1 factors G 1.3 and Q 1.5, gamma_R 1.2: Nt = 1.3*200 + 1.5*100 = 410 kN.
+        // Bond: sd = min(0.30/(1.8*1.2), 0.25/(1.7*1.2)) = 0.12255 MPa; Ds = 150*1.2 = 180 mm;
+        // L1 = 0.410 / (pi*0.18*0.12255) = 5.92 m. Grout-sheath L2 = 410/(pi*0.06*600) = 3.63 m;
+        // grout-steel L3 = 410/(pi*4.56*6*2*0.81) = 2.94 m; Lmin is the largest, L1.
+        [Fact]
+        public void TirantiBondLength()
+        {
+            csiComponent r = Risorse.Apri("csiCombinazioneCaricoGEO", "csiCalcTiranti");
+            csiCombinazioneCaricoGEO comb = csiCombinazioneCaricoGEO.add(r, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
+            comb.AncorPerm = 1.2;
+            comb.AncorTmp = 1.1;
+            csiCalcTiranti t = (csiCalcTiranti)Risorse.Strumento(r, "CalcTiranti");
+            t.Combinazione = "A1+M1+R3";
+            t.TipoTirante = "permanenti";
+            t.Ng = 200; t.Nq = 100;
+            t.D = 150; t.alfa = 1.2;
+            t.sk_med = 0.30; t.sk_min = 0.25; t.Csi3 = 1.8; t.Csi4 = 1.7;
+            t.Dcorr = 60; t.taucls = 0.6;
+            t.d_tref = 15.2; t.n_tref = 3; t.gamma_tipotir = 2; t.delta_tipotir = 0.81;
+            Assert.True(t.recalc("Ng"));
+            Assert.Equal(410.0, t.Nt, 6);
+            Assert.Equal(0.12, t.sd, 2);
+            Assert.Equal(5.92, t.L1, 2);
+            Assert.Equal(3.63, t.L2, 2);
+            Assert.Equal(2.94, t.L3, 2);
+            Assert.Equal(5.92, t.Lmin, 2);
+        }
+    }
+
+    public class BearingCapacityTests
+    {
+        // Terzaghi, phi 30 deg, c 0, gamma 18 kN/m3, 2 x 2 m footing at 1 m depth, no water table:
+        // Nq = exp(2(3pi/4 - phi/2)tan phi)/(2cos^2(45 + phi/2)) = 22.46, Ngamma = (Nq - 1)tan(1.4 phi) = 19.32,
+        // qlim = 0.5*2*18*19.32 + 1*18*22.46 = 751.94 kPa, Carlim = 4 m2 * qlim = 3007.77 kN.
+        // Ed = (500 + 2*2*0.5*25)*1.3 + 200*1.5 = 1015 kN; Rd = 3007.77/2.3 = 1307.73 kN.
+        [Fact]
+        public void QlimTerzaghi()
+        {
+            csiComponent r = Risorse.Apri("csiCombinazioneCaricoGEO", "csiSondaggio", "csiStratoTerreno", "csiCalcQlim");
+            csiCombinazioneCaricoGEO comb = csiCombinazioneCaricoGEO.add(r, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
+            comb.QlimSup = 2.3;
+            csiSondaggio s = (csiSondaggio)r.getObject(175, 0);
+            s.setDefault();
+            s.Nome = "S1";
+            s.Falda = false;
+            r.addNewObject(s);
+            csiStratoTerreno st = (csiStratoTerreno)r.getObject(134, 0);
+            st.setDefault();
+            st.Sondaggio = "S1";
+            st.s = 10; st.hf = 0; st.gamma = 18; st.fi = 30; st.delta = 20; st.c = 0; st.ca = 0;
+            r.addNewObject(st);
+            csiCalcQlim q = (csiCalcQlim)Risorse.Strumento(r, "CalcQlim");
+            q.Combinazione = "A1+M1+R3";
+            q.Formula = "Terzaghi";
+            q.Terreno = "S1";
+            q.gamma_cls = 25;
+            q.B = 200; q.L = 200; q.H = 50; q.D = 100;
+            q.Ng = 500; q.Nq = 200;
+            Assert.True(q.recalc("B"));
+            Assert.Equal(22.46, q.Fatt_Nq, 2);
+            Assert.Equal(19.32, q.Fatt_Ng, 2);
+            Assert.Equal(751.94, q.qlim, 2);
+            Assert.Equal(3007.77, q.Carlim, 2);
+            Assert.Equal(1015.0, q.Ed, 2);
+            Assert.Equal(1307.73, q.Rd_fond, 2);
+            Assert.Equal("soddisfatta", q.Verifica);
+        }
+    }
+
+    public class StructuresTests
+    {
+        // 30 x 50 cm beam, cover 4 cm (d = 46), 3 bars of 20 mm (As = 9.42 cm2), n = 15, M = 100 kNm.
+        // Cracked section: n*As/b = 4.71, x = 4.71*(sqrt(1 + 2*46/4.71) - 1) = 16.63 cm;
+        // sigma_s = M/(As*(d - x/3)) = 1e8/(942*404.6) = 262.4 MPa, sigma_c = 2M/(b*x*(d - x/3)) = 9.91 MPa.
+        [Fact]
+        public void SLERettangolareFlessioneSemplice()
+        {
+            csiComponent r = Risorse.Apri("csiCalcSLERettCAFS");
+            csiCalcSLERettCAFS s = (csiCalcSLERettCAFS)Risorse.Strumento(r, "CalcSLERettCAFS");
+            s.Base = 30; s.Altezza = 50; s.c = 4; s.c2 = 4;
+            s.Aft.ferri = "3f20";
+            Assert.Equal(9.42, s.Aft.area, 2);
+            s.M = 100;
+            Assert.True(s.recalc("M"));
+            Assert.Equal(16.63, s.xc, 2);
+            Assert.Equal(9.91, s.sigmac, 2);
+            Assert.Equal(262.4, s.sigmaft, 1);
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using brineLix;
+using selbeZa;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// Each export started from its command code through brineLix.edsCommandManager on a model made for it
+    /// by csiTaskManager, and its file read back.
+    /// </summary>
+    public class ExportTests
+    {
+        // Acquedotto and Fognatura are locked without a licence (getDomainEnabled), so the model is made
+        // behind the check, as csiTaskManager.OpenCsiComponent makes it once the domain is enabled.
+        static csiComponent NewModel(string ext)
+        {
+            string dir = TestInstall.Create();
+            try { csiTaskManager.initialize(false, null); } catch (ArgumentException) { } // the domains stay loaded from the first test
+            string file = Path.Combine(dir, "rete." + ext);
+            File.Copy(Path.Combine(dir, "modules", "EvnoVoIdraulica", "models", "default." + ext), file);
+            int code = csiComponent.getTypeCsiFile(file);
+            csiComponent c = csiTaskManager.createDomainByFile(code, false, "");
+            c.FileName = file;
+            c.handleCommand = new csiComponent.handleCommandFunction(csiConsoleCommandManager.handleCommand);
+            c.subComponents.Add(new edsApp(c));
+            foreach (csiConfigObject o in csiTaskManager.getDomainApplicationConfigObjs(code, ext, 1))
+                if (c.getCsiTypeByName(o.typename) == 0) c.registerObject(o.typename, false);
+            c.registerObjects();
+            c.app = csiTaskManager.app;
+            c.Load(file, true);
+            return c;
+        }
+
+        static csiComponent NewAcq()
+        {
+            csiComponent c = NewModel("acq");
+            csiPozzettoAcquedotto.add(c, "N1", 100, 200, 10, "", 0, 0);
+            csiPozzettoAcquedotto.add(c, "N2", 150, 260, 9, "", 0, 0);
+            csiCondotta.add(c, "C1", new[] { new point3D(100, 200, 10), new point3D(150, 260, 9) });
+            return c;
+        }
+
+        static csiComponent NewFgn()
+        {
+            csiComponent c = NewModel("fgn");
+            c.addNewObject(c.getObject(csiComponent.csiType.TERRITORIO, 0));
+            csiPozzettoFogna p1 = csiPozzettoFogna.add(c, new point3D(100, 200, 10), "", "");
+            p1.Nome = "P1";
+            csiPozzettoFogna p2 = csiPozzettoFogna.add(c, new point3D(150, 260, 9), "", "");
+            p2.Nome = "P2";
+            csiTipologia t = (csiTipologia)c.getObject(208, 0);
+            t.Nome = "PVC400";
+            t.Elemento = "CollettoreScarico";
+            t.setVar("Forma2D", "Circolare cava;0.4;0.02");
+            t.Parametri = "Kms=70";
+            c.addNewObject(t);
+            csiCollettoreScarico k = csiCollettoreScarico.add(c, "K1", new[] { new point3D(100, 200, 8), new point3D(150, 260, 7) });
+            k.Tipologia = "PVC400";
+            return c;
+        }
+
+        // The export window (frmExport) takes the output file from its static filenameOut; a timer on the
+        // window's message loop presses Esporta and then Chiudi, as the user would.
+        static void RunDialog(csiComponent c, int cmd, string fileOut)
+        {
+            frmExport.filenameOut = fileOut;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                Form f = Application.OpenForms.OfType<frmExport>().FirstOrDefault();
+                if (f == null) return;
+                t.Stop();
+                ((Button)f.Controls.Find("btnExport", true)[0]).PerformClick();
+                f.Close();
+            };
+            t.Start();
+            Run(c, cmd, 0);
+            t.Dispose();
+        }
+
+        static Dictionary<string, string> Run(csiComponent c, int cmd, int mode)
+        {
+            csiActionCommand ac = new csiActionCommand(c, null);
+            ac.cmd = cmd;
+            ac.mode = mode;
+            return edsCommandManager.handleCommand(ac);
+        }
+
+        [Fact]
+        public void KmlExportWritesPlacemarksOfNodesAndPipes()
+        {
+            csiComponent c = NewAcq();
+            Run(c, csiActionCommand.cmd_EXPORT_KML, 1);
+            string kml = Path.ChangeExtension(c.getActiveFileName(0), "kml");
+            Assert.True(File.Exists(kml), kml);
+            XDocument d = XDocument.Load(kml);
+            var names = d.Descendants().Where(e => e.Name.LocalName == "Placemark")
+                .Select(p => p.Elements().First(e => e.Name.LocalName == "name").Value).ToList();
+            Assert.Contains("N1", names);
+            Assert.Contains("N2", names);
+            Assert.Contains("C1", names);
+        }
+    
+        [Fact]
+        public void SwmmExportWritesJunctionsAndConduits()
+        {
+            csiComponent c = NewFgn();
+            string inp = Path.ChangeExtension(c.getActiveFileName(0), "inp");
+            RunDialog(c, csiActionCommand.cmd_EXPORT_SWMM, inp);
+            Assert.True(File.Exists(inp), inp);
+            string[] lines = File.ReadAllLines(inp);
+            Func<string, string[]> section = n => lines.SkipWhile(l => l.Trim() != n).Skip(1)
+                .TakeWhile(l => !l.StartsWith("[")).Where(l => l.Trim() != "" && !l.StartsWith(";")).ToArray();
+            Assert.Contains(section("[JUNCTIONS]").Concat(section("[OUTFALLS]")), l => l.StartsWith("P1"));
+            Assert.Contains(section("[CONDUITS]"), l => l.StartsWith("K1"));
+        }
+
+        [Fact]
+        public void IfcExportWritesEntitiesThroughNet2Ifc()
+        {
+            csiComponent c = NewAcq();
+            c.Save();
+            // Ifc.export runs EdsDIR\tools\Net2Ifc.exe: the built layout has it there, the test installation has not.
+            string tools = Path.Combine(csiTaskManager.EdsDIR, "tools");
+            Directory.CreateDirectory(tools);
+            foreach (string f in Directory.GetFiles(Path.Combine(TestInstall.Root, "006_EvnoVo", "bin", "Debug", "tools")))
+                File.Copy(f, Path.Combine(tools, Path.GetFileName(f)));
+            string ifc = Path.ChangeExtension(c.getActiveFileName(0), "ifc");
+            RunDialog(c, csiActionCommand.cmd_EXPORT_IFC, ifc);
+            Assert.True(File.Exists(ifc), ifc);
+            string[] entities = File.ReadAllLines(ifc).Where(l => System.Text.RegularExpressions.Regex.IsMatch(l, @"^#\d+=IFC")).ToArray();
+            Assert.Contains(entities, l => l.Contains("'N1'"));
+            Assert.Contains(entities, l => l.Contains("'C1'"));
+        }
+    
+        [Fact]
+        public void XlsExportWritesSheetsWithManholesAndSewers()
+        {
+            csiComponent c = NewFgn();
+            string xlsx = Path.ChangeExtension(c.getActiveFileName(0), "xlsx");
+            RunDialog(c, csiActionCommand.cmd_EXPORT_EXCEL, xlsx);
+            Assert.True(File.Exists(xlsx), xlsx);
+            using (var doc = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(xlsx, false))
+            {
+                var wb = doc.WorkbookPart;
+                var sheets = wb.Workbook.Descendants<DocumentFormat.OpenXml.Spreadsheet.Sheet>().ToList();
+                Assert.Contains(sheets, sh => sh.Name == "Pozzetti");
+                Assert.Contains(sheets, sh => sh.Name == "Collettori");
+                Func<string, List<string>> texts = name =>
+                {
+                    var ws = (DocumentFormat.OpenXml.Packaging.WorksheetPart)wb.GetPartById(sheets.First(sh => sh.Name == name).Id);
+                    var sst = wb.SharedStringTablePart == null ? null : wb.SharedStringTablePart.SharedStringTable;
+                    return ws.Worksheet.Descendants<DocumentFormat.OpenXml.Spreadsheet.Cell>().Select(cell =>
+                        cell.DataType != null && cell.DataType.Value == DocumentFormat.OpenXml.Spreadsheet.CellValues.SharedString
+                            ? sst.ElementAt(int.Parse(cell.CellValue.Text)).InnerText : cell.InnerText).ToList();
+                };
+                Assert.Contains("P1", texts("Pozzetti"));
+                Assert.Contains("P2", texts("Pozzetti"));
+                Assert.Contains("K1", texts("Collettori"));
+            }
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using selbeZa;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// The program's start: the main window built and loaded as Program.Main runs it (no licence: hibernated),
+    /// its ribbon, and a calculator opened from the ribbon.
+    /// </summary>
+    public class StartTests
+    {
+        static EvnoVo.frmMain Start()
+        {
+            TestInstall.Create();
+            // as Program.Main
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandCAD = new csiComponent.handleCommandFunction(lorveTro.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandBridge = new csiComponent.handleCommandFunction(brineLix.edsCommandManager.handleCommand);
+            EvnoVo.frmMain f = new EvnoVo.frmMain();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        static RibbonButton Button(RibbonTab tab, string text)
+        {
+            return tab.Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == text);
+        }
+
+        // What a mouse click on the button raises.
+        static void Click(RibbonButton b)
+        {
+            typeof(RibbonButton).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, null);
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void MainWindowStartsHibernatedWithHomeAndResourceTabsShown()
+        {
+            EvnoVo.frmMain main = Start();
+            try
+            {
+                Ribbon ribbon = main.Controls.OfType<Ribbon>().Single();
+                string[] tabs = ribbon.Tabs.Select(t => t.Text).ToArray();
+                foreach (string t in new[] { "Home", "Risorse", "Progetto", "Edit", "Lista" })
+                    Assert.Contains(t, tabs);
+                // until a model or an editor opens, only Home and the app's own tab show
+                Assert.Equal(new[] { "Home", "Risorse" }, ribbon.Tabs.Where(t => t.Visible).Select(t => t.Text).ToArray());
+
+                // no licence: Nuovo, Apri and the archives are locked, the calculators are not
+                Assert.True(csiTaskManager.bHybernate);
+                RibbonTab home = ribbon.Tabs.First(t => t.Text == "Home");
+                Assert.False(Button(home, "Nuovo").Enabled);
+                Assert.False(Button(home, "Apri").Enabled);
+                Assert.False(home.Panels.First(p => p.Text == "Archivi").Visible);
+                Assert.True(Button(ribbon.Tabs.First(t => t.Text == "Risorse"), "Sollevamento fogna").Enabled);
+            }
+            finally { main.Close(); }
+        }
+
+        [Fact]
+        public void CalculatorButtonOpensTheSingleCalcObjectOfTheResources()
+        {
+            EvnoVo.frmMain main = Start();
+            try
+            {
+                RibbonTab risorse = main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Risorse");
+                RibbonButton calc = Button(risorse, "Sollevamento fogna");
+                Assert.Equal("0|CalcSollevamentoFogna", ((csiMenu)calc.Tag).tag);
+
+                Click(calc);
+                csiComponent res = csiTaskManager.cmpResources;
+                int ot_type = res.getCsiTypeByName("CalcSollevamentoFogna");
+                Assert.Equal(1, res.getDataCount(ot_type));
+                // created by the calc's own init: defaults, with Q from Qp and Vu from Q
+                csiCalcSollevamentoFogna obj = (csiCalcSollevamentoFogna)res.getObject(ot_type, 1);
+                Assert.Equal(250, obj.Abitanti);
+                Assert.Equal(3, obj.Q, 6);
+                Assert.Equal(0.68, obj.Vu, 2);
+
+                Form editor = main.MdiChildren.Single(f => f is melnoMex.frmDataEditor);
+                Assert.Equal("standard.CalcSollevamentoFogna", editor.Text);
+                // the editor's placement is kept in the resources model, so it opens at its own size
+                Assert.True(editor.Width > 100 && editor.Height > 100);
+
+                // a second click goes back to the same editor on the same object
+                Click(calc);
+                Assert.Equal(1, res.getDataCount(ot_type));
+                Assert.Single(main.MdiChildren.Where(f => f is melnoMex.frmDataEditor));
+            }
+            finally { main.Close(); }
+        }
+    }
+}

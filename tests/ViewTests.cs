@@ -1,0 +1,188 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using selbeZa;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// The dialogs that a ribbon command opens, and a model's CAD and map views, opened from their commands on the
+    /// running main window, behind the licence check (no key: the program is hibernated).
+    /// </summary>
+    public class ViewTests
+    {
+        static EvnoVo.frmMain StartMain()
+        {
+            TestInstall.Create();
+            // i gestori dei comandi, come li assegna Program.Main
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandCAD = new csiComponent.handleCommandFunction(lorveTro.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandBridge = new csiComponent.handleCommandFunction(brineLix.edsCommandManager.handleCommand);
+            EvnoVo.frmMain f = new EvnoVo.frmMain();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        // chiude la finestra principale e toglie i gestori, come prima di StartMain
+        static void Stop(EvnoVo.frmMain main)
+        {
+            main.Close();
+            csiTaskManager.handleCommand = null;
+            csiTaskManager.handleCommandCAD = null;
+            csiTaskManager.handleCommandGIS = null;
+            csiTaskManager.handleCommandBridge = null;
+        }
+
+        static csiMenu Find(csiMenu m, string tag)
+        {
+            if (m.tag == tag) return m;
+            foreach (csiMenu s in m.items)
+            {
+                csiMenu r = Find(s, tag);
+                if (r != null) return r;
+            }
+            return null;
+        }
+
+        // Sends the command that a ribbon button sends (cmd_MENU_COMMAND with the button's menu); each dialog that
+        // shows meanwhile is handed to onDialog (which closes it) and its type is returned.
+        static Type[] SendMenu(EvnoVo.frmMain main, csiMenu root, string tag, Action<Form> onDialog)
+        {
+            var seen = new System.Collections.Generic.List<Type>();
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.Modal && f.Visible && !seen.Contains(f.GetType())) { seen.Add(f.GetType()); onDialog(f); }
+            };
+            t.Start();
+            csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
+            ac.cmd = csiActionCommand.cmd_MENU_COMMAND;
+            ac.menu = Find(root, tag);
+            melnoMex.edsCommandManager.handleCommand(ac);
+            t.Stop();
+            return seen.ToArray();
+        }
+
+        [Fact]
+        public void OptionsOpenFromTheirCommand()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                Type[] shown = SendMenu(main, csiTaskManager.menu.mnuMainService, "Options", f => f.Close());
+                Assert.Contains(typeof(melnoMex.frmOptions2), shown);
+            }
+            finally { Stop(main); }
+        }
+
+        [Fact]
+        public void ActivationOpensTheLicenceDialogAndACancelLeavesTheProgramHibernated()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                Assert.True(csiTaskManager.bHybernate);
+                // Attivazione > "attivazione standard", then the licence dialog is closed without a key
+                Type[] shown = SendMenu(main, csiTaskManager.menu.mnuMainService, "SelectActivation", f =>
+                {
+                    if (f is melnoMex.frmSelectActivation)
+                        ((Button)f.Controls.Find("btnStandardActivation", true)[0]).PerformClick();
+                    else
+                        f.Close();
+                });
+                Assert.Contains(typeof(melnoMex.frmSelectActivation), shown);
+                Assert.Contains(typeof(melnoMex.frmLicense6), shown);
+                Assert.True(csiTaskManager.bHybernate);
+            }
+            finally { Stop(main); }
+        }
+
+        [Fact]
+        public void NewModelAndOpenAreLockedOnTheRibbonWhileHibernated()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                Ribbon ribbon = main.Controls.OfType<Ribbon>().First();
+                RibbonPanel generale = ribbon.Tabs.First(t => t.Text == "Home").Panels[0];
+                Assert.False(generale.Items.First(b => b.Text == "Nuovo").Enabled);
+                Assert.False(generale.Items.First(b => b.Text == "Apri").Enabled);
+                Assert.True(generale.Items.First(b => b.Text == "Esci").Enabled);
+            }
+            finally { Stop(main); }
+        }
+
+        // a sewer model made by csiTaskManager's own path from default.fgn: a territory, two manholes and a pipe in the network
+        static csiComponent OpenSewer()
+        {
+            string file = Path.Combine(csiTaskManager.EdsDIR, "rete.fgn");
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), file, false);
+            Assert.NotNull(cmp);
+            csiObject terr = cmp.getObject(csiComponent.csiType.TERRITORIO, 0);
+            terr.setDefault();
+            cmp.addNewObject(terr);
+            string net = cmp.getMainObject().getLink();
+            csiPozzettoFogna.add(cmp, new point3D(1000, 2000), net, "").Nome = "P1";
+            csiPozzettoFogna.add(cmp, new point3D(1050, 2000), net, "").Nome = "P2";
+            csiCollettoreScarico.add(cmp, "C1", new point3D[] { new point3D(1000, 2000, 100), new point3D(1050, 2000, 99) }).Link = net;
+            return cmp;
+        }
+
+        [Fact]
+        public void DataEditorAndDataGridEditorOpenFromTheirCommands()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = OpenSewer();
+            try
+            {
+                csiActionCommand ac = new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, 116, 1);
+                melnoMex.edsCommandManager.handleCommand(ac);
+                Application.DoEvents();
+                melnoMex.frmDataEditor de = Application.OpenForms.OfType<melnoMex.frmDataEditor>().FirstOrDefault();
+                Assert.NotNull(de);
+                de.Close();
+
+                ac = new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSectionList, 116, 0);
+                melnoMex.edsCommandManager.handleCommand(ac);
+                Application.DoEvents();
+                melnoMex.frmDataGridEditor ge = Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().FirstOrDefault();
+                Assert.NotNull(ge);
+                ge.Close();
+            }
+            finally { cmp.setModified(false); Stop(main); }
+        }
+
+        [Fact]
+        public void CadAndMapViewsOfTheNetworkHoldItsObjects()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = OpenSewer();
+            try
+            {
+                csiObject net = cmp.getMainObject();
+
+                lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
+                string[] figures = cad.edsCAD.CsiDraw.ActiveDocument.ActiveLayOut.Entities.Select(f => f.Label).ToArray();
+                Assert.Contains(cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1).getLink(), figures);
+
+                braleLix.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_GISEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                braleLix.frmMAP map = Application.OpenForms.OfType<braleLix.frmMAP>().Single();
+                string[] markers = map.edsGIS.mainMap.Overlays.SelectMany(o => o.Markers).Select(m => Convert.ToString(m.Tag)).ToArray();
+                Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getLink(), markers);
+                Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 2).getLink(), markers);
+                cad.Close();
+                map.Close();
+            }
+            finally { cmp.setModified(false); Stop(main); }
+        }
+    }
+}
