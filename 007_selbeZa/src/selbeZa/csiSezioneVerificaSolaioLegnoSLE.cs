@@ -8,7 +8,7 @@ namespace selbeZa
     /// combinazione quasi permanente, la variabile la differenza con la rara; i limiti sono L/200
     /// per la totale e L/300 per la variabile.
     /// </summary>
-    public class csiSezioneVerificaSolaioLegnoSLE : csiObject
+    public class csiSezioneVerificaSolaioLegnoSLE : csiSezioneVerificaSolaioDeformazione
     {
         const string catPosizione = "B) Posizione";
         const string catCarichi = "D) Carichi";
@@ -29,31 +29,7 @@ namespace selbeZa
         public override int csiParent() { return 579; }
         public override string[] csiParentRelation() { return new string[] { "Sezione", "Nome" }; }
 
-        public void fill(SolaioInLegno solaio, int t, double x)
-        {
-            int comb = solaio.getCombinazione();
-            solaio.setCombinazione(2);
-            double qFreq = solaio.getQ(t);
-            solaio.setCombinazione(1);
-            double qQp = solaio.getQ(t);
-            solaio.setCombinazione(comb);
-            double L = solaio.tratti[t - 1].L;
-            double fPerm = solaio.getFreccia(t, x, tCombinazione.qpermanente) * 1000.0;
-            double fTot = solaio.getFreccia(t, x, tCombinazione.rara) * 1000.0;
-            setVar("Tratto", t);
-            setVar("x", Math.Round(x, 2));
-            setVar("Q_freq", Math.Round(qFreq, 2));
-            setVar("Q_qp", Math.Round(qQp, 2));
-            setVar("f_perm", Math.Round(fPerm, 2));
-            setVar("f_var", Math.Round(fTot - fPerm, 2));
-            setVar("flim_tot", Math.Round(L * 1000.0 / 200, 2));
-            setVar("flim_var", Math.Round(L * 1000.0 / 300, 2));
-            string v = "";
-            if (f_perm + f_var > flim_tot) v += "f>flim_tot";
-            if (f_var > flim_var) v += " f_var>flim_var";
-            if (v.Equals("")) v = "deformazione verificata";
-            setVar("Ver_def", v);
-        }
+        protected override double divisoreTotale { get { return 200; } }
 
         [Browsable(false)]
         [Description("Sezione")]
