@@ -166,5 +166,92 @@ namespace tests
                 Assert.Contains("K1", texts("Collettori"));
             }
         }
+
+        // The invoice's "Esporta" command (157) opens frmExportFattura through the bridge handler, as in the
+        // program; a timer presses Esporta and closes the message box the form shows after the export.
+        [Fact]
+        public void FatturaElettronicaExportWritesSellerBuyerLinesAndTotals()
+        {
+            csiComponent c = NewModel("studio");
+            c.checkSingleObj(3091); // the studio record, as OpenCsiComponent makes it for checkSingle types
+            foreach (string[] v in new[] { new[] { "1", "Studio Rossi", "01234567890" }, new[] { "2", "Bianchi srl", "09876543210" } })
+            {
+                csiAnagrafica a = csiAnagrafica.add(c, "Generico", v[0]);
+                a.RagioneSociale = v[1];
+                a.PIVA = v[2];
+                Assert.Equal(v[1], a.Nominativo); // read once, as the data editor does, so the column holds it
+            }
+            ((csiStudioTecnico)c.getObject(3091, 1)).Intestatario = "Studio Rossi";
+            csiCliente cli = (csiCliente)c.getObject(641, 0);
+            cli.Codice = "C1";
+            cli.Nominativo = "Bianchi srl";
+            c.addNewObject(cli);
+            csiCodiceImposta iva = (csiCodiceImposta)c.getObject(246, 0);
+            iva.Nome = "IVA22";
+            iva.Descrizione = "IVA 22%";
+            iva.Percentuale = 22;
+            c.addNewObject(iva);
+            csiFatturaVendita f = csiFatturaVendita.add(c, DateTime.Today, "C1", "Progetto", 0, 22);
+            c.setCurrentObject(f); // as "Dettagli" does; its list editor then adds each line as a new object
+            foreach (Tuple<string, double, double> r in new[] { Tuple.Create("Relazione", 100.0, 2.0), Tuple.Create("Rilievo", 50.0, 1.0) })
+            {
+                csiVoceFatturaVendita v = (csiVoceFatturaVendita)c.getObject(597, 0);
+                v.setDefault();
+                v.Descrizione = r.Item1;
+                v.PrezzoU = r.Item2;
+                v.Qta = r.Item3;
+                v.codIVA = "IVA22";
+                c.addNewObject(v);
+            }
+            c.handleCommandBridge = new csiComponent.handleCommandFunction(edsCommandManager.handleCommand);
+
+            bool clicked = false;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(o => o.GetType().Name == "MessageBoxForm").ToList()) box.Close();
+                Form ff = Application.OpenForms.OfType<frmExportFattura>().FirstOrDefault();
+                if (ff != null && !clicked)
+                {
+                    clicked = true;
+                    ff.BeginInvoke(new Action(((Button)ff.Controls.Find("btnExport", true)[0]).PerformClick));
+                }
+            };
+            t.Start();
+            f.ExecuteAction(null, f.getCommands()["Esporta"].cmd, 0, 0, "");
+            t.Dispose();
+
+            string xml = Path.Combine(Path.GetDirectoryName(c.FileName), "FATOUT", "export", "fatt_" + f.Numero + ".xml");
+            Assert.True(File.Exists(xml), xml);
+            XDocument d = XDocument.Load(xml);
+            Func<string, List<string>> all = n => d.Descendants().Where(e => e.Name.LocalName == n).Select(e => e.Value).ToList();
+            Func<string, string, string> inside = (p, n) => d.Descendants().First(e => e.Name.LocalName == p)
+                .Descendants().First(e => e.Name.LocalName == n).Value;
+            Assert.Equal("Studio Rossi", inside("CedentePrestatore", "Denominazione"));
+            Assert.Equal("01234567890", inside("CedentePrestatore", "IdCodice"));
+            Assert.Equal("Bianchi srl", inside("CessionarioCommittente", "Denominazione"));
+            Assert.Equal("09876543210", inside("CessionarioCommittente", "IdCodice"));
+            Assert.Equal(new[] { "Relazione", "Rilievo" }, all("Descrizione"));
+            Assert.Equal(new[] { 200m, 50m }, all("PrezzoTotale").Select(v => decimal.Parse(v, System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal(305m, decimal.Parse(all("ImportoTotaleDocumento").Single(), System.Globalization.CultureInfo.InvariantCulture));
+            Assert.Equal(55m, all("Imposta").Sum(v => decimal.Parse(v, System.Globalization.CultureInfo.InvariantCulture)));
+        }
+
+        // A sewer whose type has no Manning coefficient: SaveAsSWMMInp reports the error and returns false,
+        // and the export window must not then report success.
+        [Fact]
+        public void SwmmExportWithoutManningCoefficientReportsNoSuccess()
+        {
+            csiComponent c = NewFgn();
+            ((csiTipologia)c.getObject(208, "Nome", "PVC400")).Parametri = "Kms=0";
+            List<string> messages = new List<string>();
+            c.handleCommand = ac => { messages.Add(ac.title); return null; };
+            string inp = Path.ChangeExtension(c.getActiveFileName(0), "inp");
+            RunDialog(c, csiActionCommand.cmd_EXPORT_SWMM, inp);
+            Assert.Contains(messages, m => m.StartsWith("Errore di schematizzazione del modello"));
+            Assert.DoesNotContain("Esportazione eseguita con successo", messages);
+            Assert.False(File.Exists(inp));
+        }
     }
 }

@@ -39,10 +39,10 @@ namespace brineLix
         /// Throws NullReferenceException when component is not a csiFgnNet, because the as cast
         /// then gives null.
         /// </summary>
-        public static void export(csiComponent component, String filenameOut, Dictionary<string, string> options)
+        public static bool export(csiComponent component, String filenameOut, Dictionary<string, string> options)
         {
             var m_component = component as csiFgnNet;
-            m_component.SaveAsSWMMInp(filenameOut, options);
+            return m_component.SaveAsSWMMInp(filenameOut, options);
         }
 
         /// <summary>

@@ -96,7 +96,7 @@ namespace brineLix
                     dettaglio.Quantita = Convert.ToDecimal(Voce.Qta);
                     dettaglio.UnitaMisura = "NR.";
                     dettaglio.PrezzoUnitario = Convert.ToDecimal(Voce.PrezzoU);
-                    dettaglio.PrezzoTotale = Convert.ToDecimal(Voce.Importo);
+                    dettaglio.PrezzoTotale = Convert.ToDecimal(Voce.Imponibile);
                     // Only codes containing "22" get a rate; for any other code AliquotaIVA keeps
                     // the value the library's default constructor gives it.
                     if (Voce.codIVA.Contains("22"))

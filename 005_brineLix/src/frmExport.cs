@@ -160,7 +160,7 @@ namespace brineLix
                 if (ext == "xls") { Xls.export(component, filenameOut, sel.ToArray()); }
                 else if (ext == "kml") { Kml.export(component, filenameOut, sel.ToArray()); }
                 else if (ext == "ifc") { Ifc.export(component, filenameOut, sel.ToArray()); }
-                else if (ext == "swmm") { Swmm.export(component, filenameOut, optionsMap); }
+                else if (ext == "swmm") { if (!Swmm.export(component, filenameOut, optionsMap)) return; }
                 else { csiActionCommand.ShowMessage(component, this, "Esportazione non supportata"); return; }
             }
             catch (Exception ex)
