@@ -9,7 +9,7 @@ using Xunit;
 namespace tests
 {
     /// <summary>
-    /// A fresh installation folder for one test: etc\ and modules\ copied from 006_EvnoVo, as the build lays them
+    /// A fresh installation folder for one test: etc\, modules\ and shared\ copied from 006_EvnoVo, as the build lays them
     /// out beside bin\, with csiTaskManager pointed at it and the program's application class set, as Program.Main does.
     /// </summary>
     static class TestInstall
@@ -27,7 +27,7 @@ namespace tests
         public static string Create()
         {
             string dir = Path.Combine(Path.GetTempPath(), "evnovo-" + Guid.NewGuid().ToString("N"));
-            foreach (string sub in new[] { "etc", "modules" })
+            foreach (string sub in new[] { "etc", "modules", "shared" })
                 Copy(Path.Combine(Root, "006_EvnoVo", sub), Path.Combine(dir, sub));
             Directory.CreateDirectory(Path.Combine(dir, "bin"));
             csiTaskManager.EdsDIR = dir;

@@ -165,6 +165,14 @@ namespace tests
             csiComponent cmp = OpenSewer();
             try
             {
+                // georeferenced on Web Mercator: the manholes and the pipe get their map coordinates as setLocation gives them
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                foreach (csiObject o in cmp.getObjects(csiComponent.csiType.POZZETTOFOGNA))
+                    csiGeoreferenziazione.updateObjByCAD(cmp, o, new point3D(o.getX(), o.getY()));
+                csiObject pipe = cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1);
+                csiGeoreferenziazione.updateObjByCAD(cmp, pipe, pipe.loadCoords(0));
                 csiObject net = cmp.getMainObject();
 
                 lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
@@ -172,6 +180,8 @@ namespace tests
                 lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
                 string[] figures = cad.edsCAD.CsiDraw.ActiveDocument.ActiveLayOut.Entities.Select(f => f.Label).ToArray();
                 Assert.Contains(cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1).getLink(), figures);
+                Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getLink(), figures);
+                Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 2).getLink(), figures);
 
                 braleLix.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_GISEDITOR, net.csiType(), net.ID));
                 Application.DoEvents();
@@ -179,6 +189,7 @@ namespace tests
                 string[] markers = map.edsGIS.mainMap.Overlays.SelectMany(o => o.Markers).Select(m => Convert.ToString(m.Tag)).ToArray();
                 Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getLink(), markers);
                 Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 2).getLink(), markers);
+                Assert.Contains(pipe.getLink(), map.edsGIS.mainMap.Overlays.SelectMany(o => o.Routes).Select(r => Convert.ToString(r.Tag)));
                 cad.Close();
                 map.Close();
             }

@@ -3,7 +3,7 @@
 // figure keeps the geometry and the properties it is given (label, tooltip, layer, pen colour and
 // width, line type, highlight, visibility), gives its bounding box and grip points, and draws
 // itself plainly in plan (x, y) for the control: lines, polylines, circles, arcs, ellipses,
-// rectangles, points, texts, leaders, infinite lines, block inserts, 3D faces and polyfaces as
+// rectangles, points, texts, leaders, infinite lines, block inserts (a cross where the block is empty), 3D faces and polyfaces as
 // edges, ground surfaces as their triangles, raster images from their file. Line types, hatches, dimension text and 3D
 // views are not drawn. A ground surface triangulates its points (Delaunay) and traces its contour
 // lines; sweeps along a path and mesh conversions are not rebuilt (they report failure).
@@ -718,6 +718,8 @@ namespace VectorDraw.Professional.vdFigures
                     if (!(f is vdAttribDef))
                         f.Draw(inner);
             }
+            if (Block == null || Block.Entities.Count == 0)
+                new vdPoint { InsertionPoint = InsertionPoint }.Draw(r);
             foreach (vdAttrib a in Attributes)
                 a.Draw(r);
         }

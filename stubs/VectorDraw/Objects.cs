@@ -4,7 +4,7 @@
 // blocks and selections, the active pen, layer and hatch settings. Selections filter the entities
 // by label, type, layer and the filter's own test. It is not the CAD engine: it reads and writes
 // no drawing file (DWG/DXF/VDML: Open only starts a new document and reports false, SaveAs writes
-// nothing and reports false), it loads no block from a file, and the interactive commands and
+// nothing and reports false), a block loaded from a file is empty (the file is not read), and the interactive commands and
 // user picks (CommandAction.Cmd*, ActionUtility.getUser*) find no user input and report
 // cancellation, as when the user presses Esc. The few commands that take their geometry as
 // arguments (3D face, box, cone) add their figure.
@@ -644,11 +644,11 @@ namespace VectorDraw.Professional.vdPrimaries
         internal vdBlocks(vdDocument doc) : base(doc, x => x.Name, (x, n) => x.Name = n) { }
 
         /// <summary>
-        /// Drawing files are not read, so no block comes from a file: null.
+        /// Drawing files are not read: a file that exists gives an empty block named after it, a missing one null.
         /// </summary>
         public vdBlock AddFromFile(string fileName, bool redefine)
         {
-            return null;
+            return System.IO.File.Exists(fileName) ? Add(System.IO.Path.GetFileNameWithoutExtension(fileName)) : null;
         }
     }
 }
