@@ -195,5 +195,35 @@ namespace tests
             }
             finally { cmp.setModified(false); Stop(main); }
         }
+
+        // a water network on a georeferenced territory: the map view draws its pipe as a route at the pipe's map coordinates
+        [Fact]
+        public void MapDrawsTheWaterPipeAtItsMapCoordinates()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the water network domain is licensed: the test begins behind the check
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            try
+            {
+                csiObject terr = cmp.getObject(csiComponent.csiType.TERRITORIO, 0);
+                terr.setDefault();
+                cmp.addNewObject(terr);
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                csiObject net = cmp.getMainObject();
+                csiCondotta pipe = csiCondotta.add(cmp, "C1", new point3D[] { new point3D(300, 500, 0), new point3D(700, 500, 0) });
+                pipe.Link = net.getLink();
+                csiGeoreferenziazione.updateObjByCAD(cmp, pipe, pipe.loadCoords(0));
+
+                braleLix.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_GISEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                braleLix.frmMAP map = Application.OpenForms.OfType<braleLix.frmMAP>().Single();
+                var route = map.edsGIS.mainMap.Overlays.SelectMany(o => o.Routes).Single(r => Convert.ToString(r.Tag) == pipe.getLink());
+                Assert.Equal(pipe.loadCoords(10)[1].y, route.Points[1].Lng, 9);
+                map.Close();
+            }
+            finally { cmp.setModified(false); Stop(main); }
+        }
     }
 }

@@ -4136,7 +4136,7 @@ namespace selbeZa
                 }
                 mode.view.setTooltip(getTooltip(mode));
                 mode.view.setLink(getLink());
-                mode.gisView().addPolyline(col, (int)width, point2D.getList2D(coords, 1, 1));
+                mode.gisView().addPolyline(col, (int)width, point2D.getList2D(loadCoords(mode.drawmode), 1, 1));
             }
             //#################### disegna gli elementi interni
             mode.parent = this;
