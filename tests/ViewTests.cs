@@ -165,6 +165,14 @@ namespace tests
             csiComponent cmp = OpenSewer();
             try
             {
+                // georeferenced on Web Mercator: the manholes and the pipe get their map coordinates as setLocation gives them
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                foreach (csiObject o in cmp.getObjects(csiComponent.csiType.POZZETTOFOGNA))
+                    csiGeoreferenziazione.updateObjByCAD(cmp, o, new point3D(o.getX(), o.getY()));
+                csiObject pipe = cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1);
+                csiGeoreferenziazione.updateObjByCAD(cmp, pipe, pipe.loadCoords(0));
                 csiObject net = cmp.getMainObject();
 
                 lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
@@ -172,6 +180,8 @@ namespace tests
                 lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
                 string[] figures = cad.edsCAD.CsiDraw.ActiveDocument.ActiveLayOut.Entities.Select(f => f.Label).ToArray();
                 Assert.Contains(cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1).getLink(), figures);
+                Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getLink(), figures);
+                Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 2).getLink(), figures);
 
                 braleLix.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_GISEDITOR, net.csiType(), net.ID));
                 Application.DoEvents();
@@ -179,7 +189,38 @@ namespace tests
                 string[] markers = map.edsGIS.mainMap.Overlays.SelectMany(o => o.Markers).Select(m => Convert.ToString(m.Tag)).ToArray();
                 Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getLink(), markers);
                 Assert.Contains(cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 2).getLink(), markers);
+                Assert.Contains(pipe.getLink(), map.edsGIS.mainMap.Overlays.SelectMany(o => o.Routes).Select(r => Convert.ToString(r.Tag)));
                 cad.Close();
+                map.Close();
+            }
+            finally { cmp.setModified(false); Stop(main); }
+        }
+
+        // a water network on a georeferenced territory: the map view draws its pipe as a route at the pipe's map coordinates
+        [Fact]
+        public void MapDrawsTheWaterPipeAtItsMapCoordinates()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the water network domain is licensed: the test begins behind the check
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            try
+            {
+                csiObject terr = cmp.getObject(csiComponent.csiType.TERRITORIO, 0);
+                terr.setDefault();
+                cmp.addNewObject(terr);
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                csiObject net = cmp.getMainObject();
+                csiCondotta pipe = csiCondotta.add(cmp, "C1", new point3D[] { new point3D(300, 500, 0), new point3D(700, 500, 0) });
+                pipe.Link = net.getLink();
+                csiGeoreferenziazione.updateObjByCAD(cmp, pipe, pipe.loadCoords(0));
+
+                braleLix.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_GISEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                braleLix.frmMAP map = Application.OpenForms.OfType<braleLix.frmMAP>().Single();
+                var route = map.edsGIS.mainMap.Overlays.SelectMany(o => o.Routes).Single(r => Convert.ToString(r.Tag) == pipe.getLink());
+                Assert.Equal(pipe.loadCoords(10)[1].y, route.Points[1].Lng, 9);
                 map.Close();
             }
             finally { cmp.setModified(false); Stop(main); }
