@@ -184,5 +184,46 @@ namespace tests
             }
             finally { cmp.setModified(false); Stop(main); }
         }
+
+        [Fact]
+        public void NewModelListsTheOpenModelTypesAndCreatesTheChosenOneFromItsDefault()
+        {
+            EvnoVo.frmMain main = StartMain();
+            string file = Path.Combine(csiTaskManager.EdsDIR, "nuove.tip");
+            string[] listed = null;
+            try
+            {
+                // the command that Nuovo sends (the button is locked while hibernated): the dialog, then the save dialog
+                SendMenu(main, csiTaskManager.menu.mnuMain, "NewModel", f =>
+                {
+                    if (f is melnoMex.frmNewModel)
+                    {
+                        ListView list = (ListView)f.Controls.Find("listModels", true)[0];
+                        listed = list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                        list.Items.Cast<ListViewItem>().First(i => i.Text == "Tipologie").Selected = true;
+                        ((Button)f.Controls.Find("btnCreate", true)[0]).PerformClick();
+                    }
+                    else if (f.GetType().Namespace == "System.Windows.Forms")
+                    {
+                        // Mono's save dialog: the file name box, then Save
+                        All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        All(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                    }
+                    else f.Close();
+                });
+                Assert.Contains("Tipologie", listed);
+                Assert.DoesNotContain("Risorse", listed);
+                // the chosen type's model, opened from a copy of its module's default.tip
+                Assert.Equal(file, csiTaskManager.last.getActiveFileName());
+                string def = Path.Combine(csiTaskManager.EdsDIR, "modules", "Library", "models", "default.tip");
+                Assert.Equal(File.ReadAllBytes(def), File.ReadAllBytes(file));
+            }
+            finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); Stop(main); }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
+        }
     }
 }
