@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using selbeZa;
 using Xunit;
 
@@ -130,6 +131,71 @@ namespace tests
             Assert.Equal(250, t1.Length, 6);
             Assert.Equal(150, t1.Diameter, 6);
             Assert.Equal(0.1, t1.Roughness, 6);
+        }
+    }
+
+    /// <summary>
+    /// The network models' external solvers, run as processes from the installation (EdsDIR\SWMM\swmm5.exe,
+    /// EdsDIR\EPANET\epanet2d.exe) as the build lays them out, with their results read back onto the model.
+    /// </summary>
+    public class SolverProcessTests
+    {
+        // a test installation with the solver's folder copied from the built layout; the model is made behind the
+        // licence check, as OpenCsiComponent makes it once the domain is enabled
+        static csiComponent NewModel(string ext, string solver)
+        {
+            string dir = TestInstall.Create();
+            try { csiTaskManager.initialize(false, null); } catch (ArgumentException) { }
+            Directory.CreateDirectory(Path.Combine(dir, solver));
+            foreach (string f in Directory.GetFiles(Path.Combine(TestInstall.Root, "006_EvnoVo", "bin", "Debug", solver)))
+                File.Copy(f, Path.Combine(dir, solver, Path.GetFileName(f)));
+            string file = Path.Combine(dir, "rete." + ext);
+            File.Copy(Path.Combine(dir, "modules", "EvnoVoIdraulica", "models", "default." + ext), file);
+            int code = csiComponent.getTypeCsiFile(file);
+            csiComponent c = csiTaskManager.createDomainByFile(code, false, "");
+            c.FileName = file;
+            c.subComponents.Add(new edsApp(c));
+            foreach (csiConfigObject o in csiTaskManager.getDomainApplicationConfigObjs(code, ext, 1))
+                if (c.getCsiTypeByName(o.typename) == 0) c.registerObject(o.typename, false);
+            c.registerObjects();
+            c.app = csiTaskManager.app;
+            c.Load(file, true);
+            return c;
+        }
+
+        [Fact]
+        public void SewerSimulationRunsSwmmAndLoadsFlowsOntoThePipe()
+        {
+            csiFgnNet c = (csiFgnNet)NewModel("fgn", "SWMM");
+            c.addNewObject(c.getObject(csiComponent.csiType.TERRITORIO, 0));
+            csiPuntoTopografico.add(c, "", new point3D(0, 0, 100));      // ground levels
+            csiPuntoTopografico.add(c, "", new point3D(100, 0, 99));
+            // the model's rain law (one per model): i = a t^(n-1) = 40 mm/h over the hour of rain
+            csiLeggePioggia lp = (csiLeggePioggia)c.getObject(csiComponent.csiType.LEGGEPIOGGIA, 1);
+            lp.a = 40; lp.n = 0.5; lp.tp = "1:00";
+            csiPozzettoFogna p1 = csiPozzettoFogna.add(c, new point3D(0, 0, 0), "", "");
+            p1.Nome = "P1";
+            csiPozzettoFogna p2 = csiPozzettoFogna.add(c, new point3D(100, 0, 0), "", "");
+            p2.Nome = "P2";
+            p2.Funzione = "Recapito";
+            p2.TipoRecapito = "Libero";
+            csiTipologia t = (csiTipologia)c.getObject(208, 0);
+            t.Nome = "CLS400";
+            t.Elemento = "CollettoreScarico";
+            t.setVar("Forma2D", "Circolare cava;0.4;0.02");
+            t.Parametri = "Kms=0.013";
+            c.addNewObject(t);
+            csiCollettoreScarico k = csiCollettoreScarico.add(c, "K1", new[] { new point3D(0, 0, 1.5), new point3D(100, 0, 2.0) });
+            k.Tipologia = "CLS400";
+            k.Ac = 10000;
+            k.Phi = 0.2;
+            string log = string.Join("\n", c.simulate(0).Select(m => m.msg));
+            Assert.Contains("Calcolo con SWMM avvenuto con successo", log);
+            // the pipe's records, as its simulation balance reads them: runoff of 1 ha at 40 mm/h, 0.8 % impervious
+            // (1 - Phi), the rest less the least Horton infiltration 0.5 mm/h: 0.32 + 0.992 * 39.5 = 39.504 mm/h, 0.10973 m3/s
+            csiCollettoreScarico.getSimulData(c);
+            Assert.Equal(0.10973, k.flow_max, 4);
+            Assert.True(k.velocity_max > 1 && k.velocity_max < 2, "velocity " + k.velocity_max);
         }
     }
 }

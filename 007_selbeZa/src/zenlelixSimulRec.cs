@@ -178,7 +178,7 @@ namespace selbeZa
                         {
                             try
                             {
-                                _data = DateTime.Parse(date.Substring(0, index));
+                                _data = DateTime.ParseExact(date.Substring(0, index), "dd/MM/yyyy", null);
                             }
                             catch
                             {
@@ -408,7 +408,7 @@ namespace selbeZa
                 // line.
                 try
                 {
-                    _data = DateTime.Parse(date.Substring(0, nchar));
+                    _data = DateTime.ParseExact(date.Substring(0, nchar), "dd/MM/yyyy", null);
                     _ora = date.Substring(nchar + 1);
                 }
                 catch
