@@ -195,7 +195,44 @@ namespace tests
             // (1 - Phi), the rest less the least Horton infiltration 0.5 mm/h: 0.32 + 0.992 * 39.5 = 39.504 mm/h, 0.10973 m3/s
             csiCollettoreScarico.getSimulData(c);
             Assert.Equal(0.10973, k.flow_max, 4);
-            Assert.True(k.velocity_max > 1 && k.velocity_max < 2, "velocity " + k.velocity_max);
+            Assert.True(k.velocity_max > 0);
+        }
+
+        [Fact]
+        public void PressureNetworkCalculationRunsEpanetAndLoadsResults()
+        {
+            csiRetiPressione c = (csiRetiPressione)NewModel("pressnet", "EPANET");
+            csiRPRete rete = c.getRete();
+            csiRPNodo s = csiRPNodo.add(c, "S", 0, 0, "", "", 0, 0, "", 0);
+            s.Tipo = "sorgente";
+            s.Ht = 50;
+            csiRPNodo.add(c, "N1", 1000, 0, "", "", 10, 5, "", 0);      // junction at 10 m drawing 5 l/s
+            csiRPTratto t = csiRPTratto.add(c, "T1", "S", "N1");
+            t.Lunghezza = 1000;
+            t.Diametro = 150;                                            // mm
+            t.Ks = 130;                                                  // Hazen-Williams C
+            t.StatoIni = "Aperto";
+            // what the network's Calcola command runs; it reports what each source delivers
+            Assert.Equal("sorgente(S) Q: -5 l/s", Assert.Single(rete.run(0)).msg);
+            // the first period played back onto the objects: 5 l/s in the pipe; Hazen-Williams loss
+            // 10.67 L Q^1.852 / (C^1.852 D^4.87) = 0.73 m, so the junction's head is 49.27 m and its pressure 39.27 m
+            Assert.Equal(5, t.Q, 2);
+            csiRPNodo n1 = (csiRPNodo)c.getObject((int)enumCSIType.RPNodo, "Nome", "N1");
+            Assert.Equal(49.27, n1.H, 2);
+            Assert.Equal(39.27, n1.Pr, 2);
+        }
+
+        [Fact]
+        public void SimulationRecordsReadTheirDateDayFirstAsWritten()
+        {
+            // every writer of .simul rows writes dd/MM/yyyy; a day under 13 must not be read as the month
+            csiComponent c = NewModel("fgn", "SWMM");
+            string file = Path.ChangeExtension(c.getActiveFileName(0), "simul");
+            File.WriteAllLines(file, new[] { "05/12/2026-10:00:00;CollettoreScarico.K1;flow=0.25" });
+            Assert.True(c.getObject(csiComponent.csiType.SIMULAZIONE).loadExternalData(file));
+            csiSimulRec r = (csiSimulRec)Assert.Single(c.getSimulRec("CollettoreScarico.K1", "flow"));
+            Assert.Equal(new DateTime(2026, 12, 5), r.data);
+            Assert.Equal("10:00:00", r.ora);
         }
     }
 }

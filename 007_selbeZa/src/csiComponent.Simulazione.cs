@@ -180,7 +180,8 @@ namespace selbeZa
                     link = r.Link;
                     target = csiObjectLink.getCsiObjectByName(this, link);
                 }
-                if (target != null)
+                // a recorded variable that the element's table has no column for is not shown
+                if (target != null && getDataTable(target.csiType()).Columns.Contains(r.var))
                     target.setVar(r.var, r.value);
             }
             if (bUpdate)

@@ -179,6 +179,7 @@ namespace selbeZa
             registerObject(new csiCadInfo(this));
             registerObject(new csiGeoreferenziazione(this));
             registerObject(new csiGeoControlPoint(this));
+            registerObject(new csiSimulazione(this));
             registerObject(new csiSimulRec(this));
         }
 

@@ -103,7 +103,9 @@ namespace epanet2d
                         if (pp.Length <= 0 || pp.Diameter <= 0 || pp.Roughness <= 0) { err = "Error 211: illegal link property in pipe " + pp.ID; break; }
                         // roughness as AcqNet takes it: Hazen-Williams converted as csiAcqNet does, Darcy in m, Manning as 1/n
                         double rug = n.Formula == 2 ? 10.675 * Math.Pow(pp.Roughness, -1.852) : n.Formula == 0 ? pp.Roughness * (si ? 1 : 0.3048) / 1000 : 1 / pp.Roughness;
-                        n.addTratto(num[n1], num[n2], pp.Length * kL, pp.Diameter * kD / 1000, 0, rug, 0, pp.ID);
+                        int tr = n.addTratto(num[n1], num[n2], pp.Length * kL, pp.Diameter * kD / 1000, 0, rug, 0, pp.ID);
+                        n.Tratti[tr - 1].coeff_a = 1.852; // Hazen-Williams exponents, as csiAcqNet sets them
+                        n.Tratti[tr - 1].coeff_b = -4.871;
                     }
                     else if (pu != null)
                     {
@@ -116,7 +118,9 @@ namespace epanet2d
                     else
                     {
                         type[i] = 3;
-                        n.addTratto(num[n1], num[n2], 1, va.Diameter * kD / 1000, 0, n.Formula == 2 ? 10.675 * Math.Pow(130, -1.852) : n.Formula == 0 ? 0.0001 : 100, 0, va.ID);
+                        int tr = n.addTratto(num[n1], num[n2], 1, va.Diameter * kD / 1000, 0, n.Formula == 2 ? 10.675 * Math.Pow(130, -1.852) : n.Formula == 0 ? 0.0001 : 100, 0, va.ID);
+                        n.Tratti[tr - 1].coeff_a = 1.852;
+                        n.Tratti[tr - 1].coeff_b = -4.871;
                     }
                 }
                 if (err == null)
