@@ -4,9 +4,9 @@
 // reservoirs and tanks (at their initial level) are fixed-head nodes, junctions draw their base
 // demand times the demand pattern's multiplier for the period, pipes carry the headloss formula of
 // [OPTIONS] (H-W, D-W, C-M), pumps their head curve, valves are open pipes of their diameter. No
-// tank filling, controls, rules or water quality. It writes a text report (.rpt; an
-// "Error nnn: text" line when the network cannot be solved, and then no .out) and the binary
-// results (.out) in the layout EPANET.loadOutput reads.
+// tank filling, controls, rules, emitters or water quality. It writes a text report (.rpt; an
+// "Input Error nnn: text" or "System Error nnn: text" line when the network cannot be solved, and
+// then no .out) and the binary results (.out) in the layout EPANET.loadOutput reads.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,12 +95,12 @@ namespace epanet2d
                     EPANET.Pump pu = ep.pumps.FirstOrDefault(k => k.ID == links[i]);
                     EPANET.Valve va = ep.valves.FirstOrDefault(k => k.ID == links[i]);
                     string n1 = pp != null ? pp.Node1 : pu != null ? pu.Node1 : va.Node1, n2 = pp != null ? pp.Node2 : pu != null ? pu.Node2 : va.Node2;
-                    if (!num.ContainsKey(n1) || !num.ContainsKey(n2)) { err = "Error 203: undefined node in link " + links[i]; break; }
+                    if (!num.ContainsKey(n1) || !num.ContainsKey(n2)) { err = "Input Error 203: undefined node in link " + links[i]; break; }
                     from[i] = nodes.IndexOf(n1) + 1; to[i] = nodes.IndexOf(n2) + 1;
                     if (pp != null)
                     {
                         type[i] = 1;
-                        if (pp.Length <= 0 || pp.Diameter <= 0 || pp.Roughness <= 0) { err = "Error 211: illegal link property in pipe " + pp.ID; break; }
+                        if (pp.Length <= 0 || pp.Diameter <= 0 || pp.Roughness <= 0) { err = "Input Error 211: illegal link property in pipe " + pp.ID; break; }
                         // roughness as AcqNet takes it: Hazen-Williams converted as csiAcqNet does, Darcy in m, Manning as 1/n
                         double rug = n.Formula == 2 ? 10.675 * Math.Pow(pp.Roughness, -1.852) : n.Formula == 0 ? pp.Roughness * (si ? 1 : 0.3048) / 1000 : 1 / pp.Roughness;
                         int tr = n.addTratto(num[n1], num[n2], pp.Length * kL, pp.Diameter * kD / 1000, 0, rug, 0, pp.ID);
@@ -111,7 +111,7 @@ namespace epanet2d
                     {
                         type[i] = 2;
                         List<point2D> c = ep.curves.Where(k => k.ID == pu.Head).Select(k => new point2D(k.X * kQ, k.Y * kL)).ToList();
-                        if (c.Count == 0) { err = "Error 226: no head curve supplied for pump " + pu.ID; break; }
+                        if (c.Count == 0) { err = "Input Error 226: no head curve supplied for pump " + pu.ID; break; }
                         int tr = n.addTratto(num[n1], num[n2], 1, 1, 0, 0, 0, pu.ID);
                         n.setPompa(tr, 0, c.ToArray());
                     }
@@ -126,7 +126,7 @@ namespace epanet2d
                 if (err == null)
                 {
                     try { n.Calculate(); }
-                    catch (Exception e) { err = "Error 110: cannot solve network hydraulic equations (" + e.Message + ")"; }
+                    catch (Exception e) { err = "System Error 110: cannot solve network hydraulic equations (" + e.Message.Replace(':', ' ') + ")"; }
                 }
                 if (err != null)
                 {

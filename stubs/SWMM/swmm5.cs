@@ -3,11 +3,12 @@
 // solves each report period as a steady state: each node's lateral inflow (dry-weather flow
 // baselines, and the runoff of the subcatchments draining to it: the period's intensity i from the
 // rain gage's time series on the impervious share, i less the least Horton infiltration rate on the
-// rest) is carried downstream and split evenly among a node's outgoing links; a conduit's depth is
-// the Manning normal depth of its cross-section (full when the flow exceeds its capacity). No
-// dynamic routing, storage, ponding, infiltration curve, pump curves or water quality. It writes a
-// text report (.rpt; an "ERROR nnn: text" line when the network cannot be solved, and then no .out)
-// and the binary results (.out) in the layout SWMM.loadOutput reads.
+// rest) is carried downstream, split evenly among a node's outgoing links, and leaves the network
+// at the nodes with none; a conduit's depth is the Manning normal depth of its cross-section (full
+// when the flow exceeds its capacity). No dynamic routing, storage, ponding, infiltration curve,
+// pump curves or water quality. It writes a text report (.rpt; an "ERROR nnn: text" line when the
+// network cannot be solved, and then no .out) and the binary results (.out) in the layout
+// SWMM.loadOutput reads.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -180,7 +181,6 @@ namespace swmm5
             foreach (SWMM.Orifice o in m.orifices) links.Add(new Link { Name = o.Name, N1 = o.Node1, N2 = o.Node2, type = 2 });
             foreach (SWMM.Weir w in m.weirs) links.Add(new Link { Name = w.Name, N1 = w.Node1, N2 = w.Node2, type = 3 });
             foreach (SWMM.Outlet o in m.outlets) links.Add(new Link { Name = o.Name, N1 = o.Node1, N2 = o.Node2, type = 4 });
-            if (m.outfalls.Count == 0) return "  ERROR 141: network has no outfall.";
             return null;
         }
 
