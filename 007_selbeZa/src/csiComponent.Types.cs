@@ -24,7 +24,7 @@ namespace selbeZa
             public const int POMPA = 173;
             public const int SCARICATORE = 174;
             public const int CSISCOLMATORE = 174;
-            public const int SIMULAZIONE = 178;
+            public const int SIMULAZIONE = 178; // registrazioni (csiSimulRec): getResultsSWMM vi carica il file .simul
             public const int TIPOLOGIA = 208;
             public const int PRODUCT = 210;
             public const int Parametro = 225;

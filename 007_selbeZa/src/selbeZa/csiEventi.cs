@@ -16,7 +16,7 @@ namespace selbeZa
             public const int RETESM = csiComponent.csiType.RD_Rete;
             public const int STAZIONE_PIOGGIA = csiComponent.csiType.STAZIONEPIOGGIA;
             public const int DE_PIOGGIA = csiComponent.csiType.DATOEVENTOPIOGGIA;
-            public const int RD_SIMULAZIONE = 177;
+            public const int RD_SIMULAZIONE = 177; // csiSimulazione
             public const int RD_SIMUL_RES = 178;
             public const int CURVE = csiComponent.csiType.CURVATABELLA;
             public const int TIME_SERIES = csiComponent.csiType.TIMESERIE;

@@ -24,7 +24,7 @@ namespace selbeZa
         public const int VerticeCondotta = 155;
         public const int Configurazione = 156;
         public const int Sollevamento = 173;
-        public const int Simulazione = 178;
+        public const int Simulazione = 178; // registrazioni (csiSimulRec), caricate dal file .simul
         public const int SimulazioneIdrica = 177;
         public const int TipologiaProdotto = 208;
         public const int CATEGORIA = 226;
