@@ -72,5 +72,20 @@ namespace tests
             rete.addPozzetto(nome, 1, 1);
             Assert.NotEqual(nome, rete.getNextName(csiComponent.csiType.POZZETTOFOGNA, "P"));
         }
+
+        // A Risorse calculator is stored once; the ribbon button (executeTool "0|name") takes that stored
+        // object again at each open, with its init: its name stays as stored.
+        [Fact]
+        public void StoredCalculatorKeepsItsNameWhenReopenedFromTheRibbon()
+        {
+            csiComponent r = Risorse.Apri();
+            int ot_type = r.getCsiTypeByName("CalcSollevamentoFogna");
+            csiTaskManager.executeTool(null, "0|CalcSollevamentoFogna");
+            string nome = r.getDataRow(ot_type, 1)["Nome"].ToString();
+            Assert.NotEqual("", nome);
+            csiTaskManager.executeTool(null, "0|CalcSollevamentoFogna");
+            Assert.Equal(nome, r.getDataRow(ot_type, 1)["Nome"].ToString());
+            Assert.Equal(1, r.getDataCount(ot_type));
+        }
     }
 }

@@ -123,7 +123,8 @@ namespace selbeZa
             base.init();
 
             copyFrom(component.getObject(this.csiType()));
-            this.Nome = component.getNextName(this.csiType(), "");
+            if (this.Nome.Equals(""))
+                this.Nome = component.getNextName(this.csiType(), "");
             // A zero is treated as unset and replaced with a default. An explicit zero entered by
             // the user therefore cannot survive init.
             if (this.Dotazione == 0) this.setVar("Dotazione", 350);

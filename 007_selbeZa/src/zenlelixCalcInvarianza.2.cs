@@ -63,10 +63,11 @@ namespace selbeZa
         public override void init()
         {
             base.init();
-            // Starts from the values of the stored object of the same type, then gives it a new
+            // Starts from the values of the stored object of the same type, then gives an unnamed one a new
             // name so the insert check does not reject it as a duplicate.
             copyFrom(component.getObject(csiType()));
-            Nome = component.getNextName(csiType(), "");
+            if (Nome.Equals(""))
+                Nome = component.getNextName(csiType(), "");
             // A zero is treated as "not set" and replaced. An explicit zero cannot survive init.
             // With these defaults St = SupAgr + AreeImp (10000 = 5000 + 5000), so recalc passes
             // its area check.
