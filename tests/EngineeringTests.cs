@@ -145,12 +145,9 @@ namespace tests
 
     public class BearingCapacityTests
     {
-        // Terzaghi, phi 30 deg, c 0, gamma 18 kN/m3, 2 x 2 m footing at 1 m depth, no water table:
-        // Nq = exp(2(3pi/4 - phi/2)tan phi)/(2cos^2(45 + phi/2)) = 22.46, Ngamma = (Nq - 1)tan(1.4 phi) = 19.32,
-        // qlim = 0.5*2*18*19.32 + 1*18*22.46 = 751.94 kPa, Carlim = 4 m2 * qlim = 3007.77 kN.
-        // Ed = (500 + 2*2*0.5*25)*1.3 + 200*1.5 = 1015 kN; Rd = 3007.77/2.3 = 1307.73 kN.
-        [Fact]
-        public void QlimTerzaghi()
+        // One layer (gamma 18 kN/m3, no water table) under a 2 x 2 m footing, 50 cm thick, at 1 m depth,
+        // loads G 500 kN and Q 200 kN in combination A1+M1+R3 (gamma_R 2.3).
+        static csiCalcQlim Plinto(string formula, double fi, double c)
         {
             csiComponent r = Risorse.Apri("csiCombinazioneCaricoGEO", "csiSondaggio", "csiStratoTerreno", "csiCalcQlim");
             csiCombinazioneCaricoGEO comb = csiCombinazioneCaricoGEO.add(r, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
@@ -163,16 +160,27 @@ namespace tests
             csiStratoTerreno st = (csiStratoTerreno)r.getObject(134, 0);
             st.setDefault();
             st.Sondaggio = "S1";
-            st.s = 10; st.hf = 0; st.gamma = 18; st.fi = 30; st.delta = 20; st.c = 0; st.ca = 0;
+            st.s = 10; st.hf = 0; st.gamma = 18; st.fi = fi; st.delta = 20; st.c = c; st.ca = c;
             r.addNewObject(st);
             csiCalcQlim q = (csiCalcQlim)Risorse.Strumento(r, "CalcQlim");
             q.Combinazione = "A1+M1+R3";
-            q.Formula = "Terzaghi";
+            q.Formula = formula;
             q.Terreno = "S1";
             q.gamma_cls = 25;
             q.B = 200; q.L = 200; q.H = 50; q.D = 100;
             q.Ng = 500; q.Nq = 200;
             Assert.True(q.recalc("B"));
+            return q;
+        }
+
+        // Terzaghi, phi 30 deg, c 0:
+        // Nq = exp(2(3pi/4 - phi/2)tan phi)/(2cos^2(45 + phi/2)) = 22.46, Ngamma = (Nq - 1)tan(1.4 phi) = 19.32,
+        // qlim = 0.5*2*18*19.32 + 1*18*22.46 = 751.94 kPa, Carlim = 4 m2 * qlim = 3007.77 kN.
+        // Ed = (500 + 2*2*0.5*25)*1.3 + 200*1.5 = 1015 kN; Rd = 3007.77/2.3 = 1307.73 kN.
+        [Fact]
+        public void QlimTerzaghi()
+        {
+            csiCalcQlim q = Plinto("Terzaghi", 30, 0);
             Assert.Equal(22.46, q.Fatt_Nq, 2);
             Assert.Equal(19.32, q.Fatt_Ng, 2);
             Assert.Equal(751.94, q.qlim, 2);
@@ -180,6 +188,30 @@ namespace tests
             Assert.Equal(1015.0, q.Ed, 2);
             Assert.Equal(1307.73, q.Rd_fond, 2);
             Assert.Equal("soddisfatta", q.Verifica);
+        }
+
+        // Brinch Hansen, phi 30 deg, c 10 kPa: Nq = 18.40, Nc = 30.14, Ngamma = 1.5(Nq - 1)tan phi = 15.07;
+        // shape (B/L = 1) sc = 1 + Nq/Nc = 1.611, sq = 1 + tan phi = 1.577, sgamma = 0.6; depth (D/B = 0.5)
+        // dc = 1 + 0.4*0.5 = 1.2, dq = 1 + 2 tan phi (1 - sin phi)^2 0.5 = 1.144:
+        // Nc' = 58.25, Nq' = 33.21, Ngamma' = 9.04, qlim = 0.5*2*18*9.04 + 10*58.25 + 18*33.21 = 1343.10 kPa.
+        [Fact]
+        public void QlimBrinchHansenShapeAndDepthFactors()
+        {
+            csiCalcQlim q = Plinto("Brinch Hansen", 30, 10);
+            Assert.Equal(58.25, q.Fatt_Nc, 2);
+            Assert.Equal(33.21, q.Fatt_Nq, 2);
+            Assert.Equal(9.04, q.Fatt_Ng, 2);
+            Assert.Equal(1343.10, q.qlim, 1);
+        }
+
+        // Brinch Hansen on clay (phi 0, c = ca = 50 kPa), vertical load, flat base and ground:
+        // Nc' = 5.14 (1 + 0.2 B/L)(1 + 0.4 D/B) = 5.14*1.2*1.2 = 7.40, qlim = 50*7.40 + 18*1 = 388.08 kPa.
+        [Fact]
+        public void QlimBrinchHansenUndrainedClay()
+        {
+            csiCalcQlim q = Plinto("Brinch Hansen", 0, 50);
+            Assert.Equal(7.40, q.Fatt_Nc, 2);
+            Assert.Equal(388.08, q.qlim, 1);
         }
     }
 

@@ -437,11 +437,11 @@ namespace selbeZa
             double sc = 1, sq = 1, sg = 1;
             double phi = fi * Math.PI / 180;
 
-            if (f == tFormula.BrinchHansen && f == tFormula.Vesic)
+            if (f == tFormula.BrinchHansen || f == tFormula.Vesic)
             {
                 if (fi == 0)
                 {
-                    sc = 0.2 * B / L;
+                    sc = 1 + 0.2 * B / L;
                     sq = 1 + B / L * Math.Tan(phi);
                     sg = 1 - 0.4 * B / L;
                 }
@@ -466,9 +466,9 @@ namespace selbeZa
         {
             double dc = 1, dq = 1, dg = 1;
             double phi = fi * Math.PI / 180;
-            if (f == tFormula.BrinchHansen && f == tFormula.Vesic)
+            if (f == tFormula.BrinchHansen || f == tFormula.Vesic)
             {
-                dc = 0.4 * Kposa;
+                dc = 1 + 0.4 * Kposa;
                 if (fi == 0)
                 {
                     dq = 1 + 2 * Math.Tan(phi) * Math.Pow(-Math.Sin(phi), 2) * Kposa;
@@ -496,7 +496,7 @@ namespace selbeZa
             {
                 if (fi == 0)
                 {
-                    ic = 0.5 - 0.5 * (1 - Math.Sqrt(1 - H / (area * ca)));
+                    ic = 1 - 0.5 * (1 - Math.Sqrt(1 - H / (area * ca)));
                     iq = 1;
                     ig = 0;
                 }
@@ -532,7 +532,7 @@ namespace selbeZa
             {
                 if (fi == 0)
                 {
-                    bc = beta / 147;
+                    bc = 1 - beta / 147;
                     bq = Math.Exp(-2 * beta * Math.Tan(phi));
                     bg = Math.Exp(-2.7 * beta * Math.Tan(phi));
                 }
@@ -561,7 +561,7 @@ namespace selbeZa
                 if (fi == 0)
                 {
                     gq = Math.Pow(1 - 0.5 * Math.Tan(beta * Math.PI / 180), 5);
-                    gc = beta / 147;
+                    gc = 1 - beta / 147;
                     gg = gq;
                 }
                 else
