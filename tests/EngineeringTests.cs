@@ -234,5 +234,24 @@ namespace tests
             Assert.Equal(9.91, s.sigmac, 2);
             Assert.Equal(262.4, s.sigmaft, 1);
         }
+
+        // Joist floor (Solaio LT, a continuous beam), two spans of 4 m; per m2 own weight 3, permanent 1, live 2 kN,
+        // ULS factors 1.3, 1.5, 1.5 (q = 8.4 kN/m per metre of floor); C20_25 and B450A from the base archive.
+        // Middle support, both spans loaded: -qL^2/8 = -16.8 kNm. Span 1 with the live load on it alone:
+        // M_B = -5.4*16/8 - 3*16/16 = -13.8, R_A = 8.4*2 - 13.8/4 = 13.35 kN, Mmax = R_A^2/(2q) = 10.61 kNm.
+        [Fact]
+        public void SolaioLTContinuousBeamMoments()
+        {
+            csiComponent r = Risorse.Apri("csiCalcSolaioLT");
+            csiCalcSolaioLT s = (csiCalcSolaioLT)Risorse.Strumento(r, "CalcSolaioLT");
+            s.Campate = "2";
+            s.Luce1 = 4; s.PP1 = 3; s.G_1 = 1; s.Q_1 = 2;
+            s.setVar("Luce2", 4.0); s.setVar("PP2", 3.0); s.setVar("G_2", 1.0); s.setVar("Q_2", 2.0);
+            Assert.True(s.recalc("Luce1"));
+            Assert.Equal(-16.8, s.getVarD("Mmin_a2"), 2);
+            Assert.Equal(10.61, s.Mmax_c1, 2);
+            Assert.Equal(10.61, s.getVarD("Mmax_c2"), 2);
+            Assert.Equal(0.0, s.Mmin_a1, 6);
+        }
     }
 }

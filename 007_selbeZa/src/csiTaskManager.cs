@@ -1172,6 +1172,11 @@ namespace selbeZa
 						// Objects are registered and the dataset created before LoadXMLIni and
 						// Load, which rely on them.
 						c.subComponents.Add(new edsApp(c));
+						// i tipi dell'archivio: quelli che application.xml registra per l'estensione del file
+						List<csiConfigObject> configObjs = getDomainApplicationConfigObjs(0, Path.GetExtension(filename).TrimStart('.'), 1);
+						if (!Equals(configObjs, null))
+							foreach (csiConfigObject configObj in configObjs)
+								c.registerObject(configObj.typename, false);
 						c.registerObjects();
 						c.createDataSet();
 						c.LoadXMLIni(getFileNameXMLIni(null), "Archivio.Library." + tipo, "");

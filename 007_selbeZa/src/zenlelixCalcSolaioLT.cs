@@ -596,7 +596,7 @@ namespace selbeZa
             // which clears the field. Other variables get their value back unchanged.
             if (varname.Equals("Calcestruzzo"))
             {
-                csiTipo tipo = (csiTipo)(csiActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 262, "Categoria='Calcestruzzi'", true));
+                csiTipo tipo = (csiTipo)(csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", 262, "Categoria='Calcestruzzi'", true));
                 if (!object.Equals(tipo, null))
                     return (tipo.Nome);
                 else
@@ -605,7 +605,7 @@ namespace selbeZa
 
             if (varname.Equals("Acciaio"))
             {
-                csiTipo tipo = (csiTipo)(csiActionCommand.SelectByListEditor(component.cmpTipologie, this, "Seleziona", 262, "Categoria='Acciai.ca'", true));
+                csiTipo tipo = (csiTipo)(csiActionCommand.SelectByListEditor(component.cmpTipiBase, this, "Seleziona", 262, "Categoria='Acciai.ca'", true));
                 if (!object.Equals(tipo, null))
                     return (tipo.Nome);
                 else
