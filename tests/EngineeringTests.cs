@@ -253,5 +253,35 @@ namespace tests
             Assert.Equal(10.61, s.getVarD("Mmax_c2"), 2);
             Assert.Equal(0.0, s.Mmin_a1, 6);
         }
+
+        // Masonry building (EdiMur, as csiEdiMod.calculateEdimur runs it): one storey 5 x 4 m, 30 cm walls 3 m high,
+        // a 1.2 x 1.2 m window in the middle of the 5 m wall, so piers of 1.9 m beside it. Every ground-floor pier
+        // stands on a footing 20 cm wider and longer than itself, B = 0.5 and Lf = 2.1 m beside the window too:
+        // the soil pressure is Nb/(0.5*2.1) and the foundation utilisation stays finite.
+        [Fact]
+        public void EdiMurFootingOfPiersBesideAnOpening()
+        {
+            EdiMur m = new EdiMur(false);
+            int p = m.addPiano(3, 3);
+            m.addNodo(1, 0, 0); m.addNodo(2, 5, 0); m.addNodo(3, 5, 4); m.addNodo(4, 0, 4);
+            int mat = m.checkTipoMuratura("M", (int)EdiMur.tm.mattoni, 18, 2.4, 0.06, 500, 1500);
+            m.TipiFondazioni.Add(new EdiMur.TipoFondazione("M", 1, 0, 0, 0, 0, 1));
+            EdiMur.Pannello sud = m.addPannello(p, 1, 2, mat, 0.3, 0, 3);
+            m.addPannello(p, 2, 3, mat, 0.3, 0, 3);
+            m.addPannello(p, 3, 4, mat, 0.3, 0, 3);
+            m.addPannello(p, 4, 1, mat, 0.3, 0, 3);
+            m.addApertura(sud, 2.5, 0.9, "F", 1.2);
+            m.TipiAperture[0].H = 1.2;
+            EdiMur.Solaio sol = m.addSolaio(p, new[] { 1, 2, 3, 4 });
+            m.TipiImpalcati.Add(new EdiMur.TipoImpalcato("S", (int)EdiMur.tt.ca, 0, 0, 0, 0, 3));
+            sol.tipo = 0; sol.sp = 1; sol.sa = 2; sol.rs = 0.3;
+            m.H = 3; m.T1 = 0.1; m.lambda = 1; m.q = 2; m.Topografia = "T1"; m.Suolo = "B";
+            m.ag_g_SLV = 0.2; m.Fo_SLV = 2.4; m.Tc_SLV = 0.3; m.ag_g_SLD = 0.08; m.Fo_SLD = 2.4; m.Tc_SLD = 0.25;
+            m.calculate();
+            EdiMur.SettoMurario pier = m.Piani[0].Setti[0];
+            Assert.Equal(1.9, pier.b, 6);
+            Assert.Equal(pier.Nb[0] / (0.5 * 2.1), pier.SoT[0], 6);
+            Assert.True(m.TSF[4] > 0 && m.TSF[4] < 1);
+        }
     }
 }

@@ -1447,12 +1447,6 @@ namespace selbeZa
                         setto.piano = pIndex;
                         setto.b = Math.Abs(dx);
                         setto.t = pannello.spessore;
-                        if (pIndex == 1)
-                        {
-                            /* dimensioni dell'area di fondazione */
-                            setto.B = setto.t + 0.2;
-                            setto.Lf = setto.b + 0.2;
-                        }
                         setto.alfa = pannello.orient;
                         setto.h = pannello.h;
                         setto.h1 = pannello.h1;
@@ -1613,6 +1607,15 @@ namespace selbeZa
 
                     }
                     
+                }
+                if (pIndex == 1)
+                {
+                    /* dimensioni dell'area di fondazione, per i setti con e senza aperture */
+                    foreach (SettoMurario s in piano.Setti)
+                    {
+                        s.B = s.t + 0.2;
+                        s.Lf = s.b + 0.2;
+                    }
                 }
                 addLog(string.Format("     Piano({0}): {1} pannelli esistenti {2} setti creati {3} setti apertura creati", pIndex, piano.Pannelli.Count, piano.Setti.Count, piano.SettiApertura.Count), 2);
 
