@@ -298,23 +298,8 @@ namespace selbeZa
         {
             DataTable dst = getDataTable(ot_type);
             string filename = getModelsPath() + "default" + getModelExt();
-            if (dst == null || !File.Exists(filename))
+            if (dst == null || !File.Exists(filename) || !readTableRows(dst, filename))
                 return;
-            DataSet ds = new DataSet();
-            ds.ReadXml(filename, XmlReadMode.ReadSchema);
-            if (!ds.Tables.Contains(dst.TableName))
-                return;
-            dst.Rows.Clear();
-            foreach (DataRow r in ds.Tables[dst.TableName].Rows)
-            {
-                DataRow n = dst.NewRow();
-                foreach (DataColumn col in r.Table.Columns)
-                {
-                    if (dst.Columns.Contains(col.ColumnName) && !r.IsNull(col))
-                        n[col.ColumnName] = r[col];
-                }
-                dst.Rows.Add(n);
-            }
             setModified(ot_type, true);
         }
 

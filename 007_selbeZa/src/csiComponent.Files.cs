@@ -201,12 +201,21 @@ namespace selbeZa
         public void RefreshExtTable(int ot_type)
         {
             DataTable dst = getDataTable(ot_type);
-            if (dst == null || FileName == null || !File.Exists(FileName))
+            if (dst == null || FileName == null || !File.Exists(FileName) || !readTableRows(dst, FileName))
                 return;
+            dst.AcceptChanges();
+            UpdateViews(0);
+        }
+
+        /// <summary>
+        /// sostituisce le righe della tabella con quelle della tabella di pari nome nel file; false se il file non la ha
+        /// </summary>
+        protected static bool readTableRows(DataTable dst, string filename)
+        {
             DataSet ds = new DataSet();
-            ds.ReadXml(FileName, XmlReadMode.ReadSchema);
+            ds.ReadXml(filename, XmlReadMode.ReadSchema);
             if (!ds.Tables.Contains(dst.TableName))
-                return;
+                return false;
             dst.Rows.Clear();
             foreach (DataRow r in ds.Tables[dst.TableName].Rows)
             {
@@ -218,8 +227,7 @@ namespace selbeZa
                 }
                 dst.Rows.Add(n);
             }
-            dst.AcceptChanges();
-            UpdateViews(0);
+            return true;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace selbeZa
 {
@@ -9,8 +10,15 @@ namespace selbeZa
     /// </summary>
     public abstract class csiSezioneVerificaSolaioDeformazione : csiObject
     {
+        protected const string catPosizione = "B) Posizione";
+        protected const string catCarichi = "D) Carichi";
+        protected const string catDeformazioni = "T) Tensioni e deformazioni";
+        protected const string catVerifica = "V) Verifica";
+
         protected csiSezioneVerificaSolaioDeformazione(csiComponent component) : base(component) { }
         protected csiSezioneVerificaSolaioDeformazione(csiComponent component, int index) : base(component, index) { }
+        public override int getIcon(int mode) { return 1103; }
+        public override string[] csiParentRelation() { return new string[] { "Sezione", "Nome" }; }
 
         protected abstract double divisoreTotale { get; }
 
@@ -39,5 +47,27 @@ namespace selbeZa
             if (v.Equals("")) v = "deformazione verificata";
             setVar("Ver_def", v);
         }
+
+        [Browsable(false)]
+        [Description("Sezione")]
+        [Position(1, -1)]
+        [RefKey(2, "Sezione.Nome")]
+        public string Sezione { get { return getVarS("Sezione"); } set { setVar("Sezione", value); } }
+        [Category(catPosizione), Description("Tratto")]
+        public int Tratto { get { return getVarI("Tratto"); } }
+        [Category(catPosizione), Description("Ascissa parziale del tratto"), SdM(uSdM.m, uSdM.inch)]
+        public double x { get { return getVarD("x"); } }
+        [Category(catCarichi), Description("Carico nella combinazione frequente"), SdM(uSdM.kN_m, uSdM.kN_m)]
+        public double Q_freq { get { return getVarD("Q_freq"); } }
+        [Category(catCarichi), Description("Carico nella combinazione quasi permanente"), SdM(uSdM.kN_m, uSdM.kN_m)]
+        public double Q_qp { get { return getVarD("Q_qp"); } }
+        [Category(catDeformazioni), Description("Freccia dei carichi permanenti [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double f_perm { get { return getVarD("f_perm"); } }
+        [Category(catDeformazioni), Description("Freccia dei carichi variabili [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double f_var { get { return getVarD("f_var"); } }
+        [Category(catDeformazioni), Description("Freccia limite dei carichi variabili L/300 [mm]"), SdM(uSdM.mm, uSdM.mm)]
+        public double flim_var { get { return getVarD("flim_var"); } }
+        [Category(catVerifica), Description("Verifica di deformabilità")]
+        public string Ver_def { get { return getVarS("Ver_def"); } }
     }
 }

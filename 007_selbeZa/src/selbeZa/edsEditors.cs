@@ -10,15 +10,21 @@ using System.Windows.Forms.Design;
 namespace selbeZa
 {
     /// <summary>
-    /// UITypeEditor per le proprietà che rimandano a un altro oggetto: la scelta la fa l'oggetto (csiObject.find)
+    /// UITypeEditor che apre una finestra modale
     /// </summary>
-    public class edsFindObjectEditor : UITypeEditor
+    public abstract class edsModalEditor : UITypeEditor
     {
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
         {
             return UITypeEditorEditStyle.Modal;
         }
+    }
 
+    /// <summary>
+    /// UITypeEditor per le proprietà che rimandano a un altro oggetto: la scelta la fa l'oggetto (csiObject.find)
+    /// </summary>
+    public class edsFindObjectEditor : edsModalEditor
+    {
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             // The object decides how the value is chosen for the property; its answer replaces the value.
@@ -32,13 +38,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le proprietà calcolate: il valore lo calcola l'oggetto (csiObject.calc)
     /// </summary>
-    public class edsCalcObjectEditor : UITypeEditor
+    public class edsCalcObjectEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -51,13 +52,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le date
     /// </summary>
-    public class csiDateTimeEditor : UITypeEditor
+    public class csiDateTimeEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -70,13 +66,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per i colori
     /// </summary>
-    public class edsColorEditor : UITypeEditor
+    public class edsColorEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -89,13 +80,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per i file di riferimento: un file scelto sostituisce il valore, altrimenti resta quello di prima
     /// </summary>
-    public class edsReferenceFileNameEditor : UITypeEditor
+    public class edsReferenceFileNameEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -112,13 +98,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le immagini: l'immagine viene letta dal file scelto
     /// </summary>
-    public class csiImageEditor : UITypeEditor
+    public class csiImageEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -135,13 +116,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le posizioni geografiche (LatLon)
     /// </summary>
-    public class edsLatLonEditor : UITypeEditor
+    public class edsLatLonEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -160,13 +136,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per i pattern (coefficienti separati da ;)
     /// </summary>
-    public class edsPatternEditor : UITypeEditor
+    public class edsPatternEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -179,13 +150,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le serie temporali
     /// </summary>
-    public class edsTimeSeriesEditor : UITypeEditor
+    public class edsTimeSeriesEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -198,13 +164,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per la sezione idraulica di un oggetto
     /// </summary>
-    public class edsSezIdrEditor : UITypeEditor
+    public class edsSezIdrEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -217,13 +178,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le forme 2D e 3D: apre la scheda dati della forma
     /// </summary>
-    public class edsForma2DEditor : UITypeEditor
+    public class edsForma2DEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -241,13 +197,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per un oggetto scelto dalla lista degli oggetti dello stesso tipo
     /// </summary>
-    public class edsSelectObjectEditor : UITypeEditor
+    public class edsSelectObjectEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -265,13 +216,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per una lista di oggetti inclusi: si spuntano tra quelli che l'oggetto propone (swap.selections)
     /// </summary>
-    public class edsIncludeObjectsEditor : UITypeEditor
+    public class edsIncludeObjectsEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -310,13 +256,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le coordinate 3D: le mostra come tabella X, Y, Z e le rilegge se confermate
     /// </summary>
-    public class edsCoordsEditor : UITypeEditor
+    public class edsCoordsEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
@@ -347,13 +288,8 @@ namespace selbeZa
     /// <summary>
     /// UITypeEditor per le coordinate 2D: le mostra come tabella X, Y e le rilegge se confermate
     /// </summary>
-    public class edsCoords2DEditor : UITypeEditor
+    public class edsCoords2DEditor : edsModalEditor
     {
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
-        {
-            return UITypeEditorEditStyle.Modal;
-        }
-
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             csiObject obj = (csiObject)context.Instance;
