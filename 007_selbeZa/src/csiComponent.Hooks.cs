@@ -16,9 +16,9 @@ namespace selbeZa
         /// <exclude />
         public const int CLIENTE_TYPE = 641;
         /// <exclude />
-        public const int OBJ_PRIMANOTA_TYPE = 9501;
+        public const int OBJ_PRIMANOTA_TYPE = 314;
         /// <exclude />
-        public const int IVA_TYPE = 9502;
+        public const int IVA_TYPE = 246;
         /// <summary>icone della contabilita'</summary>
         public const int ICON_FATTURA = 9511;
         /// <exclude />
