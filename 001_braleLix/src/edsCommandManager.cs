@@ -72,6 +72,8 @@ namespace braleLix
         /// </summary>
         public static void ShowGISEditor(csiActionCommand action)
         {
+            // la mappa disegna il territorio del modello: come il modello stradale, uno e un solo territorio
+            action.component.checkSingleObj(csiComponent.csiType.TERRITORIO);
             edsGISView view = new edsGISView(action.component);
             view.ot_type = action.ot_type;
             view.csiObjDraw = action.component.getObject(action.ot_type, "ID", action.objID.ToString());

@@ -1146,6 +1146,7 @@ namespace braleLix
             // instead of appending to it.
             if (this.layers.TryGetValue("Territorio", out layer))
                 this.layers.Remove("Territorio");
+            mainMap.Overlays.Remove(layer);
 
             layer = new GMapOverlay();
             layer.Polygons.Clear();
@@ -1174,6 +1175,7 @@ namespace braleLix
 
                 layer.Polygons.Add(polygon);
                 layers.Add("Territorio", layer);
+                mainMap.Overlays.Insert(0, layer);
             }
         }
 
@@ -1190,6 +1192,7 @@ namespace braleLix
             layer.Markers.Clear();
 
             layers.Add("editPolyline", layer);
+            mainMap.Overlays.Add(layer);
         }
 
         public void addLine(point2D[] points)

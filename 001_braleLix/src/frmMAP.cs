@@ -787,12 +787,12 @@ namespace braleLix
         //Selezionare un riquadro su mappa
         public double[] getBBox()
         {
-            // The map's top-left pixel gives the north-west corner and the pixel at the form's
+            // The map's top-left pixel gives the north-west corner and the pixel at the map's
             // Right/Bottom gives the south-east corner. The array holds [south lat, west lng,
             // north lat, east lng]; for example p1=(41.0, 14.0) and p2=(40.8, 14.3) give {40.8,
             // 14.0, 41.0, 14.3}.
             PointLatLng p1 = map.FromLocalToLatLng(0, 0);
-            PointLatLng p2 = map.FromLocalToLatLng(this.Right, this.Bottom);
+            PointLatLng p2 = map.FromLocalToLatLng(map.Right, map.Bottom);
             bbox = new double[4];
             bbox[0] = p2.Lat;
             bbox[1] = p1.Lng;
@@ -1016,8 +1016,6 @@ namespace braleLix
             this.map.OnRouteClick += new GMap.NET.WindowsForms.RouteClick(this.map_OnRouteClick);
             this.map.Load += new System.EventHandler(this.map_Load);
             this.map.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.map_KeyPress);
-            this.map.MouseClick += new System.Windows.Forms.MouseEventHandler(this.Map_MouseClick);
-            this.map.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.map_MouseDoubleClick);
             this.map.MouseMove += new System.Windows.Forms.MouseEventHandler(this.map_MouseMove);
             // 
             // frmMAP

@@ -162,6 +162,7 @@ namespace GMap.NET.WindowsForms
         {
             base.InsertItem(index, item);
             item.Control = owner;
+            owner.Invalidate();
         }
 
         protected override void ClearItems()
