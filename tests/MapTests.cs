@@ -90,5 +90,85 @@ namespace tests
             }
             finally { cmp.setModified(false); main.Close(); }
         }
+    
+        // the mouse as WinForms hands it to the map control: a double click of the left button at (x, y)
+        static void DoubleClick(Control c, int x, int y)
+        {
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 2, x, y, 0);
+            typeof(Control).GetMethod("OnMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, new object[] { e });
+        }
+
+        // the map dialog's picking: a double click gives the point under the mouse (the map opens on the given centre, x as
+        // latitude); for the georeference's "Seleziona da mappa" it gives the box of the resized window as control points
+        [Fact]
+        public void PickAPointAndABoxOnTheMap()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // map picking is licensed: the test begins behind the check
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+            try
+            {
+                GMap.NET.PointLatLng expected = new GMap.NET.PointLatLng(), centre = expected;
+                double[] pt = null;
+                WithDialogs(() => pt = csiActionCommand.getMapPoint(cmp, main, new point2D(45.0, 9.0)), f =>
+                {
+                    GMap.NET.WindowsForms.GMapControl ctl = ((braleLix.frmMAP)f).edsGIS.mainMap;
+                    centre = ctl.FromLocalToLatLng(ctl.Width / 2, ctl.Height / 2);
+                    expected = ctl.FromLocalToLatLng(30, 40);
+                    DoubleClick(ctl, 30, 40);
+                });
+                Assert.Equal(45.0, centre.Lat, 2);
+                Assert.Equal(expected.Lat, pt[0], 9);
+                Assert.Equal(expected.Lng, pt[1], 9);
+
+                csiObject geo = cmp.getObject(257, 0);
+                cmp.addNewObject(geo);
+                csiActionCommand sel = geo.getCommands()["Seleziona da mappa"];
+                GMap.NET.PointLatLng nw = new GMap.NET.PointLatLng(), se = nw;
+                WithDialogs(() => Assert.True(geo.ExecuteAction(main, sel.cmd, sel.param1, sel.param2, sel.param3)), f =>
+                {
+                    f.Location = new Point(200, 100);
+                    f.Size = new Size(500, 300);
+                    GMap.NET.WindowsForms.GMapControl ctl = ((braleLix.frmMAP)f).edsGIS.mainMap;
+                    nw = ctl.FromLocalToLatLng(0, 0);
+                    se = ctl.FromLocalToLatLng(ctl.Width, ctl.Height);
+                    DoubleClick(ctl, 10, 10);
+                });
+                csiGeoControlPoint p1 = (csiGeoControlPoint)cmp.getObject(569, "Nome", "P1"), p3 = (csiGeoControlPoint)cmp.getObject(569, "Nome", "P3");
+                Assert.Equal(se.Lat, p1.Latitudine, 9);
+                Assert.Equal(nw.Lng, p1.Longitudine, 9);
+                Assert.Equal(nw.Lat, p3.Latitudine, 9);
+                Assert.Equal(se.Lng, p3.Longitudine, 9);
+                Assert.Equal("EPSG:3857", ((csiGeoreferenziazione)cmp.getObject(257, 1)).SR);
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
+
+        // "Google Earth" on the map of a water network writes the network's KML beside the model and asks the shell to open
+        // it (the test records that request instead of launching a program)
+        [Fact]
+        public void GoogleEarthOpensTheKmlOfTheNetwork()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the water network domain is licensed: the test begins behind the check
+            string opened = null;
+            csiTaskManager.handleCommand = ac =>
+            {
+                if (ac.cmd != csiActionCommand.cmd_SHOW_DOCUMENTEDITOR) return melnoMex.edsCommandManager.handleCommand(ac);
+                opened = ac.filename;
+                return null;
+            };
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            try
+            {
+                csiCondotta.add(cmp, "C1", new point3D[] { new point3D(300, 500, 0), new point3D(700, 500, 0) }).Link = cmp.getMainObject().getLink();
+                braleLix.frmMAP map = OpenMap(main, cmp);
+                Menu(main, "Map.ExportToGE");
+                Assert.Equal(Path.ChangeExtension(cmp.getActiveFileName(0), "kml"), opened);
+                Assert.Contains(System.Xml.Linq.XDocument.Load(opened).Descendants().Where(e => e.Name.LocalName == "Placemark"), p => p.Elements().Any(e => e.Name.LocalName == "name" && e.Value == "C1"));
+                map.Close();
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
     }
 }
