@@ -170,5 +170,37 @@ namespace tests
             }
             finally { cmp.setModified(false); main.Close(); }
         }
+
+        // File > Importa KMZ... shows on the map the placemarks of the KML inside the chosen KMZ
+        [Fact]
+        public void ImportAKmzOnTheMap()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+            string kmz = Path.Combine(csiTaskManager.EdsDIR, "rilievo.kmz");
+            using (var zip = System.IO.Compression.ZipFile.Open(kmz, System.IO.Compression.ZipArchiveMode.Create))
+            using (var w = new StreamWriter(zip.CreateEntry("doc.kml").Open()))
+                w.Write("<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>" +
+                    "<Placemark><name>Pozzo</name><Point><coordinates>14.25,40.85,0</coordinates></Point></Placemark>" +
+                    "<Placemark><name>Strada</name><LineString><coordinates>14.2,40.8 14.3,40.9</coordinates></LineString></Placemark>" +
+                    "</Document></kml>");
+            try
+            {
+                braleLix.frmMAP map = OpenMap(main, cmp);
+                ToolStripMenuItem import = map.Controls.OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(m => m.Text == "Importa KMZ...");
+                // the file dialog as a user fills it: the file name typed in, then Open
+                WithDialogs(() => import.PerformClick(), f =>
+                {
+                    f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = kmz;
+                    f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                });
+                GMap.NET.WindowsForms.GMapOverlay kml = map.edsGIS.mainMap.Overlays.Last();
+                Assert.Equal("Pozzo", kml.Markers.Single().ToolTipText);
+                Assert.Equal(40.85, kml.Markers.Single().Position.Lat, 9);
+                Assert.Equal(14.3, kml.Routes.Single().Points[1].Lng, 9);
+                map.Close();
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
     }
 }

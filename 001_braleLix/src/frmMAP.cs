@@ -962,8 +962,25 @@ namespace braleLix
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.LatLngZ = new System.Windows.Forms.ToolStripStatusLabel();
             this.map = new GMap.NET.WindowsForms.GMapControl();
+            this.menuStrip = new System.Windows.Forms.MenuStrip();
+            this.mnuFile = new System.Windows.Forms.ToolStripMenuItem("File");
+            this.mnuImport = new System.Windows.Forms.ToolStripMenuItem("Importa KMZ...", null, new System.EventHandler(this.mnuImport_Click));
+            this.mnuExit = new System.Windows.Forms.ToolStripMenuItem("Esci", null, new System.EventHandler(this.mnuExit_Click));
+            this.menuView = new System.Windows.Forms.ToolStripMenuItem("Vista");
+            this.mnuRigenera = new System.Windows.Forms.ToolStripMenuItem("Rigenera", null, new System.EventHandler(this.mnuRigenera_Click));
+            this.mnuZoomTerrain = new System.Windows.Forms.ToolStripMenuItem("Zoom territorio", null, new System.EventHandler(this.mnuZoomTerrain_Click));
+            this.mnuToogleTerritorio = new System.Windows.Forms.ToolStripMenuItem("Attiva territorio", null, new System.EventHandler(this.mnuToogleTerritorio_Click));
+            this.mnuSetTerrain = new System.Windows.Forms.ToolStripMenuItem("Imposta territorio", null, new System.EventHandler(this.mnuSetTerrain_Click));
+            this.mnuVisualizzaInGoogleEarth = new System.Windows.Forms.ToolStripMenuItem("Google Earth", null, new System.EventHandler(this.mnuVisualizzaInGoogleEarth_Click));
             this.statusStrip.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // menuStrip
+            // 
+            this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnuFile, this.menuView });
+            this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnuImport, this.mnuExit });
+            this.menuView.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnuRigenera, this.mnuZoomTerrain, this.mnuToogleTerritorio, this.mnuSetTerrain, this.mnuVisualizzaInGoogleEarth });
+            this.menuStrip.Name = "menuStrip";
             // 
             // statusStrip
             // 
@@ -1025,6 +1042,7 @@ namespace braleLix
             this.ClientSize = new System.Drawing.Size(800, 450);
             this.Controls.Add(this.map);
             this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.menuStrip);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmMAP";
             this.ShowIcon = false;
@@ -1040,6 +1058,8 @@ namespace braleLix
         }
 
         private StatusStrip statusStrip;
+        private MenuStrip menuStrip;
+        private ToolStripMenuItem mnuFile, mnuImport, mnuExit, mnuRigenera, mnuZoomTerrain, mnuToogleTerritorio, mnuSetTerrain, mnuVisualizzaInGoogleEarth;
         private ToolStripStatusLabel toolStripStatusLabel1;
         private ToolStripStatusLabel LatLngZ;
         private GMapControl map;
