@@ -55,15 +55,17 @@ namespace tests
             return Application.OpenForms.OfType<braleLix.frmMAP>().Single();
         }
 
+        // the command of a map button on the ribbon, by its tag
         static void Menu(EvnoVo.frmMain main, string tag)
         {
             csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
             ac.cmd = csiActionCommand.cmd_MENU_COMMAND;
-            ac.menu = csiTaskManager.menu.mnuMapModel.items.Cast<csiMenu>().Single(m => m.tag == tag);
+            ac.menu = new csiMenu("", tag);
             melnoMex.edsCommandManager.handleCommand(ac);
         }
 
-        // a new sewer model has no territory: its map opens, and "Imposta territorio" makes the territory of the visible area
+        // a new sewer model has no territory: its map opens, and "Imposta territorio" makes the territory of the visible area,
+        // which the map then draws and zooms to
         [Fact]
         public void SetTerritoryToTheVisibleAreaOfTheMap()
         {
@@ -86,6 +88,13 @@ namespace tests
                 GMap.NET.WindowsForms.GMapPolygon terr = ctl.Overlays[0].Polygons.Single();
                 Assert.Equal(cmp.getTerritorio().getLink(), terr.Tag);
                 Assert.Equal(4, terr.Points.Count);
+
+                // Rigenera keeps it, Zoom territorio brings the map back onto it
+                ctl.Position = new GMap.NET.PointLatLng(0, 0);
+                Menu(main, "Map.Regen");
+                Menu(main, "Map.ZoomC");
+                Assert.Equal((p1.Latitudine + p3.Latitudine) / 2, ctl.Position.Lat, 3);
+                Assert.Equal((p1.Longitudine + p3.Longitudine) / 2, ctl.Position.Lng, 6);
                 map.Close();
             }
             finally { cmp.setModified(false); main.Close(); }
@@ -198,6 +207,53 @@ namespace tests
                 Assert.Equal("Pozzo", kml.Markers.Single().ToolTipText);
                 Assert.Equal(40.85, kml.Markers.Single().Position.Lat, 9);
                 Assert.Equal(14.3, kml.Routes.Single().Points[1].Lng, 9);
+                map.Close();
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
+
+        static void Click(Control c, MouseButtons b, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
+        }
+
+        // a manhole on a georeferenced sewer map: the mouse shows where it is, a click selects it, Modifica and a click move it
+        // there, Elimina (answered Yes) removes it from the model and the map
+        [Fact]
+        public void SelectMoveAndRemoveAManholeOnTheMap()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+            try
+            {
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                csiPozzettoFogna p1 = csiPozzettoFogna.add(cmp, new point3D(1575000, 4990000), "", "");
+                csiGeoreferenziazione.updateObjByCAD(cmp, p1, new point3D(p1.getX(), p1.getY()));
+                braleLix.frmMAP map = OpenMap(main, cmp);
+                GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
+                GMap.NET.WindowsForms.GMapMarker mk = ctl.Overlays.SelectMany(o => o.Markers).Single(m => (string)m.Tag == p1.getLink());
+                ctl.Position = mk.Position;
+                int x = ctl.Width / 2, y = ctl.Height / 2;
+
+                typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ctl, new object[] { new MouseEventArgs(MouseButtons.None, 0, x, y, 0) });
+                GMap.NET.PointLatLng at = ctl.FromLocalToLatLng(x, y);
+                Assert.StartsWith(string.Format("{0:0.######},{1:0.######},", at.Lat, at.Lng), map.Controls.OfType<StatusStrip>().Single().Items[1].Text);
+
+                Click(ctl, MouseButtons.Left, x, y);
+                Assert.Equal(p1.getLink(), map.edsGIS.csiObjSel.getLink());
+                Assert.Contains(csiTaskManager.menu.mnuMapSelection.items.Cast<csiMenu>(), m => m.tag == "MapSelectionAction.Edit");
+                Menu(main, "MapSelectionAction.Edit");
+                GMap.NET.PointLatLng to = ctl.FromLocalToLatLng(x + 40, y + 30);
+                Click(ctl, MouseButtons.Left, x + 40, y + 30);
+                Assert.Equal(to.Lat, p1.getX(10), 9);
+                Assert.Equal(to.Lng, p1.getY(10), 9);
+                Assert.Equal(to, mk.Position);
+
+                WithDialogs(() => Menu(main, "MapSelectionAction.Remove"), Yes);
+                Assert.Equal(0, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
+                Assert.DoesNotContain(mk, ctl.Overlays.SelectMany(o => o.Markers));
                 map.Close();
             }
             finally { cmp.setModified(false); main.Close(); }

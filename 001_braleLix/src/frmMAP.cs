@@ -787,12 +787,12 @@ namespace braleLix
         //Selezionare un riquadro su mappa
         public double[] getBBox()
         {
-            // The map's top-left pixel gives the north-west corner and the pixel at the map's
-            // Right/Bottom gives the south-east corner. The array holds [south lat, west lng,
+            // The map's top-left pixel gives the north-west corner and the map's
+            // bottom-right pixel gives the south-east corner. The array holds [south lat, west lng,
             // north lat, east lng]; for example p1=(41.0, 14.0) and p2=(40.8, 14.3) give {40.8,
             // 14.0, 41.0, 14.3}.
             PointLatLng p1 = map.FromLocalToLatLng(0, 0);
-            PointLatLng p2 = map.FromLocalToLatLng(map.Right, map.Bottom);
+            PointLatLng p2 = map.FromLocalToLatLng(map.Width, map.Height);
             bbox = new double[4];
             bbox[0] = p2.Lat;
             bbox[1] = p1.Lng;
