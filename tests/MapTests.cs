@@ -218,7 +218,7 @@ namespace tests
         }
 
         // a manhole on a georeferenced sewer map: the mouse shows where it is, a click selects it, Modifica and a click move it
-        // there, Elimina (answered Yes) removes it from the model and the map
+        // there, a click on its row of the list localizes it, Elimina (answered Yes) removes it from the model and the map
         [Fact]
         public void SelectMoveAndRemoveAManholeOnTheMap()
         {
@@ -250,6 +250,19 @@ namespace tests
                 Assert.Equal(to.Lat, p1.getX(10), 9);
                 Assert.Equal(to.Lng, p1.getY(10), 9);
                 Assert.Equal(to, mk.Position);
+
+                // a click on its row of the list localizes it on the map: the map selects its marker
+                map.edsGIS.UnselectPreviousItems();
+                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSectionList, 116, 0));
+                Application.DoEvents();
+                melnoMex.frmDataGridEditor list = Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().Single();
+                DataGridView grid = (DataGridView)list.Controls.Find("dataGridView", true)[0];
+                grid.CurrentCell = grid.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, new object[] { EventArgs.Empty });
+                Assert.Same(mk, map.edsGIS.currentMarker);
+                list.Close();
+                // back on the map window (under Mono, Activate() does not raise Activated for an MDI child)
+                typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(map, new object[] { EventArgs.Empty });
 
                 WithDialogs(() => Menu(main, "MapSelectionAction.Remove"), Yes);
                 Assert.Equal(0, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));

@@ -6,7 +6,7 @@ namespace braleLix
 {
     /// <summary>
     /// Gestore dei comandi GIS (csiActionCommand.isActionGIS): apre la mappa del modello, vi fa
-    /// scegliere un punto o un riquadro, passa l'inserimento di un punto alla vista mappa
+    /// scegliere un punto o un riquadro, passa l'inserimento di un punto e la localizzazione alla vista mappa
     /// </summary>
     public class edsCommandManager
     {
@@ -43,6 +43,13 @@ namespace braleLix
                             results.Add("Lat2", frm.bbox[2].ToString());
                             results.Add("Long2", frm.bbox[3].ToString());
                         }
+                        break;
+                    }
+                case csiActionCommand.cmd_GIS_COMMAND:
+                    {
+                        // comandi di disegno sulla mappa: localizza l'oggetto (ot_type, objID)
+                        edsGISView view = getView(action);
+                        if (view != null && action.cmd_cad == csiActionCommand.drawcmd_localizeObject) view.LocalizeElement(action.ot_type, action.objID, action.mode == 1);
                         break;
                     }
                 case csiActionCommand.cmd_INSERT_NEWOBJECT_PUNTUAL:
