@@ -6,7 +6,7 @@ namespace braleLix
 {
     /// <summary>
     /// Gestore dei comandi GIS (csiActionCommand.isActionGIS): apre la mappa del modello, vi fa
-    /// scegliere un punto o un riquadro, passa l'inserimento di un punto alla vista mappa
+    /// scegliere un punto o un riquadro, passa l'inserimento di un punto e la localizzazione alla vista mappa
     /// </summary>
     public class edsCommandManager
     {
@@ -45,6 +45,13 @@ namespace braleLix
                         }
                         break;
                     }
+                case csiActionCommand.cmd_GIS_COMMAND:
+                    {
+                        // comandi di disegno sulla mappa: localizza l'oggetto (ot_type, objID)
+                        edsGISView view = getView(action);
+                        if (view != null && action.cmd_cad == csiActionCommand.drawcmd_localizeObject) view.LocalizeElement(action.ot_type, action.objID, action.mode == 1);
+                        break;
+                    }
                 case csiActionCommand.cmd_INSERT_NEWOBJECT_PUNTUAL:
                     {
                         edsGISView view = getView(action);
@@ -72,6 +79,8 @@ namespace braleLix
         /// </summary>
         public static void ShowGISEditor(csiActionCommand action)
         {
+            // la mappa disegna il territorio del modello: come il modello stradale, uno e un solo territorio
+            action.component.checkSingleObj(csiComponent.csiType.TERRITORIO);
             edsGISView view = new edsGISView(action.component);
             view.ot_type = action.ot_type;
             view.csiObjDraw = action.component.getObject(action.ot_type, "ID", action.objID.ToString());

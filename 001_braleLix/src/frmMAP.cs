@@ -787,12 +787,12 @@ namespace braleLix
         //Selezionare un riquadro su mappa
         public double[] getBBox()
         {
-            // The map's top-left pixel gives the north-west corner and the pixel at the form's
-            // Right/Bottom gives the south-east corner. The array holds [south lat, west lng,
+            // The map's top-left pixel gives the north-west corner and the map's
+            // bottom-right pixel gives the south-east corner. The array holds [south lat, west lng,
             // north lat, east lng]; for example p1=(41.0, 14.0) and p2=(40.8, 14.3) give {40.8,
             // 14.0, 41.0, 14.3}.
             PointLatLng p1 = map.FromLocalToLatLng(0, 0);
-            PointLatLng p2 = map.FromLocalToLatLng(this.Right, this.Bottom);
+            PointLatLng p2 = map.FromLocalToLatLng(map.Width, map.Height);
             bbox = new double[4];
             bbox[0] = p2.Lat;
             bbox[1] = p1.Lng;
@@ -962,8 +962,25 @@ namespace braleLix
             this.toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
             this.LatLngZ = new System.Windows.Forms.ToolStripStatusLabel();
             this.map = new GMap.NET.WindowsForms.GMapControl();
+            this.menuStrip = new System.Windows.Forms.MenuStrip();
+            this.mnuFile = new System.Windows.Forms.ToolStripMenuItem("File");
+            this.mnuImport = new System.Windows.Forms.ToolStripMenuItem("Importa KMZ...", null, new System.EventHandler(this.mnuImport_Click));
+            this.mnuExit = new System.Windows.Forms.ToolStripMenuItem("Esci", null, new System.EventHandler(this.mnuExit_Click));
+            this.menuView = new System.Windows.Forms.ToolStripMenuItem("Vista");
+            this.mnuRigenera = new System.Windows.Forms.ToolStripMenuItem("Rigenera", null, new System.EventHandler(this.mnuRigenera_Click));
+            this.mnuZoomTerrain = new System.Windows.Forms.ToolStripMenuItem("Zoom territorio", null, new System.EventHandler(this.mnuZoomTerrain_Click));
+            this.mnuToogleTerritorio = new System.Windows.Forms.ToolStripMenuItem("Attiva territorio", null, new System.EventHandler(this.mnuToogleTerritorio_Click));
+            this.mnuSetTerrain = new System.Windows.Forms.ToolStripMenuItem("Imposta territorio", null, new System.EventHandler(this.mnuSetTerrain_Click));
+            this.mnuVisualizzaInGoogleEarth = new System.Windows.Forms.ToolStripMenuItem("Google Earth", null, new System.EventHandler(this.mnuVisualizzaInGoogleEarth_Click));
             this.statusStrip.SuspendLayout();
             this.SuspendLayout();
+            // 
+            // menuStrip
+            // 
+            this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnuFile, this.menuView });
+            this.mnuFile.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnuImport, this.mnuExit });
+            this.menuView.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.mnuRigenera, this.mnuZoomTerrain, this.mnuToogleTerritorio, this.mnuSetTerrain, this.mnuVisualizzaInGoogleEarth });
+            this.menuStrip.Name = "menuStrip";
             // 
             // statusStrip
             // 
@@ -1016,8 +1033,6 @@ namespace braleLix
             this.map.OnRouteClick += new GMap.NET.WindowsForms.RouteClick(this.map_OnRouteClick);
             this.map.Load += new System.EventHandler(this.map_Load);
             this.map.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.map_KeyPress);
-            this.map.MouseClick += new System.Windows.Forms.MouseEventHandler(this.Map_MouseClick);
-            this.map.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.map_MouseDoubleClick);
             this.map.MouseMove += new System.Windows.Forms.MouseEventHandler(this.map_MouseMove);
             // 
             // frmMAP
@@ -1027,6 +1042,7 @@ namespace braleLix
             this.ClientSize = new System.Drawing.Size(800, 450);
             this.Controls.Add(this.map);
             this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.menuStrip);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmMAP";
             this.ShowIcon = false;
@@ -1042,6 +1058,8 @@ namespace braleLix
         }
 
         private StatusStrip statusStrip;
+        private MenuStrip menuStrip;
+        private ToolStripMenuItem mnuFile, mnuImport, mnuExit, mnuRigenera, mnuZoomTerrain, mnuToogleTerritorio, mnuSetTerrain, mnuVisualizzaInGoogleEarth;
         private ToolStripStatusLabel toolStripStatusLabel1;
         private ToolStripStatusLabel LatLngZ;
         private GMapControl map;
