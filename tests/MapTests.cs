@@ -271,5 +271,31 @@ namespace tests
             }
             finally { cmp.setModified(false); main.Close(); }
         }
+
+        // on the map of a new sewer network, "Imposta territorio" georeferences it; then Crea > the manhole's entry and a
+        // click on the map add a manhole at the clicked lat/lon (and its Web Mercator drawing point), with its marker
+        [Fact]
+        public void CreateAManholeFromTheMapWithAClick()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+            try
+            {
+                braleLix.frmMAP map = OpenMap(main, cmp);
+                GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
+                WithDialogs(() => Menu(main, "Map.SetToContainer"), Yes);
+                csiMenu create = csiTaskManager.menu.mnuMapCreate.items.Cast<csiMenu>().SelectMany(m => m.items.Cast<csiMenu>()).First(m => m.tag.StartsWith("MapCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + csiComponent.csiType.POZZETTOFOGNA + ";"));
+                Menu(main, create.tag);
+                GMap.NET.PointLatLng at = ctl.FromLocalToLatLng(50, 60);
+                Click(ctl, MouseButtons.Left, 50, 60);
+                csiPozzettoFogna p = (csiPozzettoFogna)cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1);
+                Assert.Equal(at.Lat, p.getX(10), 9);
+                Assert.Equal(at.Lng, p.getY(10), 9);
+                Assert.Equal(GIS.LatLonToMercator(at.Lat, at.Lng).x, p.X, 3);
+                Assert.Contains(ctl.Overlays.SelectMany(o => o.Markers), m => (string)m.Tag == p.getLink());
+                map.Close();
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
     }
 }

@@ -81,6 +81,8 @@ namespace braleLix
         {
             // la mappa disegna il territorio del modello: come il modello stradale, uno e un solo territorio
             action.component.checkSingleObj(csiComponent.csiType.TERRITORIO);
+            // e la sua georeferenziazione (una sola), che "Imposta territorio" porta su EPSG:3857
+            action.component.checkSingleObj(257);
             edsGISView view = new edsGISView(action.component);
             view.ot_type = action.ot_type;
             view.csiObjDraw = action.component.getObject(action.ot_type, "ID", action.objID.ToString());

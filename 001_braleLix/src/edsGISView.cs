@@ -612,6 +612,7 @@ namespace braleLix
                 currentLayer.Markers.Add(marker);
                 mainMap.Refresh();
                 component.addNewObject(csiObj);
+                marker.Tag = csiObj.getLink();
             }
             this.currentMarker = marker;
             this.bStartPoint = false;

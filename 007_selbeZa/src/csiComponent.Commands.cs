@@ -129,6 +129,9 @@ namespace selbeZa
         /// </summary>
         public virtual void ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
+            // "Crea" delle viste (tipo param1): l'oggetto chiede alla vista il suo inserimento grafico
+            if (action == _CSI_INSERT && sender is IEdsDrawView)
+                getObject(param1).newGraphObject(new csiObject.csiNewObjectRequest((IEdsView)sender, getDrawObject((IEdsDrawView)sender)));
             foreach (ISubComponent csiSub in subComponents)
             {
                 if (csiSub != null)
