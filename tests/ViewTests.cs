@@ -266,5 +266,33 @@ namespace tests
         {
             foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
         }
+
+        // the CAD view's Crea command for a manhole waits for a click on the drawing: a click at (x, y) adds a manhole to
+        // the model, drawn under the clicked point
+        [Fact]
+        public void CreateAManholeFromTheCadViewWithAClick()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = OpenSewer();
+            try
+            {
+                csiObject net = cmp.getMainObject();
+                lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
+                Control draw = cad.edsCAD.CsiDraw;
+                System.Drawing.Point at = new System.Drawing.Point(draw.Width / 3, draw.Height / 3);
+                Timer t = new Timer { Interval = 100 };
+                t.Tick += (s, e) => { t.Stop(); typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(draw, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) }); };
+                t.Start();
+                string tag = "CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + csiComponent.csiType.POZZETTOFOGNA + ";0;Nuovo pozzetto";
+                SendMenu(main, new csiMenu("", tag), tag, f => f.Close());
+                Assert.Equal(3, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
+                string link = cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 3).getLink();
+                Assert.Equal(link, cad.edsCAD.CsiDraw.ActiveDocument.ActionLayout.GetEntityFromPoint(at, 3, true).Label);
+                cad.Close();
+            }
+            finally { cmp.setModified(false); Stop(main); }
+        }
     }
 }

@@ -2,7 +2,8 @@
 // the non-visual vdDocumentComponent) and the style dialogs, written from what 004_lorveTro
 // calls. The control holds a vdDocument and paints the figures of its layout plainly in plan on
 // a white sheet, zoomed to fit them (or to the window a Zoom command sets), with the document's
-// last prompt at the bottom; the wheel zooms and a drag pans. It has no command line, menus,
+// last prompt at the bottom; the wheel zooms and a drag pans. A user pick waits for the next click
+// on it (left: the point under the mouse; right or Esc: cancel), pumping messages meanwhile. It has no command line, menus,
 // property grid, 3D view, printing or object snaps; the dialogs are not rebuilt and show nothing.
 using System;
 using System.ComponentModel;
@@ -186,6 +187,46 @@ namespace VectorDraw.Professional.Control
                 Invalidate();
             }
             base.OnMouseMove(e);
+        }
+
+        // a user pick under way: the button that ended it and the drawing point clicked
+        bool picking;
+        MouseButtons pickButton;
+        gPoint pickPoint;
+
+        /// <summary>
+        /// Waits for the next click on the control: the drawing point of a left click, null for a
+        /// right click, Esc or the control going away.
+        /// </summary>
+        internal gPoint GetUserClick()
+        {
+            picking = true;
+            pickButton = MouseButtons.None;
+            while (picking && !IsDisposed)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            picking = false;
+            return pickButton == MouseButtons.Left ? pickPoint : null;
+        }
+
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            if (picking)
+            {
+                pickButton = e.Button;
+                pickPoint = ToWorld(e.Location);
+                picking = false;
+            }
+            base.OnMouseClick(e);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape)
+                picking = false;
+            base.OnKeyDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)

@@ -4,9 +4,10 @@
 // blocks and selections, the active pen, layer and hatch settings. Selections filter the entities
 // by label, type, layer and the filter's own test. It is not the CAD engine: it reads and writes
 // no drawing file (DWG/DXF/VDML: Open only starts a new document and reports false, SaveAs writes
-// nothing and reports false), a block loaded from a file is empty (the file is not read), and the interactive commands and
-// user picks (CommandAction.Cmd*, ActionUtility.getUser*) find no user input and report
-// cancellation, as when the user presses Esc. The few commands that take their geometry as
+// nothing and reports false), a block loaded from a file is empty (the file is not read), and the interactive commands find no
+// user input and report cancellation, as when the user presses Esc, but for the user picks of a
+// point, a line's second point and a polyline (ActionUtility.getUserPoint, getUserRefPointLine,
+// CommandAction.CmdPolyLine), which take the clicks on the control that shows the document. The few commands that take their geometry as
 // arguments (3D face, box, cone) add their figure.
 using System;
 using System.Collections.Generic;
@@ -246,7 +247,8 @@ namespace VectorDraw.Professional.vdObjects
 
     /// <summary>
     /// The commands of the CAD engine. Interactive ones find no user input here and return
-    /// false; Zoom (w window, e extents, i in, o out, p previous) and RegenAll act on the control; 3D face, box and cone add their figure.
+    /// false, but CmdPolyLine, whose vertices are the left clicks on the control up to a right click
+    /// or Esc; Zoom (w window, e extents, i in, o out, p previous) and RegenAll act on the control; 3D face, box and cone add their figure.
     /// </summary>
     public class vdCommandAction
     {
@@ -290,7 +292,17 @@ namespace VectorDraw.Professional.vdObjects
         public bool CmdCircle(object center, object radius) { return false; }
         public bool CmdRect(object corner1, object corner2) { return false; }
         public bool CmdRotate(object selection, object basePoint, object angle) { return false; }
-        public bool CmdPolyLine(object points) { return false; }
+        public bool CmdPolyLine(object points)
+        {
+            vdPolyline pl = new vdPolyline(doc);
+            gPoint p;
+            while (doc.ActiveLayOut.Control != null && (p = doc.ActiveLayOut.Control.GetUserClick()) != null)
+                pl.VertexList.Add(new Vertex(p));
+            if (pl.VertexList.Count < 2)
+                return false;
+            doc.AddNew(pl);
+            return true;
+        }
         public bool CmdMultiLine(object points) { return false; }
         public bool CmdCopy(object selection, object from, object to) { return false; }
         public bool CmdText(object text, object point, object angle) { return false; }
@@ -352,20 +364,32 @@ namespace VectorDraw.Professional.vdObjects
     }
 
     /// <summary>
-    /// The user picks of the CAD engine: here no user input is found, so each reports
-    /// cancellation (Cancel or null).
+    /// The user picks of the CAD engine: a point is the next left click on the control that shows
+    /// the document (a right click, Esc or no control cancel: Cancel or null); no selection or
+    /// distance is picked.
     /// </summary>
     public class vdActionUtility
     {
+        readonly vdDocument doc;
+
+        internal vdActionUtility(vdDocument doc)
+        {
+            this.doc = doc;
+        }
+
         public vdSelection getUserSelection() { return null; }
 
         public StatusCode getUserPoint(out gPoint p)
         {
-            p = null;
-            return StatusCode.Cancel;
+            p = doc.ActiveLayOut.Control != null ? doc.ActiveLayOut.Control.GetUserClick() : null;
+            return p != null ? StatusCode.Success : StatusCode.Cancel;
         }
 
-        public object getUserRefPointLine(gPoint reference) { return null; }
+        public object getUserRefPointLine(gPoint reference)
+        {
+            gPoint p;
+            return getUserPoint(out p) == StatusCode.Success ? p : null;
+        }
         public object getUserDist(gPoint reference) { return null; }
     }
 
@@ -412,7 +436,7 @@ namespace VectorDraw.Professional.vdObjects
         public vdBlocks Blocks { get; private set; }
         public vdSelections Selections { get; private set; }
         public readonly vdCommandAction CommandAction;
-        public readonly vdActionUtility ActionUtility = new vdActionUtility();
+        public readonly vdActionUtility ActionUtility;
         public readonly vdActionLayout ActionLayout;
 
         public vdLayer ActiveLayer { get; set; }
@@ -432,6 +456,7 @@ namespace VectorDraw.Professional.vdObjects
         public vdDocument()
         {
             CommandAction = new vdCommandAction(this);
+            ActionUtility = new vdActionUtility(this);
             ActionLayout = new vdActionLayout(this);
             New();
         }
