@@ -273,9 +273,10 @@ namespace tests
         }
 
         // on the map of a new sewer network, "Imposta territorio" georeferences it; then Crea > the manhole's entry and a
-        // click on the map add a manhole at the clicked lat/lon (and its Web Mercator drawing point), with its marker
+        // click on the map add a manhole at the clicked lat/lon (and its Web Mercator drawing point), with its marker; a
+        // pipe is drawn with its clicks the same way
         [Fact]
-        public void CreateAManholeFromTheMapWithAClick()
+        public void CreateAManholeAndAPipeFromTheMapWithClicks()
         {
             EvnoVo.frmMain main = StartMain();
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
@@ -293,6 +294,17 @@ namespace tests
                 Assert.Equal(at.Lng, p.getY(10), 9);
                 Assert.Equal(GIS.LatLonToMercator(at.Lat, at.Lng).x, p.X, 3);
                 Assert.Contains(ctl.Overlays.SelectMany(o => o.Markers), m => (string)m.Tag == p.getLink());
+
+                // and a pipe: its entry, two left clicks for its vertices, a right click to end it
+                create = csiTaskManager.menu.mnuMapCreate.items.Cast<csiMenu>().SelectMany(m => m.items.Cast<csiMenu>()).First(m => m.tag.StartsWith("MapCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + csiComponent.csiType.COLLETTORESCARICO + ";"));
+                Menu(main, create.tag);
+                GMap.NET.PointLatLng end = ctl.FromLocalToLatLng(150, 90);
+                Click(ctl, MouseButtons.Left, 50, 60);
+                Click(ctl, MouseButtons.Left, 150, 90);
+                Click(ctl, MouseButtons.Right, 150, 90);
+                csiObject pipe = cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1);
+                Assert.Equal(end.Lng, pipe.loadCoords(10)[1].y, 1e-6); // kept to six decimals
+                Assert.Contains(ctl.Overlays.SelectMany(o => o.Routes), r => Convert.ToString(r.Tag) == pipe.getLink());
                 map.Close();
             }
             finally { cmp.setModified(false); main.Close(); }

@@ -6,7 +6,7 @@ namespace braleLix
 {
     /// <summary>
     /// Gestore dei comandi GIS (csiActionCommand.isActionGIS): apre la mappa del modello, vi fa
-    /// scegliere un punto o un riquadro, passa l'inserimento di un punto e la localizzazione alla vista mappa
+    /// scegliere un punto o un riquadro, passa l'inserimento di un punto o di una polilinea e la localizzazione alla vista mappa
     /// </summary>
     public class edsCommandManager
     {
@@ -56,6 +56,12 @@ namespace braleLix
                     {
                         edsGISView view = getView(action);
                         if (view != null) view.insertNewObjectByPoint(action.csiObj, false, action.req);
+                        break;
+                    }
+                case csiActionCommand.cmd_INSERT_NEWOBJECT_MULTILINE:
+                    {
+                        edsGISView view = getView(action);
+                        if (view != null) view.insertNewObjectByPolyline(action.csiObj, false, false, action.req);
                         break;
                     }
             }
