@@ -267,10 +267,26 @@ namespace tests
             foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
         }
 
+        // the command of the CAD view's Crea entry for the type, while a timer hands the clicks to the drawing control
+        static void Create(EvnoVo.frmMain main, Control draw, int ot_type, params MouseEventArgs[] clicks)
+        {
+            int n = 0;
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                if (n == clicks.Length) { t.Stop(); return; }
+                typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(draw, new object[] { clicks[n++] });
+            };
+            t.Start();
+            string tag = "CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + ot_type + ";0;Nuovo";
+            Assert.Empty(SendMenu(main, new csiMenu("", tag), tag, f => f.Close()));
+            t.Stop();
+        }
+
         // the CAD view's Crea command for a manhole waits for a click on the drawing: a click at (x, y) adds a manhole to
-        // the model, drawn under the clicked point
+        // the model, drawn under the clicked point; for a pipe, its clicks give its vertices
         [Fact]
-        public void CreateAManholeFromTheCadViewWithAClick()
+        public void CreateAManholeAndAPipeFromTheCadViewWithClicks()
         {
             EvnoVo.frmMain main = StartMain();
             csiComponent cmp = OpenSewer();
@@ -282,14 +298,17 @@ namespace tests
                 lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
                 Control draw = cad.edsCAD.CsiDraw;
                 System.Drawing.Point at = new System.Drawing.Point(draw.Width / 3, draw.Height / 3);
-                Timer t = new Timer { Interval = 100 };
-                t.Tick += (s, e) => { t.Stop(); typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(draw, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) }); };
-                t.Start();
-                string tag = "CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + csiComponent.csiType.POZZETTOFOGNA + ";0;Nuovo pozzetto";
-                SendMenu(main, new csiMenu("", tag), tag, f => f.Close());
+                Create(main, draw, csiComponent.csiType.POZZETTOFOGNA, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
                 Assert.Equal(3, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
                 string link = cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 3).getLink();
                 Assert.Equal(link, cad.edsCAD.CsiDraw.ActiveDocument.ActionLayout.GetEntityFromPoint(at, 3, true).Label);
+
+                // a pipe: two left clicks for its vertices, a right click to end it
+                System.Drawing.Point to = new System.Drawing.Point(draw.Width / 3, draw.Height * 2 / 3);
+                Create(main, draw, csiComponent.csiType.COLLETTORESCARICO, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0),
+                    new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0), new MouseEventArgs(MouseButtons.Right, 1, to.X, to.Y, 0));
+                Assert.Equal(2, cmp.getDataCount(csiComponent.csiType.COLLETTORESCARICO));
+                Assert.Equal(cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 2).getLink(), cad.edsCAD.CsiDraw.ActiveDocument.ActionLayout.GetEntityFromPoint(to, 3, true).Label);
                 cad.Close();
             }
             finally { cmp.setModified(false); Stop(main); }
