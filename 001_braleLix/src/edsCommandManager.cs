@@ -6,7 +6,7 @@ namespace braleLix
 {
     /// <summary>
     /// Gestore dei comandi GIS (csiActionCommand.isActionGIS): apre la mappa del modello, vi fa
-    /// scegliere un punto o un riquadro, passa l'inserimento di un punto e la localizzazione alla vista mappa
+    /// scegliere un punto o un riquadro, passa l'inserimento di un punto o di una polilinea e la localizzazione alla vista mappa
     /// </summary>
     public class edsCommandManager
     {
@@ -58,6 +58,12 @@ namespace braleLix
                         if (view != null) view.insertNewObjectByPoint(action.csiObj, false, action.req);
                         break;
                     }
+                case csiActionCommand.cmd_INSERT_NEWOBJECT_MULTILINE:
+                    {
+                        edsGISView view = getView(action);
+                        if (view != null) view.insertNewObjectByPolyline(action.csiObj, false, false, action.req);
+                        break;
+                    }
             }
             return results;
         }
@@ -81,6 +87,8 @@ namespace braleLix
         {
             // la mappa disegna il territorio del modello: come il modello stradale, uno e un solo territorio
             action.component.checkSingleObj(csiComponent.csiType.TERRITORIO);
+            // e la sua georeferenziazione (una sola), che "Imposta territorio" porta su EPSG:3857
+            action.component.checkSingleObj(257);
             edsGISView view = new edsGISView(action.component);
             view.ot_type = action.ot_type;
             view.csiObjDraw = action.component.getObject(action.ot_type, "ID", action.objID.ToString());
