@@ -267,9 +267,15 @@ namespace tests
             foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
         }
 
-        // the command of the CAD view's Crea entry for the type, while a timer hands the clicks to the drawing control
+        // the CAD view's Crea entry for the type, clicked on the ribbon's Crea panel (of the CAD tab) as the ribbon does,
+        // while a timer hands the clicks to the drawing control
         static void Create(EvnoVo.frmMain main, Control draw, int ot_type, params MouseEventArgs[] clicks)
         {
+            RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.First(r => r.Tag == csiTaskManager.menu.mnuCadModel);
+            RibbonPanel crea = tab.Panels.First(p => p.Text == "Crea");
+            Assert.True(tab.Visible && crea.Visible);
+            RibbonButton entry = crea.Items.OfType<RibbonButton>().SelectMany(b => b.DropDownItems).OfType<RibbonButton>()
+                .First(b => ((csiMenu)b.Tag).tag.StartsWith("CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + ot_type + ";"));
             int n = 0;
             Timer t = new Timer { Interval = 100 };
             t.Tick += (s, e) =>
@@ -278,13 +284,13 @@ namespace tests
                 typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(draw, new object[] { clicks[n++] });
             };
             t.Start();
-            string tag = "CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + ot_type + ";0;Nuovo";
-            Assert.Empty(SendMenu(main, new csiMenu("", tag), tag, f => f.Close()));
+            typeof(RibbonButton).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(entry, null);
             t.Stop();
         }
 
-        // the CAD view's Crea command for a manhole waits for a click on the drawing: a click at (x, y) adds a manhole to
-        // the model, drawn under the clicked point; for a pipe, its clicks give its vertices
+        // the ribbon's Crea panel of the CAD view lists the network's children: the manhole's entry waits for a click on the
+        // drawing, and a click at (x, y) adds a manhole to the model, drawn under the clicked point; for a pipe, its
+        // clicks give its vertices
         [Fact]
         public void CreateAManholeAndAPipeFromTheCadViewWithClicks()
         {

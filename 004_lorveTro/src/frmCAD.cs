@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using selbeZa;
 
@@ -44,6 +45,59 @@ namespace lorveTro
             edsCAD.bCmdZoomExtend = true;
             edsCAD.regen();
             Text = edsCAD.getTitle();
+            makeToolBarChildreen();
+        }
+
+        void frmCAD_Activated(object sender, EventArgs e)
+        {
+            //Carica i comandi del prodotto dipendenti dalla vista
+            makeToolBarChildreen();
+        }
+
+        /// <summary>
+        /// menu Crea: una voce per ogni figlio che l'oggetto disegnato può creare nel modo di disegno corrente
+        /// (come makeToolBarChildreen della mappa), con i tag che onCreate della vista e il gestore dei comandi leggono
+        /// </summary>
+        private void makeToolBarChildreen()
+        {
+            csiDrawMode dm = edsCAD.getCsiDrawMode();
+            if (dm == null) return;
+
+            csiObject obj = edsCAD.csiObjDraw;
+            if (obj == null) return;
+
+            csiTaskManager.menu.mnuCadCreate.items.Clear();
+            foreach (string child in edsCAD.getObjectChildreen(obj))
+            {
+                // name;ot_type;listName;icon[;newCommand], come li fa getObjectChildreen
+                string[] t = child.Split(';');
+                if (t.Length < 4) continue;
+
+                int ot_type = Convert.ToInt16(t[1]);
+                csiObjectAccess acc = edsCAD.component.getAccessChildObject(edsCAD.ot_type, ot_type);
+                if (!Object.Equals(acc, null) && !acc.bDrawNew) continue;
+                csiObject clobj = edsCAD.component.getObject(ot_type);
+                if (clobj == null) continue;
+                if (obj.isEnabledChild(clobj.objectName(), dm) == false) continue;
+
+                Bitmap icon0 = csiComponent.getImage("_" + t[3]);
+                Bitmap icon1 = csiComponent.getImage("_" + t[3] + "l");
+                if (icon1 == null) icon1 = icon0;
+                csiMenu mgChild = new csiMenu(clobj.objectName(), "CadCreate", icon0, icon1);
+
+                // "cmd;ot_type;0;titolo", che onCreate passa a executeCommand
+                string newObject = clobj.getNewObjectName();
+                if (clobj.isEnabledCommand(newObject, dm))
+                    mgChild.items.Add(new csiMenu(newObject, "CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + t[1] + ";0;" + newObject, icon0, icon1));
+                if (clobj.isEnabledCommand("Visualizza lista", dm))
+                    mgChild.items.Add(new csiMenu("Visualizza lista", "CadViewList." + t[1] + "." + t[2], csiComponent.getImage("list16"), csiComponent.getImage("list32")));
+                if (clobj.isEnabledCommand("Cambia valori di default", dm))
+                    mgChild.items.Add(new csiMenu("Cambia valori di default", "CadChangeDefault." + t[1], csiComponent.getImage("_14"), csiComponent.getImage("_14l")));
+
+                csiTaskManager.menu.mnuCadCreate.items.Add(mgChild);
+            }
+
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("cad.create", edsCAD.component, edsCAD);
         }
 
         void frmCAD_FormClosed(object sender, FormClosedEventArgs e)
@@ -99,6 +153,7 @@ namespace lorveTro
             this.Name = "frmCAD";
             this.Text = "CAD";
             this.Load += new System.EventHandler(this.frmCAD_Load);
+            this.Activated += new System.EventHandler(this.frmCAD_Activated);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmCAD_FormClosed);
             this.ResumeLayout(false);
         }
