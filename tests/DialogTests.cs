@@ -1,0 +1,140 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using selbeZa;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// The wizards and dialogs that a command opens, driven on the running main window behind the licence check: each
+    /// is completed as a user would and what it leaves in the model is checked.
+    /// </summary>
+    public class DialogTests
+    {
+        static EvnoVo.frmMain StartMain()
+        {
+            TestInstall.Create();
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(ac => { if (ac.cmd == csiActionCommand.cmd_SHOW_MESSAGE) { Log("MSG " + ac.title + Environment.StackTrace); return null; } return melnoMex.edsCommandManager.handleCommand(ac); });
+            EvnoVo.frmMain f = new EvnoVo.frmMain();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        static void Log(string s) { File.AppendAllText("/tmp/w/S12.log", s + "\n"); }
+        static void Stop(EvnoVo.frmMain main)
+        {
+            if (csiTaskManager.last != null) csiTaskManager.last.setModified(false);
+            main.Close();
+            csiTaskManager.handleCommand = null;
+        }
+
+        // runs send; each modal dialog that shows meanwhile is handed once to onDialog; returns their types in order
+        static List<Type> Drive(Action send, Action<Form> onDialog)
+        {
+            var seen = new List<Form>();
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                //Log("tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + ":" + x.Modal + x.Visible)));
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); Form d = f; f.BeginInvoke((Action)(() => { try { onDialog(d); } catch (Exception x) { Log("EXC " + x); throw; } })); }
+            };
+            t.Start();
+            try { send(); } finally { t.Stop(); }
+            return seen.Select(f => f.GetType()).ToList();
+        }
+
+        static T Get<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        [Fact]
+        public void Probe()
+        {
+            var main = StartMain();
+            foreach (string d in new[] { "Fognatura", "Acquedotto", "ReteDeflusso" })
+            {
+                var di = csiTaskManager.findDomain(d);
+                if (di == null) { Log("no domain " + d); continue; }
+                csiTaskManager.app.config = csiTaskManager.app.getTestFlags();
+                string file = Path.Combine(csiTaskManager.EdsDIR, "probe." + di.extension);
+                csiComponent cmp = csiTaskManager.CreateNewComponent(di, file, false);
+                csiObject terr = cmp.getObject(csiComponent.csiType.TERRITORIO, 0);
+                terr.setDefault();
+                cmp.addNewObject(terr);
+                Log(d + " main " + cmp.getMainObject().csiType() + " terr " + cmp.getTerritorio());
+                cmp.Save();
+                Log(File.ReadAllText(file));
+            }
+        }
+
+        // New sewer model: its workflow opens the territory wizard, then the network wizard; what is chosen in them goes to the model
+        [Fact]
+        public void NewSewerModelRunsTheTerritoryAndNetworkWizards()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiComponent cmp = null;
+                var shown = Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), true), f =>
+                {
+                    if (f is melnoMex.frmWizardTerrain) Get<Button>(f, "OKButton").PerformClick();
+                    else if (f is melnoMex.frmWizardFgnNet)
+                    {
+                        Get<TextBox>(f, "NomeTextBox").Text = "ReteNord";
+                        Get<NumericUpDown>(f, "LegPio1a_NumericUpDown").Value = 48;
+                        Get<NumericUpDown>(f, "WpNumericUpDown").Value = 25;
+                        Button next = Get<Button>(f, "NextButton");
+                        while (next.Enabled) next.PerformClick();
+                        Get<Button>(f, "EndButton").PerformClick();
+                    }
+                    else f.Close();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardTerrain), typeof(melnoMex.frmWizardFgnNet) }, shown);
+                // the territory: the wizard's 1000 x 1000 m corners as control points
+                point3D far = cmp.getTerritorio().loadCoords(0)[2];
+                Assert.Equal(1000, far.x);
+                Assert.Equal(1000, far.y);
+                // the network: its name and the default pipe that new pipes copy
+                Assert.Equal("ReteNord", cmp.getObject(csiComponent.csiType.FOGNATURA, 1).getName());
+                Assert.Equal(25, cmp.getDefaultObject(csiComponent.csiType.COLLETTORESCARICO).getVarD("Wp"));
+            }
+            finally { Stop(main); }
+        }
+
+        // The runoff network wizard (the wizard command on the network): name, rain law and default channel go to the model
+        [Fact]
+        public void RunoffNetworkWizardSetsNameRainLawAndDefaultChannel()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteDeflusso"), Path.Combine(csiTaskManager.EdsDIR, "rete.defnet"), false);
+                csiObject rete = cmp.getObject(csiComponent.csiType.CSIRETEDEFLUSSO, 1);
+                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
+                {
+                    if (!(f is melnoMex.frmWizardDefNet)) { f.Close(); return; }
+                    Get<TextBox>(f, "NomeTextBox").Text = "Canali";
+                    Get<NumericUpDown>(f, "LegPio1a_NumericUpDown").Value = 48;
+                    Get<NumericUpDown>(f, "WpNumericUpDown").Value = 25;
+                    Button next = Get<Button>(f, "NextButton");
+                    while (next.Enabled) next.PerformClick();
+                    Get<Button>(f, "EndButton").PerformClick();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardDefNet) }, shown);
+                Assert.Equal("Canali", cmp.getObject(csiComponent.csiType.CSIRETEDEFLUSSO, 1).getName());
+                Assert.Equal(48, cmp.getObject(csiComponent.csiType.LEGGEPIOGGIA, 1).getVarD("a"));
+                // the channel that new channels copy (csiCanale registered by the domain)
+                Assert.Equal(25, cmp.getDefaultObject(csiComponent.csiType.CSICANALE).getVarD("Wp"));
+            }
+            finally { Stop(main); }
+        }
+    }
+}
