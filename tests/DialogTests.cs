@@ -136,5 +136,64 @@ namespace tests
             }
             finally { Stop(main); }
         }
+
+        // Apri Archivio > Tipologie (locked while hibernated: the command behind the button): the archive's tree
+        // lists its typologies; a typology added to the archive shows in the count
+        [Fact]
+        public void ArchiveTreeListsTheArchiveClasses()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
+                ac.cmd = csiActionCommand.cmd_MENU_COMMAND;
+                ac.menu = csiTaskManager.menu.mnuMainArchivi.items.First(m => m.tag == "ArchivioTipologie");
+                melnoMex.edsCommandManager.handleCommand(ac);
+                Application.DoEvents();
+                melnoMex.frmTreeViewEditor tree = Application.OpenForms.OfType<melnoMex.frmTreeViewEditor>().Single();
+                csiComponent arc = (csiComponent)tree.getComponent();
+                Assert.Same(csiTaskManager.openArchivio("tipologie"), arc);
+                csiObject t = arc.getObject(csiComponent.csiType.TIPOLOGIA, 0);
+                t.setDefault();
+                arc.addNewObject(t);
+                tree.RefreshView();
+                string[] branches = tree.csiTreeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                Assert.Contains(t.objectName() + " (1)", branches);
+                arc.setModified(false);
+                tree.Close();
+            }
+            finally { Stop(main); }
+        }
+
+        // A list selection offered from the model or the shared archive: choosing the archive lists the archive's objects
+        [Fact]
+        public void SelectionFromTheSharedArchiveListsTheArchive()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+                csiComponent arc = csiTaskManager.openArchivio("tipologie");
+                csiComponent listed = null;
+                var shown = Drive(() => csiActionCommand.SelectByListEditor(cmp, main, "Tipologie", csiComponent.csiType.TIPOLOGIA, "", false, arc, false), f =>
+                {
+                    if (f is melnoMex.frmSelectArchivio)
+                    {
+                        Get<RadioButton>(f, "CondivisoRadioButton").Checked = true;
+                        Get<Button>(f, "OKButton").PerformClick();
+                    }
+                    else
+                    {
+                        if (f is melnoMex.frmDataGridEditor) listed = ((melnoMex.frmDataGridEditor)f).component;
+                        f.Close();
+                    }
+                });
+                cmp.setModified(false);
+                arc.setModified(false);
+                Assert.Equal(new[] { typeof(melnoMex.frmSelectArchivio), typeof(melnoMex.frmDataGridEditor) }, shown);
+                Assert.Same(arc, listed);
+            }
+            finally { Stop(main); }
+        }
     }
 }
