@@ -195,5 +195,32 @@ namespace tests
             }
             finally { Stop(main); }
         }
+
+        // The sewage plant wizard (the wizard command on the plant): inhabitants and plant type go to the plant, which is rebuilt
+        [Fact]
+        public void SewagePlantWizard()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Depuratore"), Path.Combine(csiTaskManager.EdsDIR, "impianto.dep"), false);
+                csiObject imp = cmp.getObject(5037, 1);
+                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, imp.csiType(), imp.ID), f =>
+                {
+                    if (!(f is melnoMex.frmWizardImp)) { f.Close(); return; }
+                    Get<NumericUpDown>(f, "numAbEq").Value = 12000;
+                    Get<RadioButton>(f, "radioFgnMista").Checked = true;
+                    Get<Button>(f, "btnOK").PerformClick();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardImp) }, shown);
+                imp = cmp.getObject(5037, 1);
+                Assert.Equal(12000, imp.getVarD("ab"));
+                // a combined sewer: the plant is rebuilt with dilution 6
+                Assert.Equal("mista", imp.getVarS("TipoFognatura"));
+                Assert.Equal(6, imp.getVarD("Diluizione"));
+            }
+            finally { Stop(main); }
+        }
     }
 }
