@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,14 +18,13 @@ namespace tests
         static EvnoVo.frmMain StartMain()
         {
             TestInstall.Create();
-            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(ac => { if (ac.cmd == csiActionCommand.cmd_SHOW_MESSAGE) { Log("MSG " + ac.title + Environment.StackTrace); return null; } return melnoMex.edsCommandManager.handleCommand(ac); });
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
             EvnoVo.frmMain f = new EvnoVo.frmMain();
             f.Show();
             Application.DoEvents();
             return f;
         }
 
-        static void Log(string s) { File.AppendAllText("/tmp/w/S12.log", s + "\n"); }
         static void Stop(EvnoVo.frmMain main)
         {
             if (csiTaskManager.last != null) csiTaskManager.last.setModified(false);
@@ -32,46 +32,28 @@ namespace tests
             csiTaskManager.handleCommand = null;
         }
 
-        // runs send; each modal dialog that shows meanwhile is handed once to onDialog; returns their types in order
+        // runs send; each modal dialog that shows meanwhile is handed once to onDialog (a failure there closes the dialog
+        // and is thrown at the end); returns their types in order
         static List<Type> Drive(Action send, Action<Form> onDialog)
         {
             var seen = new List<Form>();
+            Exception error = null;
             Timer t = new Timer();
             t.Interval = 100;
             t.Tick += (s, e) =>
             {
-                //Log("tick " + string.Join(",", Application.OpenForms.Cast<Form>().Select(x => x.GetType().Name + ":" + x.Modal + x.Visible)));
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); Form d = f; f.BeginInvoke((Action)(() => { try { onDialog(d); } catch (Exception x) { Log("EXC " + x); throw; } })); }
+                    if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); Form d = f; f.BeginInvoke((Action)(() => { try { onDialog(d); } catch (Exception x) { error = error ?? x; d.Close(); } })); }
             };
             t.Start();
             try { send(); } finally { t.Stop(); }
+            if (error != null) throw error;
             return seen.Select(f => f.GetType()).ToList();
         }
 
         static T Get<T>(Form f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true)[0];
-        }
-
-        [Fact]
-        public void Probe()
-        {
-            var main = StartMain();
-            foreach (string d in new[] { "Fognatura", "Acquedotto", "ReteDeflusso" })
-            {
-                var di = csiTaskManager.findDomain(d);
-                if (di == null) { Log("no domain " + d); continue; }
-                csiTaskManager.app.config = csiTaskManager.app.getTestFlags();
-                string file = Path.Combine(csiTaskManager.EdsDIR, "probe." + di.extension);
-                csiComponent cmp = csiTaskManager.CreateNewComponent(di, file, false);
-                csiObject terr = cmp.getObject(csiComponent.csiType.TERRITORIO, 0);
-                terr.setDefault();
-                cmp.addNewObject(terr);
-                Log(d + " main " + cmp.getMainObject().csiType() + " terr " + cmp.getTerritorio());
-                cmp.Save();
-                Log(File.ReadAllText(file));
-            }
         }
 
         // New sewer model: its workflow opens the territory wizard, then the network wizard; what is chosen in them goes to the model
@@ -84,7 +66,14 @@ namespace tests
                 csiComponent cmp = null;
                 var shown = Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), true), f =>
                 {
-                    if (f is melnoMex.frmWizardTerrain) Get<Button>(f, "OKButton").PerformClick();
+                    if (f is melnoMex.frmWizardTerrain)
+                    {
+                        // the groundwater level, as the property grid writes it
+                        object d = Get<PropertyGrid>(f, "DataPropertyGrid").SelectedObject;
+                        TypeDescriptor.GetProperties(d)["bFalda"].SetValue(d, true);
+                        TypeDescriptor.GetProperties(d)["Zw"].SetValue(d, 2.5);
+                        Get<Button>(f, "OKButton").PerformClick();
+                    }
                     else if (f is melnoMex.frmWizardFgnNet)
                     {
                         Get<TextBox>(f, "NomeTextBox").Text = "ReteNord";
@@ -97,7 +86,9 @@ namespace tests
                     else f.Close();
                 });
                 Assert.Equal(new[] { typeof(melnoMex.frmWizardTerrain), typeof(melnoMex.frmWizardFgnNet) }, shown);
-                // the territory: the wizard's 1000 x 1000 m corners as control points
+                // the territory: its groundwater and the wizard's 1000 x 1000 m corners as control points
+                Assert.True(cmp.getTerritorio().getVarB("Falda"));
+                Assert.Equal(2.5, cmp.getTerritorio().getVarD("Zw"));
                 point3D far = cmp.getTerritorio().loadCoords(0)[2];
                 Assert.Equal(1000, far.x);
                 Assert.Equal(1000, far.y);
@@ -219,6 +210,31 @@ namespace tests
                 // a combined sewer: the plant is rebuilt with dilution 6
                 Assert.Equal("mista", imp.getVarS("TipoFognatura"));
                 Assert.Equal(6, imp.getVarD("Diluizione"));
+            }
+            finally { Stop(main); }
+        }
+
+        // The water network wizard (the wizard command on the network): its name and pipe roughness formula go to the model
+        [Fact]
+        public void WaterNetworkWizardSetsNameAndFormula()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+                csiObject rete = cmp.getMainObject();
+                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
+                {
+                    if (!(f is melnoMex.frmWizardAcqNet)) { f.Close(); return; }
+                    object d = Get<PropertyGrid>(f, "DataPropertyGrid").SelectedObject;
+                    TypeDescriptor.GetProperties(d)["Nome"].SetValue(d, "Alto");
+                    TypeDescriptor.GetProperties(d)["FormulaScabrezza"].SetValue(d, "Hazen-Williams");
+                    Get<Button>(f, "OKButton").PerformClick();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardAcqNet) }, shown);
+                Assert.Equal("Alto", cmp.getMainObject().getName());
+                Assert.Equal("Hazen-Williams", cmp.getObject((int)csiInterfaceLib.DataType.dAcqCalcolo, 1).getVarS("Formula"));
             }
             finally { Stop(main); }
         }

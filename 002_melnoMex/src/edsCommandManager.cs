@@ -699,13 +699,13 @@ namespace melnoMex
                         ac.objID = obj.ID;
                     }
 
-                    frmWizardEdificio f1 = new frmWizardEdificio();
+                    frmWizardEdiMod f1 = new frmWizardEdiMod();
                     f1.csiObj = ac.component.getObject(ac.ot_type, "ID", ac.objID.ToString());
                     f1.ShowDialog();
                 }
                 else
                 {
-                    frmWizardEdificio f1 = new frmWizardEdificio();
+                    frmWizardEdiMod f1 = new frmWizardEdiMod();
                     f1.csiObj = ac.component.getObject(ac.ot_type, "ID", ac.objID.ToString());
                     f1.ShowDialog();
                 }

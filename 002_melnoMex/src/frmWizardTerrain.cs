@@ -24,7 +24,7 @@ namespace melnoMex
                 return;
             Text = "Procedura guidata " + csiObj.objectName() + " <" + csiObj.getName() + ">";
             data = csiObj.getWizardData();
-            DataPropertyGrid.SelectedObject = data;
+            DataPropertyGrid.SelectedObject = new edsWizardFields(data);
         }
 
         private void OKButton_Click(object sender, EventArgs e)
