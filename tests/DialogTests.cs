@@ -95,6 +95,8 @@ namespace tests
                 // the network: its name and the default pipe that new pipes copy
                 Assert.Equal("ReteNord", cmp.getObject(csiComponent.csiType.FOGNATURA, 1).getName());
                 Assert.Equal(25, cmp.getDefaultObject(csiComponent.csiType.COLLETTORESCARICO).getVarD("Wp"));
+                // the model's rain law
+                Assert.Equal(48, cmp.getObject(csiComponent.csiType.LEGGEPIOGGIA, 1).getVarD("a"));
             }
             finally { Stop(main); }
         }

@@ -219,7 +219,7 @@ namespace selbeZa
 
             if (d.collettore != null) component.setDefaultObject(d.collettore);
 
-            csiLeggePioggia legpio = (csiLeggePioggia)component.getObject(3122);
+            csiLeggePioggia legpio = (csiLeggePioggia)component.getObject(3122, 1);
             if (!object.Equals(legpio, null))
             {
                 // The chosen law index picks both the description and which coefficient set is
