@@ -240,5 +240,42 @@ namespace tests
             }
             finally { Stop(main); }
         }
+
+        // Cerca in the list of a model's manholes: the search window finds the row holding the text
+        [Fact]
+        public void ListSearchFindsTheRowWithTheText()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+                string net = cmp.getMainObject().getLink();
+                foreach (string n in new[] { "P1", "P2", "P3" })
+                    csiPozzettoFogna.add(cmp, new point3D(1000, 2000), net, "").Nome = n;
+                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSectionList, csiComponent.csiType.POZZETTOFOGNA, 0));
+                Application.DoEvents();
+                melnoMex.frmDataGridEditor list = Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().Single();
+                AllItems(list).First(i => i.Name == "FindToolStripButton").PerformClick();
+                Application.DoEvents();
+                melnoMex.frmListSearch search = Application.OpenForms.OfType<melnoMex.frmListSearch>().Single();
+                Get<TextBox>(search, "SearchTextBox").Text = "p2";
+                Get<Button>(search, "SearchButton").PerformClick();
+                DataGridView grid = Get<DataGridView>(list, "dataGridView");
+                Assert.Equal("P2", grid.CurrentRow.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).First(v => v.StartsWith("P")));
+                search.Hide();
+                list.Close();
+                cmp.setModified(false);
+            }
+            finally { Stop(main); }
+        }
+
+        static IEnumerable<ToolStripItem> AllItems(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                if (x is ToolStrip) foreach (ToolStripItem i in ((ToolStrip)x).Items) yield return i;
+                foreach (ToolStripItem i in AllItems(x)) yield return i;
+            }
+        }
     }
 }
