@@ -1,0 +1,281 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using selbeZa;
+using Xunit;
+
+namespace tests
+{
+    /// <summary>
+    /// The wizards and dialogs that a command opens, driven on the running main window behind the licence check: each
+    /// is completed as a user would and what it leaves in the model is checked.
+    /// </summary>
+    public class DialogTests
+    {
+        static EvnoVo.frmMain StartMain()
+        {
+            TestInstall.Create();
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
+            EvnoVo.frmMain f = new EvnoVo.frmMain();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        static void Stop(EvnoVo.frmMain main)
+        {
+            if (csiTaskManager.last != null) csiTaskManager.last.setModified(false);
+            main.Close();
+            csiTaskManager.handleCommand = null;
+        }
+
+        // runs send; each modal dialog that shows meanwhile is handed once to onDialog (a failure there closes the dialog
+        // and is thrown at the end); returns their types in order
+        static List<Type> Drive(Action send, Action<Form> onDialog)
+        {
+            var seen = new List<Form>();
+            Exception error = null;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); Form d = f; f.BeginInvoke((Action)(() => { try { onDialog(d); } catch (Exception x) { error = error ?? x; d.Close(); } })); }
+            };
+            t.Start();
+            try { send(); } finally { t.Stop(); }
+            if (error != null) throw error;
+            return seen.Select(f => f.GetType()).ToList();
+        }
+
+        static T Get<T>(Form f, string name) where T : Control
+        {
+            return (T)f.Controls.Find(name, true)[0];
+        }
+
+        // New sewer model: its workflow opens the territory wizard, then the network wizard; what is chosen in them goes to the model
+        [Fact]
+        public void NewSewerModelRunsTheTerritoryAndNetworkWizards()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiComponent cmp = null;
+                var shown = Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), true), f =>
+                {
+                    if (f is melnoMex.frmWizardTerrain)
+                    {
+                        // the groundwater level, as the property grid writes it
+                        object d = Get<PropertyGrid>(f, "DataPropertyGrid").SelectedObject;
+                        TypeDescriptor.GetProperties(d)["bFalda"].SetValue(d, true);
+                        TypeDescriptor.GetProperties(d)["Zw"].SetValue(d, 2.5);
+                        Get<Button>(f, "OKButton").PerformClick();
+                    }
+                    else if (f is melnoMex.frmWizardFgnNet)
+                    {
+                        Get<TextBox>(f, "NomeTextBox").Text = "ReteNord";
+                        Get<NumericUpDown>(f, "LegPio1a_NumericUpDown").Value = 48;
+                        Get<NumericUpDown>(f, "WpNumericUpDown").Value = 25;
+                        Button next = Get<Button>(f, "NextButton");
+                        while (next.Enabled) next.PerformClick();
+                        Get<Button>(f, "EndButton").PerformClick();
+                    }
+                    else f.Close();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardTerrain), typeof(melnoMex.frmWizardFgnNet) }, shown);
+                // the territory: its groundwater and the wizard's 1000 x 1000 m corners as control points
+                Assert.True(cmp.getTerritorio().getVarB("Falda"));
+                Assert.Equal(2.5, cmp.getTerritorio().getVarD("Zw"));
+                point3D far = cmp.getTerritorio().loadCoords(0)[2];
+                Assert.Equal(1000, far.x);
+                Assert.Equal(1000, far.y);
+                // the network: its name and the default pipe that new pipes copy
+                Assert.Equal("ReteNord", cmp.getObject(csiComponent.csiType.FOGNATURA, 1).getName());
+                Assert.Equal(25, cmp.getDefaultObject(csiComponent.csiType.COLLETTORESCARICO).getVarD("Wp"));
+                // the model's rain law
+                Assert.Equal(48, cmp.getObject(csiComponent.csiType.LEGGEPIOGGIA, 1).getVarD("a"));
+            }
+            finally { Stop(main); }
+        }
+
+        // The runoff network wizard (the wizard command on the network): name, rain law and default channel go to the model
+        [Fact]
+        public void RunoffNetworkWizardSetsNameRainLawAndDefaultChannel()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteDeflusso"), Path.Combine(csiTaskManager.EdsDIR, "rete.defnet"), false);
+                csiObject rete = cmp.getObject(csiComponent.csiType.CSIRETEDEFLUSSO, 1);
+                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
+                {
+                    if (!(f is melnoMex.frmWizardDefNet)) { f.Close(); return; }
+                    Get<TextBox>(f, "NomeTextBox").Text = "Canali";
+                    Get<NumericUpDown>(f, "LegPio1a_NumericUpDown").Value = 48;
+                    Get<NumericUpDown>(f, "WpNumericUpDown").Value = 25;
+                    Button next = Get<Button>(f, "NextButton");
+                    while (next.Enabled) next.PerformClick();
+                    Get<Button>(f, "EndButton").PerformClick();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardDefNet) }, shown);
+                Assert.Equal("Canali", cmp.getObject(csiComponent.csiType.CSIRETEDEFLUSSO, 1).getName());
+                Assert.Equal(48, cmp.getObject(csiComponent.csiType.LEGGEPIOGGIA, 1).getVarD("a"));
+                // the channel that new channels copy (csiCanale registered by the domain)
+                Assert.Equal(25, cmp.getDefaultObject(csiComponent.csiType.CSICANALE).getVarD("Wp"));
+            }
+            finally { Stop(main); }
+        }
+
+        // Apri Archivio > Tipologie (locked while hibernated: the command behind the button): the archive's tree
+        // lists its typologies; a typology added to the archive shows in the count
+        [Fact]
+        public void ArchiveTreeListsTheArchiveClasses()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
+                ac.cmd = csiActionCommand.cmd_MENU_COMMAND;
+                ac.menu = csiTaskManager.menu.mnuMainArchivi.items.First(m => m.tag == "ArchivioTipologie");
+                melnoMex.edsCommandManager.handleCommand(ac);
+                Application.DoEvents();
+                melnoMex.frmTreeViewEditor tree = Application.OpenForms.OfType<melnoMex.frmTreeViewEditor>().Single();
+                csiComponent arc = (csiComponent)tree.getComponent();
+                Assert.Same(csiTaskManager.openArchivio("tipologie"), arc);
+                csiObject t = arc.getObject(csiComponent.csiType.TIPOLOGIA, 0);
+                t.setDefault();
+                arc.addNewObject(t);
+                tree.RefreshView();
+                string[] branches = tree.csiTreeView.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                Assert.Contains(t.objectName() + " (1)", branches);
+                arc.setModified(false);
+                tree.Close();
+            }
+            finally { Stop(main); }
+        }
+
+        // A list selection offered from the model or the shared archive: choosing the archive lists the archive's objects
+        [Fact]
+        public void SelectionFromTheSharedArchiveListsTheArchive()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+                csiComponent arc = csiTaskManager.openArchivio("tipologie");
+                csiComponent listed = null;
+                var shown = Drive(() => csiActionCommand.SelectByListEditor(cmp, main, "Tipologie", csiComponent.csiType.TIPOLOGIA, "", false, arc, false), f =>
+                {
+                    if (f is melnoMex.frmSelectArchivio)
+                    {
+                        Get<RadioButton>(f, "CondivisoRadioButton").Checked = true;
+                        Get<Button>(f, "OKButton").PerformClick();
+                    }
+                    else
+                    {
+                        if (f is melnoMex.frmDataGridEditor) listed = ((melnoMex.frmDataGridEditor)f).component;
+                        f.Close();
+                    }
+                });
+                cmp.setModified(false);
+                arc.setModified(false);
+                Assert.Equal(new[] { typeof(melnoMex.frmSelectArchivio), typeof(melnoMex.frmDataGridEditor) }, shown);
+                Assert.Same(arc, listed);
+            }
+            finally { Stop(main); }
+        }
+
+        // The sewage plant wizard (the wizard command on the plant): inhabitants and plant type go to the plant, which is rebuilt
+        [Fact]
+        public void SewagePlantWizard()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Depuratore"), Path.Combine(csiTaskManager.EdsDIR, "impianto.dep"), false);
+                csiObject imp = cmp.getObject(5037, 1);
+                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, imp.csiType(), imp.ID), f =>
+                {
+                    if (!(f is melnoMex.frmWizardImp)) { f.Close(); return; }
+                    Get<NumericUpDown>(f, "numAbEq").Value = 12000;
+                    Get<RadioButton>(f, "radioFgnMista").Checked = true;
+                    Get<Button>(f, "btnOK").PerformClick();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardImp) }, shown);
+                imp = cmp.getObject(5037, 1);
+                Assert.Equal(12000, imp.getVarD("ab"));
+                // a combined sewer: the plant is rebuilt with dilution 6
+                Assert.Equal("mista", imp.getVarS("TipoFognatura"));
+                Assert.Equal(6, imp.getVarD("Diluizione"));
+            }
+            finally { Stop(main); }
+        }
+
+        // The water network wizard (the wizard command on the network): its name and pipe roughness formula go to the model
+        [Fact]
+        public void WaterNetworkWizardSetsNameAndFormula()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+                csiObject rete = cmp.getMainObject();
+                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
+                {
+                    if (!(f is melnoMex.frmWizardAcqNet)) { f.Close(); return; }
+                    object d = Get<PropertyGrid>(f, "DataPropertyGrid").SelectedObject;
+                    TypeDescriptor.GetProperties(d)["Nome"].SetValue(d, "Alto");
+                    TypeDescriptor.GetProperties(d)["FormulaScabrezza"].SetValue(d, "Hazen-Williams");
+                    Get<Button>(f, "OKButton").PerformClick();
+                });
+                Assert.Equal(new[] { typeof(melnoMex.frmWizardAcqNet) }, shown);
+                Assert.Equal("Alto", cmp.getMainObject().getName());
+                Assert.Equal("Hazen-Williams", cmp.getObject((int)csiInterfaceLib.DataType.dAcqCalcolo, 1).getVarS("Formula"));
+            }
+            finally { Stop(main); }
+        }
+
+        // Cerca in the list of a model's manholes: the search window finds the row holding the text
+        [Fact]
+        public void ListSearchFindsTheRowWithTheText()
+        {
+            EvnoVo.frmMain main = StartMain();
+            try
+            {
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+                string net = cmp.getMainObject().getLink();
+                foreach (string n in new[] { "P1", "P2", "P3" })
+                    csiPozzettoFogna.add(cmp, new point3D(1000, 2000), net, "").Nome = n;
+                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSectionList, csiComponent.csiType.POZZETTOFOGNA, 0));
+                Application.DoEvents();
+                melnoMex.frmDataGridEditor list = Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().Single();
+                AllItems(list).First(i => i.Name == "FindToolStripButton").PerformClick();
+                Application.DoEvents();
+                melnoMex.frmListSearch search = Application.OpenForms.OfType<melnoMex.frmListSearch>().Single();
+                Get<TextBox>(search, "SearchTextBox").Text = "p2";
+                Get<Button>(search, "SearchButton").PerformClick();
+                DataGridView grid = Get<DataGridView>(list, "dataGridView");
+                Assert.Equal("P2", grid.CurrentRow.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)).First(v => v.StartsWith("P")));
+                search.Hide();
+                list.Close();
+                cmp.setModified(false);
+            }
+            finally { Stop(main); }
+        }
+
+        static IEnumerable<ToolStripItem> AllItems(Control c)
+        {
+            foreach (Control x in c.Controls)
+            {
+                if (x is ToolStrip) foreach (ToolStripItem i in ((ToolStrip)x).Items) yield return i;
+                foreach (ToolStripItem i in AllItems(x)) yield return i;
+            }
+        }
+    }
+}
