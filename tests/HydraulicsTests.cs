@@ -236,3 +236,90 @@ namespace tests
         }
     }
 }
+
+namespace tests
+{
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// The network models' own calculations, started by their "Calcola" command as the data editor's button sends it
+    /// (frmDataEditor.execCommand: CheckAction, then ExecuteAction), run by the calculation window of the command manager.
+    /// </summary>
+    public class NetworkCalculationTests
+    {
+        // the main window with the command manager's handler, as Program.Main sets it; the domains are licensed
+        // (the program's test flags): the test begins behind the check
+        static EvnoVo.frmMain StartMain()
+        {
+            TestInstall.Create();
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
+            EvnoVo.frmMain f = new EvnoVo.frmMain();
+            f.Show();
+            Application.DoEvents();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags();
+            return f;
+        }
+
+        static void Stop(EvnoVo.frmMain main, csiComponent cmp)
+        {
+            cmp.setModified(false);
+            main.Close();
+            csiTaskManager.handleCommand = null;
+        }
+
+        // the calculation object's "Calcola"; the calculation window shows the model's messages
+        static string Calcola(csiObject calc)
+        {
+            csiActionCommand ac = calc.getCommands()["Calcola"];
+            Assert.True(calc.CheckAction(ac).bResult);
+            calc.ExecuteAction(null, ac.cmd, ac.param1, ac.param2, ac.param3);
+            Application.DoEvents();
+            melnoMex.frmCalculate f = Application.OpenForms.OfType<melnoMex.frmCalculate>().Single();
+            string log = string.Join("\n", f.list.Select(m => m.msg));
+            f.Close();
+            return log;
+        }
+
+        [Fact]
+        public void WaterNetworkSourcePipeAndDemandHazenWilliams()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiAcqNet cmp = (csiAcqNet)csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            try
+            {
+                cmp.addNewObject(cmp.getObject(csiComponent.csiType.TERRITORIO, 0));
+                csiPuntoTopografico.add(cmp, "", new point3D(0, 0, 0));           // ground levels
+                csiPuntoTopografico.add(cmp, "", new point3D(1000, 0, 10));
+                csiAcquedotto acq = (csiAcquedotto)cmp.getMainObject();
+                acq.usaNodi = true;                   // pipes join the wells named as their origin and end
+                acq.LungCalcAutom = true;             // calculation lengths from the plan
+                csiPozzettoAcquedotto s = csiPozzettoAcquedotto.add(cmp, "S", 0, 0, 0, "presa", 50, 0);
+                csiPozzettoAcquedotto n1 = csiPozzettoAcquedotto.add(cmp, "N1", 1000, 0, 0, "erogazione", 0, 5);
+                csiTipologia t = (csiTipologia)cmp.getObject(208, 0);
+                t.Nome = "PE160";
+                t.Elemento = "Condotta";
+                t.setVar("Forma2D", "Circolare cava;0.16;5");                    // D 0.16 m, wall 5 mm
+                t.Parametri = "Kcw=0.1;Kgs=90;Khw=130";
+                cmp.addNewObject(t);
+                csiCondotta c1 = csiCondotta.add(cmp, "C1", new[] { new point3D(0, 0, 0), new point3D(1000, 0, 0) });
+                c1.Link = acq.getLink();
+                c1.Tipologia = "PE160";
+                c1.Origine = s.getLinkName();
+                c1.Recapito = n1.getLinkName();
+                csiCalcoloReteAcquedotto calc = (csiCalcoloReteAcquedotto)cmp.getObject(3132, 1);
+                calc.Formula = "Hazen-Williams";
+                string log = Calcola(calc);
+                Assert.Contains("Portata erogata totale: 5", log);
+                Assert.DoesNotContain("Impossibile", log);
+                // 5 l/s in Di = 0.15 m: V = 0.283 m/s; Hazen-Williams loss 10.675 L Q^1.852 / (C^1.852 Di^4.871) = 0.733 m,
+                // so the demand node's head is 49.27 m and its pressure over the ground at 10 m 39.27 m
+                Assert.Equal(5, c1.Qo, 3);
+                Assert.Equal(0.283, c1.V, 3);
+                Assert.Equal(0.733, c1.DH, 3);
+                Assert.Equal(49.27, n1.H, 2);
+                Assert.Equal(39.27, n1.Pt, 2);
+            }
+            finally { Stop(main, cmp); }
+        }
+    }
+}

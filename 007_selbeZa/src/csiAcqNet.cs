@@ -1022,7 +1022,7 @@ namespace selbeZa
                             {
                                 // ricerca pompa
                                 el_p = getObjects(ot.Pompa, "Link", c1.getLink());
-                                if (el_p != null)
+                                if (el_p != null && el_p.Length > 0)
                                 {
                                     // When a pipe has more than one pump, an error is recorded and
                                     // only the first pump is placed.
@@ -1045,7 +1045,7 @@ namespace selbeZa
                             {
                                 // ricerca valvola
                                 el_v = getObjectsFS(ot.Apparecchiatura, "Link='" + c1.getLink() + "' AND Funzione LIKE 'valvola%'", "");
-                                if (el_v != null)
+                                if (el_v != null && el_v.Length > 0)
                                 {
                                     if (el_v.Length > 1)
                                         addError("La condotta " + c1.Nome + " ha più di una valvola", (int)ot.Condotta, c1.ID);
