@@ -321,5 +321,53 @@ namespace tests
             }
             finally { Stop(main, cmp); }
         }
+
+        [Fact]
+        public void SewerNetworkPipeFillingGaucklerStrickler()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiFgnNet cmp = (csiFgnNet)csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+            try
+            {
+                cmp.addNewObject(cmp.getObject(csiComponent.csiType.TERRITORIO, 0));
+                csiPuntoTopografico.add(cmp, "", new point3D(0, 0, 100));          // ground levels
+                csiPuntoTopografico.add(cmp, "", new point3D(100, 0, 99.5));
+                csiFognatura fgn = (csiFognatura)cmp.getMainObject();
+                fgn.Tipo = "nera";
+                fgn.LungCalcAutom = true;
+                fgn.PendCalcAutom = true;
+                string net = fgn.getLink();
+                csiPozzettoFogna.add(cmp, new point3D(0, 0), net, "").Nome = "P1";
+                csiPozzettoFogna p2 = csiPozzettoFogna.add(cmp, new point3D(100, 0), net, "");
+                p2.Nome = "P2";
+                p2.Funzione = "Recapito";
+                csiTipologia t = (csiTipologia)cmp.getObject(208, 0);
+                t.Nome = "CLS400";
+                t.Elemento = "CollettoreScarico";
+                t.setVar("Forma2D", "Circolare cava;0.44;20");                   // Di 0.4 m
+                t.Parametri = "Kgs=70";
+                cmp.addNewObject(t);
+                csiCollettoreScarico k = csiCollettoreScarico.add(cmp, "K1", new[] { new point3D(0, 0, 1.5), new point3D(100, 0, 1.5) });
+                k.Link = net;
+                k.Tipologia = "CLS400";
+                k.pendenza = 0.5;                                                 // %
+                k.Qn = 20;                                                        // l/s
+                csiCalcoloReteFognatura calc = (csiCalcoloReteFognatura)cmp.getObject(3134, 1);
+                calc.Formula = "Gauckler-Strickler";
+                calc.Kp = 2;
+                string log = Calcola(calc);
+                Assert.Contains("Qmax: 40 l/sec nel tratto: K1", log);
+                // Di = 0.4 m, i = 0.5 %, Ks = 70: the mean sewage flow 20 l/s runs at h = 10.44 cm (26.1 %), V = 0.766 m/s;
+                // the peak Kp Qn = 40 l/s at h = 14.98 cm (37.5 %), V = 0.931 m/s, with A V = Q and V = Ks R^(2/3) i^(1/2)
+                Assert.Equal(0.04, k.Qo, 6);
+                Assert.Equal(10.44, k.getVarD("hmin"), 1);
+                Assert.Equal(26.1, k.GrNere, 1);
+                Assert.Equal(0.766, k.getVarD("Vmin"), 2);
+                Assert.Equal(14.98, k.h, 1);
+                Assert.Equal(37.45, k.Gr, 1);
+                Assert.Equal(0.931, k.V, 2);
+            }
+            finally { Stop(main, cmp); }
+        }
     }
 }
