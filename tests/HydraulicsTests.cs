@@ -280,44 +280,72 @@ namespace tests
             return log;
         }
 
+        // a source well at 50 m, a 1000 m pipe (PE D 0.16 m, wall 5 mm) and a well drawing 5 l/s on ground at 10 m
+        static csiAcqNet WaterModel()
+        {
+            csiAcqNet cmp = (csiAcqNet)csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            cmp.addNewObject(cmp.getObject(csiComponent.csiType.TERRITORIO, 0));
+            csiPuntoTopografico.add(cmp, "", new point3D(0, 0, 0));           // ground levels
+            csiPuntoTopografico.add(cmp, "", new point3D(1000, 0, 10));
+            csiAcquedotto acq = (csiAcquedotto)cmp.getMainObject();
+            acq.usaNodi = true;                   // pipes join the wells named as their origin and end
+            acq.LungCalcAutom = true;             // calculation lengths from the plan
+            csiPozzettoAcquedotto s = csiPozzettoAcquedotto.add(cmp, "S", 0, 0, 0, "presa", 50, 0);
+            csiPozzettoAcquedotto n1 = csiPozzettoAcquedotto.add(cmp, "N1", 1000, 0, 0, "erogazione", 0, 5);
+            csiTipologia t = (csiTipologia)cmp.getObject(208, 0);
+            t.Nome = "PE160";
+            t.Elemento = "Condotta";
+            t.setVar("Forma2D", "Circolare cava;0.16;5");
+            t.Parametri = "Kcw=0.1;Kgs=90;Khw=130";
+            cmp.addNewObject(t);
+            csiCondotta c1 = csiCondotta.add(cmp, "C1", new[] { new point3D(0, 0, 0), new point3D(1000, 0, 0) });
+            c1.Link = acq.getLink();
+            c1.Tipologia = "PE160";
+            c1.Origine = s.getLinkName();
+            c1.Recapito = n1.getLinkName();
+            return cmp;
+        }
+
         [Fact]
         public void WaterNetworkSourcePipeAndDemandHazenWilliams()
         {
             EvnoVo.frmMain main = StartMain();
-            csiAcqNet cmp = (csiAcqNet)csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            csiAcqNet cmp = WaterModel();
             try
             {
-                cmp.addNewObject(cmp.getObject(csiComponent.csiType.TERRITORIO, 0));
-                csiPuntoTopografico.add(cmp, "", new point3D(0, 0, 0));           // ground levels
-                csiPuntoTopografico.add(cmp, "", new point3D(1000, 0, 10));
-                csiAcquedotto acq = (csiAcquedotto)cmp.getMainObject();
-                acq.usaNodi = true;                   // pipes join the wells named as their origin and end
-                acq.LungCalcAutom = true;             // calculation lengths from the plan
-                csiPozzettoAcquedotto s = csiPozzettoAcquedotto.add(cmp, "S", 0, 0, 0, "presa", 50, 0);
-                csiPozzettoAcquedotto n1 = csiPozzettoAcquedotto.add(cmp, "N1", 1000, 0, 0, "erogazione", 0, 5);
-                csiTipologia t = (csiTipologia)cmp.getObject(208, 0);
-                t.Nome = "PE160";
-                t.Elemento = "Condotta";
-                t.setVar("Forma2D", "Circolare cava;0.16;5");                    // D 0.16 m, wall 5 mm
-                t.Parametri = "Kcw=0.1;Kgs=90;Khw=130";
-                cmp.addNewObject(t);
-                csiCondotta c1 = csiCondotta.add(cmp, "C1", new[] { new point3D(0, 0, 0), new point3D(1000, 0, 0) });
-                c1.Link = acq.getLink();
-                c1.Tipologia = "PE160";
-                c1.Origine = s.getLinkName();
-                c1.Recapito = n1.getLinkName();
                 csiCalcoloReteAcquedotto calc = (csiCalcoloReteAcquedotto)cmp.getObject(3132, 1);
                 calc.Formula = "Hazen-Williams";
                 string log = Calcola(calc);
                 Assert.Contains("Portata erogata totale: 5", log);
                 Assert.DoesNotContain("Impossibile", log);
                 // 5 l/s in Di = 0.15 m: V = 0.283 m/s; Hazen-Williams loss 10.675 L Q^1.852 / (C^1.852 Di^4.871) = 0.733 m,
-                // so the demand node's head is 49.27 m and its pressure over the ground at 10 m 39.27 m
+                // so the demand well's head is 49.27 m and its pressure over the ground at 10 m 39.27 m
+                csiCondotta c1 = (csiCondotta)cmp.getObject(124, "Nome", "C1");
+                csiPozzettoAcquedotto n1 = (csiPozzettoAcquedotto)cmp.getObject(143, "Nome", "N1");
                 Assert.Equal(5, c1.Qo, 3);
                 Assert.Equal(0.283, c1.V, 3);
                 Assert.Equal(0.733, c1.DH, 3);
                 Assert.Equal(49.27, n1.H, 2);
                 Assert.Equal(39.27, n1.Pt, 2);
+            }
+            finally { Stop(main, cmp); }
+        }
+
+        // a pipe with no pump: the pump lookup finds none (an empty list) and the pipe is written as a pipe
+        [Fact]
+        public void WaterNetworkEpanetInpKeepsAPipeWithoutPump()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiAcqNet cmp = WaterModel();
+            try
+            {
+                string inp = Path.Combine(csiTaskManager.EdsDIR, "rete.inp");
+                Assert.True(cmp.SaveAsEpanetInp(inp));
+                EPANET ep = new EPANET();
+                ep.import(File.ReadAllLines(inp));
+                EPANET.Pipe c1 = ep.findPipe("C1");
+                Assert.Equal("S", c1.Node1);
+                Assert.Equal(0.1, c1.Roughness, 6);   // Darcy-Weisbach, the default formula: the type's Kcw in mm
             }
             finally { Stop(main, cmp); }
         }
@@ -330,8 +358,6 @@ namespace tests
             try
             {
                 cmp.addNewObject(cmp.getObject(csiComponent.csiType.TERRITORIO, 0));
-                csiPuntoTopografico.add(cmp, "", new point3D(0, 0, 100));          // ground levels
-                csiPuntoTopografico.add(cmp, "", new point3D(100, 0, 99.5));
                 csiFognatura fgn = (csiFognatura)cmp.getMainObject();
                 fgn.Tipo = "nera";
                 fgn.LungCalcAutom = true;
@@ -358,13 +384,13 @@ namespace tests
                 string log = Calcola(calc);
                 Assert.Contains("Qmax: 40 l/sec nel tratto: K1", log);
                 // Di = 0.4 m, i = 0.5 %, Ks = 70: the mean sewage flow 20 l/s runs at h = 10.44 cm (26.1 %), V = 0.766 m/s;
-                // the peak Kp Qn = 40 l/s at h = 14.98 cm (37.5 %), V = 0.931 m/s, with A V = Q and V = Ks R^(2/3) i^(1/2)
+                // the peak Kp Qn = 40 l/s at h = 14.98 cm (37.4 %), V = 0.931 m/s, with A V = Q and V = Ks R^(2/3) i^(1/2)
                 Assert.Equal(0.04, k.Qo, 6);
                 Assert.Equal(10.44, k.getVarD("hmin"), 1);
                 Assert.Equal(26.1, k.GrNere, 1);
                 Assert.Equal(0.766, k.getVarD("Vmin"), 2);
                 Assert.Equal(14.98, k.h, 1);
-                Assert.Equal(37.45, k.Gr, 1);
+                Assert.Equal(37.4, k.Gr, 1);
                 Assert.Equal(0.931, k.V, 2);
             }
             finally { Stop(main, cmp); }

@@ -2769,7 +2769,7 @@ namespace selbeZa
                             // A pipe with a pump is exported as a pump link named after the pipe,
                             // with the curve points stored under the pump typology name. If there
                             // is no typology or no curve point, nothing is written for that pipe.
-                            if (!object.Equals(aa, null))
+                            if (!object.Equals(aa, null) && aa.Length > 0)
                             {
                                 csiPompa pompa = aa[0] as csiPompa;
                                 csiTipologia tipopompa = pompa.getTipologia();
@@ -3253,7 +3253,7 @@ namespace selbeZa
 
                             // Controllo pompa
                             csiObject[] pmp = getObjects(ot.Pompa, "Link", c.getLink());
-                            if (pmp != null)
+                            if (pmp != null && pmp.Length > 0)
                             {
                                 csiPompa pompa = pmp[0] as csiPompa;
                                 csiTipologia tipopompa = pompa.getTipologia();
