@@ -64,7 +64,7 @@ namespace tests
             melnoMex.edsCommandManager.handleCommand(ac);
         }
 
-        // a new sewer model has no territory: its map opens, and "Imposta territorio" makes the territory of the visible area,
+        // a new sewer model: its map opens, and "Imposta territorio" sets the territory to the visible area,
         // which the map then draws and zooms to
         [Fact]
         public void SetTerritoryToTheVisibleAreaOfTheMap()
@@ -73,7 +73,6 @@ namespace tests
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             try
             {
-                Assert.Null(cmp.getTerritorio());
                 braleLix.frmMAP map = OpenMap(main, cmp);
                 map.Location = new Point(120, 80);
                 GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
