@@ -1022,7 +1022,7 @@ namespace selbeZa
                             {
                                 // ricerca pompa
                                 el_p = getObjects(ot.Pompa, "Link", c1.getLink());
-                                if (el_p != null && el_p.Length > 0)
+                                if (el_p != null)
                                 {
                                     // When a pipe has more than one pump, an error is recorded and
                                     // only the first pump is placed.
@@ -1045,7 +1045,7 @@ namespace selbeZa
                             {
                                 // ricerca valvola
                                 el_v = getObjectsFS(ot.Apparecchiatura, "Link='" + c1.getLink() + "' AND Funzione LIKE 'valvola%'", "");
-                                if (el_v != null && el_v.Length > 0)
+                                if (el_v != null)
                                 {
                                     if (el_v.Length > 1)
                                         addError("La condotta " + c1.Nome + " ha più di una valvola", (int)ot.Condotta, c1.ID);
@@ -2769,7 +2769,7 @@ namespace selbeZa
                             // A pipe with a pump is exported as a pump link named after the pipe,
                             // with the curve points stored under the pump typology name. If there
                             // is no typology or no curve point, nothing is written for that pipe.
-                            if (!object.Equals(aa, null) && aa.Length > 0)
+                            if (!object.Equals(aa, null))
                             {
                                 csiPompa pompa = aa[0] as csiPompa;
                                 csiTipologia tipopompa = pompa.getTipologia();
@@ -3253,7 +3253,7 @@ namespace selbeZa
 
                             // Controllo pompa
                             csiObject[] pmp = getObjects(ot.Pompa, "Link", c.getLink());
-                            if (pmp != null && pmp.Length > 0)
+                            if (pmp != null)
                             {
                                 csiPompa pompa = pmp[0] as csiPompa;
                                 csiTipologia tipopompa = pompa.getTipologia();

@@ -23,7 +23,7 @@ namespace selbeZa
         {
             if (link == null || link.Equals("") || getDataTable(REFERENCE_TYPE) == null)
                 return;
-            foreach (csiObject r in getObjects(REFERENCE_TYPE, "Link", link))
+            foreach (csiObject r in getObjects(REFERENCE_TYPE, "Link", link) ?? new csiObject[0])
                 r.draw(mode);
         }
 
@@ -333,7 +333,7 @@ namespace selbeZa
         /// </summary>
         public StringBuilder childrenToJson(StringBuilder strJson, string name, int ot_type, string field, string value)
         {
-            csiObject[] objs = (field == null || field.Equals("")) ? getObjects(ot_type) : getObjects(ot_type, field, value);
+            csiObject[] objs = (field == null || field.Equals("")) ? getObjects(ot_type) : getObjects(ot_type, field, value) ?? new csiObject[0];
             strJson.AppendLine(",");
             strJson.Append("\"" + name + "\": [");
             for (int i = 0; i < objs.Length; i++)

@@ -442,7 +442,7 @@ namespace selbeZa
         {
             if (getDataTable(ot_type) == null)
                 return;
-            foreach (csiObject o in getObjects(ot_type, field, value))
+            foreach (csiObject o in getObjects(ot_type, field, value) ?? new csiObject[0])
                 copyObject(o, new string[] { field }, new string[] { parent.getVarS("Nome") });
         }
 
@@ -453,7 +453,7 @@ namespace selbeZa
         {
             if (getDataTable(ot_type) == null)
                 return;
-            foreach (csiObject o in getObjects(ot_type, fieldTipo, tipo, fieldNome, value))
+            foreach (csiObject o in getObjects(ot_type, fieldTipo, tipo, fieldNome, value) ?? new csiObject[0])
                 copyObject(o, new string[] { fieldNome }, new string[] { parent.getVarS("Nome") });
         }
 
@@ -464,7 +464,7 @@ namespace selbeZa
         {
             if (getDataTable(ot_type) == null)
                 return;
-            foreach (csiObject o in getObjects(ot_type, "Link", link))
+            foreach (csiObject o in getObjects(ot_type, "Link", link) ?? new csiObject[0])
                 copyObject(o, new string[] { "Link" }, new string[] { parent.getLink() });
         }
 
@@ -476,7 +476,7 @@ namespace selbeZa
             List<csiProduct> v = new List<csiProduct>();
             if (getDataTable(ot_type) == null)
                 return v;
-            foreach (csiObject o in getObjects(ot_type, "Link", link))
+            foreach (csiObject o in getObjects(ot_type, "Link", link) ?? new csiObject[0])
             {
                 if (o is csiProduct)
                     v.Add((csiProduct)o);
@@ -498,7 +498,7 @@ namespace selbeZa
             {
                 if (cmp.getDataTable(t) == null)
                     continue;
-                foreach (csiObject o in cmp.getObjectsFS(t, filter, ""))
+                foreach (csiObject o in cmp.getObjectsFS(t, filter, "") ?? new csiObject[0])
                 {
                     csiObject e = getObject(csiType.PRODUCT, 0);
                     foreach (DataColumn col in o.getDataRow().Table.Columns)

@@ -248,7 +248,7 @@ namespace selbeZa
             if (filtro.Equals("*"))
                 return getObjects(ot_type);
             if (filtro.IndexOfAny(new char[] { '=', '<', '>', '\'' }) >= 0)
-                return getObjectsFS(ot_type, filtro, "");
+                return getObjectsFS(ot_type, filtro, "") ?? new csiObject[0];
             List<csiObject> v = new List<csiObject>();
             csiObject proto = getCsiObject(ot_type);
             string key = proto != null ? proto.getPropKeyName() : "Nome";
@@ -270,7 +270,7 @@ namespace selbeZa
             configurationBackup[configurazione] = backup;
             if (getDataTable(VOCECONFIGURAZIONE_TYPE) == null)
                 return;
-            foreach (csiObject voce in getObjects(VOCECONFIGURAZIONE_TYPE, "Configurazione", configurazione))
+            foreach (csiObject voce in getObjects(VOCECONFIGURAZIONE_TYPE, "Configurazione", configurazione) ?? new csiObject[0])
             {
                 int ot_type = getCsiTypeByName(voce.getVarS("TipoElemento"));
                 if (ot_type == 0)

@@ -718,7 +718,8 @@ namespace selbeZa
             List<csiObject> v = new List<csiObject>();
             foreach (DataRow r in rows)
                 v.Add(getObject(ot_type, indexOfRow(r), bInit));
-            return v.ToArray();
+            // nessun oggetto trovato: null, come si aspettano i chiamanti (x != null, poi x[0])
+            return v.Count > 0 ? v.ToArray() : null;
         }
 
         /// <summary>
