@@ -191,11 +191,19 @@ namespace tests
             k.Phi = 0.2;
             string log = string.Join("\n", c.simulate(0).Select(m => m.msg));
             Assert.Contains("Calcolo con SWMM avvenuto con successo", log);
-            // the pipe's records, as its simulation balance reads them: runoff of 1 ha at 40 mm/h, 0.8 % impervious
-            // (1 - Phi), the rest less the least Horton infiltration 0.5 mm/h: 0.32 + 0.992 * 39.5 = 39.504 mm/h, 0.10973 m3/s
+            // the pipe's records, as its simulation balance reads them: runoff of 1 ha at 40 mm/h, 20 % impervious
+            // (Phi as percent), the rest less the least Horton infiltration 0.5 mm/h: 8 + 0.8 * 39.5 = 39.6 mm/h, 0.11 m3/s
             csiCollettoreScarico.getSimulData(c);
-            Assert.Equal(0.10973, k.flow_max, 4);
+            Assert.Equal(0.11, k.flow_max, 4);
             Assert.True(k.velocity_max > 0);
+            // a rain area of 1 ha, Phi 0.2, draining into the pipe becomes its subcatchment in place of the pipe's own Ac
+            csiAreaColante a = csiAreaColante.add(c, "A1", new[] { new point3D(0, 0), new point3D(100, 0), new point3D(100, 100), new point3D(0, 100) });
+            a.Phi = 0.2;
+            a.Recapito = k.getLinkName();
+            Assert.Contains("Calcolo con SWMM avvenuto con successo", string.Join("\n", c.simulate(0).Select(m => m.msg)));
+            csiCollettoreScarico.getSimulData(c);
+            Assert.Equal(0.11, k.flow_max, 4);
+            Assert.NotEmpty(c.getSimulRec(a.getLinkName(), "runoff"));
         }
 
         [Fact]
@@ -220,6 +228,11 @@ namespace tests
             csiRPNodo n1 = (csiRPNodo)c.getObject((int)enumCSIType.RPNodo, "Nome", "N1");
             Assert.Equal(49.27, n1.H, 2);
             Assert.Equal(39.27, n1.Pr, 2);
+            // the network's resistance formula goes to [OPTIONS] Headloss: Manning n 0.013, 10.29 n^2 L Q^2 / D^5.33 = 1.07 m
+            rete.FormulaResistenza = "C-M";
+            t.Ks = 0.013;
+            rete.run(0);
+            Assert.Equal(48.93, n1.H, 2);
         }
 
         [Fact]

@@ -2516,6 +2516,15 @@ namespace selbeZa
               swmm.polygons.Add(l);
             }
           }
+          if (!ric.Equals(""))
+          {
+            a = areaC.Superficie / 10000;
+            b = areaC.Phi * 100;
+            A = Math.Sqrt(areaC.Superficie);
+            swmm.addSubcatchment(linkName, raingagename, ric, a, b, A, sl, ria, areaC.getLinkName());
+            swmm.addSubarea(linkName, sla, Na, Npa, Sa, Za, routingType);
+            swmm.addInfiltrationHorton(linkName, maxin, minin, kd, dd, drint);
+          }
         }
       }
       //Condotte
@@ -2524,13 +2533,13 @@ namespace selbeZa
         foreach (csiCollettoreScarico c in collettori)
         {
           // Worked numbers for a pipe subcatchment: Ac 2500 gives area 0.25 and width sqrt(2500) =
-          // 50. Phi 0.7 gives 1 − 0.7 = 0.3 for the second parameter.
+          // 50. Phi 0.7 gives 70 (% impervious) for the second parameter.
           if (c.Ac > 0 && !hashExcludesAree.Contains(c.Nome))
           {
               linkName = c.Nome + "_Ac";
               ric = c.Origine;
               a = c.Ac / 10000;
-              b = 1 - c.Phi;
+              b = c.Phi * 100;
               A = Math.Sqrt(c.Ac);
               sl = 0.01;
               // Origine is empty when makeModelLinksSWMM could not place the pipe's upstream node.
@@ -4150,8 +4159,8 @@ namespace selbeZa
                   rDBacino.Tr = tr;
                   rDBacino.Wp = wp;
                   rDBacino.Pendenza = 0.01;
-                  // The same 1 − Phi as the SWMM export.
-                  rDBacino.PercAreaImp = 1 - phi;
+                  // The same Phi as percent as the SWMM export.
+                  rDBacino.PercAreaImp = phi * 100;
                   rDBacino.KImp = 0.01;
                   rDBacino.KPerm = 0.1;
                   rDBacino.DImp = 0.05;

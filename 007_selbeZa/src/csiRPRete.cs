@@ -1502,6 +1502,7 @@ namespace selbeZa
             // Units are fixed to LPS. Demands are passed to the model as stored, while lengths,
             // elevations and diameters go through FromSI_L.
             epanet.options.UNITS = "LPS";
+            epanet.options.HEAD_LOSS = FormulaResistenza;
             // Without simulation the duration is zero, which EPANET treats as a single
             // steady-state period.
             if (!IsSimulation())
