@@ -591,7 +591,7 @@ namespace selbeZa
                         name = ch.Nome+"_Ac";
                         outlet = ch.Origine;
                         area = ch.Ac;
-                        imperv = 1 - ch.Phi;
+                        imperv = ch.Phi * 100;
                         width = Math.Sqrt(ch.Ac);
                         slope = 0.01d;
 
