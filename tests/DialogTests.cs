@@ -15,21 +15,10 @@ namespace tests
     /// </summary>
     public class DialogTests
     {
-        static EvnoVo.frmMain StartMain()
-        {
-            TestInstall.Create();
-            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
-            EvnoVo.frmMain f = new EvnoVo.frmMain();
-            f.Show();
-            Application.DoEvents();
-            return f;
-        }
-
         static void Stop(EvnoVo.frmMain main)
         {
             if (csiTaskManager.last != null) csiTaskManager.last.setModified(false);
-            main.Close();
-            csiTaskManager.handleCommand = null;
+            TestInstall.Stop(main);
         }
 
         // runs send; each modal dialog that shows meanwhile is handed once to onDialog (a failure there closes the dialog
@@ -60,7 +49,7 @@ namespace tests
         [Fact]
         public void NewSewerModelRunsTheTerritoryAndNetworkWizards()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 csiComponent cmp = null;
@@ -105,7 +94,7 @@ namespace tests
         [Fact]
         public void RunoffNetworkWizardSetsNameRainLawAndDefaultChannel()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
             try
             {
@@ -135,7 +124,7 @@ namespace tests
         [Fact]
         public void ArchiveTreeListsTheArchiveClasses()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
@@ -162,7 +151,7 @@ namespace tests
         [Fact]
         public void SelectionFromTheSharedArchiveListsTheArchive()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
@@ -193,7 +182,7 @@ namespace tests
         [Fact]
         public void SewagePlantWizard()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
             try
             {
@@ -220,7 +209,7 @@ namespace tests
         [Fact]
         public void WaterNetworkWizardSetsNameAndFormula()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
             try
             {
@@ -245,7 +234,7 @@ namespace tests
         [Fact]
         public void ListSearchFindsTheRowWithTheText()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);

@@ -264,11 +264,7 @@ namespace tests
         // (the program's test flags): the test begins behind the check
         static EvnoVo.frmMain StartMain()
         {
-            TestInstall.Create();
-            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
-            EvnoVo.frmMain f = new EvnoVo.frmMain();
-            f.Show();
-            Application.DoEvents();
+            EvnoVo.frmMain f = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags();
             return f;
         }
@@ -276,8 +272,7 @@ namespace tests
         static void Stop(EvnoVo.frmMain main, csiComponent cmp)
         {
             cmp.setModified(false);
-            main.Close();
-            csiTaskManager.handleCommand = null;
+            TestInstall.Stop(main);
         }
 
         // the calculation object's "Calcola"; the calculation window shows the model's messages

@@ -14,18 +14,6 @@ namespace tests
     /// </summary>
     public class MapTests
     {
-        static EvnoVo.frmMain StartMain()
-        {
-            TestInstall.Create();
-            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandBridge = new csiComponent.handleCommandFunction(brineLix.edsCommandManager.handleCommand);
-            EvnoVo.frmMain f = new EvnoVo.frmMain();
-            f.Show();
-            Application.DoEvents();
-            return f;
-        }
-
         // runs act while a timer hands each modal form that shows to onDialog, as a user answering it
         static void WithDialogs(Action act, Action<Form> onDialog)
         {
@@ -69,7 +57,7 @@ namespace tests
         [Fact]
         public void SetTerritoryToTheVisibleAreaOfTheMap()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             try
             {
@@ -111,7 +99,7 @@ namespace tests
         [Fact]
         public void PickAPointAndABoxOnTheMap()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // map picking is licensed: the test begins behind the check
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             try
@@ -157,7 +145,7 @@ namespace tests
         [Fact]
         public void GoogleEarthOpensTheKmlOfTheNetwork()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the water network domain is licensed: the test begins behind the check
             string opened = null;
             csiTaskManager.handleCommand = ac =>
@@ -183,7 +171,7 @@ namespace tests
         [Fact]
         public void ImportAKmzOnTheMap()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             string kmz = Path.Combine(csiTaskManager.EdsDIR, "rilievo.kmz");
             using (var zip = System.IO.Compression.ZipFile.Open(kmz, System.IO.Compression.ZipArchiveMode.Create))
@@ -221,7 +209,7 @@ namespace tests
         [Fact]
         public void SelectMoveAndRemoveAManholeOnTheMap()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             try
             {
@@ -277,7 +265,7 @@ namespace tests
         [Fact]
         public void CreateAManholeAndAPipeFromTheMapWithClicks()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             try
             {

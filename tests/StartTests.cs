@@ -13,20 +13,6 @@ namespace tests
     /// </summary>
     public class StartTests
     {
-        static EvnoVo.frmMain Start()
-        {
-            TestInstall.Create();
-            // as Program.Main
-            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandCAD = new csiComponent.handleCommandFunction(lorveTro.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandBridge = new csiComponent.handleCommandFunction(brineLix.edsCommandManager.handleCommand);
-            EvnoVo.frmMain f = new EvnoVo.frmMain();
-            f.Show();
-            Application.DoEvents();
-            return f;
-        }
-
         static RibbonButton Button(RibbonTab tab, string text)
         {
             return tab.Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == text);
@@ -42,7 +28,7 @@ namespace tests
         [Fact]
         public void MainWindowStartsHibernatedWithHomeAndResourceTabsShown()
         {
-            EvnoVo.frmMain main = Start();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 Ribbon ribbon = main.Controls.OfType<Ribbon>().Single();
@@ -66,7 +52,7 @@ namespace tests
         [Fact]
         public void CalculatorButtonOpensTheSingleCalcObjectOfTheResources()
         {
-            EvnoVo.frmMain main = Start();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 RibbonTab risorse = main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Risorse");

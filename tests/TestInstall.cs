@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using selbeZa;
 using Xunit;
 
@@ -34,6 +35,33 @@ namespace tests
             csiTaskManager.EdsSharedDIR = dir;
             csiTaskManager.app = new appEvnoVoIdraulica();
             return dir;
+        }
+
+        /// <summary>
+        /// The main window on a fresh installation, started as Program.Main starts it: the command managers, then frmMain
+        /// shown (no licence: hibernated).
+        /// </summary>
+        public static EvnoVo.frmMain StartMain()
+        {
+            Create();
+            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandCAD = new csiComponent.handleCommandFunction(lorveTro.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
+            csiTaskManager.handleCommandBridge = new csiComponent.handleCommandFunction(brineLix.edsCommandManager.handleCommand);
+            EvnoVo.frmMain f = new EvnoVo.frmMain();
+            f.Show();
+            Application.DoEvents();
+            return f;
+        }
+
+        // closes the main window and takes the command managers off, as before StartMain
+        public static void Stop(EvnoVo.frmMain main)
+        {
+            main.Close();
+            csiTaskManager.handleCommand = null;
+            csiTaskManager.handleCommandCAD = null;
+            csiTaskManager.handleCommandGIS = null;
+            csiTaskManager.handleCommandBridge = null;
         }
 
         static void Copy(string from, string to)

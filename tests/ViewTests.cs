@@ -13,30 +13,6 @@ namespace tests
     /// </summary>
     public class ViewTests
     {
-        static EvnoVo.frmMain StartMain()
-        {
-            TestInstall.Create();
-            // i gestori dei comandi, come li assegna Program.Main
-            csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandCAD = new csiComponent.handleCommandFunction(lorveTro.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
-            csiTaskManager.handleCommandBridge = new csiComponent.handleCommandFunction(brineLix.edsCommandManager.handleCommand);
-            EvnoVo.frmMain f = new EvnoVo.frmMain();
-            f.Show();
-            Application.DoEvents();
-            return f;
-        }
-
-        // chiude la finestra principale e toglie i gestori, come prima di StartMain
-        static void Stop(EvnoVo.frmMain main)
-        {
-            main.Close();
-            csiTaskManager.handleCommand = null;
-            csiTaskManager.handleCommandCAD = null;
-            csiTaskManager.handleCommandGIS = null;
-            csiTaskManager.handleCommandBridge = null;
-        }
-
         static csiMenu Find(csiMenu m, string tag)
         {
             if (m.tag == tag) return m;
@@ -72,19 +48,19 @@ namespace tests
         [Fact]
         public void OptionsOpenFromTheirCommand()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 Type[] shown = SendMenu(main, csiTaskManager.menu.mnuMainService, "Options", f => f.Close());
                 Assert.Contains(typeof(melnoMex.frmOptions2), shown);
             }
-            finally { Stop(main); }
+            finally { TestInstall.Stop(main); }
         }
 
         [Fact]
         public void ActivationOpensTheLicenceDialogAndACancelLeavesTheProgramHibernated()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 Assert.True(csiTaskManager.bHybernate);
@@ -100,13 +76,13 @@ namespace tests
                 Assert.Contains(typeof(melnoMex.frmLicense6), shown);
                 Assert.True(csiTaskManager.bHybernate);
             }
-            finally { Stop(main); }
+            finally { TestInstall.Stop(main); }
         }
 
         [Fact]
         public void NewModelAndOpenAreLockedOnTheRibbonWhileHibernated()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             try
             {
                 Ribbon ribbon = main.Controls.OfType<Ribbon>().First();
@@ -115,7 +91,7 @@ namespace tests
                 Assert.False(generale.Items.First(b => b.Text == "Apri").Enabled);
                 Assert.True(generale.Items.First(b => b.Text == "Esci").Enabled);
             }
-            finally { Stop(main); }
+            finally { TestInstall.Stop(main); }
         }
 
         // a sewer model made by csiTaskManager's own path from default.fgn: a territory, two manholes and a pipe in the network
@@ -137,7 +113,7 @@ namespace tests
         [Fact]
         public void DataEditorAndDataGridEditorOpenFromTheirCommands()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = OpenSewer();
             try
             {
@@ -155,13 +131,13 @@ namespace tests
                 Assert.NotNull(ge);
                 ge.Close();
             }
-            finally { cmp.setModified(false); Stop(main); }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
         }
 
         [Fact]
         public void CadAndMapViewsOfTheNetworkHoldItsObjects()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = OpenSewer();
             try
             {
@@ -193,14 +169,14 @@ namespace tests
                 cad.Close();
                 map.Close();
             }
-            finally { cmp.setModified(false); Stop(main); }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
         }
 
         // a water network on a georeferenced territory: the map view draws its pipe as a route at the pipe's map coordinates
         [Fact]
         public void MapDrawsTheWaterPipeAtItsMapCoordinates()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the water network domain is licensed: the test begins behind the check
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
             try
@@ -223,13 +199,13 @@ namespace tests
                 Assert.Equal(pipe.loadCoords(10)[1].y, route.Points[1].Lng, 9);
                 map.Close();
             }
-            finally { cmp.setModified(false); Stop(main); }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
         }
 
         [Fact]
         public void NewModelListsTheOpenModelTypesAndCreatesTheChosenOneFromItsDefault()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             string file = Path.Combine(csiTaskManager.EdsDIR, "nuove.tip");
             string[] listed = null;
             try
@@ -259,7 +235,7 @@ namespace tests
                 string def = Path.Combine(csiTaskManager.EdsDIR, "modules", "Library", "models", "default.tip");
                 Assert.Equal(File.ReadAllBytes(def), File.ReadAllBytes(file));
             }
-            finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); Stop(main); }
+            finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); TestInstall.Stop(main); }
         }
 
         static System.Collections.Generic.IEnumerable<Control> All(Control c)
@@ -294,7 +270,7 @@ namespace tests
         [Fact]
         public void CreateAManholeAndAPipeFromTheCadViewWithClicks()
         {
-            EvnoVo.frmMain main = StartMain();
+            EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = OpenSewer();
             try
             {
@@ -317,7 +293,7 @@ namespace tests
                 Assert.Equal(cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 2).getLink(), cad.edsCAD.CsiDraw.ActiveDocument.ActionLayout.GetEntityFromPoint(to, 3, true).Label);
                 cad.Close();
             }
-            finally { cmp.setModified(false); Stop(main); }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
         }
     }
 }
