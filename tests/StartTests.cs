@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -80,6 +81,60 @@ namespace tests
                 Assert.Single(main.MdiChildren.Where(f => f is melnoMex.frmDataEditor));
             }
             finally { main.Close(); }
+        }
+
+        // sends the Home entry's command as its button does (Apri and Progetti recenti are locked while hibernated),
+        // handing each modal dialog that shows meanwhile to onDialog
+        static void Send(string tag, Action<Form> onDialog)
+        {
+            var seen = new System.Collections.Generic.List<Form>();
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); onDialog(f); } };
+            t.Start();
+            csiTaskManager.menu.OnClick(csiTaskManager.menu.mnuMain.items.First(m => m.tag == tag));
+            t.Stop();
+        }
+
+        // Progetti recenti: a model opened with Apri comes first in the list, the list outlives Esci and a new start,
+        // and its entry opens the model again
+        [Fact]
+        public void RecentProjectsKeepAnOpenedModelAcrossARestartAndReopenIt()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            string file = Path.Combine(csiTaskManager.EdsDIR, "nostre.tip");
+            File.Copy(Path.Combine(csiTaskManager.EdsDIR, "modules", "Library", "models", "default.tip"), file);
+            try
+            {
+                Send("OpenModel", f =>
+                {
+                    // Mono's open dialog: the file name box, then Open
+                    All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                    All(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                });
+                Assert.Equal(file, csiTaskManager.last.getActiveFileName());
+                Assert.Equal(file, melnoMex.MRUManager.mruManager.mruList[0]);
+
+                Click(Button(main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Home"), "Esci"));
+                Assert.True(main.IsDisposed);
+                main = TestInstall.StartMain();
+                Assert.Equal(file, melnoMex.MRUManager.mruManager.mruList[0]);
+
+                string chosen = null;
+                Send("OpenRecently", f =>
+                {
+                    ListBox list = (ListBox)f.Controls.Find("FilesListBox", true)[0];
+                    chosen = (string)list.SelectedItem;
+                    ((Button)f.Controls.Find("OpenButton", true)[0]).PerformClick();
+                });
+                Assert.Equal(file, chosen);
+                Assert.Equal(file, csiTaskManager.last.getActiveFileName());
+            }
+            finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); TestInstall.Stop(main); }
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
         }
     }
 }
