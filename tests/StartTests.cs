@@ -118,6 +118,7 @@ namespace tests
                 Assert.True(main.IsDisposed);
                 main = TestInstall.StartMain();
                 Assert.Equal(file, melnoMex.MRUManager.mruManager.mruList[0]);
+                Assert.NotEqual(file, csiTaskManager.last.getActiveFileName());
 
                 string chosen = null;
                 Send("OpenRecently", f =>
