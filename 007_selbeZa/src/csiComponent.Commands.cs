@@ -93,7 +93,7 @@ namespace selbeZa
 
         /// <summary>
         /// esegue il comando con il gestore del suo gruppo: import/export, BIM, GIS, CAD, altrimenti (o se il gruppo
-        /// non ha gestore) il gestore generale; un comando sia CAD che GIS, o l'inserimento di una polilinea, va al GIS se viene dalla mappa
+        /// non ha gestore) il gestore generale; un comando sia CAD che GIS va al GIS se viene dalla mappa
         /// </summary>
         public Dictionary<string, string> switchCommand(csiActionCommand ac)
         {
@@ -104,7 +104,7 @@ namespace selbeZa
                 h = handleCommandBridge;
             else if (ac.isActionBIM())
                 h = handleCommandBIM;
-            else if ((ac.isActionGIS() || ac.cmd == csiActionCommand.cmd_INSERT_NEWOBJECT_MULTILINE) && (!ac.isActionCAD() || ac.view is IEdsGISView || ac.sender is IEdsGISView))
+            else if (ac.isActionGIS() && (!ac.isActionCAD() || ac.view is IEdsGISView || ac.sender is IEdsGISView))
                 h = handleCommandGIS;
             else if (ac.isActionCAD())
                 h = handleCommandCAD;

@@ -475,8 +475,8 @@ namespace selbeZa
 		/// <returns>boolean</returns>
 		public bool isActionGIS()
 		{
-			// Includes cmd_INSERT_NEWOBJECT_PUNTUAL, which isActionCAD also accepts.
-			return (cmd == cmd_SHOW_GISEDITOR || cmd == cmd_INSERT_NEWOBJECT_PUNTUAL || cmd == cmd_GETMAP_POINT || cmd == cmd_GETMAP_BBOX || cmd == cmd_GIS_COMMAND); 
+			// Includes cmd_INSERT_NEWOBJECT_PUNTUAL and cmd_INSERT_NEWOBJECT_MULTILINE, which isActionCAD also accepts.
+			return (cmd == cmd_SHOW_GISEDITOR || cmd == cmd_INSERT_NEWOBJECT_PUNTUAL || cmd == cmd_INSERT_NEWOBJECT_MULTILINE || cmd == cmd_GETMAP_POINT || cmd == cmd_GETMAP_BBOX || cmd == cmd_GIS_COMMAND); 
 		}
 
 		/// <summary>

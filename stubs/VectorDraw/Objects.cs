@@ -296,7 +296,7 @@ namespace VectorDraw.Professional.vdObjects
         {
             vdPolyline pl = new vdPolyline(doc);
             gPoint p;
-            while (doc.ActiveLayOut.Control != null && (p = doc.ActiveLayOut.Control.GetUserClick()) != null)
+            while (doc.ActionUtility.getUserPoint(out p) == StatusCode.Success)
                 pl.VertexList.Add(new Vertex(p));
             if (pl.VertexList.Count < 2)
                 return false;
