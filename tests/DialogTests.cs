@@ -21,25 +21,6 @@ namespace tests
             TestInstall.Stop(main);
         }
 
-        // runs send; each modal dialog that shows meanwhile is handed once to onDialog (a failure there closes the dialog
-        // and is thrown at the end); returns their types in order
-        static List<Type> Drive(Action send, Action<Form> onDialog)
-        {
-            var seen = new List<Form>();
-            Exception error = null;
-            Timer t = new Timer();
-            t.Interval = 100;
-            t.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); Form d = f; f.BeginInvoke((Action)(() => { try { onDialog(d); } catch (Exception x) { error = error ?? x; d.Close(); } })); }
-            };
-            t.Start();
-            try { send(); } finally { t.Stop(); }
-            if (error != null) throw error;
-            return seen.Select(f => f.GetType()).ToList();
-        }
-
         static T Get<T>(Form f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true)[0];
@@ -53,7 +34,7 @@ namespace tests
             try
             {
                 csiComponent cmp = null;
-                var shown = Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), true), f =>
+                var shown = TestInstall.Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), true), f =>
                 {
                     if (f is melnoMex.frmWizardTerrain)
                     {
@@ -100,7 +81,7 @@ namespace tests
             {
                 csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteDeflusso"), Path.Combine(csiTaskManager.EdsDIR, "rete.defnet"), false);
                 csiObject rete = cmp.getObject(csiComponent.csiType.CSIRETEDEFLUSSO, 1);
-                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
+                var shown = TestInstall.Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
                 {
                     if (!(f is melnoMex.frmWizardDefNet)) { f.Close(); return; }
                     Get<TextBox>(f, "NomeTextBox").Text = "Canali";
@@ -157,7 +138,7 @@ namespace tests
                 csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
                 csiComponent arc = csiTaskManager.openArchivio("tipologie");
                 csiComponent listed = null;
-                var shown = Drive(() => csiActionCommand.SelectByListEditor(cmp, main, "Tipologie", csiComponent.csiType.TIPOLOGIA, "", false, arc, false), f =>
+                var shown = TestInstall.Drive(() => csiActionCommand.SelectByListEditor(cmp, main, "Tipologie", csiComponent.csiType.TIPOLOGIA, "", false, arc, false), f =>
                 {
                     if (f is melnoMex.frmSelectArchivio)
                     {
@@ -188,7 +169,7 @@ namespace tests
             {
                 csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Depuratore"), Path.Combine(csiTaskManager.EdsDIR, "impianto.dep"), false);
                 csiObject imp = cmp.getObject(5037, 1);
-                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, imp.csiType(), imp.ID), f =>
+                var shown = TestInstall.Drive(() => csiActionCommand.ShowWizard(cmp, main, imp.csiType(), imp.ID), f =>
                 {
                     if (!(f is melnoMex.frmWizardImp)) { f.Close(); return; }
                     Get<NumericUpDown>(f, "numAbEq").Value = 12000;
@@ -215,7 +196,7 @@ namespace tests
             {
                 csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
                 csiObject rete = cmp.getMainObject();
-                var shown = Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
+                var shown = TestInstall.Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
                 {
                     if (!(f is melnoMex.frmWizardAcqNet)) { f.Close(); return; }
                     object d = Get<PropertyGrid>(f, "DataPropertyGrid").SelectedObject;

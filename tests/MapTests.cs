@@ -14,20 +14,6 @@ namespace tests
     /// </summary>
     public class MapTests
     {
-        // runs act while a timer hands each modal form that shows to onDialog, as a user answering it
-        static void WithDialogs(Action act, Action<Form> onDialog)
-        {
-            Timer t = new Timer();
-            t.Interval = 100;
-            t.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && f.Visible) onDialog(f);
-            };
-            t.Start();
-            try { act(); } finally { t.Stop(); }
-        }
-
         // a message box answered Yes
         static void Yes(Form f)
         {
@@ -64,7 +50,7 @@ namespace tests
                 braleLix.frmMAP map = OpenMap(main, cmp);
                 map.Location = new Point(120, 80);
                 GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
-                WithDialogs(() => Menu(main, "Map.SetToContainer"), Yes);
+                TestInstall.Drive(() => Menu(main, "Map.SetToContainer"), Yes);
 
                 GMap.NET.PointLatLng nw = ctl.FromLocalToLatLng(0, 0), se = ctl.FromLocalToLatLng(ctl.Width, ctl.Height);
                 csiGeoControlPoint p1 = (csiGeoControlPoint)cmp.getObject(569, "Nome", "P1"), p3 = (csiGeoControlPoint)cmp.getObject(569, "Nome", "P3");
@@ -106,7 +92,7 @@ namespace tests
             {
                 GMap.NET.PointLatLng expected = new GMap.NET.PointLatLng(), centre = expected;
                 double[] pt = null;
-                WithDialogs(() => pt = csiActionCommand.getMapPoint(cmp, main, new point2D(45.0, 9.0)), f =>
+                TestInstall.Drive(() => pt = csiActionCommand.getMapPoint(cmp, main, new point2D(45.0, 9.0)), f =>
                 {
                     GMap.NET.WindowsForms.GMapControl ctl = ((braleLix.frmMAP)f).edsGIS.mainMap;
                     centre = ctl.FromLocalToLatLng(ctl.Width / 2, ctl.Height / 2);
@@ -121,7 +107,7 @@ namespace tests
                 cmp.addNewObject(geo);
                 csiActionCommand sel = geo.getCommands()["Seleziona da mappa"];
                 GMap.NET.PointLatLng nw = new GMap.NET.PointLatLng(), se = nw;
-                WithDialogs(() => Assert.True(geo.ExecuteAction(main, sel.cmd, sel.param1, sel.param2, sel.param3)), f =>
+                TestInstall.Drive(() => Assert.True(geo.ExecuteAction(main, sel.cmd, sel.param1, sel.param2, sel.param3)), f =>
                 {
                     f.Location = new Point(200, 100);
                     f.Size = new Size(500, 300);
@@ -185,7 +171,7 @@ namespace tests
                 braleLix.frmMAP map = OpenMap(main, cmp);
                 ToolStripMenuItem import = map.Controls.OfType<MenuStrip>().Single().Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(m => m.Text == "Importa KMZ...");
                 // the file dialog as a user fills it: the file name typed in, then Open
-                WithDialogs(() => import.PerformClick(), f =>
+                TestInstall.Drive(() => import.PerformClick(), f =>
                 {
                     f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = kmz;
                     f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
@@ -251,7 +237,7 @@ namespace tests
                 // back on the map window (under Mono, Activate() does not raise Activated for an MDI child)
                 typeof(Form).GetMethod("OnActivated", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(map, new object[] { EventArgs.Empty });
 
-                WithDialogs(() => Menu(main, "MapSelectionAction.Remove"), Yes);
+                TestInstall.Drive(() => Menu(main, "MapSelectionAction.Remove"), Yes);
                 Assert.Equal(0, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
                 Assert.DoesNotContain(mk, ctl.Overlays.SelectMany(o => o.Markers));
                 map.Close();
@@ -271,7 +257,7 @@ namespace tests
             {
                 braleLix.frmMAP map = OpenMap(main, cmp);
                 GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
-                WithDialogs(() => Menu(main, "Map.SetToContainer"), Yes);
+                TestInstall.Drive(() => Menu(main, "Map.SetToContainer"), Yes);
                 csiMenu create = csiTaskManager.menu.mnuMapCreate.items.Cast<csiMenu>().SelectMany(m => m.items.Cast<csiMenu>()).First(m => m.tag.StartsWith("MapCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + csiComponent.csiType.POZZETTOFOGNA + ";"));
                 Menu(main, create.tag);
                 GMap.NET.PointLatLng at = ctl.FromLocalToLatLng(50, 60);

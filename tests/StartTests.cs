@@ -87,12 +87,7 @@ namespace tests
         // handing each modal dialog that shows meanwhile to onDialog
         static void Send(string tag, Action<Form> onDialog)
         {
-            var seen = new System.Collections.Generic.List<Form>();
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); onDialog(f); } };
-            t.Start();
-            csiTaskManager.menu.OnClick(csiTaskManager.menu.mnuMain.items.First(m => m.tag == tag));
-            t.Stop();
+            TestInstall.Drive(() => csiTaskManager.menu.OnClick(csiTaskManager.menu.mnuMain.items.First(m => m.tag == tag)), onDialog);
         }
 
         // Progetti recenti: a model opened with Apri comes first in the list, the list outlives Esci and a new start,
@@ -108,8 +103,8 @@ namespace tests
                 Send("OpenModel", f =>
                 {
                     // Mono's open dialog: the file name box, then Open
-                    All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                    All(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                    TestInstall.All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                    TestInstall.All(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 });
                 Assert.Equal(file, csiTaskManager.last.getActiveFileName());
                 Assert.Equal(file, melnoMex.MRUManager.mruManager.mruList[0]);
@@ -133,9 +128,5 @@ namespace tests
             finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); TestInstall.Stop(main); }
         }
 
-        static System.Collections.Generic.IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
-        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using selbeZa;
 using Xunit;
@@ -62,6 +64,33 @@ namespace tests
             csiTaskManager.handleCommandCAD = null;
             csiTaskManager.handleCommandGIS = null;
             csiTaskManager.handleCommandBridge = null;
+        }
+
+        /// <summary>
+        /// Runs send while a timer hands each modal dialog that shows meanwhile to onDialog, once, as a user answering it (a
+        /// failure there closes the dialog and is thrown once send is done); the types of the dialogs shown.
+        /// </summary>
+        public static List<Type> Drive(Action send, Action<Form> onDialog)
+        {
+            var seen = new List<Form>();
+            Exception error = null;
+            Timer t = new Timer();
+            t.Interval = 100;
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                    if (f.Modal && f.Visible && !seen.Contains(f)) { seen.Add(f); Form d = f; f.BeginInvoke((Action)(() => { try { onDialog(d); } catch (Exception x) { error = error ?? x; d.Close(); } })); }
+            };
+            t.Start();
+            try { send(); } finally { t.Stop(); }
+            if (error != null) throw error;
+            return seen.Select(f => f.GetType()).ToList();
+        }
+
+        // the controls of c, at every depth
+        public static IEnumerable<Control> All(Control c)
+        {
+            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
         }
 
         static void Copy(string from, string to)

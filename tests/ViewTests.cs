@@ -28,21 +28,10 @@ namespace tests
         // shows meanwhile is handed to onDialog (which closes it) and its type is returned.
         static Type[] SendMenu(EvnoVo.frmMain main, csiMenu root, string tag, Action<Form> onDialog)
         {
-            var seen = new System.Collections.Generic.List<Type>();
-            Timer t = new Timer();
-            t.Interval = 100;
-            t.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
-                    if (f.Modal && f.Visible && !seen.Contains(f.GetType())) { seen.Add(f.GetType()); onDialog(f); }
-            };
-            t.Start();
             csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
             ac.cmd = csiActionCommand.cmd_MENU_COMMAND;
             ac.menu = Find(root, tag);
-            melnoMex.edsCommandManager.handleCommand(ac);
-            t.Stop();
-            return seen.ToArray();
+            return TestInstall.Drive(() => melnoMex.edsCommandManager.handleCommand(ac), onDialog).ToArray();
         }
 
         [Fact]
@@ -223,8 +212,8 @@ namespace tests
                     else if (f.GetType().Namespace == "System.Windows.Forms")
                     {
                         // Mono's save dialog: the file name box, then Save
-                        All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                        All(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                        TestInstall.All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        TestInstall.All(f).OfType<Button>().First(b => b.Text == "Save").PerformClick();
                     }
                     else f.Close();
                 });
@@ -236,11 +225,6 @@ namespace tests
                 Assert.Equal(File.ReadAllBytes(def), File.ReadAllBytes(file));
             }
             finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); TestInstall.Stop(main); }
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> All(Control c)
-        {
-            foreach (Control x in c.Controls) { yield return x; foreach (Control y in All(x)) yield return y; }
         }
 
         // the CAD view's Crea entry for the type, clicked on the ribbon's Crea panel (of the CAD tab) as the ribbon does,
