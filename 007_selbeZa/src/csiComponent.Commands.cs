@@ -517,11 +517,11 @@ namespace selbeZa
         public csiComponent newComponent = null;
 
         /// <summary>
-        /// true se il componente e' l'archivio del tipo
+        /// true se il componente e' l'archivio del tipo ("" = un archivio qualsiasi)
         /// </summary>
         public bool isArchivio(string tipo)
         {
-            return ext.Equals(tipo);
+            return tipo.Equals("") ? !ext.Equals("") : ext.Equals(tipo);
         }
 
         /// <summary>
