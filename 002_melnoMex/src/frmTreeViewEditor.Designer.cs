@@ -46,6 +46,7 @@ namespace melnoMex
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(300, 480);
             this.Controls.Add(this.csiTreeView);
+            this.Activated += new System.EventHandler(this.frmTreeViewEditor_Activated);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmTreeViewEditor_FormClosing);
             this.Load += new System.EventHandler(this.frmTreeViewEditor_Load);
             this.Name = "frmTreeViewEditor";

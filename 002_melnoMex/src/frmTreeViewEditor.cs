@@ -59,6 +59,19 @@ namespace melnoMex
             csiTreeView.EndUpdate();
         }
 
+        /// <summary>
+        /// Each activation makes the model the active domain, shows the Progetto tab and fills its
+        /// Azioni with the model's exports (getExportTask), as the list window does for its own.
+        /// </summary>
+        private void frmTreeViewEditor_Activated(object sender, EventArgs e)
+        {
+            csiActionCommand.SetActiveDomain(component, this);
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("tree.activate", component, this);
+            csiTaskManager.menu.mnuTreeCmd.items.Clear();
+            csiTaskManager.menu.mnuTreeCmd.items.AddRange(component.getExportTask());
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("tree.commands", component, this);
+        }
+
         private void csiTreeView_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
         {
             csiDataNode node = e.Node.Tag as csiDataNode;
@@ -106,6 +119,7 @@ namespace melnoMex
         public void ActivateView()
         {
             this.Focus();
+            frmTreeViewEditor_Activated(this, EventArgs.Empty);
         }
 
         public void OnSaveAsProject()

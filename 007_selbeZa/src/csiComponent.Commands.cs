@@ -152,7 +152,7 @@ namespace selbeZa
         /// </summary>
         public virtual csiMenu[] getExportTask()
         {
-            return null;
+            return new csiMenu[0];
         }
 
         /// <summary>
