@@ -29,6 +29,17 @@ namespace tests
             return f => { if (f is brineLix.frmExport) ((Button)f.Controls.Find("btnExport", true)[0]).PerformClick(); f.Close(); };
         }
 
+        // a pipe type with its section and its resistance coefficient, which the .inp writers read
+        static void Tipo(csiComponent c, string nome, string elemento, string forma, string parametri)
+        {
+            csiTipologia t = (csiTipologia)c.getObject(csiComponent.csiType.TIPOLOGIA, 0);
+            t.Nome = nome;
+            t.Elemento = elemento;
+            t.setVar("Forma2D", forma);
+            t.Parametri = parametri;
+            c.addNewObject(t);
+        }
+
         [Fact]
         public void ProgettoTabSavesTheModelAndRunsItsExports()
         {
@@ -45,12 +56,7 @@ namespace tests
 
                 fgn.addPozzetto("P1", 100, 200);
                 fgn.addPozzetto("P2", 150, 260);
-                csiTipologia pvc = (csiTipologia)fgn.getObject(csiComponent.csiType.TIPOLOGIA, 0);
-                pvc.Nome = "PVC400";
-                pvc.Elemento = "CollettoreScarico";
-                pvc.setVar("Forma2D", "Circolare cava;0.4;0.02");
-                pvc.Parametri = "Kms=70";
-                fgn.addNewObject(pvc);
+                Tipo(fgn, "PVC400", "CollettoreScarico", "Circolare cava;0.4;0.02", "Kms=70");
                 fgn.addCollettore("K1", "PVC400", new[] { new point3D(100, 200, 8), new point3D(150, 260, 7) });
                 Click(main, "Salva", f => f.Close());
                 Click(main, "Salva come", f =>
@@ -75,12 +81,7 @@ namespace tests
                 Application.DoEvents();
                 csiPozzettoAcquedotto.add(acq, "N1", 100, 200, 10, "", 0, 0);
                 csiPozzettoAcquedotto.add(acq, "N2", 150, 260, 9, "", 0, 0);
-                csiTipologia pe = (csiTipologia)acq.getObject(csiComponent.csiType.TIPOLOGIA, 0);
-                pe.Nome = "PE160";
-                pe.Elemento = "Condotta";
-                pe.setVar("Forma2D", "Circolare cava;0.16;5");
-                pe.Parametri = "Kcw=0.1";
-                acq.addNewObject(pe);
+                Tipo(acq, "PE160", "Condotta", "Circolare cava;0.16;5", "Kcw=0.1");
                 csiCondotta.add(acq, "C1", new[] { new point3D(100, 200, 10), new point3D(150, 260, 9) }).Tipologia = "PE160";
                 Click(main, "Epanet", f => f.Close());
                 Assert.Contains(File.ReadAllLines(Path.Combine(dir, "acqua.inp")), l => l.Trim().StartsWith("N1"));
