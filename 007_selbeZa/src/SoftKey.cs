@@ -219,7 +219,7 @@ namespace selbeZa
             gg = mm = aa = 0;
 
             FileStream f = File.OpenRead(keyFileName);     
-            if (f != null)
+            using (f)
             {
                ActivationInfo a = new ActivationInfo();
                Int16 m = 1;
@@ -1214,7 +1214,8 @@ namespace selbeZa
         /// <returns></returns>
         public static Int16[] getInstallationCode(string keyFileName)
         {
-            return cryptNumSerial(getPCCode(keyFileName));
+            Int16[] pc = getPCCode(keyFileName);
+            return pc == null ? null : cryptNumSerial(pc);
         }
 
         /// <summary>
@@ -1233,7 +1234,17 @@ namespace selbeZa
             StringBuilder volname = new StringBuilder(256);
             StringBuilder fstype = new StringBuilder(256);
 
-            if (GetVolumeInformation( appPath, volname, (UInt32)volname.Capacity, ref serialNumber, ref serNumLenght, ref flags, fstype, (UInt32)fstype.Capacity) > 0)
+            long volInfo = 0;
+            try
+            {
+                volInfo = GetVolumeInformation( appPath, volname, (UInt32)volname.Capacity, ref serialNumber, ref serNumLenght, ref flags, fstype, (UInt32)fstype.Capacity);
+            }
+            catch (EntryPointNotFoundException)
+            {
+                // kernel32 senza GetVolumeInformation (Mono): nessuna informazione del volume
+            }
+
+            if (volInfo > 0)
             {
 
                 string serString = serialNumber.ToString();
