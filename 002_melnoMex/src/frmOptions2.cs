@@ -134,9 +134,9 @@ namespace melnoMex
 
             EpanetExeTextBox.Text = csiConfig.getValue("Epanet.Exe", "");
             SWMMExeTextBox.Text = csiConfig.getValue("SWMM.Exe", "");
-            txtIfc.Text = csiConfig.getValue("csiIfc.Exe", "");
-            txtGIS.Text = csiConfig.getValue("csiMap.Exe", "");
-            txtCAD.Text = csiConfig.getValue("csiCAD.Exe", "");
+            txtIfc.Text = csiConfig.getValue("csiIfc.exe", "");
+            txtGIS.Text = csiConfig.getValue("csiMap.exe", "");
+            txtCAD.Text = csiConfig.getValue("csiCAD.exe", "");
             txtBridge.Text = csiConfig.getValue("csiBridge.exe", "");
 
             checkBoxStudio.Checked = csiConfig.getValue("Toolbox.Studio", true);
