@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -126,6 +127,56 @@ namespace tests
                 Assert.Equal(file, csiTaskManager.last.getActiveFileName());
             }
             finally { if (csiTaskManager.last != null) csiTaskManager.last.setModified(false); TestInstall.Stop(main); }
+        }
+
+        // Servizio > Attivazione keeps a made-up key typed and closed; it opens again and refuses it (no volume
+        // information under Mono), and the program starts again hibernated with it saved
+        [Fact]
+        public void AMadeUpKeySavedIsRefusedAndTheProgramStartsAgainHibernated()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            try
+            {
+                RibbonButton attivazione = Button(main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Home"), "Attivazione");
+                var status = new List<string>();
+                for (int i = 0; i < 2; i++)
+                    TestInstall.Drive(() => Click(attivazione), f =>
+                    {
+                        if (f is melnoMex.frmSelectActivation) { ((Button)f.Controls.Find("btnStandardActivation", true)[0]).PerformClick(); return; }
+                        status.Add(f.Controls.Find("statusLabel", true)[0].Text);
+                        f.Controls.Find("ProductKeyTextBox", true)[0].Text = "ABCD-EFGH-IJKL-MNOP";
+                        ((Button)f.Controls.Find("CloseButton", true)[0]).PerformClick();
+                    });
+                Assert.Equal(new[] { "Il software non è attivato", "Il software non è attivato" }, status);
+                Assert.Equal("ABCDEFGHIJKLMNOP", csiConfig.getValue("Protection.ProductKey", ""));
+
+                main.Close();
+                main = new EvnoVo.frmMain();
+                main.Show();
+                Assert.True(csiTaskManager.bHybernate);
+            }
+            finally { csiConfig.setValue("Protection.ProductKey", ""); TestInstall.Stop(main); }
+        }
+
+        // Opzioni: the paths of the external programs written by OK come back at the next opening
+        [Fact]
+        public void OptionsShowTheExternalProgramPathsAgainAfterOk()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            try
+            {
+                RibbonButton opzioni = Button(main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Home"), "Opzioni");
+                string[] boxes = { "txtIfc", "txtGIS", "txtCAD" };
+                var shown = new List<string>();
+                for (int i = 0; i < 2; i++)
+                    TestInstall.Drive(() => Click(opzioni), f =>
+                    {
+                        foreach (string b in boxes) { shown.Add(f.Controls.Find(b, true)[0].Text); f.Controls.Find(b, true)[0].Text = b + ".exe"; }
+                        ((Button)f.Controls.Find("OKButton", true)[0]).PerformClick();
+                    });
+                Assert.Equal(boxes.Select(b => b + ".exe"), shown.Skip(3));
+            }
+            finally { TestInstall.Stop(main); }
         }
 
     }
