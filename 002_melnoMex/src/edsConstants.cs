@@ -63,12 +63,11 @@ namespace melnoMex
         changePropertyValue = 1000,
         /// <summary>
         /// Copy and paste buttons of the data editor: copy, then changeObject with the type and ID
-        /// of the object copied; paste with the type of the object that receives the values. Like
-        /// changePropertyValue they go to the component's ExecuteAction, which hands them to the
-        /// sub-components.
+        /// of the object copied; paste with the type of the object that receives the values. They
+        /// are the component's clipboard actions (clear, copy, paste), as the list sends them.
         /// </summary>
-        copy = 1001,
-        changeObject = 1002,
-        paste = 1003
+        copy = 181,
+        changeObject = 192,
+        paste = 191
     }
 }

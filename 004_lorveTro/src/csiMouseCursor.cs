@@ -14,8 +14,8 @@ namespace lorveTro
     /// </summary>
     public enum typeObject
     {
-        // azione passata ai sotto componenti con la selezione del disegno (ExecuteAction)
-        cmp_action = 0,
+        // azione del componente sulla selezione del disegno (ExecuteAction): proprieta' degli oggetti selezionati
+        cmp_action = 190,
         cmp_model = 149,
         cmp_product = 210,
         cmp_dtm = 256

@@ -125,13 +125,39 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// esegue l'azione: la passa ai sotto componenti
+        /// esegue l'azione inviata dai form (lista, albero, editor, viste) con i comandi del task manager,
+        /// poi la passa ai sotto componenti
         /// </summary>
         public virtual void ExecuteAction(object sender, int action, int param1, int param2, string param3)
         {
-            // "Crea" delle viste (tipo param1): l'oggetto chiede alla vista il suo inserimento grafico
-            if (action == _CSI_INSERT && sender is IEdsDrawView)
-                getObject(param1).newGraphObject(new csiObject.csiNewObjectRequest((IEdsView)sender, getDrawObject((IEdsDrawView)sender)));
+            csiActionCommand ac = new csiActionCommand(this, sender);
+            switch (action)
+            {
+                // "Crea" delle viste (tipo param1): l'oggetto chiede alla vista il suo inserimento grafico
+                case _CSI_INSERT:
+                    if (sender is IEdsDrawView)
+                        getObject(param1).newGraphObject(new csiObject.csiNewObjectRequest((IEdsView)sender, getDrawObject((IEdsDrawView)sender)));
+                    break;
+                // nuovo oggetto del tipo param1 (con il link param3)
+                case 198: ac.EditNewObject(param1, 0); break;
+                case 200: ac.EditNewObjectLink(param1, 0, param3); break;
+                // proprieta' dell'oggetto param1 / ID param2
+                case 199: ac.EditObject(param1, param2, param3, false); break;
+                // proprieta' e modifica multipla della selezione param3
+                case 190: ac.ViewObjectsProperty(param3); break;
+                case 178: ac.ModifyObjectsProperty(param3); break;
+                // appunti: svuota, copia (tipo, ID), incolla (tipo), incolla formato (tipo, ID)
+                case 181: ac.ClearClipboard(); break;
+                case 192: ac.CopyClipboard(this, param1, param2); break;
+                case 191: ac.PasteClipboard(this, param1); break;
+                case 170: ac.PasteFormatClipboard(this, param1, param2); break;
+                // lista param3 degli oggetti del tipo param1
+                case 193: ac.ShowListEditor(param3, param1, false); break;
+                // elemento del tipo param1 inserito nell'oggetto tipo param2 / ID param3
+                case 187:
+                    getObject(param1).newGraphObject(new csiObject.csiNewObjectRequest((IEdsView)sender, getObject(param2, "ID", param3)));
+                    break;
+            }
             foreach (ISubComponent csiSub in subComponents)
             {
                 if (csiSub != null)

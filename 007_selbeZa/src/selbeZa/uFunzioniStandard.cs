@@ -6,6 +6,6 @@ namespace selbeZa
     public enum uFunzioniStandard
     {
         /// <summary>nuovo oggetto associato: param1 tipo del nuovo, param2 tipo e param3 ID dell'elemento</summary>
-        newAssociatedObject = 2003
+        newAssociatedObject = 187
     }
 }
