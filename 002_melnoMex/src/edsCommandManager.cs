@@ -280,10 +280,10 @@ namespace melnoMex
                 f.config = new frmDataEditor.Config(ac.component, ac.ot_type);
 
                 // A negative objID is turned positive; zero is replaced by the ID of the first
-                // instance, or throws when the class has none.
+                // instance, or throws when the class has none (a new object needs none).
                 if (ac.objID < 0)
                     ac.objID = Math.Abs(ac.objID);
-                else if (ac.objID == 0)
+                else if (ac.objID == 0 && !ac.bForceNew)
                 {
                     csiObject obj2 = ac.component.getObject(ac.ot_type, 1);
                     if (obj2 == null)

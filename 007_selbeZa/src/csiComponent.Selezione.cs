@@ -138,7 +138,7 @@ namespace selbeZa
                 return objs.ToArray();
             foreach (string link in v)
             {
-                csiObject o = csiObjectLink.getCsiObjectByName(this, link);
+                csiObject o = csiObjectLink.getCsiObject(this, link);
                 if (o != null && (ot_type == 0 || o.csiType() == ot_type))
                     objs.Add(o);
             }

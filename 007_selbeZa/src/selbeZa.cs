@@ -370,6 +370,7 @@ namespace selbeZa
 		public override string objectName(){ return "Comune"; }
 		public override string objectListName() { return "Comuni"; }
 		public override int csiType() { return (int)ot.COMUNE; }
+		public override csiCheck getCheck(checkMode mode) { return csiCheck.getTrue(); }
 		public override int getIcon(int mode)
 		{
 			return (int)ts.reOTYP_ICON_COMUNE;
