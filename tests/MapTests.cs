@@ -126,13 +126,13 @@ namespace tests
             finally { cmp.setModified(false); main.Close(); }
         }
 
-        // "Google Earth" on the map of a water network writes the network's KML beside the model and asks the shell to open
-        // it (the test records that request instead of launching a program)
+        // "Google Earth" on the map of a georeferenced sewer network writes the network's KML beside the model, its manholes
+        // and pipes at longitude,latitude, and asks the shell to open it (the test records that request instead of launching a program)
         [Fact]
-        public void GoogleEarthOpensTheKmlOfTheNetwork()
+        public void GoogleEarthOpensTheKmlOfTheSewerNetwork()
         {
             EvnoVo.frmMain main = TestInstall.StartMain();
-            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the water network domain is licensed: the test begins behind the check
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the sewer network domain is licensed: the test begins behind the check
             string opened = null;
             csiTaskManager.handleCommand = ac =>
             {
@@ -140,14 +140,25 @@ namespace tests
                 opened = ac.filename;
                 return null;
             };
-            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Acquedotto"), Path.Combine(csiTaskManager.EdsDIR, "rete.acq"), false);
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             try
             {
-                csiCondotta.add(cmp, "C1", new point3D[] { new point3D(300, 500, 0), new point3D(700, 500, 0) }).Link = cmp.getMainObject().getLink();
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                csiPozzettoFogna p1 = csiPozzettoFogna.add(cmp, new point3D(1575000, 4990000), "", "");
+                p1.Nome = "P1";
+                csiGeoreferenziazione.updateObjByCAD(cmp, p1, new point3D(p1.X, p1.Y));
+                csiCollettoreScarico c1 = csiCollettoreScarico.add(cmp, "C1", new[] { new point3D(1575000, 4990000, 0), new point3D(1575100, 4990000, 0) });
+                csiGeoreferenziazione.updateObjByCAD(cmp, c1, c1.loadCoords(0));
                 braleLix.frmMAP map = OpenMap(main, cmp);
                 Menu(main, "Map.ExportToGE");
                 Assert.Equal(Path.ChangeExtension(cmp.getActiveFileName(0), "kml"), opened);
-                Assert.Contains(System.Xml.Linq.XDocument.Load(opened).Descendants().Where(e => e.Name.LocalName == "Placemark"), p => p.Elements().Any(e => e.Name.LocalName == "name" && e.Value == "C1"));
+                System.Xml.Linq.XElement[] marks = System.Xml.Linq.XDocument.Load(opened).Descendants().Where(e => e.Name.LocalName == "Placemark").ToArray();
+                Func<string, double[]> at = name => marks.Single(m => m.Elements().Any(e => e.Name.LocalName == "name" && e.Value == name)).Descendants()
+                    .Single(e => e.Name.LocalName == "coordinates").Value.Split()[0].Split(',').Select(v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                Assert.Equal(new[] { p1.getY(10), p1.getX(10) }, at("P1").Take(2));
+                Assert.Equal(new[] { c1.loadCoords(10)[0].y, c1.loadCoords(10)[0].x }, at("C1").Take(2));
                 map.Close();
             }
             finally { cmp.setModified(false); main.Close(); }
@@ -190,10 +201,10 @@ namespace tests
             typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
         }
 
-        // a manhole on a georeferenced sewer map: the mouse shows where it is, a click selects it, Modifica and a click move it
-        // there, a click on its row of the list localizes it, Elimina (answered Yes) removes it from the model and the map
+        // a manhole on a georeferenced sewer map: the mouse shows where it is, a click selects it, a click on its row of the list
+        // localizes it, Elimina (answered Yes) removes it from the model and the map
         [Fact]
-        public void SelectMoveAndRemoveAManholeOnTheMap()
+        public void SelectLocalizeAndRemoveAManholeOnTheMap()
         {
             EvnoVo.frmMain main = TestInstall.StartMain();
             csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
@@ -217,12 +228,6 @@ namespace tests
                 Click(ctl, MouseButtons.Left, x, y);
                 Assert.Equal(p1.getLink(), map.edsGIS.csiObjSel.getLink());
                 Assert.Contains(csiTaskManager.menu.mnuMapSelection.items.Cast<csiMenu>(), m => m.tag == "MapSelectionAction.Edit");
-                Menu(main, "MapSelectionAction.Edit");
-                GMap.NET.PointLatLng to = ctl.FromLocalToLatLng(x + 40, y + 30);
-                Click(ctl, MouseButtons.Left, x + 40, y + 30);
-                Assert.Equal(to.Lat, p1.getX(10), 9);
-                Assert.Equal(to.Lng, p1.getY(10), 9);
-                Assert.Equal(to, mk.Position);
 
                 // a click on its row of the list localizes it on the map: the map selects its marker
                 map.edsGIS.UnselectPreviousItems();
@@ -278,6 +283,72 @@ namespace tests
                 csiObject pipe = cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 1);
                 Assert.Equal(end.Lng, pipe.loadCoords(10)[1].y, 1e-6); // kept to six decimals
                 Assert.Contains(ctl.Overlays.SelectMany(o => o.Routes), r => Convert.ToString(r.Tag) == pipe.getLink());
+                map.Close();
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
+
+        // on the map of a sewer network georeferenced by "Imposta territorio", a manhole made with Crea and a click is selected
+        // by a click; Modifica and a click inside the territory drawn on the map move it there, and Salva and Apri keep its place
+        [Fact]
+        public void AManholeMovedOnTheMapKeepsItsPlaceAfterSaveAndOpen()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // Apri is licensed: the test begins behind the check
+            string file = Path.Combine(csiTaskManager.EdsDIR, "rete.fgn");
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), file, false);
+            try
+            {
+                braleLix.frmMAP map = OpenMap(main, cmp);
+                GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
+                TestInstall.Drive(() => Menu(main, "Map.SetToContainer"), Yes);
+                Menu(main, csiTaskManager.menu.mnuMapCreate.items.Cast<csiMenu>().SelectMany(m => m.items.Cast<csiMenu>()).First(m => m.tag.StartsWith("MapCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + csiComponent.csiType.POZZETTOFOGNA + ";")).tag);
+                Click(ctl, MouseButtons.Left, 50, 60);
+                Menu(main, "Map.Regen");
+                Click(ctl, MouseButtons.Left, 50, 60);
+                Menu(main, "MapSelectionAction.Edit");
+                GMap.NET.PointLatLng to = ctl.FromLocalToLatLng(150, 90);
+                Click(ctl, MouseButtons.Left, 150, 90);
+                Assert.Equal(to, ctl.Overlays.SelectMany(o => o.Markers).Single(m => (string)m.Tag == cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getLink()).Position);
+                Menu(main, "Save");
+                map.Close();
+                cmp.Close();
+
+                TestInstall.Drive(() => Menu(main, "OpenModel"), f =>
+                {
+                    TestInstall.All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                    TestInstall.All(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+                });
+                cmp = csiTaskManager.last;
+                Assert.Equal(file, cmp.getActiveFileName());
+                Assert.Equal(to.Lat, cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getX(10), 9);
+                Assert.Equal(to.Lng, cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1).getY(10), 9);
+            }
+            finally { cmp.setModified(false); main.Close(); }
+        }
+
+        // a pipe of a georeferenced sewer network, selected on the map by a click: its actions on the ribbon's Map.Element tab
+        // run without an error message
+        [Fact]
+        public void PipeActionsOfTheMapSelectionRun()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the sections' actions are licensed: the test begins behind the check
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
+            try
+            {
+                csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 0);
+                geo.SR = "EPSG:3857";
+                cmp.addNewObject(geo);
+                csiCollettoreScarico c1 = csiCollettoreScarico.add(cmp, "C1", new[] { new point3D(1575000, 4990000, 1), new point3D(1575100, 4990000, 1) });
+                csiGeoreferenziazione.updateObjByCAD(cmp, c1, c1.loadCoords(0));
+                braleLix.frmMAP map = OpenMap(main, cmp);
+                GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
+                ctl.Position = new GMap.NET.PointLatLng(c1.loadCoords(10)[0].x, (c1.loadCoords(10)[0].y + c1.loadCoords(10)[1].y) / 2);
+                Click(ctl, MouseButtons.Left, ctl.Width / 2, ctl.Height / 2);
+                Assert.Equal(c1.getLink(), map.edsGIS.csiObjSel.getLink());
+                foreach (string a in new[] { "Sposta su", "Sposta giù", "Rinomina sezioni", "Elimina sezioni" })
+                    Assert.Empty(TestInstall.Drive(() => Menu(main, "MapSelectionAction." + a), f => f.Close()));
                 map.Close();
             }
             finally { cmp.setModified(false); main.Close(); }

@@ -791,6 +791,7 @@ namespace braleLix
                     currentMarker.Position = new PointLatLng(currentPosition.Lat, currentPosition.Lng);
                 }
             }
+            bStartMove = false;
             this.prompt("");
         }
         #endregion

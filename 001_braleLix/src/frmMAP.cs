@@ -409,7 +409,7 @@ namespace braleLix
             if (csiTaskManager.menu == null) return;
             // Without a selection, the selection menu is not rebuilt from an object.
             if (edsGIS.csiObjSel != null) makeChildreenActionCommands(edsGIS.csiObjSel);
-            else csiTaskManager.menu.mnuCadSelection.items.Clear();
+            else csiTaskManager.menu.mnuMapSelection.items.Clear();
 
             //Updatemenu
             (csiTaskManager.mainForm as ICsiMenu).updateMenu("map.activate", edsGIS.csiObjDraw, edsGIS);

@@ -54,6 +54,12 @@ namespace brineLix
 
         public static void exportAcq(csiComponent component, String filenameOut, string[] options)
         {
+            exportRete(component, filenameOut, (int)typeMessage.mNodi, (int)typeMessage.mTerrainTubi);
+        }
+
+        // i nodi (pozzetti) e le condotte dei tipi dati, in latitudine e longitudine
+        static void exportRete(csiComponent component, String filenameOut, int tipoNodi, int tipoCondotte)
+        {
             //creazione file KML
             //---------------------------------------------------
             if (File.Exists(filenameOut)) File.Delete(filenameOut);
@@ -95,7 +101,7 @@ namespace brineLix
 
             //creazione cartella pozzetti
             //---------------------------------------------------
-            var objects = component.getObjects((int)typeMessage.mNodi);
+            var objects = component.getObjects(tipoNodi);
             if (objects != null)
             {
                 var pozzetti = new SharpKml.Dom.Folder();
@@ -108,7 +114,8 @@ namespace brineLix
                     // throws, which export turns into false.
                     var pozzetto = o as csiProduct;
 
-                    // File coordinates are written into KML unconverted, as x, y, z in the Vector.
+                    // The geographic coordinates (X latitude, Y longitude, as the map reads them) go into
+                    // the Vector, which KML writes as longitude,latitude.
                     var pt = new point3D(pozzetto.getX(csiObject.coordMode.coordFile), pozzetto.getY(csiObject.coordMode.coordFile), pozzetto.getZ(csiObject.coordMode.coordFile));
 
                     //point geometry
@@ -129,7 +136,7 @@ namespace brineLix
 
             //creazione cartella condotte
             //---------------------------------------------------
-            objects = component.getObjects((int)typeMessage.mTerrainTubi);
+            objects = component.getObjects(tipoCondotte);
             if (objects != null)
             {
                 var condotte = new SharpKml.Dom.Folder();
@@ -175,6 +182,7 @@ namespace brineLix
 
         public static void exportFgn(csiComponent component, String filenameOut, string[] options)
         {
+            exportRete(component, filenameOut, csiComponent.csiType.POZZETTOFOGNA, csiComponent.csiType.COLLETTORESCARICO);
         }
         //---------------------------------------------------
 

@@ -1997,7 +1997,7 @@ namespace selbeZa
                     }
                 }
 
-                v.regen(); 
+                ((IEdsDrawView)sender).regen(); 
                 return true;
             }
             if (skey.Equals("Lista sezioni"))
@@ -2043,7 +2043,7 @@ namespace selbeZa
             {
                 if (csiType() != (int)uTipoElemento.Alveo)
                 {
-                    addSezione((IEdsCADView)sender, new point2D(0, 0));
+                    addSezione((IEdsDrawView)sender, new point2D(0, 0));
                 }
                 else
                 {
@@ -2062,7 +2062,7 @@ namespace selbeZa
             }
             if (skey.Equals("Rinomina sezioni"))
             {
-                renameSezioniTracciato((IEdsCADView)sender);
+                renameSezioniTracciato(sender as IEdsCADView);
                 return true;
             }
 
@@ -2097,7 +2097,7 @@ namespace selbeZa
                     p.z -= getDeltaZ();
                 }
                 saveCoords(0, coords);
-                redraw(((IEdsCADView)sender).getCsiDrawMode());
+                redraw(((IEdsDrawView)sender).getCsiDrawMode());
                 return true;
             }
             if (skey.Equals("Sposta giù"))
@@ -2108,7 +2108,7 @@ namespace selbeZa
                     p.z += getDeltaZ();
                 }
                 saveCoords(0, coords);
-                redraw(((IEdsCADView)sender).getCsiDrawMode());
+                redraw(((IEdsDrawView)sender).getCsiDrawMode());
                 return true;
             }
             if (skey.Equals("Disegna sezione") && !param3.Equals("")) //se click su cad esterna, param3 contiene coordinate punto click es. "X;Y;"
@@ -3813,7 +3813,7 @@ namespace selbeZa
             return component.messages;
         }
         //@@@
-        public virtual void addSezione(IEdsCADView view, point2D pt)
+        public virtual void addSezione(IEdsDrawView view, point2D pt)
         {
             string sProgr = "0";
             csiDrawMode mode=view.getCsiDrawMode();

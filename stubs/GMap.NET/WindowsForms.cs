@@ -435,8 +435,8 @@ namespace GMap.NET.WindowsForms
         }
 
         /// <summary>
-        /// A click that ended a drag is not passed on; any other click first reaches the marker,
-        /// route or polygon under it.
+        /// A click that ended a drag is not passed on; any other click first reaches the control's
+        /// MouseClick handlers, then the marker, route or polygon under it.
         /// </summary>
         protected override void OnMouseClick(MouseEventArgs e)
         {
@@ -445,8 +445,8 @@ namespace GMap.NET.WindowsForms
                 dragged = false;
                 return;
             }
-            HitTest(e);
             base.OnMouseClick(e);
+            HitTest(e);
         }
 
         void HitTest(MouseEventArgs e)

@@ -64,11 +64,12 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// modi delle coordinate (getX/getY/getZ, loadCoords): coordFile quelle del file (X, Y)
+        /// modi delle coordinate (getX/getY/getZ, loadCoords): coordFile quelle del file esportato (KML), latitudine e
+        /// longitudine, come le disegna la mappa (csiDrawMode.GISDWG)
         /// </summary>
         public static class coordMode
         {
-            public const int coordFile = 0;
+            public const int coordFile = csiDrawMode.GISDWG;
         }
     }
 
