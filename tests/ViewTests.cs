@@ -236,6 +236,12 @@ namespace tests
             Assert.True(tab.Visible && crea.Visible);
             RibbonButton entry = crea.Items.OfType<RibbonButton>().SelectMany(b => b.DropDownItems).OfType<RibbonButton>()
                 .First(b => ((csiMenu)b.Tag).tag.StartsWith("CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + ot_type + ";"));
+            Clicks(draw, () => typeof(RibbonButton).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(entry, null), clicks);
+        }
+
+        // runs send while a timer hands the clicks, one by one, to the drawing control
+        static void Clicks(Control draw, Action send, params MouseEventArgs[] clicks)
+        {
             int n = 0;
             Timer t = new Timer { Interval = 100 };
             t.Tick += (s, e) =>
@@ -244,7 +250,7 @@ namespace tests
                 typeof(Control).GetMethod("OnMouseClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(draw, new object[] { clicks[n++] });
             };
             t.Start();
-            typeof(RibbonButton).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(entry, null);
+            send();
             t.Stop();
         }
 
@@ -275,6 +281,31 @@ namespace tests
                     new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0), new MouseEventArgs(MouseButtons.Right, 1, to.X, to.Y, 0));
                 Assert.Equal(2, cmp.getDataCount(csiComponent.csiType.COLLETTORESCARICO));
                 Assert.Equal(cmp.getObject(csiComponent.csiType.COLLETTORESCARICO, 2).getLink(), cad.edsCAD.CsiDraw.ActiveDocument.ActionLayout.GetEntityFromPoint(to, 3, true).Label);
+                cad.Close();
+            }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
+        }
+
+        // Distanza (the CAD view's Strumenti) answers the distance between the two points clicked on the drawing
+        [Fact]
+        public void DistanceOfTwoPointsClickedOnTheCadView()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent cmp = OpenSewer();
+            try
+            {
+                csiObject net = cmp.getMainObject();
+                lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
+                Control draw = cad.edsCAD.CsiDraw;
+                // the drawing's points under the clicks, as the CAD engine takes them
+                Func<int, int, VectorDraw.Geometry.gPoint> world = (x, y) => (VectorDraw.Geometry.gPoint)draw.GetType().GetMethod("ToWorld", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(draw, new object[] { new System.Drawing.Point(x, y) });
+                VectorDraw.Geometry.gPoint a = world(20, 30), b = world(140, 80);
+                Clicks(draw, () => SendMenu(main, csiTaskManager.menu.mnuCadStrumenti, "Cad.Dist", f => f.Close()), new MouseEventArgs(MouseButtons.Left, 1, 20, 30, 0), new MouseEventArgs(MouseButtons.Left, 1, 140, 80, 0));
+                // the answer, in the prompt the drawing shows
+                object prompt = cad.edsCAD.CsiDraw.ActiveDocument.GetType().GetField("PromptText", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(cad.edsCAD.CsiDraw.ActiveDocument);
+                Assert.Equal("Distanza: " + Math.Sqrt((b.x - a.x) * (b.x - a.x) + (b.y - a.y) * (b.y - a.y)).ToString("0.##"), prompt);
                 cad.Close();
             }
             finally { cmp.setModified(false); TestInstall.Stop(main); }

@@ -3444,8 +3444,8 @@ namespace melnoMex
                     case "Cad.Image":
                     case "Cad.Text":
                     case "Cad.MText":
-                    case "Cad.DimH":
-                    case "Cad.DimV":
+                    case "Cad.DimRotatedHor":
+                    case "Cad.DimRotatedVert":
                     case "Cad.Undo":
                     case "Cad.Redo":
                     case "Cad.BringToFront":

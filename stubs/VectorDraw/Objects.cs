@@ -6,8 +6,8 @@
 // no drawing file (DWG/DXF/VDML: Open only starts a new document and reports false, SaveAs writes
 // nothing and reports false), a block loaded from a file is empty (the file is not read), and the interactive commands find no
 // user input and report cancellation, as when the user presses Esc, but for the user picks of a
-// point, a line's second point and a polyline (ActionUtility.getUserPoint, getUserRefPointLine,
-// CommandAction.CmdPolyLine), which take the clicks on the control that shows the document. The few commands that take their geometry as
+// point, a line's second point, a distance and a polyline (ActionUtility.getUserPoint, getUserRefPointLine,
+// getUserDist, CommandAction.CmdPolyLine), which take the clicks on the control that shows the document. The few commands that take their geometry as
 // arguments (3D face, box, cone) add their figure.
 using System;
 using System.Collections.Generic;
@@ -365,8 +365,8 @@ namespace VectorDraw.Professional.vdObjects
 
     /// <summary>
     /// The user picks of the CAD engine: a point is the next left click on the control that shows
-    /// the document (a right click, Esc or no control cancel: Cancel or null); no selection or
-    /// distance is picked.
+    /// the document (a right click, Esc or no control cancel: Cancel or null), a distance is the
+    /// plan distance from the reference to such a point; no selection is picked.
     /// </summary>
     public class vdActionUtility
     {
@@ -390,7 +390,13 @@ namespace VectorDraw.Professional.vdObjects
             gPoint p;
             return getUserPoint(out p) == StatusCode.Success ? p : null;
         }
-        public object getUserDist(gPoint reference) { return null; }
+        public object getUserDist(gPoint reference)
+        {
+            gPoint p;
+            if (getUserPoint(out p) != StatusCode.Success)
+                return null;
+            return Math.Sqrt((p.x - reference.x) * (p.x - reference.x) + (p.y - reference.y) * (p.y - reference.y));
+        }
     }
 
     public class vdActionLayout
