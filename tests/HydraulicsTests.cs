@@ -358,6 +358,60 @@ namespace tests
             finally { Stop(main, cmp); }
         }
 
+        // a second pipe with no type: it takes no diameter from the type read before it (C1's), so it is left out of the
+        // network with its own message, rather than solved as C1's section with no roughness
+        [Fact]
+        public void WaterNetworkPipeWithoutTypeIsLeftOut()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiAcqNet cmp = WaterModel();
+            try
+            {
+                csiPozzettoAcquedotto n2 = csiPozzettoAcquedotto.add(cmp, "N2", 2000, 0, 0, "erogazione", 0, 5);
+                csiCondotta c2 = csiCondotta.add(cmp, "C2", new[] { new point3D(1000, 0, 0), new point3D(2000, 0, 0) });
+                c2.Link = cmp.getMainObject().getLink();
+                c2.Origine = cmp.getObject(143, "Nome", "N1").getLinkName();
+                c2.Recapito = n2.getLinkName();
+                string log = null;
+                TestInstall.Drive(() => log = Calcola((csiObject)cmp.getObject(3132, 1)), f => f.Close());
+                Assert.Equal(0, c2.diametro);
+                Assert.Contains("Il diametro della tubazione è nullo", log);
+                Assert.DoesNotContain("NaN", log);
+            }
+            finally { Stop(main, cmp); }
+        }
+
+        // the runoff network's Calcola, with one channel of a rectangular type 1 x 1 m, Ks 70, at 1 %
+        [Fact]
+        public void RunoffNetworkChannelGaucklerStrickler()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteDeflusso"), Path.Combine(csiTaskManager.EdsDIR, "rete.defnet"), false);
+            try
+            {
+                csiReteDeflusso rete = (csiReteDeflusso)cmp.getMainObject();
+                rete.LungCalcAutom = true;
+                rete.PendCalcAutom = true;
+                csiCanale k = csiCanale.add(cmp, "K1", new[] { new point3D(0, 0), new point3D(100, 0) });
+                csiTipologia t = k.getTipologia();
+                t.setVar("Forma2D", "Rettangolare;1;1;0");
+                t.Parametri = "Kgs=70";
+                k.Ac = 1;
+                k.Phi = 0.5;
+                k.pendenza = 1;
+                csiObject calc = cmp.getObject(3133, 1);
+                calc.setVar("Metodo", "Corrivazione");
+                Assert.Contains("Calcolo effettuato con successo", Calcola(calc));
+                // full section: A = 1 m2, R = 1/3 m, Q = A Ks R^(2/3) i^(1/2) = 70 * 0.48075 * 0.1 = 3.365 m3/s; the flow
+                // runs at the depth h where V = Ks R^(2/3) i^(1/2), R = h / (1 + 2 h), and Q = V h
+                Assert.Equal(3.365, k.Qmax, 3);
+                double h = k.getVarD("h"), v = k.getVarD("V");
+                Assert.Equal(70 * Math.Pow(h / (1 + 2 * h), 2.0 / 3) * 0.1, v, 2);
+                Assert.Equal(k.Qo, v * h, 3);
+            }
+            finally { Stop(main, cmp); }
+        }
+
         [Fact]
         public void SewerNetworkPipeFillingGaucklerStrickler()
         {

@@ -134,7 +134,7 @@ namespace selbeZa
         {
             if (component.getCommandKey(getCommands(), action).Equals("Calcola"))
             {
-                ((csiDefNet)component).calculate(0);
+                csiActionCommand.CalculateProcess(component, this, "Calcola", ((csiDefNet)component).calculate, 0);
                 return true;
             }
             return base.ExecuteAction(sender, action, param1, param2, param3);

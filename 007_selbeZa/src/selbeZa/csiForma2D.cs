@@ -53,7 +53,6 @@ namespace selbeZa
         {
             if (parameters == null) return;
             string[] p = parameters.Split(';');
-            if (p.Length < 1 || p[0].Equals("")) return;
             Tipo = p[0];
             Lunghezza = 0; Larghezza = 0; Altezza = 0; Diametro = 0; DiametroInterno = 0;
             Pendenza = 0; Inclinazione = 0; Spessore = 0;
