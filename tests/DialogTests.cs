@@ -42,6 +42,7 @@ namespace tests
                         object d = Get<PropertyGrid>(f, "DataPropertyGrid").SelectedObject;
                         TypeDescriptor.GetProperties(d)["bFalda"].SetValue(d, true);
                         TypeDescriptor.GetProperties(d)["Zw"].SetValue(d, 2.5);
+                        TypeDescriptor.GetProperties(d)["Comune"].SetValue(d, "PISA");
                         Get<Button>(f, "OKButton").PerformClick();
                     }
                     else if (f is melnoMex.frmWizardFgnNet)
@@ -49,8 +50,16 @@ namespace tests
                         Get<TextBox>(f, "NomeTextBox").Text = "ReteNord";
                         Get<NumericUpDown>(f, "LegPio1a_NumericUpDown").Value = 48;
                         Get<NumericUpDown>(f, "WpNumericUpDown").Value = 25;
+                        Get<ComboBox>(f, "MetodoComboBox").SelectedItem = "Corrivazione";
+                        // the standard types shipped in shared\tipologie\standard: the first (pvc) loaded on its page
+                        Assert.Equal(new[] { "pvc", "pead", "ghisa", "acciaio" }, Get<ComboBox>(f, "cmbStdTipologie").Items.Cast<string>());
+                        TabControl pages = Get<TabControl>(f, "WizardTabControl");
                         Button next = Get<Button>(f, "NextButton");
-                        while (next.Enabled) next.PerformClick();
+                        while (next.Enabled)
+                        {
+                            next.PerformClick();
+                            if (pages.SelectedTab.Name == "TipologieTabPage") Get<Button>(f, "btnLoadStdTipologie").PerformClick();
+                        }
                         Get<Button>(f, "EndButton").PerformClick();
                     }
                     else f.Close();
@@ -62,9 +71,14 @@ namespace tests
                 point3D far = cmp.getTerritorio().loadCoords(0)[2];
                 Assert.Equal(1000, far.x);
                 Assert.Equal(1000, far.y);
-                // the network: its name and the default pipe that new pipes copy
+                // the network: its name, the territory's comune, the method its calculation reads and the default pipe that new pipes copy
                 Assert.Equal("ReteNord", cmp.getObject(csiComponent.csiType.FOGNATURA, 1).getName());
+                Assert.Equal("PISA", cmp.getObject(csiComponent.csiType.FOGNATURA, 1).getVarS("Comune"));
+                Assert.Equal("Corrivazione", ((csiCalcoloReteFognatura)cmp.getObject(csiComponent.csiType.CALCOLORETEFOGNATURA, 1)).Metodo);
                 Assert.Equal(25, cmp.getDefaultObject(csiComponent.csiType.COLLETTORESCARICO).getVarD("Wp"));
+                csiTipologia pvc = cmp.getTipologia("PVC-DN315");
+                Assert.Equal(0.315, pvc.Forma2D.getDiametro(uSdM_L.m), 6);
+                Assert.Equal(120, pvc.getParameter("Kgs"));
                 // the model's rain law
                 Assert.Equal(48, cmp.getObject(csiComponent.csiType.LEGGEPIOGGIA, 1).getVarD("a"));
             }
@@ -159,9 +173,10 @@ namespace tests
             finally { Stop(main); }
         }
 
-        // The sewage plant wizard (the wizard command on the plant): inhabitants and plant type go to the plant, which is rebuilt
+        // The sewage plant wizard (the wizard command on the plant): inhabitants and plant type go to the plant, which is
+        // rebuilt with its flows; its Calcolo then sizes the stages on the template's pipe types and sludge concentration
         [Fact]
-        public void SewagePlantWizard()
+        public void SewagePlantWizardAndCalcolo()
         {
             EvnoVo.frmMain main = TestInstall.StartMain();
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
@@ -182,6 +197,17 @@ namespace tests
                 // a combined sewer: the plant is rebuilt with dilution 6
                 Assert.Equal("mista", imp.getVarS("TipoFognatura"));
                 Assert.Equal(6, imp.getVarD("Diluizione"));
+                // Qn = Phi Cidr ab / 24 = 0.8 * 0.16 m3 * 12000 / 24 h = 64 m3/h
+                Assert.Equal(64, imp.getVarD("Qn"), 6);
+                csiActionCommand ac = imp.getCommands()["Calcolo"];
+                Assert.Empty(TestInstall.Drive(() => { imp.ExecuteAction(null, ac.cmd, ac.param1, ac.param2, ac.param3); Application.DoEvents(); }, f => f.Close()));
+                Application.OpenForms.OfType<melnoMex.frmCalculate>().Single().Close();
+                // the digester: daily sludge volume Qfs * 100 / (Cfs * 1000) m3 at 4 %, required volume 35 days of it plus 40 %
+                csiObject dig = cmp.getObject(279, 1);
+                Assert.True(dig.getVarD("Qfs") > 0);
+                Assert.Equal(dig.getVarD("Qfs") / 40, dig.getVarD("Vfs"), 6);
+                Assert.Equal(dig.getVarD("Vfs") * 35 * 1.4, dig.getVarD("VminR"), 6);
+                Assert.False(double.IsInfinity(imp.getVarD("Ptot")) || double.IsNaN(imp.getVarD("Ptot")));
             }
             finally { Stop(main); }
         }

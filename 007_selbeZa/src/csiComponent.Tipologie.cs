@@ -304,7 +304,7 @@ namespace selbeZa
         /// tipologia con la chiave "marca:modello:nome"; se manca e' creata, se c'e' e bUpdate e'
         /// true ne sono aggiornati i dati
         /// </summary>
-        public csiTipologia checkDefaultTipologiaEx(string categoria, string chiave, string descrizione, string elemento, string tipoGeometria, string udm, string udm1, double costo, string parametri, bool bUpdate)
+        public csiTipologia checkDefaultTipologiaEx(string categoria, string chiave, string descrizione, string elemento, string tipoGeometria, string forma, string udm, double costo, string parametri, bool bUpdate)
         {
             string[] k = chiave.Split(':');
             string marca = k.Length == 3 ? k[0] : "";
@@ -330,7 +330,6 @@ namespace selbeZa
             t.setVar("Elemento", elemento);
             t.setVar("TipoGeometria", tipoGeometria);
             t.setVar("Udm", udm);
-            t.setVar("Udm1", udm1);
             t.setVar("Costo", costo);
             t.setVar("Parametri", parametri);
             if (bNew)

@@ -161,6 +161,9 @@ namespace selbeZa
         public override object getWizardData()
         {
             csiWizardDataFgnNet data = new csiWizardDataFgnNet(component);
+            // il comune scelto nel wizard del territorio
+            csiTerritorio territorio = component.getTerritorio() as csiTerritorio;
+            if (territorio != null) data.Comune = territorio.Comune;
             // A name is suggested only when more than one object of this type exists.
             if (component.getDataCount(this.csiType()) > 1)
                 data.Nome = component.getNextName(this.csiType());
@@ -188,6 +191,7 @@ namespace selbeZa
                 {
                     calcolo.setVar("Dotazione", d.Dotazione);
                     calcolo.setVar("Kp", d.Kp);
+                    calcolo.setVar("Metodo", d.Metodo);
                 }
                 csiObject unificato = component.getObject(3168, 1);
                 if (!object.Equals(unificato, null))
@@ -214,6 +218,7 @@ namespace selbeZa
                 {
                     calcolo.setVar("Dotazione", d.Dotazione);
                     calcolo.setVar("Kp", d.Kp);
+                    calcolo.setVar("Metodo", d.Metodo);
                 }
             }
 

@@ -365,10 +365,8 @@ namespace selbeZa
             setVar("Cph", wData.Fosforo);
             setVar("Csst", wData.SST);
 
-            // Same rebuild order as recalc after a type change, starting from the bindings.
-            setModelObjects();
-            setTipoImpianto();
-            redimImpianto();
+            // rigenera l'impianto come recalc al cambio di tipo
+            recalc("Tipo");
         }
 
         /// <summary>

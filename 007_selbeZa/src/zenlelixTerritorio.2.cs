@@ -22,7 +22,7 @@ namespace selbeZa
             {
                 csiObject sito = component.getSito();
                 if (sito != null) return sito.getVarS("Comune");
-                return setVarS("Comune", "");
+                return getVarS("Comune");
             }
         }
 
@@ -561,6 +561,7 @@ namespace selbeZa
             //Dati sito
             csiSito st = (csiSito)component.getObject(255, 1);
             if (st != null) st.Comune = _data.Comune;      
+            else setVar("Comune", _data.Comune);
 
             //Dati territorio
             csiComune cm = (csiComune)component.getObject(108, "Nome", _data.Comune);
