@@ -164,7 +164,7 @@ namespace selbeZa
 
         /// <summary>
         /// Extensions are matched by substring and the first matching test decides, so order is
-        /// binding: "pressnet" and "defnet" must stay ahead of "net", and "prfcor" ahead of "prf".
+        /// binding: "pressnet", "defnet" and "irrnet" must stay ahead of "net", and "prfcor" ahead of "prf".
         /// Unknown extensions are disabled.
         /// </summary>
         public override bool getDomainEnabled( string ext )
@@ -286,6 +286,11 @@ namespace selbeZa
                 return getFlag("FGN.9");
             }
 
+            if (ext.Contains("irrnet"))
+            {
+                return bTest;
+            }
+
             if (ext.Contains("net"))
             {
                 // Reached only by extensions containing "net" that matched none of the tests
@@ -294,11 +299,6 @@ namespace selbeZa
             }
 
             if (ext.Contains("prfcor"))
-            {
-                return bTest;
-            }
-
-            if (ext.Contains("irrnet"))
             {
                 return bTest;
             }

@@ -77,18 +77,24 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// chiave del comando con il codice action
+        /// chiave del comando con il codice action; fra comandi di pari codice quello inviato all'oggetto (bSend2obj)
         /// </summary>
         public string getCommandKey(Dictionary<string, csiActionCommand> commands, int action)
         {
             if (commands == null)
                 return "";
+            string key = "";
             foreach (KeyValuePair<string, csiActionCommand> kv in commands)
             {
                 if (kv.Value != null && kv.Value.cmd == action)
-                    return kv.Key;
+                {
+                    if (kv.Value.bSend2obj)
+                        return kv.Key;
+                    if (key.Equals(""))
+                        key = kv.Key;
+                }
             }
-            return "";
+            return key;
         }
 
         /// <summary>
@@ -639,6 +645,10 @@ namespace selbeZa
         /// </summary>
         public virtual void startWorkflow()
         {
+            // wizard del territorio e dell'oggetto principale dove l'applicazione li prevede per l'estensione
+            foreach (csiObject obj in new csiObject[] { getTerritorio(), getMainObject() })
+                if (obj != null && app.existWizard(obj.csiType(), getModelExt()))
+                    csiActionCommand.ShowWizard(this, this, obj.csiType(), obj.ID);
         }
 
         /// <summary>

@@ -1220,6 +1220,11 @@ namespace selbeZa
                 // with bInit false, must have init called before recalc reaches this line.
                 SL.setGammaA(combGEO.G1_fav, combGEO.G1_sfav,1,1,1,1);  //La combinazione Sismica non crea problemi, aumenta la forza di un fattore unitario
                 SL.setGammaR(combGEO.TauBlk, combGEO.RibBlk, combGEO.QlimBlk);
+                // Width of the trapezoid at depth hs, by linear interpolation between Lmax at
+                // depth 0 and Lmin at depth hi. Example: Lmax 2, Lmin 1, hs 0.5, hi 1 gives 2 - 1
+                // * 0.5 = 1.5. hi must be non-zero, or the division yields infinity or NaN.
+                double Lint = Lmax - (Lmax - Lmin) * hs / hi;       //LARGHEZZA INTERMEDIA
+                setVarD("Lint", Lint);                  // letta da getVolumeBlocco
                 double Volume = getVolumeBlocco(0);     //VOLUME
                 double Hblocco = getHBlocco();          //ALTEZZA DEL BLOCCO
                 double gamma_cls = getPesoCls();        //PESO SPECIFICO DEL CLS DA DOC. RIFERIMENTO O ARCHIVIO MATERIALI
@@ -1232,10 +1237,6 @@ namespace selbeZa
                 double Acond = Math.PI * Math.Pow(diametro / 1000d, 2.0) / 4d; //area interna condotta
                 double W1 = Pt;                         //PESO DEL TUBO DA DOC. RIFERIMENTO
                 double W2 = gamma_h2o * Acond;          //PESO DELL'ACQUA DENTRO IL TUBO, STAZIONARIETA'
-                // Width of the trapezoid at depth hs, by linear interpolation between Lmax at
-                // depth 0 and Lmin at depth hi. Example: Lmax 2, Lmin 1, hs 0.5, hi 1 gives 2 - 1
-                // * 0.5 = 1.5. hi must be non-zero, or the division yields infinity or NaN.
-                double Lint = Lmax - (Lmax - Lmin) * hs / hi;       //LARGHEZZA INTERMEDIA
                 // Pipe and water weight per metre, times the mean of Lint and Lmin taken as the
                 // loaded length. Example: W1 + W2 = 4 kN/m, Lint 1.5, Lmin 1 gives 4 * 1.25 = 5 kN
                 // added to G.
@@ -1252,7 +1253,6 @@ namespace selbeZa
                 // Example: Wtot 30 kN on Area 1.5 m² gives 20 kN/m², which becomes 0.02 N/mm².
                 double sigmat_max = Wtot / Area / 1000;     //PRESSIONE SUL TERRENO
                 //SALVATAGGIO VARIABILI
-                setVarD("Lint", Lint);
                 setVarD("gamma_cls", gamma_cls);
                 setVarD("Area", Area);
                 setVarD("R", R);

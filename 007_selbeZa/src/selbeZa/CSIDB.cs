@@ -8,6 +8,6 @@ namespace selbeZa
         public const int leggePioggia = csiComponent.csiType.LEGGEPIOGGIA;
         public const int stazionePioggia = csiComponent.csiType.STAZIONEPIOGGIA;
         public const int probabilitaPioggia = csiComponent.csiType.PROBABILITAPIOGGIA;
-        public const int datoPioggia = csiComponent.csiType.DATOEVENTOPIOGGIA;
+        public const int datoPioggia = csiComponent.csiType.MASSIMIANNUALIPIOGGIA;
     }
 }
