@@ -124,13 +124,14 @@ namespace tests
             TestInstall.Drive(() => de.execCommand(title), f => f.Close());
         }
 
-        // two years of annual maxima h = 20 t^0.5 and 40 t^0.5 (t = 1, 3, 6, 12, 24 h)
+        // each kind's main object, calculated from its data editor (a command of the editor, or the recalculation after an edit)
         [Fact]
-        public void RainLawFromAnnualMaxima()
+        public void CalculationsOfTheKindsFromTheDataEditorCheckedByHand()
         {
             EvnoVo.frmMain main = Start();
             try
             {
+                // legpio: two years of annual maxima h = 20 t^0.5 and 40 t^0.5 (t = 1, 3, 6, 12, 24 h) at station S1
                 csiComponent cmp = New("LeggePioggia");
                 csiObject st = Add(cmp, 5012);
                 Edit(st, "Nome", "S1");
@@ -147,17 +148,8 @@ namespace tests
                 Assert.Equal(1.62152, lp.getVarD("Kt2"), 5);
                 Assert.Equal(48.65, lp.getVarD("a"), 2);
                 Assert.Equal(0.5, lp.getVarD("n"), 2);
-            }
-            finally { Stop(main); }
-        }
 
-        // a 90° bend of a D 500 mm pipe tested at 10 bar, on a block 2 m / 1 m wide, 1 m + 0.5 m deep, 0.3 + 0.4 m thick
-        [Fact]
-        public void AnchorBlockCheck()
-        {
-            EvnoVo.frmMain main = Start();
-            try
-            {
+                // blanc: a 90° bend of a D 500 mm pipe tested at 10 bar, on a block 2 m / 1 m wide, 1 m + 0.5 m deep, 0.3 + 0.4 m thick
                 csiObject v = Add(New("BlocchiAncoraggio"), 8211);
                 Edit(v, "TipoPosizione", "curva", "diametro", 500, "Pc", 10, "alfa", 90, "Lmax", 2, "Lmin", 1, "hi", 1, "hs", 0.5, "Ss", 0.3, "Si", 0.4,
                     "H", 1.5);
@@ -168,19 +160,10 @@ namespace tests
                 // Lint = 2 - 1 * 0.5 / 1 = 1.5; V = (2 + 1) / 2 * 1 * 0.4 + (2 + 1.5) / 2 * 0.5 * (0.3 + 0.5) = 1.3 m3, G = 22 V = 28.6 kN
                 Assert.Equal(1.3, v.getVarD("Volume"), 6);
                 Assert.Equal(28.6, v.getVarD("G"), 6);
-            }
-            finally { Stop(main); }
-        }
 
-        // a 20 x 10 m basin fed 0.1 m3/s for 60 min, emptied at 20 l/s per hectare of a 1 ha catchment (Phi 1)
-        [Fact]
-        public void DetentionBasin()
-        {
-            EvnoVo.frmMain main = Start();
-            try
-            {
+                // lamina: a 20 x 10 x 1.5 m basin fed 0.1 m3/s for 60 min, emptied at 20 l/s per hectare of a 1 ha catchment
+                // (Phi 1, entered with the rain law before the constant inflow)
                 csiObject l = Add(New("Laminazione"), 620);
-                // the catchment is entered with the rain law, then the constant inflow
                 Edit(l, "TipoQe", "Legge di pioggia", "Stot", 10000, "Phi", 1, "TipoQe", "Portata costante", "Qe", 0.1, "Te", 60, "Ts", 60,
                     "Svuotamento", "portata costante", "Qmax", 20, "FormaInvaso", "rettangolare", "LungInvaso", 20, "LargInvaso", 10, "HmaxInvaso", 1.5);
                 Command(main, l, "Calcolo volumi");
@@ -188,16 +171,7 @@ namespace tests
                 l = l.component.getObject(620, 1);
                 Assert.Equal(288, l.getVarD("Vmax_inv"), 6);
                 Assert.Equal("Volume sufficiente", l.getVarS("Verifica"));
-            }
-            finally { Stop(main); }
-        }
 
-        [Fact]
-        public void UniformFlowBuriedPipeAndInvarianceChecks()
-        {
-            EvnoVo.frmMain main = Start();
-            try
-            {
                 // veridr: a half-full D 0.5 m pipe, K 80, slope 0.4 %: A = 0.098175 m2, R = 0.125 m,
                 // V = 80 * 0.125^(2/3) * 0.004^0.5 = 1.26491 m/s, Q = 0.124182 m3/s
                 csiObject u = Add(New("VerificheIdrauliche"), 3259);
