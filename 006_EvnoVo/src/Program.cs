@@ -11,12 +11,14 @@ namespace EvnoVo
         /// chiama csiTaskManager.initialize e costruisce il menu.
         /// </summary>
         [STAThread]
-        static void Main()
+        static void Main(string[] args)
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            csiTaskManager.app = new appEvnoVoIdraulica();
+            // L'applicazione si sceglie come in Net2Ifc: nessun argomento o EI per EvnoVo Idraulica, SS per SofTCatStudio.
+            if (args.Length > 0 && args[0] == "SS") csiTaskManager.app = new appSoftcatStudio();
+            else csiTaskManager.app = new appEvnoVoIdraulica();
 
             // Ogni componente aperto copia questi gestori; switchCommand sceglie quello del comando.
             csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
