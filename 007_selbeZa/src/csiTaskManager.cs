@@ -1324,7 +1324,7 @@ namespace selbeZa
 		public static csiComponent OpenCsiComponent(object sender, string filename, bool bNew, bool bHide)
 		{
 			if (string.IsNullOrEmpty(filename) || ! File.Exists(filename)) {
-				csiActionCommand.ShowMessage(null, null, "Impossibile caricare il file: " + filename);
+				csiActionCommand.ShowMessage(cmpResources, mainForm, "Impossibile caricare il file: " + filename);
 				return null;
 			}
 
@@ -1335,11 +1335,11 @@ namespace selbeZa
 			// A negative type code means the file is not a recognised document. A type with no
 			// registered driver is refused as well.
 			if(code < 0) {
-				csiActionCommand.ShowMessage(null, null, "Il file non è valido");
+				csiActionCommand.ShowMessage(cmpResources, mainForm, "Il file non è valido");
 				return null;
 			}
 			else if (getDomainDriver(Math.Abs(code)).Equals("")) {
-				csiActionCommand.ShowMessage(null, null, "Impossibile caricare il file: " + filename);
+				csiActionCommand.ShowMessage(cmpResources, mainForm, "Impossibile caricare il file: " + filename);
 				return null;
 			}
 
