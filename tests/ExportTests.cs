@@ -23,7 +23,7 @@ namespace tests
             string dir = TestInstall.Create();
             try { csiTaskManager.initialize(false, null); } catch (ArgumentException) { } // the domains stay loaded from the first test
             string file = Path.Combine(dir, "rete." + ext);
-            File.Copy(Path.Combine(dir, "modules", "EvnoVoIdraulica", "models", "default." + ext), file);
+            File.Copy(Path.Combine(dir, "modules", csiTaskManager.DomainsInfo.First(d => d.extension == ext).applications[0].code, "models", "default." + ext), file);
             int code = csiComponent.getTypeCsiFile(file);
             csiComponent c = csiTaskManager.createDomainByFile(code, false, "");
             c.FileName = file;

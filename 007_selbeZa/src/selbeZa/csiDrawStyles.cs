@@ -144,7 +144,8 @@ namespace selbeZa
         IrrNet,
         RetiDeflusso,
         RetiPressione,
-        RoadNet
+        RoadNet,
+        EdiMod
     }
 
     /// <summary>
