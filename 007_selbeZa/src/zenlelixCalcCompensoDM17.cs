@@ -268,7 +268,7 @@ namespace selbeZa
             if (QdI05)
             { SinglePerc += CompensiDM17.getPercentualeParziale("QdI05", Categoria); }
 
-            SommaPercentuale += SinglePerc;
+            SommaPercentuale += SinglePerc * 100;
             SinglePerc = 0;
 
             if (QcI01)
@@ -299,7 +299,7 @@ namespace selbeZa
             { SinglePerc += CompensiDM17.getPercentualeParziale("QcI12", Categoria); }
             if (QcI13)
             { SinglePerc += CompensiDM17.getPercentualeParziale("QcI13", Categoria); }
-            SommaPercentuale += SinglePerc;
+            SommaPercentuale += SinglePerc * 100;
             SinglePerc = 0;
 
             if (QeI01)
@@ -307,7 +307,7 @@ namespace selbeZa
             if (QeI02)
             { SinglePerc += CompensiDM17.getPercentualeParziale("QeI02", Categoria); }
 
-            SommaPercentuale += SinglePerc;
+            SommaPercentuale += SinglePerc * 100;
             // PercentualeCompenso must be stored before the next line, because the fee reads it
             // back through the property.
             setVar("PercentualeCompenso", SommaPercentuale);
