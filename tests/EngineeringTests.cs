@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using selbeZa;
 using Xunit;
 
@@ -7,24 +6,34 @@ namespace tests
 {
     /// <summary>
     /// The calculators of the resources document (standard.mapps), opened as the program opens them:
-    /// the types are registered by etc\application.xml, initialize loads the document as cmpResources,
+    /// the types are registered by the shipped etc\application.xml, initialize loads the document as cmpResources,
     /// and each tool is taken as executeTool "0|name" takes it (getCsiTypeByName, checkSingleObj,
     /// getObject(type, 1)); the values are then entered and recalculated as the data editor does.
     /// </summary>
     static class Risorse
     {
-        public static csiComponent Apri(params string[] tipi)
+        public static csiComponent Apri()
         {
-            string dir = TestInstall.Create();
-            string xml = Path.Combine(dir, "etc", "application.xml");
-            string reg = "";
-            foreach (string t in tipi)
-                reg += "<RegisterObj typename=\"" + t + "\" checkSingle=\"true\" />";
-            string anchor = "<RegisterObj typename=\"csiCalcAddSan\" checkSingle=\"true\" />";
-            File.WriteAllText(xml, File.ReadAllText(xml).Replace(anchor, anchor + reg));
+            TestInstall.Create();
             csiTaskManager.initialize(false, null);
             Assert.NotNull(csiTaskManager.cmpResources);
             return csiTaskManager.cmpResources;
+        }
+
+        // the combination A1+M1+R3 (gamma_R 2.3) and the borehole S1 with one layer (gamma 18 kN/m3, no water table)
+        public static void Sondaggio(csiComponent r, double fi, double c)
+        {
+            csiCombinazioneCaricoGEO.add(r, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5).QlimSup = 2.3;
+            csiSondaggio s = (csiSondaggio)r.getObject(175, 0);
+            s.setDefault();
+            s.Nome = "S1";
+            s.Falda = false;
+            r.addNewObject(s);
+            csiStratoTerreno st = (csiStratoTerreno)r.getObject(134, 0);
+            st.setDefault();
+            st.Sondaggio = "S1";
+            st.s = 10; st.hf = 0; st.gamma = 18; st.fi = fi; st.delta = 20; st.c = c; st.ca = c;
+            r.addNewObject(st);
         }
 
         public static csiObject Strumento(csiComponent r, string nome)
@@ -80,7 +89,7 @@ namespace tests
         [Fact]
         public void ConversioniGeoLatLonToUtm()
         {
-            csiComponent r = Risorse.Apri("csiCalcConversioniGeo");
+            csiComponent r = Risorse.Apri();
             csiCalcConversioniGeo c = (csiCalcConversioniGeo)Risorse.Strumento(r, "CalcConversioniGeo");
             c.Trasformazione = "WGS84.LatLon->UTM";
             c.WGS84_Lat = 45.0;
@@ -99,7 +108,7 @@ namespace tests
         [Fact]
         public void FatturaProfessionistaTotals()
         {
-            csiComponent r = Risorse.Apri("csiCalcFatturaProfessionista");
+            csiComponent r = Risorse.Apri();
             csiCalcFatturaProfessionista f = (csiCalcFatturaProfessionista)Risorse.Strumento(r, "CalcFatturaProfessionista");
             f.Competenze = 2000; f.Spese = 150; f.PercCassa = 4; f.PercIVA = 22; f.PercRitenuta = 20;
             Assert.True(f.recalc(""));
@@ -121,7 +130,7 @@ namespace tests
         [Fact]
         public void TirantiBondLength()
         {
-            csiComponent r = Risorse.Apri("csiCombinazioneCaricoGEO", "csiCalcTiranti");
+            csiComponent r = Risorse.Apri();
             csiCombinazioneCaricoGEO comb = csiCombinazioneCaricoGEO.add(r, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
             comb.AncorPerm = 1.2;
             comb.AncorTmp = 1.1;
@@ -145,23 +154,12 @@ namespace tests
 
     public class BearingCapacityTests
     {
-        // One layer (gamma 18 kN/m3, no water table) under a 2 x 2 m footing, 50 cm thick, at 1 m depth,
-        // loads G 500 kN and Q 200 kN in combination A1+M1+R3 (gamma_R 2.3).
+        // The borehole S1 under a 2 x 2 m footing, 50 cm thick, at 1 m depth, loads G 500 kN and Q 200 kN in
+        // combination A1+M1+R3.
         static csiCalcQlim Plinto(string formula, double fi, double c)
         {
-            csiComponent r = Risorse.Apri("csiCombinazioneCaricoGEO", "csiSondaggio", "csiStratoTerreno", "csiCalcQlim");
-            csiCombinazioneCaricoGEO comb = csiCombinazioneCaricoGEO.add(r, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5);
-            comb.QlimSup = 2.3;
-            csiSondaggio s = (csiSondaggio)r.getObject(175, 0);
-            s.setDefault();
-            s.Nome = "S1";
-            s.Falda = false;
-            r.addNewObject(s);
-            csiStratoTerreno st = (csiStratoTerreno)r.getObject(134, 0);
-            st.setDefault();
-            st.Sondaggio = "S1";
-            st.s = 10; st.hf = 0; st.gamma = 18; st.fi = fi; st.delta = 20; st.c = c; st.ca = c;
-            r.addNewObject(st);
+            csiComponent r = Risorse.Apri();
+            Risorse.Sondaggio(r, fi, c);
             csiCalcQlim q = (csiCalcQlim)Risorse.Strumento(r, "CalcQlim");
             q.Combinazione = "A1+M1+R3";
             q.Formula = formula;
@@ -223,7 +221,7 @@ namespace tests
         [Fact]
         public void SLERettangolareFlessioneSemplice()
         {
-            csiComponent r = Risorse.Apri("csiCalcSLERettCAFS");
+            csiComponent r = Risorse.Apri();
             csiCalcSLERettCAFS s = (csiCalcSLERettCAFS)Risorse.Strumento(r, "CalcSLERettCAFS");
             s.Base = 30; s.Altezza = 50; s.c = 4; s.c2 = 4;
             s.Aft.ferri = "3f20";
@@ -242,7 +240,7 @@ namespace tests
         [Fact]
         public void SolaioLTContinuousBeamMoments()
         {
-            csiComponent r = Risorse.Apri("csiCalcSolaioLT");
+            csiComponent r = Risorse.Apri();
             csiCalcSolaioLT s = (csiCalcSolaioLT)Risorse.Strumento(r, "CalcSolaioLT");
             s.Campate = "2";
             s.Luce1 = 4; s.PP1 = 3; s.G_1 = 1; s.Q_1 = 2;

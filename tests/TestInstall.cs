@@ -12,8 +12,9 @@ using Xunit;
 namespace tests
 {
     /// <summary>
-    /// A fresh installation folder for one test: etc\, modules\ and shared\ copied from 006_EvnoVo, as the build lays them
-    /// out beside bin\, with csiTaskManager pointed at it and the program's application class set, as Program.Main does.
+    /// A fresh installation folder for one test: etc\, modules\, shared\ and examples\ copied from 006_EvnoVo, as the build lays them
+    /// out beside bin\, with csiTaskManager pointed at it and the program's application class set (EvnoVo Idraulica unless
+    /// another is given), as Program.Main does.
     /// </summary>
     static class TestInstall
     {
@@ -27,15 +28,15 @@ namespace tests
             }
         }
 
-        public static string Create()
+        public static string Create(csiApp app = null)
         {
             string dir = Path.Combine(Path.GetTempPath(), "evnovo-" + Guid.NewGuid().ToString("N"));
-            foreach (string sub in new[] { "etc", "modules", "shared" })
+            foreach (string sub in new[] { "etc", "modules", "shared", "examples" })
                 Copy(Path.Combine(Root, "006_EvnoVo", sub), Path.Combine(dir, sub));
             Directory.CreateDirectory(Path.Combine(dir, "bin"));
             csiTaskManager.EdsDIR = dir;
             csiTaskManager.EdsSharedDIR = dir;
-            csiTaskManager.app = new appEvnoVoIdraulica();
+            csiTaskManager.app = app ?? new appEvnoVoIdraulica();
             return dir;
         }
 
@@ -43,9 +44,9 @@ namespace tests
         /// The main window on a fresh installation, started as Program.Main starts it: the command managers, then frmMain
         /// shown (no licence: hibernated).
         /// </summary>
-        public static EvnoVo.frmMain StartMain()
+        public static EvnoVo.frmMain StartMain(csiApp app = null)
         {
-            Create();
+            Create(app);
             csiTaskManager.handleCommand = new csiComponent.handleCommandFunction(melnoMex.edsCommandManager.handleCommand);
             csiTaskManager.handleCommandCAD = new csiComponent.handleCommandFunction(lorveTro.edsCommandManager.handleCommand);
             csiTaskManager.handleCommandGIS = new csiComponent.handleCommandFunction(braleLix.edsCommandManager.handleCommand);
@@ -85,6 +86,19 @@ namespace tests
             try { send(); } finally { t.Stop(); }
             if (error != null) throw error;
             return seen.Select(f => f.GetType()).ToList();
+        }
+
+        // the button of the main window's ribbon tab with that text
+        public static RibbonButton Button(EvnoVo.frmMain main, string tab, string text)
+        {
+            return main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == tab).Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == text);
+        }
+
+        // what a mouse click on the button raises
+        public static void Click(RibbonButton b)
+        {
+            typeof(RibbonButton).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, null);
+            Application.DoEvents();
         }
 
         // the controls of c, at every depth
