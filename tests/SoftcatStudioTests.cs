@@ -248,5 +248,29 @@ namespace tests
             }
             finally { if (c != null) c.setModified(false); TestInstall.Stop(main); }
         }
+
+        // Behind the licence check, with their modules: each model kind opens from its template as a new model with its
+        // main object (edi: the building of csiEdiMod)
+        [Fact]
+        public void ModelKindsOpenFromTheirTemplatesWithTheirMainObject()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain(new appSoftcatStudio());
+            csiApp app = csiTaskManager.app;
+            app.config = app.getTestFlags();
+            foreach (string m in new[] { "Reflux", "IdroSan", "Thermo", "Camini", "Gestione Impresa", "Millesimi 3D", "Stime 3D" })
+                app.setFlag(ExtStrings.indexOfContain(m, app.funzioni), true);
+            try
+            {
+                foreach (string[] k in new[] { new[] { "Edificio", "408" }, new[] { "Reflux", "805" }, new[] { "IdroSan", "806" }, new[] { "Thermo", "801" },
+                    new[] { "Camini", "822" }, new[] { "Impresa", "382" }, new[] { "Condominio", "3006" }, new[] { "Stima", "3050" } })
+                {
+                    csiDomainInfo d = csiTaskManager.findDomain(k[0]);
+                    csiComponent c = csiTaskManager.CreateNewComponent(d, Path.Combine(csiTaskManager.EdsDIR, "m." + d.extension), false);
+                    Assert.Equal(1, c.getDataCount(int.Parse(k[1])));
+                    c.setModified(false);
+                }
+            }
+            finally { TestInstall.Stop(main); }
+        }
     }
 }
