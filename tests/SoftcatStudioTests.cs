@@ -43,6 +43,28 @@ namespace tests
             Assert.True(args[1] == null, name + ": " + args[1]);
         }
 
+        // Lista > Nuovo on the active list: the new element's editor, the values typed, Accetta
+        static void Nuovo(EvnoVo.frmMain main, params string[] values)
+        {
+            RibbonButton nuovo = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Tag == csiTaskManager.menu.mnuList)
+                .Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == "Nuovo");
+            TestInstall.Drive(() => TestInstall.Click(nuovo), d =>
+            {
+                for (int i = 0; i < values.Length; i += 2) Type((frmDataEditor)d, values[i], values[i + 1]);
+                Items(TestInstall.All(d).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())).First(i => i.Name == "AcceptToolStripButton").PerformClick();
+            });
+        }
+
+        // the items of a tool strip, with their submenus
+        static System.Collections.Generic.IEnumerable<ToolStripItem> Items(System.Collections.IEnumerable items)
+        {
+            foreach (ToolStripItem i in items)
+            {
+                yield return i;
+                if (i is ToolStripDropDownItem) foreach (ToolStripItem j in Items(((ToolStripDropDownItem)i).DropDownItems)) yield return j;
+            }
+        }
+
         // the toolbox started, its tab's button opens the calculator, the values typed are calculated
         static void Calcola(string tab, string text, Action<frmDataEditor> check)
         {
@@ -151,11 +173,18 @@ namespace tests
             EvnoVo.frmMain main = TestInstall.StartMain(new appSoftcatStudio());
             try
             {
-                // the borehole, its layer and the combination entered as the lists' Nuovo enters them (issue 14 for the
-                // list's own Nuovo)
-                Risorse.Sondaggio(csiTaskManager.cmpResources, 30, 0);
+                // the borehole S1 under Sondaggi with Lista > Nuovo; its layer from the row's Azioni > Strati terreno, the same way
                 TestInstall.Click(TestInstall.Button(main, "Geotecnica", "Sondaggi"));
-                Assert.Equal("standard.Sondaggi(1)", main.ActiveMdiChild.Text);
+                Nuovo(main, "Nome", "S1");
+                DataGridView grid = (DataGridView)main.ActiveMdiChild.Controls.Find("dataGridView", true)[0];
+                grid.Rows[0].Selected = true;
+                grid.ContextMenuStrip.Show(grid, System.Drawing.Point.Empty);
+                grid.ContextMenuStrip.Close();
+                Items(grid.ContextMenuStrip.Items).First(i => i.Text == "Strati terreno").PerformClick();
+                Nuovo(main, "s", "10", "gamma", "18", "fi", "30", "delta", "20", "c", "0", "ca", "0");
+                Assert.Equal("S1", csiTaskManager.cmpResources.getObject(134, 1).getVarS("Sondaggio"));
+                // the combination in code: its editor hides gamma_R (QlimSup) outside .muro
+                csiCombinazioneCaricoGEO.add(csiTaskManager.cmpResources, "SLU_A1_M1_R3", "A1+M1+R3", 1.0, 1.3, 0.8, 1.5, 0.0, 1.5).QlimSup = 2.3;
 
                 frmDataEditor f = Open(main, "Geotecnica", "Carico limite");
                 Type(f, "Combinazione", "A1+M1+R3"); Type(f, "Formula", "Terzaghi"); Type(f, "Terreno", "S1"); Type(f, "gamma_cls", "25");
