@@ -279,19 +279,22 @@ namespace tests
         }
 
         // Behind the licence check, with their modules: each model kind opens from its template as a new model with its
-        // main object (edi: the building of csiEdiMod)
+        // main object (edi: the building of csiEdiMod; def, prffgn and prfacq: the network of their component)
         [Fact]
         public void ModelKindsOpenFromTheirTemplatesWithTheirMainObject()
         {
             EvnoVo.frmMain main = TestInstall.StartMain(new appSoftcatStudio());
             csiApp app = csiTaskManager.app;
             app.config = app.getTestFlags();
-            foreach (string m in new[] { "Reflux", "IdroSan", "Thermo", "Camini", "Gestione Impresa", "Millesimi 3D", "Stime 3D" })
+            foreach (string m in new[] { "Reflux", "IdroSan", "Thermo", "Camini", "Gestione Impresa", "Millesimi 3D", "Stime 3D", "Canali", "Profili fognatura",
+                "Profili acquedotto", "Solai in legno", "Solai in acciaio", "Solai in c.a.", "Muri di sostegno", "Apertura vani", "Gestione Cantiere", "Elektrico" })
                 app.setFlag(ExtStrings.indexOfContain(m, app.funzioni), true);
             try
             {
                 foreach (string[] k in new[] { new[] { "Edificio", "408" }, new[] { "Reflux", "805" }, new[] { "IdroSan", "806" }, new[] { "Thermo", "801" },
-                    new[] { "Camini", "822" }, new[] { "Impresa", "382" }, new[] { "Condominio", "3006" }, new[] { "Stima", "3050" } })
+                    new[] { "Camini", "822" }, new[] { "Impresa", "382" }, new[] { "Condominio", "3006" }, new[] { "Stima", "3050" }, new[] { "Canali", "5017" },
+                    new[] { "ProfiliFognatura", "5000" }, new[] { "ProfiliAcquedotto", "5020" }, new[] { "SolaiLegno", "7036" }, new[] { "SolaiAcciaio", "3250" },
+                    new[] { "SolaiCA", "3103" }, new[] { "MuroSostegno", "7013" }, new[] { "AperturaVani", "3219" }, new[] { "Cantiere", "3108" }, new[] { "Elektrico", "814" } })
                 {
                     csiDomainInfo d = csiTaskManager.findDomain(k[0]);
                     csiComponent c = csiTaskManager.CreateNewComponent(d, Path.Combine(csiTaskManager.EdsDIR, "m." + d.extension), false);
