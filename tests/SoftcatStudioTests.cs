@@ -264,8 +264,9 @@ namespace tests
                 iva.Nome = "IVA22"; iva.Percentuale = 22;
                 c.addNewObject(iva);
                 csiFatturaVendita fatt = csiFatturaVendita.add(c, DateTime.Today, "C1", "Progetto", 0, 22);
-                c.setCurrentObject(fatt);
-                csiVoceFatturaVendita.add(c, fatt.Numero, "Relazione", 100, 2, "IVA22");
+                // its line as a user adds it: Dettagli, then Lista > Nuovo in the list of lines
+                fatt.ExecuteAction(null, fatt.getCommands()["Dettagli"].cmd, 0, 0, "");
+                Nuovo(main, "Descrizione", "Relazione", "PrezzoU", "100", "Qta", "2", "codIVA", "IVA22");
                 TestInstall.Drive(() => fatt.ExecuteAction(null, fatt.getCommands()["Esporta"].cmd, 0, 0, ""), d =>
                 {
                     if (d is brineLix.frmExportFattura) { ((Button)d.Controls.Find("btnExport", true)[0]).PerformClick(); d.Close(); }
@@ -274,6 +275,7 @@ namespace tests
                 string xml = File.ReadAllText(Path.Combine(csiTaskManager.EdsDIR, "FATOUT", "export", "fatt_" + fatt.Numero + ".xml"));
                 Assert.Contains("Bianchi srl", xml);
                 Assert.Contains("<Imposta>44.00</Imposta>", xml);
+                Assert.Contains("<ImportoTotaleDocumento>244.00</ImportoTotaleDocumento>", xml);
             }
             finally { if (c != null) c.setModified(false); TestInstall.Stop(main); }
         }
