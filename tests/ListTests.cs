@@ -22,9 +22,23 @@ namespace tests
             cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Fognatura"), Path.Combine(csiTaskManager.EdsDIR, "rete.fgn"), false);
             foreach (string n in names)
                 csiPozzettoFogna.add(cmp, new point3D(1000, 2000), cmp.getMainObject().getLink(), "").Nome = n;
-            melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSectionList, csiComponent.csiType.POZZETTOFOGNA, 0));
+            return OpenList(main, cmp, csiComponent.csiType.POZZETTOFOGNA);
+        }
+
+        // the list window of the model's objects of the type, opened by its command
+        internal static melnoMex.frmDataGridEditor OpenList(EvnoVo.frmMain main, csiComponent cmp, int ot_type)
+        {
+            melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSectionList, ot_type, 0));
             Application.DoEvents();
-            return Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().Single();
+            return Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().Last();
+        }
+
+        // Lista > Nuovo in the ribbon, clicked as the mouse does; the dialogs it shows go to onDialog
+        internal static List<Type> New(EvnoVo.frmMain main, Action<Form> onDialog)
+        {
+            RibbonButton nuovo = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Tag == csiTaskManager.menu.mnuList)
+                .Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == "Nuovo");
+            return TestInstall.Drive(() => typeof(RibbonButton).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(nuovo, null), onDialog);
         }
 
         static void Stop(EvnoVo.frmMain main, csiComponent cmp)
@@ -34,7 +48,7 @@ namespace tests
         }
 
         // the tool strip button or menu entry (context menus and submenus too) of the window, by name
-        static ToolStripItem Item(Control f, string name)
+        internal static ToolStripItem Item(Control f, string name)
         {
             return TestInstall.All(f).SelectMany(c => new[] { c as ToolStrip, c.ContextMenuStrip }).OfType<ToolStrip>().SelectMany(s => Items(s.Items)).First(i => i.Name == name);
         }
@@ -57,17 +71,14 @@ namespace tests
             try
             {
                 OpenList(main, out cmp);
-                RibbonButton nuovo = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Tag == csiTaskManager.menu.mnuList)
-                    .Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == "Nuovo");
-                Action click = () => typeof(RibbonButton).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(nuovo, null);
-                var shown = TestInstall.Drive(click, f =>
+                var shown = New(main, f =>
                 {
                     if (f is melnoMex.frmDataEditor) Item(f, "CancelToolStripButton").PerformClick();
                     else f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
                 });
                 Assert.Equal(typeof(melnoMex.frmDataEditor), shown[0]);
                 Assert.Equal(0, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
-                TestInstall.Drive(click, f =>
+                New(main, f =>
                 {
                     ((csiObject)((PropertyGrid)f.Controls.Find("PropertyGrid", true)[0]).SelectedObject).setVar("Nome", "PN");
                     Item(f, "AcceptToolStripButton").PerformClick();

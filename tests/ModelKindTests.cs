@@ -11,8 +11,8 @@ namespace tests
     /// <summary>
     /// The model kinds of EvnoVo Idraulica beside the networks, on the running main window behind the licence check and
     /// started as with Shift held (the test kinds pozz, hecras, irrnet, prfcor): Nuovo lists and creates each, with its
-    /// wizard; an object of its main kind is added, the model saved and opened again; the calculations are run from the
-    /// object's data editor and checked by hand.
+    /// wizard; an object of its main kind is added from its list (Lista > Nuovo), the model saved (Salva) and opened
+    /// again; the calculations are run from the object's data editor and checked by hand.
     /// </summary>
     public class ModelKindTests
     {
@@ -78,8 +78,10 @@ namespace tests
                 csiComponent cmp = csiTaskManager.last;
                 Assert.Equal(file, cmp.getActiveFileName());
 
-                Add(cmp, ot_type);
-                cmp.Save();
+                Add(main, cmp, ot_type);
+                // Salva, in the Progetto tab of the model's tree window
+                main.MdiChildren.OfType<melnoMex.frmTreeViewEditor>().Single().Activate();
+                ProgettoTests.Click(main, "Salva", f => f.Close());
                 cmp.Close();
                 csiComponent c2 = csiTaskManager.OpenCsiComponent(main, file, false, true);
                 Assert.Equal(1, c2.getDataCount(ot_type));
@@ -88,12 +90,20 @@ namespace tests
             finally { Stop(main); }
         }
 
-        static csiObject Add(csiComponent cmp, int ot_type)
+        // an object of the type added as a user does: the type's list, Lista > Nuovo, Accetta in the new object's editor
+        // (a river is given the name it needs there; a refused one is left); the list is closed
+        static csiObject Add(EvnoVo.frmMain main, csiComponent cmp, int ot_type)
         {
-            csiObject o = cmp.getObject(ot_type, 0);
-            o.createDataRow();
-            o.setDefault();
-            Assert.True(cmp.addNewObject(o));
+            melnoMex.frmDataGridEditor list = ListTests.OpenList(main, cmp, ot_type);
+            Assert.Equal(new[] { typeof(melnoMex.frmDataEditor) }, ListTests.New(main, f =>
+            {
+                if (!(f is melnoMex.frmDataEditor)) { f.Close(); return; }
+                csiObject o = (csiObject)((PropertyGrid)f.Controls.Find("PropertyGrid", true)[0]).SelectedObject;
+                if (o is csiHECRASRiver) o.setVar("Name", "R1");
+                ListTests.Item(f, "AcceptToolStripButton").PerformClick();
+                if (f.Visible) ListTests.Item(f, "CancelToolStripButton").PerformClick();
+            }));
+            list.Close();
             return cmp.getObject(ot_type, cmp.getDataCount(ot_type));
         }
 
@@ -133,7 +143,7 @@ namespace tests
             {
                 // legpio: two years of annual maxima h = 20 t^0.5 and 40 t^0.5 (t = 1, 3, 6, 12, 24 h) at station S1
                 csiComponent cmp = New("LeggePioggia");
-                csiObject st = Add(cmp, 5012);
+                csiObject st = Add(main, cmp, 5012);
                 Edit(st, "Nome", "S1");
                 foreach (int k in new[] { 20, 40 })
                     csiMassimiAnnualiPioggia.add(cmp, "S1", 2000 + k, k, k * Math.Sqrt(3), k * Math.Sqrt(6), k * Math.Sqrt(12), k * Math.Sqrt(24), 0, 0, 0, 0);
@@ -150,7 +160,7 @@ namespace tests
                 Assert.Equal(0.5, lp.getVarD("n"), 2);
 
                 // blanc: a 90° bend of a D 500 mm pipe tested at 10 bar, on a block 2 m / 1 m wide, 1 m + 0.5 m deep, 0.3 + 0.4 m thick
-                csiObject v = Add(New("BlocchiAncoraggio"), 8211);
+                csiObject v = Add(main, New("BlocchiAncoraggio"), 8211);
                 Edit(v, "TipoPosizione", "curva", "diametro", 500, "Pc", 10, "alfa", 90, "Lmax", 2, "Lmin", 1, "hi", 1, "hs", 0.5, "Ss", 0.3, "Si", 0.4,
                     "H", 1.5);
                 Command(main, v, "Aggiorna");
@@ -163,7 +173,7 @@ namespace tests
 
                 // lamina: a 20 x 10 x 1.5 m basin fed 0.1 m3/s for 60 min, emptied at 20 l/s per hectare of a 1 ha catchment
                 // (Phi 1, entered with the rain law before the constant inflow)
-                csiObject l = Add(New("Laminazione"), 620);
+                csiObject l = Add(main, New("Laminazione"), 620);
                 Edit(l, "TipoQe", "Legge di pioggia", "Stot", 10000, "Phi", 1, "TipoQe", "Portata costante", "Qe", 0.1, "Te", 60, "Ts", 60,
                     "Svuotamento", "portata costante", "Qmax", 20, "FormaInvaso", "rettangolare", "LungInvaso", 20, "LargInvaso", 10, "HmaxInvaso", 1.5);
                 Command(main, l, "Calcolo volumi");
@@ -174,7 +184,7 @@ namespace tests
 
                 // veridr: a half-full D 0.5 m pipe, K 80, slope 0.4 %: A = 0.098175 m2, R = 0.125 m,
                 // V = 80 * 0.125^(2/3) * 0.004^0.5 = 1.26491 m/s, Q = 0.124182 m3/s
-                csiObject u = Add(New("VerificheIdrauliche"), 3259);
+                csiObject u = Add(main, New("VerificheIdrauliche"), 3259);
                 Edit(u, "Formula", "Gauckler-Strickler", "K", 80, "Pendenza", 0.4, "D", 0.5, "h", 0.25);
                 Assert.Equal(1.26491, u.getVarD("V"), 5);
                 Assert.Equal(0.124182, u.getVarD("Q"), 6);
@@ -184,7 +194,7 @@ namespace tests
                 // water Pa = 5.788 * 0.46^2 = 1.22474; Qver = 1.5 * 60 * 0.46 = 41.4, mu = 41.4 / 15.26474 = 2.71213
                 csiComponent ci = New("CondotteInterrate");
                 Edit(ci.getObject(5004, 1), "ClasseRes", 60, "CoeffSicR", 1.5);
-                csiObject t = Add(ci, 3124);
+                csiObject t = Add(main, ci, 3124);
                 Edit(t, "diametro", 500, "spessore", 20, "ModuloE", 30000, "Et", 5, "phi", 30, "ps", 18, "Bo", 2, "K", 1.5,
                     "Hr", 1);
                 Assert.Equal(14.04, t.getVarD("Qst"), 6);
@@ -195,7 +205,7 @@ namespace tests
                 // inv: 1 ha all transformed, 2000 m2 impervious of 10000 before, 6000 after:
                 // Cs = 0.9 * 2000 + 0.2 * 8000 = 3400, Cp = 0.9 * 6000 + 0.2 * 4000 = 6200,
                 // Ws = 50 (6200/3400)^(1/0.52) - 15 = 143.754 m3/ha, W = 143.754 m3
-                csiObject inv = Add(New("Invarianza"), 3270);
+                csiObject inv = Add(main, New("Invarianza"), 3270);
                 // (until the areas add up again, each edit is answered by a message, closed)
                 TestInstall.Drive(() => Edit(inv, "AreeImp", 2000, "SupAgr", 8000, "St", 10000, "SupImp", 6000, "SupPerm", 4000, "SupT", 10000, "SupNT", 0), f => f.Close());
                 Assert.Equal(143.754, inv.getVarD("W"), 3);

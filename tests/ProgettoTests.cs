@@ -14,7 +14,7 @@ namespace tests
     {
         // clicks the Progetto tab's button (or the drop-down entry) named text, as the mouse does; each modal
         // dialog that shows meanwhile goes to onDialog
-        static void Click(EvnoVo.frmMain main, string text, System.Action<Form> onDialog)
+        internal static void Click(EvnoVo.frmMain main, string text, System.Action<Form> onDialog)
         {
             RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Visible && t.Text.StartsWith("Progetto"));
             RibbonButton b = tab.Panels.Where(p => p.Visible).SelectMany(p => p.Items).OfType<RibbonButton>()
