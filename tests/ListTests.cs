@@ -38,7 +38,7 @@ namespace tests
         {
             RibbonButton nuovo = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Tag == csiTaskManager.menu.mnuList)
                 .Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == "Nuovo");
-            return TestInstall.Drive(() => typeof(RibbonButton).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(nuovo, null), onDialog);
+            return TestInstall.Drive(() => TestInstall.Click(nuovo), onDialog);
         }
 
         static void Stop(EvnoVo.frmMain main, csiComponent cmp)
@@ -53,7 +53,7 @@ namespace tests
             return TestInstall.All(f).SelectMany(c => new[] { c as ToolStrip, c.ContextMenuStrip }).OfType<ToolStrip>().SelectMany(s => Items(s.Items)).First(i => i.Name == name);
         }
 
-        static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
+        internal static IEnumerable<ToolStripItem> Items(ToolStripItemCollection items)
         {
             foreach (ToolStripItem i in items)
             {

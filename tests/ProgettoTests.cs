@@ -19,7 +19,7 @@ namespace tests
             RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Visible && t.Text.StartsWith("Progetto"));
             RibbonButton b = tab.Panels.Where(p => p.Visible).SelectMany(p => p.Items).OfType<RibbonButton>()
                 .SelectMany(i => new[] { i }.Concat(i.DropDownItems.OfType<RibbonButton>())).First(i => i.Text == text);
-            TestInstall.Drive(() => typeof(RibbonButton).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, null), onDialog);
+            TestInstall.Drive(() => TestInstall.Click(b), onDialog);
         }
 
         // the export window, given the output file: Esporta, then Chiudi; a message box is closed

@@ -46,23 +46,11 @@ namespace tests
         // Lista > Nuovo on the active list: the new element's editor, the values typed, Accetta
         static void Nuovo(EvnoVo.frmMain main, params string[] values)
         {
-            RibbonButton nuovo = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Tag == csiTaskManager.menu.mnuList)
-                .Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == "Nuovo");
-            TestInstall.Drive(() => TestInstall.Click(nuovo), d =>
+            ListTests.New(main, d =>
             {
                 for (int i = 0; i < values.Length; i += 2) Type((frmDataEditor)d, values[i], values[i + 1]);
-                Items(TestInstall.All(d).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())).First(i => i.Name == "AcceptToolStripButton").PerformClick();
+                ListTests.Item(d, "AcceptToolStripButton").PerformClick();
             });
-        }
-
-        // the items of a tool strip, with their submenus
-        static System.Collections.Generic.IEnumerable<ToolStripItem> Items(System.Collections.IEnumerable items)
-        {
-            foreach (ToolStripItem i in items)
-            {
-                yield return i;
-                if (i is ToolStripDropDownItem) foreach (ToolStripItem j in Items(((ToolStripDropDownItem)i).DropDownItems)) yield return j;
-            }
         }
 
         // the toolbox started, its tab's button opens the calculator, the values typed are calculated
@@ -180,7 +168,7 @@ namespace tests
                 grid.Rows[0].Selected = true;
                 grid.ContextMenuStrip.Show(grid, System.Drawing.Point.Empty);
                 grid.ContextMenuStrip.Close();
-                Items(grid.ContextMenuStrip.Items).First(i => i.Text == "Strati terreno").PerformClick();
+                ListTests.Items(grid.ContextMenuStrip.Items).First(i => i.Text == "Strati terreno").PerformClick();
                 Nuovo(main, "s", "10", "gamma", "18", "fi", "30", "delta", "20", "c", "0", "ca", "0");
                 Assert.Equal("S1", csiTaskManager.cmpResources.getObject(134, 1).getVarS("Sondaggio"));
                 // the combination in code: its editor hides gamma_R (QlimSup) outside .muro

@@ -20,13 +20,6 @@ namespace tests
             return tab.Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == text);
         }
 
-        // What a mouse click on the button raises.
-        static void Click(RibbonButton b)
-        {
-            typeof(RibbonButton).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(b, null);
-            Application.DoEvents();
-        }
-
         [Fact]
         public void MainWindowStartsHibernatedWithHomeAndResourceTabsShown()
         {
@@ -61,7 +54,7 @@ namespace tests
                 RibbonButton calc = Button(risorse, "Sollevamento fogna");
                 Assert.Equal("0|CalcSollevamentoFogna", ((csiMenu)calc.Tag).tag);
 
-                Click(calc);
+                TestInstall.Click(calc);
                 csiComponent res = csiTaskManager.cmpResources;
                 int ot_type = res.getCsiTypeByName("CalcSollevamentoFogna");
                 Assert.Equal(1, res.getDataCount(ot_type));
@@ -77,7 +70,7 @@ namespace tests
                 Assert.True(editor.Width > 100 && editor.Height > 100);
 
                 // a second click goes back to the same editor on the same object
-                Click(calc);
+                TestInstall.Click(calc);
                 Assert.Equal(1, res.getDataCount(ot_type));
                 Assert.Single(main.MdiChildren.Where(f => f is melnoMex.frmDataEditor));
             }
@@ -110,7 +103,7 @@ namespace tests
                 Assert.Equal(file, csiTaskManager.last.getActiveFileName());
                 Assert.Equal(file, melnoMex.MRUManager.mruManager.mruList[0]);
 
-                Click(Button(main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Home"), "Esci"));
+                TestInstall.Click(Button(main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Home"), "Esci"));
                 Assert.True(main.IsDisposed);
                 main = TestInstall.StartMain();
                 Assert.Equal(file, melnoMex.MRUManager.mruManager.mruList[0]);
@@ -140,7 +133,7 @@ namespace tests
                 RibbonButton attivazione = Button(main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Text == "Home"), "Attivazione");
                 var status = new List<string>();
                 for (int i = 0; i < 2; i++)
-                    TestInstall.Drive(() => Click(attivazione), f =>
+                    TestInstall.Drive(() => TestInstall.Click(attivazione), f =>
                     {
                         if (f is melnoMex.frmSelectActivation) { ((Button)f.Controls.Find("btnStandardActivation", true)[0]).PerformClick(); return; }
                         status.Add(f.Controls.Find("statusLabel", true)[0].Text);
@@ -169,7 +162,7 @@ namespace tests
                 string[] boxes = { "txtIfc", "txtGIS", "txtCAD" };
                 var shown = new List<string>();
                 for (int i = 0; i < 2; i++)
-                    TestInstall.Drive(() => Click(opzioni), f =>
+                    TestInstall.Drive(() => TestInstall.Click(opzioni), f =>
                     {
                         foreach (string b in boxes) { shown.Add(f.Controls.Find(b, true)[0].Text); f.Controls.Find(b, true)[0].Text = b + ".exe"; }
                         ((Button)f.Controls.Find("OKButton", true)[0]).PerformClick();

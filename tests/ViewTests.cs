@@ -236,7 +236,7 @@ namespace tests
             Assert.True(tab.Visible && crea.Visible);
             RibbonButton entry = crea.Items.OfType<RibbonButton>().SelectMany(b => b.DropDownItems).OfType<RibbonButton>()
                 .First(b => ((csiMenu)b.Tag).tag.StartsWith("CadCreate." + csiActionCommand.cmd_INSERT_NEWOBJECT + ";" + ot_type + ";"));
-            Clicks(draw, () => typeof(RibbonButton).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(entry, null), clicks);
+            Clicks(draw, () => TestInstall.Click(entry), clicks);
         }
 
         // runs send while a timer hands the clicks, one by one, to the drawing control
