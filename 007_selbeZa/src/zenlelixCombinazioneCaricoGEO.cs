@@ -724,7 +724,7 @@ namespace selbeZa
         {
             string cmd = component.getCommandKey(getCommands(), action);
 
-            if (cmd.Equals("Genera combinazioni di default"))
+            if (cmd.Equals("Combinazioni default"))
             {
                 generaCombinazioni();
                 return true;
