@@ -93,7 +93,7 @@ namespace tests
             csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
             try
             {
-                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteDeflusso"), Path.Combine(csiTaskManager.EdsDIR, "rete.defnet"), false);
+                csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteCanali"), Path.Combine(csiTaskManager.EdsDIR, "rete.can"), false);
                 csiObject rete = cmp.getObject(csiComponent.csiType.CSIRETEDEFLUSSO, 1);
                 var shown = TestInstall.Drive(() => csiActionCommand.ShowWizard(cmp, main, rete.csiType(), rete.ID), f =>
                 {

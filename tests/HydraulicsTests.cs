@@ -386,7 +386,7 @@ namespace tests
         public void RunoffNetworkChannelGaucklerStrickler()
         {
             EvnoVo.frmMain main = StartMain();
-            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteDeflusso"), Path.Combine(csiTaskManager.EdsDIR, "rete.defnet"), false);
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteCanali"), Path.Combine(csiTaskManager.EdsDIR, "rete.can"), false);
             try
             {
                 csiReteDeflusso rete = (csiReteDeflusso)cmp.getMainObject();
