@@ -30,7 +30,7 @@ namespace tests
         }
 
         // a pipe type with its section and its resistance coefficient, which the .inp writers read
-        static void Tipo(csiComponent c, string nome, string elemento, string forma, string parametri)
+        internal static void Tipo(csiComponent c, string nome, string elemento, string forma, string parametri)
         {
             csiTipologia t = (csiTipologia)c.getObject(csiComponent.csiType.TIPOLOGIA, 0);
             t.Nome = nome;

@@ -30,7 +30,7 @@ namespace tests
         }
 
         // the value typed into the editor's row of the property, as a user enters it (the editor then recalculates)
-        static void Type(frmDataEditor editor, string name, object value)
+        internal static void Type(frmDataEditor editor, string name, object value)
         {
             PropertyGrid g = TestInstall.All(editor).OfType<PropertyGrid>().Single();
             GridItem root = g.SelectedGridItem;

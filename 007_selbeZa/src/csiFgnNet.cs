@@ -3950,7 +3950,7 @@ namespace selbeZa
         if (lp != null)
         {
           csiRDPioggia rd = (csiRDPioggia)csi.getObject(csiType.RDPIOGGIA,1);
-          if (rd == null) rd = csiRDPioggia.add(csi, "LegPio");
+          if (rd == null) rd = csiRDPioggia.add(csi, "LeggePioggia");
           if (rd != null)
           {
             rd.Formato = "Legge di pioggia";

@@ -49,6 +49,8 @@ namespace selbeZa
         public override csiObject getObject(int ot_type, int index, bool bInit)
 		{
 			csiObject o = null;
+			// As in csiComponent.getObject: an index past the rows gives no object.
+			if (index > 0 && index < (int)csiy.INDEXED_OBJECT_TEMP && index > getDataCount(ot_type)) return null;
 
 			switch (ot_type)
 			{
