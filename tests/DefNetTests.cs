@@ -45,7 +45,7 @@ namespace tests
                 k.Ac = 10000;
                 k.Phi = 0.2;
                 Application.DoEvents();
-                ProgettoTests.Click(main, "Reti di deflusso", f => f.Close());
+                ProgettoTests.Click(main, "Reti di deflusso", f => Assert.Fail(f.Text)); // no message: the sewer's precision is its default
                 csiComponent rd = csiTaskManager.last;
                 Assert.Equal(Path.Combine(dir, "fogna.defnet"), rd.getActiveFileName());
 

@@ -326,7 +326,7 @@ namespace selbeZa {
             get {
                 double dPrecisione = getVarD("Precisione");
                 //setting del default
-                if(dPrecisione == 0) setVar("Precisione", 0.001);
+                if(dPrecisione == 0) setVar("Precisione", dPrecisione = 0.001);
                 return dPrecisione;
             }
             set {
