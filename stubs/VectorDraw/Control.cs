@@ -3,7 +3,8 @@
 // calls. The control holds a vdDocument and paints the figures of its layout plainly in plan on
 // a white sheet, zoomed to fit them (or to the window a Zoom command sets), with the document's
 // last prompt at the bottom; the wheel zooms and a drag pans. A user pick waits for the next click
-// on it (left: the point under the mouse; right or Esc: cancel), pumping messages meanwhile. It has no command line, menus,
+// on it (left: the point under the mouse; right or Esc: cancel), pumping messages meanwhile, and
+// counts as an open command loop. It has no command line, menus,
 // property grid, 3D view, printing or object snaps; the dialogs are not rebuilt and show nothing.
 using System;
 using System.ComponentModel;
@@ -167,8 +168,12 @@ namespace VectorDraw.Professional.Control
             base.OnMouseWheel(e);
         }
 
+        // where the mouse last was on the control (CCS_CursorPos)
+        internal Point CursorPoint;
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            CursorPoint = e.Location;
             if (e.Button == MouseButtons.Middle || e.Button == MouseButtons.Left)
             {
                 dragging = true;
@@ -179,6 +184,7 @@ namespace VectorDraw.Professional.Control
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            CursorPoint = e.Location;
             if (dragging && scale > 0)
             {
                 cx -= (e.X - dragStart.X) / scale;
@@ -193,6 +199,7 @@ namespace VectorDraw.Professional.Control
         bool picking;
         MouseButtons pickButton;
         gPoint pickPoint;
+        internal bool Picking { get { return picking; } }
 
         /// <summary>
         /// Waits for the next click on the control: the drawing point of a left click, null for a

@@ -1,7 +1,7 @@
 // Stand-in for the VectorDraw figures (vdFigure in VectorDraw.Professional.vdPrimaries, the
 // entities of VectorDraw.Professional.vdFigures), written from what 004_lorveTro calls. Each
 // figure keeps the geometry and the properties it is given (label, tooltip, layer, pen colour and
-// width, line type, highlight, visibility), gives its bounding box and grip points, and draws
+// width, line type, highlight, visibility), gives its bounding box and grip points, tells whether it crosses a box, and draws
 // itself plainly in plan (x, y) for the control: lines, polylines, circles, arcs, ellipses,
 // rectangles, points, texts, leaders, infinite lines, block inserts (a cross where the block is empty), 3D faces and polyfaces as
 // edges, ground surfaces as their triangles, raster images from their file. Line types, hatches, dimension text and 3D
@@ -140,6 +140,38 @@ namespace VectorDraw.Professional.vdPrimaries
         internal virtual IEnumerable<gPoint> Outline()
         {
             yield break;
+        }
+
+        /// <summary>
+        /// Whether the figure crosses the box (a crossing selection): its extent overlaps it; the
+        /// figures made of segments test their segments.
+        /// </summary>
+        internal virtual bool Crosses(Box a)
+        {
+            Box b = BoundingBox;
+            return b.Left <= a.Right && b.Right >= a.Left && b.Bottom <= a.Top && b.Top >= a.Bottom;
+        }
+
+        // whether a segment of pts (closed: also the last to the first) passes through the box
+        internal static bool Crosses(IList<gPoint> pts, bool closed, Box a)
+        {
+            int n = closed ? pts.Count : pts.Count - 1;
+            for (int i = 0; i < n; i++)
+            {
+                // Liang-Barsky: the part of the segment inside the box is not empty
+                gPoint p = pts[i], q = pts[(i + 1) % pts.Count];
+                double t0 = 0, t1 = 1;
+                double[] dd = { p.x - q.x, q.x - p.x, p.y - q.y, q.y - p.y }, r = { p.x - a.Left, a.Right - p.x, p.y - a.Bottom, a.Top - p.y };
+                for (int k = 0; k < 4 && t0 <= t1; k++)
+                {
+                    if (dd[k] == 0) { if (r[k] < 0) t0 = 2; }
+                    else if (dd[k] < 0) t0 = Math.Max(t0, r[k] / dd[k]);
+                    else t1 = Math.Min(t1, r[k] / dd[k]);
+                }
+                if (t0 <= t1)
+                    return true;
+            }
+            return false;
         }
 
         internal bool IsShown
@@ -314,6 +346,11 @@ namespace VectorDraw.Professional.vdFigures
             yield return EndPoint;
         }
 
+        internal override bool Crosses(Box a)
+        {
+            return Crosses(new[] { StartPoint, EndPoint }, false, a);
+        }
+
         internal override void Draw(vdRender r)
         {
             r.G.DrawLine(r.Pen, r.P(StartPoint), r.P(EndPoint));
@@ -360,6 +397,11 @@ namespace VectorDraw.Professional.vdFigures
             return VertexList;
         }
 
+        internal override bool Crosses(Box a)
+        {
+            return Crosses(VertexList.Cast<gPoint>().ToList(), (Flag & VdConstPlineFlag.PlFlagCLOSE) != 0, a);
+        }
+
         internal override void Draw(vdRender r)
         {
             bool closed = (Flag & VdConstPlineFlag.PlFlagCLOSE) != 0;
@@ -394,6 +436,11 @@ namespace VectorDraw.Professional.vdFigures
         internal override IEnumerable<gPoint> Outline()
         {
             return VertexList;
+        }
+
+        internal override bool Crosses(Box a)
+        {
+            return Crosses(VertexList.Cast<gPoint>().ToList(), false, a);
         }
 
         internal override void Draw(vdRender r)

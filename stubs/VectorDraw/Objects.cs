@@ -2,7 +2,8 @@
 // vdCollections), written from what 004_lorveTro calls. A vdDocument keeps what it is given:
 // the entities of its layout, its layers, text/line/dimension/multiline styles, hatch patterns,
 // blocks and selections, the active pen, layer and hatch settings. Selections filter the entities
-// by label, type, layer and the filter's own test. It is not the CAD engine: it reads and writes
+// by label, type, layer and the filter's own test, or take those inside or crossing an area or the
+// pick box of a point. It is not the CAD engine: it reads and writes
 // no drawing file (DWG/DXF/VDML: Open only starts a new document and reports false, SaveAs writes
 // nothing and reports false), a block loaded from a file is empty (the file is not read), and the interactive commands find no
 // user input and report cancellation, as when the user presses Esc, but for the user picks of a
@@ -259,7 +260,8 @@ namespace VectorDraw.Professional.vdObjects
             this.doc = doc;
         }
 
-        public int OpenLoops { get { return 0; } }
+        // a user pick waiting for its click on the control is an open loop
+        public int OpenLoops { get { return doc.ActiveLayOut.Control != null && doc.ActiveLayOut.Control.Picking ? 1 : 0; } }
 
         public void Cancel() { }
         public void Cancel1() { }
@@ -519,6 +521,15 @@ namespace VectorDraw.Professional.vdObjects
                 ActiveLayOut.Control.Invalidate();
         }
 
+        /// <summary>
+        /// The drawing point under the mouse's last position on the control that shows the document.
+        /// </summary>
+        public gPoint CCS_CursorPos()
+        {
+            VectorDrawBaseControl c = ActiveLayOut.Control;
+            return c != null ? c.ToWorld(c.CursorPoint) : new gPoint();
+        }
+
         public void Prompt(string text)
         {
             PromptText = text;
@@ -725,18 +736,25 @@ namespace VectorDraw.Professional.vdCollections
                 f.HighLight = show;
         }
 
+        // half the side of the pick box around a picked point, in pixels
+        const int PickSize = 5;
+
         /// <summary>
-        /// Adds the figures inside (window) or crossing (crossing window) the polygon of the
-        /// points, taken in drawing units; null when none is found. A single point selects the
-        /// figures whose bounding box holds it.
+        /// Adds the figures inside (window) or crossing (crossing window: their lines pass through
+        /// it) the polygon of the points, taken in drawing units; null when none is found. A single
+        /// point is a pick: the polygon is the pick box around it.
         /// </summary>
         public vdSelection Select(RenderSelect.SelectingMode mode, gPoints points)
         {
             if (Document == null || points == null || points.Count == 0)
                 return null;
             Box area = new Box();
+            double d = points.Count == 1 ? PickSize * Document.ActiveLayOut.PixelSize : 0;
             foreach (gPoint p in points)
-                area.AddPoint(p);
+            {
+                area.AddPoint(new gPoint(p.x - d, p.y - d));
+                area.AddPoint(new gPoint(p.x + d, p.y + d));
+            }
             int before = Count;
             foreach (vdFigure f in Document.ActiveLayOut.Entities)
             {
@@ -744,8 +762,7 @@ namespace VectorDraw.Professional.vdCollections
                 if (b.IsEmpty || !f.IsShown || Contains(f))
                     continue;
                 bool inside = b.Left >= area.Left && b.Right <= area.Right && b.Bottom >= area.Bottom && b.Top <= area.Top;
-                bool crossing = b.Left <= area.Right && b.Right >= area.Left && b.Bottom <= area.Top && b.Top >= area.Bottom;
-                if (points.Count == 1 ? crossing : (mode == RenderSelect.SelectingMode.WindowPolygon ? inside : crossing))
+                if (mode == RenderSelect.SelectingMode.WindowPolygon ? inside : f.Crosses(area))
                     Add(f);
             }
             return Count > before ? this : null;
