@@ -286,6 +286,52 @@ namespace tests
             finally { cmp.setModified(false); TestInstall.Stop(main); }
         }
 
+        // a click on a manhole of the CAD view (at the pipe's start) selects it, and the ribbon's CAD.Element tab shows its
+        // actions: Proprietà opens its editor, Elimina (answered Yes) removes it from the model; Esc clears a selection
+        [Fact]
+        public void ClickSelectsAManholeInTheCadViewAndItsTabRunsItsActions()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent cmp = OpenSewer();
+            try
+            {
+                csiObject net = cmp.getMainObject(), p1 = cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1), p2 = cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 2);
+                string link = p1.getLink();
+                lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
+                Control draw = cad.edsCAD.CsiDraw;
+                System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                // the left button pressed on the pixel where the drawing shows the object
+                Action<csiObject> press = o =>
+                {
+                    System.Drawing.PointF at = (System.Drawing.PointF)draw.GetType().GetMethod("ToScreen", hidden).Invoke(draw, new object[] { new VectorDraw.Geometry.gPoint(o.getX(), o.getY()) });
+                    typeof(Control).GetMethod("OnMouseDown", hidden).Invoke(draw, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)at.X, (int)at.Y, 0) });
+                };
+                press(p1);
+                Assert.Equal(new[] { link }, cad.edsCAD.getSelectionList(true));
+                RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Tag == csiTaskManager.menu.mnuCadSelection);
+                Assert.True(tab.Visible);
+                Func<string, RibbonButton> button = text => tab.Panels.SelectMany(p => p.Items).OfType<RibbonButton>().First(b => b.Text == text);
+                TestInstall.Click(button("Proprietà"));
+                melnoMex.frmDataEditor de = Application.OpenForms.OfType<melnoMex.frmDataEditor>().Single();
+                Assert.Equal(link, de.csiObj.getLink());
+                de.Close();
+                TestInstall.Drive(() => TestInstall.Click(button("Elimina")), f => f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick());
+                Assert.Equal(1, cmp.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
+                Assert.DoesNotContain(link, cad.edsCAD.CsiDraw.ActiveDocument.ActiveLayOut.Entities.Select(f => f.Label));
+                Assert.False(tab.Visible);
+
+                press(p2);
+                Assert.True(tab.Visible);
+                typeof(Control).GetMethod("OnKeyPress", hidden).Invoke(draw, new object[] { new KeyPressEventArgs((char)27) });
+                Assert.Empty(cad.edsCAD.getSelectionList(true));
+                Assert.False(tab.Visible);
+                cad.Close();
+            }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
+        }
+
         // Distanza (the CAD view's Strumenti) answers the distance between the two points clicked on the drawing
         [Fact]
         public void DistanceOfTwoPointsClickedOnTheCadView()

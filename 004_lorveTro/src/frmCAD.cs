@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using selbeZa;
@@ -106,9 +107,63 @@ namespace lorveTro
                 edsCAD.component.delRefView(edsCAD);
         }
 
+        /// <summary>
+        /// menu Selezione: i comandi dell'oggetto selezionato (getObjectCommands, con più oggetti quelli della
+        /// selezione multipla) con i tag "CadSelectionAction.<titolo>" che onChildAction della vista esegue, ed
+        /// Elimina (Cad.Erase), come il menu di selezione della mappa; vuoto senza selezione
+        /// </summary>
+        private void makeSelectionCommands()
+        {
+            csiTaskManager.menu.mnuCadSelection.items.Clear();
+            string[] sel = edsCAD.getSelectionList(true);
+            csiObject obj = sel.Length > 0 ? edsCAD.getTypeSelObject() : null;
+            if (obj != null)
+            {
+                Dictionary<string, csiActionCommand> commands = obj.getCommands();
+                List<csiMenu> groups = new List<csiMenu>();
+                foreach (string cmd in edsCAD.getObjectCommands(obj, sel.Length > 1))
+                {
+                    // i comandi di un gruppo vengono come "gruppo.titolo"
+                    string title = commands.ContainsKey(cmd) ? cmd : cmd.Substring(cmd.IndexOf('.') + 1);
+                    csiActionCommand ac = commands[title];
+                    if (!ac.bCADView) continue;
+                    Bitmap icon0 = csiComponent.getImage("_" + ac.icon);
+                    Bitmap icon1 = csiComponent.getImage("_" + ac.icon + "l");
+                    if (icon1 == null) icon1 = icon0;
+                    csiMenu item = new csiMenu(title, "CadSelectionAction." + title, icon0, icon1);
+                    if (ac.menu_group.Equals(""))
+                    {
+                        csiTaskManager.menu.mnuCadSelection.items.Add(item);
+                        continue;
+                    }
+                    csiMenu mg = groups.Find(g => g.text == ac.menu_group);
+                    if (mg == null)
+                    {
+                        mg = new csiMenu(ac.menu_group, ac.menu_group, icon0, icon1);
+                        groups.Add(mg);
+                    }
+                    mg.items.Add(item);
+                }
+                foreach (csiMenu g in groups) csiTaskManager.menu.mnuCadSelection.items.Add(g);
+                csiTaskManager.menu.mnuCadSelection.items.Add(new csiMenu("Elimina", "Cad.Erase", csiComponent.getImage("_13"), csiComponent.getImage("_13l")));
+            }
+            (csiTaskManager.mainForm as ICsiMenu).updateMenu("cad.selection", obj != null ? (object)obj : edsCAD.component, edsCAD);
+        }
+
+        void BaseControl_MouseDown(object sender, MouseEventArgs e)
+        {
+            // i clic che un comando attende (scelta di punti) sono suoi
+            if (edsCAD.isOpenLoops()) return;
+            VectorDraw.Geometry.gPoint p = vdFramedControl1.BaseControl.ActiveDocument.CCS_CursorPos();
+            edsCAD.OnMouseDown((short)(e.Button == MouseButtons.Left ? 1 : e.Button == MouseButtons.Right ? 2 : 0), p.x, p.y);
+            makeSelectionCommands();
+        }
+
         void BaseControl_KeyPress(object sender, KeyPressEventArgs e)
         {
             edsCAD.OnKeyPress((short)e.KeyChar);
+            // Esc svuota la selezione
+            if (e.KeyChar == 27) makeSelectionCommands();
         }
 
         public vdControls.vdFramedControl getCsiDraw()
@@ -145,6 +200,7 @@ namespace lorveTro
             this.vdFramedControl1.PropertyGridWidth = ((uint)(0u));
             this.vdFramedControl1.TabIndex = 0;
             this.vdFramedControl1.BaseControl.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.BaseControl_KeyPress);
+            this.vdFramedControl1.BaseControl.MouseDown += new System.Windows.Forms.MouseEventHandler(this.BaseControl_MouseDown);
             // 
             // frmCAD
             // 

@@ -44,7 +44,11 @@ namespace lorveTro
       public void onCadCommand(string cmd)
       {
          this.setFocus();
-         (this.form as frmCAD).getCsiDraw().CommandLine.ExecuteCommand(cmd);
+         // Erase removes the selected objects from the model, not only their figures.
+         if (cmd.Equals("Erase"))
+            deleteObjects();
+         else
+            (this.form as frmCAD).getCsiDraw().CommandLine.ExecuteCommand(cmd);
       }
 
       public List<string> getObjectCommands(csiObject obj, Boolean bMultiple)
@@ -1023,10 +1027,8 @@ namespace lorveTro
       public void deleteObjects()
       {
          Boolean bRegen = false;
-         // The selection is cleared first, so deletion always works on a new selection made by the
-         // user.
-         clearSelection(true);
-         if (commandAction("SELECT"))
+         // The current selection is deleted; without one, the user is asked for a new selection.
+         if (isSelections() || commandAction("SELECT"))
          {
             int iNoDelete = 0;
             csiCheck check = null;
@@ -1073,7 +1075,7 @@ namespace lorveTro
                      string label = Entity.getLabel(ent);
                      eraseByLabel(label);
                      if (!Object.Equals(parent, null) && getSelectionCount(selIndex) == 1)
-                        csiObj.redraw(getCsiDrawMode());
+                        parent.redraw(getCsiDrawMode());
                   }
                }
             }
