@@ -328,7 +328,7 @@ namespace tests
         }
 
         // a pipe of a georeferenced sewer network, selected on the map by a click: its actions on the ribbon's Map.Element tab
-        // run without an error message
+        // run without an error message; a click on the manhole at its end picks the manhole
         [Fact]
         public void PipeActionsOfTheMapSelectionRun()
         {
@@ -342,6 +342,8 @@ namespace tests
                 cmp.addNewObject(geo);
                 csiCollettoreScarico c1 = csiCollettoreScarico.add(cmp, "C1", new[] { new point3D(1575000, 4990000, 1), new point3D(1575100, 4990000, 1) });
                 csiGeoreferenziazione.updateObjByCAD(cmp, c1, c1.loadCoords(0));
+                csiPozzettoFogna p2 = csiPozzettoFogna.add(cmp, new point3D(1575100, 4990000), "", "");
+                csiGeoreferenziazione.updateObjByCAD(cmp, p2, new point3D(p2.getX(), p2.getY()));
                 braleLix.frmMAP map = OpenMap(main, cmp);
                 GMap.NET.WindowsForms.GMapControl ctl = map.edsGIS.mainMap;
                 ctl.Position = new GMap.NET.PointLatLng(c1.loadCoords(10)[0].x, (c1.loadCoords(10)[0].y + c1.loadCoords(10)[1].y) / 2);
@@ -349,6 +351,9 @@ namespace tests
                 Assert.Equal(c1.getLink(), map.edsGIS.csiObjSel.getLink());
                 foreach (string a in new[] { "Sposta su", "Sposta giù", "Rinomina sezioni", "Elimina sezioni" })
                     Assert.Empty(TestInstall.Drive(() => Menu(main, "MapSelectionAction." + a), f => f.Close()));
+                ctl.Position = new GMap.NET.PointLatLng(p2.getX(10), p2.getY(10));
+                Click(ctl, MouseButtons.Left, ctl.Width / 2, ctl.Height / 2);
+                Assert.Equal(p2.getLink(), map.edsGIS.csiObjSel.getLink());
                 map.Close();
             }
             finally { cmp.setModified(false); main.Close(); }

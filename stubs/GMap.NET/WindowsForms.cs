@@ -1,10 +1,10 @@
 // Stand-in for GMap.NET.WindowsForms, written from what 001_braleLix calls: a WinForms control
 // that keeps its overlays with their markers, routes and polygons, converts between lat/lon and
 // control points (Web Mercator at the control's zoom and position), draws them in OnPaint,
-// pans with a left-button drag, zooms with the wheel, raises the marker/route/polygon clicks, and
-// reads the placemarks of a KMZ file into a new overlay. It draws no map tiles (nothing is
-// fetched: the background is EmptyTileColor); tile, cache, bearing and colour-mode settings are
-// kept but not applied.
+// pans with a left-button drag, zooms with the wheel, raises the click of the marker under the
+// mouse, else of the route, else of the polygon, and reads the placemarks of a KMZ file into a
+// new overlay. It draws no map tiles (nothing is fetched: the background is EmptyTileColor);
+// tile, cache, bearing and colour-mode settings are kept but not applied.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -449,21 +449,24 @@ namespace GMap.NET.WindowsForms
             HitTest(e);
         }
 
+        // Markers are tested before routes and polygons, whatever their overlays (a marker at a
+        // route's end is picked, not the route), each kind from the last overlay.
         void HitTest(MouseEventArgs e)
         {
+            for (int kind = 0; kind < 3; kind++)
             for (int i = Overlays.Count - 1; i >= 0; i--)
             {
                 GMapOverlay o = Overlays[i];
                 if (!o.IsVisibile)
                     continue;
-                if (MarkersEnabled)
+                if (kind == 0 && MarkersEnabled)
                     foreach (GMapMarker m in o.Markers)
                         if (m.IsHitTestVisible && m.Bounds(FromLatLngToLocal(m.Position)).Contains(e.Location))
                         {
                             OnMarkerClick?.Invoke(m, e);
                             return;
                         }
-                if (RoutesEnabled)
+                if (kind == 1 && RoutesEnabled)
                     foreach (GMapRoute r in o.Routes)
                         if (r.IsHitTestVisible && r.Points.Count > 1)
                             using (GraphicsPath path = new GraphicsPath())
@@ -476,7 +479,7 @@ namespace GMap.NET.WindowsForms
                                     return;
                                 }
                             }
-                if (PolygonsEnabled)
+                if (kind == 2 && PolygonsEnabled)
                     foreach (GMapPolygon p in o.Polygons)
                         if (p.IsHitTestVisible && p.Points.Count > 2)
                             using (GraphicsPath path = new GraphicsPath())
