@@ -100,7 +100,7 @@ namespace selbeZa
         TIPOLOGIA = 208,
         CATEGORIA_TIPOLOGIA = 226,
         VOCE_ELENCO_PREZZI_PREZZIARIO = 101,
-        PARAMETRO = 7103,
+        PARAMETRO = 225,
         MANUALE = 7104,
         FORMA2D2D = 264,
         FORMA3D3D = 265,
