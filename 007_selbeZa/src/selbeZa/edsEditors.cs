@@ -176,7 +176,7 @@ namespace selbeZa
     }
 
     /// <summary>
-    /// UITypeEditor per le forme 2D e 3D: apre la scheda dati della forma
+    /// UITypeEditor per le forme 2D e 3D: apre le proprietà della forma in una finestra modale
     /// </summary>
     public class edsForma2DEditor : edsModalEditor
     {
@@ -184,8 +184,30 @@ namespace selbeZa
         {
             csiObject obj = (csiObject)context.Instance;
             csiObject forma = value as csiObject;
-            if (obj != null && forma != null)
-                csiActionCommand.ShowDataEdit(obj.component, obj, forma.csiType(), forma.ID, true);
+            IWindowsFormsEditorService edSvc = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+            if (obj == null || forma == null || edSvc == null)
+                return value;
+
+            // the shape is edited in the component's alternative object, the one the Forma2D / Forma3D setter stores,
+            // starting from the shape the getter gave
+            csiObject alt = obj.component.getObject(forma.csiType(), (int)csiy.INDEXED_OBJECT_ALTERNATIVE);
+            alt.getDataRow().ItemArray = forma.getDataRow().ItemArray;
+            Form f = new Form();
+            f.Text = context.PropertyDescriptor.DisplayName;
+            f.StartPosition = FormStartPosition.CenterParent;
+            PropertyGrid grid = new PropertyGrid();
+            grid.Dock = DockStyle.Fill;
+            grid.SelectedObject = alt;
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.Dock = DockStyle.Bottom;
+            ok.DialogResult = DialogResult.OK;
+            f.Controls.Add(grid);
+            f.Controls.Add(ok);
+            f.AcceptButton = ok;
+
+            if (edSvc.ShowDialog(f) == DialogResult.OK)
+                value = alt;
             return value;
         }
     }
