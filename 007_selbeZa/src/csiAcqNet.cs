@@ -3045,7 +3045,10 @@ namespace selbeZa
                     pozzetti = getObjects(ot.PozzettoAcquedotto);
 
                     // makeRPTratti reads the fields filled just above, so they must be set first.
+                    clearMessages();
                     makeRPTratti(dstComp);
+                    if (getCountMessages(csiObjectMsgLink.Tipo.error) > 0)
+                        csiActionCommand.ShowMessageList(this, this);
                 }
             }
         }
