@@ -238,6 +238,146 @@ namespace tests
             Assert.Equal(55m, all("Imposta").Sum(v => decimal.Parse(v, System.Globalization.CultureInfo.InvariantCulture)));
         }
 
+        // the value typed into the row of the property in the form's property grid, as a user enters it
+        static GridItem Row(Form f, string name)
+        {
+            GridItem root = TestInstall.All(f).OfType<PropertyGrid>().Single().SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            Func<GridItem, IEnumerable<GridItem>> all = null;
+            all = i => new[] { i }.Concat(i.GridItems.Cast<GridItem>().SelectMany(all));
+            return all(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
+        }
+
+        static void Type(Form f, string name, object value)
+        {
+            GridItem item = Row(f, name);
+            object[] args = { value, null };
+            Assert.True((bool)item.GetType().GetMethod("SetValue").Invoke(item, args), name + ": " + args[1]);
+        }
+
+        // the main window closed with its models left unsaved; its Application.Exit is taken here, not by the next
+        // test's dialog
+        static void Stop(EvnoVo.frmMain main)
+        {
+            foreach (csiComponent d in csiTaskManager.Domains) d.setModified(false);
+            TestInstall.Stop(main);
+            Application.DoEvents();
+        }
+
+        // a new network model (Nuovo) behind the licence check, its wizards answered by onWizard (the territory's with OK)
+        static csiComponent NewNetwork(string domain, string file, Action<Form> onWizard)
+        {
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags();
+            csiComponent c = null;
+            TestInstall.Drive(() => c = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain(domain), Path.Combine(csiTaskManager.EdsDIR, file), true), f =>
+            {
+                if (f is melnoMex.frmWizardTerrain) ((Button)f.Controls.Find("OKButton", true)[0]).PerformClick();
+                else onWizard(f);
+            });
+            return c;
+        }
+
+        // Nuovo sewer model whose network wizard loads the standard types "pead"; a pipe of its type PEAD-DN315
+        // between two manholes; Progetto > Azioni > SWMM writes the .inp with the manholes and the pipe
+        [Fact]
+        public void SewerModelWithTheWizardsStandardTypeExportsSwmm()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent c = null;
+            try
+            {
+                c = NewNetwork("Fognatura", "rete.fgn", f =>
+                {
+                    if (!(f is melnoMex.frmWizardFgnNet)) { f.Close(); return; }
+                    ((ComboBox)f.Controls.Find("cmbStdTipologie", true)[0]).SelectedItem = "pead";
+                    TabControl pages = (TabControl)f.Controls.Find("WizardTabControl", true)[0];
+                    Button next = (Button)f.Controls.Find("NextButton", true)[0];
+                    while (next.Enabled)
+                    {
+                        next.PerformClick();
+                        if (pages.SelectedTab.Name == "TipologieTabPage") ((Button)f.Controls.Find("btnLoadStdTipologie", true)[0]).PerformClick();
+                    }
+                    ((Button)f.Controls.Find("EndButton", true)[0]).PerformClick();
+                });
+                csiPozzettoFogna.add(c, new point3D(100, 200, 10), "", "").Nome = "P1";
+                csiPozzettoFogna.add(c, new point3D(150, 260, 9), "", "").Nome = "P2";
+                csiCollettoreScarico k = csiCollettoreScarico.add(c, "K1", new[] { new point3D(100, 200, 8), new point3D(150, 260, 7) });
+                System.ComponentModel.TypeDescriptor.GetProperties(k)["Tipologia"].SetValue(k, "PEAD-DN315");
+                string inp = Path.Combine(csiTaskManager.EdsDIR, "rete.inp");
+                frmExport.filenameOut = inp;
+                ProgettoTests.Click(main, "SWMM", f => { if (f is frmExport) ((Button)f.Controls.Find("btnExport", true)[0]).PerformClick(); f.Close(); });
+                string[] lines = File.ReadAllLines(inp);
+                Assert.Contains(lines, l => l.StartsWith("P1"));
+                Assert.Contains(lines, l => l.StartsWith("K1"));
+            }
+            finally { Stop(main); }
+        }
+
+        // Nuovo water model (Hazen-Williams in its wizard); a pipe type made in the types' list: its element, an extruded solid and, in
+        // the Forma 2D dialog, its section; a pipe of that type between two nodes. Reti pressione shows the missing
+        // coefficient in the message list; once Definisci parametri on the type gives its Khw, Epanet writes the nodes
+        // and the pipe to the .inp and Reti pressione to the new pressure network
+        [Fact]
+        public void WaterPipeTypeGivenSectionAndRoughnessInItsEditorExportsEpanetAndPressureNetwork()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent c = null;
+            try
+            {
+                c = NewNetwork("Acquedotto", "acqua.acq", f =>
+                {
+                    if (f is melnoMex.frmWizardAcqNet) { Type(f, "FormulaScabrezza", "Hazen-Williams"); ((Button)f.Controls.Find("OKButton", true)[0]).PerformClick(); }
+                    else f.Close();
+                });
+                Form list = ListTests.OpenList(main, c, csiComponent.csiType.TIPOLOGIA);
+                ListTests.New(main, f =>
+                {
+                    if (f is melnoMex.frmDataEditor)
+                    {
+                        Type(f, "Nome", "PE160");
+                        Type(f, "Elemento", "Condotta");
+                        Type(f, "TipoGeometria", "Solido estruso");
+                        GridItem forma = Row(f, "Forma2D"); // its ... button
+                        forma.GetType().GetMethod("EditValue").Invoke(forma, new object[] { TestInstall.All(f).OfType<System.Windows.Forms.Design.IWindowsFormsEditorService>().First() });
+                        ListTests.Item(f, "AcceptToolStripButton").PerformClick();
+                    }
+                    else if (f.Text == "Forma 2D") { Type(f, "Diametro", "0.16"); Type(f, "Spessore", "5"); f.AcceptButton.PerformClick(); }
+                    else f.Close();
+                });
+                list.Close(); // back to the model's window, whose Progetto tab holds the exports
+                csiTipologia t = c.getTipologia("PE160");
+                Assert.Equal("Circolare cava;0.16;5", t.getVarS("Forma2D"));
+                csiPozzettoAcquedotto.add(c, "N1", 100, 200, 10, "", 0, 0);
+                csiPozzettoAcquedotto.add(c, "N2", 150, 260, 9, "", 0, 0);
+                csiCondotta k = csiCondotta.add(c, "C1", new[] { new point3D(100, 200, 10), new point3D(150, 260, 9) });
+                System.ComponentModel.TypeDescriptor.GetProperties(k)["Tipologia"].SetValue(k, "PE160");
+                var shown = new List<Type>();
+                ProgettoTests.Click(main, "Reti pressione", f => { shown.Add(f.GetType()); f.Close(); });
+                Assert.Contains(typeof(melnoMex.frmMessageList), shown); // no Khw yet
+
+                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(c, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
+                main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Definisci parametri");
+                melnoMex.frmParametersEditor2 p = Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single();
+                DataGridView grid = TestInstall.All(p).OfType<DataGridView>().Single();
+                Assert.Equal(new[] { "Kcw", "Kgs", "Khw" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+                grid.Rows[2].Cells[2].Value = "130";
+                TestInstall.All(p).OfType<Button>().First(b => b.Text == "Salva").PerformClick();
+                main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().Close();
+                main.MdiChildren.OfType<melnoMex.frmTreeViewEditor>().First(w => w.getComponent() == c).Activate(); // the water model's window again
+                Application.DoEvents();
+
+                ProgettoTests.Click(main, "Epanet", f => f.Close());
+                string[] inp = File.ReadAllLines(Path.Combine(csiTaskManager.EdsDIR, "acqua.inp"));
+                Assert.Contains(inp, l => l.Trim().StartsWith("N1"));
+                Assert.Contains(inp, l => l.Trim().StartsWith("C1"));
+                ProgettoTests.Click(main, "Reti pressione", f => f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick()); // overwrite
+                csiComponent rp = csiTaskManager.Domains.Last(d => d.FileName.EndsWith(".pressnet"));
+                Assert.Equal("N1", rp.getObject(rp.getCsiTypeByName("RPNodo"), 1).getName());
+                Assert.Equal("C1", rp.getObject(rp.getCsiTypeByName("RPTratto"), 1).getName());
+            }
+            finally { Stop(main); }
+        }
+
         // A sewer whose type has no Manning coefficient: SaveAsSWMMInp reports the error and returns false,
         // and the export window must not then report success.
         [Fact]
