@@ -313,9 +313,9 @@ namespace tests
             finally { Stop(main); }
         }
 
-        // Nuovo water model (Hazen-Williams in its wizard); a pipe type made in the types' list: its element, an extruded solid and, in
-        // the Forma 2D dialog, its section; a pipe of that type between two nodes. Reti pressione shows the missing
-        // coefficient in the message list; once Definisci parametri on the type gives its Khw, Epanet writes the nodes
+        // Nuovo water model (its wizard's default formula, Gauckler-Strickler, which the exports take as Manning's); a pipe
+        // type made in the types' list: its element, an extruded solid and, in the Forma 2D dialog, its section; a pipe of that type between two nodes. Reti pressione shows the missing
+        // coefficient in the message list; once Definisci parametri on the type gives its Kms, Epanet writes the nodes
         // and the pipe to the .inp and Reti pressione to the new pressure network
         [Fact]
         public void WaterPipeTypeGivenSectionAndRoughnessInItsEditorExportsEpanetAndPressureNetwork()
@@ -326,7 +326,7 @@ namespace tests
             {
                 c = NewNetwork("Acquedotto", "acqua.acq", f =>
                 {
-                    if (f is melnoMex.frmWizardAcqNet) { Type(f, "FormulaScabrezza", "Hazen-Williams"); ((Button)f.Controls.Find("OKButton", true)[0]).PerformClick(); }
+                    if (f is melnoMex.frmWizardAcqNet) ((Button)f.Controls.Find("OKButton", true)[0]).PerformClick();
                     else f.Close();
                 });
                 Form list = ListTests.OpenList(main, c, csiComponent.csiType.TIPOLOGIA);
@@ -353,14 +353,14 @@ namespace tests
                 System.ComponentModel.TypeDescriptor.GetProperties(k)["Tipologia"].SetValue(k, "PE160");
                 var shown = new List<Type>();
                 ProgettoTests.Click(main, "Reti pressione", f => { shown.Add(f.GetType()); f.Close(); });
-                Assert.Contains(typeof(melnoMex.frmMessageList), shown); // no Khw yet
+                Assert.Contains(typeof(melnoMex.frmMessageList), shown); // no Kms yet
 
                 melnoMex.edsCommandManager.handleCommand(new csiActionCommand(c, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
                 main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Definisci parametri");
                 melnoMex.frmParametersEditor2 p = Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single();
                 DataGridView grid = TestInstall.All(p).OfType<DataGridView>().Single();
-                Assert.Equal(new[] { "Kcw", "Kgs", "Khw" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
-                grid.Rows[2].Cells[2].Value = "130";
+                Assert.Equal(new[] { "Kcw", "Kgs", "Khw", "Kms" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+                grid.Rows[3].Cells[2].Value = "0.011";
                 TestInstall.All(p).OfType<Button>().First(b => b.Text == "Salva").PerformClick();
                 main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().Close();
                 main.MdiChildren.OfType<melnoMex.frmTreeViewEditor>().First(w => w.getComponent() == c).Activate(); // the water model's window again

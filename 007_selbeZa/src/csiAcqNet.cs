@@ -3063,7 +3063,7 @@ namespace selbeZa
             else if (calcOptions.Formula.Contains("Gauckler"))
                 coeff = "Kms";
             else if (calcOptions.Formula.Contains("Darcy"))
-                coeff = "Kdw";
+                coeff = "Kcw";
 
             csiRPRete RptRete = cmp.getMainObject() as csiRPRete;
             if (RptRete == null)
@@ -3075,7 +3075,7 @@ namespace selbeZa
                 RptRete.FormulaResistenza = "H-W";
             else if (coeff == "Kms")
                 RptRete.FormulaResistenza = "C-M";
-            else if (coeff == "Kdw")
+            else if (coeff == "Kcw")
                 RptRete.FormulaResistenza = "D-W";
 
             // Costruzione dell'elenco dei segmenti di tubazione
