@@ -89,6 +89,32 @@ namespace tests
             finally { Stop(main, cmp); }
         }
 
+        // a list opened, a row added (Lista > Nuovo, Accetta) and the list closed, three times; then Salva in the tree's Progetto
+        // tab, which stays shown: the closed lists no longer follow the model's data, and Apri gives every row back
+        [Fact]
+        public void SaveAfterListsWereOpenedAndClosedKeepsEveryRow()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent cmp = null;
+            try
+            {
+                OpenList(main, out cmp).Close();
+                for (int i = 0; i < 3; i++)
+                {
+                    melnoMex.frmDataGridEditor list = OpenList(main, cmp, csiComponent.csiType.POZZETTOFOGNA);
+                    New(main, f => Item(f, "AcceptToolStripButton").PerformClick());
+                    list.Close();
+                }
+                main.MdiChildren.OfType<melnoMex.frmTreeViewEditor>().Single().Activate();
+                ProgettoTests.Click(main, "Salva", f => f.Close());
+                Assert.StartsWith("Progetto", main.Controls.OfType<Ribbon>().Single().ActiveTab.Text);
+                csiComponent c2 = null;
+                TestInstall.Drive(() => c2 = csiTaskManager.OpenCsiComponent(null, cmp.getActiveFileName(), false, true), f => f.Close());
+                Assert.Equal(3, c2.getDataCount(csiComponent.csiType.POZZETTOFOGNA));
+            }
+            finally { Stop(main, cmp); }
+        }
+
         // Copia elemento/i, then Incolla elemento, on a manhole's row: a second manhole with its values and a name of its own
         [Fact]
         public void CopyAndPasteInTheListMakesASecondManholeWithItsValues()

@@ -914,6 +914,7 @@ namespace melnoMex {
 
         private void frmDataGridEditor_FormClosed(object sender, FormClosedEventArgs e) {
             component.delRefView(this);
+            suspendData();
             // frmSearch is static and shared by every list window. Closing any list closes the
             // search window, but the field is not cleared here.
             if (frmSearch != null) frmSearch.Close();
@@ -1790,7 +1791,8 @@ namespace melnoMex {
 
         /// <summary>
         /// The grid is unbound during an import so rows added meanwhile do not redraw it row by
-        /// row. resumeData binds it to the same binding source again.
+        /// row, and when the window closes so it no longer follows the model's data. resumeData
+        /// binds it to the same binding source again.
         /// </summary>
         public void suspendData()
         {
