@@ -349,14 +349,14 @@ namespace selbeZa
 
             setVar("TipoFognatura", wData.TipoFognatura);
             // "fanghi attivi" selects the first plant type in the list. Any other choice selects
-            // the fifth.
+            // the fourth, "filtri percolatori".
             if (wData.TipoImpianto.Equals("fanghi attivi"))
             {
                 setVar("Tipo", _ListofTipo[0]);
             }
             else
             {
-                setVar("Tipo", _ListofTipo[4]);
+                setVar("Tipo", _ListofTipo[3]);
             }
             setVar("ab", wData.abEq);
             setVar("Co", wData.BOD);
