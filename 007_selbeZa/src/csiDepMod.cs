@@ -33,6 +33,7 @@ namespace selbeZa
             registerObject(new csiDepSollevamento(this));
             registerObject(new csiDepSedimentazionePrimaria(this));
             registerObject(new csiDepOssidazione(this));
+            registerObject(new csiDepFiltroPercolatore(this));
             registerObject(new csiDepSedimentazioneSecondaria(this));
             registerObject(new csiDepClorazione(this));
             registerObject(new csiDepContattoStabilizzazione(this));
@@ -154,6 +155,7 @@ namespace selbeZa
             checkSingleObj((int)objects.ot_imp_sollevamento);
             checkSingleObj((int)objects.ot_imp_sedimentazione1);
             checkSingleObj((int)objects.ot_imp_impianto_biologico);
+            checkSingleObj((int)objects.ot_imp_biofiltri);
             checkSingleObj((int)objects.ot_imp_sedimentazione2);
             checkSingleObj((int)objects.ot_imp_clorazione);
             checkSingleObj((int)objects.ot_impStabAC);

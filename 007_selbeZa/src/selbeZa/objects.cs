@@ -24,12 +24,12 @@ namespace selbeZa
         ot_impStabAn = 279,                 // csiDepDigestioneAnaerobica
         ot_impStabChim = 280,               // csiDepStabilizzazioneChimica
         ot_impStabAC = 281,                 // csiDepContattoStabilizzazione
+        ot_imp_biofiltri = 289,             // csiDepFiltroPercolatore
         ot_vascaAccumulo = 575,             // csiVascaAccumulo
         ot_impnormativa = 823,              // csiDepNormativa
         ot_progettoRetedef = 3198,          // csiProgettoReteDeflusso
         ot_impiantoDepur = 5037,            // csiImpiantoDepurazione
         // fasi senza una classe che ne dichiari il codice
-        ot_imp_biofiltri = 9702,
         ot_imp_strippaggio_azoto = 9703,
         ot_imp_disoleazione = 9704,
         ot_imp_sfioratore = 9705,
