@@ -962,8 +962,8 @@ namespace selbeZa
                 oClorazione.recalc("@default");
                 oClorazione.refresh();
 
-                oDigestioneAerobica.recalc("@default");
-                oDigestioneAerobica.refresh();
+                oDigestioneAnaerobica.recalc("@default");
+                oDigestioneAnaerobica.refresh();
             }
         }
 
