@@ -212,6 +212,40 @@ namespace tests
             finally { Stop(main); }
         }
 
+        // New plant model: Nuovo's workflow opens the plant wizard; with trickling filters the plant is rebuilt as that
+        // type, with its links, and its Calcolo sizes the filter and totals the power
+        [Fact]
+        public void NewTricklingFilterPlantFromTheWizardCalculates()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = null;
+                var shown = TestInstall.Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Depuratore"), Path.Combine(csiTaskManager.EdsDIR, "impianto.dep"), true), f =>
+                {
+                    if (!(f is melnoMex.frmWizardImp)) { f.Close(); return; }
+                    Get<NumericUpDown>(f, "numAbEq").Value = 12000;
+                    Get<RadioButton>(f, "radioFiltriPerc").Checked = true;
+                    Get<Button>(f, "btnOK").PerformClick();
+                });
+                Assert.Contains(typeof(melnoMex.frmWizardImp), shown);
+                csiObject imp = cmp.getObject(5037, 1);
+                Assert.Equal("filtri percolatori", imp.getVarS("Tipo"));
+                Assert.Equal(12000, imp.getVarD("ab"));
+                Assert.NotNull(cmp.getObject(124, "Nome", "Filtro-Sed2"));
+                csiActionCommand ac = imp.getCommands()["Calcolo"];
+                Assert.Empty(TestInstall.Drive(() => { imp.ExecuteAction(null, ac.cmd, ac.param1, ac.param2, ac.param3); Application.DoEvents(); }, f => f.Close()));
+                Application.OpenForms.OfType<melnoMex.frmCalculate>().Single().Close();
+                // the filter takes 70 % of the BOD5 load at Fcv 0.4: Vmin = 0.7 * 60 g * 12000 / 1000 / 0.4 = 1260 m3
+                csiObject filtro = cmp.getObject(289, 1);
+                Assert.Equal(1260, filtro.getVarD("Vmin"), 6);
+                Assert.True(filtro.getVarD("Volume") > 0);
+                Assert.False(double.IsNaN(imp.getVarD("Ptot")));
+            }
+            finally { Stop(main); }
+        }
+
         // The water network wizard (the wizard command on the network): its name and pipe roughness formula go to the model
         [Fact]
         public void WaterNetworkWizardSetsNameAndFormula()
