@@ -18,6 +18,23 @@ namespace selbeZa
         {
             return UITypeEditorEditStyle.Modal;
         }
+
+        // una finestra modale con il controllo e il pulsante OK: vero se confermata
+        protected static bool ShowOkDialog(IWindowsFormsEditorService edSvc, string title, Control body)
+        {
+            Form f = new Form();
+            f.Text = title;
+            f.StartPosition = FormStartPosition.CenterParent;
+            body.Dock = DockStyle.Fill;
+            Button ok = new Button();
+            ok.Text = "OK";
+            ok.Dock = DockStyle.Bottom;
+            ok.DialogResult = DialogResult.OK;
+            f.Controls.Add(body);
+            f.Controls.Add(ok);
+            f.AcceptButton = ok;
+            return edSvc.ShowDialog(f) == DialogResult.OK;
+        }
     }
 
     /// <summary>
@@ -192,21 +209,9 @@ namespace selbeZa
             // starting from the shape the getter gave
             csiObject alt = obj.component.getObject(forma.csiType(), (int)csiy.INDEXED_OBJECT_ALTERNATIVE);
             alt.getDataRow().ItemArray = forma.getDataRow().ItemArray;
-            Form f = new Form();
-            f.Text = context.PropertyDescriptor.DisplayName;
-            f.StartPosition = FormStartPosition.CenterParent;
             PropertyGrid grid = new PropertyGrid();
-            grid.Dock = DockStyle.Fill;
             grid.SelectedObject = alt;
-            Button ok = new Button();
-            ok.Text = "OK";
-            ok.Dock = DockStyle.Bottom;
-            ok.DialogResult = DialogResult.OK;
-            f.Controls.Add(grid);
-            f.Controls.Add(ok);
-            f.AcceptButton = ok;
-
-            if (edSvc.ShowDialog(f) == DialogResult.OK)
+            if (ShowOkDialog(edSvc, context.PropertyDescriptor.DisplayName, grid))
                 value = alt;
             return value;
         }
@@ -248,23 +253,12 @@ namespace selbeZa
                 return value;
 
             string[] current = value as string[] ?? new string[0];
-            Form f = new Form();
-            f.Text = obj.swap.title;
-            f.StartPosition = FormStartPosition.CenterParent;
             CheckedListBox list = new CheckedListBox();
-            list.Dock = DockStyle.Fill;
             list.CheckOnClick = true;
             foreach (object o in obj.swap.selections)
                 list.Items.Add(o, Array.IndexOf(current, Convert.ToString(o)) >= 0);
-            Button ok = new Button();
-            ok.Text = "OK";
-            ok.Dock = DockStyle.Bottom;
-            ok.DialogResult = DialogResult.OK;
-            f.Controls.Add(list);
-            f.Controls.Add(ok);
-            f.AcceptButton = ok;
 
-            if (edSvc.ShowDialog(f) == DialogResult.OK)
+            if (ShowOkDialog(edSvc, obj.swap.title, list))
             {
                 string[] res = new string[list.CheckedItems.Count];
                 for (int i = 1; i <= res.Length; i++)
