@@ -74,7 +74,7 @@ namespace tests
                 foreach (Form f in Application.OpenForms.OfType<melnoMex.frmCalculate>().ToList()) f.Close();
                 Assert.Equal(171.11, rd.getObject(csiComponent.csiType.RD_Tratto, 1).getVarD("ResQ"), 2);
             }
-            finally { foreach (csiComponent c in csiTaskManager.Domains) c.setModified(false); TestInstall.Stop(main); }
+            finally { TestInstall.Stop(main); }
         }
     }
 }

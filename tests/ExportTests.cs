@@ -239,29 +239,11 @@ namespace tests
         }
 
         // the value typed into the row of the property in the form's property grid, as a user enters it
-        static GridItem Row(Form f, string name)
-        {
-            GridItem root = TestInstall.All(f).OfType<PropertyGrid>().Single().SelectedGridItem;
-            while (root.Parent != null) root = root.Parent;
-            Func<GridItem, IEnumerable<GridItem>> all = null;
-            all = i => new[] { i }.Concat(i.GridItems.Cast<GridItem>().SelectMany(all));
-            return all(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
-        }
-
         static void Type(Form f, string name, object value)
         {
-            GridItem item = Row(f, name);
+            GridItem item = TestInstall.Row(f, name);
             object[] args = { value, null };
             Assert.True((bool)item.GetType().GetMethod("SetValue").Invoke(item, args), name + ": " + args[1]);
-        }
-
-        // the main window closed with its models left unsaved; its Application.Exit is taken here, not by the next
-        // test's dialog
-        static void Stop(EvnoVo.frmMain main)
-        {
-            foreach (csiComponent d in csiTaskManager.Domains) d.setModified(false);
-            TestInstall.Stop(main);
-            Application.DoEvents();
         }
 
         // a new network model (Nuovo) behind the licence check, its wizards answered by onWizard (the territory's with OK)
@@ -310,7 +292,7 @@ namespace tests
                 Assert.Contains(lines, l => l.StartsWith("P1"));
                 Assert.Contains(lines, l => l.StartsWith("K1"));
             }
-            finally { Stop(main); }
+            finally { TestInstall.Stop(main); }
         }
 
         // Nuovo water model (its wizard's default formula, Gauckler-Strickler, which the exports take as Manning's); a pipe
@@ -337,7 +319,7 @@ namespace tests
                         Type(f, "Nome", "PE160");
                         Type(f, "Elemento", "Condotta");
                         Type(f, "TipoGeometria", "Solido estruso");
-                        GridItem forma = Row(f, "Forma2D"); // its ... button
+                        GridItem forma = TestInstall.Row(f, "Forma2D"); // its ... button
                         forma.GetType().GetMethod("EditValue").Invoke(forma, new object[] { TestInstall.All(f).OfType<System.Windows.Forms.Design.IWindowsFormsEditorService>().First() });
                         ListTests.Item(f, "AcceptToolStripButton").PerformClick();
                     }
@@ -375,7 +357,7 @@ namespace tests
                 Assert.Equal("N1", rp.getObject(rp.getCsiTypeByName("RPNodo"), 1).getName());
                 Assert.Equal("C1", rp.getObject(rp.getCsiTypeByName("RPTratto"), 1).getName());
             }
-            finally { Stop(main); }
+            finally { TestInstall.Stop(main); }
         }
 
         // A sewer whose type has no Manning coefficient: SaveAsSWMMInp reports the error and returns false,

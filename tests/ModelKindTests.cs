@@ -26,7 +26,6 @@ namespace tests
 
         static void Stop(EvnoVo.frmMain main)
         {
-            foreach (csiComponent c in csiTaskManager.Domains) c.setModified(false);
             csiTaskManager.test = false;
             TestInstall.Stop(main);
         }

@@ -32,12 +32,7 @@ namespace tests
         // the value typed into the editor's row of the property, as a user enters it (the editor then recalculates)
         internal static void Type(frmDataEditor editor, string name, object value)
         {
-            PropertyGrid g = TestInstall.All(editor).OfType<PropertyGrid>().Single();
-            GridItem root = g.SelectedGridItem;
-            while (root.Parent != null) root = root.Parent;
-            Func<GridItem, System.Collections.Generic.IEnumerable<GridItem>> all = null;
-            all = i => new[] { i }.Concat(i.GridItems.Cast<GridItem>().SelectMany(all));
-            GridItem item = all(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
+            GridItem item = TestInstall.Row(editor, name);
             object[] args = { value, null };
             TestInstall.Drive(() => item.GetType().GetMethod("SetValue").Invoke(item, args), Answer);
             Assert.True(args[1] == null, name + ": " + args[1]);

@@ -57,14 +57,17 @@ namespace tests
             return f;
         }
 
-        // closes the main window and takes the command managers off, as before StartMain
+        // closes the main window with its models left unsaved and takes the command managers off, as before StartMain;
+        // the Application.Exit that the closing posts is taken here, not by the next test's dialog
         public static void Stop(EvnoVo.frmMain main)
         {
+            foreach (csiComponent d in csiTaskManager.Domains) d.setModified(false);
             main.Close();
             csiTaskManager.handleCommand = null;
             csiTaskManager.handleCommandCAD = null;
             csiTaskManager.handleCommandGIS = null;
             csiTaskManager.handleCommandBridge = null;
+            Application.DoEvents();
         }
 
         /// <summary>
@@ -99,6 +102,16 @@ namespace tests
         {
             typeof(RibbonButton).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, null);
             Application.DoEvents();
+        }
+
+        // the property grid's row of the property, at every depth
+        public static GridItem Row(Control f, string name)
+        {
+            GridItem root = All(f).OfType<PropertyGrid>().Single().SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            Func<GridItem, IEnumerable<GridItem>> all = null;
+            all = i => new[] { i }.Concat(i.GridItems.Cast<GridItem>().SelectMany(all));
+            return all(root).First(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
         }
 
         // the controls of c, at every depth
