@@ -12,15 +12,6 @@ namespace tests
     /// </summary>
     public class DefNetTests
     {
-        // the button (or drop-down entry) of the data editor's tab (Scheda ...), clicked; the messages it shows are closed
-        static void Click(EvnoVo.frmMain main, string text)
-        {
-            RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Visible && t.Text.StartsWith("Scheda"));
-            RibbonButton b = tab.Panels.SelectMany(p => p.Items).OfType<RibbonButton>()
-                .SelectMany(i => new[] { i }.Concat(i.DropDownItems.OfType<RibbonButton>())).First(i => i.Text == text);
-            TestInstall.Drive(() => TestInstall.Click(b), f => f.Close());
-        }
-
         [Fact]
         public void SewerExportFillsTheNetworkWhoseCommandsWriteTheInpAndRunSwmm()
         {
@@ -58,7 +49,7 @@ namespace tests
                     SoftcatStudioTests.Type(de, (string)v[0], v[1]);
 
                 // SWMM > Esporta file INP: the manholes, the pipe, its subcatchment on the sewer's rain law
-                Click(main, "Esporta file INP");
+                ProgettoTests.Click(main, "Esporta file INP", f => f.Close(), "Scheda"); // the data editor's tab
                 SWMM inp = new SWMM();
                 inp.import(File.ReadAllLines(Path.Combine(dir, "fogna.inp")));
                 Assert.Equal(new[] { "P1", "P2" }, inp.junctions.Select(j => j.Name));
@@ -70,7 +61,7 @@ namespace tests
 
                 // Calcola runs SWMM: the sewer's rain law a = 62 mm/h, n = 0.5 on 1 ha, 20 % impervious (Phi as percent), the
                 // rest less the least Horton infiltration 0.5 mm/h: 12.4 + 0.8 * 61.5 = 61.6 mm/h, 171.11 l/s in the pipe
-                Click(main, "Calcola");
+                ProgettoTests.Click(main, "Calcola", f => f.Close(), "Scheda");
                 foreach (Form f in Application.OpenForms.OfType<melnoMex.frmCalculate>().ToList()) f.Close();
                 Assert.Equal(171.11, rd.getObject(csiComponent.csiType.RD_Tratto, 1).getVarD("ResQ"), 2);
             }

@@ -12,11 +12,11 @@ namespace tests
     /// </summary>
     public class ProgettoTests
     {
-        // clicks the Progetto tab's button (or the drop-down entry) named text, as the mouse does; each modal
-        // dialog that shows meanwhile goes to onDialog
-        internal static void Click(EvnoVo.frmMain main, string text, System.Action<Form> onDialog)
+        // clicks the button (or the drop-down entry) named text of the Progetto tab, or of the shown tab whose title starts
+        // with tabTitle, as the mouse does; each modal dialog that shows meanwhile goes to onDialog
+        internal static void Click(EvnoVo.frmMain main, string text, System.Action<Form> onDialog, string tabTitle = "Progetto")
         {
-            RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Visible && t.Text.StartsWith("Progetto"));
+            RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.Single(t => t.Visible && t.Text.StartsWith(tabTitle));
             RibbonButton b = tab.Panels.Where(p => p.Visible).SelectMany(p => p.Items).OfType<RibbonButton>()
                 .SelectMany(i => new[] { i }.Concat(i.DropDownItems.OfType<RibbonButton>())).First(i => i.Text == text);
             TestInstall.Drive(() => TestInstall.Click(b), onDialog);
