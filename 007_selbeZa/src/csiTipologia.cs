@@ -767,9 +767,9 @@ namespace selbeZa
                 {
                     _ListofForme2D = (new List<string>(elemento.forme2D.Keys)).ToArray();
                 }
-                // A change of element always resets TipoGeometria to the first allowed kind, so a
-                // kind chosen earlier is lost.
-                if (_ListofTipoGeometria != null && _ListofTipoGeometria.Length > 0)
+                // TipoGeometria is reset to the first allowed kind only when the element does not
+                // allow the stored one, so a reopened type keeps its kind.
+                if (_ListofTipoGeometria != null && _ListofTipoGeometria.Length > 0 && Array.IndexOf(_ListofTipoGeometria, TipoGeometria) < 0)
                     TipoGeometria = _ListofTipoGeometria[0];
             }
         }
@@ -1036,7 +1036,7 @@ namespace selbeZa
             set
             {
                 setVar("Elemento", value);
-                // A change of element reloads the geometry lists and resets the geometry kind.
+                // A change of element reloads the geometry lists and resets a geometry kind it does not allow.
                 onChangeElemento();
             }
         }
