@@ -151,7 +151,7 @@ namespace selbeZa
         }
         private static string s(double v)
         {
-            return ExtConvert.ToString(v);
+            return ExtConvert.ToString(v, 15); // the digits entered, not ToString's two decimals
         }
 
         private bool isCircolare()
