@@ -1628,10 +1628,6 @@ namespace melnoMex
             // 
             this.TipoCollettoreComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.TipoCollettoreComboBox.FormattingEnabled = true;
-            this.TipoCollettoreComboBox.Items.AddRange(new object[] {
-            "Nera",
-            "Bianca",
-            "Mista"});
             this.TipoCollettoreComboBox.Location = new System.Drawing.Point(86, 84);
             this.TipoCollettoreComboBox.Name = "TipoCollettoreComboBox";
             this.TipoCollettoreComboBox.Size = new System.Drawing.Size(302, 21);

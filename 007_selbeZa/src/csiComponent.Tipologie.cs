@@ -250,7 +250,7 @@ namespace selbeZa
         }
 
         /// <summary>
-        /// crea la categoria di tipologie se manca, con i parametri, la scala e le forme
+        /// crea la categoria di tipologie se manca; la categoria non ha colonne per i parametri, la scala e le forme
         /// </summary>
         public void checkCategoriaTipologia(string descrizione, string parametri, int scala, string forme)
         {
@@ -260,9 +260,6 @@ namespace selbeZa
             csiObject c = getObject(ot_type, 0);
             c.setDefault();
             c.setVar("Descrizione", descrizione);
-            c.setVar("Parametri", parametri);
-            c.setVar("Scala", scala);
-            c.setVar("Forme", forme);
             addNewObject(c);
         }
 

@@ -169,6 +169,7 @@ namespace selbeZa
         {
             registerObject(new csiTerritorio(this));
             registerObject(new csiTipologia(this));
+            registerObject(new csiCategoriaTipologia(this));
             registerObject(new csiStile(this));
             registerObject(new csiPuntoTopografico(this));
             registerObject(new csiFileInfo(this));
