@@ -259,6 +259,50 @@ namespace tests
             return c;
         }
 
+        // Nuovo sewer model whose network wizard loads the standard types "pead" on their page and goes on to its end,
+        // handing each page reached to onPage
+        static csiComponent NewSewer(Action<Form, string> onPage)
+        {
+            return NewNetwork("Fognatura", "rete.fgn", f =>
+            {
+                if (!(f is melnoMex.frmWizardFgnNet)) { f.Close(); return; }
+                ((ComboBox)f.Controls.Find("cmbStdTipologie", true)[0]).SelectedItem = "pead";
+                TabControl pages = (TabControl)f.Controls.Find("WizardTabControl", true)[0];
+                Button next = (Button)f.Controls.Find("NextButton", true)[0];
+                while (next.Enabled)
+                {
+                    next.PerformClick();
+                    if (pages.SelectedTab.Name == "TipologieTabPage") ((Button)f.Controls.Find("btnLoadStdTipologie", true)[0]).PerformClick();
+                    onPage(f, pages.SelectedTab.Name);
+                }
+                ((Button)f.Controls.Find("EndButton", true)[0]).PerformClick();
+            });
+        }
+
+        // The sewer wizard's COLLETTORE page lists the loaded standard type's category and type; its Dotazione goes to the
+        // calculation options and the type to the default pipe
+        [Fact]
+        public void SewerWizardsPipePageListsTheLoadedTypeAndKeepsItsValues()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            try
+            {
+                string[] categories = null, types = null;
+                csiComponent c = NewSewer((f, page) =>
+                {
+                    if (page != "CollettoreTabPage") return;
+                    categories = ((ComboBox)f.Controls.Find("CategoriaComboBox", true)[0]).Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                    types = ((ComboBox)f.Controls.Find("TipoCollettoreComboBox", true)[0]).Items.Cast<csiTipologia>().Select(t => t.Nome).ToArray();
+                    ((NumericUpDown)f.Controls.Find("DotazioneNumericUpDown", true)[0]).Value = 250;
+                });
+                Assert.Equal(new[] { "Materiali.tubazioni.pead" }, categories);
+                Assert.Equal(new[] { "PEAD-DN315" }, types);
+                Assert.Equal(250, c.getObject(csiComponent.csiType.CALCOLORETEFOGNATURA, 1).getVarD("Dotazione"));
+                Assert.Equal("PEAD-DN315", c.getDefaultObject(csiComponent.csiType.COLLETTORESCARICO).getVarS("Tipologia"));
+            }
+            finally { TestInstall.Stop(main); }
+        }
+
         // Nuovo sewer model whose network wizard loads the standard types "pead"; a pipe of its type PEAD-DN315
         // between two manholes; Progetto > Azioni > SWMM writes the .inp with the manholes and the pipe
         [Fact]
@@ -268,19 +312,7 @@ namespace tests
             csiComponent c = null;
             try
             {
-                c = NewNetwork("Fognatura", "rete.fgn", f =>
-                {
-                    if (!(f is melnoMex.frmWizardFgnNet)) { f.Close(); return; }
-                    ((ComboBox)f.Controls.Find("cmbStdTipologie", true)[0]).SelectedItem = "pead";
-                    TabControl pages = (TabControl)f.Controls.Find("WizardTabControl", true)[0];
-                    Button next = (Button)f.Controls.Find("NextButton", true)[0];
-                    while (next.Enabled)
-                    {
-                        next.PerformClick();
-                        if (pages.SelectedTab.Name == "TipologieTabPage") ((Button)f.Controls.Find("btnLoadStdTipologie", true)[0]).PerformClick();
-                    }
-                    ((Button)f.Controls.Find("EndButton", true)[0]).PerformClick();
-                });
+                c = NewSewer((f, page) => { });
                 csiPozzettoFogna.add(c, new point3D(100, 200, 10), "", "").Nome = "P1";
                 csiPozzettoFogna.add(c, new point3D(150, 260, 9), "", "").Nome = "P2";
                 csiCollettoreScarico k = csiCollettoreScarico.add(c, "K1", new[] { new point3D(100, 200, 8), new point3D(150, 260, 7) });
@@ -293,6 +325,61 @@ namespace tests
                 Assert.Contains(lines, l => l.StartsWith("K1"));
             }
             finally { TestInstall.Stop(main); }
+        }
+
+        // Lista > Nuovo on the open types list: a water pipe type, an extruded solid whose section is entered in the Forma 2D dialog
+        static void NewPipeType(EvnoVo.frmMain main, string name, string diameter)
+        {
+            ListTests.New(main, f =>
+            {
+                if (f is melnoMex.frmDataEditor)
+                {
+                    Type(f, "Nome", name);
+                    Type(f, "Elemento", "Condotta");
+                    Type(f, "TipoGeometria", "Solido estruso");
+                    EditForma2D(f);
+                    ListTests.Item(f, "AcceptToolStripButton").PerformClick();
+                }
+                else if (f.Text == "Forma 2D") { Type(f, "Diametro", diameter); Type(f, "Spessore", "5"); f.AcceptButton.PerformClick(); }
+                else f.Close();
+            });
+        }
+
+        // the ... button of the editor's Forma 2D row
+        static void EditForma2D(Form f)
+        {
+            GridItem forma = TestInstall.Row(f, "Forma2D");
+            forma.GetType().GetMethod("EditValue").Invoke(forma, new object[] { TestInstall.All(f).OfType<System.Windows.Forms.Design.IWindowsFormsEditorService>().First() });
+        }
+
+        // Archivi > Tipologie: a pipe type made with Lista > Nuovo and reopened with a double click shows its extruded solid
+        // and Forma 2D; a section changed there keeps the digits entered; Definisci parametri lists the archive's parameters
+        [Fact]
+        public void PipeTypeReopenedInTheTypesArchiveKeepsItsSectionAndListsItsParameters()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent arc = null;
+            try
+            {
+                csiTaskManager.app.config = csiTaskManager.app.getTestFlags();
+                csiActionCommand ac = new csiActionCommand(csiTaskManager.last, main);
+                ac.cmd = csiActionCommand.cmd_MENU_COMMAND;
+                ac.menu = csiTaskManager.menu.mnuMainArchivi.items.First(m => m.tag == "ArchivioTipologie");
+                melnoMex.edsCommandManager.handleCommand(ac);
+                arc = csiTaskManager.openArchivio("tipologie");
+                ListTests.OpenList(main, arc, csiComponent.csiType.TIPOLOGIA);
+                NewPipeType(main, "PE125", "0.16");
+                csiTipologia t = arc.getTipologia("PE125");
+                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(arc, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
+                melnoMex.frmDataEditor ed = main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last();
+                Assert.Equal("Solido estruso", TestInstall.Row(ed, "TipoGeometria").Value);
+                TestInstall.Drive(() => EditForma2D(ed), f => { Type(f, "Diametro", "0.125"); f.AcceptButton.PerformClick(); });
+                Assert.Equal("Circolare cava;0.125;5", t.getVarS("Forma2D"));
+                ed.execCommand("Definisci parametri");
+                DataGridView grid = TestInstall.All(Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single()).OfType<DataGridView>().Single();
+                Assert.Equal(new[] { "Kcw", "Kgs", "Khw", "Kms" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+            }
+            finally { arc?.setModified(false); TestInstall.Stop(main); }
         }
 
         // Nuovo water model (its wizard's default formula, Gauckler-Strickler, which the exports take as Manning's); a pipe
@@ -312,20 +399,7 @@ namespace tests
                     else f.Close();
                 });
                 Form list = ListTests.OpenList(main, c, csiComponent.csiType.TIPOLOGIA);
-                ListTests.New(main, f =>
-                {
-                    if (f is melnoMex.frmDataEditor)
-                    {
-                        Type(f, "Nome", "PE160");
-                        Type(f, "Elemento", "Condotta");
-                        Type(f, "TipoGeometria", "Solido estruso");
-                        GridItem forma = TestInstall.Row(f, "Forma2D"); // its ... button
-                        forma.GetType().GetMethod("EditValue").Invoke(forma, new object[] { TestInstall.All(f).OfType<System.Windows.Forms.Design.IWindowsFormsEditorService>().First() });
-                        ListTests.Item(f, "AcceptToolStripButton").PerformClick();
-                    }
-                    else if (f.Text == "Forma 2D") { Type(f, "Diametro", "0.16"); Type(f, "Spessore", "5"); f.AcceptButton.PerformClick(); }
-                    else f.Close();
-                });
+                NewPipeType(main, "PE160", "0.16");
                 list.Close(); // back to the model's window, whose Progetto tab holds the exports
                 csiTipologia t = c.getTipologia("PE160");
                 Assert.Equal("Circolare cava;0.16;5", t.getVarS("Forma2D"));
