@@ -412,6 +412,64 @@ namespace tests
             finally { Stop(main, cmp); }
         }
 
+        // a channel type made in the .can network's types list (Canale, Forma 2D Rettangolare 2 x 1.2 m) and given Kgs 50 by
+        // its Definisci parametri, which lists the template's definitions; a channel of that type at 0.4 %: Calcola
+        // (Corrivazione) gives the full section's Qmax = A Ks R^(2/3) i^(1/2) = 2.4 * 50 * (2.4 / 4.4)^(2/3) * 0.0632 = 5.0666 m3/s
+        [Fact]
+        public void RunoffNetworkChannelTypeGivenKgsByDefinisciParametri()
+        {
+            EvnoVo.frmMain main = StartMain();
+            csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("ReteCanali"), Path.Combine(csiTaskManager.EdsDIR, "rete.can"), false);
+            try
+            {
+                Form list = ListTests.OpenList(main, cmp, csiComponent.csiType.TIPOLOGIA);
+                ListTests.New(main, f =>
+                {
+                    if (f is melnoMex.frmDataEditor d)
+                    {
+                        SoftcatStudioTests.Type(d, "Nome", "CAN200");
+                        SoftcatStudioTests.Type(d, "Elemento", "Canale");
+                        SoftcatStudioTests.Type(d, "TipoGeometria", "Solido estruso");
+                        GridItem forma = TestInstall.Row(d, "Forma2D"); // its ... button
+                        forma.GetType().GetMethod("EditValue").Invoke(forma, new object[] { TestInstall.All(d).OfType<System.Windows.Forms.Design.IWindowsFormsEditorService>().First() });
+                        ListTests.Item(d, "AcceptToolStripButton").PerformClick();
+                    }
+                    else if (f.Text == "Forma 2D")
+                    {
+                        csiForma2D s = (csiForma2D)TestInstall.All(f).OfType<PropertyGrid>().Single().SelectedObject;
+                        s.Tipo = "Rettangolare";
+                        s.Lunghezza = 2;
+                        s.Larghezza = 1.2;
+                        f.AcceptButton.PerformClick();
+                    }
+                    else f.Close();
+                });
+                list.Close();
+                csiTipologia t = cmp.getTipologia("CAN200");
+                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
+                main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Definisci parametri");
+                melnoMex.frmParametersEditor2 p = Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single();
+                DataGridView grid = TestInstall.All(p).OfType<DataGridView>().Single();
+                Assert.Equal(new[] { "Kgs", "Kms", "Kcb", "Kck" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
+                grid.Rows[0].Cells[2].Value = "50";
+                TestInstall.All(p).OfType<Button>().First(b => b.Text == "Salva").PerformClick();
+
+                csiReteDeflusso rete = (csiReteDeflusso)cmp.getMainObject();
+                rete.LungCalcAutom = true;
+                rete.PendCalcAutom = true;
+                csiCanale k = csiCanale.add(cmp, "K1", new[] { new point3D(0, 0), new point3D(100, 0) });
+                System.ComponentModel.TypeDescriptor.GetProperties(k)["Tipologia"].SetValue(k, "CAN200");
+                k.Ac = 1;
+                k.Phi = 0.5;
+                k.pendenza = 0.4;
+                csiObject calc = cmp.getObject(3133, 1);
+                calc.setVar("Metodo", "Corrivazione");
+                Assert.Contains("Calcolo effettuato con successo", Calcola(calc));
+                Assert.Equal(5.0666, k.Qmax, 4);
+            }
+            finally { Stop(main, cmp); }
+        }
+
         [Fact]
         public void SewerNetworkPipeFillingGaucklerStrickler()
         {
