@@ -3911,7 +3911,10 @@ namespace selbeZa
           pozzetti = getObjects(csiType.POZZETTOFOGNA);
           // stazioni stays set on the component, and later SWMM exports read it too.
           stazioni = getObjects(csiType.STAZIONEPIOGGIA);
+          clearMessages();
           makeRDTratti(csi);
+          if (getCountMessages(csiObjectMsgLink.Tipo.error) > 0)
+            csiActionCommand.ShowMessageList(this, this);
         }
       }
     }
