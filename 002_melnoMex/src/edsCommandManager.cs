@@ -4276,11 +4276,11 @@ namespace melnoMex
                     frmTimePattern frmT= new frmTimePattern();
 
                     // The pattern comes as "[a;b;c]": brackets are stripped and values split on
-                    // ';', e.g. "[1;0.5]" fills coeff[0]=1, coeff[1]=0.5. More values than coeff
-                    // holds would overflow the array.
+                    // ';', e.g. "[1;0.5]" fills coeff[0]=1, coeff[1]=0.5; a new pattern's empty
+                    // text fills none. More values than coeff holds would overflow the array.
                     string coeff = action.param3.Replace("[","");
                     coeff = coeff.Replace("]","");
-                    string[] coeffList = coeff.Split(';');
+                    string[] coeffList = coeff.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     if(coeffList!=null)
                     {
                         for (int i = 1; i <= coeffList.Length; i++)
@@ -4319,11 +4319,12 @@ namespace melnoMex
                     results = new Dictionary<string, string>();
                     frmTimeSeries frmS = new frmTimeSeries();
 
-                    if (frmS != null)
-                        if (frmS.ShowDialog() == DialogResult.OK)
-                        {
-
-                        }
+                    // The series comes and goes as "[time;value;time;value...]"; Annulla gives it back unchanged.
+                    frmS.serie = action.param3.Replace("[", "").Replace("]", "").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (frmS.ShowDialog() == DialogResult.OK)
+                        results.Add("coeff", "[" + string.Join(";", frmS.serie) + "]");
+                    else
+                        results.Add("coeff", action.param3);
                     break;
 
                 case (int)csiTypeCommand.cmdSetDefaultProperty:

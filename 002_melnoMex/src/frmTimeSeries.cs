@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace melnoMex
@@ -8,13 +10,43 @@ namespace melnoMex
     /// </summary>
     public partial class frmTimeSeries : Form
     {
+        /// <summary>
+        /// The series as time, value, time, value...: filled by the caller and, on OK, the rows typed.
+        /// </summary>
+        public string[] serie = new string[0];
+
         public frmTimeSeries()
         {
             InitializeComponent();
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            SeriesDataGridView.Rows.Clear();
+            for (int i = 1; i + 1 <= serie.Length; i += 2)
+                SeriesDataGridView.Rows.Add(serie[i - 1], serie[i]);
+        }
+
+        /// <summary>
+        /// Every row needs a time and a number; the first one that has not keeps the dialog open.
+        /// </summary>
         private void OKButton_Click(object sender, EventArgs e)
         {
+            List<string> s = new List<string>();
+            foreach (DataGridViewRow r in SeriesDataGridView.Rows)
+            {
+                if (r.IsNewRow) continue;
+                double v;
+                if (r.Cells[0].Value == null || r.Cells[1].Value == null || !double.TryParse(r.Cells[1].Value.ToString(), NumberStyles.Float, CultureInfo.CurrentCulture, out v))
+                {
+                    MessageBox.Show("Valore non valido alla riga " + (r.Index + 1), Text);
+                    return;
+                }
+                s.Add(r.Cells[0].Value.ToString());
+                s.Add(v.ToString());
+            }
+            serie = s.ToArray();
             DialogResult = DialogResult.OK;
             Close();
         }

@@ -143,12 +143,12 @@ namespace selbeZa
 
         #region Find
         /// <summary>
-        /// For "TimeSerie", returns the selected series name, or "" when nothing is chosen, which
+        /// For "SerieTemporale", returns the selected series name, or "" when nothing is chosen, which
         /// clears the field. Any other variable keeps its incoming value.
         /// </summary>
         public override string find(object sender, string varname, string value)
         {
-            if (varname.Equals("TimeSerie"))
+            if (varname.Equals("SerieTemporale"))
             {
                 csiRDTimeSeries ts = (csiRDTimeSeries)csiActionCommand.SelectByListEditor(component, this, "Seleziona una time serie:", (int)GestioneRete.csiIDModello.RDTimeSeries, "", true);
                 if (ts != null)

@@ -221,6 +221,7 @@ namespace selbeZa
 
             // Options are set first, then the rest of the model.
             makeOptionsSWMM(swmm);
+            makeTimeSeriesSWMM(swmm);   // before the gauges, which take their interval from their series
             makeModelRainGageSWMM(swmm);
             makeModelNodesSWMM(swmm);
             makeModelLinksSWMM(swmm);
@@ -229,7 +230,6 @@ namespace selbeZa
             makeModelStoragesSWMM(swmm);
             makeModelPumpsSWMM(swmm);
             makeCurvesSWMM(swmm);
-            makeTimeSeriesSWMM(swmm);
             makePatternsSWMM(swmm);
 
             return swmm;
@@ -281,6 +281,13 @@ namespace selbeZa
                         //Default di EPA_SWMM
                         swmm.addRainGageTimeSeries(_oRD.Nome, "INTENSITY", ExtDateTime.getHHMM(deltaH), 1, "TS_LP");
                     }
+                }
+                else if (!_oRD.SerieTemporale.Equals(""))
+                {
+                    // the series named in "Serie temporale", each value held for the step between its first two times
+                    var pts = swmm.timeseries.FindAll(t => t.Name == _oRD.SerieTemporale);
+                    string intv = pts.Count > 1 ? ExtDateTime.getHHMM(ExtDateTime.getTotalHours(pts[1].Time) - ExtDateTime.getTotalHours(pts[0].Time)) : "1:00";
+                    swmm.addRainGageTimeSeries(_oRD.Nome, SWMM._ListofRainFormat[Array.IndexOf(new string[] { "Intensità", "Volume", "Cumulato" }, _oRD.Formato)], intv, 1, _oRD.SerieTemporale);
                 }
                 else
                 {
@@ -396,42 +403,33 @@ namespace selbeZa
 
         private void makeTimeSeriesSWMM(SWMM swmm)
         {
-            var cRD = getObjects(266);
+            var cRD = getObjects((int)GestioneRete.csiIDModello.RDTimeSeries);
             if (cRD == null) return;
 
             foreach (csiObject oRD in cRD)
             {
-                var ts = oRD as csiTimeSerie;
-                if (ts.Serie != null)
-                {
-                    for (int i = 1; i <= ts.Serie.Count; i++)
-                    {
-                        TimeValue tv = ts.Serie[i - 1];
-                        // Each point builds a TimeSerie, but the object is not added to the model.
-                        var mTS = new SWMM.TimeSerie(ts.Nome, tv.data.ToShortDateString(), "", "0", tv.value);
-                    }
-                }
+                var ts = oRD as csiRDTimeSeries;
+                // the series editor keeps "[time;value;time;value...]"
+                string[] v = ts.getParametersRow().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 1; i + 1 <= v.Length; i += 2)
+                    swmm.addTimeSerieTIME(ts.Nome, v[i - 1], Convert.ToDouble(v[i]));
             }
         }
 
         private void makePatternsSWMM(SWMM swmm)
         {
-            var cRD = getObjects(182);
+            var cRD = getObjects((int)GestioneRete.csiIDSiat.RDTimePattern);
             if (cRD == null) return;
 
             foreach (csiObject oRD in cRD)
             {
-                var _oRD = oRD as csiTimePattern;
-                string tipo = _oRD.Tipo;
+                var _oRD = oRD as csiRDTimePattern;
+                // the pattern editor keeps the 24 hourly coefficients as "[c1;c2;...]"
+                var c = new SWMM.Pattern(_oRD.Nome, "HOURLY");
+                foreach (string m in _oRD.getParametersRow().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    c.Multiplier.Add(Convert.ToDouble(m));
 
-                if (_oRD.Pattern != null)
-                {
-                    var c = new SWMM.Pattern(_oRD.Nome, tipo);
-                    for (int i = 1; i <= _oRD.Pattern.Count; i++)
-                        c.Multiplier.Add(_oRD.Pattern[i - 1].value);
-
-                    swmm.patterns.Add(c);
-                }
+                swmm.patterns.Add(c);
             }
         }
 
@@ -535,6 +533,8 @@ namespace selbeZa
                 
                 swmm.addJunction(nod.Nome, nod.Elevazione, nod.MaxAltezza, nod.LivIniziale, nod.SuppAltezza, nod.AreaAllagabile, oRD.getLinkName());
                 swmm.addCoord(nod.Nome, nod.X, nod.Y);
+                // the dry-weather flow, in l/s as the LPS flow units
+                if (nod.Qe > 0) swmm.dwfs.Add(new SWMM.DWF(nod.Nome, "FLOW", nod.Qe, "", "", "", ""));
             }
         }
 
