@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Windows.Forms;
 
 namespace melnoMex
@@ -28,24 +27,11 @@ namespace melnoMex
                 SeriesDataGridView.Rows.Add(serie[i - 1], serie[i]);
         }
 
-        /// <summary>
-        /// Every row needs a time and a number; the first one that has not keeps the dialog open.
-        /// </summary>
         private void OKButton_Click(object sender, EventArgs e)
         {
             List<string> s = new List<string>();
             foreach (DataGridViewRow r in SeriesDataGridView.Rows)
-            {
-                if (r.IsNewRow) continue;
-                double v;
-                if (r.Cells[0].Value == null || r.Cells[1].Value == null || !double.TryParse(r.Cells[1].Value.ToString(), NumberStyles.Float, CultureInfo.CurrentCulture, out v))
-                {
-                    MessageBox.Show("Valore non valido alla riga " + (r.Index + 1), Text);
-                    return;
-                }
-                s.Add(r.Cells[0].Value.ToString());
-                s.Add(v.ToString());
-            }
+                if (!r.IsNewRow) { s.Add(Convert.ToString(r.Cells[0].Value)); s.Add(Convert.ToString(r.Cells[1].Value)); }
             serie = s.ToArray();
             DialogResult = DialogResult.OK;
             Close();
