@@ -492,6 +492,7 @@ namespace selbeZa
                 // stage keeps its previous sizing.
                 if (csiActionCommand.ShowQueryYesNo(component, this, "Riconfigurare l'intero impianto?"))
                 {
+                    setModelObjects();
                     redimImpianto();
                 }
             }
