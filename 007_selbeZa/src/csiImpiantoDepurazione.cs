@@ -675,10 +675,10 @@ namespace selbeZa
             // the defaults and 1000 inhabitants: 0.8 x 0.2 x 1000 / 24 = 6.67 m³/h.
             setVar("Qn", Phi * (Cidr / 1000) * ab / 24);   // mc/h
             // Grams per inhabitant per day times inhabitants, divided by 1000, gives kg/d. With
-            // 1000 inhabitants the defaults give 60 kg BOD5/d above and 2.2 kg N/d here. Qsst
-            // follows the same rule: 90 kg/d.
+            // 1000 inhabitants the defaults give 60 kg BOD5/d above and 2.2 kg N/d here. Qph and
+            // Qsst follow the same rule: 2 kg P/d and 90 kg/d.
             setVar("Qtkn", Ctkn * ab / 1000);
-            setVar("Qsst", Csst * ab / 1000);
+            setVar("Qph", Cph * ab / 1000);
             setVar("Qsst", Csst * ab / 1000);
 
             // The population cancels out, so the concentration is Co / (Phi x Cidr) x 1000 mg/l.
