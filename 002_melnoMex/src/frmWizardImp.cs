@@ -151,6 +151,8 @@ namespace melnoMex
 				WizardTabControl.TabPages.Remove(this.tabReflux);
             if (csiObj.csiType() != csiComponentType.Rete_Fognatura)
                 WizardTabControl.TabPages.Remove(this.tabDepurazione);
+			// Mono does not show the page left in place of the selected one that was removed.
+			WizardTabControl.SelectedTab.Show();
 
 			// The cast expects getWizardData to return a csiWizardDataImpianto; any other type
 			// throws InvalidCastException here.
