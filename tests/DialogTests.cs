@@ -225,6 +225,7 @@ namespace tests
                 var shown = TestInstall.Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Depuratore"), Path.Combine(csiTaskManager.EdsDIR, "impianto.dep"), true), f =>
                 {
                     if (!(f is melnoMex.frmWizardImp)) { f.Close(); return; }
+                    Assert.True(Get<RadioButton>(f, "radioFiltriPerc").Visible); // the plant's page is shown
                     Get<NumericUpDown>(f, "numAbEq").Value = 12000;
                     Get<RadioButton>(f, "radioFiltriPerc").Checked = true;
                     Get<Button>(f, "btnOK").PerformClick();
@@ -244,6 +245,58 @@ namespace tests
                 Assert.False(double.IsNaN(imp.getVarD("Ptot")));
             }
             finally { Stop(main); }
+        }
+
+        // New plant model; in the plant's data editor the inhabitants doubled and "Riconfigurare l'intero impianto?"
+        // answered Yes: the stages are resized, the loads follow
+        [Fact]
+        public void ChangeOfInhabitantsAnsweredYesResizesThePlant()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = NewPlant(main);
+                csiObject imp = cmp.getObject(5037, 1);
+                double vmin = cmp.getObject(276, 1).getVarD("Vmin");
+                GridItem ab = TestInstall.Row(main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last(), "ab");
+                object[] args = { 10000, null };
+                var shown = TestInstall.Drive(() => ab.GetType().GetMethod("SetValue").Invoke(ab, args), f => f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick());
+                Assert.Single(shown);
+                Assert.Equal(10000, imp.getVarD("ab"));
+                // the oxidation tank's minimum volume follows the flow, twice as much
+                Assert.Equal(2 * vmin, cmp.getObject(276, 1).getVarD("Vmin"), 6);
+                // phosphorus Cph * ab / 1000 = 2 g * 10000 / 1000 = 20 kg/d
+                Assert.Equal(20, imp.getVarD("Qph"), 6);
+            }
+            finally { Stop(main); }
+        }
+
+        // New plant model: its data editor's Disegna schema draws the plant's stages in the CAD view
+        [Fact]
+        public void PlantSchemeDrawsInTheCadView()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // a licensed domain: behind the check
+            try
+            {
+                csiComponent cmp = NewPlant(main);
+                TestInstall.Drive(() => { main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Disegna schema"); Application.DoEvents(); }, f => Assert.Fail(f.Text));
+                var figures = Application.OpenForms.OfType<lorveTro.frmCAD>().Single().edsCAD.CsiDraw.ActiveDocument.ActiveLayOut.Entities.Select(f => f.Label);
+                Assert.Contains(cmp.getObject(276, 1).getLink(), figures); // the oxidation tank
+            }
+            finally { Stop(main); }
+        }
+
+        // a new plant model (Nuovo), its wizard taken as it is (5000 inhabitants, activated sludge), and the plant's data editor
+        static csiComponent NewPlant(EvnoVo.frmMain main)
+        {
+            csiComponent cmp = null;
+            TestInstall.Drive(() => cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain("Depuratore"), Path.Combine(csiTaskManager.EdsDIR, "impianto.dep"), true),
+                f => { if (f is melnoMex.frmWizardImp) Get<Button>(f, "btnOK").PerformClick(); else f.Close(); });
+            csiObject imp = cmp.getObject(5037, 1);
+            melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, imp.csiType(), imp.ID));
+            return cmp;
         }
 
         // The water network wizard (the wizard command on the network): its name and pipe roughness formula go to the model
