@@ -126,6 +126,36 @@ namespace tests
             finally { cmp.setModified(false); main.Close(); }
         }
 
+        // on a new sewer and a new water model, the georeference row is added in its list (Lista > Nuovo, Accetta) and set by
+        // its "Seleziona da mappa" (the box of the map dialog); the network's editor then offers Mappa, which opens its map
+        [Fact]
+        public void ANewNetworkGeoreferencedFromItsListOpensItsMap()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiTaskManager.app.config = csiTaskManager.app.getTestFlags(); // the network domains are licensed: the test begins behind the check
+            try
+            {
+                foreach (string[] model in new[] { new[] { "Fognatura", "rete.fgn" }, new[] { "Acquedotto", "rete.acq" } })
+                {
+                    csiComponent cmp = csiTaskManager.CreateNewComponent(csiTaskManager.findDomain(model[0]), Path.Combine(csiTaskManager.EdsDIR, model[1]), false);
+                    ListTests.OpenList(main, cmp, 257);
+                    ListTests.New(main, f => ListTests.Item(f, "AcceptToolStripButton").PerformClick());
+                    csiGeoreferenziazione geo = (csiGeoreferenziazione)cmp.getObject(257, 1);
+                    melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, 257, geo.ID));
+                    Application.DoEvents();
+                    ProgettoTests.Click(main, "Seleziona da mappa", f => DoubleClick(((braleLix.frmMAP)f).edsGIS.mainMap, 10, 10), "Scheda " + geo.objectGoodName());
+                    Assert.Equal("EPSG:3857", geo.SR);
+
+                    csiObject net = cmp.getMainObject();
+                    melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, net.csiType(), net.ID));
+                    Application.DoEvents();
+                    ProgettoTests.Click(main, "Mappa", f => f.Close(), "Scheda " + net.objectGoodName());
+                    Assert.Equal(net.getLink(), Application.OpenForms.OfType<braleLix.frmMAP>().Single(m => m.edsGIS.component == cmp).edsGIS.csiObjDraw.getLink());
+                }
+            }
+            finally { TestInstall.Stop(main); }
+        }
+
         // "Google Earth" on the map of a georeferenced sewer network writes the network's KML beside the model, its manholes
         // and pipes at longitude,latitude, and asks the shell to open it (the test records that request instead of launching a program)
         [Fact]

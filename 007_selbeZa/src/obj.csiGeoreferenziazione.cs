@@ -63,6 +63,10 @@ namespace selbeZa
         {
             return true;
         }
+        public override csiCheck getCheck(checkMode mode)
+        {
+            return csiCheck.getTrue();
+        }
         public override string[] getHideProperties()
         {
             List<string> list = new List<string>();
