@@ -286,6 +286,14 @@ namespace tests
             finally { cmp.setModified(false); TestInstall.Stop(main); }
         }
 
+        // the left button pressed on the drawing control at the pixel where the drawing shows the point (x, y)
+        static void Press(Control draw, double x, double y)
+        {
+            System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+            System.Drawing.PointF at = (System.Drawing.PointF)draw.GetType().GetMethod("ToScreen", hidden).Invoke(draw, new object[] { new VectorDraw.Geometry.gPoint(x, y) });
+            typeof(Control).GetMethod("OnMouseDown", hidden).Invoke(draw, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)at.X, (int)at.Y, 0) });
+        }
+
         // a click on a manhole of the CAD view (at the pipe's start) selects it, and the ribbon's CAD.Element tab shows its
         // actions: Proprietà opens its editor, Elimina (answered Yes) removes it from the model; Esc clears a selection
         [Fact]
@@ -302,12 +310,7 @@ namespace tests
                 lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
                 Control draw = cad.edsCAD.CsiDraw;
                 System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
-                // the left button pressed on the pixel where the drawing shows the object
-                Action<csiObject> press = o =>
-                {
-                    System.Drawing.PointF at = (System.Drawing.PointF)draw.GetType().GetMethod("ToScreen", hidden).Invoke(draw, new object[] { new VectorDraw.Geometry.gPoint(o.getX(), o.getY()) });
-                    typeof(Control).GetMethod("OnMouseDown", hidden).Invoke(draw, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)at.X, (int)at.Y, 0) });
-                };
+                Action<csiObject> press = o => Press(draw, o.getX(), o.getY());
                 press(p1);
                 Assert.Equal(new[] { link }, cad.edsCAD.getSelectionList(true));
                 RibbonTab tab = main.Controls.OfType<Ribbon>().Single().Tabs.First(t => t.Tag == csiTaskManager.menu.mnuCadSelection);
@@ -327,6 +330,40 @@ namespace tests
                 typeof(Control).GetMethod("OnKeyPress", hidden).Invoke(draw, new object[] { new KeyPressEventArgs((char)27) });
                 Assert.Empty(cad.edsCAD.getSelectionList(true));
                 Assert.False(tab.Visible);
+                cad.Close();
+            }
+            finally { cmp.setModified(false); TestInstall.Stop(main); }
+        }
+
+        // in the CAD that Disegna opens, the Selezione tab runs the commands of the clicked object on it: Elementi interni
+        // opens the list of what the pipe holds, Aumenta salto raises the manhole's drop by 0.1 m
+        [Fact]
+        public void TheSelectionTabRunsTheCommandsOfTheClickedManholeAndPipe()
+        {
+            EvnoVo.frmMain main = TestInstall.StartMain();
+            csiComponent cmp = OpenSewer();
+            try
+            {
+                csiObject net = cmp.getMainObject(), p1 = cmp.getObject(csiComponent.csiType.POZZETTOFOGNA, 1);
+                // a pipe long enough to be clicked away from the manholes' figures
+                csiCollettoreScarico pipe = csiCollettoreScarico.add(cmp, "C2", new point3D[] { new point3D(1000, 2000, 100), new point3D(1000, 2500, 98) });
+                pipe.Link = net.getLink();
+                lorveTro.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, csiActionCommand.cmd_SHOW_CADEDITOR, net.csiType(), net.ID));
+                Application.DoEvents();
+                lorveTro.frmCAD cad = Application.OpenForms.OfType<lorveTro.frmCAD>().Single();
+                System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                Press(cad.edsCAD.CsiDraw, 1000, 2300);
+                Assert.Equal(new[] { pipe.getLink() }, cad.edsCAD.getSelectionList(true));
+                ProgettoTests.Click(main, "Elementi interni", f => f.Close(), "CAD " + pipe.objectGoodName());
+                melnoMex.frmDataGridEditor list = Application.OpenForms.OfType<melnoMex.frmDataGridEditor>().Single();
+                Assert.EndsWith(pipe.objectGoodName() + "." + pipe.getName() + "(0)", list.Text);
+                list.Close();
+                // back on the CAD window (under Mono, Activate() does not raise Activated for an MDI child), Esc, the manhole
+                typeof(Form).GetMethod("OnActivated", hidden).Invoke(cad, new object[] { EventArgs.Empty });
+                typeof(Control).GetMethod("OnKeyPress", hidden).Invoke(cad.edsCAD.CsiDraw, new object[] { new KeyPressEventArgs((char)27) });
+                Press(cad.edsCAD.CsiDraw, p1.getX(), p1.getY());
+                ProgettoTests.Click(main, "Aumenta salto", f => f.Close(), "CAD " + p1.objectGoodName());
+                Assert.Equal(0.1, p1.getVarD("Salto"), 9);
                 cad.Close();
             }
             finally { cmp.setModified(false); TestInstall.Stop(main); }

@@ -137,9 +137,7 @@ namespace lorveTro
             action.target = this;
          if (action.bSend2obj)
          {
-            // The check runs on the view's own object, not on obj, though obj is the one that runs
-            // the action.
-            csiCheck check = csiObj.CheckAction(action.cmd);
+            csiCheck check = obj.CheckAction(action.cmd);
             if (check.bResult)
             {
                bCmdLoop = true;
