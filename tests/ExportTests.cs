@@ -345,6 +345,19 @@ namespace tests
             });
         }
 
+        // Definisci parametri in the type's editor: the names of the parameters it lists; the value typed for the one at row, and Salva
+        internal static List<string> DefineParameter(EvnoVo.frmMain main, csiTipologia t, int row, string value)
+        {
+            melnoMex.edsCommandManager.handleCommand(new csiActionCommand(t.component, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
+            main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Definisci parametri");
+            melnoMex.frmParametersEditor2 p = Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single();
+            DataGridView grid = TestInstall.All(p).OfType<DataGridView>().Single();
+            List<string> names = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToList();
+            grid.Rows[row].Cells[2].Value = value;
+            TestInstall.All(p).OfType<Button>().First(b => b.Text == "Salva").PerformClick();
+            return names;
+        }
+
         // the ... button of the editor's Forma 2D row
         static void EditForma2D(Form f)
         {
@@ -411,13 +424,7 @@ namespace tests
                 ProgettoTests.Click(main, "Reti pressione", f => { shown.Add(f.GetType()); f.Close(); });
                 Assert.Contains(typeof(melnoMex.frmMessageList), shown); // no Kms yet
 
-                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(c, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
-                main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Definisci parametri");
-                melnoMex.frmParametersEditor2 p = Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single();
-                DataGridView grid = TestInstall.All(p).OfType<DataGridView>().Single();
-                Assert.Equal(new[] { "Kcw", "Kgs", "Khw", "Kms" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
-                grid.Rows[3].Cells[2].Value = "0.011";
-                TestInstall.All(p).OfType<Button>().First(b => b.Text == "Salva").PerformClick();
+                Assert.Equal(new[] { "Kcw", "Kgs", "Khw", "Kms" }, DefineParameter(main, t, 3, "0.011"));
                 main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().Close();
                 main.MdiChildren.OfType<melnoMex.frmTreeViewEditor>().First(w => w.getComponent() == c).Activate(); // the water model's window again
                 Application.DoEvents();

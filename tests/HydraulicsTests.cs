@@ -446,13 +446,7 @@ namespace tests
                 });
                 list.Close();
                 csiTipologia t = cmp.getTipologia("CAN200");
-                melnoMex.edsCommandManager.handleCommand(new csiActionCommand(cmp, main, (int)melnoMex.csiTypeCommand.cmdOpenSelection, t.csiType(), t.ID));
-                main.MdiChildren.OfType<melnoMex.frmDataEditor>().Last().execCommand("Definisci parametri");
-                melnoMex.frmParametersEditor2 p = Application.OpenForms.OfType<melnoMex.frmParametersEditor2>().Single();
-                DataGridView grid = TestInstall.All(p).OfType<DataGridView>().Single();
-                Assert.Equal(new[] { "Kgs", "Kms", "Kcb", "Kck" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value));
-                grid.Rows[0].Cells[2].Value = "50";
-                TestInstall.All(p).OfType<Button>().First(b => b.Text == "Salva").PerformClick();
+                Assert.Equal(new[] { "Kgs", "Kms", "Kcb", "Kck" }, ExportTests.DefineParameter(main, t, 0, "50"));
 
                 csiReteDeflusso rete = (csiReteDeflusso)cmp.getMainObject();
                 rete.LungCalcAutom = true;
